@@ -1,0 +1,16 @@
+using System.Xml.XPath;
+using CryptoMessage;
+using BowUIUtilities.Utilities;
+using System.Runtime.ExceptionServices;
+using System.Data.OleDb;
+using CommonFrontEnd.Constants;
+
+namespace CommonFrontEnd.Controller.Order
+{
+    /// <summary>
+    /// Has no members and, unlike OrderBoltController, does not derive from BaseController.
+    /// </summary>
+    public class OrderBowController
+    {
+    }
+}

@@ -1,0 +1,16 @@
+using System.Xml.XPath;
+using CryptoMessage;
+using BowUIUtilities.Utilities;
+using System.Runtime.ExceptionServices;
+using System.Data.OleDb;
+using CommonFrontEnd.Constants;
+
+namespace CommonFrontEnd.Controller.Trade
+{
+    /// <summary>
+    /// Has no members and derives only from object.
+    /// </summary>
+    public class TradeBowController
+    {
+    }
+}

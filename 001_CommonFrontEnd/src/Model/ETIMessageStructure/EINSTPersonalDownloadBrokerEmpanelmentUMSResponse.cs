@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+
+namespace CommonFrontEnd.Model.ETIMessageStructure
+{
+    /// <summary>
+    /// Batch of broker empanelment records, holding a count beside an untyped list.
+    /// </summary>
+    public class EINSTPersonalDownloadBrokerEmpanelmentUMSResponse : EInstitutionInstructionBaseReply
+    {
+
+        private short _noOfRec;
+        private short _filler1;
+        private List<Object> _lstEINSTBrokerEmpanelmentPersonalDownloadUMS;
+
+        public short NoOfRec { get { return _noOfRec; } set { _noOfRec = value; } }
+
+        public short Filler1 { get { return _filler1; } set { _filler1 = value; } }
+
+        public List<Object> lstEINSTBrokerEmpanelmentPersonalDownloadUMS { get { return _lstEINSTBrokerEmpanelmentPersonalDownloadUMS; } set { _lstEINSTBrokerEmpanelmentPersonalDownloadUMS = value; } }
+    }
+}

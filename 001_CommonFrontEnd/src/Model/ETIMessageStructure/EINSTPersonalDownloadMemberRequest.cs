@@ -1,0 +1,13 @@
+namespace CommonFrontEnd.Model.ETIMessageStructure
+{
+    /// <summary>
+    /// Request for the member personal download; it adds only a filler to the base request.
+    /// </summary>
+    public class EINSTPersonalDownloadMemberRequest : EInstitutionInstructionBaseRequest
+    {
+        private int _Filler1;
+
+        public int Filler1 { get { return _Filler1; } set { _Filler1 = value; } }
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace CommonFrontEnd.Model.ETIMessageStructure
+{
+    /// <summary>
+    /// Request for the reports download, with no fields beyond the base request.
+    /// </summary>
+    public class EINSTReportsPersonalDownloadRequest : EInstitutionInstructionBaseRequest
+    {
+       
+    }
+
+
+}

@@ -1,0 +1,18 @@
+namespace CommonFrontEnd.Model.ETIMessageStructure
+{
+    /// <summary>
+    /// Reply to the settings download request, holding only a code, text and timestamp.
+    /// </summary>
+    public class EINSTSettingsPersonalDownloadResponse : EInstitutionInstructionBaseReply
+    {
+        private int _replyCode;
+        private string _replyText;
+        private string _exchangeTimestamp;
+
+        public int ReplyCode { get { return _replyCode; } set { _replyCode = value; } }
+
+        public string ReplyText { get { return _replyText; } set { _replyText = value; } }
+
+        public string ExchangeTimestamp { get { return _exchangeTimestamp; } set { _exchangeTimestamp = value; } }
+    }
+}

@@ -1,0 +1,21 @@
+namespace CommonFrontEnd.Model.ETIMessageStructure
+{
+    /// <summary>
+    /// Reply to the dealer-trader mapping request.
+    /// </summary>
+    public class EInstituteDealerTraderMappingResponse : EInstitutionInstructionBaseReply
+    {
+        private int _replyCode;
+        private string _filler1;
+        private string _filler2;
+        private string _replyText;
+
+        public int ReplyCode { get { return _replyCode; } set { _replyCode = value; } }
+
+        public string Filler1 { get { return _filler1; } set { _filler1 = value; } }
+
+        public string Filler2 { get { return _filler2; } set { _filler2 = value; } }
+
+        public string ReplyText { get { return _replyText; } set { _replyText = value; } }
+    }
+}

@@ -1,0 +1,67 @@
+using CommonFrontEnd.Common.Utilities;
+
+namespace CommonFrontEnd.Model.ETIMessageStructure
+{
+    /// <summary>
+    /// Reply to a split instruction, with the same layout as the parent reply. Keep the two in step
+    /// if either one changes.
+    /// </summary>
+    public class EInstituteSplitInstructionResponse : EInstitutionInstructionBaseReply
+    {
+        private int _replyCode;
+        /// <summary>
+        /// The reply names both the parent and the split IDs, so it can be matched to the pending
+        /// request without another lookup.
+        /// </summary>
+        private int _parentInstructionID;
+        private int _splitInstructionID;
+        private string _filler1;
+        private string _filler2;
+        private string _instructionTimeStamp;
+        private string _replyText;
+        
+        public int ReplyCode
+        {
+            get { return _replyCode; }
+            set { _replyCode = value; }
+        }
+        public int ParentInstructionID
+        {
+            get { return _parentInstructionID; }
+            set { _parentInstructionID = value; }
+        }
+        public int SplitInstructionID
+        {
+            get { return _splitInstructionID; }
+            set { _splitInstructionID = value; }
+        }
+        public string Filler1
+        {
+            get { return _filler1; }
+            set { _filler1 = value; }
+        }
+        public string Filler2
+        {
+            get { return _filler2; }
+            set { _filler2 = value; }
+        }
+        public string InstructionTimeStamp
+        {
+            get { return _instructionTimeStamp; }
+            set { _instructionTimeStamp = value; }
+        }
+        public string ReplyText
+        {
+            get { return _replyText; }
+            set { _replyText = value; }
+        }
+        /// <summary>
+        /// Nothing is initialised, so the string fields are null on a new instance.
+        /// </summary>
+        public EInstituteSplitInstructionResponse()
+        {
+
+        }
+    
+    }
+}

@@ -1,0 +1,11 @@
+using Utilities;
+
+namespace CommonFrontEnd.Model.OTP
+{
+    /// <summary>
+    /// Adds no fields of its own; everything it carries comes from BaseReply.
+    /// </summary>
+    public class AdminOTPSubmitReplyModel : BaseReply
+    {
+    }
+}

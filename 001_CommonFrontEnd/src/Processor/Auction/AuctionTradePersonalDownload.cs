@@ -1,0 +1,23 @@
+using CommonFrontEnd.Model.Auction;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using System;
+
+namespace CommonFrontEnd.Processor.Auction
+{
+    public class AuctionTradePersonalDownload : IRequestProcessor
+    {
+        /// <summary>
+        /// Always returns a fresh ETradeQueryRequest. The incoming query is cast to
+        /// AucTradeQueryRequest, and the cast gives null instead of throwing when the type differs.
+        /// </summary>
+        public EAuctionBaseTradeRequest Convert(AuctionBaseTradeRequest oBaseTradeRequest)
+        {
+            ETradeQueryRequest oTradeQueryReq = new ETradeQueryRequest();
+            AucTradeQueryRequest oBaseRequest = oBaseTradeRequest as AucTradeQueryRequest;
+            // Assigns MsgTag_l to itself, so its value stays at the new object's default.
+            oTradeQueryReq.MsgTag_l = oTradeQueryReq.MsgTag_l;
+        
+            return oTradeQueryReq;
+        }
+    }
+}

@@ -1,0 +1,30 @@
+using CommonFrontEnd.Common;
+using CommonFrontEnd.DataAccess;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model;
+using CommonFrontEnd.View;
+using GongSolutions.Wpf.DragDrop;
+using System.Data.SQLite;
+using System.Diagnostics;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Controls;
+using CommonFrontEnd.SharedMemories;
+
+namespace CommonFrontEnd.ViewModel
+{
+    public class MarketReportsVM
+    {
+        /// <summary>
+        /// Constructing this view model launches the reports page through the shell. It keeps no
+        /// state.
+        /// </summary>
+        public MarketReportsVM()
+        {
+            if (Global.UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
+                Process.Start("https://reports.example:3001/HomePage.aspx");
+            else
+                Process.Start("https://reports.example:3001/HomePage.aspx");
+        }
+    }
+}
