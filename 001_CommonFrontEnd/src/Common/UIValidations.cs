@@ -4,11 +4,8 @@ using System.Linq;
 using System.Windows;
 using CommonFrontEnd.Common;
 using static CommonFrontEnd.Common.Enumerations.Order;
-using static CommonFrontEnd.Common.Enumerations.TextBox;
-using CommonFrontEnd.EnumUtility;
 using static System.Enum;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.CacheManager;
 
 
 namespace CommonFrontEnd.Common

@@ -1,15 +1,12 @@
 using BroadcastHelper;
 using System.Xml.XPath;
 using CryptoMessage;
-using BowUIUtilities.Utilities;
 using System.Runtime.ExceptionServices;
 using System.Data.OleDb;
 using CommonFrontEnd.Controller.Trade;
 using CommonFrontEnd.Controller.Order;
 using CommonFrontEnd.Constants;
 using Newtonsoft.Json;
-using GLOBAL;
-using CommonFrontEnd.Entity;
 
 namespace CommonFrontEnd.Controller
 {

@@ -1,8 +1,7 @@
-using System.Windows.Controls;
 using CommonFrontEnd.ViewModel.Auction;
+using System.Windows.Controls;
 using CommonFrontEnd.Common;
 using System;
-using CommonFrontEnd.Common.Controls;
 
 namespace CommonFrontEnd.Global
 {

@@ -2,7 +2,6 @@ using System.Windows;
 using System.Xml.Serialization;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.Service;
 namespace CommonFrontEnd.Model
 {
     /// <summary>

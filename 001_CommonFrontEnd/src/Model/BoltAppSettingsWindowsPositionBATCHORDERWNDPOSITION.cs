@@ -1,7 +1,6 @@
 using System.Windows;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.Service;
 using System.Xml.Serialization;
 namespace CommonFrontEnd.Model
 {

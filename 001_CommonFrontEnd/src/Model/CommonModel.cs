@@ -1,10 +1,3 @@
-using CommonFrontEnd.Enums;
-using CommonFrontEnd.Market_Watch.Services;
-using CommonFrontEnd.Views.Framework;
-using CommunicationHandler;
-using DataBaseHandler;
-using MainView;
-using MainView.ViewModel;
 using System.Windows.Forms;
 
 namespace CommonFrontEnd.Model

@@ -1,4 +1,3 @@
-using BoltPro;
 
 namespace CommonFrontEnd.Model
 {

@@ -1,9 +1,5 @@
-using CommonFrontEnd.Enums;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.ViewModel.Market_Watch;
 using CommonFrontEnd.ViewModel.Profiling;
-using MainView;
-using MainView.ViewModel;
 using System;
 using System.ComponentModel;
 using System.Windows;

@@ -1,6 +1,5 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
-using CommonFrontEnd.ControllerModel.SenderControllerModel;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;

@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.ControllerModel.SenderControllerModel;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.SharedMemories;

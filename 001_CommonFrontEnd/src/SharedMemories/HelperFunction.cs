@@ -4,8 +4,6 @@ using CommonFrontEnd.ViewModel;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Media.Animation;
-using CommonFrontEnd.ApplicationSetting;
-using CommonFrontEnd.Forms;
 using CommonFrontEnd.SharedMemories;
 using System.Windows.Threading;
 using CommonFrontEnd.Controls;

@@ -1,5 +1,4 @@
 using System.Net.Sockets;
-using CommonFrontEnd.Processor;
 using System.IO.Compression;
 
 namespace CommonFrontEnd.SocketConnection

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using CommonFrontEnd.Utility.Interfaces_Abstract;
 
 namespace CommonFrontEnd.Utility
 {

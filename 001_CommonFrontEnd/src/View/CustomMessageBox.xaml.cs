@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.CommonModels;
 using CommonFrontEnd.ViewModel;
 using System.Windows;
 using System.Windows.Controls;

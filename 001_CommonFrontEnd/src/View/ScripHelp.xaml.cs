@@ -1,4 +1,3 @@
-using BoltFrontEnd.Modals;
 using BoltPro;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Enums;

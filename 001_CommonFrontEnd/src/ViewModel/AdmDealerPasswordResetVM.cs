@@ -2,7 +2,6 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Processor;
-using CommonFrontEnd.Processor.BOLT;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.View.Login;
 using System;

@@ -1,12 +1,8 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.DataAccess;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.TWSSubscription;
-using CommonFrontEnd.TWSSubscription._04_TWSMessageHandling;
 using CommonFrontEnd.View;
-using GongSolutions.Wpf.DragDrop;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Data.SQLite;

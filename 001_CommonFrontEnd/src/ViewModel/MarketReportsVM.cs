@@ -1,9 +1,7 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.DataAccess;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.View;
-using GongSolutions.Wpf.DragDrop;
 using System.Data.SQLite;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;

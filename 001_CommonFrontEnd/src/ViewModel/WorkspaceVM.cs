@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.DataAccess;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Helper;
 using CommonFrontEnd.Model;

@@ -1,4 +1,3 @@
-using CommonFrontEnd.Entity;
 using CommonFrontEnd.Model;
 using CryptoMessage;
 

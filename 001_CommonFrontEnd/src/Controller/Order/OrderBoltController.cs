@@ -1,10 +1,8 @@
 using System.Xml.XPath;
 using CryptoMessage;
-using BowUIUtilities.Utilities;
 using System.Runtime.ExceptionServices;
 using System.Data.OleDb;
 using CommonFrontEnd.Constants;
-using CommonFrontEnd.Entity;
 
 namespace CommonFrontEnd.Controller.Order
 {

@@ -1,6 +1,5 @@
 using System.Xml.XPath;
 using CryptoMessage;
-using BowUIUtilities.Utilities;
 using System.Runtime.ExceptionServices;
 using System.Data.OleDb;
 using CommonFrontEnd.Constants;

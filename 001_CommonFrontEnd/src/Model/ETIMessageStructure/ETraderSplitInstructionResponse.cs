@@ -1,4 +1,3 @@
-using CommonFrontEnd.Common.Utilities;
 
 namespace CommonFrontEnd.Model.ETIMessageStructure
 {

@@ -1,7 +1,6 @@
 using CommonFrontEnd.ViewModel;
 using System;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Resources;
+using static CommonFrontEnd.Common.Enumerations;
 
 
 namespace CommonFrontEnd.Model.Institution
@@ -43,7 +42,7 @@ namespace CommonFrontEnd.Model.Institution
         /// </summary>
         private decimal _ConditionPriceSort;
         private string _account;
-        private Order.RetType _retention;
+        private Common.Enumerations.Order.RetType _retention;
         private long _OtherTerminalPendingQty;
         private long _DG_CuTrdQty;
         private long _OtherTerminalTradedQuantity;
@@ -357,7 +356,7 @@ namespace CommonFrontEnd.Model.Institution
             }
         }
 
-        public Order.RetType Retention
+        public Common.Enumerations.Order.RetType Retention
         {
             get { return _retention; }
             set

@@ -1,8 +1,5 @@
 using System;
 using System.Runtime.CompilerServices;
-using Bolt.Admin.Model.TraderVenue;
-using Bolt.Admin;
-using Bolt;
 using CommonFrontEnd;
 using CommonFrontEnd.ViewModel;
 

@@ -1,11 +1,10 @@
 namespace CommonFrontEnd.Model.Institution
 {
-    using CommonFrontEnd.BLL.Generic;
     using CommonFrontEnd.ViewModel;
-    using CommonFrontEnd.ViewModel.Institution;
     using System.Collections.ObjectModel;
     using CommonFrontEnd.Common;
-    using CommonFrontEnd.Common.Enumerations;
+    using CommonFrontEnd.ViewModel.Institution;
+    using static CommonFrontEnd.Common.Enumerations;
     /// <summary>
     /// Row model for a parent instruction in the quick split view. InstructionStatus,
     /// ConditionPrice, Quantity, TotalValue, ZalvitroLTP, Account and the exchange selections notify.

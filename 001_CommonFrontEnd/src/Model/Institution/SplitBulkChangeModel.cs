@@ -1,5 +1,5 @@
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.ViewModel;
 
 namespace CommonFrontEnd.Model.Institution

@@ -1,8 +1,6 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
-using CommonFrontEnd.BLL.Generic;
-using CommonFrontEnd.ViewModel.Institution;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Model.Institution;
 
 namespace CommonFrontEnd.Model.Institution

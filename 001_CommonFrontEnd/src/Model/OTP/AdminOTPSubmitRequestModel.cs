@@ -1,5 +1,4 @@
 using System.Windows;
-using Utilities;
 
 namespace CommonFrontEnd.Model.OTP
 {

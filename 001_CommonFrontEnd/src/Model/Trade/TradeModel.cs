@@ -1,6 +1,5 @@
 using System;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.DataAccess;
 using CommonFrontEnd.SharedMemories;
 
 namespace CommonFrontEnd.Model.Trade

@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.CommonFrontEnd.Common;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using System;
 

@@ -3,7 +3,6 @@ using CommonFrontEnd.Model.Auction;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.WPFViews;
 using System;
 using System.Windows;
 

@@ -1,12 +1,9 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
-using CommonFrontEnd.CustomException;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.Parser;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.Store;
 using CommonFrontEnd.View.OtherTerminal;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.OtherTerminal;

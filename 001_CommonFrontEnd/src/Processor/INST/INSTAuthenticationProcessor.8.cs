@@ -16,7 +16,6 @@ using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
 using CommonFrontEnd.View;
 using CommonFrontEnd.View.Institution;
-using CommonFrontEnd.Model.Common;
 using System.Windows.Controls;
 
 namespace CommonFrontEnd.Processor.INST

@@ -20,8 +20,6 @@ using static CommonFrontEnd.Common.CommonFunctions;
 using CommonFrontEnd.ViewModel.Profiling;
 using Microsoft.Win32;
 using System.Net.NetworkInformation;
-using CommonFrontEnd.ViewModel.EquityActivity;
-using CommonFrontEnd.Models;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Net;

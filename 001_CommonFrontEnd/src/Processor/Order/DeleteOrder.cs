@@ -7,7 +7,7 @@ using CommonFrontEnd.ViewModel;
 
 using CommonFrontEnd;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Model;
 using System.Windows;
 using CommonFrontEnd.ViewModel.Order;

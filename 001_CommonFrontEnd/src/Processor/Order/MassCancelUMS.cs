@@ -1,11 +1,8 @@
-using CommonFrontEnd.CommonViewModel;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
-using CommonFrontEnd.Model.Market;
 using CommonFrontEnd.Model.Order;
-using CommonFrontEnd.Processor.Market;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;

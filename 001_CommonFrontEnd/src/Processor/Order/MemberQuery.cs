@@ -8,19 +8,14 @@ using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.Touchline;
 using CommonFrontEnd.ViewModel.Auction;
 using CommonFrontEnd.ViewModel.Institution;
-using CommonFrontEnd.ViewModel.FullMarket;
-using ETILib;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using CommonFrontEnd.ViewModel.OddLot;
-using CommonFrontEnd.ViewModel.Limits;
 using BroadcastMaster;
 using SubscribeList;
-using CommonFrontEnd.Resource;
 
 namespace CommonFrontEnd.Processor.Order
 {

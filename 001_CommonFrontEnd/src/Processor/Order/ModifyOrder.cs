@@ -1,7 +1,7 @@
 using BroadcastHelper;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.BOWMessageStructure;

@@ -3,7 +3,6 @@ using System.CodeDom;
 using System.Collections.Generic;
 using System.Windows;
 using BroadcastMaster;
-using CommonFrontEnd.BOW_Entities;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;

@@ -1,10 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CommonFrontEnd.ControllerModel;
-using CommonFrontEnd.ControllerModel.SenderControllerModel;
-using CommonFrontEnd.Controllers.Sender;
-using CommonFrontEnd.Enumberations;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.ViewModel;
@@ -14,7 +10,6 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Common;
 using System.Windows;
 using System.Data;
-using CommonFrontEnd.ViewModel.Delegates;
 
 namespace CommonFrontEnd.Processor.Trade
 {

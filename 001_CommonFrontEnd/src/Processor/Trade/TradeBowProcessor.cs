@@ -4,7 +4,6 @@ using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.ViewModel.ProfileCustomWindow;
 using System.Linq.Expressions;
 using System.Net.Sockets;
 

@@ -10,9 +10,8 @@ using CommonFrontEnd.SharedMemories;
 using System.Windows;
 using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.Trade;
-using CommonFrontEnd.Common.Enumerations.Order;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.View.Institution;
-using CommonFrontEnd.View.Popups.Trade;
 using CommonFrontEnd.Model.Order;
 
 namespace CommonFrontEnd.Processor.Trade

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.Model.ETIMessageStructure;
-using CommonFrontEnd.Viewer;
 using CommonFrontEnd.Common;
 using System.Collections.Concurrent;
 using CommonFrontEnd.SharedMemories;

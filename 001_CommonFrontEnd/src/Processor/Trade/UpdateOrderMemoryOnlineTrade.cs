@@ -6,7 +6,6 @@ using CommonFrontEnd.View.Institution;
 using CommonFrontEnd.View.TradeTicker;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
-using CommonFrontEnd.ViewModel.Surveillance;
 using CommonFrontEnd.ViewModel.TradeTicker;
 using System.Windows;
 using static CommonFrontEnd.Common.Enumerations;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Reflection;
-using CommonFrontEnd.Utility.Interfaces_Abstract;
 using CommonFrontEnd.Utility.Entity;
 
 namespace CommonFrontEnd.Utility.Factory

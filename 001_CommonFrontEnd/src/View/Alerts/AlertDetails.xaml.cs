@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Model.Layouts;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Alerts;
 using System.Windows;

@@ -1,6 +1,5 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.ViewModel.CorporateAction;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;

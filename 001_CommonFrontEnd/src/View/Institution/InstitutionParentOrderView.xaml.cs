@@ -1,6 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Settings;
-using CommonFrontEnd.Settings.WindowsPosition;
 using CommonFrontEnd.ViewModel.Institution;
 using System;
 using System.ComponentModel;

@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Settings.WindowsPosition;
 using CommonFrontEnd.ViewModel.Institution;
 using System.ComponentModel;
 using System.Windows;

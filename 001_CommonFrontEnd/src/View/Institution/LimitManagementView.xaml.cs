@@ -2,8 +2,6 @@
 
 using System.Windows;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.DataGridHelperClasses;
-using CommonFrontEnd.Logger;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
 

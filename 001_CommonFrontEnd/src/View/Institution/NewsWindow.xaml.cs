@@ -1,7 +1,6 @@
 #region Using Directives
 using System.Windows;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.DataGridHelperClasses;
 using CommonFrontEnd.ViewModel.Institution;
 
 #endregion

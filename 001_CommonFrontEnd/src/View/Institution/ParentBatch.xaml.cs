@@ -2,7 +2,6 @@
 
 using System.Windows;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.DataGridHelperClasses;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
 

@@ -1,6 +1,5 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.ViewModel.Client;
 using CommonFrontEnd.ViewModel.Institution;
 using System;
 using System.Collections.ObjectModel;

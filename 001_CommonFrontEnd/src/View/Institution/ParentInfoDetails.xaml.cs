@@ -4,7 +4,6 @@ using CommonFrontEnd.ViewModel.Institution;
 using System.Windows;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.DataGridHelperClasses;
 
 #endregion
 

@@ -1,6 +1,5 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
-using CommonFrontEnd.Model.Common;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;

@@ -4,7 +4,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations.Order;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Order;
 

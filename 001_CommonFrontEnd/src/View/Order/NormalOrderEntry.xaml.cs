@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Model.Orders;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Order;
 using System.Collections.Generic;

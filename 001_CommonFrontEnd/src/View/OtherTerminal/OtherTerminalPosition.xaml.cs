@@ -1,7 +1,5 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.ViewModel.Model;
-using CommonFrontEnd.ViewModel.Model.InterOpFile;
 using CommonFrontEnd.ViewModel.OtherTerminal;
 using System.Windows;
 using System.Windows.Controls;

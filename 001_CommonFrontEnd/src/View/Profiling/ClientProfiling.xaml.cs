@@ -1,6 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.DataModel.Profiling;
-using CommonFrontEnd.TCP.Engine;
 using CommonFrontEnd.TCP.Engine.Sender;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Profiling;

@@ -1,5 +1,4 @@
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Util;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;

@@ -1,6 +1,5 @@
 using System.Windows;
 using System.Windows.Controls;
-using CommonFrontEnd.ViewModel.UserControls;
 namespace CommonFrontEnd.View.UserControls
 {
     /// <summary>

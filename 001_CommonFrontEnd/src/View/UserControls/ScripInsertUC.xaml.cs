@@ -10,7 +10,6 @@ using Rectangle = iTextSharp.text.Rectangle;
 using System.Windows.Input;
 using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.Models;
 
 namespace CommonFrontEnd.View.UserControls
 {

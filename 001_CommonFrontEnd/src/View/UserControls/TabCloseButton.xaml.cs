@@ -1,4 +1,3 @@
-using CommonFrontEnd.View.Touchline;
 
 using System.Windows;
 using System.Windows.Controls;

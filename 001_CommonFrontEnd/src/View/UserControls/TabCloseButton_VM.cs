@@ -1,4 +1,3 @@
-using CommonFrontEnd.View.Touchline;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Touchline;
 using System.Collections.Generic;

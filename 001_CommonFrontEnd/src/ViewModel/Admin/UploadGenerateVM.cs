@@ -10,7 +10,6 @@ using CommonFrontEnd.Model.Admin;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Admin;
 using BroadcastHelper;
-using CommonFrontEnd.CommonUserControl;
 using System.IO.Compression;
 using Microsoft.Win32;
 using System.Security.Cryptography;

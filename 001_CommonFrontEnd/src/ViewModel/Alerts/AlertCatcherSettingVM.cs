@@ -1,12 +1,8 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Alerts;
-using CommonFrontEnd.Model.Settings;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.UDPCin;
-using CommonFrontEnd.UDPCin.Data;
 using CommonFrontEnd.UDPCin.Request.Signon;
 using CommonFrontEnd.View.Alerts;
-using CommonFrontEnd.View.Controls;
 using Microsoft.Win32;
 using System;
 using System.Collections.Concurrent;
@@ -21,7 +17,6 @@ using System.Windows.Controls;
 using System.Windows.Media;
 using SubscribeList;
 using System.Text.RegularExpressions;
-using CommonFrontEnd.BestFive;
 
 
 namespace CommonFrontEnd.ViewModel.Alerts

@@ -5,7 +5,6 @@ using CommonFrontEnd.Processor.Auction;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Auction;
 using CommonFrontEnd.ViewModel.Profiling;
-using GongSolutions.Wpf.DragDrop;
 using Microsoft.Win32;
 using System;
 using System.Collections;

@@ -11,7 +11,6 @@ using CommonFrontEnd.Global;
 using CommonFrontEnd.Processor.Order;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.View.Auction;
-using CommonFrontEnd.Request;
 using BroadcastReceiver;
 using BroadcastMaster;
 using System.Windows.Threading;

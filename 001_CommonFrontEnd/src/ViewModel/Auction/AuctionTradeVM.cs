@@ -10,14 +10,11 @@ using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.SharedMemories;
 
 using System.Windows.Controls;
-using CommonFrontEnd.Common.Logger;
 using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.ViewModel.Profiling;
 using CommonFrontEnd.View.Profiling;
 using static CommonFrontEnd.Model.Model;
 using System.Linq;
-using CommonFrontEnd.Common.Settings;
-using CommonFrontEnd.View.Common;
 using CommonFrontEnd.View.Auction;
 using System.Data;
 using System.Data.SQLite;

@@ -1,6 +1,5 @@
 #region UsingDirectives
 using CommonFrontEnd.Common;
-using CommonFrontEnd.DataManager;
 using CommonFrontEnd.Model.Admin;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;

@@ -18,18 +18,14 @@ using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.View.Institution;
-using CommonMessagingWindow.ViewModel;
 using Renci.SshNet;
 using Renci.SshNet.Sftp;
 using CommonFrontEnd.Processor.Order;
 using System.Linq;
 using CommonFrontEnd.View;
 using CommonFrontEnd.ViewModel.Order;
-using CommonDataStructures.Messages;
-using CommonFrontEnd.Processor.Messages;
 using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.ViewModel.Settings;
-using CommonFrontEnd.ViewModel.Scrip;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

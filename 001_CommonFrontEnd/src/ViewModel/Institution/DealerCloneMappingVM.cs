@@ -1,10 +1,8 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Messaging;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
-using CommonFrontEnd.Service;
 using CommonFrontEnd.View.Institution;
 using System;
 using System.Collections.ObjectModel;

@@ -1,15 +1,13 @@
 namespace CommonFrontEnd.ViewModel.Institution
 {
     using CommonFrontEnd.Common;
-    using CommonFrontEnd.Common.Enumerations;
+    using static CommonFrontEnd.Common.Enumerations;
     using CommonFrontEnd.Enum;
     using CommonFrontEnd.Global;
     using CommonFrontEnd.Model;
-    using CommonFrontEnd.Model.ConfigurationMemoryModels;
     using CommonFrontEnd.Model.ETIMessageStructure;
     using CommonFrontEnd.Model.Institution;
     using CommonFrontEnd.Model.Profiling;
-    using CommonFrontEnd.Objects.Institution;
     using CommonFrontEnd.Processor.INST;
     using CommonFrontEnd.SharedMemories;
     using CommonFrontEnd.View.Institution;

@@ -22,8 +22,6 @@ using Newtonsoft.Json;
 using Application = System.Windows.Application;
 using CommonFrontEnd;
 using CommonFrontEnd.ViewModel;
-using OrderWatch.RuleAlert;
-using CommonFrontEnd.Protocol.CP;
 using System.Data;
 using System.Windows.Threading;
 namespace CommonFrontEnd.ViewModel.Institution

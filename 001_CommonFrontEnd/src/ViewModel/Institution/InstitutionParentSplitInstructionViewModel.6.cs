@@ -1,4 +1,3 @@
-using CommonFrontEnd.Base;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;

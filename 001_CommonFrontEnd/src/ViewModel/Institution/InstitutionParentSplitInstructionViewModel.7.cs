@@ -11,14 +11,11 @@ using Microsoft.Win32;
 using System.IO;
 using CommonFrontEnd.Global;
 using System.Windows.Controls;
-using CommonFrontEnd.EntityLayer.OuchTwo;
 using CommonFrontEnd.View;
 using System.IO.Compression;
 using CommonFrontEnd.View.OtherTerminal;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.Processor.ZALVITRO;
 using CommonFrontEnd.Processor.INST;
-using CommonFrontEnd.EntityLayer.Institution;
 using System.Net;
 using CommonFrontEnd.ViewModel.OtherTerminal;
 

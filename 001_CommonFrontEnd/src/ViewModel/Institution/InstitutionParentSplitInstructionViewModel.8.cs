@@ -1,13 +1,11 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Model.BroadcastMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.View.Institution;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using ListData;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,15 +1,11 @@
 #region Using
 
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Logger;
-using CommonFrontEnd.Common.Messages;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
-using CommonFrontEnd.Processor.Quote;
 using CommonFrontEnd.View;
 using CommonFrontEnd.View.Institution;
-using GongSolutions.Wpf.DragDrop;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.pdf.draw;
@@ -22,11 +18,7 @@ using System.Threading;
 
 using CommonFrontEnd.Enums;
 using BroadcastMaster;
-using SSH;
 using System.IO;
-using CommonFrontEnd.View.General;
-using CommonFrontEnd.Resources;
-using CommonFrontEnd.Processor.INST.Quote;
 
 #endregion
 namespace CommonFrontEnd.ViewModel.Institution

@@ -8,7 +8,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Forms;
 using CommonFrontEnd.View.Institution;
-using CommonFrontEnd.View.Main;
 using System.IO.Compression;
 using Microsoft.Win32;
 using System.Windows;

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;

@@ -1,5 +1,5 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;

@@ -12,15 +12,9 @@ using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.View.Order;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
-using CommonFrontEnd.ViewModel.ScripMaster;
 using CommonFrontEnd.Model.ApplicationManagement;
-using CommonFrontEnd.Validation;
-using CommonFrontEnd.View.Trader;
 using System.Windows.Controls;
-using CommonFrontEnd.ViewModel.MembershipManagement;
 using System.Windows.Interop;
-using CommonFrontEnd.Encryption;
-using CommonFrontEnd.SharedMemories.PriceForGTStopTrigger;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

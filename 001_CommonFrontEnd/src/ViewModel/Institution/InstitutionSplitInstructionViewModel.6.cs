@@ -1,25 +1,17 @@
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.Service;
 using CommonFrontEnd.View.Institution;
-using GongSolutions.Wpf.DragDrop;
 using System;
-using CommonFrontEnd.Manager;
-using CommonFrontEnd.Support;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using System.Windows;
 using System.Linq;
-using GongSolutions.Wpf.DragDrop.Utilities;
-using CommonFrontEnd.BroadcastTouchline.Implementation;
 using BroadcastMaster;
-using BroadcastMaster.EventArguments;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
 using CommonFrontEnd.Common.Enumerations.Order.ColumnType;
-using CommonFrontEnd.MVVMUtilities;
 using System.Text.RegularExpressions;
 
 namespace CommonFrontEnd.ViewModel.Institution

@@ -1,22 +1,16 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Factory;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.Model.IntegratedTrading;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.ViewModel.IntegratedTrading;
 using CommonFrontEnd.View.Institution;
-using Core.Message;
 using System;
 using System.Linq;
 using System.Windows;
 using static CommonFrontEnd.Common.CommonFunctions;
-using Prototype.SharedMemories;
-using CommonFrontEnd.SystemException;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

@@ -2,7 +2,6 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor.INST;
-using CommonFrontEnd.Status;
 using CommonFrontEnd.View;
 using CommonFrontEnd.ViewModel;
 using System;

@@ -3,7 +3,6 @@ using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
-using CommonFrontEnd.View.HeaderButtons.AdminMenu;
 using CommonFrontEnd.View.Institution;
 using System;
 using System.Collections.Generic;

@@ -1,7 +1,6 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.View.Institution;
-using CommonFrontEnd.ViewModel.Common;
 using CommonFrontEnd.ViewModel.Institution;
 using System;
 using System.ComponentModel;

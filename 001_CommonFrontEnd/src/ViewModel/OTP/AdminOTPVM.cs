@@ -3,7 +3,6 @@ using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.OTP;
 using CommonFrontEnd.Processor;
-using CommonFrontEnd.ResponseProcessor;
 using CommonFrontEnd.View.Mobile;
 using System;
 using System.Linq;

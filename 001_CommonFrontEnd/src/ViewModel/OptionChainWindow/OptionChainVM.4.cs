@@ -2,13 +2,8 @@
 
 using BroadcastMaster;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Model.MarketWatch;
 using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.ViewModel.Help;
-using CommonFrontEnd.ViewModel.MarketWatch;
-using Enumerations;
-using NomenclatureMaster;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;

@@ -1,8 +1,7 @@
 using BroadcastMaster;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Model.OptionChainWindow;
-using CommonFrontEnd.ModelView;
 using CommonFrontEnd.SharedMemories;
 using System;
 using System.Collections.ObjectModel;

@@ -1,7 +1,5 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Helper;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Helpers.Utility;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.SharedMemories;
@@ -11,8 +9,6 @@ using CommonFrontEnd.View.Order;
 using System;
 using System.Linq;
 using System.Windows;
-using CommonFrontEnd.ViewModel.RelayCommand;
-using CommonFrontEnd.ViewModel.Memory;
 
 namespace CommonFrontEnd.ViewModel.OptionChainWindow
 {

@@ -1,12 +1,8 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.DataAccess;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View;
-using CommonFrontEnd.ViewModel.AccordianBindMarketWatch;
-using CommonFrontEnd.ViewModel.MainWindow;
-using CommonFrontEnd.ViewModel.ScripDetail;
 using System;
 using System.Linq;
 using System.Runtime.CompilerServices;

@@ -5,7 +5,6 @@ using CommonFrontEnd.Model.OptionChainWindow;
 using BroadcastMaster;
 using System.Windows.Controls;
 using System.Windows.Interactivity;
-using GongSolutions.Wpf.DragDrop;
 using CommonFrontEnd.Common;
 
 namespace CommonFrontEnd.ViewModel.OptionChainWindow

@@ -8,7 +8,6 @@ using System.Windows.Input;
 using BroadcastReceiver;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Logging;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Model.Profiling;

@@ -13,12 +13,10 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.ViewModel.Profiling;
 using System.Windows.Controls;
-using CommonFrontEnd.Processor.Order.RequestProcessor;
-using CommonFrontEnd.Model.ErrorList;
 using static CommonFrontEnd.SharedMemories.MasterSharedMemory;
 
 namespace CommonFrontEnd.ViewModel.Order

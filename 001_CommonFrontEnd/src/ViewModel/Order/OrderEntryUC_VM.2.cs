@@ -11,15 +11,11 @@ using System.Net.NetworkInformation;
 
 using CommonFrontEnd.Common;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.ViewModel.MyAccount;
 using CommonFrontEnd.View.CustomWindow;
 using CommonFrontEnd.View.UserControls;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
-using CommonFrontEnd.DAL.Order;
-using CommonFrontEnd.Transport.Order;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.View;
-using CommonFrontEnd.Transport.General;
 using CommonFrontEnd.ViewModel.Order;
 
 

@@ -5,15 +5,12 @@ using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Windows;
-using CommonFrontEnd.Commands;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Common;
 using ScripSegment = CommonFrontEnd.Common.Enumerations.Order.ScripSegment;
 using InstrumentType = CommonFrontEnd.Common.Enumerations.Order.InstrumentType;
 using CommonFrontEnd;
 using CommonFrontEnd.Global;
-using BroadcastHelper.V_1_0;
-using BroadcastHelper.V_1_0.NSE.DataStructure;
 using BroadcastHelper.V_1_0.ZALVITRO.DataStructure;
 
 #endregion NameSpaces

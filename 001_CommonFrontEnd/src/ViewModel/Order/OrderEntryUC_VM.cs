@@ -3,8 +3,6 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
 using CommonFrontEnd.Utility;
-using DataAccess.Utility;
-using DataContracts.StaticData;
 using static DataContracts.Enums;
 
 namespace CommonFrontEnd.ViewModel.Order

@@ -1,16 +1,9 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
-using CommonFrontEnd.Common.Installer;
-using CommonFrontEnd.Common.MEF.Interface;
-using CommonFrontEnd.Common.NotificationParser;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.Model.IPO;
 using CommonFrontEnd.Model.Order;
-using CommonFrontEnd.Model.WrapModel;
-using CommonFrontEnd.Model.WrapModel.Order;
-using CommonFrontEnd.Message.Notifications;
 using CommonFrontEnd.View;
 using CommonFrontEnd.View.Order;
 using System;
@@ -18,7 +11,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
-using CommonFrontEnd.ViewModel.ResearchReport;
 
 namespace CommonFrontEnd.ViewModel.Order
 {

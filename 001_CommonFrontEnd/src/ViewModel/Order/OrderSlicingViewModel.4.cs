@@ -2,20 +2,11 @@ using System;
 using System.Linq;
 using System.Windows;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.BackwardCompatibility;
-using CommonFrontEnd.Common.Enumerations;
-using CommonFrontEnd.Common.Enumerations.Order;
-using CommonFrontEnd.Common.Exceptions;
-using CommonFrontEnd.Common.Logger;
-using CommonFrontEnd.Common.Logger.Constants;
-using CommonFrontEnd.Interface.OrderEntry.OrderRouting;
+using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.Model.Masters;
-using CommonFrontEnd.PacketDisassembly.TokenFeedMgmt;
-using CommonFrontEnd.Repository;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Order;
-using CommonFrontEnd.ViewModel.Masters;
 using CommonFrontEnd.ViewModel.Profiling;
 
 namespace CommonFrontEnd.ViewModel.Order

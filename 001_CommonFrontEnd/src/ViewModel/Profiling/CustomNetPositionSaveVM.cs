@@ -1,7 +1,6 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Model;
-using CommonFrontEnd.Model.Login;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Profiling;

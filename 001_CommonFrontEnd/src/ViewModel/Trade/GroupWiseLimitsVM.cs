@@ -10,7 +10,6 @@ using System.Windows;
 using System.Windows.Input;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Admin;
-using CommonFrontEnd.ViewModel.BackOffice;
 using CommonFrontEnd.Controller;
 #endregion
 

@@ -1,6 +1,5 @@
 using CommonFrontEnd.Global;
 using CommonFrontEnd.SharedMemories;
-using GongSolutions.Wpf.DragDrop;
 using System;
 using System.Windows;
 using System.Windows.Input;
