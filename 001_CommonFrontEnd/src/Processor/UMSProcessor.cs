@@ -4,7 +4,6 @@ using System.Linq;
 using System.Text;
 using BroadcastMaster;
 using CommonFrontEnd;
-using System.Runtime.Remoting.Messaging;
 using CommonFrontEnd.Global;
 using BroadcastHelper;
 using System.Windows;

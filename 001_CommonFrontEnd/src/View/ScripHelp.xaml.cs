@@ -1,6 +1,4 @@
-using BoltPro;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Enums;
 using CommonFrontEnd.ViewModel;
 using System.ComponentModel;
 using System.Windows;

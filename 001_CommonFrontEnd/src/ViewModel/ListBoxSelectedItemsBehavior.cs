@@ -9,7 +9,6 @@ using System.Data.SQLite;
 using System.Windows;
 using System.Windows.Controls;
 using static CommonFrontEnd.Common.Enumerations;
-using static CommonFrontEnd.Global.Global;
 
 namespace CommonFrontEnd.ViewModel
 {

@@ -1,6 +1,5 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Helper;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View;

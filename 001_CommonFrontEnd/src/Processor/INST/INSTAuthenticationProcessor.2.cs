@@ -1,9 +1,7 @@
 using CommonFrontEnd.Common;
 using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Controller;
-using CommonFrontEnd.Core;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Helper;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.SharedMemories;

@@ -24,7 +24,6 @@ using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Net;
 using CommonFrontEnd.Controller;
-using CommonFrontEnd.Model.CommonValidation;
 
 namespace CommonFrontEnd.Processor.INST
 {

@@ -10,7 +10,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
-using static CommonFrontEnd.ViewModel.OrderGeneration.PortfolioViewModel;
 
 namespace CommonFrontEnd.Processor.Order
 {

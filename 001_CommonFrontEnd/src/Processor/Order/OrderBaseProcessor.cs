@@ -2,7 +2,6 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
-using CommonFrontEnd.Model.Instruments;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.SharedMemories;

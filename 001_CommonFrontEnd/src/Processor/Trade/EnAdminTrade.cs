@@ -15,7 +15,6 @@ using CommonFrontEnd.View.Trade;
 using CommonFrontEnd.View.Order;
 using CommonFrontEnd.View.Admin;
 using CommonFrontEnd.ViewModel.Trade;
-using static CommonFrontEnd.ViewModel.UtilityVM;
 using static CommonFrontEnd.Common.Enumerations;
 using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.ViewModel.Order;

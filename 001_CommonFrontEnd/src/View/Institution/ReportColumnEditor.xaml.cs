@@ -10,7 +10,6 @@ namespace CommonFrontEnd.View.Institution
     using System.Windows.Threading;
     using ViewModel;
     using ViewModel.Institution;
-    using View.Custom;
 
     /// <summary>
     /// Interaction logic for ReportColumnEditor.xaml

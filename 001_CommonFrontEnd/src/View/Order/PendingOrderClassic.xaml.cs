@@ -6,7 +6,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.Common;
-using PresettingsConst = CommonFrontEnd.Common.PresettingsConstants;
 using CommonFrontEnd.ViewModel.Order;
 using System.Text.RegularExpressions;
 namespace CommonFrontEnd.View.Order

@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.TCP.Engine.Sender;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Profiling;
 using System.Windows;

@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Core;
 using CommonFrontEnd.View.UserControls;
 using CommonFrontEnd.ViewModel.Settings; using System; using BroadcastHelper; using System.Collections.Generic; using System.Linq; using System.Net; using System.Reflection; using System.Text; using System.Text.RegularExpressions; using System.Threading.Tasks; using System.Windows; using System.Windows.Controls; using System.Windows.Input; using System.Windows.Shapes;
 namespace CommonFrontEnd.View.Settings

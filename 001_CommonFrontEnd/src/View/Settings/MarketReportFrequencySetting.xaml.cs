@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Core;
 using CommonFrontEnd.ViewModel.Settings; using System; using System.Collections.Generic; using System.Linq; using System.Windows; using System.Windows.Controls;
 namespace CommonFrontEnd.View.Settings
 {

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Controls.Primitives;
 using CommonFrontEnd.ViewModel.Trade;
-using CommonFrontEnd.View.Layout;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using System.Windows.Input;

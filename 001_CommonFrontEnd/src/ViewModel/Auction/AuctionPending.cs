@@ -1,5 +1,4 @@
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Core;
 using CommonFrontEnd.Model.Auction;
 using CommonFrontEnd.Processor.Auction;
 using System.Collections.ObjectModel;

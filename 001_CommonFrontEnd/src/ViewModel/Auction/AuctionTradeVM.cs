@@ -13,7 +13,6 @@ using System.Windows.Controls;
 using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.ViewModel.Profiling;
 using CommonFrontEnd.View.Profiling;
-using static CommonFrontEnd.Model.Model;
 using System.Linq;
 using CommonFrontEnd.View.Auction;
 using System.Data;

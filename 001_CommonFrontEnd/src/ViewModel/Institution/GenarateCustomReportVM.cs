@@ -1,7 +1,7 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.SharedMemories.CustomReportWindow;
+using static CommonFrontEnd.SharedMemories.CustomReportWindow;
 using CommonFrontEnd.View.Institution;
 using System;
 using System.ComponentModel;

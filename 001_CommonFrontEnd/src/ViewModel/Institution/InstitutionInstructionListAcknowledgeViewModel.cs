@@ -2,7 +2,6 @@ namespace CommonFrontEnd.ViewModel.Institution
 {
     using CommonFrontEnd.Common;
     using static CommonFrontEnd.Common.Enumerations;
-    using CommonFrontEnd.Enum;
     using CommonFrontEnd.Global;
     using CommonFrontEnd.Model;
     using CommonFrontEnd.Model.ETIMessageStructure;

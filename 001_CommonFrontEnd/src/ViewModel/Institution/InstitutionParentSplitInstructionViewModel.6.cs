@@ -2,7 +2,6 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.Model.ScripConsole;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Institution;

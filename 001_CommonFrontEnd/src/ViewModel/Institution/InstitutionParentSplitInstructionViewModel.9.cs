@@ -16,7 +16,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Threading;
 
-using CommonFrontEnd.Enums;
 using BroadcastMaster;
 using System.IO;
 

@@ -1,4 +1,3 @@
-using Common;
 using CommonFrontEnd.Common;
 using System;
 using System.Collections.Generic;
@@ -12,7 +11,6 @@ using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.View.Order;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
-using CommonFrontEnd.Model.ApplicationManagement;
 using System.Windows.Controls;
 using System.Windows.Interop;
 

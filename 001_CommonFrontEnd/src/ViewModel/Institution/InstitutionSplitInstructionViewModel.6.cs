@@ -11,7 +11,6 @@ using System.Linq;
 using BroadcastMaster;
 using System.Collections.ObjectModel;
 using System.Collections.Generic;
-using CommonFrontEnd.Common.Enumerations.Order.ColumnType;
 using System.Text.RegularExpressions;
 
 namespace CommonFrontEnd.ViewModel.Institution

@@ -6,7 +6,7 @@ using System.Linq;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.View.Institution;
-using CommonFrontEnd.SharedMemories.CustomReportWindow;
+using static CommonFrontEnd.SharedMemories.CustomReportWindow;
 using CommonFrontEnd.SharedMemories;
 
 namespace CommonFrontEnd.ViewModel.Institution

@@ -8,12 +8,9 @@ using CommonFrontEnd.Global;
 using System.Windows.Forms;
 using Renci.SshNet.Messages;
 using Renci.SshNet;
-using static CommonFrontEnd.MainWindowVM;
 using CommonFrontEnd.View.Institution;
 using CommonFrontEnd.SocketConnection;
 using System.Collections.Concurrent;
-using CommonMessage.Administrator.MarketPlaceMaster;
-using static OSM_PL.TBS_DBHelper;
 using static CommonFrontEnd.Common.Enumerations;
 using MessageBox = System.Windows.MessageBox;
 

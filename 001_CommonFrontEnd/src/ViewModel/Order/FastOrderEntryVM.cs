@@ -14,7 +14,6 @@ using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.Processor.Order;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.View.MarketWatch;
 using CommonFrontEnd.View.Order;
 using Enumerations = CommonFrontEnd.Common.Enumerations;
 

@@ -11,7 +11,7 @@ using System.Net.NetworkInformation;
 
 using CommonFrontEnd.Common;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.View.CustomWindow;
+using static CommonFrontEnd.View.CustomWindow;
 using CommonFrontEnd.View.UserControls;
 using static CommonFrontEnd.Common.Enumerations;
 using static CommonFrontEnd.Common.Enumerations.Order;

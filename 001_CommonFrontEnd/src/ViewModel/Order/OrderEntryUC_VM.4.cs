@@ -11,7 +11,6 @@ using ScripSegment = CommonFrontEnd.Common.Enumerations.Order.ScripSegment;
 using InstrumentType = CommonFrontEnd.Common.Enumerations.Order.InstrumentType;
 using CommonFrontEnd;
 using CommonFrontEnd.Global;
-using BroadcastHelper.V_1_0.ZALVITRO.DataStructure;
 
 #endregion NameSpaces
 

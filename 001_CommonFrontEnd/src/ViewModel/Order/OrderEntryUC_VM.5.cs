@@ -1,11 +1,9 @@
 using CommonFrontEnd.Common;
 using static CommonFrontEnd.Common.Enumerations;
 using static CommonFrontEnd.Common.Enumerations.Order;
-using CommonFrontEnd.Helper;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Utility;
-using CommonFrontEnd.ViewModel.Order.UC_OrderEntryUC.StyleOrderWindow;
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
@@ -13,7 +11,6 @@ using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Controls;
-using NseMasterCollection = CommonFrontEnd.SharedMemories.NseMasterCollection;
 using MasterSharedMemory = CommonFrontEnd.SharedMemories.MasterSharedMemory;
 
 namespace CommonFrontEnd.ViewModel.Order

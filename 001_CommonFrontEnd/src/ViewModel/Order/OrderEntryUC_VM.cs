@@ -3,12 +3,13 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
 using CommonFrontEnd.Utility;
-using static DataContracts.Enums;
 
 namespace CommonFrontEnd.ViewModel.Order
 {
     public partial class OrderEntryUC_VM : INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+
         /// <summary>
         /// Elapsed handler of a System.Timers.Timer, which runs on a thread-pool thread; disabling
         /// the sender makes the timer fire only once per start.

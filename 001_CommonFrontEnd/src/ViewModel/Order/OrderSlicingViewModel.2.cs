@@ -10,7 +10,7 @@ using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Processor.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Order;
-using CommonFrontEnd.ViewModel.Messages;
+using static CommonFrontEnd.ViewModel.Messages;
 
 namespace CommonFrontEnd.ViewModel.Order
 {

@@ -9,7 +9,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Threading;
-using NanoStatsViewer = CommonFrontEnd.View.NanoStats.NanoStatsViewer;
 using MessageBox = System.Windows.MessageBox;
 using CommonFrontEnd.View;
 using CommonFrontEnd.Model.Institution;

@@ -1,7 +1,6 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.Model.MemberGroup;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Profiling;
 using System;

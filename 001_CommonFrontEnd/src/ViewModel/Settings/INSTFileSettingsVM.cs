@@ -3,7 +3,6 @@ using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
-using CommonFrontEnd.NonGenericUI;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Settings;

@@ -1,0 +1,16 @@
+namespace CommonFrontEnd.ViewModel.PersonalDownload
+{
+    /// <summary>
+    /// The personal download that follows logon: the day's orders, trades and the rest.
+    /// </summary>
+    public class PersonalDownloadVM : BaseViewModel
+    {
+    }
+
+    /// <summary>
+    /// A scrip of the auction to subscribe to.
+    /// </summary>
+    public class SubscribeScrip_Auction
+    {
+    }
+}
