@@ -1,15 +1,101 @@
+using CommonFrontEnd.Model.Admin;
+using CommonFrontEnd.Model.Alerts;
+using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.Model.Profiling;
+using CommonFrontEnd.Model.Trade;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace CommonFrontEnd.SharedMemories
 {
     /// <summary>
-    /// The masters read at start: scrips of each segment by scrip code.
+    /// The masters read at start: scrips of each segment by scrip code, clients, entitlements,
+    /// baskets, and the scrip last chosen in an order window.
     /// </summary>
-    public static class MasterSharedMemory
+    public static partial class MasterSharedMemory
     {
+        #region Scrip masters (by scrip code)
         public static Dictionary<long, ScripMaster> objMastertxtDictBaseZALVITRO = new Dictionary<long, ScripMaster>();
         public static Dictionary<long, DerivativeMaster> objMasterDerivativeDictBaseZALVITRO = new Dictionary<long, DerivativeMaster>();
         public static Dictionary<long, CurrencyMasterBase> objMasterCurrencyDictBaseZALVITRO = new Dictionary<long, CurrencyMasterBase>();
         public static Dictionary<long, ZALVITROCommodityMasterBaseCO> objMasterCommodityDictBaseZALVITRO = new Dictionary<long, ZALVITROCommodityMasterBaseCO>();
+        public static Dictionary<long, ZALVITROCommodityMasterSpread> objMasterCommoditySpreadDictBaseZALVITRO = new Dictionary<long, ZALVITROCommodityMasterSpread>();
+        public static Dictionary<long, ScripMaster> objEGRMasterDictBaseZALVITRO = new Dictionary<long, ScripMaster>();
+        public static Dictionary<long, ScripMaster> objMastertxtDictBaseNSE = new Dictionary<long, ScripMaster>();
+        public static Dictionary<long, NseEquityBase> objNseEquityMasterDictBaseZALVITRO = new Dictionary<long, NseEquityBase>();
+        public static Dictionary<long, NseDerivativeBase> objNseDerivativeMasterDictBaseZALVITRO = new Dictionary<long, NseDerivativeBase>();
+        public static Dictionary<long, ZalvitroBowDetailBase> objZalvitroBowScripDetails = new Dictionary<long, ZalvitroBowDetailBase>();
+
+        /// <summary>Every scrip of every segment, by scrip code.</summary>
+        public static Dictionary<long, ScripMasterAll> objScripMasterDictAll = new Dictionary<long, ScripMasterAll>();
+        /// <summary>Scrip code by scrip id.</summary>
+        public static Dictionary<string, long> objScripMasterDictMap = new Dictionary<string, long>();
+        /// <summary>ZALVITRO and NSE scrips by ISIN.</summary>
+        public static Dictionary<string, CommonDictMap> objCommonDictMap = new Dictionary<string, CommonDictMap>();
+        /// <summary>Daily price file (previous close, circuits, 52-week range), by scrip code.</summary>
+        public static Dictionary<int, DP> objDicDP = new Dictionary<int, DP>();
+        /// <summary>Exclusive flag text of a scrip, by scrip code.</summary>
+        public static Dictionary<long, string> objExclusiveScripDataCollection = new Dictionary<long, string>();
+        /// <summary>Scrip codes blocked for this session.</summary>
+        public static List<long> TempBlockList = new List<long>();
+        /// <summary>Settlement master (year in Fy, number in Field2), by settlement type.</summary>
+        public static Dictionary<int, SetlMas> objSetlMasDict = new Dictionary<int, SetlMas>();
+        #endregion
+
+        #region Scrip last chosen in an order window
+        public static string g_Segment;
+        public static long g_ScripCode;
+        public static string g_ScripId;
+        public static string g_ScripName;
+        public static string g_Asset;
+        public static string g_Expiry;
+        public static string g_InstrType;
+        public static string g_Strike;
+        #endregion
+
+        #region Clients, entitlements and baskets
+        public static Dictionary<string, ClientMaster> objClientMasterDict = new Dictionary<string, ClientMaster>();
+        public static Dictionary<long, BowClientProfilingModel> objBOWClientMasterDictBase = new Dictionary<long, BowClientProfilingModel>();
+        public static List<BowParticipantUserModel> objBowParticipantUserMaster = new List<BowParticipantUserModel>();
+        public static ConcurrentDictionary<string, ClientEntitlementModel> objClientEntitlementDictBase = new ConcurrentDictionary<string, ClientEntitlementModel>();
+        public static ConcurrentDictionary<int, TraderEntitlementModel> objTraderEntitlementDictBase = new ConcurrentDictionary<int, TraderEntitlementModel>();
+        /// <summary>Scrip entitlement of a ("MEMBER", member id) or ("TRADER", trader id).</summary>
+        public static ConcurrentDictionary<KeyValuePair<string, int>, ScripEntitlementModel> objScripEntitlementDictBase = new ConcurrentDictionary<KeyValuePair<string, int>, ScripEntitlementModel>();
+        public static Dictionary<string, GroupWiseLimitsModel> GroupWiseLimitDict = new Dictionary<string, GroupWiseLimitsModel>();
+        public static ConcurrentDictionary<string, List<string>> objBasketDict = new ConcurrentDictionary<string, List<string>>();
+        public static ConcurrentDictionary<string, List<string>> objUserBasketDict = new ConcurrentDictionary<string, List<string>>();
+        public static List<MemberTraderLoginStatus> MemberTraderListForTradeRequestBackup = new List<MemberTraderLoginStatus>();
+        #endregion
+
+        #region Screens
+        public static List<TouchlineWindow> objTouchlineCollection = new List<TouchlineWindow>();
+        public static List<ReportList> CustomReportList = new List<ReportList>();
+        public static List<AlertCatcherModel> listSelectedScodeAlrtDet = new List<AlertCatcherModel>();
+        #endregion
+
+        #region Files and database
+        public static DataAccessLayer oDataAccessLayer = new DataAccessLayer();
+        public static DataAccessLayer oDataAccessLayer1 = new DataAccessLayer();
+        public static string CsvFilesPath;
+        /// <summary>Header of the trader-client file last generated (dd/MM/yy, days, version).</summary>
+        public static string FileExpiryDate;
+        public static int GracePeriod;
+        public static string Version;
+        #endregion
+
+        /// <summary>
+        /// A client of the client master, keyed by its short client id.
+        /// </summary>
+        public class ClientMaster
+        {
+            public string ShortClientId { get; set; }
+            public string CompleteClientId { get; set; }
+            public string ClientType { get; set; }
+            public string CPCodeEquity { get; set; }
+            public string FirstName { get; set; }
+            public string LastName { get; set; }
+            public string MobileNumber { get; set; }
+            public string EmailID { get; set; }
+        }
     }
 }
