@@ -272,13 +272,13 @@ namespace CommonFrontEnd.Common
         /// Scrip code of an equity scrip id for the auction windows, which take the scrip code
         /// too; 0 when unknown.
         /// </summary>
-        public static long GetAuctionScripCodeFromScripID(string scripIdOrCode)
+        public static int GetAuctionScripCodeFromScripID(string scripIdOrCode)
         {
             if (string.IsNullOrWhiteSpace(scripIdOrCode))
                 return 0;
             if (long.TryParse(scripIdOrCode.Trim(), out long code))
-                return MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(code) ? code : 0;
-            return GetScripCode(scripIdOrCode, Enumerations.Exchange.ZALVITRO, Enumerations.Segment.Equity);
+                return MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(code) ? (int)code : 0;
+            return (int)GetScripCode(scripIdOrCode, Enumerations.Exchange.ZALVITRO, Enumerations.Segment.Equity);
         }
 
         /// <summary>Whether the scrip code is in the scrip masters.</summary>
@@ -350,6 +350,11 @@ namespace CommonFrontEnd.Common
             return "1";
         }
 
+        public static int GetDecimal(int scripCode, Enumerations.Exchange exchange, Enumerations.Segment segment)
+        {
+            return GetDecimal(scripCode, exchange.ToString(), segment.ToString());
+        }
+
         /// <summary>Precision (decimal places) of a scrip's prices; 2 when unknown, 4 for currency.</summary>
         public static int GetDecimal(int scripCode, string exchange = null, string segment = null)
         {
@@ -376,7 +381,7 @@ namespace CommonFrontEnd.Common
         {
             long tick = GetTickSizeRate(scripCode, 0);
             int dec = GetDecimal((int)scripCode);
-            return GetValueInDecimal(tick / Math.Pow(10, dec), dec);
+            return FormatDecimal(tick / (decimal)Math.Pow(10, dec), dec);
         }
 
         /// <summary>
@@ -527,6 +532,10 @@ namespace CommonFrontEnd.Common
         #endregion
 
         #region Formatting
+        /// <summary>
+        /// A value held in units of 1/10^decimals shown with that many decimals, e.g.
+        /// (123450, 2) gives "1234.50"; zero gives "0".
+        /// </summary>
         public static string GetValueInDecimal(long value, int decimals)
         {
             return GetValueInDecimal((decimal)value, decimals);
@@ -534,11 +543,23 @@ namespace CommonFrontEnd.Common
 
         public static string GetValueInDecimal(double value, int decimals)
         {
-            return value.ToString("F" + decimals, CultureInfo.InvariantCulture);
+            return GetValueInDecimal((decimal)value, decimals);
         }
 
-        /// <summary>The value with the given number of decimals, e.g. (12.5, 2) gives "12.50".</summary>
         public static string GetValueInDecimal(decimal value, int decimals)
+        {
+            if (value == 0)
+                return "0";
+            return FormatDecimal(value / (decimal)Math.Pow(10, decimals), decimals);
+        }
+
+        /// <summary>As GetValueInDecimal(value, decimals); the scrip code is the scrip of the price.</summary>
+        public static string GetValueInDecimal(long value, int decimals, long scripCode)
+        {
+            return GetValueInDecimal(value, decimals);
+        }
+
+        private static string FormatDecimal(decimal value, int decimals)
         {
             return value.ToString("F" + decimals, CultureInfo.InvariantCulture);
         }
@@ -551,7 +572,7 @@ namespace CommonFrontEnd.Common
         {
             if (divisor == 0)
                 divisor = 1;
-            return GetValueInDecimal((decimal)value / divisor, decimals);
+            return FormatDecimal((decimal)value / divisor, decimals);
         }
 
         /// <summary>
@@ -560,7 +581,7 @@ namespace CommonFrontEnd.Common
         /// </summary>
         public static string DisplayInDecimalFormatTouch(decimal value, int decimals)
         {
-            return GetValueInDecimal(value / (decimal)Math.Pow(10, decimals), decimals);
+            return FormatDecimal(value / (decimal)Math.Pow(10, decimals), decimals);
         }
 
         /// <summary>As DisplayInDecimalFormatTouch for a price kept as a long.</summary>
@@ -583,10 +604,10 @@ namespace CommonFrontEnd.Common
             decimal value = quantity * price;
             decimal abs = Math.Abs(value);
             if (abs >= 10000000m)
-                return GetValueInDecimal(value / 10000000m, 2) + " Cr";
+                return FormatDecimal(value / 10000000m, 2) + " Cr";
             if (abs >= 100000m)
-                return GetValueInDecimal(value / 100000m, 2) + " L";
-            return GetValueInDecimal(value, 2);
+                return FormatDecimal(value / 100000m, 2) + " L";
+            return FormatDecimal(value, 2);
         }
 
         public static string GetValueInWords(decimal value, int multiplier)
