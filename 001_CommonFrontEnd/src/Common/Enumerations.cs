@@ -21,8 +21,8 @@ namespace CommonFrontEnd.Common
         public enum SliceType { Normal, TimeBased }
         public enum InputParameter { No, Yes }
         public enum ReturnedOrderReason { RRM, MASSCANCEL, OTHER }
-        public enum InteractiveScreens { BasketOrder, OddLotEntry, OrderSlicingEntry }
-        public enum Screenid { FOESCREENID }
+        public enum InteractiveScreens { OddLotEntry = 12, OrderSlicingEntry = 17, BasketOrder = 18 }
+        public enum Screenid { FOESCREENID = 7 }
         public enum ConnectivityModes { RSC, RSC_S, INTERNET, INTERNET_S }
         public enum ConnectivityModeList { Production, Simulation }
         public enum OrderTypeList { L, G }
