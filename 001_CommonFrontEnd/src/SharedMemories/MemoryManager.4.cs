@@ -1,0 +1,69 @@
+using CommonFrontEnd.Model.Order;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+
+namespace CommonFrontEnd.SharedMemories
+{
+    /// <summary>
+    /// The order memories: the book of the day's orders, the copies kept while a modify or cancel
+    /// is on its way, the orders parked under their message tag until the reply, and the trades
+    /// parked until their order arrives.
+    /// </summary>
+    public static partial class MemoryManager
+    {
+        /// <summary>
+        /// The day's orders by OrderKey.
+        /// </summary>
+        public static ConcurrentDictionary<string, OrderModel> OrderDictionary = new ConcurrentDictionary<string, OrderModel>();
+
+        /// <summary>
+        /// The order as it stood before a modify or cancel was sent, by OrderKey.
+        /// </summary>
+        public static ConcurrentDictionary<string, OrderModel> OrderDictionaryBackupMemory = new ConcurrentDictionary<string, OrderModel>();
+
+        /// <summary>
+        /// Orders sent and not yet answered, by message tag.
+        /// </summary>
+        public static ConcurrentDictionary<long, OrderModel> DummyOrderDictionary = new ConcurrentDictionary<long, OrderModel>();
+
+        /// <summary>
+        /// Texts of the exchange's restatement reasons, by reason code.
+        /// </summary>
+        public static Dictionary<int, string> ExecRestatementReasonMemory = new Dictionary<int, string>();
+
+        /// <summary>
+        /// Trades that came before their order, by order key.
+        /// </summary>
+        public static ConcurrentDictionary<string, List<object>> OnlineTradesParkMemory = new ConcurrentDictionary<string, List<object>>();
+
+        /// <summary>
+        /// Raw order records waiting for the order queue thread.
+        /// </summary>
+        public static ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter> OrderQueue = new ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter>();
+
+        /// <summary>
+        /// The slot of the request and reply counts that batch orders use.
+        /// </summary>
+        public static int StaticSlot = 0;
+
+        /// <summary>
+        /// Requests sent and replies received, by slot.
+        /// </summary>
+        public static ConcurrentDictionary<int, int[]> RequestReplyMappingMemory = new ConcurrentDictionary<int, int[]>();
+
+        /// <summary>
+        /// Counts a reply and/or a request in the slot.
+        /// </summary>
+        public static void UpdateRequestReplyMappingMemory(int slot, bool isReply, bool isRequest)
+        {
+            int[] counts = RequestReplyMappingMemory.GetOrAdd(slot, s => new int[2]);
+            lock (counts)
+            {
+                if (isRequest)
+                    counts[0]++;
+                if (isReply)
+                    counts[1]++;
+            }
+        }
+    }
+}
