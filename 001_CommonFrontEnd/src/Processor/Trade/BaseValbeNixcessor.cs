@@ -722,6 +722,26 @@ namespace CommonFrontEnd.Processor.Trade
             return oTradeUMS;
         }
 
+        /// <summary>
+        /// Default reply handling for online trades: builds the trade and applies its quantity and
+        /// value to the order it belongs to. Processors with their own handling declare their own.
+        /// </summary>
+        public virtual void ProcessResponse(CommonFrontEnd.Model.ETIMessageStructure.EBaseTradeReply oEBaseTradeReply)
+        {
+            CommonFrontEnd.Model.Trade.TradeUMS oTradeUMS = ProcessRawResponse(oEBaseTradeReply, "online");
+            if (oTradeUMS == null)
+                return;
+            string key = string.Format("{0}_{1}", oTradeUMS.ScripCode, oTradeUMS.TransactionId);
+            if (MemoryManager.OrderDictionary.ContainsKey(key))
+            {
+                MemoryManager.OrderDictionary[key].TradedQty += oTradeUMS.LastQty;
+                MemoryManager.OrderDictionary[key].NetOrderValue += oTradeUMS.LastQty * oTradeUMS.Rate;
+                MemoryManager.OrderDictionary[key].PendingQuantity -= oTradeUMS.LastQty;
+            }
+            else if (oTradeUMS.OrderType != "O")
+                AddOrUpdateValueInTradeParkMemory(oTradeUMS, key);
+        }
+
 
         /// <summary>
         /// Parks a trade under key in OnlineTradesParkMemory. Each key holds a list, and a trade
