@@ -1,0 +1,86 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using CommonFrontEnd.Model.Trade;
+
+namespace CommonFrontEnd.SharedMemories
+{
+    /// <summary>
+    /// Trades and positions: the trade memories, the net positions computed from them and their
+    /// totals.
+    /// </summary>
+    public static partial class MemoryManager
+    {
+        #region Trades
+        public delegate void UpdateDataGridEventHandler(long count);
+
+        /// <summary>
+        /// Raised with the number of trades held each time a new trade is stored.
+        /// </summary>
+        public static event UpdateDataGridEventHandler OnTradeUMSRecieved;
+
+        /// <summary>
+        /// Raised for each new admin trade, for the AD2TR trade file.
+        /// </summary>
+        public static event Action<TradeUMS> OnAD2TRTradeReceived;
+
+        public static int TradeCount = 0;
+
+        /// <summary>
+        /// Number of records the last end-of-download message announced.
+        /// </summary>
+        public static long EndOfDownloadCount = 0;
+
+        /// <summary>
+        /// Unique trade key (scrip, trade id, side) to the trade's slot in TradeMemoryConDict.
+        /// </summary>
+        public static Dictionary<string, int> OnlineTradesKeySet = new Dictionary<string, int>();
+
+        /// <summary>
+        /// Trades that arrived before their order, by "ScripCode_TransactionId".
+        /// </summary>
+        public static ConcurrentDictionary<string, List<object>> OnlineTradesParkMemory = new ConcurrentDictionary<string, List<object>>();
+
+        public static void SetTradeCount(int count)
+        {
+            TradeCount = count;
+            OnTradeUMSRecieved?.Invoke(count);
+        }
+
+        public static void InvokeAD2TR(TradeUMS oTradeUMS)
+        {
+            OnAD2TRTradeReceived?.Invoke(oTradeUMS);
+        }
+        #endregion
+
+        #region Net positions
+        /// <summary>
+        /// Net positions (NetPosition) client-wise, scrip-wise and their details, keyed as UMSProcessor builds them.
+        /// </summary>
+        public static ConcurrentDictionary<string, object> NetPositionCWDemoDict = new ConcurrentDictionary<string, object>();
+        public static ConcurrentDictionary<string, object> NetPositionSWDemoDict = new ConcurrentDictionary<string, object>();
+        public static ConcurrentDictionary<string, object> NetPositionCWDetailsDemoDict = new ConcurrentDictionary<string, object>();
+        public static ConcurrentDictionary<string, object> NetPositionSWDetailsDemoDict = new ConcurrentDictionary<string, object>();
+
+        /// <summary>
+        /// Client-wise scrip-wise detail rows, as the details window shows them (for the position file).
+        /// </summary>
+        public static ConcurrentDictionary<string, CWSWDetailPositionModel> ClientScripDetNetPosConDict = new ConcurrentDictionary<string, CWSWDetailPositionModel>();
+
+        public static long TotalGrossBuyVal = 0;
+        public static long TotalGrossSellVal = 0;
+        public static long TotalGrossVal = 0;
+        public static long TotalNetVal = 0;
+        public static long NetRealPL = 0;
+        public static long NetUnRealPL = 0;
+        public static long NetPL = 0;
+        #endregion
+
+        #region Limits
+        /// <summary>
+        /// Raised when a group-wise limit reply updates a group.
+        /// </summary>
+        public static Action<GroupWiseLimitsModel> OnGroupwiseLimitReceive;
+        #endregion
+    }
+}
