@@ -23,6 +23,7 @@ namespace CommonFrontEnd.Common
         public enum ReturnedOrderReason { RRM, MASSCANCEL, OTHER }
         public enum InteractiveScreens { BasketOrder, OddLotEntry, OrderSlicingEntry }
         public enum Screenid { FOESCREENID }
+        public enum ScreenId { BowOrderRequest, AUCTION_PENDING = 14 }
         public enum ConnectivityModes { RSC, RSC_S, INTERNET, INTERNET_S }
         public enum ConnectivityModeList { Production, Simulation }
         public enum OrderTypeList { L, G }
