@@ -600,12 +600,12 @@ namespace CommonFrontEnd.Processor
                         oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                     }
 
-                    if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                    if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                     {
                         double dLTP = 0;
                         // The LTP is scaled with the trade's own DecimalLocator, so it is compared
                         // on the same scale as the average rates above.
-                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
                             Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
@@ -657,10 +657,10 @@ namespace CommonFrontEnd.Processor
                         oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                     }
 
-                    if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                    if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                     {
                         double dLTP = 0;
-                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
                             Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
@@ -745,10 +745,10 @@ namespace CommonFrontEnd.Processor
                         oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                     }
 
-                    if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                    if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                     {
                         double dLTP = 0;
-                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
                             Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
@@ -800,10 +800,10 @@ namespace CommonFrontEnd.Processor
                     oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                 }
 
-                if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
                         Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                     if (oNetPosition.NetQty > 0)
                     {
@@ -941,12 +941,12 @@ namespace CommonFrontEnd.Processor
                     oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                 }
 
-                if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
                     // The LTP is formatted with a fixed factor of 100 and two decimals, to match
                     // the price-unit averages above.
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1063,10 +1063,10 @@ namespace CommonFrontEnd.Processor
                     oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                 }
 
-                if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1173,10 +1173,10 @@ namespace CommonFrontEnd.Processor
                     oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                 }
 
-                if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1280,10 +1280,10 @@ namespace CommonFrontEnd.Processor
                     oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                 }
 
-                if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1394,10 +1394,10 @@ namespace CommonFrontEnd.Processor
                     oNetPosition.RealPL = Convert.ToInt64((oNetPosition.AvgSellRate - oNetPosition.AvgBuyRate) * iQty);
                 }
 
-                if (CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
+                if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(CommonFrontEnd.SharedMemories.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)

@@ -5,7 +5,7 @@ namespace CommonFrontEnd.SharedMemories
     /// <summary>
     /// The masters read at start: scrips of each segment by scrip code.
     /// </summary>
-    public static class MasterSharedMemory
+    public static partial class MasterSharedMemory
     {
         public static Dictionary<long, ScripMaster> objMastertxtDictBaseZALVITRO = new Dictionary<long, ScripMaster>();
         public static Dictionary<long, DerivativeMaster> objMasterDerivativeDictBaseZALVITRO = new Dictionary<long, DerivativeMaster>();

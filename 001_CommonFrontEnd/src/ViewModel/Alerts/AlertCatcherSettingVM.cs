@@ -1,6 +1,7 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Alerts;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.UDPCin.Request.Signon;
 using CommonFrontEnd.View.Alerts;
 using Microsoft.Win32;
 using System;

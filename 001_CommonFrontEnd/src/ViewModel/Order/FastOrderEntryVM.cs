@@ -5,6 +5,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
+using BroadcastMaster;
 using BroadcastReceiver;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;

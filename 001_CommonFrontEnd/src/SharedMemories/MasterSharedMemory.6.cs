@@ -1,0 +1,96 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using CommonFrontEnd.Common;
+
+namespace CommonFrontEnd.SharedMemories
+{
+    /// <summary>
+    /// The market masters read at start from the files of the "Master files" folder: one CSV a
+    /// segment, whose header line names the record's members.
+    /// </summary>
+    public static partial class MasterSharedMemory
+    {
+        public static Dictionary<long, ScripMasterSpnIndices> objIndicesDict = new Dictionary<long, ScripMasterSpnIndices>();
+        public static List<CorporateAction> objCorporateActionList = new List<CorporateAction>();
+
+        public static string MarketMastersPath = Path.Combine(Environment.CurrentDirectory, "Master files");
+
+        /// <summary>
+        /// Reads the equity, derivative, currency, commodity, index and corporate-action masters.
+        /// A file that is missing leaves its dictionary empty.
+        /// </summary>
+        public static void ReadMarketMasters()
+        {
+            try
+            {
+                foreach (ScripMaster o in ReadMasterFile<ScripMaster>("Equity.csv"))
+                    objMastertxtDictBaseZALVITRO[o.ScripCode] = o;
+                foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
+                    objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;
+                foreach (CurrencyMasterBase o in ReadMasterFile<CurrencyMasterBase>("Currency.csv"))
+                    objMasterCurrencyDictBaseZALVITRO[o.ContractTokenNum] = o;
+                foreach (ZALVITROCommodityMasterBaseCO o in ReadMasterFile<ZALVITROCommodityMasterBaseCO>("Commodity.csv"))
+                    objMasterCommodityDictBaseZALVITRO[o.ScripCode] = o;
+                foreach (ScripMasterSpnIndices o in ReadMasterFile<ScripMasterSpnIndices>("Indices.csv"))
+                    objIndicesDict[o.IndexCode] = o;
+                objCorporateActionList.AddRange(ReadMasterFile<CorporateAction>("CorporateAction.csv"));
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
+        }
+
+        private static List<T> ReadMasterFile<T>(string fileName) where T : new()
+        {
+            List<T> records = new List<T>();
+            string path = Path.Combine(MarketMastersPath, fileName);
+            if (!File.Exists(path))
+                return records;
+
+            string[] lines = File.ReadAllLines(path);
+            if (lines.Length == 0)
+                return records;
+            string[] header = lines[0].Split(',');
+            for (int i = 1; i < lines.Length; i++)
+            {
+                if (string.IsNullOrWhiteSpace(lines[i]))
+                    continue;
+                string[] values = lines[i].Split(',');
+                T record = new T();
+                for (int c = 0; c < header.Length && c < values.Length; c++)
+                    SetMember(record, header[c].Trim(), values[c].Trim());
+                records.Add(record);
+            }
+            return records;
+        }
+
+        private static void SetMember(object record, string name, string value)
+        {
+            Type type = record.GetType();
+            PropertyInfo property = type.GetProperty(name);
+            if (property != null && property.CanWrite)
+            {
+                property.SetValue(record, ChangeType(value, property.PropertyType));
+                return;
+            }
+            FieldInfo field = type.GetField(name);
+            if (field != null)
+                field.SetValue(record, ChangeType(value, field.FieldType));
+        }
+
+        private static object ChangeType(string value, Type type)
+        {
+            if (type == typeof(char))
+                return value.Length > 0 ? value[0] : ' ';
+            if (type == typeof(string))
+                return value;
+            if (value.Length == 0)
+                return Activator.CreateInstance(type);
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+    }
+}

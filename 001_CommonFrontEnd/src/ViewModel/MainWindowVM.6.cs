@@ -1,0 +1,75 @@
+using System;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Model;
+using CommonFrontEnd.TWSBroadcast;
+
+namespace CommonFrontEnd.ViewModel
+{
+    /// <summary>
+    /// The market's part of the main window: the broadcast feed started after logon, and the index
+    /// broadcast that the status bar, the index graph and the derivative chain follow.
+    /// </summary>
+    public partial class MainWindowVM
+    {
+        #region Broadcast
+        public static event Action<IdicesDetailsMain> indicesBroadCast;
+
+        public static BroadcastClient objBroadcastClient;
+
+        /// <summary>
+        /// The index the status bar's ticker shows (Tws.ini [Broadcast] TickerIndexCode).
+        /// </summary>
+        public static int TickerIndexCode = 1;
+
+        private string _indexTicker = string.Empty;
+        public string IndexTicker
+        {
+            get { return _indexTicker; }
+            set { _indexTicker = value; NotifyPropertyChanged("IndexTicker"); }
+        }
+
+        /// <summary>
+        /// Connects to the broadcast feed named in Tws.ini [Broadcast] (Host, Port).
+        /// </summary>
+        public void StartBroadCast()
+        {
+            try
+            {
+                string host = parser.GetSetting("Broadcast", "Host");
+                string port = parser.GetSetting("Broadcast", "Port");
+                string tickerIndex = parser.GetSetting("Broadcast", "TickerIndexCode");
+                if (!string.IsNullOrEmpty(tickerIndex))
+                    TickerIndexCode = Convert.ToInt32(tickerIndex);
+
+                BroadcastProcessor.OnIndex -= OnIndicesBroadcast;
+                BroadcastProcessor.OnIndex += OnIndicesBroadcast;
+                RegisterBroadcastWindows();
+
+                if (objBroadcastClient != null)
+                    objBroadcastClient.Stop();
+                objBroadcastClient = new BroadcastClient();
+                objBroadcastClient.Start(string.IsNullOrEmpty(host) ? "127.0.0.1" : host, Convert.ToInt32(port));
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Hands an index value on to the listeners, the status bar's ticker and the index graph.
+        /// </summary>
+        public static void OnIndicesBroadcast(IdicesDetailsMain indicesDetails)
+        {
+            indicesBroadCast?.Invoke(indicesDetails);
+            if (indicesDetails.IndexCode == TickerIndexCode)
+                GetInstance.IndexTicker = string.Format("{0} {1:0.00} ({2:+0.00;-0.00;0.00}%)", indicesDetails.IndexId, indicesDetails.IndexValue / 100.0, indicesDetails.IndexChangeValue);
+            DrawIndexGraph(indicesDetails);
+        }
+
+        static partial void DrawIndexGraph(IdicesDetailsMain indicesDetails);
+
+        static partial void RegisterBroadcastWindows();
+        #endregion
+    }
+}
