@@ -1,0 +1,290 @@
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.View;
+using CommonFrontEnd.View.Institution;
+using CommonFrontEnd.View.OtherTerminal;
+using CommonFrontEnd.View.Settings;
+using CommonFrontEnd.ViewModel.Institution;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using System.Windows;
+using System.Windows.Input;
+
+namespace CommonFrontEnd.ViewModel
+{
+    /// <summary>
+    /// The institution's memories (instructions, dealers and traders, brokers, chat), its
+    /// window openers and the commands of its menus.
+    /// </summary>
+    public partial class MainWindowVM
+    {
+        #region Institution memories
+        /// <summary>Split instructions received or accepted on the broker side, by split ID.</summary>
+        public Dictionary<int, MainInstructionModel> InstructionMemory = new Dictionary<int, MainInstructionModel>();
+        /// <summary>Split instructions made on the institution side, by split ID.</summary>
+        public Dictionary<int, MainInstructionModel> SplitInstructionMemory = new Dictionary<int, MainInstructionModel>();
+        /// <summary>Parent instructions, by parent ID.</summary>
+        public Dictionary<int, ParentInstructionModel> ParentInstructionMemory = new Dictionary<int, ParentInstructionModel>();
+        /// <summary>Split instructions still waiting for the broker's accept or reject, by split ID.</summary>
+        public Dictionary<int, MainInstructionModel> AcknowledgeInstructionMemory = new Dictionary<int, MainInstructionModel>();
+        /// <summary>Instructions handed over to another terminal, by split ID.</summary>
+        public Dictionary<int, MainInstructionModel> OtherTerminalInstructionMemory = new Dictionary<int, MainInstructionModel>();
+        /// <summary>Other-terminal positions, keyed "splitID_n".</summary>
+        public Dictionary<string, OTPositionModel> OtherTerminalPositionDictionary = new Dictionary<string, OTPositionModel>();
+        /// <summary>The split IDs of each parent ID.</summary>
+        public Dictionary<int, List<int>> ParentIDSplitIDpairMemory = new Dictionary<int, List<int>>();
+        /// <summary>Split IDs answered while the parent screen was busy, worked off in order.</summary>
+        public Queue<int> TempSplitInstructionMemory = new Queue<int>();
+        /// <summary>Instructions whose transmitted quantity changed, saved to the day's binary file.</summary>
+        public Dictionary<int, MainInstructionModel> TempTransmittedQtyInstructionMemory = new Dictionary<int, MainInstructionModel>();
+        /// <summary>Split IDs with an order slicing running.</summary>
+        public List<int> OrderSlicingInstructionIdentifiers = new List<int>();
+
+        /// <summary>Dealers of the institution, by identifier (institution * 10000 + dealer).</summary>
+        public Dictionary<int, DealerTraderModel> DealerMemory = new Dictionary<int, DealerTraderModel>();
+        /// <summary>Traders (brokers) of the institution, by identifier.</summary>
+        public Dictionary<int, DealerTraderModel> TraderMemory = new Dictionary<int, DealerTraderModel>();
+        /// <summary>Session IDs of the dealers or traders mapped to the user logged in.</summary>
+        public List<int> MappedDealersTraders = new List<int>();
+        /// <summary>Empanelled brokers, by member and trader key.</summary>
+        public Dictionary<long, BrokerEmpanelmentModel> BrokerEmpanelmentMemory = new Dictionary<long, BrokerEmpanelmentModel>();
+
+        /// <summary>Chat messages by conversation ("source_target").</summary>
+        public Dictionary<string, List<ChatWindowModel>> ChatDictionary = new Dictionary<string, List<ChatWindowModel>>();
+        /// <summary>Every chat message of the session.</summary>
+        public List<ChatWindowModel> ChatList = new List<ChatWindowModel>();
+
+        /// <summary>Trade numbers of each split instruction, comma separated.</summary>
+        public static Dictionary<int, string> SplitTradeDictionary = new Dictionary<int, string>();
+
+        public string BOWuserid { get; set; }
+        public int AutoInstRequestCount { get; set; }
+        public static int dummySplitInstructionIdCount;
+        public static bool IsCallFromAllocationReport;
+        public static bool AllocationReportEnabled;
+        public static bool IscallfromParentSplitinfo;
+        public static bool GenerateInstCloseReqflag;
+        public static bool IsSplitInstructionEnabled = true;
+        public static bool IsActiveDealer;
+        public static bool DealerAddUpdateRight;
+        /// <summary>Lets the split auto-recall loop wait until a recall reply came in.</summary>
+        public static AutoResetEvent AutoRecallThread = new AutoResetEvent(false);
+        #endregion
+
+        #region Instruction events
+        /// <summary>A split instruction came in for this broker to accept or reject.</summary>
+        public static event Action<MainInstructionModel> OnSplitInstructionModelReceive;
+        /// <summary>The server confirmed an accept or reject of the split instruction with this ID.</summary>
+        public static event Action<int> OnSplitInstructionModelResponse;
+        /// <summary>A split instruction was accepted and belongs in the instruction list.</summary>
+        public static event Action<MainInstructionModel> OnSplitInstructionModelAcceptReceive;
+
+        public static void RaiseSplitInstructionModelReceive(MainInstructionModel model)
+        {
+            OnSplitInstructionModelReceive?.Invoke(model);
+        }
+
+        public static void RaiseSplitInstructionModelResponse(int splitInstructionID)
+        {
+            OnSplitInstructionModelResponse?.Invoke(splitInstructionID);
+        }
+
+        public static void RaiseSplitInstructionModelAcceptReceive(MainInstructionModel model)
+        {
+            OnSplitInstructionModelAcceptReceive?.Invoke(model);
+        }
+        #endregion
+
+        #region Institution menu visibility
+        private static string _InstructionMenuVisibility = "Collapsed";
+        private static string _InstitutionMenuVisibility = "Collapsed";
+        private static string _InstAdminMenuVisibility = "Collapsed";
+        public static string MenuItemAdminRegistrationvisiblity = "Collapsed";
+        public static string MenuItemAddDealerTraderVisibility = "Collapsed";
+        public static string MenuItemDealerTraderVisibility = "Collapsed";
+        public static string OpenChatWindowvisiblity = "Collapsed";
+        public static string DoNotShowSettingVisibility = "Collapsed";
+
+        /// <summary>Broker-side items: acknowledge, instruction list, instruction trades, other terminal.</summary>
+        public string InstructionMenuVisibility
+        {
+            get { return _InstructionMenuVisibility; }
+            set { _InstructionMenuVisibility = value; NotifyPropertyChanged("InstructionMenuVisibility"); }
+        }
+
+        /// <summary>Institution-side items: parent and split instructions, reports.</summary>
+        public string InstitutionMenuVisibility
+        {
+            get { return _InstitutionMenuVisibility; }
+            set { _InstitutionMenuVisibility = value; NotifyPropertyChanged("InstitutionMenuVisibility"); }
+        }
+
+        /// <summary>Institution administrator's items: brokers, limits, rights, file settings.</summary>
+        public string InstAdminMenuVisibility
+        {
+            get { return _InstAdminMenuVisibility; }
+            set { _InstAdminMenuVisibility = value; NotifyPropertyChanged("InstAdminMenuVisibility"); }
+        }
+
+        public string MenuItemAdminRegistrationVisibilityBinding => MenuItemAdminRegistrationvisiblity;
+        public string MenuItemAddDealerTraderVisibilityBinding => MenuItemAddDealerTraderVisibility;
+        public string MenuItemDealerTraderVisibilityBinding => MenuItemDealerTraderVisibility;
+        public string OpenChatWindowVisibilityBinding => OpenChatWindowvisiblity;
+        public string DoNotShowSettingVisibilityBinding => DoNotShowSettingVisibility;
+
+        /// <summary>
+        /// Shows the institution menus by the kind of terminal logged in: the institution's
+        /// terminal gets the parent/split and report items, its administrator the user management;
+        /// a broker logged in to the trading server gets the instruction list and acknowledge.
+        /// </summary>
+        public void UpdateInstMenuItem()
+        {
+            UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+            bool instTerminal = login.IsInstTerminal;
+            bool instAdmin = instTerminal && string.Equals(login.Role, Common.Enumerations.Role.InstAdmin.ToString(), StringComparison.OrdinalIgnoreCase);
+
+            InstitutionMenuVisibility = instTerminal ? "Visible" : "Collapsed";
+            InstAdminMenuVisibility = instAdmin ? "Visible" : "Collapsed";
+            InstructionMenuVisibility = instTerminal ? "Collapsed" : "Visible";
+            OpenChatWindowvisiblity = instAdmin ? "Collapsed" : "Visible";
+            DoNotShowSettingVisibility = instAdmin ? "Visible" : "Collapsed";
+            if (instAdmin)
+            {
+                MenuItemAdminRegistrationvisiblity = "Visible";
+                MenuItemAddDealerTraderVisibility = "Visible";
+                MenuItemDealerTraderVisibility = "Visible";
+            }
+            NotifyPropertyChanged(string.Empty);
+        }
+
+        /// <summary>
+        /// Applies the rights the logon reply gave (MemoryManager.RightsInitializeToscreens):
+        /// dealer management needs DealerAddUpdateRight.
+        /// </summary>
+        public void IntializeRightsForInstMenuItem()
+        {
+            if (!DealerAddUpdateRight)
+            {
+                MenuItemAddDealerTraderVisibility = "Collapsed";
+                MenuItemDealerTraderVisibility = "Collapsed";
+            }
+            NotifyPropertyChanged(string.Empty);
+        }
+        #endregion
+
+        #region Window openers
+        /// <summary>
+        /// Shows the open window of type T, or a new one, in front of the main window.
+        /// </summary>
+        private static T ShowInstWindow<T>() where T : Window, new()
+        {
+            T window = Application.Current?.Windows.OfType<T>().FirstOrDefault();
+            if (window == null)
+            {
+                window = new T();
+                if (Application.Current?.MainWindow != null && !ReferenceEquals(Application.Current.MainWindow, window))
+                    window.Owner = Application.Current.MainWindow;
+            }
+            if (window.WindowState == WindowState.Minimized)
+                window.WindowState = WindowState.Normal;
+            window.Show();
+            window.Activate();
+            return window;
+        }
+
+        public void ChatWindow()
+        {
+            ShowInstWindow<ChatWindow>();
+        }
+
+        public void InstructionScreen()
+        {
+            ShowInstWindow<InstitutionInstructionListView>();
+        }
+
+        public void AcknowledgeScreen()
+        {
+            ShowInstWindow<InstitutionInstructionListAcknowledgeView>();
+        }
+
+        public void TransmittedWindow()
+        {
+            ShowInstWindow<ReleaseTransmittedQuantity>();
+        }
+
+        public void Allocation()
+        {
+            ShowInstWindow<AllocationScreen>();
+        }
+
+        public void SplitAllocation()
+        {
+            ShowInstWindow<Splitallocation>();
+        }
+
+        public void OpenOtherTerminalPositionScreen()
+        {
+            ShowInstWindow<OtherTerminalPosition>();
+        }
+
+        public void OpenNewsWindow(object obj)
+        {
+            ShowInstWindow<NewsWindow>();
+        }
+
+        public void AdminRegistrationclick(object obj)
+        {
+            ShowInstWindow<AddEditDealerTraderRegistrationView>();
+        }
+        #endregion
+
+        #region Institution menu commands
+        private static RelayCommand InstCommand(ref RelayCommand field, Action open)
+        {
+            return field ?? (field = new RelayCommand(e => open()));
+        }
+
+        private RelayCommand _InstructionAcknowledgementCommand, _InstructionCommand, _ParentInstructionCommand,
+            _SplitInstructionCommand, _ParentSplitInstructionCommand, _InstructionTradeCommand, _OtherTerminalPositionCommand,
+            _OpenChatWindowCommand, _CreateDealerTraderCommand, _AdminRegistrationCommand, _BrokerEmpanelmentCommand,
+            _DealerTraderCommand, _AllDealerTraderCommand, _BrokerLimitSettingsCommand, _InstAccessRightsCommand,
+            _INSTFileSettingsCommand, _DoNotShowSettingCommand, _GenerateCustomReportCommand, _CustomReportCommand,
+            _BrokerLimitsCommand, _InstructionSummaryReportCommand, _ParentSplitReportCommand, _InstructionReportCommand,
+            _AllocationReportCommand, _DealerInstructionReportCommand, _MISReportsCommand, _ViewTransactionCommand,
+            _NewsWindowCommand, _InstituteSettingCommand;
+
+        public ICommand InstructionAcknowledgementCommand => InstCommand(ref _InstructionAcknowledgementCommand, AcknowledgeScreen);
+        public ICommand InstructionCommand => InstCommand(ref _InstructionCommand, InstructionScreen);
+        public ICommand ParentInstructionCommand => InstCommand(ref _ParentInstructionCommand, () => ShowInstWindow<InstitutionParentInstructionView>());
+        public ICommand SplitInstructionCommand => InstCommand(ref _SplitInstructionCommand, () => ShowInstWindow<InstitutionSplitInstructionView>());
+        public ICommand ParentSplitInstructionCommand => InstCommand(ref _ParentSplitInstructionCommand, () => ShowInstWindow<InstitutionParentSplitInstructionView>());
+        public ICommand InstructionTradeCommand => InstCommand(ref _InstructionTradeCommand, () => ShowInstWindow<InstructionTradesView>());
+        public ICommand OtherTerminalPositionCommand => InstCommand(ref _OtherTerminalPositionCommand, OpenOtherTerminalPositionScreen);
+        public ICommand OpenChatWindowCommand => InstCommand(ref _OpenChatWindowCommand, ChatWindow);
+        public ICommand CreateDealerTraderCommand => InstCommand(ref _CreateDealerTraderCommand, () => ShowInstWindow<AddEditDealerTraderRegistrationView>());
+        public ICommand AdminRegistrationCommand => InstCommand(ref _AdminRegistrationCommand, () => AdminRegistrationclick(null));
+        public ICommand BrokerEmpanelmentCommand => InstCommand(ref _BrokerEmpanelmentCommand, () => ShowInstWindow<BrokerEmpanelmentView>());
+        public ICommand DealerTraderCommand => InstCommand(ref _DealerTraderCommand, () => ShowInstWindow<DealerTraderView>());
+        public ICommand AllDealerTraderCommand => InstCommand(ref _AllDealerTraderCommand, () => ShowInstWindow<AllDealersView>());
+        public ICommand BrokerLimitSettingsCommand => InstCommand(ref _BrokerLimitSettingsCommand, () => ShowInstWindow<LimitManagementView>());
+        public ICommand InstAccessRightsCommand => InstCommand(ref _InstAccessRightsCommand, () => ShowInstWindow<InstitutionAccessRights>());
+        public ICommand INSTFileSettingsCommand => InstCommand(ref _INSTFileSettingsCommand, () => ShowInstWindow<InstFileSettings>());
+        public ICommand DoNotShowSettingCommand => InstCommand(ref _DoNotShowSettingCommand, () => ShowInstWindow<DoNotShowSetting>());
+        public ICommand GenerateCustomReportCommand => InstCommand(ref _GenerateCustomReportCommand, () => ShowInstWindow<GenerateCustomReport>());
+        public ICommand CustomReportCommand => InstCommand(ref _CustomReportCommand, () => ShowInstWindow<UserCustomReports>());
+        public ICommand BrokerLimitsCommand => InstCommand(ref _BrokerLimitsCommand, () => ShowInstWindow<BrokerLimits>());
+        public ICommand InstructionSummaryReportCommand => InstCommand(ref _InstructionSummaryReportCommand, () => ShowInstWindow<InstSummaryInstructionReport>());
+        public ICommand ParentSplitReportCommand => InstCommand(ref _ParentSplitReportCommand, () => ShowInstWindow<ParentSplitReport>());
+        public ICommand InstructionReportCommand => InstCommand(ref _InstructionReportCommand, () => ShowInstWindow<InstructionReportView>());
+        public ICommand AllocationReportCommand => InstCommand(ref _AllocationReportCommand, () => ShowInstWindow<AllocationReport>());
+        public ICommand DealerInstructionReportCommand => InstCommand(ref _DealerInstructionReportCommand, () => ShowInstWindow<InstructionReportView>());
+        public ICommand MISReportsCommand => InstCommand(ref _MISReportsCommand, () => ShowInstWindow<MISReports>());
+        public ICommand ViewTransactionCommand => InstCommand(ref _ViewTransactionCommand, () => ShowInstWindow<ViewTransaction>());
+        public ICommand NewsWindowCommand => InstCommand(ref _NewsWindowCommand, () => OpenNewsWindow(null));
+        public ICommand InstituteSettingCommand => InstCommand(ref _InstituteSettingCommand, () => ShowInstWindow<InstituteSettingView>());
+        #endregion
+    }
+}
