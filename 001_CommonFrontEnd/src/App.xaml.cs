@@ -20,6 +20,7 @@ namespace CommonFrontEnd
             LogProcessor.GetInstance.CurrentLogger = TraceLogger.GetInstance;
             LogProcessor.GetInstance.StartLogger();
             ConfigurationMasterMemory.ReadConfigurations(Path.Combine(Environment.CurrentDirectory, "Profile"));
+            DatabaseFileDetails.CreateDatabases();
 
             MainWindow mainWindow = new MainWindow();
             Current.MainWindow = mainWindow;
