@@ -56,4 +56,9 @@ namespace CommonFrontEnd.Common
             public enum EnumInstructionPriority { One, Two }
         }
     }
+
+    /// <summary>
+    /// The tabs of the Preferences window (ProfileSettings.MainTabControl), in their order.
+    /// </summary>
+    public enum Tabcontrolname { ClientProfiling, ScripProfiling, EmailProfiling, ColourProfiling, OrderProfiling, ColumnProfiling, FunctionKeys, BITSOrderSettings, IPSettings }
 }
