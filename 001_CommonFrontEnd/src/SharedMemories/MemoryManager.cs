@@ -5,7 +5,7 @@ namespace CommonFrontEnd.SharedMemories
     /// <summary>
     /// The memories of the session: orders, trades and the tags of the requests sent.
     /// </summary>
-    public static class MemoryManager
+    public static partial class MemoryManager
     {
         /// <summary>
         /// The day's trades, keyed by their place in arrival order.

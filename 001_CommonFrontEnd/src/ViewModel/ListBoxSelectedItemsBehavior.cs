@@ -27,6 +27,28 @@ namespace CommonFrontEnd.ViewModel
         public static readonly DependencyProperty SelectedItemsProperty =
             DependencyProperty.Register("SelectedItems", typeof(System.Collections.IEnumerable), typeof(ListBoxSelectedItemsBehavior), new FrameworkPropertyMetadata { BindsTwoWayByDefault = true });
 
+        /// <summary>
+        /// Set to True on a DataGrid in XAML to attach a new behaviour to it.
+        /// </summary>
+        public static readonly DependencyProperty AttachProperty =
+            DependencyProperty.RegisterAttached("Attach", typeof(bool), typeof(ListBoxSelectedItemsBehavior), new PropertyMetadata(false, OnAttachChanged));
+
+        public static bool GetAttach(DependencyObject obj)
+        {
+            return (bool)obj.GetValue(AttachProperty);
+        }
+
+        public static void SetAttach(DependencyObject obj, bool value)
+        {
+            obj.SetValue(AttachProperty, value);
+        }
+
+        private static void OnAttachChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            if (d is DataGrid && (bool)e.NewValue)
+                new ListBoxSelectedItemsBehavior().Attach(d);
+        }
+
         protected override void OnAttached()
         {
             this.AssociatedObject.SelectionChanged += AssociatedObjectSelectionChanged;
