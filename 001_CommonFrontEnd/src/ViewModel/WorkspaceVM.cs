@@ -19,10 +19,9 @@ namespace CommonFrontEnd.ViewModel
     /// </summary>
     public class WorkspaceVM : BaseViewModel
     {
-        private static ObservableCollection<WorkspaceModel> _lstDisplayColumns;
+        private static ObservableCollection<WorkspaceModel> _lstDisplayColumns = new ObservableCollection<WorkspaceModel>();
         /// <summary>
-        /// Must be assigned before PopulateWorkspace runs, which only appends to it. If it is null,
-        /// the Add throws and the catch returns with nothing loaded.
+        /// PopulateWorkspace only appends to it.
         /// </summary>
         public static ObservableCollection<WorkspaceModel> lstDisplayColumns
         {
@@ -79,9 +78,48 @@ namespace CommonFrontEnd.ViewModel
             }
         }
 
+        private RelayCommand _RestoreWorkspace;
+        public RelayCommand RestoreWorkspace
+        {
+            get
+            {
+                return _RestoreWorkspace ?? (_RestoreWorkspace = new RelayCommand(e => RestoreWorkspace_Click()));
+            }
+        }
+
         public WorkspaceVM()
         {
             PopulateWorkspace();
+        }
+
+        /// <summary>
+        /// Opens each saved window that is not open yet where it stood when saved.
+        /// </summary>
+        private void RestoreWorkspace_Click()
+        {
+            foreach (WorkspaceModel item in lstDisplayColumns)
+            {
+                try
+                {
+                    Type type = typeof(WorkspaceVM).Assembly.GetType(item.WindowName);
+                    if (type == null || !typeof(Window).IsAssignableFrom(type))
+                        continue;
+                    Window window = Application.Current.Windows.OfType<Window>().FirstOrDefault(x => x.GetType() == type) ?? (Window)Activator.CreateInstance(type);
+                    string[] place = (item.AdditionalData ?? string.Empty).Split(',');
+                    if (place.Length == 4)
+                    {
+                        window.Left = Convert.ToDouble(place[0]);
+                        window.Top = Convert.ToDouble(place[1]);
+                        window.Width = Convert.ToDouble(place[2]);
+                        window.Height = Convert.ToDouble(place[3]);
+                    }
+                    window.Show();
+                }
+                catch (Exception ex)
+                {
+                    ExceptionUtility.LogError(ex);
+                }
+            }
         }
 
         private void PopulateWorkspace()
@@ -203,6 +241,8 @@ namespace CommonFrontEnd.ViewModel
                         // path is replaced too.
                         Path = d.ToString().Replace("OOOOOO", UtilityLoginDetails.GETInstance.FileName);
                         ReadConfigurations.SaveConfigurationTWSProfileINI(Path);
+                        lstDisplayColumns.Clear();
+                        PopulateWorkspace();
                     }
 
                     if (UtilityLoginDetails.GETInstance.Role == Common.Enumerations.Role.Trader.ToString())
