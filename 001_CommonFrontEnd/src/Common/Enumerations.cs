@@ -21,8 +21,9 @@ namespace CommonFrontEnd.Common
         public enum SliceType { Normal, TimeBased }
         public enum InputParameter { No, Yes }
         public enum ReturnedOrderReason { RRM, MASSCANCEL, OTHER }
-        public enum InteractiveScreens { BasketOrder, OddLotEntry, OrderSlicingEntry }
-        public enum Screenid { FOESCREENID }
+        public enum InteractiveScreens { OddLotEntry = 12, OrderSlicingEntry = 17, BasketOrder = 18 }
+        public enum Screenid { FOESCREENID = 7 }
+        public enum ScreenId { BowOrderRequest, AUCTION_PENDING = 14 }
         public enum ConnectivityModes { RSC, RSC_S, INTERNET, INTERNET_S }
         public enum ConnectivityModeList { Production, Simulation }
         public enum OrderTypeList { L, G }
@@ -56,4 +57,9 @@ namespace CommonFrontEnd.Common
             public enum EnumInstructionPriority { One, Two }
         }
     }
+
+    /// <summary>
+    /// The tabs of the Preferences window (ProfileSettings.MainTabControl), in their order.
+    /// </summary>
+    public enum Tabcontrolname { ClientProfiling, ScripProfiling, EmailProfiling, ColourProfiling, OrderProfiling, ColumnProfiling, FunctionKeys, BITSOrderSettings, IPSettings }
 }
