@@ -24,6 +24,7 @@ namespace CommonFrontEnd
             MasterSharedMemory.ReadMarketMasters();
 
             MainWindow mainWindow = new MainWindow();
+            MainWindowVM.mwindow = mainWindow;
             Current.MainWindow = mainWindow;
             mainWindow.DataContext = MainWindowVM.GetInstance;
             mainWindow.Show();

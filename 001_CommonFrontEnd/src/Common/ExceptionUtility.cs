@@ -12,5 +12,13 @@ namespace CommonFrontEnd.Common
         {
             Logger.WriteLog(ex.ToString());
         }
+
+        /// <summary>
+        /// With the code that the caller gives the failure (-1 where it has none).
+        /// </summary>
+        public static void LogError(Exception ex, int errorCode)
+        {
+            Logger.WriteLog(errorCode + " " + ex);
+        }
     }
 }

@@ -32,11 +32,6 @@ namespace CommonFrontEnd.SharedMemories
         public static Dictionary<int, string> ExecRestatementReasonMemory = new Dictionary<int, string>();
 
         /// <summary>
-        /// Trades that came before their order, by order key.
-        /// </summary>
-        public static ConcurrentDictionary<string, List<object>> OnlineTradesParkMemory = new ConcurrentDictionary<string, List<object>>();
-
-        /// <summary>
         /// Raw order records waiting for the order queue thread.
         /// </summary>
         public static ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter> OrderQueue = new ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter>();

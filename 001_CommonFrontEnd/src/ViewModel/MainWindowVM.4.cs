@@ -120,35 +120,6 @@ namespace CommonFrontEnd.ViewModel
         }
         #endregion
 
-        #region Order log
-        /// <summary>
-        /// Appends a line to the day's log of its kind (Order, Trade or CMW) under Log/.
-        /// </summary>
-        public static void WriteLogFiles(string logType, object oModel = null, Model.CommonMessagingWindowModel oCMW = null, OrderModel oOrder = null)
-        {
-            try
-            {
-                string line = null;
-                if (oOrder != null)
-                    line = string.Join(",", oOrder.OrderKey, oOrder.OrderId, oOrder.ScripCode, oOrder.BuySellIndicator, oOrder.OriginalQty, oOrder.PendingQuantity, oOrder.Price, oOrder.ClientId, oOrder.InternalOrderStatus, oOrder.ReplyCode, oOrder.ReplyText);
-                else if (oCMW != null)
-                    line = oCMW.Message;
-                else if (oModel != null)
-                    line = string.Join(",", oModel.GetType().GetProperties().Where(p => p.GetIndexParameters().Length == 0).Select(p => p.Name + "=" + p.GetValue(oModel)));
-                if (line == null)
-                    return;
-                string folder = Path.Combine(Environment.CurrentDirectory, "Log");
-                Directory.CreateDirectory(folder);
-                lock (_logLock)
-                    File.AppendAllText(Path.Combine(folder, logType + "_" + DateTime.Now.ToString("yyyyMMdd") + ".log"), DateTime.Now.ToString("HH:mm:ss.fff") + "," + line + Environment.NewLine);
-            }
-            catch (Exception ex)
-            {
-                Infrastructure.Logger.WriteLog("WriteLogFiles: " + ex.Message);
-            }
-        }
-        private static readonly object _logLock = new object();
-        #endregion
 
         #region Order windows
         /// <summary>

@@ -1,5 +1,16 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Windows;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Infrastructure;
+using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.View;
+using Newtonsoft.Json;
 
 namespace CommonFrontEnd.ViewModel
 {
@@ -46,6 +57,114 @@ namespace CommonFrontEnd.ViewModel
         private static DirectoryInfo IniFile(string relativePath)
         {
             return new DirectoryInfo(Path.GetFullPath(Path.Combine(Environment.CurrentDirectory, relativePath)));
+        }
+        #endregion
+
+        #region Main window
+        /// <summary>
+        /// The main window, once it is shown.
+        /// </summary>
+        public static MainWindow mwindow;
+
+        /// <summary>
+        /// Gives the focus back to the main window; the windows call it when they close.
+        /// </summary>
+        public static Action FocusOnMainWindow = () => mwindow?.Activate();
+
+        /// <summary>
+        /// The state of the logon and of the personal download of each segment: 0 equity, 1
+        /// derivative, 2 currency, 3 commodity, 4 touchline query.
+        /// </summary>
+        public static List<LogOnStatus> objLogOnStatus = Enumerable.Range(0, 5).Select(x => new LogOnStatus()).ToList();
+
+        private static string _title = "CommonFrontEnd";
+        public static string Title
+        {
+            get { return _title; }
+            set { _title = value; NotifyStaticPropertyChanged("Title"); }
+        }
+
+        /// <summary>
+        /// Names the logged-on member and trader (or institution and dealer) in the title bar.
+        /// </summary>
+        public static void AssignTitle()
+        {
+            UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+            Title = login.IsInstTerminal
+                ? string.Format("CommonFrontEnd - Institution {0} Dealer {1}", login.InstId, login.DealerId)
+                : string.Format("CommonFrontEnd - Member {0} Trader {1}", login.MemberId, login.TraderId);
+        }
+        #endregion
+
+        #region Order entry settings
+        /// <summary>
+        /// Retail (true) or institutional order entry, from Tws.ini [Login Settings]
+        /// RETAILORDERENTRYCHECK.
+        /// </summary>
+        public static bool RetailOrderEntryFlag;
+        public static bool BlockFloodingKey;
+        public static string VisibilityBITSorderentry = ConstantMessages.Collapsed;
+        public static bool ScripInfoFlag;
+        #endregion
+
+        #region Logs and exit
+        public static DirectoryInfo DirectoryCHMFile = IniFile("Help/Tws.chm");
+
+        /// <summary>
+        /// The process name of the IML, the program that runs beside this one and is ended with it.
+        /// </summary>
+        public static string IMLName = "IML";
+
+        /// <summary>
+        /// This program's executable, as the installer writes it in Tws.ini.
+        /// </summary>
+        public static string ExeProcessName = parser.GetSetting("Download Settings", "BOLTPROEXENAME") ?? Process.GetCurrentProcess().ProcessName;
+
+        private static readonly object logLock = new object();
+
+        /// <summary>
+        /// Adds a trade, a message window line or an order, one JSON object a line, to the day's log of
+        /// its kind: LogFiles/BoltProLogging (LogFiles/INSTLogging on an institution terminal),
+        /// file {logType}_{member, 5 digits}_{trader, 3 digits}_{yyyyMMdd}.log.
+        /// </summary>
+        public static void WriteLogFiles(string logType, object trade = null, CommonMessagingWindowModel message = null, OrderModel order = null)
+        {
+            try
+            {
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                bool inst = login.IsInstTerminal;
+                string folder = Path.Combine(Environment.CurrentDirectory, "LogFiles", inst ? "INSTLogging" : "BoltProLogging");
+                string file = string.Format("{0}_{1:D5}_{2:D3}_{3:yyyyMMdd}.log", logType, inst ? login.InstId : login.MemberId, inst ? login.DealerId : login.TraderId, DateTime.Now);
+                object record = trade ?? (object)message ?? order;
+                if (record == null)
+                    return;
+                lock (logLock)
+                {
+                    Directory.CreateDirectory(folder);
+                    File.AppendAllText(Path.Combine(folder, file), JsonConvert.SerializeObject(record) + Environment.NewLine);
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Ends the session: the IML process and this program close.
+        /// </summary>
+        public static void OnCloseApplicationActivity()
+        {
+            Process iml = Process.GetProcessesByName(IMLName).FirstOrDefault();
+            if (iml != null)
+                iml.Kill();
+            ExitApplication();
+        }
+
+        public static void ExitApplication()
+        {
+            LogProcessor.GetInstance.StopLogger();
+            Application.Current?.Dispatcher.Invoke(() => Application.Current.Shutdown());
         }
         #endregion
 

@@ -6,11 +6,4 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
     public class PersonalDownloadVM : BaseViewModel
     {
     }
-
-    /// <summary>
-    /// A scrip of the auction to subscribe to.
-    /// </summary>
-    public class SubscribeScrip_Auction
-    {
-    }
 }
