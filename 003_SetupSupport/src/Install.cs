@@ -86,10 +86,14 @@ namespace SetupSupport
                 base.Commit(savedState);                
 
                 // FindWindow returns zero when no window has this title, and then the dialogs open
-                // without that owner.
+                // without an owner (a null one: Mono's dialogs reject a zero handle).
                 IntPtr win32MessageHwnd = FindWindow(null, "CommonFrontEnd");
-                _win32Handle = new WindowWrapper(win32MessageHwnd);
+                _win32Handle = win32MessageHwnd != IntPtr.Zero ? new WindowWrapper(win32MessageHwnd) : null;
                 
+                // Mono's installutil sets no Context: its parameters (/TARGETDIR=...) are then
+                // read from the command line.
+                if (Context == null)
+                    Context = new InstallContext(null, Array.ConvertAll(Environment.GetCommandLineArgs(), a => a.TrimStart('/', '-')));
                 _targetDir = Context.Parameters["TARGETDIR"];
                 _targetDir = Path.GetFullPath(_targetDir);
                 // Assumes TARGETDIR ends with a backslash, so "C:\Apps\" becomes

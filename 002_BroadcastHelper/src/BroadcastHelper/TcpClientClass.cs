@@ -442,9 +442,9 @@ namespace BroadcastHelper
                     int size1 = 0;
                     string filePath = string.Empty;
 
-                    // Any bytes in this first read beyond the 4-byte code are discarded. Only data
-                    // from later reads is written to the file.
-                    this.tcpStream.Read(rbuffer, 0, rbuffer.Length);
+                    // The first read takes only the 4-byte code, so the file bytes that follow it
+                    // are left for the loop below.
+                    this.tcpStream.Read(rbuffer, 0, 4);
                     // The first int sets the type of what follows: 1 means zip, 2 means zalvitro, and 0
                     // means an error message. This mapping is the reverse of the upload mapping.
                     // Any other nonzero value leaves filePath empty, so File.Create throws.

@@ -902,7 +902,7 @@ namespace BroadcastHelper
 
             if (m_ListeningThread != null)
             {
-                m_ListeningThread.Abort();
+                m_ListeningThread.Join();
                 m_ListeningThread = null;
             }
         }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Net;
 using System.Net.NetworkInformation;
@@ -14,6 +15,12 @@ namespace BroadcastHelper
 {
     public class TcpFtpServerClass
     {      
+        // Extranet server logins and SFTP port, set by the server program from its settings.
+        public string FtpUserId;
+        public string FtpDownloadUserId;
+        public string FtpPassword;
+        public int SftpPort = 2222;
+
         int ServerPort;
         IPAddress ServerIp
         {
@@ -78,7 +85,7 @@ namespace BroadcastHelper
 
             if (m_ListeningThread != null)
             {
-                m_ListeningThread.Abort();
+                m_ListeningThread.Join();
                 m_ListeningThread = null;
             }
         }
@@ -441,7 +448,7 @@ namespace BroadcastHelper
                         try
                         {
                             reqFTP = FtpWebRequest.Create(RemotePath + "/" + RemoteName) as FtpWebRequest;
-                            reqFTP.Credentials = new NetworkCredential("ftp_user", "ftp_password");
+                            reqFTP.Credentials = new NetworkCredential(FtpUserId, FtpPassword);
                             reqFTP.UseBinary = true;
                             reqFTP.UsePassive = false;
                             reqFTP.KeepAlive = true;
@@ -477,7 +484,7 @@ namespace BroadcastHelper
                         try
                         {
                             reqFTP = FtpWebRequest.Create(RemotePath + "/" + RemoteName) as FtpWebRequest;
-                            reqFTP.Credentials = new NetworkCredential("ftp_user", "ftp_password");
+                            reqFTP.Credentials = new NetworkCredential(FtpUserId, FtpPassword);
                             reqFTP.UseBinary = true;
                             reqFTP.UsePassive = false;
                             reqFTP.KeepAlive = true;
@@ -501,7 +508,7 @@ namespace BroadcastHelper
                             try
                             {
                                 reqFTP = FtpWebRequest.Create(RemotePath + "/" + RemoteName) as FtpWebRequest;
-                                reqFTP.Credentials = new NetworkCredential("ftp_user", "ftp_password");
+                                reqFTP.Credentials = new NetworkCredential(FtpUserId, FtpPassword);
                                 reqFTP.UseBinary = true;
                                 reqFTP.UsePassive = false;
                                 reqFTP.KeepAlive = true;
@@ -542,7 +549,7 @@ namespace BroadcastHelper
                         FtpWebRequest reqFTP = null;
                         FtpWebResponse response = null;
                         reqFTP = FtpWebRequest.Create(RemotePath + "/" + RemoteName) as FtpWebRequest;
-                        reqFTP.Credentials = new NetworkCredential("ftp_user", "ftp_password");
+                        reqFTP.Credentials = new NetworkCredential(FtpUserId, FtpPassword);
                         reqFTP.UseBinary = true;
                         reqFTP.UsePassive = false;
                         reqFTP.KeepAlive = true;
@@ -593,7 +600,7 @@ namespace BroadcastHelper
                         FtpWebRequest reqFTP = null;
                         FtpWebResponse response = null;
                         reqFTP = FtpWebRequest.Create(RemotePath + "/" + RemoteName) as FtpWebRequest;
-                        reqFTP.Credentials = new NetworkCredential("ftp_download_user", "ftp_password");
+                        reqFTP.Credentials = new NetworkCredential(FtpDownloadUserId, FtpPassword);
                         reqFTP.UseBinary = true;
                         reqFTP.UsePassive = false;
                         reqFTP.KeepAlive = true;
@@ -659,9 +666,9 @@ namespace BroadcastHelper
                             objSFTP.sftpHost = sftpServerIp;
                             objSFTP.sftpPrHost = sftpServerIp;
                             objSFTP.sftpDrHost = sftpServerIp;
-                            objSFTP.sftpPort = 2222;
-                            objSFTP.sftpUserId = "ftp_user";
-                            objSFTP.sftpUserAuth = "ftp_password";
+                            objSFTP.sftpPort = SftpPort;
+                            objSFTP.sftpUserId = FtpUserId;
+                            objSFTP.sftpUserAuth = FtpPassword;
 
                             if (objSFTP.Connect())
                             {
@@ -727,9 +734,9 @@ namespace BroadcastHelper
                             objSFTP.sftpHost = sftpServerIp;
                             objSFTP.sftpPrHost = sftpServerIp;
                             objSFTP.sftpDrHost = sftpServerIp;
-                            objSFTP.sftpPort = 2222;
-                            objSFTP.sftpUserId = "ftp_user";
-                            objSFTP.sftpUserAuth = "ftp_password";
+                            objSFTP.sftpPort = SftpPort;
+                            objSFTP.sftpUserId = FtpUserId;
+                            objSFTP.sftpUserAuth = FtpPassword;
 
                             if (objSFTP.Connect())
                             {
