@@ -1,0 +1,188 @@
+// Stand-in server (TradingServer.cs): the session of the exchange and of the institution server:
+// logon against the users file, logoff (ends the session), own password change and an admin's
+// reset of another user's password.
+using System;
+using CommonFrontEnd.Model.ETIMessageStructure;
+
+namespace TradingServer
+{
+    public partial class TradingServer
+    {
+        public const short Accepted = 0;
+        public const short Rejected = 1;
+
+        /// <summary>
+        /// The text the program's LogOn processor shows as "Incorrect Password".
+        /// </summary>
+        public const string AuthenticationFailed = "Connection Authentication Failed";
+
+        private static readonly bool SessionHandlers =
+            Handle(1131, (session, request, tag) => session.Server.LogOn(session, (ELogonRequest)request, tag)) &&
+            Handle(1133, (session, request, tag) => session.Server.LogOff(session, tag)) &&
+            Handle(1134, (session, request, tag) => session.Server.ChangePassword(session, (EChangePwdRequest)request, tag)) &&
+            Handle(1135, (session, request, tag) => session.Server.ResetTraderPassword(session, (ETraderPwdResetRequest)request, tag)) &&
+            Handle(4010, (session, request, tag) => session.Server.INSTLogOn(session, (EAuthenticationINSTRequest)request, tag)) &&
+            Handle(4012, (session, request, tag) => session.Server.INSTChangePassword(session, (EChangePWDINSTRequest)request, tag)) &&
+            Handle(4013, (session, request, tag) => session.Server.INSTLogOff(session, (ELogOffINSTRequest)request, tag));
+
+        #region Exchange
+        private void LogOn(Session session, ELogonRequest request, uint tag)
+        {
+            User user = session.User;
+            DateTime now = DateTime.Now;
+            var reply = new ELogonReply();
+            if (user == null || user.Password != request.Password)
+            {
+                if (user != null)
+                    user.FailureCount++;
+                reply.ReplyCode = Rejected;
+                reply.ReplyMsg = AuthenticationFailed;
+                reply.FailureCount = (ushort)(user == null ? 0 : user.FailureCount);
+                session.Send(reply, tag);
+                return;
+            }
+            DateTime last = user.LastLogon == DateTime.MinValue ? now : user.LastLogon;
+            user.LastLogon = now;
+            user.FailureCount = 0;
+            session.LoggedOn = true;
+            reply.ReplyCode = Accepted;
+            reply.ReplyMsg = "Logon successful";
+            reply.MessageOftheDay = "";
+            reply.Cent = (now.Year / 100).ToString();
+            reply.Year = now.Year.ToString();
+            reply.Month = now.Month.ToString();
+            reply.Day = now.Day.ToString();
+            reply.Hour = now.Hour.ToString();
+            reply.Minute = now.Minute.ToString();
+            reply.Second = now.Second.ToString();
+            reply.LastLogonYear = last.Year.ToString();
+            reply.LastLogonMonth = last.Month.ToString();
+            reply.LastLogonDay = last.Day.ToString();
+            reply.LastLogonHour = last.Hour.ToString();
+            reply.LastLogonMinute = last.Minute.ToString();
+            reply.LastLogonSecond = last.Second.ToString();
+            reply.TWSCurVersion = Setting("Version.TWSCurVersion", "1");
+            reply.TWSCurRelease = Setting("Version.TWSCurRelease", "0");
+            reply.NormSettNo = (ushort)now.DayOfYear;
+            session.Send(reply, tag);
+        }
+
+        private void LogOff(Session session, uint tag)
+        {
+            session.Send(new ELogOffReply { ReplyCode = Accepted, ReplyMsg = "Logged off" }, tag);
+            session.End();
+        }
+
+        private void ChangePassword(Session session, EChangePwdRequest request, uint tag)
+        {
+            User user = session.User;
+            var reply = new EChangePwdReply();
+            if (user == null || user.Password != request.OldPassword)
+            {
+                reply.ReplyCode = Rejected;
+                reply.ReplyMsg = "Old password is incorrect";
+            }
+            else
+            {
+                user.Password = request.NewPassword;
+                SaveUsers();
+                reply.ReplyCode = Accepted;
+                reply.ReplyMsg = "Password changed successfully";
+            }
+            session.Send(reply, tag);
+        }
+
+        /// <summary>
+        /// An admin of the member sets the password of one of its traders.
+        /// </summary>
+        private void ResetTraderPassword(Session session, ETraderPwdResetRequest request, uint tag)
+        {
+            User admin = session.User;
+            User trader = FindUser(session.MemberId, (int)request.ReqTraderId);
+            var reply = new ETraderPwdResetReply();
+            if (admin == null || !session.LoggedOn || admin.Role != "Admin" || trader == null)
+            {
+                reply.ReplyCode = Rejected;
+                reply.ReplyMsg = trader == null ? "Trader not found" : "Not allowed";
+            }
+            else
+            {
+                trader.Password = request.Password;
+                SaveUsers();
+                reply.ReplyCode = Accepted;
+                reply.ReplyMsg = "Password reset for trader " + trader.TraderId;
+            }
+            session.Send(reply, tag);
+        }
+        #endregion
+
+        #region Institution
+        private static readonly string[] Roles = { "Admin", "Trader", "InstAdmin", "InstDealer", "FundManager" };
+
+        private void INSTLogOn(Session session, EAuthenticationINSTRequest request, uint tag)
+        {
+            if (session.MemberId < 0)
+            {
+                session.MemberId = request.SourceMember;
+                session.TraderId = request.SourceTrader;
+            }
+            User user = session.User;
+            var reply = new EAuthenticationINSTResponse();
+            reply.SourceMember = session.MemberId;
+            reply.SourceTrader = session.TraderId;
+            reply.ExchangeTimestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:fff");
+            if (user == null || user.Password != request.Password)
+            {
+                if (user != null)
+                    user.FailureCount++;
+                reply.ReplyCode = Rejected;
+                reply.ReplyText = AuthenticationFailed;
+                session.Send(reply, tag);
+                return;
+            }
+            reply.LastLoginTime = (user.LastLogon == DateTime.MinValue ? DateTime.Now : user.LastLogon).ToString("yyyy-MM-dd HH:mm:ss");
+            user.LastLogon = DateTime.Now;
+            user.FailureCount = 0;
+            session.LoggedOn = true;
+            reply.ReplyCode = Accepted;
+            reply.ReplyText = "Logon successful";
+            reply.ResetPassword = "\0";
+            reply.LoginMode = "0";
+            reply.ByPassLogin = "0";
+            reply.Role = (short)Math.Max(0, Array.IndexOf(Roles, user.Role));
+            session.Send(reply, tag);
+        }
+
+        /// <summary>
+        /// A user changes its own password (RequestInstTraderId is itself), or an institution admin
+        /// sets a dealer's.
+        /// </summary>
+        private void INSTChangePassword(Session session, EChangePWDINSTRequest request, uint tag)
+        {
+            User user = session.User;
+            bool own = request.RequestInstTraderId == session.TraderId;
+            User target = own ? user : FindUser(session.MemberId, request.RequestInstTraderId);
+            var reply = new EChangePWDINSTResponse { SourceMember = session.MemberId, SourceTrader = session.TraderId, ResetPassword = "\0" };
+            if (target == null || (own ? user.Password != request.OldPassword : user == null || user.Role != "InstAdmin"))
+            {
+                reply.ReplyCode = Rejected;
+                reply.ReplyText = own ? "Old password is incorrect" : "Not allowed";
+            }
+            else
+            {
+                target.Password = request.NewPassword;
+                SaveUsers();
+                reply.ReplyCode = Accepted;
+                reply.ReplyText = "Password changed successfully";
+            }
+            session.Send(reply, tag);
+        }
+
+        private void INSTLogOff(Session session, ELogOffINSTRequest request, uint tag)
+        {
+            session.Send(new ELogOffINSTResponse { SourceMember = session.MemberId, SourceTrader = session.TraderId, ReplyCode = Accepted, ReplyText = "Logged off" }, tag);
+            session.End();
+        }
+        #endregion
+    }
+}
