@@ -1,0 +1,83 @@
+using System;
+using System.Collections.Concurrent;
+using System.IO;
+using System.Threading;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.SharedMemories;
+
+namespace CommonFrontEnd.Tests.Servers
+{
+    /// <summary>
+    /// The stand-in server on free loopback ports with its own copy of the users file, and the
+    /// program's connections to it.
+    /// </summary>
+    public sealed class ServerSession : IDisposable
+    {
+        public readonly TradingServer.TradingServer Server;
+        public readonly string UsersFile;
+        public readonly int ExchangePort;
+        public readonly int INSTPort;
+        private readonly BlockingCollection<Tuple<long, object>> _received = new BlockingCollection<Tuple<long, object>>();
+
+        public ServerSession()
+        {
+            string profile = Path.Combine(Environment.CurrentDirectory, "Profile");
+            ConfigurationMasterMemory.ReadConfigurations(profile);
+            string folder = Path.Combine(Path.GetTempPath(), "TradingServer-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            UsersFile = Path.Combine(folder, "users.txt");
+            File.WriteAllLines(UsersFile, new[] { "1001,1,Pass@123,Trader", "1001,0,Admin@123,Admin", "20000,201,Deal@123,InstDealer" });
+            string settings = Path.Combine(folder, "TradingServer.ini");
+            File.WriteAllLines(settings, new[] { "[Version]", "TWSCurVersion=1", "TWSCurRelease=0" });
+            Server = new TradingServer.TradingServer(settings, UsersFile, Path.Combine(profile, "MessageTypes.ini"));
+            ExchangePort = Server.Start(TradingServer.ServerKind.Exchange, 0);
+            INSTPort = Server.Start(TradingServer.ServerKind.INST, 0);
+            ReceiverController.MessageReceived += OnReceived;
+        }
+
+        private void OnReceived(long messageType, object message)
+        {
+            _received.Add(Tuple.Create(messageType, message));
+        }
+
+        /// <summary>
+        /// Opens the program's connection to the stand-in and announces the user, as logon does.
+        /// </summary>
+        public void Connect(ServerKind kind, int memberId, int traderId)
+        {
+            if (!BaseController.Connect(kind, "127.0.0.1", (kind == ServerKind.INST ? INSTPort : ExchangePort).ToString()))
+                throw new InvalidOperationException("no connection to the stand-in");
+            BaseController.SendConnection(kind, memberId, traderId, 0);
+        }
+
+        /// <summary>
+        /// The next message of the type received within five seconds.
+        /// </summary>
+        public T Next<T>(long messageType) where T : class
+        {
+            Tuple<long, object> item;
+            DateTime until = DateTime.Now.AddSeconds(5);
+            while (_received.TryTake(out item, until - DateTime.Now > TimeSpan.Zero ? until - DateTime.Now : TimeSpan.Zero))
+            {
+                if (item.Item1 == messageType && item.Item2 is T)
+                    return (T)item.Item2;
+            }
+            throw new TimeoutException("no message " + messageType);
+        }
+
+        public static bool Eventually(Func<bool> condition)
+        {
+            for (int i = 0; i < 250 && !condition(); i++)
+                Thread.Sleep(20);
+            return condition();
+        }
+
+        public void Dispose()
+        {
+            ReceiverController.MessageReceived -= OnReceived;
+            BaseController.Disconnect(ServerKind.Exchange);
+            BaseController.Disconnect(ServerKind.INST);
+            Server.Stop();
+        }
+    }
+}
