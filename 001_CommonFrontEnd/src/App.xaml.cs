@@ -20,6 +20,8 @@ namespace CommonFrontEnd
             LogProcessor.GetInstance.CurrentLogger = TraceLogger.GetInstance;
             LogProcessor.GetInstance.StartLogger();
             ConfigurationMasterMemory.ReadConfigurations(Path.Combine(Environment.CurrentDirectory, "Profile"));
+            DatabaseFileDetails.CreateDatabases();
+            MasterSharedMemory.ReadMarketMasters();
 
             MainWindow mainWindow = new MainWindow();
             Current.MainWindow = mainWindow;
