@@ -1,10 +1,125 @@
+using System;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.BOWMessageStructure;
+using CommonFrontEnd.ViewModel;
+
 namespace CommonFrontEnd.Processor.BOW
 {
     /// <summary>
-    /// The requests to the BOW server and their replies.
+    /// The requests to the BOW server and their replies, on the BOW connection of BaseController
+    /// (BOLT.ini BOWHOST1/BOWPORT1; message types 6000-6999 of Profile/MessageTypes.ini).
     /// </summary>
-    public static class BowProcessor
+    public class BowProcessor
     {
+        /// <summary>
+        /// True while the BOW session is logged on, so requests can go to it.
+        /// </summary>
+        public static bool BowReqStatus { get; set; }
+
+        /// <summary>
+        /// The session key of the BOW logon reply.
+        /// </summary>
+        public static string SessionKey { get; private set; }
+
+        /// <summary>
+        /// Opens the connection to the BOW server.
+        /// </summary>
+        public bool StartNseEqtConnection()
+        {
+            if (BaseController.GetConnection(ServerKind.BOW) != null)
+                return true;
+            return BaseController.Connect(ServerKind.BOW);
+        }
+
+        /// <summary>
+        /// Logs on to BOW with the user id and password of the login screen.
+        /// </summary>
+        public bool BowLogOnRequest()
+        {
+            var request = new BowLogonRequest();
+            request.BowUserID = LoginScreenVM.GETInstanceLogin.BOWUserID;
+            request.BowPassword = UtilityLoginDetails.GETInstance.DecryptedPassword;
+            request.BOWTodaysDateTime = UtilityLoginDetails.GETInstance.TodaysDateTime;
+            return Send(request);
+        }
+
+        public static bool BowLogOffRequest()
+        {
+            var request = new BowLogOffRequest();
+            request.SessionKey = SessionKey;
+            request.ThickClient = "1";
+            return Send(request);
+        }
+
+        public static bool BowChgPwdRequest(string oldPassword, string newPassword, string confirmPassword)
+        {
+            var request = new BowCHGPasswordRequest();
+            request.OldPassword = oldPassword;
+            request.NewPassword = newPassword;
+            request.ConfirmPassword = confirmPassword;
+            return Send(request);
+        }
+
+        public static bool GetBowListMarginPositionRequest()
+        {
+            var request = new BowListMarginPositionRequest();
+            request.USLoginId = LoginScreenVM.GETInstanceLogin.BOWUserID;
+            return Send(request);
+        }
+
+        /// <summary>
+        /// Sends an order to BOW as message messageId; false when it could not be sent. The BOW
+        /// connection is the only route here, so the multicast/co-location route is not used.
+        /// </summary>
+        public static bool SendOrderRequest(BOWOrderRequest order, int route, int messageId)
+        {
+            order.MsgType = messageId;
+            return SenderController.GetInstance.CheckAvailableMemory(order) == BaseController.RequestSent;
+        }
+
+        private static bool Send<T>(T request) where T : class
+        {
+            try
+            {
+                return SenderController.GetInstance.CheckAvailableMemory(request) == BaseController.RequestSent;
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+                return false;
+            }
+        }
+
+        #region Replies
+        public static void ProcessBowLogonReply(BowLogonReply reply)
+        {
+            BowReqStatus = reply.ReplyCode == 0;
+            UtilityLoginDetails.GETInstance.IsBOWLoggedIN = BowReqStatus;
+            if (BowReqStatus)
+                SessionKey = reply.SessionKey;
+            LoginScreenVM.GETInstanceLogin.ReplyMessage = reply.ReplyMsg;
+        }
+
+        public static void ProcessBowLogOffReply(BowLogOffReply reply)
+        {
+            BowReqStatus = false;
+            UtilityLoginDetails.GETInstance.IsBOWLoggedIN = false;
+            SessionKey = null;
+        }
+
+        /// <summary>
+        /// An accepted change makes the new password the session's; returns the text to show.
+        /// </summary>
+        public static string ProcessBowChgPwdReply(BowCHGPasswordReply reply, string newPassword)
+        {
+            if (reply.ReplyCode != 0)
+                return reply.ErrorMsg;
+            UtilityLoginDetails.GETInstance.DecryptedPassword = newPassword;
+            return "Password changed successfully";
+        }
+        #endregion
     }
 
     /// <summary>
@@ -12,5 +127,10 @@ namespace CommonFrontEnd.Processor.BOW
     /// </summary>
     public static class BOWMapper
     {
+        public enum BOW_Message_ID
+        {
+            BOW_ORD_REQ = 6010,
+            BOW_Order_Req_MCast_CoLocation = 6011
+        }
     }
 }

@@ -163,7 +163,7 @@ namespace CommonFrontEnd.ViewModel.OTP
         private void OnClickOfResendButton_Method()
         {
             // The timer is restarted so the countdown starts again for the newly sent passcode.
-            MainWindowVM.OTPTimer.Close();
+            MainWindowVM.OTPTimer.Stop();
             MainWindowVM.OTPTimer.Start();
             isResendEnable = false;
             ReplyOTPBox = string.Format("OTP has been resend with verification code.");
