@@ -2,6 +2,8 @@
 // logon against the users file, logoff (ends the session), own password change and an admin's
 // reset of another user's password.
 using System;
+using System.Linq;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 
 namespace TradingServer
@@ -23,7 +25,10 @@ namespace TradingServer
             Handle(1135, (session, request, tag) => session.Server.ResetTraderPassword(session, (ETraderPwdResetRequest)request, tag)) &&
             Handle(4010, (session, request, tag) => session.Server.INSTLogOn(session, (EAuthenticationINSTRequest)request, tag)) &&
             Handle(4012, (session, request, tag) => session.Server.INSTChangePassword(session, (EChangePWDINSTRequest)request, tag)) &&
-            Handle(4013, (session, request, tag) => session.Server.INSTLogOff(session, (ELogOffINSTRequest)request, tag));
+            Handle(4013, (session, request, tag) => session.Server.INSTLogOff(session, (ELogOffINSTRequest)request, tag)) &&
+            Handle(6001, (session, request, tag) => session.Server.BowLogOn(session, (BowLogonRequest)request, tag)) &&
+            Handle(6002, (session, request, tag) => session.Server.BowLogOff(session, tag)) &&
+            Handle(6003, (session, request, tag) => session.Server.BowChangePassword(session, (BowCHGPasswordRequest)request, tag));
 
         #region Exchange
         private void LogOn(Session session, ELogonRequest request, uint tag)
@@ -155,25 +160,27 @@ namespace TradingServer
 
         /// <summary>
         /// A user changes its own password (RequestInstTraderId is itself), or an institution admin
-        /// sets a dealer's.
+        /// sets a dealer's; with no new password the admin's reset gives the dealer a default one,
+        /// answered with ResetPassword "I".
         /// </summary>
         private void INSTChangePassword(Session session, EChangePWDINSTRequest request, uint tag)
         {
             User user = session.User;
             bool own = request.RequestInstTraderId == session.TraderId;
+            bool toDefault = !own && string.IsNullOrEmpty(request.NewPassword);
             User target = own ? user : FindUser(session.MemberId, request.RequestInstTraderId);
-            var reply = new EChangePWDINSTResponse { SourceMember = session.MemberId, SourceTrader = session.TraderId, ResetPassword = "\0" };
+            var reply = new EChangePWDINSTResponse { SourceMember = session.MemberId, SourceTrader = session.TraderId, ResetPassword = toDefault ? "I" : "\0" };
             if (target == null || (own ? user.Password != request.OldPassword : user == null || user.Role != "InstAdmin"))
             {
                 reply.ReplyCode = Rejected;
-                reply.ReplyText = own ? "Old password is incorrect" : "Not allowed";
+                reply.ReplyText = target == null ? "User not found" : own ? "Old password is incorrect" : "Not allowed";
             }
             else
             {
-                target.Password = request.NewPassword;
+                target.Password = toDefault ? "Def@" + target.TraderId.ToString("0000") : request.NewPassword;
                 SaveUsers();
                 reply.ReplyCode = Accepted;
-                reply.ReplyText = "Password changed successfully";
+                reply.ReplyText = toDefault ? "Password of " + target.TraderId + " reset to " + target.Password : "Password changed successfully";
             }
             session.Send(reply, tag);
         }
@@ -182,6 +189,62 @@ namespace TradingServer
         {
             session.Send(new ELogOffINSTResponse { SourceMember = session.MemberId, SourceTrader = session.TraderId, ReplyCode = Accepted, ReplyText = "Logged off" }, tag);
             session.End();
+        }
+        #endregion
+
+        #region BOW
+        /// <summary>
+        /// BOW users are the users of the BOW members (20000, 20001); the user id is the trader id.
+        /// </summary>
+        private User BowUser(string userId)
+        {
+            lock (Users)
+                return Users.FirstOrDefault(u => (u.MemberId == 20000 || u.MemberId == 20001) && u.TraderId.ToString() == userId);
+        }
+
+        private void BowLogOn(Session session, BowLogonRequest request, uint tag)
+        {
+            User user = BowUser(request.BowUserID);
+            var reply = new BowLogonReply();
+            if (user == null || user.Password != request.BowPassword)
+            {
+                reply.ReplyCode = Rejected;
+                reply.ReplyMsg = AuthenticationFailed;
+            }
+            else
+            {
+                session.MemberId = user.MemberId;
+                session.TraderId = user.TraderId;
+                session.LoggedOn = true;
+                reply.ReplyCode = Accepted;
+                reply.ReplyMsg = "Logon successful";
+                reply.SessionKey = Guid.NewGuid().ToString("N");
+            }
+            session.Send(reply, tag);
+        }
+
+        private void BowLogOff(Session session, uint tag)
+        {
+            session.Send(new BowLogOffReply { ReplyCode = Accepted, StatusMsg = "Logged off" }, tag);
+            session.End();
+        }
+
+        private void BowChangePassword(Session session, BowCHGPasswordRequest request, uint tag)
+        {
+            User user = session.User;
+            var reply = new BowCHGPasswordReply();
+            if (user == null || !session.LoggedOn || user.Password != request.OldPassword || request.NewPassword != request.ConfirmPassword)
+            {
+                reply.ReplyCode = Rejected;
+                reply.ErrorMsg = user == null || !session.LoggedOn ? "Not logged on" : "Old password is incorrect or the new ones differ";
+            }
+            else
+            {
+                user.Password = request.NewPassword;
+                SaveUsers();
+                reply.ReplyCode = Accepted;
+            }
+            session.Send(reply, tag);
         }
         #endregion
     }

@@ -293,10 +293,14 @@ namespace TradingServer
             Action<Session, object, uint> handler;
             if (!_requests.TryGetValue(messageType, out model) || !Handlers.TryGetValue(messageType, out handler))
             {
+                lock (session.Received)
+                    session.Received.Add(messageType);
                 Console.WriteLine("No handler for message type " + messageType);
                 return;
             }
             session.LastRequestEncrypted = encrypted;
+            lock (session.Received)
+                session.Received.Add(messageType);
             handler(session, ETIMessage.Decode(frame, model), messageTag);
         }
         #endregion
@@ -328,6 +332,11 @@ namespace TradingServer
         public int Mode;
         public bool LoggedOn;
         public bool LastRequestEncrypted;
+
+        /// <summary>
+        /// The message types of the requests read on this connection, in order.
+        /// </summary>
+        public readonly List<long> Received = new List<long>();
         public volatile bool IsOpen = true;
 
         public Session(TradingServer server, ServerKind kind, TcpClient client)
