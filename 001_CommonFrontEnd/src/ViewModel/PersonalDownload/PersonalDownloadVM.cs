@@ -99,13 +99,4 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
         }
         #endregion
     }
-
-    /// <summary>
-    /// A scrip of the auction to subscribe to.
-    /// </summary>
-    public class SubscribeScrip_Auction
-    {
-        public int ScripCode_l { get; set; }
-        public short UpdateFlag_s { get; set; }
-    }
 }
