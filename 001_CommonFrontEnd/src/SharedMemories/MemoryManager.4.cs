@@ -42,6 +42,12 @@ namespace CommonFrontEnd.SharedMemories
         public static ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter> OrderQueue = new ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter>();
 
         /// <summary>
+        /// Raised when a scrip is chosen for order entry: the scrip code and the order entry
+        /// style (Normal or Fast) it is for.
+        /// </summary>
+        public static System.Action<string, string> InvokeWindowOnScripCodeSelection;
+
+        /// <summary>
         /// The slot of the request and reply counts that batch orders use.
         /// </summary>
         public static int StaticSlot = 0;
