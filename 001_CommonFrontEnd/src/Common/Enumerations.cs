@@ -54,6 +54,7 @@ namespace CommonFrontEnd.Common
             public enum OrderEvents { Updated, Deleted }
             public enum EmpanelmentStatus { Active }
             public enum EnumInstructionPriority { One, Two }
+            public enum Status { Ack }
         }
     }
 }
