@@ -26,9 +26,26 @@ namespace CommonFrontEnd.Global
                 if (_getinstance == null)
                 {
                     _getinstance = new AdvanceOrderUtility();
+                    _getinstance.LoadSettings();
                 }
                 return _getinstance;
             }
+        }
+
+        /// <summary>
+        /// Takes the saved order slicing settings ([OrderSlicingSetting] of Profile/OrderSettings.ini);
+        /// a missing or unreadable value keeps its default.
+        /// </summary>
+        private void LoadSettings()
+        {
+            ViewModel.IniParser parser = ViewModel.MainWindowVM.parserOS;
+            long number;
+            if (long.TryParse(parser.GetSetting("OrderSlicingSetting", "MaxSingleOrderValueInLacs"), out number))
+                _maxValue = number;
+            if (long.TryParse(parser.GetSetting("OrderSlicingSetting", "DisclosedQuantityPercentage"), out number))
+                _disclosedQuantityPercentage = number;
+            System.Enum.TryParse(parser.GetSetting("OrderSlicingSetting", "RetainTill"), out _selectedRetaintionType);
+            System.Enum.TryParse(parser.GetSetting("OrderSlicingSetting", "EnableInputParameter"), out _selectedInputParameter);
         }
 
         public long MaxValue

@@ -42,6 +42,14 @@ namespace CommonFrontEnd.SharedMemories
         public static ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter> OrderQueue = new ConcurrentQueue<CommonFrontEnd.Common.RecordSplitter>();
 
         /// <summary>
+        /// The odd-lot order whose reply is awaited: its side (B/S) and action (A/U/D); the
+        /// order processors read its reply as an odd-lot reply while isOddLotOrder is set.
+        /// </summary>
+        public static bool isOddLotOrder;
+        public static string OddLotBuySell;
+        public static string OddLotAUDCode;
+
+        /// <summary>
         /// Raised when a scrip is chosen for order entry: the scrip code and the order entry
         /// style (Normal or Fast) it is for.
         /// </summary>

@@ -1,5 +1,6 @@
 using BroadcastMaster;
 using CommonFrontEnd.Common;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;

@@ -1,4 +1,5 @@
 using CommonFrontEnd.Common;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;

@@ -1,6 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Media.Animation;
+using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 
 namespace CommonFrontEnd.Processor.Order

@@ -6,6 +6,7 @@ using System.Windows;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
 

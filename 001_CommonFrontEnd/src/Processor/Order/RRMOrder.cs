@@ -1,4 +1,5 @@
 using CommonFrontEnd.Common;
+using static CommonFrontEnd.Common.Enumerations;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;

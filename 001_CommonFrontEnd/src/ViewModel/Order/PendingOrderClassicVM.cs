@@ -69,10 +69,32 @@ namespace CommonFrontEnd.ViewModel.Order
         private string _totalCount;
         public string TotalCount { get { return _totalCount; } set { _totalCount = value; NotifyPropertyChanged("TotalCount"); } }
 
-        private RelayCommand _modifyCommand, _deleteCommand, _deleteAllCommand;
+        /// <summary>
+        /// The rows selected in the grid.
+        /// </summary>
+        public List<PendingOrder> SelectedOrders { get; set; } = new List<PendingOrder>();
+
+        private RelayCommand _modifyCommand, _deleteCommand, _deleteAllCommand, _bulkPriceCommand;
         public RelayCommand ModifyCommand => _modifyCommand ?? (_modifyCommand = new RelayCommand(e => ModifySelectedOrder()));
-        public RelayCommand DeleteCommand => _deleteCommand ?? (_deleteCommand = new RelayCommand(e => DeleteOrders(e as System.Collections.IList ?? (SelectedOrder == null ? null : new List<PendingOrder> { SelectedOrder }))));
+        public RelayCommand DeleteCommand => _deleteCommand ?? (_deleteCommand = new RelayCommand(e => DeleteOrders(SelectedOrders != null && SelectedOrders.Count > 0 ? SelectedOrders.ToList() : (SelectedOrder == null ? null : new List<PendingOrder> { SelectedOrder }))));
         public RelayCommand DeleteAllCommand => _deleteAllCommand ?? (_deleteAllCommand = new RelayCommand(e => DeleteOrders(PendingOrders.ToList())));
+        public RelayCommand BulkPriceCommand => _bulkPriceCommand ?? (_bulkPriceCommand = new RelayCommand(e => OpenBulkPriceChange()));
+
+        /// <summary>
+        /// Opens the bulk price change for the selected orders.
+        /// </summary>
+        private void OpenBulkPriceChange()
+        {
+            if (SelectedOrders == null || SelectedOrders.Count == 0)
+            {
+                Reply = "Select an order";
+                return;
+            }
+            BulkPriceChnageVM.GETInstance.SetOrders(SelectedOrders);
+            View.BulkPriceChnage window = System.Windows.Application.Current.Windows.OfType<View.BulkPriceChnage>().FirstOrDefault() ?? new View.BulkPriceChnage();
+            window.Show();
+            window.Activate();
+        }
 
         public PendingOrderClassicVM()
         {
