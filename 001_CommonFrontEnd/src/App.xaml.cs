@@ -20,8 +20,11 @@ namespace CommonFrontEnd
             LogProcessor.GetInstance.CurrentLogger = TraceLogger.GetInstance;
             LogProcessor.GetInstance.StartLogger();
             ConfigurationMasterMemory.ReadConfigurations(Path.Combine(Environment.CurrentDirectory, "Profile"));
+            DatabaseFileDetails.CreateDatabases();
+            MasterSharedMemory.ReadMarketMasters();
 
             MainWindow mainWindow = new MainWindow();
+            MainWindowVM.mwindow = mainWindow;
             Current.MainWindow = mainWindow;
             mainWindow.DataContext = MainWindowVM.GetInstance;
             mainWindow.Show();
