@@ -56,6 +56,7 @@ namespace CommonFrontEnd.Common
             public enum EmpanelmentStatus { Active }
             public enum EnumInstructionPriority { One, Two }
             public enum Status { Ack }
+            public enum RequestFor { BasketProf }
         }
     }
 
