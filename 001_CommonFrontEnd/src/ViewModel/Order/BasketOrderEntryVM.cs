@@ -18,6 +18,8 @@ namespace CommonFrontEnd.ViewModel.Order
     /// </summary>
     public class BasketOrderEntryVM : BaseViewModel
     {
+        private readonly System.Threading.SynchronizationContext uiContext = System.Threading.SynchronizationContext.Current;
+
         public static BasketOrderEntryVM _getInstance;
         public static BasketOrderEntryVM GetInstance
         {
@@ -215,7 +217,7 @@ namespace CommonFrontEnd.ViewModel.Order
             OrderModel reply = oOrder as OrderModel;
             if (reply == null || orderId >= ScripsList.Count)
                 return;
-            OrderBookRows.OnUiThread(() =>
+            OrderBookRows.OnUiThread(uiContext, () =>
             {
                 MarkRow(reply);
                 submittedOrdersCount++;

@@ -1,4 +1,5 @@
 using CommonFrontEnd.Common;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Order;

@@ -24,6 +24,8 @@ namespace CommonFrontEnd.ViewModel.Order
     /// </summary>
     public class BatchOrderVM : BaseViewModel
     {
+        private readonly System.Threading.SynchronizationContext uiContext = System.Threading.SynchronizationContext.Current;
+
         public static BatchOrderVM _GetInstance;
         public static BatchOrderVM GetInstance
         {
@@ -347,7 +349,7 @@ namespace CommonFrontEnd.ViewModel.Order
             OrderModel reply = oOrder as OrderModel;
             if (reply == null || orderId >= BatchOrderQueue.Count)
                 return;
-            OrderBookRows.OnUiThread(() =>
+            OrderBookRows.OnUiThread(uiContext, () =>
             {
                 OrderModel queued = (OrderModel)BatchOrderQueue[orderId];
                 queued.ReplyCode = reply.ReplyCode;
@@ -403,7 +405,7 @@ namespace CommonFrontEnd.ViewModel.Order
                 while (DateTime.Now < at && IsAutoSubmitChecked)
                     Thread.Sleep(200);
                 if (IsAutoSubmitChecked)
-                    OrderBookRows.OnUiThread(OnClickOfSubmitButton);
+                    OrderBookRows.OnUiThread(uiContext, OnClickOfSubmitButton);
             }) { IsBackground = true };
             AutoSubmitBatchBackGroundThread.Start();
         }

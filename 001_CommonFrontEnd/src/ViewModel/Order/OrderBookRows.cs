@@ -1,6 +1,6 @@
 using CommonFrontEnd.Model.Order;
 using System;
-using System.Windows;
+using System.Threading;
 
 namespace CommonFrontEnd.ViewModel.Order
 {
@@ -11,12 +11,13 @@ namespace CommonFrontEnd.ViewModel.Order
     public static class OrderBookRows
     {
         /// <summary>
-        /// Runs the action on the UI thread when there is one, else at once.
+        /// Runs the action on the thread of the given context (the window's, taken when its view
+        /// model was made), or at once when there is none or it is the current one.
         /// </summary>
-        public static void OnUiThread(Action action)
+        public static void OnUiThread(SynchronizationContext uiContext, Action action)
         {
-            if (Application.Current != null && !Application.Current.Dispatcher.CheckAccess())
-                Application.Current.Dispatcher.Invoke(action);
+            if (uiContext != null && SynchronizationContext.Current != uiContext)
+                uiContext.Send(x => action(), null);
             else
                 action();
         }

@@ -13,6 +13,8 @@ namespace CommonFrontEnd.ViewModel.Order
     /// </summary>
     public abstract class OrderBookVM<TRow> : BaseViewModel where TRow : class
     {
+        private readonly System.Threading.SynchronizationContext uiContext = System.Threading.SynchronizationContext.Current;
+
         public ObservableCollection<TRow> Orders { get; } = new ObservableCollection<TRow>();
         protected readonly Dictionary<string, TRow> rowsByKey = new Dictionary<string, TRow>();
 
@@ -41,7 +43,7 @@ namespace CommonFrontEnd.ViewModel.Order
             OrderModel order = oOrder as OrderModel;
             if (order == null || string.IsNullOrEmpty(order.OrderKey))
                 return;
-            OrderBookRows.OnUiThread(() =>
+            OrderBookRows.OnUiThread(uiContext, () =>
             {
                 TRow row;
                 if (rowsByKey.TryGetValue(order.OrderKey, out row))

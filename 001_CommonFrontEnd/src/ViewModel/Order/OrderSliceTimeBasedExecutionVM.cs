@@ -17,6 +17,8 @@ namespace CommonFrontEnd.ViewModel.Order
     /// </summary>
     public class OrderSliceTimeBasedExecutionVM : BaseViewModel
     {
+        private readonly System.Threading.SynchronizationContext uiContext = System.Threading.SynchronizationContext.Current;
+
         private const int InstitutionIdentifierStart = 130000;
 
         private static OrderSliceTimeBasedExecutionVM _getInstance;
@@ -191,7 +193,7 @@ namespace CommonFrontEnd.ViewModel.Order
             slice.TimeBasedStatus = reply.ReplyCode == 0 || reply.ReplyCode == -784 ? TimeBasedStatus.SS : TimeBasedStatus.SF;
             slice.TimeBasedStatusDescription = slice.TimeBasedStatus.ToString();
             slice.ReplyText = reply.ReplyText;
-            OrderBookRows.OnUiThread(RefreshSummary);
+            OrderBookRows.OnUiThread(uiContext, RefreshSummary);
         }
     }
 }

@@ -16,6 +16,8 @@ namespace CommonFrontEnd.ViewModel.Order
     /// </summary>
     public class PendingOrderClassicVM : BaseViewModel
     {
+        private readonly System.Threading.SynchronizationContext uiContext = System.Threading.SynchronizationContext.Current;
+
         private static PendingOrderClassicVM _getInstance;
         public static PendingOrderClassicVM GETInstance
         {
@@ -111,7 +113,7 @@ namespace CommonFrontEnd.ViewModel.Order
             OrderModel order = oOrder as OrderModel;
             if (order == null || string.IsNullOrEmpty(order.OrderKey))
                 return;
-            OrderBookRows.OnUiThread(() =>
+            OrderBookRows.OnUiThread(uiContext, () =>
             {
                 if (order.InternalOrderStatus == Enumerations.OrderExecutionStatus.Exits.ToString() && order.PendingQuantity > 0)
                 {

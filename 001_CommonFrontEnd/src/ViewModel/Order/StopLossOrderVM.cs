@@ -18,6 +18,8 @@ namespace CommonFrontEnd.ViewModel.Order
     /// </summary>
     public class StopLossOrderVM : BaseViewModel
     {
+        private readonly System.Threading.SynchronizationContext uiContext = System.Threading.SynchronizationContext.Current;
+
         public static StopLossOrderVM _getinstance;
         public static StopLossOrderVM GetInstance
         {
@@ -188,7 +190,7 @@ namespace CommonFrontEnd.ViewModel.Order
             OrderModel order = oOrder as OrderModel;
             if (order == null || string.IsNullOrEmpty(order.OrderKey))
                 return;
-            OrderBookRows.OnUiThread(() =>
+            OrderBookRows.OnUiThread(uiContext, () =>
             {
                 StopLossModel row;
                 if (rowsByKey.TryGetValue(order.OrderKey, out row))
