@@ -55,6 +55,8 @@ namespace CommonFrontEnd.Common
             public enum OrderEvents { Updated, Deleted }
             public enum EmpanelmentStatus { Active }
             public enum EnumInstructionPriority { One, Two }
+            public enum Status { Ack }
+            public enum RequestFor { BasketProf }
         }
     }
 
