@@ -15,7 +15,7 @@ namespace CommonFrontEnd.SharedMemories
         public delegate void UpdateDataGridEventHandler(long count);
 
         /// <summary>
-        /// Raised with the number of trades held each time a new trade is stored.
+        /// Raised with the number of trades held each time a new trade is stored (TradeStored).
         /// </summary>
         public static event UpdateDataGridEventHandler OnTradeUMSRecieved;
 
@@ -44,7 +44,19 @@ namespace CommonFrontEnd.SharedMemories
         public static void SetTradeCount(int count)
         {
             TradeCount = count;
-            OnTradeUMSRecieved?.Invoke(count);
+        }
+
+        /// <summary>
+        /// Called once a new trade is in TradeMemoryConDict: brings the net positions up to date
+        /// and tells the trade windows.
+        /// </summary>
+        public static void TradeStored(TradeUMS oTradeUMS)
+        {
+            Processor.UMSProcessor.ProcessNetPositionCWDemo(oTradeUMS);
+            Processor.UMSProcessor.ProcessNetPositionSWDemo(oTradeUMS);
+            Processor.UMSProcessor.ProcessNetPositionSWCWDetailsDemo(oTradeUMS);
+            Processor.UMSProcessor.ProcessNetPositionCWSWDetailsDemo(oTradeUMS);
+            OnTradeUMSRecieved?.Invoke(TradeMemoryConDict.Count);
         }
 
         public static void InvokeAD2TR(TradeUMS oTradeUMS)
@@ -67,10 +79,10 @@ namespace CommonFrontEnd.SharedMemories
         /// </summary>
         public static ConcurrentDictionary<string, CWSWDetailPositionModel> ClientScripDetNetPosConDict = new ConcurrentDictionary<string, CWSWDetailPositionModel>();
 
-        public static long TotalGrossBuyVal = 0;
-        public static long TotalGrossSellVal = 0;
-        public static long TotalGrossVal = 0;
-        public static long TotalNetVal = 0;
+        public static double TotalGrossBuyVal = 0;
+        public static double TotalGrossSellVal = 0;
+        public static double TotalGrossVal = 0;
+        public static double TotalNetVal = 0;
         public static long NetRealPL = 0;
         public static long NetUnRealPL = 0;
         public static long NetPL = 0;

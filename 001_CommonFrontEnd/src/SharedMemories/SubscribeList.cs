@@ -3,7 +3,7 @@ namespace SubscribeList
     /// <summary>
     /// The scrips whose broadcast the program subscribes to.
     /// </summary>
-    public static class SubscribeScripMemory
+    public static partial class SubscribeScripMemory
     {
     }
 

@@ -5,12 +5,30 @@ namespace CommonFrontEnd.Model.Trade
     /// </summary>
     public class CWSWDetailPositionModel
     {
+        public string ClientID { get; set; }
+        public string ClientType { get; set; }
+        public long ScripCode { get; set; }
+        public string ScripId { get; set; }
+        public string ScripName { get; set; }
+        public string Segment { get; set; }
+        public int BuyQty { get; set; }
+        public int SellQty { get; set; }
+        public int NetQty { get; set; }
+        public double BuyValue { get; set; }
+        public double SellValue { get; set; }
+        public long NetValue { get; set; }
+        public string AvgBuyRateString { get; set; }
+        public string AvgSellRateString { get; set; }
+        public long BEP { get; set; }
+        public string ISINNum { get; set; }
+        public string SettlementNo { get; set; }
+        public string SettlementType { get; set; }
     }
 
     /// <summary>
     /// One client's position in a scrip, as the scrip-wise net position details show it.
     /// </summary>
-    public class ScripWiseDetailPositionModel
+    public class ScripWiseDetailPositionModel : CWSWDetailPositionModel
     {
     }
 }

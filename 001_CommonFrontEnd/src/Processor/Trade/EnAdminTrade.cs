@@ -135,6 +135,7 @@ namespace CommonFrontEnd.Processor.Trade
                 // the new trade goes into slot 5 and the key records 5.
                 MemoryManager.OnlineTradesKeySet.Add(oTradeUMS.UniqueTradeKey, MemoryManager.TradeMemoryConDict.Count);
                 MemoryManager.TradeMemoryConDict.TryAdd(MemoryManager.TradeMemoryConDict.Count, oTradeUMS);
+                MemoryManager.TradeStored(oTradeUMS);
                 // The AD2TR event is raised only for trades that were newly added.
                 MemoryManager.InvokeAD2TR(oTradeUMS);
             }
@@ -162,6 +163,7 @@ namespace CommonFrontEnd.Processor.Trade
                 // Count. Reversing them would record a slot one higher than the one actually used.
                 MemoryManager.OnlineTradesKeySet.Add(adminTrade.UniqueTradeKey, MemoryManager.TradeMemoryConDict.Count);
                 MemoryManager.TradeMemoryConDict.TryAdd(MemoryManager.TradeMemoryConDict.Count, adminTrade);
+                MemoryManager.TradeStored(adminTrade);
                 MemoryManager.InvokeAD2TR(adminTrade);
             }           
         }

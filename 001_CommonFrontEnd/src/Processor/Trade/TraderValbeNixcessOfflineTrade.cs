@@ -138,6 +138,7 @@ namespace CommonFrontEnd.Processor.Trade
               
                 MemoryManager.OnlineTradesKeySet.Add(oTradeUMS.UniqueTradeKey, MemoryManager.TradeMemoryConDict.Count);
                 MemoryManager.TradeMemoryConDict.TryAdd(MemoryManager.TradeMemoryConDict.Count, oTradeUMS);
+                MemoryManager.TradeStored(oTradeUMS);
                 if (oTradeUMS.IsInstTrade && UtilityLoginDetails.GETInstance.IsBOWLoggedIN)
                 {
                     // The slot just filled is Count - 1, because Count has already grown by one

@@ -57,6 +57,7 @@ namespace CommonFrontEnd.Processor.Trade
                 // before TryAdd, so slots run 0, 1, 2… as long as entries are only ever added.
                 MemoryManager.OnlineTradesKeySet.Add(oTradeUMS.UniqueTradeKey, MemoryManager.TradeMemoryConDict.Count);
                 MemoryManager.TradeMemoryConDict.TryAdd(MemoryManager.TradeMemoryConDict.Count, oTradeUMS);
+                MemoryManager.TradeStored(oTradeUMS);
                 ProcessOnlineTradeNew(oTradeUMS);
 
                 if (oTradeUMS.IsInstTrade)

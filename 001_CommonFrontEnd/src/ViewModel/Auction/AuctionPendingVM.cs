@@ -10,6 +10,7 @@ using CommonFrontEnd.View.Auction;
 using CommonFrontEnd.View.Profiling;
 using CommonFrontEnd.View.Settings;
 using CommonFrontEnd.ViewModel.Profiling;
+using static CommonFrontEnd.Common.Enumerations;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
@@ -31,7 +32,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         public static bool IntermediateWindowOpen = false;
         #region Field
 
-        private static AuctionPending mWindow = null;
+        private static View.Auction.AuctionPending mWindow = null;
         public static List<object> AuctionPendingOfferQueue = new List<object>();
         public static int indexNo = 0;
         private string _titleAuctionPending = CommonFunctions.Prepare_Auction_Window_Headers("Pending Auction Offers");
@@ -362,7 +363,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         /// </summary>
         private void GrdlineVisible_Click()
         {
-            AuctionPending auctionPending = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+            View.Auction.AuctionPending auctionPending = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
 
             if (auctionPending != null)
             {
@@ -421,7 +422,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                     AuctionIntermediateVM.GetInstance.populateGrid();
                     IntermediateWindowOpen = true;
                 }
-                mWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+                mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
                 if (mWindow != null)
                 {
                     CommonFunctions.RemoveFromWindowsDict(mWindow?.Name);
@@ -557,7 +558,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         {
             Application.Current.Dispatcher.BeginInvoke(new Action(() =>
             {
-                mWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+                mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
                 viewSource = (CollectionViewSource)mWindow?.FindResource("MyItemsViewSource");
 
                 viewSource?.SortDescriptions.Clear();
@@ -683,7 +684,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         private void CloseWindowsOnEscape_Click(object e)
         {
             txtReply = string.Empty;
-            mWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+            mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
             CommonFunctions.SetWindowsLocation(mWindow);
             if (mWindow.Owner != null)
             {
@@ -709,7 +710,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                 UtilityAuctionDetails.AuctionScripCode = SelectedRow.ScripCode_l;
                 if (!string.IsNullOrEmpty(UtilityAuctionDetails.AuctionScripCode))
                 {
-                    AuctionPending getWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+                    View.Auction.AuctionPending getWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
                     if (getWindow != null)
                     {
                         CommonFunctions.RemoveFromWindowsDict(getWindow?.Name);
@@ -834,7 +835,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                 }
             }
             LtpCutOofValues = new Dictionary<int, string>();
-            mWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+            mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
             AuctionOrderBaseProcessor.AuctionOrderResponseReceived += UpdatePendingMemory;
             titleAuctionPending = CommonFunctions.Prepare_Auction_Window_Headers("Pending Auction Offers");
             if (mWindow != null)
@@ -1271,7 +1272,7 @@ namespace CommonFrontEnd.ViewModel.Auction
             else if (SelectedValue != null && SelectedValue.Count > 1)
             {
                 ClearSelectedValue();
-                DataGrid dataGrid = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault().dataGrid;
+                DataGrid dataGrid = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault().dataGrid;
                 dataGrid.UnselectAllCells();
                 txtReply = "Multiple orders cannot be changed.";
             }
@@ -1342,7 +1343,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         public void AuctionRateKeyCommandClick(object e)
         {
             if (mWindow == null)
-                mWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+                mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
             Int64 ScripCode = 0;
             string message = string.Empty;
             string message_category = string.Empty;
@@ -1377,7 +1378,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         public void AuctionQtyKeyCommandClick(object e)
         {
             if (mWindow == null)
-                mWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+                mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
             Int64 ScripCode = 0;
             string message = String.Empty;
             int lotSize = 0;
@@ -1577,7 +1578,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         private void GridSelection_Click(object e)
         {
             if (mWindow == null)
-                mWindow = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault();
+                mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
 
             if (!string.IsNullOrEmpty(e.ToString()))
             {
@@ -1692,7 +1693,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                 MasterSharedMemory.oDataAccessLayer1.Connect((int)ConnectionServer.ToMaster);
                 MasterSharedMemory.oDataAccessLayer1.OpenConnection((int)ConnectionServer.ToMaster);
                 DataGrid dataGrid = null;
-                dataGrid = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault().dataGrid;
+                dataGrid = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault().dataGrid;
                 bool defaultProfileExists = CommonFunctions.CheckForDefaultProfile(_columnProfiling);
                 if (oDataAccessLayer1 == null) oDataAccessLayer1 = new DataAccessLayer();
 
@@ -1922,7 +1923,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         private void InsertIntoDb()
         {
             DataGrid dataGrid = null;
-            dataGrid = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault().dataGrid;
+            dataGrid = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault().dataGrid;
             ObservableCollection<DataGridColumn> gridCollection = dataGrid.Columns;
             ObservableCollection<ColumnModel> temp = new ObservableCollection<ColumnModel>();
             ObservableCollection<ColumnModel> temp1 = new ObservableCollection<ColumnModel>();
@@ -2016,7 +2017,7 @@ namespace CommonFrontEnd.ViewModel.Auction
             {
                 ColumnProfilingVM.FetchColumnsFromMemory(profileName, _columnProfiling);
                 DataGrid dataGrid = null;
-                dataGrid = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault().dataGrid;
+                dataGrid = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault().dataGrid;
                 ObservableCollection<DataGridColumn> gridCollection = dataGrid.Columns;
                 ObservableCollection<ColumnModel> temp = new ObservableCollection<ColumnModel>();
                 ObservableCollection<ColumnModel> temp1 = new ObservableCollection<ColumnModel>();

@@ -14,6 +14,7 @@ using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Global;
 using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.ViewModel.Profiling;
 using System.Windows.Controls;
