@@ -39,6 +39,24 @@ namespace CommonFrontEnd.ViewModel
                 new Processor.Trade.TradeRequestProcessor(new Processor.Trade.TraderTradePersonalDownload()).ProcessRequest(oTradeRequest, 1095);
         }
 
+        #region Trade windows
+        private RelayCommand _SaudasCommand, _NetPositionScripWiseCommand, _NetPositionClientWiseCommand, _TradeTickerCommand, _TradeLimitCommand, _BowTradeLimitCommand, _TradeFeedCommand;
+        public RelayCommand SaudasCommand { get { return _SaudasCommand ?? (_SaudasCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.Saudas_Admin>())); } }
+        public RelayCommand NetPositionScripWiseCommand { get { return _NetPositionScripWiseCommand ?? (_NetPositionScripWiseCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.NetPositionScripWise>())); } }
+        public RelayCommand NetPositionClientWiseCommand { get { return _NetPositionClientWiseCommand ?? (_NetPositionClientWiseCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.NetPositionClientWise>())); } }
+        public RelayCommand TradeTickerCommand { get { return _TradeTickerCommand ?? (_TradeTickerCommand = new RelayCommand(e => LoadTradeTicker(WindowStartupLocation.CenterScreen))); } }
+        public RelayCommand TradeLimitCommand { get { return _TradeLimitCommand ?? (_TradeLimitCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.TradeLimits>())); } }
+        public RelayCommand BowTradeLimitCommand { get { return _BowTradeLimitCommand ?? (_BowTradeLimitCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.BowTradeLimit>())); } }
+        public RelayCommand TradeFeedCommand { get { return _TradeFeedCommand ?? (_TradeFeedCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.TradeFeed>())); } }
+
+        private static void OpenTradeWindow<T>() where T : Window, new()
+        {
+            T window = Application.Current.Windows.OfType<T>().FirstOrDefault() ?? new T();
+            window.Show();
+            window.Activate();
+        }
+        #endregion
+
         #region Trade ticker
         public static string TradeTickerTextNext { get; set; }
         public static string TradeTickerTextPrv { get; set; }

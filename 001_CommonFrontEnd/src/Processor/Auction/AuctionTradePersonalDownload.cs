@@ -14,8 +14,7 @@ namespace CommonFrontEnd.Processor.Auction
         {
             ETradeQueryRequest oTradeQueryReq = new ETradeQueryRequest();
             AucTradeQueryRequest oBaseRequest = oBaseTradeRequest as AucTradeQueryRequest;
-            // Assigns MsgTag_l to itself, so its value stays at the new object's default.
-            oTradeQueryReq.MsgTag_l = oTradeQueryReq.MsgTag_l;
+            oTradeQueryReq.MsgTag_l = oBaseRequest.MsgTag_l;
         
             return oTradeQueryReq;
         }
