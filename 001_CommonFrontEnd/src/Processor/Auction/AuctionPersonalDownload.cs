@@ -1,3 +1,4 @@
+using SubscribeScrip_Auction = SubscribeList.SubscribeScrip_Auction;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor.Order;

@@ -1,3 +1,4 @@
+using AUCTIONMPBDETNFCAST = BroadcastReceiver.AUCTIONMPBDETNFCAST;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

@@ -79,7 +79,6 @@ namespace CommonFrontEnd.ViewModel.Auction
                     row.CelingRate = string.Format("{0:0.00}", info.CeilPrice_l / 100.0);
                     row.AucQTY = info.AuctionQty_l.ToString();
                     row.ORate = info.CutoffRate_l == 0 ? string.Empty : string.Format("{0:0.00}", info.CutoffRate_l / 100.0);
-                    row.LowestRate = info.LowestOfferedRate_l == 0 ? string.Empty : string.Format("{0:0.00}", info.LowestOfferedRate_l / 100.0);
                     row.CumQTY = info.CumulativeQty_l.ToString();
                 }
                 AucTouchLineData.Add(row);

@@ -12,7 +12,5 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
     /// </summary>
     public class SubscribeScrip_Auction
     {
-        public int ScripCode_l { get; set; }
-        public short UpdateFlag_s { get; set; }
     }
 }
