@@ -71,6 +71,9 @@ namespace CommonFrontEnd.Processor.Auction
                 day = del.Day_c; month = del.Month_c; year = del.Year_c; hour = del.Hour_c; minute = del.Minute_c; second = del.Second_c;
             }
 
+            if (msgTag == 0 && oReply != null)
+                msgTag = (int)oReply.MessageTag;
+
             AuctionOrderModel oOrderModel;
             if (!MemoryManager.AuctionDummyOrderMemory.TryRemove((uint)msgTag, out oOrderModel))
                 oOrderModel = new AuctionOrderModel { MessageTag = (uint)msgTag };
