@@ -47,10 +47,10 @@ namespace CommonFrontEnd.SharedMemories
         /// </summary>
         public static void TradeStored(TradeUMS oTradeUMS)
         {
-            Processor.UMSProcessor.ProcessNetPositionCWDemo(oTradeUMS);
-            Processor.UMSProcessor.ProcessNetPositionSWDemo(oTradeUMS);
             Processor.UMSProcessor.ProcessNetPositionSWCWDetailsDemo(oTradeUMS);
             Processor.UMSProcessor.ProcessNetPositionCWSWDetailsDemo(oTradeUMS);
+            Processor.UMSProcessor.ProcessNetPositionCWDemo(oTradeUMS);
+            Processor.UMSProcessor.ProcessNetPositionSWDemo(oTradeUMS);
             OnTradeUMSRecieved?.Invoke(TradeMemoryConDict.Count);
         }
 
