@@ -605,7 +605,7 @@ namespace CommonFrontEnd.Processor
                         double dLTP = 0;
                         // The LTP is scaled with the trade's own DecimalLocator, so it is compared
                         // on the same scale as the average rates above.
-                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
                             Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
@@ -660,7 +660,7 @@ namespace CommonFrontEnd.Processor
                     if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                     {
                         double dLTP = 0;
-                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
                             Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
@@ -748,7 +748,7 @@ namespace CommonFrontEnd.Processor
                     if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                     {
                         double dLTP = 0;
-                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                        dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
                             Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
@@ -803,7 +803,7 @@ namespace CommonFrontEnd.Processor
                 if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL,
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
                         Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                     if (oNetPosition.NetQty > 0)
                     {
@@ -946,7 +946,7 @@ namespace CommonFrontEnd.Processor
                     double dLTP = 0;
                     // The LTP is formatted with a fixed factor of 100 and two decimals, to match
                     // the price-unit averages above.
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1066,7 +1066,7 @@ namespace CommonFrontEnd.Processor
                 if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1176,7 +1176,7 @@ namespace CommonFrontEnd.Processor
                 if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1283,7 +1283,7 @@ namespace CommonFrontEnd.Processor
                 if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -1397,7 +1397,7 @@ namespace CommonFrontEnd.Processor
                 if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Count > 0 && BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.Any(x => x.Key == Convert.ToInt32(scripCode)))
                 {
                     double dLTP = 0;
-                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].lastTradeRateL, 100, 2));
+                    dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l, 100, 2));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)
