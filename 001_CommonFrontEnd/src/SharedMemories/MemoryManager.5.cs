@@ -47,8 +47,6 @@ namespace CommonFrontEnd.SharedMemories
         /// </summary>
         public static void TradeStored(TradeUMS oTradeUMS)
         {
-            Processor.UMSProcessor.ProcessNetPositionSWCWDetailsDemo(oTradeUMS);
-            Processor.UMSProcessor.ProcessNetPositionCWSWDetailsDemo(oTradeUMS);
             Processor.UMSProcessor.ProcessNetPositionCWDemo(oTradeUMS);
             Processor.UMSProcessor.ProcessNetPositionSWDemo(oTradeUMS);
             OnTradeUMSRecieved?.Invoke(TradeMemoryConDict.Count);

@@ -1,9 +1,5 @@
 using System.Collections.Concurrent;
-using System.Linq;
-using System.Windows;
-using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Auction;
-using CommonFrontEnd.View.Auction;
 
 namespace CommonFrontEnd.SharedMemories
 {
@@ -14,23 +10,5 @@ namespace CommonFrontEnd.SharedMemories
     {
         public static ConcurrentDictionary<uint, AuctionOrderModel> AuctionDummyOrderMemory = new ConcurrentDictionary<uint, AuctionOrderModel>();
         public static ConcurrentDictionary<string, AuctionOrderModel> AuctionOrderBackupMemory = new ConcurrentDictionary<string, AuctionOrderModel>();
-
-        /// <summary>
-        /// Shows the auction window named (ConstantMessages), creating it on first use.
-        /// </summary>
-        public static void OpenAuctionScreen(string screenName)
-        {
-            Window window = null;
-            if (screenName == ConstantMessages.AuctionTouchline)
-                window = Application.Current.Windows.OfType<AuctionTouchLine>().FirstOrDefault() ?? new AuctionTouchLine();
-            else if (screenName == ConstantMessages.AuctionOfferEntry)
-                window = Application.Current.Windows.OfType<AuctionOfferEntry>().FirstOrDefault() ?? new AuctionOfferEntry();
-            else if (screenName == ConstantMessages.AuctionPending)
-                window = Application.Current.Windows.OfType<AuctionPending>().FirstOrDefault() ?? new AuctionPending();
-            if (window == null)
-                return;
-            window.Show();
-            window.Activate();
-        }
     }
 }

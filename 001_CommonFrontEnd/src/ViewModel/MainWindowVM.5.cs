@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows;
 using CommonFrontEnd.Model.Trade;
 
 namespace CommonFrontEnd.ViewModel
@@ -39,24 +37,6 @@ namespace CommonFrontEnd.ViewModel
                 new Processor.Trade.TradeRequestProcessor(new Processor.Trade.TraderTradePersonalDownload()).ProcessRequest(oTradeRequest, 1095);
         }
 
-        #region Trade windows
-        private RelayCommand _SaudasCommand, _NetPositionScripWiseCommand, _NetPositionClientWiseCommand, _TradeTickerCommand, _TradeLimitCommand, _BowTradeLimitCommand, _TradeFeedCommand;
-        public RelayCommand SaudasCommand { get { return _SaudasCommand ?? (_SaudasCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.Saudas_Admin>())); } }
-        public RelayCommand NetPositionScripWiseCommand { get { return _NetPositionScripWiseCommand ?? (_NetPositionScripWiseCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.NetPositionScripWise>())); } }
-        public RelayCommand NetPositionClientWiseCommand { get { return _NetPositionClientWiseCommand ?? (_NetPositionClientWiseCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.NetPositionClientWise>())); } }
-        public RelayCommand TradeTickerCommand { get { return _TradeTickerCommand ?? (_TradeTickerCommand = new RelayCommand(e => LoadTradeTicker(WindowStartupLocation.CenterScreen))); } }
-        public RelayCommand TradeLimitCommand { get { return _TradeLimitCommand ?? (_TradeLimitCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.TradeLimits>())); } }
-        public RelayCommand BowTradeLimitCommand { get { return _BowTradeLimitCommand ?? (_BowTradeLimitCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.BowTradeLimit>())); } }
-        public RelayCommand TradeFeedCommand { get { return _TradeFeedCommand ?? (_TradeFeedCommand = new RelayCommand(e => OpenTradeWindow<View.Trade.TradeFeed>())); } }
-
-        private static void OpenTradeWindow<T>() where T : Window, new()
-        {
-            T window = Application.Current.Windows.OfType<T>().FirstOrDefault() ?? new T();
-            window.Show();
-            window.Activate();
-        }
-        #endregion
-
         #region Trade ticker
         public static string TradeTickerTextNext { get; set; }
         public static string TradeTickerTextPrv { get; set; }
@@ -64,20 +44,6 @@ namespace CommonFrontEnd.ViewModel
         public static string Prev { get; set; }
         public static string separatorVisibility { get; set; }
         public static string BackGroundColor { get; set; }
-
-        /// <summary>
-        /// Shows the trade ticker, creating it on first use.
-        /// </summary>
-        public static void LoadTradeTicker(WindowStartupLocation location)
-        {
-            View.TradeTicker.TradeTicker window = Application.Current.Windows.OfType<View.TradeTicker.TradeTicker>().FirstOrDefault();
-            if (window == null)
-            {
-                window = new View.TradeTicker.TradeTicker();
-                window.WindowStartupLocation = location;
-            }
-            window.Show();
-        }
         #endregion
     }
 }

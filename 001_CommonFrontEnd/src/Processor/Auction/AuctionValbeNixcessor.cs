@@ -10,7 +10,7 @@ namespace CommonFrontEnd.Processor.Auction
     /// Auction trades, online (EOnlineTradeUMS) and downloaded (ETradeQueryUMS): each is kept in
     /// MainWindowVM.AuctionTradeMemory and handed to the auction trade and pending windows.
     /// </summary>
-    class AuctionValbeNixcessor : IOrderRsProcessor
+    public class AuctionValbeNixcessor : IOrderRsProcessor
     {
         public AuctionValbeNixcessor() { }
 

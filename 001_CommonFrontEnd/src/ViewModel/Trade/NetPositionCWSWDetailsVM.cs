@@ -40,7 +40,7 @@ namespace CommonFrontEnd.ViewModel.Trade
         public void Refresh()
         {
             CWSWDetailsCollection.Clear();
-            foreach (var item in MemoryManager.NetPositionCWDetailsDemoDict)
+            foreach (var item in MemoryManager.NetPositionCWDemoDict)
             {
                 NetPosition position = item.Value as NetPosition;
                 if (position == null)

@@ -39,7 +39,7 @@ namespace CommonFrontEnd.ViewModel.Trade
         public void Refresh()
         {
             ScripWiseDetailsCollection.Clear();
-            foreach (NetPosition position in MemoryManager.NetPositionSWDetailsDemoDict.Values.OfType<NetPosition>().Where(x => x.ScripCode == SelectedScripCode))
+            foreach (NetPosition position in MemoryManager.NetPositionSWDemoDict.Values.OfType<NetPosition>().Where(x => x.ScripCode == SelectedScripCode))
                 ScripWiseDetailsCollection.Add(NetPositionCWSWDetailsVM.ToDetailRow<ScripWiseDetailPositionModel>(position));
         }
 
