@@ -606,7 +606,7 @@ namespace CommonFrontEnd.Processor
                         // The LTP is scaled with the trade's own DecimalLocator, so it is compared
                         // on the same scale as the average rates above.
                         dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
-                            Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
+                            (long)Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
                             long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -661,7 +661,7 @@ namespace CommonFrontEnd.Processor
                     {
                         double dLTP = 0;
                         dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
-                            Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
+                            (long)Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
                             long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -749,7 +749,7 @@ namespace CommonFrontEnd.Processor
                     {
                         double dLTP = 0;
                         dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
-                            Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
+                            (long)Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                         if (oNetPosition.NetQty > 0)
                         {
                             long UnRealPLValue = Convert.ToInt64(((dLTP)
@@ -804,7 +804,7 @@ namespace CommonFrontEnd.Processor
                 {
                     double dLTP = 0;
                     dLTP = Convert.ToDouble(CommonFrontEnd.Common.CommonFunctions.DisplayInDecimalFormat(BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict[Convert.ToInt32(scripCode)].LastTradeRate_l,
-                        Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
+                        (long)Math.Pow(10, oTradeUMS.DecimalLocator), oTradeUMS.DecimalLocator));
                     if (oNetPosition.NetQty > 0)
                     {
                         long UnRealPLValue = Convert.ToInt64(((dLTP)

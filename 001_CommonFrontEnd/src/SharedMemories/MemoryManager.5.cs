@@ -36,6 +36,11 @@ namespace CommonFrontEnd.SharedMemories
         /// </summary>
         public static Dictionary<string, int> OnlineTradesKeySet = new Dictionary<string, int>();
 
+        /// <summary>
+        /// Trades that arrived before their order, by "ScripCode_TransactionId".
+        /// </summary>
+        public static ConcurrentDictionary<string, List<object>> OnlineTradesParkMemory = new ConcurrentDictionary<string, List<object>>();
+
         public static void SetTradeCount(int count)
         {
             TradeCount = count;
