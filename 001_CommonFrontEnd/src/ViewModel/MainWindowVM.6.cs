@@ -43,6 +43,11 @@ namespace CommonFrontEnd.ViewModel
 
                 BroadcastProcessor.OnIndex -= OnIndicesBroadcast;
                 BroadcastProcessor.OnIndex += OnIndicesBroadcast;
+                MarketWatchVM.Listen();
+                NewsVM.Listen();
+                Session.SessionVM.Listen();
+                VarPercentageBroadcastVM.Listen();
+                RBIReferanceRateVM.Listen();
                 RegisterBroadcastWindows();
 
                 if (objBroadcastClient != null)

@@ -1,0 +1,118 @@
+using System.Collections.ObjectModel;
+using System.Linq;
+using BroadcastMaster;
+using CommonFrontEnd.Model;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.TWSBroadcast;
+using SubscribeList;
+using BcastScripDetails = BroadcastReceiver.ScripDetails;
+
+namespace CommonFrontEnd.ViewModel
+{
+    /// <summary>
+    /// The market watch (touchline): the scrips the user added, each row updated by the broadcast
+    /// of its scrip and by the market-picture replies.
+    /// </summary>
+    public class MarketWatchVM : BaseViewModel
+    {
+        public static ObservableCollection<MarketWatchModel> TouchlineCollection = new ObservableCollection<MarketWatchModel>();
+        public static bool isWatchChanged;
+
+        private static bool _listening;
+
+        public static void Listen()
+        {
+            if (_listening)
+                return;
+            _listening = true;
+            BroadcastProcessor.OnMarketPicture += s => UiThread.Run(() => Update(s));
+        }
+
+        public ObservableCollection<MarketWatchModel> Touchline
+        {
+            get { return TouchlineCollection; }
+        }
+
+        /// <summary>
+        /// Adds a scrip by code, subscribes to its broadcast and shows what memory already holds.
+        /// Returns false for a code the masters do not know or a scrip already in the watch.
+        /// </summary>
+        public static bool AddScrip(int scripCode)
+        {
+            string segment = BroadcastProcessor.SegmentOf(scripCode);
+            if (segment == "" || TouchlineCollection.Any(x => x.Scriptcode1 == scripCode))
+                return false;
+            MarketWatchModel row = new MarketWatchModel { Scriptcode1 = scripCode, Segment_Market = segment };
+            if (MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(scripCode))
+            {
+                row.ScriptId1 = MasterSharedMemory.objMastertxtDictBaseZALVITRO[scripCode].ScripId;
+                row.ScripName = MasterSharedMemory.objMastertxtDictBaseZALVITRO[scripCode].ScripName;
+            }
+            else if (MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.ContainsKey(scripCode))
+                row.ScriptId1 = MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO[scripCode].ScripId;
+            else if (MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.ContainsKey(scripCode))
+                row.ScriptId1 = MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO[scripCode].ScripId;
+            TouchlineCollection.Add(row);
+            SubscribeScripMemory.objMasterSubscribeScrip.TryAdd(scripCode, new SubscribeScrip { ScripCode_l = scripCode, UpdateFlag_s = 1 });
+            isWatchChanged = true;
+
+            BcastScripDetails known;
+            if (BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(scripCode, out known))
+                Update(known);
+            return true;
+        }
+
+        /// <summary>
+        /// Updates the row of a scrip from its broadcast market picture.
+        /// </summary>
+        public static void Update(BcastScripDetails s)
+        {
+            MarketWatchModel row = TouchlineCollection.FirstOrDefault(x => x.Scriptcode1 == s.ScripCode_l);
+            if (row == null)
+                return;
+            double divisor = s.Segment == "Currency" ? 10000.0 : 100.0;
+            string format = s.Segment == "Currency" ? "{0:0.0000}" : "{0:0.00}";
+            if (s.Det.Length > 0)
+            {
+                row.BuyQualtity1 = s.Det[0].BuyQty_l;
+                row.BuyRate1 = string.Format(format, s.Det[0].BuyRate_l / divisor);
+                row.NoofBidBuy1 = s.Det[0].NoOfBidBuy_l;
+                row.SellQuantity1 = s.Det[0].SellQty_l;
+                row.SellRate1 = string.Format(format, s.Det[0].SellRate_l / divisor);
+                row.NoOfBidSell1 = s.Det[0].NoOfBidSell_l;
+            }
+            row.LTP1 = string.Format(format, s.LastTradeRate_l / divisor);
+            row.LTQ1 = s.LastTradeQty_l;
+            row.LastTradeTime = string.Format("{0:00}:{1:00}:{2:00}", s.LTP_HH_s, s.LTP_MM_s, s.LTP_SS_s);
+            row.OpenRate = string.Format(format, s.OpenRate_l / divisor);
+            row.HighRate = string.Format(format, s.HighRate_l / divisor);
+            row.LowRate = string.Format(format, s.LowRate_l / divisor);
+            row.CloseRate = string.Format(format, s.PrevClosePrice_l / divisor);
+            row.WtAvgRateL = string.Format(format, s.WtAvgRate_l / divisor);
+            row.NoOfTrds = s.NoOfTrades_l;
+            row.CtVolume = s.TradedVolume_l;
+            row.TotBuyQtyL = s.TotBuyQty_l;
+            row.TotSellQtyL = s.TotSellQty_l;
+            row.LowerCtLmt = string.Format(format, s.LowerCktLmt_l / divisor);
+            row.UpperCtLmt = string.Format(format, s.UpperCktLmt_l / divisor);
+            row.OI = s.OI;
+            row.OIChange = s.ChangeInOI;
+            if (s.PrevClosePrice_l != 0 && s.LastTradeRate_l != 0)
+            {
+                row.ChangeL = string.Format(format, (s.LastTradeRate_l - s.PrevClosePrice_l) / divisor);
+                row.ChangePercentage = string.Format("{0:0.00}", (s.LastTradeRate_l - s.PrevClosePrice_l) * 100.0 / s.PrevClosePrice_l);
+            }
+        }
+
+        /// <summary>
+        /// Takes a market-picture reply (MemberQuery) into the watch: MemberQuery has already put
+        /// it into BroadcastMasterMemory.
+        /// </summary>
+        public static void objBroadCastProcessor_OnBroadCastRecievedNew(ScripDetails objScripDetails)
+        {
+            BcastScripDetails s;
+            if (BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(objScripDetails.ScriptCode_ZalvitroToken_NseToken, out s))
+                UiThread.Run(() => Update(s));
+        }
+    }
+}
