@@ -36,6 +36,7 @@ namespace CommonFrontEnd.SharedMemories
                     objMasterCommodityDictBaseZALVITRO[o.ScripCode] = o;
                 foreach (ScripMasterSpnIndices o in ReadMasterFile<ScripMasterSpnIndices>("Indices.csv"))
                     objIndicesDict[o.IndexCode] = o;
+                objCorporateActionList.Clear();
                 objCorporateActionList.AddRange(ReadMasterFile<CorporateAction>("CorporateAction.csv"));
             }
             catch (Exception ex)

@@ -14,6 +14,7 @@ namespace CommonFrontEnd.TWSBroadcast
     {
         private TcpClient _client;
         private Thread _reader;
+        private volatile bool _stopped;
 
         public bool IsConnected
         {
@@ -30,6 +31,7 @@ namespace CommonFrontEnd.TWSBroadcast
 
         public void Stop()
         {
+            _stopped = true;
             if (_client != null)
                 _client.Close();
         }
@@ -48,15 +50,10 @@ namespace CommonFrontEnd.TWSBroadcast
                     BroadcastProcessor.Process(body);
                 }
             }
-            catch (IOException)
-            {
-            }
-            catch (ObjectDisposedException)
-            {
-            }
             catch (Exception ex)
             {
-                ExceptionUtility.LogError(ex);
+                if (!_stopped)
+                    ExceptionUtility.LogError(ex);
             }
         }
 
