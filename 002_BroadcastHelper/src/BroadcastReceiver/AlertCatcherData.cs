@@ -14,7 +14,7 @@ namespace BroadcastReceiver
         public ulong DiffValue;
         public long Quantity;
         public long DiffQuantity;
-        public int LTP;
+        public double LTP;
         public long LTQ;
         public int High;
         public int Low;

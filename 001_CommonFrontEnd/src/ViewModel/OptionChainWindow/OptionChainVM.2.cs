@@ -7,6 +7,8 @@ using System.Linq;
 
 namespace CommonFrontEnd.ViewModel.OptionChainWindow
 {
+    using Order = CommonFrontEnd.Common.Enumerations.Order;
+
     public partial class OptionChainVM : BaseViewModel
     {
         /// <summary>

@@ -15,6 +15,8 @@ using Order = CommonFrontEnd.Common.Enumerations.Order;
 
 namespace CommonFrontEnd.ViewModel.OptionChainWindow
 {
+    using Order = CommonFrontEnd.Common.Enumerations.Order;
+
     public partial class OptionChainVM : BaseViewModel
     {
         /// <summary>

@@ -70,7 +70,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                                 oOptionChainModel.CORate = string.Empty;
                                 oOptionChainModel.CLTP = string.Empty;
                                 oOptionChainModel.CChg = string.Empty;
-                                oOptionChainModel.CCallOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Exchange.ZALVITRO, Common.Enumerations.Segment.Derivative));
+                                oOptionChainModel.CCallOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Enumerations.Exchange.ZALVITRO, Common.Enumerations.Segment.Derivative));
                                 // Zero is shown as an empty cell rather than "0". The three
                                 // spellings cover integer text and both the two- and four-decimal
                                 // formats used in this method.
@@ -149,7 +149,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
 
                                 // The put side is blanked and filled exactly as the call side,
                                 // including the blanking of zero values.
-                                oOptionChainModel.PPutOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Exchange.ZALVITRO, Common.Enumerations.Segment.Derivative));
+                                oOptionChainModel.PPutOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Enumerations.Exchange.ZALVITRO, Common.Enumerations.Segment.Derivative));
                                 if ((oOptionChainModel.PPutOI == "0" || oOptionChainModel.PPutOI == "0.00" || oOptionChainModel.PPutOI == "0.0000"))
                                     oOptionChainModel.PPutOI = String.Empty;
                                 oOptionChainModel.POIChg = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterestChange(Convert.ToInt32(item.ContractTokenNum), "ZALVITRO", "Derivative"));
@@ -329,7 +329,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                                 oOptionChainModel.CORate = string.Empty;
                                 oOptionChainModel.CLTP = string.Empty;
                                 oOptionChainModel.CChg = string.Empty;
-                                oOptionChainModel.CCallOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Exchange.ZALVITRO, Common.Enumerations.Segment.Currency));
+                                oOptionChainModel.CCallOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Enumerations.Exchange.ZALVITRO, Common.Enumerations.Segment.Currency));
                                 if ((oOptionChainModel.CCallOI == "0" || oOptionChainModel.CCallOI == "0.00" || oOptionChainModel.CCallOI == "0.0000"))
                                     oOptionChainModel.CCallOI = String.Empty;
                                 oOptionChainModel.COIChg = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterestChange(Convert.ToInt32(item.ContractTokenNum), "ZALVITRO", "Currency"));
@@ -396,7 +396,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                                 oOptionChainModel.PLTP = string.Empty;
                                 oOptionChainModel.PChg = string.Empty;
 
-                                oOptionChainModel.PPutOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Exchange.ZALVITRO, Common.Enumerations.Segment.Currency));
+                                oOptionChainModel.PPutOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNum), Enumerations.Exchange.ZALVITRO, Common.Enumerations.Segment.Currency));
                                 if ((oOptionChainModel.PPutOI == "0" || oOptionChainModel.PPutOI == "0.00" || oOptionChainModel.PPutOI == "0.0000"))
                                     oOptionChainModel.PPutOI = String.Empty;
                                 oOptionChainModel.POIChg = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterestChange(Convert.ToInt32(item.ContractTokenNum), "ZALVITRO", "Currency"));
@@ -562,7 +562,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                                 oOptionChainModel.CLTP = string.Empty;
                                 oOptionChainModel.CChg = string.Empty;
 
-                                oOptionChainModel.CCallOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNumber), Exchange.ZALVITRO, Common.Enumerations.Segment.Commodity));
+                                oOptionChainModel.CCallOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNumber), Enumerations.Exchange.ZALVITRO, Common.Enumerations.Segment.Commodity));
                                 if ((oOptionChainModel.CCallOI == "0" || oOptionChainModel.CCallOI == "0.00" || oOptionChainModel.CCallOI == "0.0000"))
                                     oOptionChainModel.CCallOI = String.Empty;
                                 oOptionChainModel.COIChg = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterestChange(Convert.ToInt32(item.ContractTokenNumber), "ZALVITRO", "Commodity"));
@@ -624,7 +624,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                                 oOptionChainModel.PLTP = string.Empty;
                                 oOptionChainModel.PChg = string.Empty;
 
-                                oOptionChainModel.PPutOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNumber), Exchange.ZALVITRO, Common.Enumerations.Segment.Commodity));
+                                oOptionChainModel.PPutOI = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterest(Convert.ToInt32(item.ContractTokenNumber), Enumerations.Exchange.ZALVITRO, Common.Enumerations.Segment.Commodity));
                                 if ((oOptionChainModel.PPutOI == "0" || oOptionChainModel.PPutOI == "0.00" || oOptionChainModel.PPutOI == "0.0000"))
                                     oOptionChainModel.PPutOI = String.Empty;
                                 oOptionChainModel.POIChg = Convert.ToString(CommonFrontEnd.Common.CommonFunctions.GetOpenInterestChange(Convert.ToInt32(item.ContractTokenNumber), "ZALVITRO", "Commodity"));

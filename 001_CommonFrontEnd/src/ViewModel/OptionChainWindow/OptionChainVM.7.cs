@@ -12,6 +12,8 @@ using System.Windows.Threading;
 
 namespace CommonFrontEnd.ViewModel.OptionChainWindow
 {
+    using Order = CommonFrontEnd.Common.Enumerations.Order;
+
     public partial class OptionChainVM : BaseViewModel
     {
         /// <summary>
