@@ -72,6 +72,8 @@ namespace CommonFrontEnd.ViewModel
             DrawIndexGraph(indicesDetails);
         }
 
+        partial void OpenIndexGraph(object indexCode);
+
         static partial void DrawIndexGraph(IdicesDetailsMain indicesDetails);
 
         static partial void RegisterBroadcastWindows();

@@ -173,6 +173,7 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         public void SensexGrpah(object obj)
         {
+            OpenIndexGraph(obj);
         }
     }
 }

@@ -1,5 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
+using System.Windows.Controls;
 using BroadcastMaster;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.SharedMemories;
@@ -18,6 +22,19 @@ namespace CommonFrontEnd.ViewModel
         public static ObservableCollection<MarketWatchModel> TouchlineCollection = new ObservableCollection<MarketWatchModel>();
         public static bool isWatchChanged;
 
+        /// <summary>
+        /// The user's watches (one a tab), each a list of scrip codes saved as a file of
+        /// Profile/MarketWatch, one code a line.
+        /// </summary>
+        public static Dictionary<string, List<int>> Watches = new Dictionary<string, List<int>>();
+        public static string SelectedWatch = "Default";
+        public static string MarketWatchPath = Path.Combine(Environment.CurrentDirectory, "Profile", "MarketWatch");
+
+        /// <summary>
+        /// "UserDefine" for a watch read from or saved to a file, "Default" for a new one.
+        /// </summary>
+        public static string FileType = "Default";
+
         private static bool _listening;
 
         public static void Listen()
@@ -34,14 +51,83 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
+        /// Reads the saved watches; with none, starts the default one.
+        /// </summary>
+        public static void ReadWatches()
+        {
+            Watches.Clear();
+            if (Directory.Exists(MarketWatchPath))
+                foreach (string file in Directory.GetFiles(MarketWatchPath, "*.txt").OrderBy(x => x))
+                    Watches[Path.GetFileNameWithoutExtension(file)] = File.ReadAllLines(file).Where(x => x.Trim().Length > 0).Select(x => Convert.ToInt32(x.Trim())).ToList();
+            if (Watches.Count == 0)
+                Watches["Default"] = new List<int>();
+            SelectWatch(Watches.Keys.First());
+        }
+
+        /// <summary>
+        /// Shows the scrips of a watch, creating it when new.
+        /// </summary>
+        public static void SelectWatch(string name)
+        {
+            if (!Watches.ContainsKey(name))
+                Watches[name] = new List<int>();
+            SelectedWatch = name;
+            FileType = File.Exists(WatchFile(name)) ? "UserDefine" : "Default";
+            TouchlineCollection.Clear();
+            foreach (int scripCode in Watches[name].ToList())
+                ShowScrip(scripCode);
+        }
+
+        private static string WatchFile(string name)
+        {
+            return Path.Combine(MarketWatchPath, name + ".txt");
+        }
+
+        /// <summary>
+        /// Saves the watch shown to its file.
+        /// </summary>
+        public static void OnClickOfSaveProfileSelection(object obj)
+        {
+            Directory.CreateDirectory(MarketWatchPath);
+            File.WriteAllLines(WatchFile(SelectedWatch), TouchlineCollection.Select(x => x.Scriptcode1.ToString()));
+            FileType = "UserDefine";
+            isWatchChanged = false;
+        }
+
+        /// <summary>
+        /// Closes a watch's tab; its file stays.
+        /// </summary>
+        public static void DeleteTabItems_Click(TabItem tab, int index)
+        {
+            TabControl tabs = tab.Parent as TabControl;
+            if (tabs != null)
+                tabs.Items.Remove(tab);
+            string name = Watches.Keys.ElementAtOrDefault(index);
+            if (name != null)
+                Watches.Remove(name);
+            if (name == SelectedWatch)
+                TouchlineCollection.Clear();
+        }
+
+        /// <summary>
         /// Adds a scrip by code, subscribes to its broadcast and shows what memory already holds.
         /// Returns false for a code the masters do not know or a scrip already in the watch.
         /// </summary>
         public static bool AddScrip(int scripCode)
         {
-            string segment = BroadcastProcessor.SegmentOf(scripCode);
-            if (segment == "" || TouchlineCollection.Any(x => x.Scriptcode1 == scripCode))
+            if (BroadcastProcessor.SegmentOf(scripCode) == "" || TouchlineCollection.Any(x => x.Scriptcode1 == scripCode))
                 return false;
+            if (!Watches.ContainsKey(SelectedWatch))
+                Watches[SelectedWatch] = new List<int>();
+            Watches[SelectedWatch].Add(scripCode);
+            isWatchChanged = true;
+            ShowScrip(scripCode);
+            return true;
+        }
+
+        private static void ShowScrip(int scripCode)
+        {
+            string segment = BroadcastProcessor.SegmentOf(scripCode);
             MarketWatchModel row = new MarketWatchModel { Scriptcode1 = scripCode, Segment_Market = segment };
             if (MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(scripCode))
             {
@@ -54,12 +140,10 @@ namespace CommonFrontEnd.ViewModel
                 row.ScriptId1 = MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO[scripCode].ScripId;
             TouchlineCollection.Add(row);
             SubscribeScripMemory.objMasterSubscribeScrip.TryAdd(scripCode, new SubscribeScrip { ScripCode_l = scripCode, UpdateFlag_s = 1 });
-            isWatchChanged = true;
 
             BcastScripDetails known;
             if (BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(scripCode, out known))
                 Update(known);
-            return true;
         }
 
         /// <summary>

@@ -19,8 +19,22 @@ namespace CommonFrontEnd.ViewModel
         public string SelectedSegment
         {
             get { return _selectedSegment; }
-            set { _selectedSegment = value; NotifyPropertyChanged("SelectedSegment"); Search(); }
+            set
+            {
+                _selectedSegment = value;
+                NotifyPropertyChanged("SelectedSegment");
+                NotifyPropertyChanged("EquityVisibility");
+                NotifyPropertyChanged("DerivativeVisibility");
+                NotifyPropertyChanged("CurrencyVisibility");
+                NotifyPropertyChanged("CommodityVisibility");
+                Search();
+            }
         }
+
+        public string EquityVisibility { get { return SelectedSegment == "Equity" ? "Visible" : "Collapsed"; } }
+        public string DerivativeVisibility { get { return SelectedSegment == "Derivative" ? "Visible" : "Collapsed"; } }
+        public string CurrencyVisibility { get { return SelectedSegment == "Currency" ? "Visible" : "Collapsed"; } }
+        public string CommodityVisibility { get { return SelectedSegment == "Commodity" ? "Visible" : "Collapsed"; } }
 
         private string _searchText = string.Empty;
         public string SearchText

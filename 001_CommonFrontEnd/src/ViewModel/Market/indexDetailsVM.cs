@@ -12,9 +12,17 @@ namespace CommonFrontEnd.ViewModel
     {
         public ObservableCollection<AllIndicesModel> IndicesCollection { get; private set; }
 
+        public AllIndicesModel SelectedIndex { get; set; }
+
+        /// <summary>
+        /// Opens the graph of the index chosen.
+        /// </summary>
+        public RelayCommand GraphCommand { get; private set; }
+
         public indexDetailsVM()
         {
             IndicesCollection = new ObservableCollection<AllIndicesModel>();
+            GraphCommand = new RelayCommand(x => MainWindowVM.GetInstance.SensexGrpah(SelectedIndex == null ? (object)null : SelectedIndex.IndexCode));
             foreach (IdicesDetailsMain index in BroadcastMaster.BroadcastMasterMemory.objIndexDetailsConDict.Values.OrderBy(x => x.IndexCode))
                 Update(index);
             MainWindowVM.indicesBroadCast += index => UiThread.Run(() => Update(index));
