@@ -52,7 +52,7 @@ namespace CommonFrontEnd.SharedMemories
 
         /// <summary>
         /// Moves quantity between a parent and its splits: "RELEASE" gives a recalled or reduced
-        /// split's quantity back to the parent's pending quantity, "ASSIGN" takes it from there.
+        /// split's quantity back to the parent's pending quantity, "BLOCK" takes it from there.
         /// </summary>
         public static void UpdateParentQtyFromSplitAction(int parentInstructionID, string action, string quantity)
         {
@@ -66,7 +66,7 @@ namespace CommonFrontEnd.SharedMemories
             long.TryParse(parent.PendingQuantity, out pending);
             if (action == "RELEASE")
                 pending += qty;
-            else if (action == "ASSIGN")
+            else if (action == "BLOCK")
                 pending -= qty;
             parent.PendingQuantity = pending.ToString();
         }
