@@ -72,6 +72,8 @@ namespace CommonFrontEnd.ViewModel
         public static bool DealerAddUpdateRight;
         /// <summary>Lets the split auto-recall loop wait until a recall reply came in.</summary>
         public static AutoResetEvent AutoRecallThread = new AutoResetEvent(false);
+        /// <summary>Guards TempSplitInstructionMemory, shared by the reply and the auto-recall loop.</summary>
+        public static readonly object RecallMemoryQueueLock = new object();
         #endregion
 
         #region Instruction events

@@ -32,6 +32,7 @@ namespace CommonFrontEnd.View.Institution
             }
 
             DataContext = InstitutionSplitInstructionViewModel.GetInstance;
+            InstitutionSplitInstructionViewModel.institutionSplitInstructionView = this;
             Owner = Application.Current.MainWindow;
             SourceInitialized += (x, y) => {
                 this.HideMinimizeAndMaximizeButtons();

@@ -1009,15 +1009,15 @@ namespace CommonFrontEnd.ViewModel.Institution
             {
                 Document document = new Document(PageSize.LEDGER, 5f, 5f, 40f, 30f);
                 BaseFont bfArial = BaseFont.CreateFont("c:/windows/fonts/verdana.ttf", BaseFont.CP1252, BaseFont.EMBEDDED);
-                Font font18 = new Font(bfArial, 14, Font.NORMAL, BaseColor.BLACK);
-                Font TimesNewRomanGreen = new Font(bfArial, 10f, Font.NORMAL, BaseColor.BLACK);
-                Font TimesNewRomanBlue = new Font(bfArial, 10f, Font.NORMAL, BaseColor.BLUE);
-                Font TimesNewRomanRed = new Font(bfArial, 10f, Font.NORMAL, BaseColor.RED);
-                Font TimesNewRomanGreenBold = new Font(bfArial, 12f, Font.NORMAL, BaseColor.BLACK);
-                Font TimesNewRomanBlueBold = new Font(bfArial, 12f, Font.NORMAL, BaseColor.BLUE);
-                Font TimesNewRomanRedBold = new Font(bfArial, 12f, Font.NORMAL, BaseColor.BLACK);
-                Font grayFont = new Font(bfArial, 10, Font.NORMAL, BaseColor.GRAY);
-                Paragraph prgHeading = new Paragraph(new Chunk(new LineSeparator(1f, 100, BaseColor.GRAY, Element.ALIGN_LEFT, 1)));
+                Font font18 = new Font(bfArial, 14, Font.NORMAL, BaseColor.Black);
+                Font TimesNewRomanGreen = new Font(bfArial, 10f, Font.NORMAL, BaseColor.Black);
+                Font TimesNewRomanBlue = new Font(bfArial, 10f, Font.NORMAL, BaseColor.Blue);
+                Font TimesNewRomanRed = new Font(bfArial, 10f, Font.NORMAL, BaseColor.Red);
+                Font TimesNewRomanGreenBold = new Font(bfArial, 12f, Font.NORMAL, BaseColor.Black);
+                Font TimesNewRomanBlueBold = new Font(bfArial, 12f, Font.NORMAL, BaseColor.Blue);
+                Font TimesNewRomanRedBold = new Font(bfArial, 12f, Font.NORMAL, BaseColor.Black);
+                Font grayFont = new Font(bfArial, 10, Font.NORMAL, BaseColor.Gray);
+                Paragraph prgHeading = new Paragraph(new Chunk(new LineSeparator(1f, 100, BaseColor.Gray, Element.ALIGN_LEFT, 1)));
 
                 PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(FullPath, FileMode.Create));
 
@@ -1038,24 +1038,24 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                 cell = new PdfPCell(new Phrase(Header1, TimesNewRomanBlueBold));
                 cell.PaddingLeft = 10f;
-                cell.BorderColor = BaseColor.WHITE;
+                cell.BorderColor = BaseColor.White;
                 tableHeading.AddCell(cell);
 
                 cell = new PdfPCell(new Phrase("Date: " + CommonFunctions.GetDate().ToString("dd/MM/yy"), TimesNewRomanBlueBold));
                 cell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 cell.PaddingRight = 10f;
-                cell.BorderColor = BaseColor.WHITE;
+                cell.BorderColor = BaseColor.White;
 
                 tableHeading.AddCell(cell);
                 cell = new PdfPCell(new Phrase(Header2, TimesNewRomanBlueBold));
                 cell.PaddingLeft = 10f;
-                cell.BorderColor = BaseColor.WHITE;
+                cell.BorderColor = BaseColor.White;
                 tableHeading.AddCell(cell);
 
                 cell = new PdfPCell(new Phrase("Time: " + CommonFunctions.GetDate().ToString("hh:mm:ss"), TimesNewRomanBlueBold));
                 cell.HorizontalAlignment = Element.ALIGN_RIGHT;
                 cell.PaddingRight = 10f;
-                cell.BorderColor = BaseColor.WHITE;
+                cell.BorderColor = BaseColor.White;
                 cell.PaddingBottom = 20f;
 
                 tableHeading.AddCell(cell);
@@ -1122,7 +1122,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             ColumnText.ShowTextAligned(stamper.GetOverContent(i), Element.ALIGN_LEFT, new Phrase("Date: " + CommonFunctions.GetDate().ToString("dd/MM/yy"), grayFont), right, top, 0);
                             PdfContentByte cbo = stamper.GetOverContent(i);
 
-                            cbo.SetColorStroke(BaseColor.LIGHT_GRAY);
+                            cbo.SetColorStroke(BaseColor.LightGray);
                             cbo.MoveTo(5, PageNoRect.Height - 25);
                             cbo.LineTo(PageNoRect.Width - 5, PageNoRect.Height - 25);
                             cbo.MoveTo(5, PageNoRect.GetBottom(30));
@@ -1136,7 +1136,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             PageNoRect.Right -= document.RightMargin;
                             PageNoRect.Top -= document.TopMargin - 35;
                             PageNoRect.Bottom += document.BottomMargin - 25;
-                            cbo.SetColorStroke(BaseColor.BLACK);
+                            cbo.SetColorStroke(BaseColor.Black);
                             cbo.Rectangle(PageNoRect.Left, PageNoRect.Bottom, PageNoRect.Width, PageNoRect.Height);
                             cbo.Stroke();
                         }

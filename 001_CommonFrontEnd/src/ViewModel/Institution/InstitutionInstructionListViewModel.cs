@@ -1938,15 +1938,15 @@ namespace CommonFrontEnd.ViewModel.Institution
                 // The font is loaded from the Windows fonts folder and embedded with CP1252, so
                 // characters outside that code page will not render.
                 var baseFont = BaseFont.CreateFont(@"c:/windows/fonts/verdana.ttf", BaseFont.CP1252, BaseFont.EMBEDDED);
-                var headerFont = new iTextSharp.text.Font(baseFont, 14, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-                var subHeaderFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-                var StatusheaderFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.BLUE);
-                var StatusRejectedheaderFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.RED);
-                var ResultFont = new iTextSharp.text.Font(baseFont, 12, iTextSharp.text.Font.NORMAL, BaseColor.BLACK);
-                var headerTotalAmountFont = new iTextSharp.text.Font(baseFont, 12, iTextSharp.text.Font.NORMAL, BaseColor.BLUE);
-                var normalFont = new iTextSharp.text.Font(baseFont, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-                var RightFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.GRAY);
-                var Accented_align_right = new iTextSharp.text.Paragraph(new iTextSharp.text.Chunk(new iTextSharp.text.pdf.draw.LineSeparator(1.0F, 100.0F, BaseColor.GRAY, Element.ALIGN_LEFT, 1)));
+                var headerFont = new iTextSharp.text.Font(baseFont, 14, iTextSharp.text.Font.NORMAL, BaseColor.Black);
+                var subHeaderFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.Black);
+                var StatusheaderFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.Blue);
+                var StatusRejectedheaderFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.Red);
+                var ResultFont = new iTextSharp.text.Font(baseFont, 12, iTextSharp.text.Font.NORMAL, BaseColor.Black);
+                var headerTotalAmountFont = new iTextSharp.text.Font(baseFont, 12, iTextSharp.text.Font.NORMAL, BaseColor.Blue);
+                var normalFont = new iTextSharp.text.Font(baseFont, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+                var RightFont = new iTextSharp.text.Font(baseFont, 10, iTextSharp.text.Font.NORMAL, BaseColor.Gray);
+                var Accented_align_right = new iTextSharp.text.Paragraph(new iTextSharp.text.Chunk(new iTextSharp.text.pdf.draw.LineSeparator(1.0F, 100.0F, BaseColor.Gray, Element.ALIGN_LEFT, 1)));
 
                 //To create new PDF file and getting that reference on the File Stream class            
                 PdfWriter writer = PdfWriter.GetInstance(document, new FileStream(FullPath, FileMode.Create));
@@ -1964,21 +1964,21 @@ namespace CommonFrontEnd.ViewModel.Institution
                 pdfTablePageHeader.WidthPercentage = 100;
                 PdfPCell cellPageHeader = new PdfPCell(new Phrase(Header1, headerTotalAmountFont));
                 cellPageHeader.PaddingLeft = 10;
-                cellPageHeader.BorderColor = BaseColor.WHITE;
+                cellPageHeader.BorderColor = BaseColor.White;
                 pdfTablePageHeader.AddCell(cellPageHeader);
                 cellPageHeader = new PdfPCell(new Phrase("Date: " + CommonFunctions.GetDate().ToString("dd/MM/yy"), headerTotalAmountFont));
                 cellPageHeader.HorizontalAlignment = PdfPCell.ALIGN_RIGHT;
                 cellPageHeader.PaddingRight = 10;
-                cellPageHeader.BorderColor = BaseColor.WHITE;
+                cellPageHeader.BorderColor = BaseColor.White;
                 pdfTablePageHeader.AddCell(cellPageHeader);
                 cellPageHeader = new PdfPCell(new Phrase(Header2, headerTotalAmountFont));
                 cellPageHeader.PaddingLeft = 10;
-                cellPageHeader.BorderColor = BaseColor.WHITE;
+                cellPageHeader.BorderColor = BaseColor.White;
                 pdfTablePageHeader.AddCell(cellPageHeader);
                 cellPageHeader = new PdfPCell(new Phrase("Time: " + CommonFunctions.GetDate().ToString("hh:mm:ss"), headerTotalAmountFont));
                 cellPageHeader.HorizontalAlignment = PdfPCell.ALIGN_RIGHT;
                 cellPageHeader.PaddingRight = 10;
-                cellPageHeader.BorderColor = BaseColor.WHITE;
+                cellPageHeader.BorderColor = BaseColor.White;
                 cellPageHeader.PaddingBottom = 20;
                 pdfTablePageHeader.AddCell(cellPageHeader);
                 pdfTablePageHeader.DefaultCell.Border = iTextSharp.text.Rectangle.NO_BORDER;
@@ -2049,7 +2049,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             ColumnText.ShowTextAligned(_pdfStamper.GetOverContent(page), Element.ALIGN_LEFT,
                             new Phrase("Date: " + CommonFunctions.GetDate().ToString("dd/MM/yy"), RightFont), _right, _top, 0);
                             PdfContentByte cb = _pdfStamper.GetOverContent(page);
-                            cb.SetColorStroke(BaseColor.LIGHT_GRAY);
+                            cb.SetColorStroke(BaseColor.LightGray);
                             cb.MoveTo((5), (pageRectangle.Height - 25));
                             cb.LineTo(pageRectangle.Width - 5, pageRectangle.Height - 25);
                             cb.MoveTo(5, pageRectangle.GetBottom(30));
@@ -2059,7 +2059,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             pageRectangle.Right -= document.RightMargin;
                             pageRectangle.Top -= (document.TopMargin - 35);
                             pageRectangle.Bottom += (document.BottomMargin - 25);
-                            cb.SetColorStroke(BaseColor.BLACK);
+                            cb.SetColorStroke(BaseColor.Black);
                             cb.Rectangle(pageRectangle.Left, pageRectangle.Bottom, pageRectangle.Width, pageRectangle.Height);
                             cb.Stroke();
                         }

@@ -208,7 +208,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 {
                     MainWindowVM.parserINST.AddSetting("SFTP Batch Count", "SFTPCount", (0).ToString());
                     MainWindowVM.parserINST.AddSetting("INST File Time", "ExecRprtLastGenTime", "00:00:00");
-                    MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath);
+                    MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath.ToString());
                     Directory.CreateDirectory(dir.ToString());
                     IsParentBatchHeaderWritten = false;
                 }
@@ -378,7 +378,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             MessageBox.Show("Execution report saved at " + dir.ToString() + "\\" + FileName, "", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             //Save File Gen Time in Key
                             MainWindowVM.parserINST.AddSetting("INST File Time", "ExecRprtLastGenTime", dtToday.ToString());
-                            MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath);
+                            MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath.ToString());
                         }
                     }
 
@@ -386,7 +386,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     // with a new header.
                     IsParentBatchHeaderWritten = false;
                     MainWindowVM.parserINST.AddSetting("Parent Batch Header", "IsParentBatchHeaderWritten", "false");
-                    MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath);
+                    MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath.ToString());
                 }
             }
             else

@@ -74,19 +74,19 @@ namespace CommonFrontEnd.ViewModel.Institution
                 iTextSharp.text.pdf.BaseFont bf = iTextSharp.text.pdf.BaseFont.CreateFont("c:/windows/fonts/verdana.ttf", iTextSharp.text.pdf.BaseFont.CP1252, true);
 
 
-                iTextSharp.text.Font headingfont = new iTextSharp.text.Font(bf, 14, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK);
-                iTextSharp.text.Font Red1Font = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK); //Header
-                iTextSharp.text.Font BlueFont = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLUE); //FCCode, Time                
-                iTextSharp.text.Font RedFont = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.RED); //Time
+                iTextSharp.text.Font headingfont = new iTextSharp.text.Font(bf, 14, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black);
+                iTextSharp.text.Font Red1Font = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black); //Header
+                iTextSharp.text.Font BlueFont = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Blue); //FCCode, Time                
+                iTextSharp.text.Font RedFont = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Red); //Time
 
-                iTextSharp.text.Font Red13Font = new iTextSharp.text.Font(bf, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK); //Header
-                iTextSharp.text.Font Bold13Font = new iTextSharp.text.Font(bf, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLUE); //FCCode, Time
-                iTextSharp.text.Font Bold13Font_Deal_Data = new iTextSharp.text.Font(bf, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.BLACK); //FCCode, Time
+                iTextSharp.text.Font Red13Font = new iTextSharp.text.Font(bf, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black); //Header
+                iTextSharp.text.Font Bold13Font = new iTextSharp.text.Font(bf, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Blue); //FCCode, Time
+                iTextSharp.text.Font Bold13Font_Deal_Data = new iTextSharp.text.Font(bf, 12, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Black); //FCCode, Time
 
-                iTextSharp.text.Font RedFontConfidential = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.GRAY);
+                iTextSharp.text.Font RedFontConfidential = new iTextSharp.text.Font(bf, 10, iTextSharp.text.Font.NORMAL, iTextSharp.text.BaseColor.Gray);
 
 
-                Paragraph line = new Paragraph(new Chunk(new LineSeparator(1.0F, 100.0F, BaseColor.GRAY, Element.ALIGN_LEFT, 1)));
+                Paragraph line = new Paragraph(new Chunk(new LineSeparator(1.0F, 100.0F, BaseColor.Gray, Element.ALIGN_LEFT, 1)));
 
 
                 iTextSharp.text.pdf.PdfWriter writer = iTextSharp.text.pdf.PdfWriter.GetInstance(document, new System.IO.FileStream(FullPath, System.IO.FileMode.Create));
@@ -113,21 +113,21 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                 iTextSharp.text.pdf.PdfPCell clientHeader = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Header1, Bold13Font));
                 clientHeader.PaddingLeft = 10;
-                clientHeader.BorderColor = iTextSharp.text.BaseColor.WHITE;
+                clientHeader.BorderColor = iTextSharp.text.BaseColor.White;
                 pdfHeader.AddCell(clientHeader);
                 clientHeader = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Date: " + CommonFunctions.GetDate().ToString("dd/MM/yy"), Bold13Font));
                 clientHeader.HorizontalAlignment = iTextSharp.text.Element.ALIGN_RIGHT;
                 clientHeader.PaddingRight = 10;
-                clientHeader.BorderColor = iTextSharp.text.BaseColor.WHITE;
+                clientHeader.BorderColor = iTextSharp.text.BaseColor.White;
                 pdfHeader.AddCell(clientHeader);
                 clientHeader = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase(Header2, Bold13Font));
                 clientHeader.PaddingLeft = 10;
-                clientHeader.BorderColor = iTextSharp.text.BaseColor.WHITE;
+                clientHeader.BorderColor = iTextSharp.text.BaseColor.White;
                 pdfHeader.AddCell(clientHeader);
                 clientHeader = new iTextSharp.text.pdf.PdfPCell(new iTextSharp.text.Phrase("Time: " + CommonFunctions.GetDate().ToString("hh:mm:ss"), Bold13Font));
                 clientHeader.HorizontalAlignment = iTextSharp.text.Element.ALIGN_RIGHT;
                 clientHeader.PaddingRight = 10;
-                clientHeader.BorderColor = iTextSharp.text.BaseColor.WHITE;
+                clientHeader.BorderColor = iTextSharp.text.BaseColor.White;
                 clientHeader.PaddingBottom = 20;
                 pdfHeader.AddCell(clientHeader);
 
@@ -222,7 +222,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             iTextSharp.text.pdf.ColumnText.ShowTextAligned(stamper.GetOverContent(i), Element.ALIGN_LEFT, new iTextSharp.text.Phrase("Date: " + CommonFunctions.GetDate().ToString("dd/MM/yy"), RedFontConfidential), headerRightMarginOffset, headerTopMarginOffset, 0);
                             
                             PdfContentByte cbHeader = stamper.GetOverContent(i);
-                            cbHeader.SetColorStroke(BaseColor.LIGHT_GRAY);
+                            cbHeader.SetColorStroke(BaseColor.LightGray);
                             // Light rules at 25 points below the top and 30 points above the
                             // bottom frame the running header and footer text.
                             cbHeader.MoveTo(5f, pageSize.Height - 25);
@@ -239,7 +239,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             // and the bottom up by 5.
                             pageSize.Top -= document.TopMargin - 35f; //Restrict the Header
                             pageSize.Bottom += document.BottomMargin - 25f; //Restrict the Footer
-                            cbHeader.SetColorStroke(BaseColor.BLACK);
+                            cbHeader.SetColorStroke(BaseColor.Black);
                             cbHeader.Rectangle(pageSize.Left, pageSize.Bottom, pageSize.Width, pageSize.Height);
                             cbHeader.Stroke();
 

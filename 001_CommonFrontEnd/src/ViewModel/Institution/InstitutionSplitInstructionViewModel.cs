@@ -157,7 +157,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if (duration == 0)
                     {
                         this.ReplyMessage = "Duration can not be zero.";
-                        this.institutionSplitInstructionView?.ClickSelectTextBoxDuration.Focus();
+                        institutionSplitInstructionView?.ClickSelectTextBoxDuration.Focus();
                         this.propertyNameAndValueText1 = "Duration: " + this.Duration;
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -170,7 +170,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if (_interval == 0)
                     {
                         this.ReplyMessage = "Interval can not be zero.";
-                        this.institutionSplitInstructionView?.ClickSelectTextBoxInstructionInterval.Focus();
+                        institutionSplitInstructionView?.ClickSelectTextBoxInstructionInterval.Focus();
                         this.propertyNameAndValueText1 = "Interval: " + this.Interval;
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -178,7 +178,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     else if (_interval < 0 || _interval > 60)
                     {
                         this.ReplyMessage = "Interval should be between 1 to 60 minutes.";
-                        this.institutionSplitInstructionView?.ClickSelectTextBoxInstructionInterval.Focus();
+                        institutionSplitInstructionView?.ClickSelectTextBoxInstructionInterval.Focus();
                         this.propertyNameAndValueText1 = "Interval: " + this.Interval;
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -186,7 +186,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     else if(!string.IsNullOrWhiteSpace(this.Duration) && Convert.ToInt32(this.Interval)> Convert.ToInt32(this.Duration))
                     {
                         this.ReplyMessage = "Interval should be less than or equal to Duration";
-                        this.institutionSplitInstructionView?.ClickSelectTextBoxInstructionInterval.Focus();
+                        institutionSplitInstructionView?.ClickSelectTextBoxInstructionInterval.Focus();
                         this.propertyNameAndValueText1 = "Interval: " + this.Interval;
                         this.propertyNameAndValueText2 = "Duration: " + this.Duration;
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
@@ -200,7 +200,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if (_maxVolume == 0)
                     {
                         this.ReplyMessage = "Volume can not be zero.";
-                        this.institutionSplitInstructionView?.ClickSelectTextBoxMaxVolume.Focus();
+                        institutionSplitInstructionView?.ClickSelectTextBoxMaxVolume.Focus();
                         this.propertyNameAndValueText1 = "Max % Volume: " + this.MaxVolume;
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -208,7 +208,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     else if (_maxVolume < 0 || _maxVolume > 50)
                     {
                         this.ReplyMessage = "Volume should be between 1 to 50.";
-                        this.institutionSplitInstructionView?.ClickSelectTextBoxMaxVolume.Focus();
+                        institutionSplitInstructionView?.ClickSelectTextBoxMaxVolume.Focus();
                         this.propertyNameAndValueText1 = "Max % Volume: " + this.MaxVolume;
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -218,7 +218,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (this.SelectedPriceConditionType == null)
                 {
                     this.ReplyMessage = "Please select Price Condition.";
-                    this.institutionSplitInstructionView?.ComboBoxPriceConditionType.Focus();
+                    institutionSplitInstructionView?.ComboBoxPriceConditionType.Focus();
                     this.propertyNameAndValueText1 = "Price Condition: null";
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -238,7 +238,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (!string.IsNullOrWhiteSpace(ErrMsg))
                 {
                     this.ReplyMessage = ErrMsg;
-                    this.institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
+                    institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
                     this.propertyNameAndValueText1 = "Split Qty: " + this.SplitQuantity;
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -276,14 +276,14 @@ namespace CommonFrontEnd.ViewModel.Institution
                                 if (MainWindowVM.GetInstance.SplitInstructionMemory[this.SelectedSplitInstructionId].CreatedMemberBy >= 50000)
                                 {
                                     this.ReplyMessage = "Fully split. Cannot split further.";
-                                    this.institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
+                                    institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
                                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                                     return;
                                 }
                                 else
                                 {
                                     this.ReplyMessage = "Quantity increase is allowed by trader only since instruction is created by trader";
-                                    this.institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
+                                    institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
                                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                                     return;
                                 }
@@ -291,7 +291,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             else
                             {
                                 this.ReplyMessage = "Fully split. Cannot split further.";
-                                this.institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
+                                institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
                                 CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                                 return;
                             }
@@ -304,7 +304,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if (timeSliceQuantityToBeUpdated > Convert.ToInt64(this.ParentPendingQuantity))
                     {
                         this.ReplyMessage = "Split Quantity should be less than or equal to Parent Pending Quantity";
-                        this.institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
+                        institutionSplitInstructionView?.ComboBoxSplitQuantity.Focus();
                         this.propertyNameAndValueText1 = "Parent Pen Qty: " + this.ParentPendingQuantity;
                         this.propertyNameAndValueText2 = "Split Qty: " + timeSliceQuantityToBeUpdated.ToString();
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
@@ -357,7 +357,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (string.IsNullOrEmpty(this.Account))
                 {
                     this.ReplyMessage = "Please enter Scheme";
-                    this.institutionSplitInstructionView?.TextBoxAccount.Focus();
+                    institutionSplitInstructionView?.TextBoxAccount.Focus();
                     this.propertyNameAndValueText1 = "Account: " + this.Account;
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -367,7 +367,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (CheckIsOnlyZeros.IsMatch(this.Account))
                 {
                     this.ReplyMessage = "Scheme cannot be zero.";
-                    this.institutionSplitInstructionView?.TextBoxAccount.Focus();
+                    institutionSplitInstructionView?.TextBoxAccount.Focus();
                     this.propertyNameAndValueText1 = "Account: " + this.Account;
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -376,7 +376,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (string.IsNullOrWhiteSpace(this.DisclosedQuantity))
                 {
                     this.ReplyMessage = "Please enter Disclosed Quantity";
-                    this.institutionSplitInstructionView?.TextBoxDisclosedQuantity.Focus();
+                    institutionSplitInstructionView?.TextBoxDisclosedQuantity.Focus();
                     this.propertyNameAndValueText1 = "Disc. Qty (%): " + this.DisclosedQuantity;
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -387,7 +387,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (!string.IsNullOrWhiteSpace(this.DisclosedQuantity) && Convert.ToInt32(this.DisclosedQuantity) <= 0)
                 {
                     this.ReplyMessage = "Disc. Qty(%) cannot be zero.";
-                    this.institutionSplitInstructionView?.TextBoxDisclosedQuantity.Focus();
+                    institutionSplitInstructionView?.TextBoxDisclosedQuantity.Focus();
                     this.propertyNameAndValueText1 = "Disc. Qty (%): " + this.DisclosedQuantity;
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -397,7 +397,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (!string.IsNullOrWhiteSpace(this.DisclosedQuantity) && (Convert.ToInt32(this.DisclosedQuantity) < 10 || Convert.ToInt32(this.DisclosedQuantity) > 100))
                 {
                     this.ReplyMessage = "Disc. Qty(%) should be greater than or equal to 10 and less than or equal to 100";
-                    this.institutionSplitInstructionView?.TextBoxDisclosedQuantity.Focus();
+                    institutionSplitInstructionView?.TextBoxDisclosedQuantity.Focus();
                     this.propertyNameAndValueText1 = "Disc. Qty (%): " + this.DisclosedQuantity;
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -410,7 +410,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if ((this.SelectedMemberName == null || this.SelectedMemberName == "") && INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization == Convert.ToInt16(IsRandomization.False))
                     {
                         this.ReplyMessage = "Please enter valid Broker name";
-                        this.institutionSplitInstructionView?.LabelControlMemberName1.Focus();
+                        institutionSplitInstructionView?.LabelControlMemberName1.Focus();
                         this.propertyNameAndValueText1 = "Member Name: null";
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -428,7 +428,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if ((this.SelectedMemberName == null || this.SelectedMemberName == "") && INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization == Convert.ToInt16(IsRandomization.False))
                     {
                         this.ReplyMessage = "Please enter valid Institution Dealer name";
-                        this.institutionSplitInstructionView?.LabelControlMemberName1.Focus();
+                        institutionSplitInstructionView?.LabelControlMemberName1.Focus();
                         this.propertyNameAndValueText1 = "Member Name: null";
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -439,7 +439,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (Global.UtilityLoginDetails.GETInstance.NewRole == "Fund Manager" && this.SelectedFundManager == null)
                 {
                     this.ReplyMessage = "Please select Dealer.";
-                    this.institutionSplitInstructionView?.ComboBoxFundManager.Focus();
+                    institutionSplitInstructionView?.ComboBoxFundManager.Focus();
                     this.propertyNameAndValueText1 = "Dealer: null";
                     CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                     return;
@@ -486,7 +486,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if (!string.IsNullOrWhiteSpace(ConditionPrice_ErrMsg))
                     {
                         this.ReplyMessage = ConditionPrice_ErrMsg;
-                        this.institutionSplitInstructionView?.TextBoxConditionPrice.Focus();
+                        institutionSplitInstructionView?.TextBoxConditionPrice.Focus();
                         this.propertyNameAndValueText1 = "Price Condition: " + this.ConditionPrice;
                         CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);
                         return;
@@ -622,7 +622,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (!this.SelectedBuySellFlag.HasValue)
             {
                 this.ReplyMessage = "Please select B/S flag.";
-                this.institutionSplitInstructionView?.ComboBoxBuyOrSell.Focus();
+                institutionSplitInstructionView?.ComboBoxBuyOrSell.Focus();
                 this.propertyNameAndValueText1 = "B/S" + (!this.SelectedBuySellFlag.HasValue ? "null" : this.SelectedBuySellFlag.Value.ToString());
                 CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, _parentInstructionIDSubmit, _splitInstructionIDSubmit);
                 return false;
@@ -637,7 +637,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (strScripIdErrorMessage != string.Empty)
             {
                 this.ReplyMessage = strScripIdErrorMessage;
-                this.institutionSplitInstructionView?.LabelControlScripId.Focus();
+                institutionSplitInstructionView?.LabelControlScripId.Focus();
                 this.propertyNameAndValueText1 = "Scrip ID: " + (string.IsNullOrWhiteSpace(this.SelectedScripId) ? "' '" : this.SelectedScripId);
                 CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, _parentInstructionIDSubmit, _splitInstructionIDSubmit);
                 return false;
@@ -663,7 +663,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (!string.IsNullOrWhiteSpace(ErrMsg))
             {
                 this.ReplyMessage = ErrMsg;
-                this.institutionSplitInstructionView?.ComboBoxParentQuantity.Focus();
+                institutionSplitInstructionView?.ComboBoxParentQuantity.Focus();
                 this.propertyNameAndValueText1 = "Parent Qty: " + (string.IsNullOrWhiteSpace(this.ParentQuantity) ? "' '" : this.ParentQuantity);
                 CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, _parentInstructionIDSubmit, _splitInstructionIDSubmit);
                 return false;
@@ -686,7 +686,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (!string.IsNullOrWhiteSpace(priceErrMsg))
             {
                 this.ReplyMessage = priceErrMsg;
-                this.institutionSplitInstructionView?.TextBoxPrice.Focus();
+                institutionSplitInstructionView?.TextBoxPrice.Focus();
                 this.propertyNameAndValueText1 = "Price: " + (string.IsNullOrWhiteSpace(this.Price) ? "' '" : this.Price);
                 CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, _parentInstructionIDSubmit, _splitInstructionIDSubmit);
                 return false;
