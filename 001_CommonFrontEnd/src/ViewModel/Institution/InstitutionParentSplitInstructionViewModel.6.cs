@@ -355,7 +355,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                                 // Splits are dropped when they are added but in AR status, added
                                 // but neither accepted nor FE, or deleted while accepted with no
                                 // traded quantity. Everything else stays in the report.
-                                if (MainWindowVM.GetInstance.SplitInstructionMemory[splitID].InstructionStatus.ToString().Contains(StatusCodeEnum.AR.ToString()) && MainWindowVM.GetInstance.SplitInstructionMemory[splitID].AUDFlag == "A")
+                                if (MainWindowVM.GetInstance.SplitInstructionMemory[splitID].InstructionStatus.ToString().Contains(InstructionStatus.AR.ToString()) && MainWindowVM.GetInstance.SplitInstructionMemory[splitID].AUDFlag == "A")
                                 {
                                     DeepCopyLocalSplitInstructionModel[parentMemory.Key].Remove(splitID);
                                     LocalSplitInstructionModel[parentMemory.Key].Remove(splitID);
