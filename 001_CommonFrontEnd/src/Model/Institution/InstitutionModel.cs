@@ -83,7 +83,13 @@ namespace CommonFrontEnd.Model.Institution
         [Description("Recalled")]
         R = 20,
         [Description("Auto Recalled")]
-        ARS = 21
+        ARS = 21,
+        [Description("New")]
+        N = 22,
+        [Description("New")]
+        New = 23,
+        [Description("Open")]
+        Open = 24
     }
 
     /// <summary>
