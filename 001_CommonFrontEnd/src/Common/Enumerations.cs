@@ -53,7 +53,7 @@ namespace CommonFrontEnd.Common
             public enum DervInstrumentType { FutIndex, FutStock }
             public enum OrderTypesBatch { LIMIT_L, MKT_G, SL_P, SLMKT_P, OCO_L }
             public enum OrderEvents { Updated, Deleted }
-            public enum EmpanelmentStatus { Active }
+            public enum EmpanelmentStatus { Active = 1, Suspended = 2 }
             public enum EnumInstructionPriority { One, Two }
         }
     }
