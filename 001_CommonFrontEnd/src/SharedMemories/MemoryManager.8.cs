@@ -2,6 +2,7 @@ using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace CommonFrontEnd.SharedMemories
@@ -18,7 +19,7 @@ namespace CommonFrontEnd.SharedMemories
         public static ParentInstructionModel DummyParentAllocationDictionary;
         public static MainInstructionModel DummySplitAllocationDictionary;
         public static OTPositionModel DummyOtherTerminalPositionDictionary;
-        public static Dictionary<int, MainInstructionModel> DummyOrderOtherTerminalDictionary = new Dictionary<int, MainInstructionModel>();
+        public static ConcurrentDictionary<int, MainInstructionModel> DummyOrderOtherTerminalDictionary = new ConcurrentDictionary<int, MainInstructionModel>();
         public static Dictionary<int, DealerTraderModel> DummyDealerTraderMemory = new Dictionary<int, DealerTraderModel>();
         #endregion
 

@@ -177,6 +177,56 @@ namespace CommonFrontEnd.ViewModel
         }
         #endregion
 
+        #region Transaction log
+        /// <summary>
+        /// Converts a day's log (one JSON record a line, MainWindowVM.WriteLogFiles) into a table
+        /// beside it: a header of the fields met and a line a record, separated by the separator
+        /// given ("," gives .csv, "|" gives .txt). Returns the file written, or null.
+        /// </summary>
+        public static string Readlogfiles(string fileName, string separator)
+        {
+            if (string.IsNullOrEmpty(fileName) || !System.IO.File.Exists(fileName))
+                return null;
+            List<Newtonsoft.Json.Linq.JObject> records = new List<Newtonsoft.Json.Linq.JObject>();
+            List<string> columns = new List<string>();
+            foreach (string line in System.IO.File.ReadLines(fileName))
+            {
+                if (string.IsNullOrWhiteSpace(line))
+                    continue;
+                Newtonsoft.Json.Linq.JObject record;
+                try
+                {
+                    record = Newtonsoft.Json.Linq.JObject.Parse(line);
+                }
+                catch (Newtonsoft.Json.JsonReaderException)
+                {
+                    continue;
+                }
+                records.Add(record);
+                foreach (Newtonsoft.Json.Linq.JProperty property in record.Properties())
+                {
+                    if (!columns.Contains(property.Name))
+                        columns.Add(property.Name);
+                }
+            }
+            string output = System.IO.Path.ChangeExtension(fileName, separator == "," ? ".csv" : ".txt");
+            using (System.IO.StreamWriter writer = new System.IO.StreamWriter(output, false))
+            {
+                writer.WriteLine(string.Join(separator, columns));
+                foreach (Newtonsoft.Json.Linq.JObject record in records)
+                {
+                    writer.WriteLine(string.Join(separator, columns.Select(c =>
+                    {
+                        Newtonsoft.Json.Linq.JToken value = record[c];
+                        string text = value == null || value.Type == Newtonsoft.Json.Linq.JTokenType.Null ? string.Empty : value.ToString(Newtonsoft.Json.Formatting.None).Trim('"');
+                        return text.Replace(separator, " ").Replace("\r", " ").Replace("\n", " ");
+                    })));
+                }
+            }
+            return output;
+        }
+        #endregion
+
         #region Window openers
         /// <summary>
         /// Shows the open window of type T, or a new one, in front of the main window.

@@ -38,6 +38,15 @@ namespace CommonFrontEnd.Model.Institution
     /// Deleted appears twice in the descriptions, as DA (7) and Deleted (18), so text alone cannot
     /// tell them apart.
     /// </summary>
+    /// <summary>
+    /// The market a position of an instruction comes from; it is the suffix of the position key
+    /// ("splitID_1").
+    /// </summary>
+    public enum MarketIndex
+    {
+        Primary = 1
+    }
+
     public enum InstructionStatus
     {
         [Description("Awaiting Response")]

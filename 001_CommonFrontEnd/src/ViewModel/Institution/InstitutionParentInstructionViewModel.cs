@@ -282,7 +282,10 @@ namespace CommonFrontEnd.ViewModel.Institution
             sent.ParentInstructionID = response.ParentInstructionID;
             sent.LastUpdated = response.InstructionTimeStamp;
             if (sent.AUDFlag == "D")
+            {
                 sent.IsDeleted = true;
+                sent.PendingQuantity = "0";
+            }
             MainWindowVM.GetInstance.ParentInstructionMemory[response.ParentInstructionID] = sent;
             if (!MainWindowVM.GetInstance.ParentIDSplitIDpairMemory.ContainsKey(response.ParentInstructionID))
                 MainWindowVM.GetInstance.ParentIDSplitIDpairMemory[response.ParentInstructionID] = new System.Collections.Generic.List<int>();

@@ -1,5 +1,6 @@
 using CommonFrontEnd.Common;
 using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
@@ -77,7 +78,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             objSplitModel.PriceCondition = MainWindowVM.GetInstance.ParentInstructionMemory[objSplitModel.ParentInstructionID].PriceCondition;
             objSplitModel.ConditionPrice = $"{Convert.ToDouble(Split.ConditionPrice):0.00}";
             objSplitModel.Scheme = MainWindowVM.GetInstance.ParentInstructionMemory[objSplitModel.ParentInstructionID].Account;
-            objSplitModel.Retention = Order.RetType.EOD;
+            objSplitModel.Retention = RetType.EOD;
             objSplitModel.InstructionType = OrderPriceType.Limit;
             objSplitModel.SplitQuantity = Split.Quantity;
             objSplitModel.DisclosedQuantity = "100";

@@ -499,7 +499,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (_scripCode <= 0)
                 return;
             LTP = Common.CommonFunctions.GetLTPBCast(Convert.ToInt32(_scripCode));
-            ParentSplitNSEScripcode = Common.CommonFunctions.GetNSEScripCodeForZALVITROScripCode(_scripCode);
+            ParentSplitNSEScripcode = Common.CommonFunctions.GetNSEScripCodeForZALVITROScripCode(_scripCode).Item1;
         }
         #endregion
 

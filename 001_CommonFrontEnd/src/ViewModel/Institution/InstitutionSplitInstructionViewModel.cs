@@ -548,7 +548,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     {
                         // Changing a fully executed (FE) instruction needs the FullyExecuted
                         // access right set by the admin.
-                        if (InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[(Int32)AccessRights.FullyExecuted].LstInstRightIsChecked == false)
+                        if (InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[(Int32)Enumerations.AccessRights.FullyExecuted].LstInstRightIsChecked == false)
                         {
                             this.ReplyMessage = "Modification of a fully executed instruction is not allowed by your Admin.";
                             CommonFrontEnd.Common.CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", this.Title, this.propertyNameAndValueText1, this.propertyNameAndValueText2, this.propertyNameAndValueText3, this.propertyNameAndValueText4, this.ReplyMessage, parentInstructionIDSubmit, splitIntructionIDSubmit);

@@ -513,7 +513,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 }
                 else
                 {
-                    using (ObservableCollection<DealerTraderModel>.Enumerator enumerator = AvailableTraderList.GetEnumerator())
+                    using (IEnumerator<DealerTraderModel> enumerator = AvailableTraderList.GetEnumerator())
                     {
                         while (enumerator.MoveNext())
                         {

@@ -12,6 +12,7 @@ using CommonFrontEnd.View.Institution;
 using CommonFrontEnd.SocketConnection;
 using System.Collections.Concurrent;
 using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.ViewModel.MainWindowVM;
 using MessageBox = System.Windows.MessageBox;
 
 namespace CommonFrontEnd.ViewModel.Institution
