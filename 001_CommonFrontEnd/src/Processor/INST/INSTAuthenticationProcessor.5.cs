@@ -270,6 +270,7 @@ namespace CommonFrontEnd.Processor.INST
             MainInstructionModel objAllocationSplit,string screen)
         {
             EOTParentAllocationRequest eInstituteParentAllocationRequest = new EOTParentAllocationRequest();
+            LastAllocationScreen = screen;
             int splitid = 0;
             if(screen=="P")
             {

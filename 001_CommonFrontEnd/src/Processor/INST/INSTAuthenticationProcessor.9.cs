@@ -1,0 +1,184 @@
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.View.Institution;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Institution;
+using System;
+using System.Linq;
+using System.Windows;
+
+namespace CommonFrontEnd.Processor.INST
+{
+    /// <summary>
+    /// Split instructions the server pushes: on a broker's terminal a split to accept or reject
+    /// (AcknowledgeInstructionMemory), on the institution's terminal the broker's answer to a
+    /// split sent (SplitInstructionMemory); and the reply to the broker's accept or reject.
+    /// </summary>
+    public partial class INSTAuthenticationProcessor
+    {
+        /// <summary>The screen ("P" parent, "S" split) of the last allocation sent; its reply goes there.</summary>
+        public static string LastAllocationScreen = "P";
+
+        /// <summary>
+        /// Builds the instruction of one split record of the server: prices arrive in hundredths,
+        /// the flags as "Y"/"N", the status by its name.
+        /// </summary>
+        public static MainInstructionModel SplitInstructionFromUMS(SplitInstructionDetailsUMSGrp record)
+        {
+            InstructionStatus status;
+            if (!Enum.TryParse(record.InstructionStatus?.Trim(), out status))
+                status = InstructionStatus.N;
+            PriceConditionType priceCondition;
+            Enum.TryParse(record.PriceCondition?.Trim(), out priceCondition);
+            MainInstructionModel model = new MainInstructionModel
+            {
+                ParentInstructionID = record.ParentInstructionID,
+                SplitInstructionID = record.SplitInstructionID,
+                ScripCode = record.ScripCode.ToString(),
+                BuyOrSell = record.BuyOrSell,
+                SplitQuantity = record.Quantity.ToString(),
+                Quantity = record.Quantity.ToString(),
+                SplitIncreamentalQuantity = record.SplitIncreamentalQuantity,
+                AcceptedQuantity = record.AcceptedQuantity,
+                DeletedQuantity = record.DeletedQuantity,
+                SplitDeletedQuantity = record.DeletedQuantity,
+                TradedQuantity = record.TradedQuantity,
+                SplitTradedQuantity = record.TradedQuantity,
+                PendingQuantity = record.Quantity - record.TradedQuantity - record.DeletedQuantity,
+                DisclosedQuantity = record.DisclosedQuantity.ToString(),
+                Duration = record.Duration.ToString(),
+                Interval = record.Interval.ToString(),
+                MaxVolume = record.MaxVolume.ToString(),
+                IsMaxVolume = record.IsMaxVolume == "Y",
+                IsStartTime = record.IsStartTime == "Y",
+                IsEndTimeEOD = record.IsEndTimeEOD == "Y",
+                IsEndTimeCustom = record.IsEndTimeCustom == "Y",
+                StartTime = record.StartTime,
+                EndTime = record.EndTime,
+                PriceCondition = priceCondition,
+                ConditionPrice = (record.ConditionPrice / 100m).ToString("0.00"),
+                Price = (record.ConditionPrice / 100m).ToString("0.00"),
+                Scheme = record.Account,
+                Instruction = record.Instruction,
+                Retention = record.RetentionType == 1 ? Common.Enumerations.Order.RetType.EOS : Common.Enumerations.Order.RetType.EOD,
+                InstructionType = record.InstructionType == "M" ? Common.Enumerations.Order.OrderPriceType.Market : Common.Enumerations.Order.OrderPriceType.Limit,
+                AUDFlag = record.AUDFlag,
+                CopyParentInst = record.CopyParentInst,
+                IsManualInstruction = record.IsManualInstruction,
+                IsOnlineUMS = record.IsOnlineUMS,
+                IsDeleted = record.IsDeleted == "Y",
+                InstMember = record.InstMember,
+                InstTrader = record.InstTrader,
+                InstDealer = record.InstTrader,
+                BoltMember = record.BoltMember,
+                BoltTrader = record.BoltTrader,
+                MemberID = record.BoltMember,
+                TraderID = record.BoltTrader,
+                CreatedMemberBy = record.CreatedMemberBy,
+                CreatedTraderBy = record.CreatedTraderBy,
+                UpdatedMemberBy = record.UpdatedMemberBy,
+                UpdatedTraderBy = record.UpdatedTraderBy,
+                FundManagerId = record.FundManagerId,
+                LastUpdated = record.InstructionTimeStamp,
+                FirstTradeTime = record.FirstTradeTime,
+                LastTradeTime = record.LastTradeTime,
+                ISIN = record.ISIN,
+                RejectionReason = record.RejectionReason,
+                ExecuteExch = record.ExecuteExch,
+                ListedExch = record.ListedExch,
+                Priority = record.Priority,
+                IsRandomization = record.IsRandomization,
+                AutoRecallStatus = record.AutoRecallStatus,
+                InstructionStatus = status,
+                InstructionStatusDescription = status.GetEnumDescription(),
+                IsInstructionActive = true,
+            };
+            DateTime stamp;
+            if (DateTime.TryParse(record.InstructionTimeStamp, out stamp))
+                model.LastUpdateInDateTimeFormat = stamp.ToString("HH:mm:ss");
+            return model;
+        }
+
+        /// <summary>
+        /// A broker gets the split to acknowledge; the institution gets the broker's answer to
+        /// its split (status, accepted and traded quantity) and the open workspace shows it.
+        /// </summary>
+        public void ProcessSplitInstructionDetailsUMS(SplitInstructionDetailsUMS splitInstructionDetailsUMS)
+        {
+            if (splitInstructionDetailsUMS?.lstSplitInstructionDetailsUMSGrp == null)
+                return;
+            foreach (SplitInstructionDetailsUMSGrp record in splitInstructionDetailsUMSGrpList(splitInstructionDetailsUMS))
+            {
+                MainInstructionModel received = SplitInstructionFromUMS(record);
+                if (UtilityLoginDetails.GETInstance.IsInstTerminal)
+                {
+                    MainInstructionModel kept;
+                    if (MainWindowVM.GetInstance.SplitInstructionMemory.TryGetValue(received.SplitInstructionID, out kept) && kept != null)
+                    {
+                        kept.InstructionStatus = received.InstructionStatus;
+                        kept.InstructionStatusDescription = received.InstructionStatusDescription;
+                        kept.AcceptedQuantity = received.AcceptedQuantity;
+                        kept.SplitTradedQuantity = received.SplitTradedQuantity;
+                        kept.TradedQuantity = received.TradedQuantity;
+                        kept.RejectionReason = received.RejectionReason;
+                        kept.LastUpdated = received.LastUpdated;
+                        kept.LastUpdateInDateTimeFormat = received.LastUpdateInDateTimeFormat;
+                    }
+                    else
+                    {
+                        MainWindowVM.GetInstance.SplitInstructionMemory[received.SplitInstructionID] = received;
+                        kept = received;
+                    }
+                    MemoryManager.UpdateParentIDSplitIdpairMemory(kept.ParentInstructionID, kept.SplitInstructionID);
+                    if (Application.Current != null && Application.Current.Windows.OfType<InstitutionParentSplitInstructionView>().Any())
+                        InstitutionParentSplitInstructionViewModel.GetInstance.OnReceivingInstructionResponse(kept);
+                }
+                else
+                {
+                    received.InstructionStatusBeforeAcceptReject = received.InstructionStatus;
+                    received.InstructionStatus = InstructionStatus.N;
+                    received.InstructionStatusDescription = InstructionStatus.N.GetEnumDescription();
+                    MainWindowVM.GetInstance.AcknowledgeInstructionMemory[received.SplitInstructionID] = received;
+                    MainWindowVM.RaiseSplitInstructionModelReceive(received);
+                }
+            }
+        }
+
+        private static System.Collections.Generic.IEnumerable<SplitInstructionDetailsUMSGrp> splitInstructionDetailsUMSGrpList(SplitInstructionDetailsUMS ums)
+        {
+            return ums.lstSplitInstructionDetailsUMSGrp.OfType<SplitInstructionDetailsUMSGrp>();
+        }
+
+        /// <summary>
+        /// The server took the broker's accept or reject: the split leaves the acknowledge list
+        /// and, accepted, joins the broker's instructions (InstructionMemory).
+        /// </summary>
+        public void ProcessAcceptRejectInstructionAcknowledementResponse(ETraderSplitInstructionResponse response)
+        {
+            if (response == null)
+                return;
+            MainInstructionModel acknowledged;
+            MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(response.SplitInstructionID, out acknowledged);
+            if (response.ReplyCode == 0 && acknowledged != null)
+            {
+                acknowledged.LastUpdated = response.InstructionTimeStamp;
+                if (acknowledged.InstructionStatus == InstructionStatus.Accepted)
+                {
+                    acknowledged.PendingQuantity = Convert.ToInt64(acknowledged.SplitQuantity) - acknowledged.TradedQuantity - acknowledged.DeletedQuantity;
+                    MainWindowVM.GetInstance.InstructionMemory[acknowledged.SplitInstructionID] = acknowledged;
+                    MainWindowVM.RaiseSplitInstructionModelAcceptReceive(acknowledged);
+                }
+                MainWindowVM.RaiseSplitInstructionModelResponse(response.SplitInstructionID);
+                if (Application.Current != null && Application.Current.Windows.OfType<InstitutionInstructionListAcknowledgeView>().Any())
+                    InstitutionInstructionListAcknowledgeViewModel.GetInstance.SendNextAcceptOrRejectRequest(acknowledged.InstructionStatus, acknowledged.AUDFlag);
+            }
+            else if (response.ReplyCode != 0 && Application.Current != null && Application.Current.Windows.OfType<InstitutionInstructionListAcknowledgeView>().Any())
+            {
+                InstitutionInstructionListAcknowledgeViewModel.GetInstance.ReplyMessage = response.ReplyText;
+            }
+        }
+    }
+}
