@@ -57,7 +57,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
             set
             {
                 _BowClientMasterOrderCollection = value;
-                NotifyStaticPropertyChanged("_BowClientMasterOrderCollection");
+                NotifyStaticPropertyChanged("BowClientMasterOrderCollection");
             }
         }
 
