@@ -21,6 +21,7 @@ namespace CommonFrontEnd
             LogProcessor.GetInstance.StartLogger();
             ConfigurationMasterMemory.ReadConfigurations(Path.Combine(Environment.CurrentDirectory, "Profile"));
             DatabaseFileDetails.CreateDatabases();
+            MasterSharedMemory.ReadMarketMasters();
 
             MainWindow mainWindow = new MainWindow();
             Current.MainWindow = mainWindow;
