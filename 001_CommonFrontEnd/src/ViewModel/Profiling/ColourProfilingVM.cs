@@ -26,13 +26,16 @@ namespace CommonFrontEnd.ViewModel.Profiling
             { "INST Trades", () => INSTTradesColorVariable.GetInstance }
         };
 
-        private static readonly Dictionary<string, Type> ColourTypes = new Dictionary<string, Type>
+        /// <summary>
+        /// The brushes of each colour variable, by window.
+        /// </summary>
+        private static readonly Dictionary<string, string[]> ColourElements = new Dictionary<string, string[]>
         {
-            { "Touchline", typeof(TouchlineColorVariable) },
-            { "All Orders", typeof(AllOrderColorVariable) },
-            { "Stop Loss", typeof(StopLossColorVariable) },
-            { "Trades", typeof(TradesColorVariable) },
-            { "INST Trades", typeof(INSTTradesColorVariable) }
+            { "Touchline", new[] { "TouchLineUptrend", "TouchLineDowntrend", "TouchLineBackGround", "TouchLineUptrendFlash", "TouchLineDowntrendFlash", "FGColorQtyRateLTP", "FGColorOtherColumn" } },
+            { "All Orders", new[] { "AllOrderBackGround", "AllOrderBuyOrder", "AllOrderSellOrder", "PendingRRMBuy", "PendingRRMSell" } },
+            { "Stop Loss", new[] { "StopLossBackGround", "BuyStoploss", "SellStoploss" } },
+            { "Trades", new[] { "TradesBackGround", "BuyTrade", "SellTrade" } },
+            { "INST Trades", new[] { "TradesBackGround", "BuyTrade", "SellTrade" } }
         };
 
         public List<string> WindowsAvailable { get; private set; }
@@ -52,10 +55,8 @@ namespace CommonFrontEnd.ViewModel.Profiling
             {
                 _SelectedWindow = value;
                 NotifyPropertyChanged("SelectedWindow");
-                Type type;
-                ScreenElements = value != null && ColourTypes.TryGetValue(value, out type)
-                    ? type.GetProperties(BindingFlags.Public | BindingFlags.Instance).Where(x => x.PropertyType == typeof(Brush)).Select(x => x.Name).ToList()
-                    : new List<string>();
+                string[] elements;
+                ScreenElements = value != null && ColourElements.TryGetValue(value, out elements) ? elements.ToList() : new List<string>();
                 SelectedElement = ScreenElements.FirstOrDefault();
             }
         }
@@ -109,7 +110,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
 
         public ColourProfilingVM()
         {
-            WindowsAvailable = ColourTypes.Keys.ToList();
+            WindowsAvailable = ColourElements.Keys.ToList();
             SelectedWindow = WindowsAvailable[0];
         }
 
@@ -121,39 +122,35 @@ namespace CommonFrontEnd.ViewModel.Profiling
         }
 
         /// <summary>
-        /// Stores the colour typed (a name such as Red or a value such as #FF0000) for the selected
-        /// element, or clears it when the default colour is chosen, then gives it to the screens.
+        /// Stores the colour and gives it to the screens.
         /// </summary>
-        public bool ApplyColour_Click()
+        public void ApplyColour_Click()
+        {
+            if (SaveColour())
+                SetBrush(SelectedWindow, SelectedElement, ColourText);
+        }
+
+        /// <summary>
+        /// Stores the colour typed (a name such as Red or a value such as #FF0000) for the selected
+        /// element, or clears it when the default colour is chosen.
+        /// </summary>
+        public bool SaveColour()
         {
             if (string.IsNullOrEmpty(SelectedWindow) || string.IsNullOrEmpty(SelectedElement))
                 return false;
             string value = string.Empty;
             if (!DefaultColour)
             {
-                Color colour;
-                try
-                {
-                    colour = (Color)ColorConverter.ConvertFromString(ColourText ?? string.Empty);
-                }
-                catch (Exception)
+                value = ParseColour(ColourText);
+                if (value == null)
                 {
                     Message = "Enter a colour name or a value such as #FF0000";
                     return false;
                 }
-                value = colour.ToString();
             }
             MainWindowVM.parser.AddSetting(Section, SelectedWindow + "." + SelectedElement, value);
             MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
             ColourText = value;
-            try
-            {
-                SetBrush(SelectedWindow, SelectedElement, value);
-            }
-            catch (Exception ex)
-            {
-                ExceptionUtility.LogError(ex);
-            }
             Message = "Colour Saved Successfully";
             return true;
         }
@@ -169,6 +166,19 @@ namespace CommonFrontEnd.ViewModel.Profiling
                 if (dot > 0 && !string.IsNullOrEmpty(setting.Value))
                     SetBrush(setting.Key.Substring(0, dot), setting.Key.Substring(dot + 1), setting.Value);
             }
+        }
+
+        /// <summary>
+        /// A colour name (Red), #RRGGBB or #AARRGGBB, as #AARRGGBB; null when it is none of them.
+        /// </summary>
+        public static string ParseColour(string text)
+        {
+            string colour = (text ?? string.Empty).Trim();
+            uint argb;
+            if (colour.StartsWith("#") && (colour.Length == 7 || colour.Length == 9) && uint.TryParse(colour.Substring(1), System.Globalization.NumberStyles.HexNumber, null, out argb))
+                return "#" + (colour.Length == 7 ? "FF" : string.Empty) + colour.Substring(1).ToUpper();
+            System.Drawing.Color named = System.Drawing.Color.FromName(colour);
+            return named.IsKnownColor ? string.Format("#{0:X2}{1:X2}{2:X2}{3:X2}", named.A, named.R, named.G, named.B) : null;
         }
 
         private static void SetBrush(string window, string element, string value)

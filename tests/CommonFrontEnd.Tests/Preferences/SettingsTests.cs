@@ -1,0 +1,48 @@
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Settings;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Preferences
+{
+    /// <summary>
+    /// The connection settings written to BOLT.ini and Tws.ini and read back.
+    /// </summary>
+    [Collection("Preferences")]
+    public class SettingsTests
+    {
+        [Fact]
+        public void IpSettingsAreWrittenToTheSectionOfTheModeAndLineAndReadBack()
+        {
+            BoltSettingsVM settings = new BoltSettingsVM();
+            settings.SelectedMode = "Simulation";
+            settings.InternetCheck = true;
+            settings.Host1 = "127.0.0.1";
+            settings.Port1 = "9601";
+            settings.PrimaryExtranet = "127.0.0.2";
+            Assert.True(settings.SaveChanges());
+
+            IniParser bolt = new IniParser(MainWindowVM.BoltINIPath.ToString());
+            IniParser tws = new IniParser(MainWindowVM.TwsINIPath.ToString());
+            Assert.Equal("127.0.0.1", bolt.GetSetting("INTERNET_S", "EQTHOST1"));
+            Assert.Equal("127.0.0.2", bolt.GetSetting("INTERNET_S", "PrimaryEXTRANET"));
+            Assert.Equal("Simulation", tws.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE"));
+            Assert.Equal("1", tws.GetSetting("LAUNCHER-LEASED/INTERNET", "MASTER"));
+
+            BoltSettingsVM reread = new BoltSettingsVM();
+            Assert.Equal("Simulation", reread.SelectedMode);
+            Assert.True(reread.InternetCheck);
+            Assert.Equal("9601", reread.Port1);
+            Assert.Equal("127.0.0.2", BoltSettingsVM.PrimaryExtranetIP);
+
+            reread.LeasedLineCheck = true;
+            Assert.Equal(string.Empty, reread.Host1);
+            reread.Host1 = "127.0.0.300";
+            reread.Port1 = "9601";
+            Assert.False(reread.SaveChanges());
+            reread.Host1 = "127.0.0.1";
+            reread.Port2 = "65536";
+            Assert.False(reread.SaveChanges());
+            Assert.Null(new IniParser(MainWindowVM.BoltINIPath.ToString()).GetSetting("RSC_S", "EQTHOST1"));
+        }
+    }
+}
