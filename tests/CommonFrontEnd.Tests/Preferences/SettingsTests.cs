@@ -13,6 +13,26 @@ namespace CommonFrontEnd.Tests.Preferences
         [Fact]
         public void IpSettingsAreWrittenToTheSectionOfTheModeAndLineAndReadBack()
         {
+            // Other areas read the mode and line from the shared parsers: they get them back after.
+            string mode = MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE");
+            string line = MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", "MASTER");
+            string host = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "EQTHOST1");
+            try
+            {
+                SaveAndReadBack();
+            }
+            finally
+            {
+                MainWindowVM.parser.AddSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE", mode);
+                MainWindowVM.parser.AddSetting("LAUNCHER-LEASED/INTERNET", "MASTER", line);
+                MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
+                MainWindowVM.ParserBoltIni.AddSetting("INTERNET_S", "EQTHOST1", host);
+                MainWindowVM.ParserBoltIni.SaveSettings(MainWindowVM.BoltINIPath.ToString());
+            }
+        }
+
+        private static void SaveAndReadBack()
+        {
             BoltSettingsVM settings = new BoltSettingsVM();
             settings.SelectedMode = "Simulation";
             settings.InternetCheck = true;
