@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.IO;
+using System.Linq;
 
 namespace CommonFrontEnd.SharedMemories
 {
@@ -83,18 +84,25 @@ namespace CommonFrontEnd.SharedMemories
                 new[] { new object[] { "1", "BlueTheme" }, new object[] { "2", "LightTheme" }, new object[] { "3", "DarkTheme" } });
             SeedTable(dataAccess, CFEWHOLESALE, "CFE_REPORT_SOURCE", "INSERT INTO CFE_REPORT_SOURCE (SOURCE) VALUES (@p0)",
                 new[] { new object[] { "Parent Instructions" }, new object[] { "Split Instructions" } });
-            SeedTable(dataAccess, APPDATA, "MASTER_COLUMN_LIST", "INSERT INTO MASTER_COLUMN_LIST (ScreenName,FieldName,Width,FEColumns,DefaultColumns) VALUES (@p0,@p1,@p2,@p3,@p4)",
-                ReadSeedFile("MASTER_COLUMN_LIST.csv"));
+            foreach (IGrouping<object, object[]> screen in ReadSeedFile("MASTER_COLUMN_LIST.csv").GroupBy(x => x[0]))
+                SeedTable(dataAccess, APPDATA, "MASTER_COLUMN_LIST WHERE ScreenName=@p0", new object[] { screen.Key }, "INSERT INTO MASTER_COLUMN_LIST (ScreenName,FieldName,Width,FEColumns,DefaultColumns) VALUES (@p0,@p1,@p2,@p3,@p4)", screen);
+        }
+
+        private static void SeedTable(DataAccessLayer dataAccess, int database, string table, string insert, IEnumerable<object[]> rows)
+        {
+            SeedTable(dataAccess, database, table, new object[0], insert, rows);
         }
 
         /// <summary>
-        /// Writes the rows only into an empty table, so rows the user or an update put there stay.
+        /// Writes the rows only where the table (or the part of it the condition selects) is empty,
+        /// so rows the user or an update put there stay. The master column list is seeded screen by
+        /// screen, so a screen added to the seed file later still gets its columns.
         /// </summary>
-        private static void SeedTable(DataAccessLayer dataAccess, int database, string table, string insert, IEnumerable<object[]> rows)
+        private static void SeedTable(DataAccessLayer dataAccess, int database, string table, object[] values, string insert, IEnumerable<object[]> rows)
         {
             try
             {
-                if (Convert.ToInt32(dataAccess.ExecuteScalar(database, "SELECT count(1) FROM " + table, System.Data.CommandType.Text)) > 0)
+                if (Convert.ToInt32(dataAccess.ExecuteScalar(database, "SELECT count(1) FROM " + table, System.Data.CommandType.Text, values.Select((x, i) => new SQLiteParameter("@p" + i, x)).ToArray())) > 0)
                     return;
                 foreach (object[] row in rows)
                 {
