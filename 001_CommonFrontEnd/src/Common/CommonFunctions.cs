@@ -265,7 +265,16 @@ namespace CommonFrontEnd.Common
             string key = MasterSharedMemory.objScripMasterDictMap.Keys.FirstOrDefault(x => string.Equals(x, id, StringComparison.OrdinalIgnoreCase));
             if (key != null)
                 return MasterSharedMemory.objScripMasterDictMap[key];
-            return MasterSharedMemory.objScripMasterDictAll.Where(x => string.Equals(x.Value.ScripId, id, StringComparison.OrdinalIgnoreCase)).Select(x => x.Key).FirstOrDefault();
+            code = MasterSharedMemory.objScripMasterDictAll.Where(x => string.Equals(x.Value.ScripId, id, StringComparison.OrdinalIgnoreCase)).Select(x => x.Key).FirstOrDefault();
+            if (code != 0)
+                return code;
+            foreach (Enumerations.Segment segment in new[] { Enumerations.Segment.Equity, Enumerations.Segment.Derivative, Enumerations.Segment.Currency, Enumerations.Segment.Commodity, Enumerations.Segment.EGR })
+            {
+                code = GetScripCode(id, Enumerations.Exchange.ZALVITRO, segment);
+                if (code != 0)
+                    return code;
+            }
+            return 0;
         }
 
         /// <summary>
@@ -404,10 +413,10 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>Value of one traded unit (lot value) of a scrip; 1 when unknown.</summary>
-        public static double GetTradableLotValue(long scripCode)
+        public static long GetTradableLotValue(long scripCode)
         {
-            if (MasterSharedMemory.objScripMasterDictAll.TryGetValue(scripCode, out ScripMasterAll all) && all.TradableLotValue > 0)
-                return all.TradableLotValue;
+            if (MasterSharedMemory.objScripMasterDictAll.TryGetValue(scripCode, out ScripMasterAll all) && all.TradableLotValue >= 1)
+                return (long)all.TradableLotValue;
             if (MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.TryGetValue(scripCode, out ZALVITROCommodityMasterBaseCO com) && com.TradableLot > 0)
                 return com.TradableLot;
             return 1;
