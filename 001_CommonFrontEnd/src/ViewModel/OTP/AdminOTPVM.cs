@@ -221,7 +221,7 @@ namespace CommonFrontEnd.ViewModel.OTP
             isGetEnable = false;
             ReplyTextBox = string.Empty;
             AdminOTPModel oAdminOTPModel = new AdminOTPModel();
-            oAdminOTPModel.MemberID = UtilityLoginDetails.GETInstance.MemberId;
+            oAdminOTPModel.MemberID = (uint)UtilityLoginDetails.GETInstance.MemberId;
             // Convert.ToUInt16 throws FormatException for non-digits and OverflowException above
             // 65535; an empty or null field gives no lookup error message here.
             oAdminOTPModel.TraderID = Convert.ToUInt16(TraderIdSearch);
@@ -345,7 +345,7 @@ namespace CommonFrontEnd.ViewModel.OTP
                 // Submit is disabled before sending so a second click cannot send the registration
                 // twice.
                 isSubmitEnable = false;
-                oAdminOTPSubmitRequestModel.MemberID = UtilityLoginDetails.GETInstance.MemberId;
+                oAdminOTPSubmitRequestModel.MemberID = (uint)UtilityLoginDetails.GETInstance.MemberId;
                 oAdminOTPSubmitRequestModel.MobileNo = MobileNumber;
                 // The alternate mobile number is sent as the same value as the primary one.
                 oAdminOTPSubmitRequestModel.AltMobileNo = MobileNumber;

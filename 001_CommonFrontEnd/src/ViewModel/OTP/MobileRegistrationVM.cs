@@ -168,7 +168,7 @@ namespace CommonFrontEnd.ViewModel.OTP
                 // "M" marks this logon request as a registration carrying mobile and e-mail
                 // details.
                 oLogonRequest.RequestType = "M";
-                oLogonRequest.TraderID = UtilityLoginDetails.GETInstance.TraderId;
+                oLogonRequest.TraderID = (uint)UtilityLoginDetails.GETInstance.TraderId;
                 // The stored login credentials and segment choices are sent again because
                 // registration travels as a complete logon request.
                 oLogonRequest.Password = UtilityLoginDetails.GETInstance.DecryptedPassword;
