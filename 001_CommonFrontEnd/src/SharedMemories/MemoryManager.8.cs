@@ -2,6 +2,7 @@ using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 
 namespace CommonFrontEnd.SharedMemories
@@ -18,7 +19,7 @@ namespace CommonFrontEnd.SharedMemories
         public static ParentInstructionModel DummyParentAllocationDictionary;
         public static MainInstructionModel DummySplitAllocationDictionary;
         public static OTPositionModel DummyOtherTerminalPositionDictionary;
-        public static Dictionary<int, MainInstructionModel> DummyOrderOtherTerminalDictionary = new Dictionary<int, MainInstructionModel>();
+        public static ConcurrentDictionary<int, MainInstructionModel> DummyOrderOtherTerminalDictionary = new ConcurrentDictionary<int, MainInstructionModel>();
         public static Dictionary<int, DealerTraderModel> DummyDealerTraderMemory = new Dictionary<int, DealerTraderModel>();
         #endregion
 
@@ -52,7 +53,7 @@ namespace CommonFrontEnd.SharedMemories
 
         /// <summary>
         /// Moves quantity between a parent and its splits: "RELEASE" gives a recalled or reduced
-        /// split's quantity back to the parent's pending quantity, "ASSIGN" takes it from there.
+        /// split's quantity back to the parent's pending quantity, "BLOCK" takes it from there.
         /// </summary>
         public static void UpdateParentQtyFromSplitAction(int parentInstructionID, string action, string quantity)
         {
@@ -66,7 +67,7 @@ namespace CommonFrontEnd.SharedMemories
             long.TryParse(parent.PendingQuantity, out pending);
             if (action == "RELEASE")
                 pending += qty;
-            else if (action == "ASSIGN")
+            else if (action == "BLOCK")
                 pending -= qty;
             parent.PendingQuantity = pending.ToString();
         }
