@@ -19,8 +19,7 @@ namespace CommonFrontEnd.Controller
     /// <summary>
     /// Base of the controllers that hand requests on to the servers: it tags a request model,
     /// encodes it (ETILib) and writes it on the connection of its server (004's
-    /// TcpSocketConnClientClass). The connections' addresses are in BOLT.ini, in the section that
-    /// Tws.ini [LAUNCHER-LEASED/INTERNET] selects (0 = leased line RSC, else INTERNET).
+    /// TcpSocketConnClientClass). The connections' addresses are in BOLT.ini (Connect).
     /// </summary>
     public class BaseController
     {
@@ -127,14 +126,19 @@ namespace CommonFrontEnd.Controller
 
         /// <summary>
         /// Opens the connection at the address of the settings: BOLT.ini EQTHOST1/EQTPORT1,
-        /// INSTHOST1/INSTPORT1 or BOWHOST1/BOWPORT1.
+        /// INSTHOST1/INSTPORT1 or BOWHOST1/BOWPORT1, in the section of the line (Tws.ini
+        /// [LAUNCHER-LEASED/INTERNET] MASTER, INSTITUTION for the institution server: 1 internet,
+        /// else leased line) and the mode ([SETTINGS-LEASED/INTERNET] CONNECTMODE: Simulation
+        /// adds _S).
         /// </summary>
         public static bool Connect(ServerKind kind)
         {
             string prefix = kind == ServerKind.Exchange ? "EQT" : kind.ToString();
-            string launcherKey = kind == ServerKind.Exchange ? "EQUITY" : kind == ServerKind.INST ? "INSTITUTION" : "BOW";
-            string section = MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", launcherKey) == "0"
-                ? Enumerations.ConnectivityModes.RSC.ToString() : Enumerations.ConnectivityModes.INTERNET.ToString();
+            string lineKey = kind == ServerKind.INST ? "INSTITUTION" : "MASTER";
+            string section = MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", lineKey) == "1"
+                ? Enumerations.ConnectivityModes.INTERNET.ToString() : Enumerations.ConnectivityModes.RSC.ToString();
+            if (MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE") == Enumerations.ConnectivityModeList.Simulation.ToString())
+                section += "_S";
             string host = MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "HOST1");
             string port = MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "PORT1");
             if (string.IsNullOrEmpty(host) || string.IsNullOrEmpty(port))

@@ -4,7 +4,7 @@ using CommonFrontEnd.Processor;
 namespace CommonFrontEnd.Controller
 {
     /// <summary>
-    /// Routes of the OTP and registration messages (Profile/MessageTypes.ini 1136-1140).
+    /// Routes of the logon OTP: the exchange's request for one and its verification (Profile/MessageTypes.ini 1136-1137).
     /// </summary>
     public static partial class ReceiverController
     {
@@ -14,9 +14,6 @@ namespace CommonFrontEnd.Controller
                 ViewModel.MainWindowVM.ShowOTPVerification();
                 new LoginResponseProcessor(new TraderOTPUMS()).ProcessResponse((EBaseReply)reply);
             }) &&
-            Route(1137, (reply, requestType) => new LoginResponseProcessor(new OTPSend()).ProcessResponse((EBaseReply)reply)) &&
-            Route(1138, (reply, requestType) => new LoginResponseProcessor(new OTPAdminSend()).ProcessResponse((EBaseReply)reply)) &&
-            Route(1139, (reply, requestType) => new LoginResponseProcessor(new OTPAdminSubmitClick()).ProcessResponse((EBaseReply)reply)) &&
-            Route(1140, (reply, requestType) => new LoginResponseProcessor(new UserRegistration()).ProcessResponse((EBaseReply)reply));
+            Route(1137, (reply, requestType) => new LoginResponseProcessor(new OTPSend()).ProcessResponse((EBaseReply)reply));
     }
 }

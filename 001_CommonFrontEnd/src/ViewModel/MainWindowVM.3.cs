@@ -3,9 +3,9 @@ using System.Linq;
 using System.Windows;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Model.Trade;
+using CommonFrontEnd.Model;
+using CommonFrontEnd.Processor;
 using CommonFrontEnd.Processor.BOW;
-using CommonFrontEnd.Processor.Trade;
 using CommonFrontEnd.View.DigitalClock;
 using CommonFrontEnd.View.Login;
 using CommonFrontEnd.View.Mobile;
@@ -15,7 +15,7 @@ namespace CommonFrontEnd.ViewModel
 {
     /// <summary>
     /// The session: the login screen and lock, the password and OTP windows, the digital clock,
-    /// the OTP timer and the trade download that waits for the OTP.
+    /// the OTP timer and the personal download's progress window.
     /// </summary>
     public partial class MainWindowVM
     {
@@ -60,29 +60,6 @@ namespace CommonFrontEnd.ViewModel
 
         #region Downloads after logon
         /// <summary>
-        /// The day's trades: all of the member's for an admin, else the trader's own.
-        /// </summary>
-        public static void SendTradeRequest()
-        {
-            try
-            {
-                var request = new TradeRequest();
-                request.Hour = "0";
-                request.Minute = "0";
-                request.Second = "0";
-                request.Filler = "";
-                if (UtilityLoginDetails.GETInstance.Role?.ToLower() == "admin")
-                    new TradeRequestProcessor(new AdminTradePersonalDownload()).ProcessRequest(request, 50004);
-                else
-                    new TradeRequestProcessor(new TraderTradePersonalDownload()).ProcessRequest(request, 1095);
-            }
-            catch (Exception ex)
-            {
-                ExceptionUtility.LogError(ex);
-            }
-        }
-
-        /// <summary>
         /// Shows the personal download's progress window (true) or hides it.
         /// </summary>
         public static void LoadNPProgressBar(bool show)
@@ -95,6 +72,58 @@ namespace CommonFrontEnd.ViewModel
                 else
                     window?.Hide();
             });
+        }
+        #endregion
+
+        #region Session end
+        /// <summary>
+        /// Logs off the exchange when logged on there (its reply closes the program), else closes it.
+        /// </summary>
+        public static void GenerateCloseRequest()
+        {
+            try
+            {
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                if (login.IsLoggedIN && login.IsEqConnected)
+                {
+                    var request = new LogOffRequest();
+                    request.MemberID = (uint)login.MemberId;
+                    request.TraderID = (uint)login.TraderId;
+                    request.Password = login.DecryptedPassword;
+                    request.EquitySegChk = login.IsEQXChecked;
+                    request.CurSegChk = login.IsCURChecked;
+                    request.COMSegChk = login.IsCOMChecked;
+                    new LoginRequestProcessor(new LogOff()).ProcessRequest(request);
+                }
+                else
+                    OnCloseApplicationActivity();
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Logs off BOW.
+        /// </summary>
+        public static void GenerateBowCloseRequest()
+        {
+            BowProcessor.BowLogOffRequest();
+        }
+
+        /// <summary>
+        /// A BOW-only user (logged on through the institution server's BOW members) has the
+        /// session without an exchange logon.
+        /// </summary>
+        public void ProcessOnlyBOWActivity()
+        {
+            UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+            login.IsBowTerminal = true;
+            login.IsLoggedIN = true;
+            LoginScreenVM.GETInstanceLogin.ControleEnability();
+            UpdateInstMenuItem();
+            AssignTitle();
         }
         #endregion
 
@@ -128,7 +157,7 @@ namespace CommonFrontEnd.ViewModel
                     if (UtilityLoginDetails.GETInstance.IsInstTerminal)
                         ShowWindow(() => new DealerPasswordReset());
                     else
-                        ShowWindow(() => new TraderPasswordReset());
+                        ShowWindow(() => new View.Login.TraderPasswordReset());
                 }));
             }
         }

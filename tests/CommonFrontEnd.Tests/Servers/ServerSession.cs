@@ -19,10 +19,16 @@ namespace CommonFrontEnd.Tests.Servers
         public readonly int INSTPort;
         private readonly BlockingCollection<Tuple<long, object>> _received = new BlockingCollection<Tuple<long, object>>();
 
+        private static readonly string Profile = Path.Combine(Environment.CurrentDirectory, "Profile");
+
+        static ServerSession()
+        {
+            ConfigurationMasterMemory.ReadConfigurations(Profile);
+        }
+
         public ServerSession()
         {
-            string profile = Path.Combine(Environment.CurrentDirectory, "Profile");
-            ConfigurationMasterMemory.ReadConfigurations(profile);
+            string profile = Profile;
             string folder = Path.Combine(Path.GetTempPath(), "TradingServer-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             UsersFile = Path.Combine(folder, "users.txt");

@@ -24,11 +24,11 @@ namespace CommonFrontEnd.Processor.INST
     {
         public void OpenPasswordWindow()
         {
-            ChangePassword oChangePassword = null;
+            View.Login.ChangePassword oChangePassword = null;
             // Window lookup and every property access go through uiContext.Send, because this runs
             // off the UI thread and WPF windows may only be touched on their own thread. Send
             // blocks until each step is done.
-            uiContext.Send(x => oChangePassword = Application.Current.Windows.OfType<ChangePassword>().FirstOrDefault(), null);
+            uiContext.Send(x => oChangePassword = Application.Current.Windows.OfType<View.Login.ChangePassword>().FirstOrDefault(), null);
             if (oChangePassword != null)
             {
                 uiContext.Send(x => oChangePassword.Focus(), null);
@@ -43,7 +43,7 @@ namespace CommonFrontEnd.Processor.INST
             }
             else
             {
-                uiContext.Send(x => oChangePassword = new ChangePassword(), null);
+                uiContext.Send(x => oChangePassword = new View.Login.ChangePassword(), null);
                 uiContext.Send(x => oChangePassword.Owner = Application.Current.MainWindow, null);
                 uiContext.Send(x => oChangePassword.Activate(), null);
                 uiContext.Send(x => oChangePassword.pwdBoxOldPassword.Focus(), null);

@@ -3,9 +3,7 @@ using System.Windows.Controls;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
-using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor;
-using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
 
 namespace CommonFrontEnd.ViewModel.Login
@@ -14,7 +12,7 @@ namespace CommonFrontEnd.ViewModel.Login
     /// The user's own password change (also forced when the password expired): to the institution
     /// server for a logged-in institution terminal, otherwise to the exchange.
     /// </summary>
-    public class ChangePasswordVM : BaseViewModel
+    public partial class ChangePasswordVM : BaseViewModel
     {
         private string _txtReply;
         private RelayCommand _btnChangeClick;
@@ -72,15 +70,7 @@ namespace CommonFrontEnd.ViewModel.Login
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
                 login.passwordreset = "ch";
                 if (login.IsInstTerminal && login.IsINSTLoggedIN)
-                {
-                    var request = new EChangePWDINSTRequest();
-                    request.SourceMember = login.InstId;
-                    request.SourceTrader = login.DealerId;
-                    request.RequestInstTraderId = login.DealerId;
-                    request.OldPassword = oldPassword;
-                    request.NewPassword = newPassword;
-                    new INSTAuthenticationProcessor().ProcessChangePWDRequest(request);
-                }
+                    ChangeInstitutionPassword(oldPassword, newPassword);
                 else
                 {
                     var request = new ChangePasswordRequest();
@@ -99,6 +89,11 @@ namespace CommonFrontEnd.ViewModel.Login
                 ExceptionUtility.LogError(ex);
             }
         }
+
+        /// <summary>
+        /// The change on the institution server (ChangePasswordVM.INST.cs).
+        /// </summary>
+        partial void ChangeInstitutionPassword(string oldPassword, string newPassword);
 
         /// <summary>
         /// A new password accepted becomes the session's; the reply text is shown either way.

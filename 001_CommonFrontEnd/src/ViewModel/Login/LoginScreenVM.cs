@@ -6,9 +6,7 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
-using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor;
-using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Login;
 using CommonFrontEnd.ViewModel.PersonalDownload;
@@ -20,7 +18,7 @@ namespace CommonFrontEnd.ViewModel
     /// institution server), logoff, lock, and the password windows. The ids are refilled from
     /// Tws.ini [Login Settings].
     /// </summary>
-    public class LoginScreenVM : BaseViewModel
+    public partial class LoginScreenVM : BaseViewModel
     {
         private static LoginScreenVM _getInstanceLogin;
 
@@ -277,11 +275,7 @@ namespace CommonFrontEnd.ViewModel
                     if (!Connected(ServerKind.INST, memberId, traderId))
                         return;
                     txtIsInstLoginEnability = false;
-                    var request = new EAuthenticationINSTRequest();
-                    request.SourceMember = memberId;
-                    request.SourceTrader = traderId;
-                    request.Password = password;
-                    new INSTAuthenticationProcessor().ProcessLogonRequest(request);
+                    LogOnToInstitution(memberId, traderId, password);
                 }
                 else
                 {
@@ -303,6 +297,12 @@ namespace CommonFrontEnd.ViewModel
                 ExceptionUtility.LogError(ex);
             }
         }
+
+        /// <summary>
+        /// The institution server's logon and logoff (LoginScreenVM.INST.cs).
+        /// </summary>
+        partial void LogOnToInstitution(int memberId, int traderId, string password);
+        partial void LogOffFromInstitution();
 
         /// <summary>
         /// Uses the open connection to the server or opens it from BOLT.ini, and announces the user.
@@ -342,6 +342,7 @@ namespace CommonFrontEnd.ViewModel
             MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
             ControleEnability();
             MemoryManager.UpdateDigitalClock?.Invoke(UtilityLoginDetails.GETInstance.TodaysDateTime);
+            MainWindowVM.LoadNPProgressBar(true);
             PersonalDownloadVM.StartPersonalDownload();
         }
         #endregion
@@ -353,13 +354,7 @@ namespace CommonFrontEnd.ViewModel
             {
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
                 if (login.IsINSTLoggedIN)
-                {
-                    var request = new ELogOffINSTRequest();
-                    request.SourceMember = login.MemberId;
-                    request.SourceTrader = login.TraderId;
-                    request.Password = login.DecryptedPassword;
-                    new INSTAuthenticationProcessor().ProcessInstLogOffRequest(request);
-                }
+                    LogOffFromInstitution();
                 if (login.IsLoggedIN && login.IsEqConnected)
                 {
                     var request = new LogOffRequest();

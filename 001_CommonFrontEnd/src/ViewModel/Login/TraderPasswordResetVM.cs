@@ -4,9 +4,7 @@ using System.Windows.Controls;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
-using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor;
-using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
 
 namespace CommonFrontEnd.ViewModel.Login
@@ -16,7 +14,7 @@ namespace CommonFrontEnd.ViewModel.Login
     /// or for a logged-in institution terminal its dealer's on the institution server. "Change
     /// Default Password" switches from resetting to the default password to setting a new one.
     /// </summary>
-    public class TraderPasswordResetVM : INotifyPropertyChanged
+    public partial class TraderPasswordResetVM : INotifyPropertyChanged
     {
         private static string _txtReply;
         private static string _btnChangeDefaultPasswordEnabled = true.ToString();
@@ -111,15 +109,7 @@ namespace CommonFrontEnd.ViewModel.Login
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
                 login.passwordreset = "tr";
                 if (UsesInstitutionServer)
-                {
-                    var request = new EChangePWDINSTRequest();
-                    request.SourceMember = login.InstId;
-                    request.SourceTrader = login.DealerId;
-                    request.RequestInstTraderId = traderId;
-                    request.OldPassword = "";
-                    request.NewPassword = password;
-                    new INSTAuthenticationProcessor().ProcessChangePWDRequest(request);
-                }
+                    ResetOnInstitution(traderId, password);
                 else
                 {
                     var request = new ChangePasswordRequest();
@@ -135,6 +125,11 @@ namespace CommonFrontEnd.ViewModel.Login
                 ExceptionUtility.LogError(ex);
             }
         }
+
+        /// <summary>
+        /// The reset on the institution server (TraderPasswordResetVM.INST.cs).
+        /// </summary>
+        partial void ResetOnInstitution(int dealerId, string password);
 
         protected virtual bool UsesInstitutionServer
         {

@@ -15,35 +15,11 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
     public partial class PersonalDownloadVM
     {
         /// <summary>
-        /// After the exchange's logon: shows the progress window and downloads on a thread of its own.
-        /// </summary>
-        public static void StartPersonalDownload()
-        {
-            GetInstance.NormalOrdersCount = 0;
-            GetInstance.ReturnOrdersCount = 0;
-            GetInstance.StopLossOrdersCount = 0;
-            GetInstance.ReturnStopLossOrdersCount = 0;
-            GetInstance.TradeDownloadCount = 0;
-            try
-            {
-                MainWindowVM.LoadNPProgressBar(true);
-            }
-            catch (Exception ex)
-            {
-                ExceptionUtility.LogError(ex);
-            }
-            Thread thread = new Thread(QueryPersonalDownload);
-            thread.Name = "PersonalDownloadThread";
-            thread.IsBackground = true;
-            thread.Start();
-        }
-
-        /// <summary>
         /// Asks the exchange for the day's normal, returned, stop-loss and returned stop-loss orders,
         /// then for the trades unless an OTP must be verified first. A forced password change
         /// comes first.
         /// </summary>
-        public static void QueryPersonalDownload()
+        static partial void QueryPersonalDownload()
         {
             try
             {

@@ -98,5 +98,26 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
             set { _IsTWSTerminal = value; NotifyPropertyChanged("IsTWSTerminal"); }
         }
         #endregion
+
+        /// <summary>
+        /// After the exchange's logon: downloads on a thread of its own.
+        /// </summary>
+        public static void StartPersonalDownload()
+        {
+            GetInstance.NormalOrdersCount = 0;
+            GetInstance.ReturnOrdersCount = 0;
+            GetInstance.StopLossOrdersCount = 0;
+            GetInstance.ReturnStopLossOrdersCount = 0;
+            GetInstance.TradeDownloadCount = 0;
+            Thread thread = new Thread(() => QueryPersonalDownload());
+            thread.Name = "PersonalDownloadThread";
+            thread.IsBackground = true;
+            thread.Start();
+        }
+
+        /// <summary>
+        /// The exchange's orders and trades of the day (PersonalDownloadVM.Download.cs).
+        /// </summary>
+        static partial void QueryPersonalDownload();
     }
 }
