@@ -14,6 +14,7 @@ using CommonFrontEnd.View;
 using CommonFrontEnd.Model.Institution;
 using System.Data.SQLite;
 using static CommonFrontEnd.Common.Enumerations;
+using static CommonFrontEnd.Common.Enumerations.Order;
 using System.Timers;
 using CommonFrontEnd.Model;
 using System.Xml.Serialization;
