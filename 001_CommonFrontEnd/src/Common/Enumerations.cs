@@ -56,7 +56,6 @@ namespace CommonFrontEnd.Common
             public enum EmpanelmentStatus { Active = 1, Suspended = 2 }
             public enum EnumInstructionPriority { One, Two }
             public enum Status { Ack }
-            public enum RequestFor { BasketProf }
         }
     }
 
