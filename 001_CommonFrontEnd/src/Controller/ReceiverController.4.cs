@@ -1,0 +1,31 @@
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Processor.Order;
+
+namespace CommonFrontEnd.Controller
+{
+    /// <summary>
+    /// Routes of the orders: the reply to an order entry, modify or cancel (1025, by its action),
+    /// the stop-loss trigger and the returned orders, and the order downloads (1092 pending, 1097
+    /// stop-loss, 1170 returned, 1173 returned stop-loss) (Profile/MessageTypes.ini).
+    /// </summary>
+    public static partial class ReceiverController
+    {
+        private static readonly bool OrderRoutes =
+            Route(1025, (reply, requestType) => new OrderResponseProcessor(OrderReplyProcessor((EOrderReply)reply)).ProcessResponse((EorderBaseReply)reply)) &&
+            Route(1026, (reply, requestType) => new OrderUMSProcessor(new SLTrigger()).ProcessOrderUMS((EorderBaseReply)reply)) &&
+            Route(1855, (reply, requestType) => new OrderUMSProcessor(new ReturnOrderUMS()).ProcessOrderUMS((EorderBaseReply)reply)) &&
+            Route(1092, (reply, requestType) => new OrderPerResponseProcessor(new OrderNormalPersonalDownload()).ProcessResponse((EorderBaseReply)reply)) &&
+            Route(1097, (reply, requestType) => new OrderPerResponseProcessor(new OrderStopLossPersonalDownload()).ProcessResponse((EorderBaseReply)reply)) &&
+            Route(1170, (reply, requestType) => new OrderPerResponseProcessor(new OrderRetPersonalDownload()).ProcessResponse((EorderBaseReply)reply)) &&
+            Route(1173, (reply, requestType) => new OrderPerResponseProcessor(new OrderRetStopPersonalDownload()).ProcessResponse((EorderBaseReply)reply));
+
+        private static IOrderRsProcessor OrderReplyProcessor(EOrderReply reply)
+        {
+            if (reply.AUDCode == "U")
+                return new ModifyOrder();
+            if (reply.AUDCode == "D")
+                return new DeleteOrder();
+            return new AddOrder();
+        }
+    }
+}
