@@ -27,9 +27,29 @@ namespace CommonFrontEnd.SharedMemories
         public static ConcurrentDictionary<long, OrderModel> DummyOrderDictionary = new ConcurrentDictionary<long, OrderModel>();
 
         /// <summary>
-        /// Texts of the exchange's restatement reasons, by reason code.
+        /// Texts of the exchange's restatement reasons, by reason code (Profile/ExecRestatementReason.csv),
+        /// spoken when an order is restated.
         /// </summary>
-        public static Dictionary<int, string> ExecRestatementReasonMemory = new Dictionary<int, string>();
+        public static Dictionary<int, string> ExecRestatementReasonMemory = ReadExecRestatementReasons(
+            System.IO.Path.Combine(System.Environment.CurrentDirectory, "Profile", "ExecRestatementReason.csv"));
+
+        /// <summary>
+        /// Reads "code,text" lines; a missing file gives an empty memory.
+        /// </summary>
+        public static Dictionary<int, string> ReadExecRestatementReasons(string file)
+        {
+            var reasons = new Dictionary<int, string>();
+            if (!System.IO.File.Exists(file))
+                return reasons;
+            foreach (string line in System.IO.File.ReadAllLines(file))
+            {
+                int comma = line.IndexOf(',');
+                int code;
+                if (comma > 0 && int.TryParse(line.Substring(0, comma).Trim(), out code))
+                    reasons[code] = line.Substring(comma + 1).Trim();
+            }
+            return reasons;
+        }
 
         /// <summary>
         /// Raw order records waiting for the order queue thread.
