@@ -43,6 +43,11 @@ namespace CommonFrontEnd.ViewModel
 
                 BroadcastProcessor.OnIndex -= OnIndicesBroadcast;
                 BroadcastProcessor.OnIndex += OnIndicesBroadcast;
+                MarketWatchVM.Listen();
+                NewsVM.Listen();
+                Session.SessionVM.Listen();
+                VarPercentageBroadcastVM.Listen();
+                RBIReferanceRateVM.Listen();
                 RegisterBroadcastWindows();
 
                 if (objBroadcastClient != null)
@@ -66,6 +71,8 @@ namespace CommonFrontEnd.ViewModel
                 GetInstance.IndexTicker = string.Format("{0} {1:0.00} ({2:+0.00;-0.00;0.00}%)", indicesDetails.IndexId, indicesDetails.IndexValue / 100.0, indicesDetails.IndexChangeValue);
             DrawIndexGraph(indicesDetails);
         }
+
+        partial void OpenIndexGraph(object indexCode);
 
         static partial void DrawIndexGraph(IdicesDetailsMain indicesDetails);
 
