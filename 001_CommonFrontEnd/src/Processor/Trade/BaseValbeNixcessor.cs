@@ -118,6 +118,8 @@ namespace CommonFrontEnd.Processor.Trade
         public CommonFrontEnd.Model.Trade.TradeUMS ProcessRawResponse(CommonFrontEnd.Model.ETIMessageStructure.EBaseTradeReply oEBaseTradeReply, string state)
         {
             CommonFrontEnd.Model.Trade.TradeUMS oTradeUMS = null;
+            // The odd-lot list holds the odd-lot trades of this reply only.
+            MainWindowVM.AddOddLotUMSInMemory.Clear();
             try
             {
                 // Offline trader replies: downloaded trades. This is the only branch that also
