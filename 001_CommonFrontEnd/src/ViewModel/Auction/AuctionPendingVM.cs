@@ -1888,7 +1888,7 @@ namespace CommonFrontEnd.ViewModel.Auction
 
                     InsertIntoDb();
                     SetColumnProfiling();
-                    ColumnProfilingVM.UpdateColumnProfiles.Invoke();
+                    ColumnProfilingVM.UpdateColumnProfiles();
                     string ChkUsrPrfNm = ColumnProfilingVM.CheckUserDefaultProfilePresentOrNNot(_columnProfiling);
                     if (ChkUsrPrfNm.Equals(string.Empty) || ChkUsrPrfNm.Equals(null))
                         ColumnProfilingVM.SelectedColProfile = ColumnProfilingVM.cmbCreatedProfileNameCollection[0];
