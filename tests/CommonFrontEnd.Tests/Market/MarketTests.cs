@@ -24,6 +24,7 @@ namespace CommonFrontEnd.Tests.Market
     /// loopback connection (the stand-in server's broadcast is not there yet: the test sends the
     /// frames the receiver reads).
     /// </summary>
+    [Collection("Market")]
     public class MarketTests : IDisposable
     {
         private readonly TcpListener _feed;

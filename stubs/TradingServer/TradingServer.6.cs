@@ -1,0 +1,414 @@
+// Stand-in server (TradingServer.cs): the exchange's broadcast feed, which can't be had here. It
+// keeps the book of each scrip (the orders resting on it, matched by price and time) and sends on
+// its own loopback port (Market.ini [Ports] Broadcast) the frames the program's broadcast receiver
+// reads (002 BroadcastReceiver.BroadcastMessage): the market picture with the best five after
+// each change of a book, the values of its own small indices computed from their members' last
+// rates, the open interest of the derivative contracts traded and the session of the clock.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using BroadcastReceiver;
+
+namespace TradingServer
+{
+    public partial class TradingServer
+    {
+        private MarketBook _market;
+        private TcpListener _broadcastListener;
+        private readonly List<TcpClient> _broadcastClients = new List<TcpClient>();
+
+        /// <summary>
+        /// The books of the scrips; the order handlers put the orders they accept on it.
+        /// </summary>
+        public MarketBook Market
+        {
+            get { return LazyInitializer.EnsureInitialized(ref _market, () => new MarketBook(this, MarketFile())); }
+        }
+
+        private string MarketFile()
+        {
+            string name = Setting("Files.Market", "Market.ini");
+            string beside = Path.Combine(Path.GetDirectoryName(Path.GetFullPath(_usersFile)), name);
+            return File.Exists(beside) ? beside : Path.Combine(AppContext.BaseDirectory, name);
+        }
+
+        /// <summary>
+        /// Listens for the program's broadcast connection on a loopback port (0: a free one; -1:
+        /// Market.ini's); returns the port. A client that connects first gets the session and the
+        /// picture of every scrip and index the books hold.
+        /// </summary>
+        public int StartBroadcast(int port = -1)
+        {
+            if (port < 0)
+                port = int.Parse(Market.Setting("Ports.Broadcast", "0"));
+            _broadcastListener = new TcpListener(IPAddress.Loopback, port);
+            _broadcastListener.Start();
+            new Thread(AcceptBroadcast) { IsBackground = true, Name = "TradingServer broadcast" }.Start();
+            return ((IPEndPoint)_broadcastListener.LocalEndpoint).Port;
+        }
+
+        public void StopBroadcast()
+        {
+            if (_broadcastListener != null)
+                _broadcastListener.Stop();
+            lock (_broadcastClients)
+            {
+                foreach (TcpClient client in _broadcastClients)
+                    client.Close();
+                _broadcastClients.Clear();
+            }
+        }
+
+        private void AcceptBroadcast()
+        {
+            try
+            {
+                while (true)
+                {
+                    TcpClient client = _broadcastListener.AcceptTcpClient();
+                    var frames = new List<byte[]> { Market.SessionFrame() };
+                    frames.AddRange(Market.AllFrames());
+                    lock (_broadcastClients)
+                    {
+                        foreach (byte[] frame in frames)
+                            client.GetStream().Write(frame, 0, frame.Length);
+                        _broadcastClients.Add(client);
+                    }
+                }
+            }
+            catch (SocketException)
+            {
+            }
+            catch (ObjectDisposedException)
+            {
+            }
+        }
+
+        /// <summary>
+        /// Sends a frame to every broadcast connection; one that is gone is dropped.
+        /// </summary>
+        public void Broadcast(byte[] frame)
+        {
+            lock (_broadcastClients)
+            {
+                foreach (TcpClient client in _broadcastClients.ToList())
+                {
+                    try
+                    {
+                        client.GetStream().Write(frame, 0, frame.Length);
+                    }
+                    catch (Exception)
+                    {
+                        client.Close();
+                        _broadcastClients.Remove(client);
+                    }
+                }
+            }
+        }
+    }
+
+    /// <summary>
+    /// One order resting on a book.
+    /// </summary>
+    public class BookOrder
+    {
+        public long OrderId;
+        public int MemberId;
+        public int TraderId;
+        public bool Buy;
+        public int Rate;
+        public long Qty;
+    }
+
+    /// <summary>
+    /// One trade made by matching an order against the book.
+    /// </summary>
+    public class BookTrade
+    {
+        public int ScripCode;
+        public int Rate;
+        public long Qty;
+        public BookOrder BuyOrder;
+        public BookOrder SellOrder;
+    }
+
+    /// <summary>
+    /// The book and the day's figures of one scrip.
+    /// </summary>
+    public class ScripBook
+    {
+        public int ScripCode;
+        public int PrevClose;
+        public int Open, High, Low, LastRate, WeightedAverage;
+        public long LastQty, Volume, Value, Trades, OpenInterest, ChangeInOpenInterest;
+        public DateTime LastTradeTime;
+        public readonly List<BookOrder> Buys = new List<BookOrder>();
+        public readonly List<BookOrder> Sells = new List<BookOrder>();
+    }
+
+    /// <summary>
+    /// The stand-in's market: the books of the scrips and the indices made of them.
+    /// </summary>
+    public class MarketBook
+    {
+        private class Index
+        {
+            public int Code;
+            public string Id;
+            public int PrevClose;
+            public int Open, High, Low;
+            public List<Tuple<int, int>> Members = new List<Tuple<int, int>>();
+        }
+
+        private readonly TradingServer _server;
+        private readonly Dictionary<string, string> _settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly Dictionary<int, ScripBook> _books = new Dictionary<int, ScripBook>();
+        private readonly List<Index> _indices = new List<Index>();
+        private long _nextOrderId = 1;
+
+        public MarketBook(TradingServer server, string marketFile)
+        {
+            _server = server;
+            if (File.Exists(marketFile))
+                ReadMarketFile(marketFile);
+        }
+
+        private void ReadMarketFile(string file)
+        {
+            string section = "";
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                if (line == "" || line.StartsWith(";"))
+                    continue;
+                if (line.StartsWith("[") && line.EndsWith("]"))
+                {
+                    section = line.Substring(1, line.Length - 2);
+                    continue;
+                }
+                int equals = line.IndexOf('=');
+                if (equals < 0)
+                    continue;
+                string key = line.Substring(0, equals).Trim();
+                string value = line.Substring(equals + 1).Trim();
+                _settings[section + "." + key] = value;
+                if (section == "PrevClose")
+                    BookOf(int.Parse(key)).PrevClose = int.Parse(value);
+                else if (section.StartsWith("Index."))
+                {
+                    int code = int.Parse(section.Substring(6));
+                    Index index = _indices.FirstOrDefault(x => x.Code == code);
+                    if (index == null)
+                        _indices.Add(index = new Index { Code = code });
+                    if (key == "Id") index.Id = value;
+                    else if (key == "PrevClose") index.PrevClose = int.Parse(value);
+                    else if (key == "Members")
+                        index.Members = value.Split(',').Select(x => x.Split(':')).Select(x => Tuple.Create(int.Parse(x[0]), int.Parse(x[1]))).ToList();
+                }
+            }
+        }
+
+        public string Setting(string key, string otherwise)
+        {
+            string value;
+            return _settings.TryGetValue(key, out value) && value != "" ? value : otherwise;
+        }
+
+        public ScripBook BookOf(int scripCode)
+        {
+            lock (_books)
+            {
+                ScripBook book;
+                if (!_books.TryGetValue(scripCode, out book))
+                    _books[scripCode] = book = new ScripBook { ScripCode = scripCode };
+                return book;
+            }
+        }
+
+        /// <summary>
+        /// Puts an order on the book of its scrip: it trades against the best orders of the other
+        /// side at their rates while its rate reaches them, and what is left rests on the book.
+        /// Broadcasts the scrip's new picture, and the indices and open interest a trade changed.
+        /// </summary>
+        public List<BookTrade> AddOrder(int scripCode, bool buy, int rate, long qty, int memberId = 0, int traderId = 0)
+        {
+            var trades = new List<BookTrade>();
+            ScripBook book = BookOf(scripCode);
+            var order = new BookOrder { OrderId = Interlocked.Increment(ref _nextOrderId), MemberId = memberId, TraderId = traderId, Buy = buy, Rate = rate, Qty = qty };
+            lock (book)
+            {
+                List<BookOrder> other = buy ? book.Sells : book.Buys;
+                while (order.Qty > 0 && other.Count > 0 && (buy ? other[0].Rate <= rate : other[0].Rate >= rate))
+                {
+                    BookOrder resting = other[0];
+                    long traded = Math.Min(order.Qty, resting.Qty);
+                    order.Qty -= traded;
+                    resting.Qty -= traded;
+                    if (resting.Qty == 0)
+                        other.RemoveAt(0);
+                    trades.Add(new BookTrade { ScripCode = scripCode, Rate = resting.Rate, Qty = traded, BuyOrder = buy ? order : resting, SellOrder = buy ? resting : order });
+                    RecordTrade(book, resting.Rate, traded);
+                }
+                if (order.Qty > 0)
+                {
+                    List<BookOrder> side = buy ? book.Buys : book.Sells;
+                    // Price first, then time: the new order goes behind those of the same rate.
+                    int at = side.FindIndex(x => buy ? x.Rate < rate : x.Rate > rate);
+                    side.Insert(at < 0 ? side.Count : at, order);
+                }
+            }
+            _server.Broadcast(BroadcastMessage.WriteMarketPicture(Picture(scripCode)));
+            if (trades.Count > 0)
+            {
+                foreach (Index index in _indices.Where(x => x.Members.Any(m => m.Item1 == scripCode)))
+                    _server.Broadcast(IndexPicture(index).Write());
+                if (book.OpenInterest > 0)
+                    _server.Broadcast(new OpenInterestBroadcast { ScripCode = scripCode, OI = book.OpenInterest, OIValue = book.OpenInterest * book.LastRate, ChangeInOI = book.ChangeInOpenInterest }.Write());
+            }
+            return trades;
+        }
+
+        /// <summary>
+        /// Takes a resting order off its book; false when it is not there (traded or unknown).
+        /// </summary>
+        public bool CancelOrder(int scripCode, long orderId)
+        {
+            ScripBook book = BookOf(scripCode);
+            bool removed;
+            lock (book)
+                removed = book.Buys.RemoveAll(x => x.OrderId == orderId) + book.Sells.RemoveAll(x => x.OrderId == orderId) > 0;
+            if (removed)
+                _server.Broadcast(BroadcastMessage.WriteMarketPicture(Picture(scripCode)));
+            return removed;
+        }
+
+        private static void RecordTrade(ScripBook book, int rate, long qty)
+        {
+            if (book.Trades == 0)
+                book.Open = book.High = book.Low = rate;
+            book.High = Math.Max(book.High, rate);
+            book.Low = Math.Min(book.Low, rate);
+            book.LastRate = rate;
+            book.LastQty = qty;
+            book.LastTradeTime = DateTime.Now;
+            book.Trades++;
+            book.Volume += qty;
+            book.Value += rate * qty;
+            book.WeightedAverage = (int)(book.Value / book.Volume);
+            // Derivative contracts (codes of 800000 and above): each trade opens positions.
+            if (book.ScripCode >= 800000)
+            {
+                book.OpenInterest += qty;
+                book.ChangeInOpenInterest = qty;
+            }
+        }
+
+        /// <summary>
+        /// The market picture of a scrip: its day's figures and the best five rates of each side,
+        /// the quantity and number of the orders at each rate.
+        /// </summary>
+        public ScripDetails Picture(int scripCode)
+        {
+            ScripBook book = BookOf(scripCode);
+            lock (book)
+            {
+                var picture = new ScripDetails
+                {
+                    ScripCode_l = scripCode, PrevClosePrice_l = book.PrevClose, OpenRate_l = book.Open, HighRate_l = book.High,
+                    LowRate_l = book.Low, LastTradeRate_l = book.LastRate, LastTradeQty_l = book.LastQty, WtAvgRate_l = book.WeightedAverage,
+                    NoOfTrades_l = book.Trades, TradedVolume_l = book.Volume, TradedValue_l = book.Value,
+                    TotBuyQty_l = book.Buys.Sum(x => x.Qty), TotSellQty_l = book.Sells.Sum(x => x.Qty),
+                    LowerCktLmt_l = book.PrevClose * 80 / 100, UpperCktLmt_l = book.PrevClose * 120 / 100,
+                    LTP_HH_s = (short)book.LastTradeTime.Hour, LTP_MM_s = (short)book.LastTradeTime.Minute, LTP_SS_s = (short)book.LastTradeTime.Second,
+                    SessionNo_s = SessionNow()
+                };
+                var buys = book.Buys.GroupBy(x => x.Rate).Take(5).ToList();
+                var sells = book.Sells.GroupBy(x => x.Rate).Take(5).ToList();
+                picture.Det = new BestFive[Math.Max(buys.Count, sells.Count)];
+                for (int i = 0; i < picture.Det.Length; i++)
+                {
+                    picture.Det[i] = new BestFive();
+                    if (i < buys.Count)
+                    {
+                        picture.Det[i].BuyRate_l = buys[i].Key;
+                        picture.Det[i].BuyQty_l = buys[i].Sum(x => x.Qty);
+                        picture.Det[i].NoOfBidBuy_l = buys[i].Count();
+                    }
+                    if (i < sells.Count)
+                    {
+                        picture.Det[i].SellRate_l = sells[i].Key;
+                        picture.Det[i].SellQty_l = sells[i].Sum(x => x.Qty);
+                        picture.Det[i].NoOfBidSell_l = sells[i].Count();
+                    }
+                }
+                return picture;
+            }
+        }
+
+        /// <summary>
+        /// An index's value moves from its previous close as its members' weighted rates move
+        /// from theirs; a member with no trade counts at its previous close.
+        /// </summary>
+        private IndexBroadcast IndexPicture(Index index)
+        {
+            double now = 0, before = 0;
+            foreach (Tuple<int, int> member in index.Members)
+            {
+                ScripBook book = BookOf(member.Item1);
+                before += (double)member.Item2 * book.PrevClose;
+                now += (double)member.Item2 * (book.Trades > 0 ? book.LastRate : book.PrevClose);
+            }
+            int value = before == 0 ? index.PrevClose : (int)Math.Round(index.PrevClose * now / before);
+            if (index.Open == 0)
+                index.Open = index.High = index.Low = value;
+            index.High = Math.Max(index.High, value);
+            index.Low = Math.Min(index.Low, value);
+            DateTime time = DateTime.Now;
+            return new IndexBroadcast
+            {
+                IndexCode = index.Code, IndexValue = value, PreviousIndexClose = index.PrevClose, IndexOpen = index.Open,
+                IndexHigh = index.High, IndexLow = index.Low, Session = SessionNow(),
+                Hour = (short)time.Hour, Minute = (short)time.Minute, Second = (short)time.Second
+            };
+        }
+
+        /// <summary>
+        /// The session of the clock by Market.ini [Session]: 0 pre-open, 1 continuous, 2 closing,
+        /// 3 post-close.
+        /// </summary>
+        public short SessionNow()
+        {
+            TimeSpan now = DateTime.Now.TimeOfDay;
+            if (now < TimeSpan.Parse(Setting("Session.Open", "09:15")))
+                return 0;
+            if (now < TimeSpan.Parse(Setting("Session.Close", "15:30")))
+                return 1;
+            if (now < TimeSpan.Parse(Setting("Session.PostClose", "16:00")))
+                return 2;
+            return 3;
+        }
+
+        public byte[] SessionFrame()
+        {
+            DateTime time = DateTime.Now;
+            return new SessionMessage { SessionNo = SessionNow(), StartEnd = 'S', Hour = (short)time.Hour, Minute = (short)time.Minute, Second = (short)time.Second }.Write();
+        }
+
+        /// <summary>
+        /// The pictures of every scrip with orders or trades and of every index.
+        /// </summary>
+        public List<byte[]> AllFrames()
+        {
+            List<int> codes;
+            lock (_books)
+                codes = _books.Values.Where(x => x.Trades > 0 || x.Buys.Count > 0 || x.Sells.Count > 0).Select(x => x.ScripCode).ToList();
+            var frames = codes.Select(code => BroadcastMessage.WriteMarketPicture(Picture(code))).ToList();
+            frames.AddRange(_indices.Select(index => IndexPicture(index).Write()));
+            return frames;
+        }
+    }
+}
