@@ -412,3 +412,41 @@ namespace TradingServer
         }
     }
 }
+
+namespace TradingServer
+{
+    using System.Collections.Generic;
+    using CommonFrontEnd.Model.ETIMessageStructure;
+
+    public partial class TradingServer
+    {
+        /// <summary>
+        /// The market-picture query (Profile/MessageTypes.ini 1301) is answered from the book.
+        /// </summary>
+        private static readonly bool MarketHandlers =
+            Handle(1301, (session, request, tag) => session.Server.MarketInfo(session, (EQUERYPCASMKTINFOREQ)request, tag));
+
+        private void MarketInfo(Session session, EQUERYPCASMKTINFOREQ request, uint tag)
+        {
+            BroadcastReceiver.ScripDetails picture = Market.Picture(request.ScripCodes_la);
+            var reply = new EPCASQUERYMKTINFOREPLY
+            {
+                ReplyCode_s = 0, NoOfRecs_s = 1, ScripCode_l = picture.ScripCode_l, OpenRate_l = picture.OpenRate_l,
+                CloseRate_l = picture.PrevClosePrice_l, HighRate_l = picture.HighRate_l, LowRate_l = picture.LowRate_l,
+                NoOfTrades_l = (int)picture.NoOfTrades_l, TradedVolume_l = picture.TradedVolume_l, TradedValue_l = picture.TradedValue_l,
+                LtradeQty_l = picture.LastTradeQty_l, LtradeRate_l = picture.LastTradeRate_l, TotBuyQty_l = picture.TotBuyQty_l,
+                TotSellQty_l = picture.TotSellQty_l, LowerCktLimit_l = picture.LowerCktLmt_l, UpperCktLimit_l = picture.UpperCktLmt_l,
+                WeightedAvg_l = picture.WtAvgRate_l, SessionNo_s = picture.SessionNo_s,
+                LTPHour_c = picture.LTP_HH_s.ToString(), LTPMinute_c = picture.LTP_MM_s.ToString(), LTPSecond_c = picture.LTP_SS_s.ToString(),
+                NoOfPricePoint_s = (short)picture.Det.Length, lstPCASBESTRATESOLDGrp = new List<object>()
+            };
+            foreach (BroadcastReceiver.BestFive level in picture.Det)
+                reply.lstPCASBESTRATESOLDGrp.Add(new cEPCASBESTRATESOLD
+                {
+                    BuyRate_l = level.BuyRate_l, BuyQty_l = level.BuyQty_l, NoOfBidBuy_l = level.NoOfBidBuy_l,
+                    SellRate_l = level.SellRate_l, SellQty_l = level.SellQty_l, NoOfBidSell_l = level.NoOfBidSell_l
+                });
+            session.Send(reply, tag);
+        }
+    }
+}

@@ -48,7 +48,7 @@ namespace CommonFrontEnd.ViewModel
         }
 
         private RelayCommand _TouchLineCommand, _BestFiveCommand, _IndexDetailsCommand, _AllIndicesCommand, _SensexGraphCommand,
-            _AlertCatcherCommand, _AlertSettingCommand, _NewsCommand, _OpenInterestCommand, _DerivativeChainCommand,
+            _AlertCatcherCommand, _NewsCommand, _OpenInterestCommand, _DerivativeChainCommand,
             _MarketReportsCommand, _RBIReferenceRateCommand, _VarPercentageCommand, _SessionBroadcastCommand,
             _CorporateActionCommand, _ScripHelpCommand, _ScripHelpCommCommand, _OptionCalculatorCommand, _BulletinCommand;
 
@@ -58,7 +58,6 @@ namespace CommonFrontEnd.ViewModel
         public ICommand AllIndicesCommand => MarketCommand(ref _AllIndicesCommand, () => ShowMarketWindow<AllIndices>());
         public ICommand SensexGraphCommand => MarketCommand(ref _SensexGraphCommand, () => SensexGrpah(null));
         public ICommand AlertCatcherCommand => MarketCommand(ref _AlertCatcherCommand, () => ShowMarketWindow<AlertCatcher>());
-        public ICommand AlertSettingCommand => MarketCommand(ref _AlertSettingCommand, () => ShowMarketWindow<AlertCatcherSetting>());
         public ICommand NewsCommand => MarketCommand(ref _NewsCommand, () => ShowMarketWindow<News>());
         public ICommand OpenInterestCommand => MarketCommand(ref _OpenInterestCommand, () => ShowMarketWindow<OpenInterest>());
         public ICommand DerivativeChainCommand => MarketCommand(ref _DerivativeChainCommand, () => ShowMarketWindow<OptionChain>());

@@ -368,7 +368,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                                     }
                                     else
                                     {
-                                        oOptionChainModel.CChg = string.Format("{0}", Convert.ToDecimal(Math.Round((Convert.ToDecimal(BroadcastMasterMemory.objScripDetailsConDict[(Convert.ToInt32(item.ContractTokenNum))].LastTradeRate_l - BroadcastMasterMemory.objScripDetailsConDict[(Convert.ToInt32(item.ContractTokenNum))].PrevClosePrice_l) / Math.Pow(10, 4)), 4)).ToString("0.0000"));
+                                        oOptionChainModel.CChg = string.Format("{0}", Convert.ToDecimal(Math.Round((Convert.ToDecimal((BroadcastMasterMemory.objScripDetailsConDict[(Convert.ToInt32(item.ContractTokenNum))].LastTradeRate_l - BroadcastMasterMemory.objScripDetailsConDict[(Convert.ToInt32(item.ContractTokenNum))].PrevClosePrice_l) / Math.Pow(10, 4))), 4)).ToString("0.0000"));
                                     }
                                 }
 
