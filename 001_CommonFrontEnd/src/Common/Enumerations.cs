@@ -55,6 +55,8 @@ namespace CommonFrontEnd.Common
             public enum OrderEvents { Updated, Deleted }
             public enum EmpanelmentStatus { Active = 1, Suspended = 2 }
             public enum EnumInstructionPriority { One, Two }
+            public enum Status { Ack }
+            public enum RequestFor { BasketProf }
         }
     }
 
