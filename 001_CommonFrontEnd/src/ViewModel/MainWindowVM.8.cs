@@ -227,6 +227,21 @@ namespace CommonFrontEnd.ViewModel
         }
         #endregion
 
+        private string _INSTConnectionStatus;
+        /// <summary>Whether the institution session is up, as the news window last saw it.</summary>
+        public string INSTConnectionStatus
+        {
+            get { return _INSTConnectionStatus; }
+            set { _INSTConnectionStatus = value; NotifyPropertyChanged("INSTConnectionStatus"); }
+        }
+
+        /// <summary>Shows the institution session's state and the menus that go with it.</summary>
+        public void SetStatus(bool instLoggedIn)
+        {
+            INSTConnectionStatus = instLoggedIn ? "INST Connected" : "INST Disconnected";
+            UpdateInstMenuItem();
+        }
+
         #region Window openers
         /// <summary>
         /// Shows the open window of type T, or a new one, in front of the main window.

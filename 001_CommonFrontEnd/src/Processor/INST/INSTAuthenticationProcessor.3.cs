@@ -28,7 +28,7 @@ namespace CommonFrontEnd.Processor.INST
             {
                 if (eInstituteSelectedDealerMappedTraderResponse.MappedTraderList != null && eInstituteSelectedDealerMappedTraderResponse.MappedTraderList.Any())
                 {
-                    foreach (var eInstituteSelectedDealerMappedTrader in eInstituteSelectedDealerMappedTraderResponse.MappedTraderList)
+                    foreach (EInstituteSelectedDealerMappedTrader eInstituteSelectedDealerMappedTrader in eInstituteSelectedDealerMappedTraderResponse.MappedTraderList)
                     {
                         if (UtilityLoginDetails.GETInstance.IsInstTerminal)
                         {

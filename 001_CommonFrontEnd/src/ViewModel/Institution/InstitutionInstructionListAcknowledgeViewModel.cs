@@ -1007,7 +1007,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         {
             try
             {
-                Document document = new Document(PageSize.LEDGER, 5f, 5f, 40f, 30f);
+                Document document = new Document(PageSize.Ledger, 5f, 5f, 40f, 30f);
                 BaseFont bfArial = BaseFont.CreateFont("c:/windows/fonts/verdana.ttf", BaseFont.CP1252, BaseFont.EMBEDDED);
                 Font font18 = new Font(bfArial, 14, Font.NORMAL, BaseColor.Black);
                 Font TimesNewRomanGreen = new Font(bfArial, 10f, Font.NORMAL, BaseColor.Black);
@@ -1031,7 +1031,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 prgHeading.SetLeading(0.0F, 0.0F);
                 prgHeading3.SpacingAfter = 5f;
                 PdfPTable tableHeading = new PdfPTable(2);
-                tableHeading.PaddingTop = 5f;
+                tableHeading.SpacingBefore = 5f;
                 tableHeading.WidthPercentage = 100;
 
                 PdfPCell cell;

@@ -960,7 +960,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     SetColumnProfiling();
 
                     // Create sub menu in menu bar
-                    ColumnProfilingVM.UpdateColumnProfiles.Invoke();
+                    ColumnProfilingVM.UpdateColumnProfiles();
 
                     string DefProfName = ColumnProfilingVM.CheckUserDefaultProfilePresentOrNNot(_columnProfiling);
                     // With no default profile left, the selection falls back to the first created
@@ -1934,7 +1934,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
             try
             {
-                var document = new iTextSharp.text.Document(PageSize.LEDGER, 5f, 5f, 40f, 30f);
+                var document = new iTextSharp.text.Document(PageSize.Ledger, 5f, 5f, 40f, 30f);
                 // The font is loaded from the Windows fonts folder and embedded with CP1252, so
                 // characters outside that code page will not render.
                 var baseFont = BaseFont.CreateFont(@"c:/windows/fonts/verdana.ttf", BaseFont.CP1252, BaseFont.EMBEDDED);
@@ -1960,7 +1960,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 Accented_align_right.SetLeading(0f, 0f);
                 paragraph.SpacingAfter = 5;
                 PdfPTable pdfTablePageHeader = new PdfPTable(2);
-                pdfTablePageHeader.PaddingTop = 5;
+                pdfTablePageHeader.SpacingBefore = 5;
                 pdfTablePageHeader.WidthPercentage = 100;
                 PdfPCell cellPageHeader = new PdfPCell(new Phrase(Header1, headerTotalAmountFont));
                 cellPageHeader.PaddingLeft = 10;

@@ -24,6 +24,13 @@ namespace CommonFrontEnd.ViewModel.Institution
             NotifyPropertyChanged(member == null ? string.Empty : member.Member.Name);
         }
 
+        /// <summary>Raises the static change notice of the static property the expression names.</summary>
+        protected static void NotifyStaticPropertyChanged<T>(Expression<Func<T>> property)
+        {
+            MemberExpression member = property.Body as MemberExpression;
+            NotifyStaticPropertyChanged(member == null ? string.Empty : member.Member.Name);
+        }
+
         #region Selection
         /// <summary>The parent chosen (with the others selected) shows its splits and totals.</summary>
         private void OnSelectedParentInstructionChanged()
@@ -58,6 +65,19 @@ namespace CommonFrontEnd.ViewModel.Institution
                 LoadSplitInstruction();
             else if (SplitInstructionList != null)
                 SplitInstructionList.Clear();
+        }
+
+        /// <summary>Reloads the splits shown when they belong to this parent.</summary>
+        public void LoadSplitInstructionListForSelectedParentInstruction(int parentInstructionID)
+        {
+            ParentInstructionModel parent;
+            if (!MainWindowVM.GetInstance.ParentInstructionMemory.TryGetValue(parentInstructionID, out parent) || parent == null)
+                return;
+            if (SelectedParentInstructionList == null)
+                SelectedParentInstructionList = new List<ParentInstructionModel>();
+            if (!SelectedParentInstructionList.Any(x => x.ParentInstructionID == parentInstructionID))
+                SelectedParentInstructionList.Add(parent);
+            LoadSplitInstruction();
         }
 
         private void UpdateTotalValue()
@@ -248,7 +268,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         #region Delete of parents
         /// <summary>
         /// Deletes the selected parent: what is not split yet is deleted; a parent with splits
-        /// still working can't be deleted.
+        /// still waiting for the broker can't be deleted.
         /// </summary>
         private void DeleteParentInstruction()
         {
@@ -265,6 +285,27 @@ namespace CommonFrontEnd.ViewModel.Institution
                 ReplyMessage = "Splits of this parent are awaiting response. Cannot delete.";
                 return;
             }
+            long splitDeleted = MainWindowVM.GetInstance.SplitInstructionMemory.Values
+                .Where(x => x.ParentInstructionID == parent.ParentInstructionID && x.InstructionStatus == InstructionStatus.Accepted && x.AUDFlag == "D")
+                .Sum(x => x.SplitDeletedQuantity);
+            UpdateParentInstructionDeleteQuantity(parent.ParentInstructionID);
+            GenerateParentInstructionDeleteRequest(parent, splitDeleted);
+        }
+
+        /// <summary>The parent's pending quantity is what its delete takes away.</summary>
+        public void UpdateParentInstructionDeleteQuantity(int parentInstructionID)
+        {
+            ParentInstructionModel parent;
+            if (MainWindowVM.GetInstance.ParentInstructionMemory.TryGetValue(parentInstructionID, out parent) && parent != null)
+                parent.DeletedQuantity = Convert.ToInt64(parent.PendingQuantity);
+        }
+
+        /// <summary>
+        /// Sends the delete of a parent ("D"): its pending quantity as the deleted quantity and
+        /// the quantity its deleted splits gave back.
+        /// </summary>
+        public void GenerateParentInstructionDeleteRequest(ParentInstructionModel parent, long splitDeletedQuantity)
+        {
             ParentInstructionModel request = new ParentInstructionModel
             {
                 ParentInstructionID = parent.ParentInstructionID,
@@ -273,7 +314,9 @@ namespace CommonFrontEnd.ViewModel.Institution
                 BuyOrSell = parent.BuyOrSell,
                 Quantity = parent.Quantity,
                 PendingQuantity = parent.PendingQuantity,
+                TradedQuantity = parent.TradedQuantity,
                 DeletedQuantity = Convert.ToInt64(parent.PendingQuantity),
+                SplitDeletedQuantity = splitDeletedQuantity,
                 Price = parent.Price,
                 ConditionPrice = parent.ConditionPrice,
                 PriceCondition = parent.PriceCondition,
@@ -292,6 +335,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 CreatedTraderBy = parent.CreatedTraderBy,
                 UpdatedMemberBy = UtilityLoginDetails.GETInstance.InstId,
                 UpdatedTraderBy = UtilityLoginDetails.GETInstance.DealerId,
+                IsDeleted = true,
                 AUDFlag = "D",
             };
             MemoryManager.DummyParentInstructionModel = request;

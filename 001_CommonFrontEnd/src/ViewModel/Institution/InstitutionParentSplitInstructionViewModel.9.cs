@@ -67,7 +67,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             {
                 //Using itextsharp
 
-                iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.LEDGER, 5, 5, 40, 30);
+                iTextSharp.text.Document document = new iTextSharp.text.Document(iTextSharp.text.PageSize.Ledger, 5, 5, 40, 30);
 
                 // Embedding the font lets the PDF show the same glyphs on machines without it;
                 // CreateFont fails if the font file is missing.
@@ -107,7 +107,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
 
                 iTextSharp.text.pdf.PdfPTable pdfHeader = new iTextSharp.text.pdf.PdfPTable(2);
-                pdfHeader.PaddingTop = 5;
+                pdfHeader.SpacingBefore = 5;
                 pdfHeader.WidthPercentage = 100;
 
 

@@ -503,6 +503,59 @@ namespace CommonFrontEnd.ViewModel.Institution
         }
         #endregion
 
+        #region Checks before sending
+        /// <summary>Set by ValidationForStartTimetoCurrentTime: the custom times are usable.</summary>
+        private bool CurrentTimeIsGraterthanStartTime;
+
+        /// <summary>
+        /// A split may go to an empanelled broker only while its empanelment is active.
+        /// </summary>
+        public bool VerifySelectedBrokerStatus(string brokerName)
+        {
+            DealerTraderModel broker = FindBroker(brokerName);
+            if (broker == null)
+            {
+                ReplyMessage = "Select a broker.";
+                return false;
+            }
+            BrokerEmpanelmentModel empanelment = MainWindowVM.GetInstance.BrokerEmpanelmentMemory.Values.FirstOrDefault(x => x.BrokerId == broker.UserMemberId);
+            if (empanelment != null && empanelment.EmpaneledBrokerStatus != (short)Common.Enumerations.Order.EmpanelmentStatus.Active)
+            {
+                ReplyMessage = SplitToSusBroker;
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// A custom start time must lie ahead of now, and a custom end time after the start.
+        /// </summary>
+        private void ValidationForStartTimetoCurrentTime(int parentInstructionID, int splitInstructionID)
+        {
+            CurrentTimeIsGraterthanStartTime = true;
+            TimeSpan now = DateTime.Now.TimeOfDay;
+            TimeSpan start = now;
+            if (!IsStartTime)
+            {
+                if (institutionSplitInstructionView == null || !TimeSpan.TryParse(institutionSplitInstructionView.CustomTimerStartTime.Text, out start) || start <= now)
+                {
+                    ReplyMessage = "Start time should be greater than current time.";
+                    CurrentTimeIsGraterthanStartTime = false;
+                    return;
+                }
+            }
+            if (IsEndTimeCustom)
+            {
+                TimeSpan end;
+                if (institutionSplitInstructionView == null || !TimeSpan.TryParse(institutionSplitInstructionView.CustomTimerEndTime.Text, out end) || end <= start)
+                {
+                    ReplyMessage = "End time should be greater than start time.";
+                    CurrentTimeIsGraterthanStartTime = false;
+                }
+            }
+        }
+        #endregion
+
         #region Quick split and bulk change queues
         /// <summary>Builds the split of one quick-split row and queues it; false when it can't be built.</summary>
         public bool ParentQuickSplitModelList(ParentQuickSplitModel row)

@@ -158,9 +158,9 @@ namespace CommonFrontEnd.ViewModel.Institution
                             uint tradeID = Convert.ToUInt32(temp);
                             // A trade ID missing from trade memory is dropped without notice, so
                             // the grid can show fewer trades than the list holds.
-                            if (MemoryManager.TradeMemoryConDict.ContainsKey(tradeID))
+                            if (MemoryManager.TradeMemoryConDict.ContainsKey((int)tradeID))
                             {
-                                var tradeMessage = (TradeUMS)MemoryManager.TradeMemoryConDict[tradeID];
+                                var tradeMessage = (TradeUMS)MemoryManager.TradeMemoryConDict[(int)tradeID];
                                 InstructionTradesModel tempModel = new InstructionTradesModel();
                                 tempModel.BuyOrSell = tradeMessage.BSFlag;
                                 tempModel.ScripID = tradeMessage.ScripID;
