@@ -36,26 +36,6 @@ namespace CommonFrontEnd.SharedMemories
         #endregion
 
         /// <summary>
-        /// Asks the institution server again for the day's allocations of this user (personal
-        /// download, tag 9999); the allocation report fills from the replies.
-        /// </summary>
-        public static void AllocationPD()
-        {
-            Global.UtilityLoginDetails login = Global.UtilityLoginDetails.GETInstance;
-            Model.ETIMessageStructure.EInstitutePersonalDownloadParentAllocationRequest request = new Model.ETIMessageStructure.EInstitutePersonalDownloadParentAllocationRequest
-            {
-                MessageTag = 9999,
-                SourceMember = login.IsInstTerminal ? login.InstId : Convert.ToInt32(login.MemberId),
-                SourceTrader = login.IsInstTerminal ? login.DealerId : Convert.ToInt32(login.TraderId),
-                TargetMember = -1,
-                TargetTrader = -1,
-                ParentInstructionID = 0,
-                SplitInstructionID = 0,
-            };
-            Processor.INST.INSTAuthenticationProcessor.ProcessPersonalDownloadParentAllocationRequest(request);
-        }
-
-        /// <summary>
         /// Remembers that a split belongs to a parent (ParentIDSplitIDpairMemory), once.
         /// </summary>
         public static void UpdateParentIDSplitIdpairMemory(int parentInstructionID, int splitInstructionID)
@@ -90,28 +70,6 @@ namespace CommonFrontEnd.SharedMemories
             else if (action == "BLOCK")
                 pending -= qty;
             parent.PendingQuantity = pending.ToString();
-        }
-
-        /// <summary>
-        /// Sets the institution rights the logon reply gave: bit i of the mask ticks the right
-        /// at place i of InstitutionAccessRightsMemory.
-        /// </summary>
-        public static void RightsInitializeToscreens(int userRights)
-        {
-            if (InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory.Count == 0)
-                InstitutionAccessRightsViewModel.LoadRightsList();
-            for (int i = 0; i < InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory.Count; i++)
-            {
-                InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[i].LstInstRightIsChecked = ((userRights >> i) & 1) == 1;
-            }
-            InstitutionAccessRightsViewModel.UserRights = userRights;
-        }
-
-        public static void RightsInitializeToscreens(string userRights)
-        {
-            int rights;
-            int.TryParse(userRights, out rights);
-            RightsInitializeToscreens(rights);
         }
     }
 }

@@ -31,8 +31,10 @@ namespace CommonFrontEnd.Processor.INST
             InstructionStatus status;
             if (!Enum.TryParse(record.InstructionStatus?.Trim(), out status))
                 status = InstructionStatus.N;
-            PriceConditionType priceCondition;
-            Enum.TryParse(record.PriceCondition?.Trim(), out priceCondition);
+            // The institution sends the names (CAP, AVG, Limit, Market), a broker's answer the
+            // letters (C, A, L, G).
+            PriceConditionType priceCondition = record.PriceCondition == "AVG" || record.PriceCondition == "A" ? PriceConditionType.AVG : PriceConditionType.CAP;
+            bool market = record.InstructionType == "Market" || record.InstructionType == "G";
             MainInstructionModel model = new MainInstructionModel
             {
                 ParentInstructionID = record.ParentInstructionID,
@@ -63,8 +65,8 @@ namespace CommonFrontEnd.Processor.INST
                 Price = (record.ConditionPrice / 100m).ToString("0.00"),
                 Scheme = record.Account,
                 Instruction = record.Instruction,
-                Retention = record.RetentionType == 1 ? Common.Enumerations.Order.RetType.EOS : Common.Enumerations.Order.RetType.EOD,
-                InstructionType = record.InstructionType == "M" ? Common.Enumerations.Order.OrderPriceType.Market : Common.Enumerations.Order.OrderPriceType.Limit,
+                Retention = Enum.IsDefined(typeof(Common.Enumerations.Order.RetType), (int)record.RetentionType) ? (Common.Enumerations.Order.RetType)record.RetentionType : Common.Enumerations.Order.RetType.EOD,
+                InstructionType = market ? Common.Enumerations.Order.OrderPriceType.Market : Common.Enumerations.Order.OrderPriceType.Limit,
                 AUDFlag = record.AUDFlag,
                 CopyParentInst = record.CopyParentInst,
                 IsManualInstruction = record.IsManualInstruction,

@@ -1,0 +1,361 @@
+// Stand-in server (TradingServer.cs) as the institution server: parent and split instructions
+// kept, added, modified and deleted; each split pushed (4033) to the broker it names, the
+// broker's accept or reject answered (4034) and pushed back to the institution; other-terminal
+// hand-overs and positions; chat relayed between the users named; news broadcast to every
+// institution session; dealer/trader registration, mappings and clones, empanelled brokers,
+// limits and rights kept.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CommonFrontEnd.Model.ETIMessageStructure;
+
+namespace TradingServer
+{
+    public partial class TradingServer
+    {
+        private static readonly bool InstitutionHandlers =
+            Handle(4014, (session, request, tag) => session.Server.RegisterDealer(session, (EInstDealerRegistrationRequest)request, tag)) &&
+            Handle(4020, (session, request, tag) => session.Server.MapDealerTrader(session, (EInstituteDealerTraderMappingRequest)request, tag)) &&
+            Handle(4021, (session, request, tag) => session.Server.MappedTraders(session, (EInstituteSelectedDealerMappedTraderRequest)request, tag)) &&
+            Handle(4024, (session, request, tag) => session.Server.CloneMapping(session, (EInstituteDealerCloneMappingRequest)request, tag)) &&
+            Handle(4031, (session, request, tag) => session.Server.ParentInstruction(session, (EInstituteParentInstructionRequest)request, tag)) &&
+            Handle(4032, (session, request, tag) => session.Server.SplitInstruction(session, (EInstituteSplitInstructionRequest)request, tag)) &&
+            Handle(4034, (session, request, tag) => session.Server.AcceptRejectSplit(session, (ETraderSplitInstructionRequest)request, tag)) &&
+            Handle(4037, (session, request, tag) => session.Server.OtherTerminalOrder(session, (EOtherTerminalOrderRequest)request, tag)) &&
+            Handle(4038, (session, request, tag) => session.Server.OtherTerminalPosition(session, (EOtherTerminalPositionRequest)request, tag)) &&
+            Handle(4046, (session, request, tag) => session.Server.BroadcastNews(session, (EBCastINSTNewsRequest)request, tag)) &&
+            Handle(4073, (session, request, tag) => session.Server.RelayChat(session, (InstChatRequest)request, tag));
+
+        private readonly object _institutionLock = new object();
+        private int _lastParentID;
+        private int _lastSplitID;
+        /// <summary>Parent instructions by ID.</summary>
+        public readonly Dictionary<int, EInstituteParentInstructionRequest> Parents = new Dictionary<int, EInstituteParentInstructionRequest>();
+        /// <summary>Split instructions by ID, as last pushed.</summary>
+        public readonly Dictionary<int, SplitInstructionDetailsUMSGrp> Splits = new Dictionary<int, SplitInstructionDetailsUMSGrp>();
+        /// <summary>Registered dealers and traders by (member, dealer/trader).</summary>
+        public readonly Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest> Registrations = new Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest>();
+        /// <summary>The brokers (member IDs) mapped to each dealer identifier.</summary>
+        public readonly Dictionary<int, List<int>> Mappings = new Dictionary<int, List<int>>();
+        /// <summary>Other-terminal positions by "splitID_identifier".</summary>
+        public readonly Dictionary<string, EOtherTerminalPositionRequest> Positions = new Dictionary<string, EOtherTerminalPositionRequest>();
+
+        private static string Stamp()
+        {
+            return DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
+        }
+
+        private IEnumerable<Session> INSTSessionsOf(int memberId, int traderId)
+        {
+            return Sessions(ServerKind.INST).Where(s => s.MemberId == memberId && (traderId < 0 || s.TraderId == traderId));
+        }
+
+        #region Users
+        private void RegisterDealer(Session session, EInstDealerRegistrationRequest request, uint tag)
+        {
+            var reply = new EInstDealerRegistrationResponse { DealerID = request.DealerID, SourceMember = session.MemberId, SourceTrader = session.TraderId };
+            var key = Tuple.Create(request.MemberID, request.DealerID);
+            lock (_institutionLock)
+            {
+                if (request.AUDFlag == "A" && Registrations.ContainsKey(key))
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "User " + request.DealerID + " already exists.";
+                }
+                else if ((request.AUDFlag == "U" || request.AUDFlag == "D") && !Registrations.ContainsKey(key))
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "User " + request.DealerID + " does not exist.";
+                }
+                else
+                {
+                    if (request.AUDFlag == "D")
+                        Registrations.Remove(key);
+                    else
+                        Registrations[key] = request;
+                    reply.ReplyCode = Accepted;
+                    reply.ReplyText = request.AUDFlag == "A" ? "User registered successfully." : request.AUDFlag == "U" ? "User updated successfully." : "User deleted successfully.";
+                }
+            }
+            session.Send(reply, tag);
+        }
+
+        private void MapDealerTrader(Session session, EInstituteDealerTraderMappingRequest request, uint tag)
+        {
+            var reply = new EInstituteDealerTraderMappingResponse();
+            lock (_institutionLock)
+            {
+                List<int> brokers;
+                if (!Mappings.TryGetValue(request.MapDealerID, out brokers))
+                    Mappings[request.MapDealerID] = brokers = new List<int>();
+                if (request.Flag == "D")
+                {
+                    reply.ReplyCode = brokers.Remove(request.MapSessionID) ? Accepted : Rejected;
+                }
+                else if (brokers.Contains(request.MapSessionID))
+                {
+                    reply.ReplyCode = Rejected;
+                }
+                else
+                {
+                    brokers.Add(request.MapSessionID);
+                    reply.ReplyCode = Accepted;
+                }
+            }
+            session.Send(reply, tag);
+        }
+
+        private void MappedTraders(Session session, EInstituteSelectedDealerMappedTraderRequest request, uint tag)
+        {
+            var reply = new EInstituteSelectedDealerMappedTraderUMSResponse { MappedTraderList = new List<object>() };
+            lock (_institutionLock)
+            {
+                List<int> brokers;
+                if (Mappings.TryGetValue(request.MapDealerID, out brokers))
+                {
+                    foreach (int broker in brokers)
+                        reply.MappedTraderList.Add(new EInstituteSelectedDealerMappedTrader { SessionID = broker, EmpaneledBrokerStatus = 1, EmpaneledBrokerType = 1 });
+                }
+            }
+            session.Send(reply, tag);
+        }
+
+        private void CloneMapping(Session session, EInstituteDealerCloneMappingRequest request, uint tag)
+        {
+            var reply = new EInstituteDealerCloneMappingResponse();
+            lock (_institutionLock)
+            {
+                List<int> source;
+                if (!Mappings.TryGetValue(request.SourceDealerID, out source))
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "No mapping exists.";
+                }
+                else
+                {
+                    // The targets are dealer IDs (the last four digits of an identifier,
+                    // institution * 10000 + dealer), comma separated.
+                    int institution = request.SourceDealerID / 10000;
+                    foreach (string target in (request.TargetDealerID ?? string.Empty).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+                    {
+                        int dealer;
+                        if (int.TryParse(target.Trim(), out dealer))
+                            Mappings[institution * 10000 + dealer] = new List<int>(source);
+                    }
+                    reply.ReplyCode = Accepted;
+                    reply.ReplyText = "Mapping cloned successfully.";
+                }
+            }
+            session.Send(reply, tag);
+        }
+        #endregion
+
+        #region Instructions
+        private void ParentInstruction(Session session, EInstituteParentInstructionRequest request, uint tag)
+        {
+            var reply = new EInstituteParentInstructionResponse { InstructionTimeStamp = Stamp() };
+            lock (_institutionLock)
+            {
+                if (request.AUDFlag == "A")
+                {
+                    request.ParentInstructionID = ++_lastParentID;
+                    Parents[request.ParentInstructionID] = request;
+                    reply.ReplyCode = Accepted;
+                    reply.ReplyText = "Parent instruction added.";
+                }
+                else if (!Parents.ContainsKey(request.ParentInstructionID))
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "Parent instruction " + request.ParentInstructionID + " does not exist.";
+                }
+                else if (request.AUDFlag == "D" && Splits.Values.Any(s => s.ParentInstructionID == request.ParentInstructionID && s.InstructionStatus == "AR"))
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "Splits of the parent are awaiting response.";
+                }
+                else
+                {
+                    Parents[request.ParentInstructionID] = request;
+                    reply.ReplyCode = Accepted;
+                    reply.ReplyText = request.AUDFlag == "D" ? "Parent instruction deleted." : "Parent instruction updated.";
+                }
+            }
+            reply.ParentInstructionID = request.ParentInstructionID;
+            session.Send(reply, tag);
+        }
+
+        /// <summary>
+        /// Keeps the split (a new one gets its ID; a change or delete must name a kept one),
+        /// answers the institution and pushes it to the broker it names.
+        /// </summary>
+        private void SplitInstruction(Session session, EInstituteSplitInstructionRequest request, uint tag)
+        {
+            var reply = new EInstituteSplitInstructionResponse { InstructionTimeStamp = Stamp(), ParentInstructionID = request.ParentInstructionID };
+            SplitInstructionDetailsUMSGrp split;
+            lock (_institutionLock)
+            {
+                EInstituteParentInstructionRequest parent;
+                if (!Parents.TryGetValue(request.ParentInstructionID, out parent))
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "Parent instruction " + request.ParentInstructionID + " does not exist.";
+                    session.Send(reply, tag);
+                    return;
+                }
+                if (request.AUDFlag == "A")
+                {
+                    long split_ = Splits.Values.Where(s => s.ParentInstructionID == parent.ParentInstructionID && s.InstructionStatus != "Rejected").Sum(s => s.Quantity - s.DeletedQuantity);
+                    if (split_ + request.Quantity > parent.Quantity)
+                    {
+                        reply.ReplyCode = Rejected;
+                        reply.ReplyText = "Split quantity exceeds the parent's pending quantity.";
+                        session.Send(reply, tag);
+                        return;
+                    }
+                    request.SplitInstructionID = ++_lastSplitID;
+                }
+                else if (!Splits.ContainsKey(request.SplitInstructionID))
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "Split instruction " + request.SplitInstructionID + " does not exist.";
+                    session.Send(reply, tag);
+                    return;
+                }
+                split = ToSplitRecord(request);
+                split.InstructionStatus = "AR";
+                split.InstructionTimeStamp = reply.InstructionTimeStamp;
+                Splits[split.SplitInstructionID] = split;
+            }
+            reply.SplitInstructionID = split.SplitInstructionID;
+            reply.ReplyCode = Accepted;
+            reply.ReplyText = "Split instruction sent to the broker.";
+            session.Send(reply, tag);
+            var ums = new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { split } };
+            foreach (Session broker in INSTSessionsOf(request.BoltMember, request.BoltTrader > 0 ? request.BoltTrader : -1))
+                broker.Send(ums, 0);
+        }
+
+        private static SplitInstructionDetailsUMSGrp ToSplitRecord(EInstituteSplitInstructionRequest r)
+        {
+            return new SplitInstructionDetailsUMSGrp
+            {
+                ParentInstructionID = r.ParentInstructionID, SplitInstructionID = r.SplitInstructionID, ScripCode = r.ScripCode,
+                DisclosedQuantity = r.DisclosedQuantity, Duration = r.Duration, Interval = r.Interval, MaxVolume = r.MaxVolume,
+                ConditionPrice = r.ConditionPrice, InstMember = r.InstMember, InstTrader = r.InstTrader, BoltMember = r.BoltMember,
+                BoltTrader = r.BoltTrader, RetentionType = r.RetentionType, Quantity = r.Quantity, SplitIncreamentalQuantity = r.SplitIncreamentalQuantity,
+                AcceptedQuantity = r.AcceptedQuantity, DeletedQuantity = r.DeletedQuantity, TradedQuantity = r.TradedQuantity,
+                IsStartTime = r.IsStartTime, IsEndTimeEOD = r.IsEndTimeEOD, IsEndTimeCustom = r.IsEndTimeCustom, IsMaxVolume = r.IsMaxVolume,
+                IsOnlineUMS = "Y", PriceCondition = r.PriceCondition, InstructionType = r.InstructionType, BuyOrSell = r.BuyOrSell,
+                CopyParentInst = r.CopyParentInst, AUDFlag = r.AUDFlag, IsManualInstruction = r.IsManualInstruction, StartTime = r.StartTime,
+                EndTime = r.EndTime, Account = r.Account, Instruction = r.Instruction, ReplyText = string.Empty, Filler4 = r.Filler4,
+                IsDeleted = r.AUDFlag == "D" ? "Y" : "N", CreatedMemberBy = r.CreatedMemberBy, CreatedTraderBy = r.CreatedTraderBy,
+                UpdatedMemberBy = r.UpdatedMemberBy, UpdatedTraderBy = r.UpdatedTraderBy, FundManagerId = r.FundManagerId, ISIN = r.ISIN,
+                ExecuteExch = r.ExecuteExch, ListedExch = r.ListedExch, Priority = r.Priority, IsRandomization = r.IsRandomization,
+                CharFiller1 = string.Empty, CharFiller2 = string.Empty, Reason2 = string.Empty, FirstTradeTime = string.Empty,
+                LastTradeTime = string.Empty, RejectionReason = string.Empty,
+            };
+        }
+
+        /// <summary>
+        /// The broker accepts or rejects a split pushed to it: the split takes the status, the
+        /// broker gets the reply and the institution the split with its new status.
+        /// </summary>
+        private void AcceptRejectSplit(Session session, ETraderSplitInstructionRequest request, uint tag)
+        {
+            var reply = new ETraderSplitInstructionResponse { InstructionTimeStamp = Stamp(), SplitInstructionID = request.SplitInstructionID, ParentInstructionID = request.ParentInstructionID };
+            SplitInstructionDetailsUMSGrp split;
+            lock (_institutionLock)
+            {
+                if (!Splits.TryGetValue(request.SplitInstructionID, out split) || split.BoltMember != session.MemberId)
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "Split instruction " + request.SplitInstructionID + " is not with this broker.";
+                    session.Send(reply, tag);
+                    return;
+                }
+                if (split.InstructionStatus != "AR")
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "Split instruction already answered.";
+                    session.Send(reply, tag);
+                    return;
+                }
+                split.InstructionStatus = request.InstructionStatus == "Accepted" ? "Accepted" : "Rejected";
+                split.AcceptedQuantity = split.InstructionStatus == "Accepted" ? split.Quantity : 0;
+                split.RejectionReason = request.RejectionReason ?? string.Empty;
+                split.InstructionTimeStamp = reply.InstructionTimeStamp;
+            }
+            reply.ReplyCode = Accepted;
+            reply.ReplyText = "Split instruction " + split.InstructionStatus.ToLower() + ".";
+            session.Send(reply, tag);
+            var ums = new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { split } };
+            foreach (Session institution in INSTSessionsOf(split.InstMember, split.InstTrader))
+                institution.Send(ums, 0);
+        }
+
+        private void OtherTerminalOrder(Session session, EOtherTerminalOrderRequest request, uint tag)
+        {
+            var reply = new EOtherTerminalOrderResponse { SplitInstructionID = request.SplitInstructionID, InstructionTimeStamp = Stamp() };
+            lock (_institutionLock)
+            {
+                SplitInstructionDetailsUMSGrp split;
+                bool known = Splits.TryGetValue(request.SplitInstructionID, out split) && split.InstructionStatus == "Accepted";
+                reply.ReplyCode = known ? Accepted : Rejected;
+                reply.ReplyText = known ? "Quantity assigned to the other terminal." : "Split instruction is not accepted.";
+            }
+            session.Send(reply, tag);
+        }
+
+        private void OtherTerminalPosition(Session session, EOtherTerminalPositionRequest request, uint tag)
+        {
+            var reply = new EOtherTerminalPositionResponse { SplitInstructionID = request.SplitInstructionID, InstructionTimeStamp = Stamp() };
+            lock (_institutionLock)
+            {
+                SplitInstructionDetailsUMSGrp split;
+                if (!Splits.TryGetValue(request.SplitInstructionID, out split) || request.Qty > split.Quantity)
+                {
+                    reply.ReplyCode = Rejected;
+                    reply.ReplyText = "Position exceeds the split instruction.";
+                }
+                else
+                {
+                    Positions[request.SplitInstructionID + "_" + request.UniqueIdentifierID] = request;
+                    split.TradedQuantity = Positions.Where(p => p.Value.SplitInstructionID == request.SplitInstructionID).Sum(p => p.Value.Qty);
+                    reply.ReplyCode = Accepted;
+                    reply.ReplyText = "Position kept.";
+                }
+            }
+            session.Send(reply, tag);
+        }
+        #endregion
+
+        #region Chat and news
+        /// <summary>
+        /// Passes the message to the user it names (TargetMember/TargetTrader) and echoes it to
+        /// the sender, who shows its own line from the echo.
+        /// </summary>
+        private void RelayChat(Session session, InstChatRequest request, uint tag)
+        {
+            var ums = new InstChatRequestUMS
+            {
+                SourceMember = session.MemberId, SourceTrader = session.TraderId, TargetMember = request.TargetMember, TargetTrader = request.TargetTrader,
+                ChatMessageType = request.ChatMessageType, ChatMessage = request.ChatMessage,
+                ChatMessageTimeStamp = string.IsNullOrEmpty(request.ChatMessageTimeStamp) ? Stamp() : request.ChatMessageTimeStamp,
+            };
+            foreach (Session target in INSTSessionsOf(request.TargetMember, request.TargetTrader).ToList())
+                target.Send(ums, 0);
+            session.Send(ums, tag);
+        }
+
+        /// <summary>News from one user goes to every other institution session.</summary>
+        private void BroadcastNews(Session session, EBCastINSTNewsRequest request, uint tag)
+        {
+            string date = string.IsNullOrEmpty(request.BCastNewsDate) ? Stamp() : request.BCastNewsDate;
+            session.Send(new EBCastINSTNewsResponse { ReplyCode = Accepted, ReplyText = "News sent.", BCastNews = request.BCastNews, BCastNewsDate = date }, tag);
+            var ums = new EBCastINSTNewsRequestUMS { SourceMember = session.MemberId, SourceTrader = session.TraderId, BCastNews = request.BCastNews, BCastNewsDate = date };
+            foreach (Session other in Sessions(ServerKind.INST).Where(s => s != session).ToList())
+                other.Send(ums, 0);
+        }
+        #endregion
+    }
+}
