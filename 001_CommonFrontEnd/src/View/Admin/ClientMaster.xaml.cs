@@ -2,6 +2,7 @@ using System.Windows;
 using System.Text.RegularExpressions;
 using System.Windows.Input;
 using CommonFrontEnd.Common;
+using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Admin;
 
 namespace CommonFrontEnd.View.Admin

@@ -2,6 +2,7 @@ using CommonFrontEnd.ViewModel.Admin;
 using System.Windows;
 using System.Windows.Input;
 using CommonFrontEnd.Common;
+using CommonFrontEnd.ViewModel;
 
 namespace CommonFrontEnd.View.Admin
 {
