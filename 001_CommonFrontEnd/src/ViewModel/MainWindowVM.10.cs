@@ -1,7 +1,6 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.View;
 using CommonFrontEnd.View.Admin;
-using CommonFrontEnd.View.Alerts;
 using CommonFrontEnd.View.Profiling;
 using CommonFrontEnd.View.Settings;
 using CommonFrontEnd.ViewModel.Profiling;
@@ -20,7 +19,7 @@ namespace CommonFrontEnd.ViewModel
     {
         #region Preferences commands
         private RelayCommand _orderProfilingCommand, _clientMastersCommand, _scripProfilingCommand, _columnProfilingCommand, _emailProfilingCommand,
-            _colourProfilingCommand, _alertSettingCommand, _functionKeysCommand, _bitsOrderSettingsCommand, _workSpaceCommand, _ipSettingsCommand,
+            _colourProfilingCommand, _functionKeysCommand, _bitsOrderSettingsCommand, _workSpaceCommand, _ipSettingsCommand,
             _bowSettingsCommand, _proxySettingsCommand, _backGroundCommand, _traderEntitlementCommand, _bowClientMasterCommand, _bowParticipantUserCommand,
             _saveWorkspaceCommand;
 
@@ -33,7 +32,6 @@ namespace CommonFrontEnd.ViewModel
         public RelayCommand FunctionKeysCommand => _functionKeysCommand ?? (_functionKeysCommand = new RelayCommand(e => OpenProfileSettings(Tabcontrolname.FunctionKeys)));
         public RelayCommand BITSOrderSettingsCommand => _bitsOrderSettingsCommand ?? (_bitsOrderSettingsCommand = new RelayCommand(e => OpenProfileSettings(Tabcontrolname.BITSOrderSettings)));
         public RelayCommand IPSettingsCommand => _ipSettingsCommand ?? (_ipSettingsCommand = new RelayCommand(e => OpenProfileSettings(Tabcontrolname.IPSettings)));
-        public RelayCommand AlertSettingCommand => _alertSettingCommand ?? (_alertSettingCommand = new RelayCommand(e => ShowPreferencesWindow(() => new AlertCatcherSetting())));
         public RelayCommand WorkSpaceCommand => _workSpaceCommand ?? (_workSpaceCommand = new RelayCommand(e => ShowPreferencesWindow(() => new Workspace())));
         public RelayCommand SaveWorkspaceCommand => _saveWorkspaceCommand ?? (_saveWorkspaceCommand = new RelayCommand(e => WorkspaceVM.GetInstance.SaveWorkspace.Execute(null)));
         public RelayCommand BOWSettingsCommand => _bowSettingsCommand ?? (_bowSettingsCommand = new RelayCommand(e => ShowPreferencesWindow(() => new BowSettings())));
