@@ -54,15 +54,16 @@ namespace CommonFrontEnd.Tests.Preferences
             Assert.Equal("9601", reread.Port1);
             Assert.Equal("127.0.0.2", BoltSettingsVM.PrimaryExtranetIP);
 
+            string leasedHost = bolt.GetSetting("RSC_S", "EQTHOST1") ?? string.Empty;
             reread.LeasedLineCheck = true;
-            Assert.Equal(string.Empty, reread.Host1);
+            Assert.Equal(leasedHost, reread.Host1);
             reread.Host1 = "127.0.0.300";
             reread.Port1 = "9601";
             Assert.False(reread.SaveChanges());
             reread.Host1 = "127.0.0.1";
             reread.Port2 = "65536";
             Assert.False(reread.SaveChanges());
-            Assert.Null(new IniParser(MainWindowVM.BoltINIPath.ToString()).GetSetting("RSC_S", "EQTHOST1"));
+            Assert.Equal(leasedHost, new IniParser(MainWindowVM.BoltINIPath.ToString()).GetSetting("RSC_S", "EQTHOST1") ?? string.Empty);
         }
     }
 }
