@@ -24,12 +24,21 @@ namespace CommonFrontEnd.Tests.Preferences
             Assert.Contains("LightTheme", themes.StyleType);
             Assert.DoesNotContain("BlueTheme", themes.StyleType);
 
+            int instId = UtilityLoginDetails.GETInstance.InstId, dealerId = UtilityLoginDetails.GETInstance.DealerId;
             UtilityLoginDetails.GETInstance.InstId = 4711;
             UtilityLoginDetails.GETInstance.DealerId = 23;
-            themes.SelectedStyle = "DarkTheme";
-            Assert.Equal(1, themes.InsertDealerThemeSettings());
-            themes.SelectedStyle = "LightTheme";
-            Assert.Equal(1, themes.InsertDealerThemeSettings());
+            try
+            {
+                themes.SelectedStyle = "DarkTheme";
+                Assert.Equal(1, themes.InsertDealerThemeSettings());
+                themes.SelectedStyle = "LightTheme";
+                Assert.Equal(1, themes.InsertDealerThemeSettings());
+            }
+            finally
+            {
+                UtilityLoginDetails.GETInstance.InstId = instId;
+                UtilityLoginDetails.GETInstance.DealerId = dealerId;
+            }
 
             DataAccessLayer settings = new DataAccessLayer();
             try
