@@ -18,7 +18,7 @@ namespace CommonFrontEnd.Common
     {
         #region Shared state
         /// <summary>Quantity and price of a side that is not sent (a one-sided quote).</summary>
-        public const long NOVALUE_INT = -2147483648;
+        public const int NOVALUE_INT = int.MinValue;
 
         /// <summary>Scrips of a basket run whose market picture is queried one after another.</summary>
         public static List<int> ScripCodeLists = new List<int>();
