@@ -62,4 +62,10 @@ namespace CommonFrontEnd.Common
     /// The tabs of the Preferences window (ProfileSettings.MainTabControl), in their order.
     /// </summary>
     public enum Tabcontrolname { ClientProfiling, ScripProfiling, EmailProfiling, ColourProfiling, OrderProfiling, ColumnProfiling, FunctionKeys, BITSOrderSettings, IPSettings }
+
+    /// <summary>
+    /// Which window asked for the market pictures of a list of scrips
+    /// (CommonFunctions.RequestLTPOrClosePrice): basket order entry or basket profiling.
+    /// </summary>
+    public enum RequestFor { BasketOE, BasketProf }
 }
