@@ -1,6 +1,7 @@
 using CommonFrontEnd.Model.Admin;
 using CommonFrontEnd.Model.Alerts;
 using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.Model.Trade;
 using System.Collections.Concurrent;
@@ -67,6 +68,28 @@ namespace CommonFrontEnd.SharedMemories
         public static List<MemberTraderLoginStatus> MemberTraderListForTradeRequestBackup = new List<MemberTraderLoginStatus>();
         #endregion
 
+        #region Slices
+        /// <summary>Slice records of basket submissions, by slice reference.</summary>
+        public static ConcurrentDictionary<string, SliceDetials> objSliceDetailsDict = new ConcurrentDictionary<string, SliceDetials>();
+
+        /// <summary>
+        /// Brings the slice record of an order's basket submission up to date after an
+        /// immediate-or-cancel result: its killed and executed quantities and the reason.
+        /// </summary>
+        public static void AddOrUpdateInSliceDetail(OrderModel order)
+        {
+            if (order == null || string.IsNullOrEmpty(order.SliceRefID))
+                return;
+            SliceDetials details = objSliceDetailsDict.GetOrAdd(order.SliceRefID, key => new SliceDetials { SliceRefID = key, PartialMsgTag = order.PartialMsgTag });
+            lock (details)
+            {
+                details.KillQty = order.KillQty;
+                details.ActualQty = order.OriginalQty - order.KillQty;
+                details.Reason = order.KillQty > 0 ? (order.KillQty >= order.OriginalQty ? "Fully killed" : "Partially killed") : "Fully executed";
+            }
+        }
+        #endregion
+
         #region Screens
         public static List<TouchlineWindow> objTouchlineCollection = new List<TouchlineWindow>();
         public static List<ReportList> CustomReportList = new List<ReportList>();
@@ -81,6 +104,18 @@ namespace CommonFrontEnd.SharedMemories
         public static string FileExpiryDate;
         public static int GracePeriod;
         public static string Version;
+
+        /// <summary>
+        /// After a trader-client file was generated and uploaded (action 1), keeps its version as
+        /// the Client Master version of the settings, so the next file counts on from it.
+        /// </summary>
+        public static void UpdateVersion(short action)
+        {
+            if (action != 1 || string.IsNullOrEmpty(Version) || ViewModel.MainWindowVM.parser == null)
+                return;
+            ViewModel.MainWindowVM.parser.AddSetting("Client Master", "Version", Version);
+            ViewModel.MainWindowVM.parser.SaveSettings();
+        }
         #endregion
 
         /// <summary>
