@@ -6,7 +6,7 @@ namespace SubscribeList
     /// The scrips whose broadcast the program subscribes to, and the queues of market pictures
     /// received for them that the windows take their updates from.
     /// </summary>
-    public static class SubscribeScripMemory
+    public static partial class SubscribeScripMemory
     {
         public static ConcurrentDictionary<int, SubscribeScrip> objMasterSubscribeScrip = new ConcurrentDictionary<int, SubscribeScrip>();
         public static ConcurrentDictionary<int, SubscribeScrip_Auction> objMasterSubscribeScrip_Auction = new ConcurrentDictionary<int, SubscribeScrip_Auction>();

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
-using System.Windows;
 using CommonFrontEnd.Model.Trade;
 
 namespace CommonFrontEnd.ViewModel
@@ -29,20 +27,6 @@ namespace CommonFrontEnd.ViewModel
         public static string Prev { get; set; }
         public static string separatorVisibility { get; set; }
         public static string BackGroundColor { get; set; }
-
-        /// <summary>
-        /// Shows the trade ticker, creating it on first use.
-        /// </summary>
-        public static void LoadTradeTicker(WindowStartupLocation location)
-        {
-            View.TradeTicker.TradeTicker window = Application.Current.Windows.OfType<View.TradeTicker.TradeTicker>().FirstOrDefault();
-            if (window == null)
-            {
-                window = new View.TradeTicker.TradeTicker();
-                window.WindowStartupLocation = location;
-            }
-            window.Show();
-        }
         #endregion
     }
 }
