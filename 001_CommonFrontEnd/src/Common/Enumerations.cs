@@ -56,7 +56,7 @@ namespace CommonFrontEnd.Common
             public enum EmpanelmentStatus { Active = 1, Suspended = 2 }
             public enum EnumInstructionPriority { One, Two }
             public enum Status { Ack }
-            public enum RequestFor { BasketProf }
+            public enum RequestFor { BasketProf, BasketOE }
         }
     }
 
@@ -64,10 +64,4 @@ namespace CommonFrontEnd.Common
     /// The tabs of the Preferences window (ProfileSettings.MainTabControl), in their order.
     /// </summary>
     public enum Tabcontrolname { ClientProfiling, ScripProfiling, EmailProfiling, ColourProfiling, OrderProfiling, ColumnProfiling, FunctionKeys, BITSOrderSettings, IPSettings }
-
-    /// <summary>
-    /// Which window asked for the market pictures of a list of scrips
-    /// (CommonFunctions.RequestLTPOrClosePrice): basket order entry or basket profiling.
-    /// </summary>
-    public enum RequestFor { BasketOE, BasketProf }
 }
