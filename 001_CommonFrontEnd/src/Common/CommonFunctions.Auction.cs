@@ -3,6 +3,7 @@ using CommonFrontEnd.Model.Auction;
 using CommonFrontEnd.ViewModel;
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -16,7 +17,7 @@ namespace CommonFrontEnd.Common
     public static partial class CommonFunctions
     {
         /// <summary>Offers read from the last auction file without errors.</summary>
-        public static List<AuctionOrderModel> SuccessAuctionCollection = new List<AuctionOrderModel>();
+        public static ObservableCollection<AuctionOrderModel> SuccessAuctionCollection = new ObservableCollection<AuctionOrderModel>();
         /// <summary>Rows read from the last batch file without errors.</summary>
         public static List<object> SuccessCollection = new List<object>();
 
@@ -31,11 +32,11 @@ namespace CommonFrontEnd.Common
         /// The rate one auction tick up or down (the auction's tick, else the scrip's), not below
         /// one tick; a rate that is not a number is returned as it is.
         /// </summary>
-        public static string AuctionRateKeyFunction(string rate, int scripCode, string direction)
+        public static string AuctionRateKeyFunction(string rate, long scripCode, string direction)
         {
             if (!decimal.TryParse(rate?.Trim(), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out decimal value))
                 return rate;
-            long tickPaise = MainWindowVM.AuctionMaster.TryGetValue(scripCode, out AuctionScripMasterModel auction) && auction.Tick_s > 0
+            long tickPaise = MainWindowVM.AuctionMaster.TryGetValue((int)scripCode, out AuctionScripMasterModel auction) && auction.Tick_s > 0
                 ? auction.Tick_s : GetTickSizeRate(scripCode, 5);
             decimal tick = tickPaise / 100m;
             if (string.Equals(direction, "Up", StringComparison.OrdinalIgnoreCase))
@@ -79,7 +80,7 @@ namespace CommonFrontEnd.Common
         /// </summary>
         public static IEnumerable<AuctionOrderModel> ReadAuctionFile(string windowName, StreamReader reader)
         {
-            SuccessAuctionCollection = new List<AuctionOrderModel>();
+            SuccessAuctionCollection = new ObservableCollection<AuctionOrderModel>();
             ErrorCollection.Clear();
             TotalErrorCount = 0;
             TotalWarningCount = 0;

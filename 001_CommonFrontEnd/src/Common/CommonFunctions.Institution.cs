@@ -327,6 +327,44 @@ namespace CommonFrontEnd.Common
         }
         #endregion
 
+        #region Institution logon retry
+        /// <summary>Timer of the automatic institution logon request; stopped by a successful logon.</summary>
+        public static System.Timers.Timer InstLogintimer;
+
+        /// <summary>
+        /// Sends one automatic institution logon request with the credentials of the session,
+        /// a few seconds after the rejected ones (unless a logon succeeds meanwhile).
+        /// </summary>
+        public static void IntiateAutoInstRequest()
+        {
+            if (InstLogintimer != null)
+            {
+                InstLogintimer.Stop();
+                InstLogintimer.Dispose();
+            }
+            InstLogintimer = new System.Timers.Timer(5000) { AutoReset = false };
+            InstLogintimer.Elapsed += (sender, e) =>
+            {
+                try
+                {
+                    UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                    if (login.IsINSTLoggedIN)
+                        return;
+                    var request = new Model.ETIMessageStructure.EAuthenticationINSTRequest();
+                    request.SourceMember = login.MemberId;
+                    request.SourceTrader = login.TraderId;
+                    request.Password = login.DecryptedPassword;
+                    new Processor.INST.INSTAuthenticationProcessor().ProcessLogonRequest(request);
+                }
+                catch (Exception ex)
+                {
+                    ExceptionUtility.LogError(ex);
+                }
+            };
+            InstLogintimer.Start();
+        }
+        #endregion
+
         #region Institution log
         /// <summary>
         /// Appends a line to the day's institution log (Log/InstituteErrorLog_yyyyMMdd.log):

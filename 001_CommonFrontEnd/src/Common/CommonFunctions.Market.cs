@@ -168,8 +168,8 @@ namespace CommonFrontEnd.Common
                 return;
             }
             ScripCodeLists = new List<int>(scripCodes);
-            BasketOERequest = requestFor == RequestFor.BasketOE.ToString();
-            BasketProfRequest = requestFor == RequestFor.BasketProf.ToString();
+            BasketOERequest = requestFor == Enumerations.Order.RequestFor.BasketOE.ToString();
+            BasketProfRequest = requestFor == Enumerations.Order.RequestFor.BasketProf.ToString();
             BasketOERequestCount = 0;
             BasketProfRequestCount = 0;
             MainWindowVM.isRequestFromBasket = true;

@@ -145,6 +145,27 @@ namespace CommonFrontEnd.Common
                 menuText = "Enable GridLines";
             }
         }
+
+        /// <summary>
+        /// Keeps a grid that receives rows as they come (alerts) scrolled to the newest row.
+        /// </summary>
+        public class DataGridScrollClass
+        {
+            private readonly DataGrid _dataGrid;
+
+            public DataGridScrollClass(DataGrid dataGrid)
+            {
+                _dataGrid = dataGrid;
+                if (_dataGrid != null)
+                    ((System.Collections.Specialized.INotifyCollectionChanged)_dataGrid.Items).CollectionChanged += OnItemsChanged;
+            }
+
+            private void OnItemsChanged(object sender, System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
+            {
+                if (e.Action == System.Collections.Specialized.NotifyCollectionChangedAction.Add && e.NewItems != null && e.NewItems.Count > 0)
+                    _dataGrid.ScrollIntoView(e.NewItems[e.NewItems.Count - 1]);
+            }
+        }
         #endregion
 
         #region Messages

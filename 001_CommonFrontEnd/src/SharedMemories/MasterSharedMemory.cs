@@ -105,17 +105,6 @@ namespace CommonFrontEnd.SharedMemories
         public static int GracePeriod;
         public static string Version;
 
-        /// <summary>
-        /// After a trader-client file was generated and uploaded (action 1), keeps its version as
-        /// the Client Master version of the settings, so the next file counts on from it.
-        /// </summary>
-        public static void UpdateVersion(short action)
-        {
-            if (action != 1 || string.IsNullOrEmpty(Version) || ViewModel.MainWindowVM.parser == null)
-                return;
-            ViewModel.MainWindowVM.parser.AddSetting("Client Master", "Version", Version);
-            ViewModel.MainWindowVM.parser.SaveSettings();
-        }
         #endregion
 
         /// <summary>
