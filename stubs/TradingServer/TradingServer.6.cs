@@ -86,6 +86,9 @@ namespace TradingServer
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         /// <summary>

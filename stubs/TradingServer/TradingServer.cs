@@ -219,6 +219,9 @@ namespace TradingServer
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+            }
         }
 
         public IEnumerable<Session> Sessions(ServerKind kind)
