@@ -500,25 +500,4 @@ namespace CommonFrontEnd.ViewModel.Order
         }
         #endregion
     }
-
-    /// <summary>
-    /// The attributes and descriptions of enumeration values.
-    /// </summary>
-    public static class AttributeExtentions
-    {
-        public static T GetAttribute<T>(Enum value) where T : Attribute
-        {
-            var member = value.GetType().GetMember(value.ToString()).FirstOrDefault();
-            return member == null ? null : (T)Attribute.GetCustomAttribute(member, typeof(T));
-        }
-
-        /// <summary>
-        /// The value's Description attribute, or its name when it has none.
-        /// </summary>
-        public static string GetEnumDescription(this Enum value)
-        {
-            DescriptionAttribute attribute = GetAttribute<DescriptionAttribute>(value);
-            return attribute == null ? value.ToString() : attribute.Description;
-        }
-    }
 }
