@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.SharedMemories;
@@ -26,13 +27,13 @@ namespace CommonFrontEnd.Tests.Servers
             ConfigurationMasterMemory.ReadConfigurations(Profile);
         }
 
-        public ServerSession()
+        public ServerSession(params string[] moreUsers)
         {
             string profile = Profile;
             string folder = Path.Combine(Path.GetTempPath(), "TradingServer-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
             UsersFile = Path.Combine(folder, "users.txt");
-            File.WriteAllLines(UsersFile, new[] { "1001,1,Pass@123,Trader", "1001,0,Admin@123,Admin", "20000,201,Deal@123,InstDealer" });
+            File.WriteAllLines(UsersFile, new[] { "1001,1,Pass@123,Trader", "1001,0,Admin@123,Admin", "20000,201,Deal@123,InstDealer" }.Concat(moreUsers));
             string settings = Path.Combine(folder, "TradingServer.ini");
             File.WriteAllLines(settings, new[] { "[Version]", "TWSCurVersion=1", "TWSCurRelease=0" });
             Server = new TradingServer.TradingServer(settings, UsersFile, Path.Combine(profile, "MessageTypes.ini"));

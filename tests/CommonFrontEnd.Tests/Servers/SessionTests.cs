@@ -33,7 +33,10 @@ namespace CommonFrontEnd.Tests.Servers
 
                 Assert.Equal(0, reply.ReplyCode);
                 Assert.Equal(System.DateTime.Now.Year.ToString(), reply.Year);
-                Assert.True(session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().LoggedOn);
+                TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                Assert.True(server.LoggedOn);
+                // The password travelled in an encrypted frame both ways.
+                Assert.True(server.LastRequestEncrypted);
             }
         }
 

@@ -1,0 +1,57 @@
+using System.IO;
+using System.Linq;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Servers
+{
+    /// <summary>
+    /// The institution session through the send path, the institution connection and the stand-in.
+    /// </summary>
+    [Collection("Servers")]
+    public class INSTSessionTests
+    {
+        private static EAuthenticationINSTResponse LogOn(ServerSession session, int memberId, int traderId, string password)
+        {
+            session.Connect(ServerKind.INST, memberId, traderId);
+            var request = new EAuthenticationINSTRequest { SourceMember = memberId, SourceTrader = traderId, Password = password };
+            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(request));
+            return session.Next<EAuthenticationINSTResponse>(4010);
+        }
+
+        [Fact]
+        public void ADealerLogsOnWithItsRoleAndTheServerTimeOrIsRejected()
+        {
+            using (var session = new ServerSession())
+            {
+                EAuthenticationINSTResponse rejected = LogOn(session, 20000, 201, "wrong");
+                Assert.NotEqual(0, rejected.ReplyCode);
+
+                EAuthenticationINSTResponse reply = LogOn(session, 20000, 201, "Deal@123");
+                Assert.Equal(0, reply.ReplyCode);
+                Assert.Equal(3, reply.Role);
+                Assert.Equal(20000, reply.SourceMember);
+                Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), reply.ExchangeTimestamp.Substring(0, 10));
+                Assert.True(session.Server.Sessions(TradingServer.ServerKind.INST).Single().LoggedOn);
+            }
+        }
+
+        [Fact]
+        public void AnInstitutionAdminResetsADealerToADefaultPassword()
+        {
+            using (var session = new ServerSession("20000,200,Inst@123,InstAdmin"))
+            {
+                Assert.Equal(0, LogOn(session, 20000, 200, "Inst@123").ReplyCode);
+
+                var reset = new EChangePWDINSTRequest { SourceMember = 20000, SourceTrader = 200, RequestInstTraderId = 201, OldPassword = "", NewPassword = "" };
+                SenderController.GetInstance.CheckAvailableMemory(reset);
+                EChangePWDINSTResponse reply = session.Next<EChangePWDINSTResponse>(4012);
+
+                Assert.Equal(0, reply.ReplyCode);
+                Assert.Equal("I", reply.ResetPassword);
+                Assert.Contains("20000,201,Def@0201,InstDealer", File.ReadAllLines(session.UsersFile));
+            }
+        }
+    }
+}
