@@ -71,27 +71,5 @@ namespace CommonFrontEnd.SharedMemories
                 pending -= qty;
             parent.PendingQuantity = pending.ToString();
         }
-
-        /// <summary>
-        /// Sets the institution rights the logon reply gave: bit i of the mask ticks the right
-        /// at place i of InstitutionAccessRightsMemory.
-        /// </summary>
-        public static void RightsInitializeToscreens(int userRights)
-        {
-            if (InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory.Count == 0)
-                InstitutionAccessRightsViewModel.LoadRightsList();
-            for (int i = 0; i < InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory.Count; i++)
-            {
-                InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[i].LstInstRightIsChecked = ((userRights >> i) & 1) == 1;
-            }
-            InstitutionAccessRightsViewModel.UserRights = userRights;
-        }
-
-        public static void RightsInitializeToscreens(string userRights)
-        {
-            int rights;
-            int.TryParse(userRights, out rights);
-            RightsInitializeToscreens(rights);
-        }
     }
 }
