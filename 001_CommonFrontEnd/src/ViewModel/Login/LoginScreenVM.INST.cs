@@ -15,6 +15,7 @@ namespace CommonFrontEnd.ViewModel
             request.SourceMember = memberId;
             request.SourceTrader = traderId;
             request.Password = password;
+            request.SequenceNo = ++MainWindowVM.instsequencenumber;
             new INSTAuthenticationProcessor().ProcessLogonRequest(request);
         }
 
