@@ -1,16 +1,13 @@
 using System;
-using System.Threading;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
-using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
-using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.Processor.Order;
 
 namespace CommonFrontEnd.ViewModel.PersonalDownload
 {
     /// <summary>
-    /// The requests of the personal download.
+    /// The exchange's requests of the personal download.
     /// </summary>
     public partial class PersonalDownloadVM
     {
@@ -49,41 +46,6 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
             request.Second = "0";
             request.Filler = "";
             return request;
-        }
-
-        /// <summary>
-        /// After the institution's logon: the exchange orders when connected there too, then the
-        /// institution's members, chat and news. A forced password change comes first.
-        /// </summary>
-        public static void QueryINSTPersonalDownload()
-        {
-            try
-            {
-                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-                if (login.IsGraceLoggedIn)
-                    autoReset.WaitOne();
-                if (login.IsEqConnected && login.IsLoggedIN && !login.IsInstTerminal)
-                    QueryPersonalDownload();
-
-                var members = new EINSTPersonalDownloadRequest();
-                members.SourceMember = login.InstId;
-                members.SourceTrader = login.DealerId;
-                INSTAuthenticationProcessor.ProcessPersonalDownloadRequest(members);
-
-                var chat = new InstChatPersonDownloadRequest();
-                chat.SourceMember = login.InstId;
-                chat.SourceTrader = login.DealerId;
-                INSTAuthenticationProcessor.InstChatPersonDownloadRequestSend(chat);
-
-                var news = new BCastINSTNewsPDRequest();
-                news.SourceMember = login.InstId;
-                news.SourceTrader = login.DealerId;
-                INSTAuthenticationProcessor.BCastInstNewsPDReqSend(news);
-            }
-            catch (Exception ex)
-            {
-                ExceptionUtility.LogError(ex);
-            }
         }
     }
 }
