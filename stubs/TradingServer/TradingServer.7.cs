@@ -1,6 +1,7 @@
-// Stand-in server (TradingServer.cs): the auction. It holds the offers members enter for each
-// auction scrip, changes and removes them on request and answers each request with the reply the
-// program's auction processors read (offer id, reply code and text, time).
+// Stand-in server (TradingServer.cs): the auction and the odd-lot book. It holds the offers members
+// enter for each auction scrip, changes and removes them on request and answers each request with
+// the reply the program's auction processors read (offer id, reply code and text, time). It keeps
+// the odd-lot orders entered, and answers the odd-lot query with the bids and offers of the scrip.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,12 +21,25 @@ namespace TradingServer
         public string DelvType;
     }
 
+    public class OddLotOrder
+    {
+        public long OrderId;
+        public string Side;
+        public int ScripCode;
+        public int Qty;
+        public int Rate;
+        public string ClientId;
+    }
+
     public partial class TradingServer
     {
         private static readonly bool AuctionHandlers =
             Handle(10001, (session, request, tag) => session.Server.AddOffer(session, (EADDOrderRequest)request, tag)) &&
             Handle(10002, (session, request, tag) => session.Server.ModifyOffer(session, (EUpdateOrderRequest)request, tag)) &&
-            Handle(10003, (session, request, tag) => session.Server.DeleteOffer(session, (EDeleteOrderRequest)request, tag));
+            Handle(10003, (session, request, tag) => session.Server.DeleteOffer(session, (EDeleteOrderRequest)request, tag)) &&
+            Handle(20001, (session, request, tag) => session.Server.AddOddLotBuy(session, (EAddOddBuyOrderRequest)request, tag)) &&
+            Handle(20002, (session, request, tag) => session.Server.AddOddLotSell(session, (EAddOddSellOrderRequest)request, tag)) &&
+            Handle(20010, (session, request, tag) => session.Server.QueryOddLotBook(session, (EOddLotQueryRequest)request, tag));
 
         /// <summary>
         /// The offers held, by offer id.
@@ -115,5 +129,75 @@ namespace TradingServer
             reply.ReplyText_ca = string.Format("Offer {0} deleted", offer.OfferId);
             session.Send(reply, tag);
         }
+
+        #region Odd lot
+        /// <summary>
+        /// The odd-lot orders held, in the order they came.
+        /// </summary>
+        public readonly List<OddLotOrder> OddLotBook = new List<OddLotOrder>();
+        private long _lastOddLotOrderId = 5000000;
+
+        private OddLotOrder AddOddLot(Session session, string side, int scripCode, int qty, int rate, string clientId, out string error)
+        {
+            error = !session.LoggedOn ? "Not logged on" : qty <= 0 ? "Invalid quantity" : rate <= 0 ? "Invalid rate" : null;
+            if (error != null)
+                return null;
+            var order = new OddLotOrder { Side = side, ScripCode = scripCode, Qty = qty, Rate = rate, ClientId = clientId };
+            lock (OddLotBook)
+            {
+                order.OrderId = ++_lastOddLotOrderId;
+                OddLotBook.Add(order);
+            }
+            return order;
+        }
+
+        private void AddOddLotBuy(Session session, EAddOddBuyOrderRequest request, uint tag)
+        {
+            DateTime now = DateTime.Now;
+            string error;
+            OddLotOrder order = AddOddLot(session, "B", request.ScripCode_l, request.Qty_l, request.Rate_l, request.ClientId_ca, out error);
+            session.Send(new EAddOddBuyOrderReply
+            {
+                MsgTag_l = request.MsgTag_l, ReplyCode = order == null ? Rejected : Accepted, TransactionId_l = order == null ? 0 : order.OrderId,
+                ReplyText_ca = error ?? "Odd lot buy order accepted", Day_c = now.Day.ToString(), Month_c = now.Month.ToString(), Year_c = now.Year.ToString(),
+                Hour_c = now.Hour.ToString(), Minute_c = now.Minute.ToString(), Second_c = now.Second.ToString()
+            }, tag);
+        }
+
+        private void AddOddLotSell(Session session, EAddOddSellOrderRequest request, uint tag)
+        {
+            DateTime now = DateTime.Now;
+            string error;
+            OddLotOrder order = AddOddLot(session, "S", request.ScripCode_l, request.Qty_l, request.Rate_l, request.ClientId_ca, out error);
+            session.Send(new EAddOddSellOrderReply
+            {
+                MsgTag_l = request.MsgTag_l, ReplyCode = order == null ? Rejected : Accepted, TransactionId_l = order == null ? 0 : order.OrderId,
+                ReplyText_ca = error ?? "Odd lot sell order accepted", Day_c = now.Day.ToString(), Month_c = now.Month.ToString(), Year_c = now.Year.ToString(),
+                Hour_c = now.Hour.ToString(), Minute_c = now.Minute.ToString(), Second_c = now.Second.ToString()
+            }, tag);
+        }
+
+        /// <summary>
+        /// Answers the query, then sends the scrip's bids (best rate first) and offers (lowest first).
+        /// </summary>
+        private void QueryOddLotBook(Session session, EOddLotQueryRequest request, uint tag)
+        {
+            if (!session.LoggedOn)
+            {
+                session.Send(new EOddLotQueryReply { MsgTag_l = request.MsgTag_l, ReplyCode_s = Rejected, ReplyText_ca = "Not logged on" }, tag);
+                return;
+            }
+            List<OddLotOrder> orders;
+            lock (OddLotBook)
+                orders = OddLotBook.Where(o => o.ScripCode == request.ScripCode_l).ToList();
+            session.Send(new EOddLotQueryReply { MsgTag_l = request.MsgTag_l, ReplyCode_s = Accepted, ReplyText_ca = "Odd lot market depth" }, tag);
+            foreach (string side in new[] { "B", "S" })
+            {
+                var entries = orders.Where(o => o.Side == side).OrderBy(o => side == "B" ? -o.Rate : o.Rate).ThenBy(o => o.OrderId)
+                    .Select(o => new EBESTODDLOT_ST { OrderId_l = o.OrderId, Qty_l = o.Qty, Rate_l = o.Rate }).ToList();
+                session.Send(new EBESTODDLOTUMS { ScripCode_l = request.ScripCode_l, MsgTag_l = request.MsgTag_l, NoOfRecs_s = entries.Count, Type_c = side, lstBESTODDLOT_ST = entries }, tag);
+            }
+        }
+        #endregion
     }
 }

@@ -1,5 +1,6 @@
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor.Auction;
+using CommonFrontEnd.Processor.Order;
 
 namespace CommonFrontEnd.Controller
 {
@@ -14,6 +15,7 @@ namespace CommonFrontEnd.Controller
             Route(10002, (reply, requestType) => new AuctionOrderResponseProcessor(new ModifyAuctionOrder()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
             Route(10003, (reply, requestType) => new AuctionOrderResponseProcessor(new DeleteAuctionOrder()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
             Route(10004, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
-            Route(10005, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse((EAuctionOrderBaseReply)reply));
+            Route(10005, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
+            Route(20010, (reply, requestType) => new MemberOddLotQueryResponseProcessor(new MemberQuery()).ProcessResponseOddLot((EBaseRequest)reply));
     }
 }

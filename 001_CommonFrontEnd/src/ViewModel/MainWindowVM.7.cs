@@ -1,6 +1,8 @@
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using CommonFrontEnd.Model.Auction;
+using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 
 namespace CommonFrontEnd.ViewModel
@@ -33,6 +35,36 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         public static Dictionary<string, OrderModel> OddLotBuyOrderMemory = new Dictionary<string, OrderModel>();
         public static Dictionary<string, OrderModel> OddLotSellOrderMemory = new Dictionary<string, OrderModel>();
+
+        /// <summary>
+        /// Raised with the side ("B" or "S") each time the odd-lot book of that side has come.
+        /// </summary>
+        public static event Action<string> OddLotBookReceived;
+
+        /// <summary>
+        /// Keeps the odd-lot bids (Type_c "B") or offers ("S") the odd-lot query returns, by order id.
+        /// </summary>
+        public static void AddOddLotBook(EBESTODDLOTUMS oBook)
+        {
+            if (oBook == null)
+                return;
+            Dictionary<string, OrderModel> memory = oBook.Type_c == "S" ? OddLotSellOrderMemory : OddLotBuyOrderMemory;
+            if (oBook.lstBESTODDLOT_ST != null)
+            {
+                foreach (EBESTODDLOT_ST entry in oBook.lstBESTODDLOT_ST)
+                {
+                    OrderModel order = new OrderModel();
+                    order.ScripCode = oBook.ScripCode_l;
+                    order.OrderId = entry.OrderId_l.ToString();
+                    order.OriginalQty = entry.Qty_l;
+                    order.Price = entry.Rate_l;
+                    order.OrderType = "O";
+                    order.BuySellIndicator = oBook.Type_c == "S" ? "S" : "B";
+                    memory[order.OrderId] = order;
+                }
+            }
+            OddLotBookReceived?.Invoke(oBook.Type_c == "S" ? "S" : "B");
+        }
         #endregion
     }
 }

@@ -299,6 +299,13 @@ namespace CommonFrontEnd.ViewModel.Order
         /// </summary>
         public GrabOddLotOrderEntryVM()
         {
+            MainWindowVM.OddLotBookReceived += side => Application.Current?.Dispatcher.Invoke(() =>
+            {
+                if (side == "S")
+                    FillOddLotSellOrderCollection();
+                else
+                    FillOddLotBuyOrderCollection();
+            });
             ShowOddLot();
             PopulateScripId();
             PopulateScripCode();

@@ -1,0 +1,59 @@
+using System.Linq;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Auction
+{
+    /// <summary>
+    /// Odd-lot orders placed with the stand-in and its odd-lot book read back through the program's
+    /// send path, the receive loop and MainWindowVM's odd-lot memories.
+    /// </summary>
+    [Collection("Servers")]
+    public class OddLotBookTests
+    {
+        private const int Scrip = 500325;
+
+        private static void LogOn(ServerSession session)
+        {
+            var request = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
+            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(request));
+            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+        }
+
+        [Fact]
+        public void OddLotOrdersPlacedAreInTheBookTheQueryReturns()
+        {
+            using (var session = new ServerSession())
+            {
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session);
+                MainWindowVM.OddLotBuyOrderMemory.Clear();
+                MainWindowVM.OddLotSellOrderMemory.Clear();
+
+                SenderController.GetInstance.CheckAvailableMemory(new EAddOddBuyOrderRequest { ScripCode_l = Scrip, Qty_l = 7, Rate_l = 250050, ClientId_ca = "C1" });
+                EAddOddBuyOrderReply bought = session.Next<EAddOddBuyOrderReply>(20001);
+                Assert.Equal(0, bought.ReplyCode);
+                SenderController.GetInstance.CheckAvailableMemory(new EAddOddSellOrderRequest { ScripCode_l = Scrip, Qty_l = 3, Rate_l = 251000, ClientId_ca = "C2" });
+                Assert.Equal(0, session.Next<EAddOddSellOrderReply>(20002).ReplyCode);
+                SenderController.GetInstance.CheckAvailableMemory(new EAddOddBuyOrderRequest { ScripCode_l = Scrip, Qty_l = 0, Rate_l = 250000, ClientId_ca = "C1" });
+                Assert.NotEqual(0, session.Next<EAddOddBuyOrderReply>(20001).ReplyCode);
+
+                // As GrabOddLotOrderEntryVM.CreateMemberQueryRequest asks for the book.
+                SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
+                Assert.Equal(0, session.Next<EOddLotQueryReply>(20010).ReplyCode_s);
+
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.OddLotBuyOrderMemory.Count == 1 && MainWindowVM.OddLotSellOrderMemory.Count == 1));
+                var bid = MainWindowVM.OddLotBuyOrderMemory.Values.Single();
+                Assert.Equal(bought.TransactionId_l.ToString(), bid.OrderId);
+                Assert.Equal(7, bid.OriginalQty);
+                Assert.Equal(250050, bid.Price);
+                var offer = MainWindowVM.OddLotSellOrderMemory.Values.Single();
+                Assert.Equal(3, offer.OriginalQty);
+                Assert.Equal("S", offer.BuySellIndicator);
+            }
+        }
+    }
+}
