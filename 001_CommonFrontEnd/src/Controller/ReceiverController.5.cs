@@ -4,15 +4,13 @@ using CommonFrontEnd.Processor.Trade;
 namespace CommonFrontEnd.Controller
 {
     /// <summary>
-    /// Routes of the trades: the trader's and the admin's trade download (reply, trades, end of
-    /// download) and the online trades (Profile/MessageTypes.ini 1095, 1190-1192, 50004-50007).
+    /// Routes of the trades: the trades of the trader's and the admin's trade download, the admin's
+    /// download reply and end, and the online trades (Profile/MessageTypes.ini 1095, 1192, 50004-50007).
     /// </summary>
     public static partial class ReceiverController
     {
         private static readonly bool TradeRoutes =
             Route(1095, (reply, requestType) => new TradeResponseProcessor(new TraderValbeNixcessOfflineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
-            Route(1190, (reply, requestType) => new TradeResponseProcessor(new TraderTradePersonalDownload()).ProcessResponse((EBaseTradeReply)reply)) &&
-            Route(1191, (reply, requestType) => new TradeResponseProcessor(new TraderTradeEndOfDownload()).ProcessResponse((EBaseTradeReply)reply)) &&
             Route(1192, (reply, requestType) => new TradeResponseProcessor(new TraderValbeNixcessOnlineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
             Route(50004, (reply, requestType) => new TradeResponseProcessor(new AdminValbeNixcessOfflineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
             Route(50005, (reply, requestType) => new TradeResponseProcessor(new AdminTradePersonalDownload()).ProcessResponse((EBaseTradeReply)reply)) &&
