@@ -26,8 +26,8 @@ namespace CommonFrontEnd.View.Profiling
         {
             // Removing then re-adding moves this window to the latest entry in the open-windows
             // dictionary when it is clicked.
-            RemoveFromWindowsDict(this.Name);
-            AddInWindowsDict(this);
+            CommonFunctions.RemoveFromWindowsDict(this.Name);
+            CommonFunctions.AddInWindowsDict(this);
         }
 
         private void CustomFileSave_Loaded(object sender, RoutedEventArgs e)
@@ -52,7 +52,7 @@ namespace CommonFrontEnd.View.Profiling
                 this.Owner.Focus();
                 this.Owner.Activate();
             }
-            RemoveFromWindowsDict(this.Name);
+            CommonFunctions.RemoveFromWindowsDict(this.Name);
             this.Hide();
             CommonFrontEnd.ViewModel.MainWindowVM.FocusOnMainWindow();
         }

@@ -25,8 +25,8 @@ namespace CommonFrontEnd.View.Profiling
         {
             // Re-adding after removal refreshes this window's entry in the open-windows dictionary
             // on click.
-            RemoveFromWindowsDict(this.Name);
-            AddInWindowsDict(this);
+            CommonFunctions.RemoveFromWindowsDict(this.Name);
+            CommonFunctions.AddInWindowsDict(this);
         }
 
         private void CustomNetPos_Loaded(object sender, RoutedEventArgs e)
@@ -49,7 +49,7 @@ namespace CommonFrontEnd.View.Profiling
                 this.Owner.Focus();
                 this.Owner.Activate();
             }
-            RemoveFromWindowsDict(this.Name);
+            CommonFunctions.RemoveFromWindowsDict(this.Name);
             this.Hide();
             CommonFrontEnd.ViewModel.MainWindowVM.FocusOnMainWindow();
         }
