@@ -29,6 +29,49 @@ namespace CommonFrontEnd.ViewModel
         public static ConcurrentDictionary<string, Auction_Trade_Model> AuctionTradeMemory = new ConcurrentDictionary<string, Auction_Trade_Model>();
         #endregion
 
+        /// <summary>
+        /// The program's scrip record (Model.ScripDetails) of a scrip's broadcast, for the odd-lot
+        /// and auction windows; an empty broadcast gives zeros.
+        /// </summary>
+        public static Model.ScripDetails UpdateScripDataFromMemory(BroadcastReceiver.ScripDetails broadcast)
+        {
+            if (broadcast == null)
+                return null;
+            var scrip = new Model.ScripDetails();
+            scrip.ScriptCode_ZalvitroToken_NseToken = broadcast.ScripCode_l;
+            scrip.Segment_Market = broadcast.Segment ?? "";
+            scrip.openRateL = broadcast.OpenRate_l;
+            scrip.PrevcloseRateL = broadcast.PrevClosePrice_l;
+            scrip.highRateL = broadcast.HighRate_l;
+            scrip.lowRateL = broadcast.LowRate_l;
+            scrip.closeRateL = broadcast.CloseRate_l;
+            scrip.lastTradeRateL = broadcast.LastTradeRate_l;
+            scrip.lastTradeQtyL = broadcast.LastTradeQty_l;
+            scrip.wtAvgRateL = broadcast.WtAvgRate_l;
+            scrip.NoOfTrades = broadcast.NoOfTrades_l;
+            scrip.TrdVolume = broadcast.TradedVolume_l;
+            scrip.TrdValue = broadcast.TradedValue_l;
+            scrip.totBuyQtyL = broadcast.TotBuyQty_l;
+            scrip.totSellQtyL = broadcast.TotSellQty_l;
+            scrip.IndicateEqPrice = broadcast.IndicativeEqPrice_l;
+            scrip.IndicateEqQty = broadcast.IndicativeEqQuantity_l;
+            scrip.LowerCtLmt = broadcast.LowerCktLmt_l;
+            scrip.UprCtLmt = broadcast.UpperCktLmt_l;
+            scrip.LowerLimitExecutionPrice = broadcast.LowerLimitExecutionPrice;
+            scrip.UpperLimitExecutionPrice = broadcast.UpperLimitExecutionPrice;
+            scrip.BRP = broadcast.BRP;
+            scrip.MarketType = broadcast.MarketType_s;
+            scrip.SessionNo = broadcast.SessionNo_s;
+            scrip.Unit_c = broadcast.Unit_c;
+            scrip.HasLppCome = broadcast.HasLppCome;
+            scrip.HasBroadcastCome = broadcast.HasBroadcastCome;
+            scrip.LastTradeTime = string.Format("{0:00}:{1:00}:{2:00}", broadcast.LTP_HH_s, broadcast.LTP_MM_s, broadcast.LTP_SS_s);
+            scrip.listBestFive = new List<Model.BestFive>();
+            foreach (var level in broadcast.Det ?? new BroadcastReceiver.BestFive[0])
+                scrip.listBestFive.Add(new Model.BestFive { ScriptCode = broadcast.ScripCode_l, BuyRateL = level.BuyRate_l, BuyQtyL = level.BuyQty_l, NoOfBidBuyL = level.NoOfBidBuy_l, SellRateL = level.SellRate_l, SellQtyL = level.SellQty_l, NoOfBidSellL = level.NoOfBidSell_l });
+            return scrip;
+        }
+
         #region Odd lot
         /// <summary>
         /// The odd-lot book's buy and sell orders, as the odd-lot query returns them.
