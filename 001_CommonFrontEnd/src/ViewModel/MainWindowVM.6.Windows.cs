@@ -50,7 +50,7 @@ namespace CommonFrontEnd.ViewModel
         private RelayCommand _TouchLineCommand, _BestFiveCommand, _IndexDetailsCommand, _AllIndicesCommand, _SensexGraphCommand,
             _AlertCatcherCommand, _NewsCommand, _OpenInterestCommand, _DerivativeChainCommand,
             _MarketReportsCommand, _RBIReferenceRateCommand, _VarPercentageCommand, _SessionBroadcastCommand,
-            _CorporateActionCommand, _ScripHelpCommand, _ScripHelpCommCommand, _OptionCalculatorCommand, _BulletinCommand;
+            _CorporateActionCommand, _ScripHelpCommand, _ScripHelpCommCommand, _OptionCalculatorCommand, _BulletinCommand, _DetailedCorporateActionCommand;
 
         public ICommand TouchLineCommand => MarketCommand(ref _TouchLineCommand, () => ShowMarketWindow<MarketWatch>());
         public ICommand BestFiveCommand => MarketCommand(ref _BestFiveCommand, () => ShowMarketWindow<BestFiveMarketPicture>());
@@ -69,6 +69,7 @@ namespace CommonFrontEnd.ViewModel
         public ICommand ScripHelpCommand => MarketCommand(ref _ScripHelpCommand, () => ShowScripHelp("Equity"));
         public ICommand ScripHelpCommCommand => MarketCommand(ref _ScripHelpCommCommand, () => ShowScripHelp("Commodity"));
         public ICommand OptionCalculatorCommand => MarketCommand(ref _OptionCalculatorCommand, () => ShowMarketWindow<OptionCaculator>());
+        public ICommand DetailedCorporateActionCommand => MarketCommand(ref _DetailedCorporateActionCommand, () => ShowMarketWindow<DetailedCorporateAction>());
         public ICommand BulletinCommand => MarketCommand(ref _BulletinCommand, () => ShowMarketWindow<ZALVITROBulletinsBoard>());
 
         private static void ShowScripHelp(string segment)
