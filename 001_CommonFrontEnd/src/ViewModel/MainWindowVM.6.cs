@@ -1,6 +1,8 @@
 using System;
 using CommonFrontEnd.Common;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.TWSBroadcast;
 
 namespace CommonFrontEnd.ViewModel
@@ -29,12 +31,31 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// Connects to the broadcast feed named in Tws.ini [Broadcast] (Host, Port).
+        /// The exchange terminal starts the broadcast once its logon is accepted; the institution
+        /// terminal starts it from its own logon (INSTAuthenticationProcessor).
+        /// </summary>
+        private static readonly bool BroadcastAfterLogon = StartBroadCastAfterLogon();
+
+        private static bool StartBroadCastAfterLogon()
+        {
+            MemoryManager.OnLogonReplyReceived += reply =>
+            {
+                if (reply.ReplyCode == 0 && !UtilityLoginDetails.GETInstance.IsInstTerminal)
+                    GetInstance.StartBroadCast();
+            };
+            return true;
+        }
+
+        /// <summary>
+        /// Connects to the broadcast feed named in Tws.ini [Broadcast] (Host, Port), unless it is
+        /// connected already.
         /// </summary>
         public void StartBroadCast()
         {
             try
             {
+                if (objBroadcastClient != null && objBroadcastClient.IsConnected)
+                    return;
                 string host = parser.GetSetting("Broadcast", "Host");
                 string port = parser.GetSetting("Broadcast", "Port");
                 string tickerIndex = parser.GetSetting("Broadcast", "TickerIndexCode");

@@ -6,6 +6,6 @@ namespace BroadcastReceiver
     public class AMPBESTCUT_OFF_RATES
     {
         public int CutOffRate_l;
-        public int OfferQty_l;
+        public long OfferQty_l;
     }
 }
