@@ -3,7 +3,7 @@
 // broker's accept or reject answered (4034) and pushed back to the institution; other-terminal
 // hand-overs and positions; chat relayed between the users named; news broadcast to every
 // institution session; dealer/trader registration, mappings and clones, empanelled brokers,
-// limits and rights kept.
+// limits and rights kept, and the users' personal download.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -15,6 +15,7 @@ namespace TradingServer
     {
         private static readonly bool InstitutionHandlers =
             Handle(4014, (session, request, tag) => session.Server.RegisterDealer(session, (EInstDealerRegistrationRequest)request, tag)) &&
+            Handle(4015, (session, request, tag) => session.Server.DealerDownload(session, tag)) &&
             Handle(4020, (session, request, tag) => session.Server.MapDealerTrader(session, (EInstituteDealerTraderMappingRequest)request, tag)) &&
             Handle(4021, (session, request, tag) => session.Server.MappedTraders(session, (EInstituteSelectedDealerMappedTraderRequest)request, tag)) &&
             Handle(4024, (session, request, tag) => session.Server.CloneMapping(session, (EInstituteDealerCloneMappingRequest)request, tag)) &&
@@ -77,6 +78,26 @@ namespace TradingServer
                     reply.ReplyText = request.AUDFlag == "A" ? "User registered successfully." : request.AUDFlag == "U" ? "User updated successfully." : "User deleted successfully.";
                 }
             }
+            session.Send(reply, tag);
+        }
+
+        /// <summary>The users registered under the member or institution of the session.</summary>
+        private void DealerDownload(Session session, uint tag)
+        {
+            var reply = new EINSTPersonalDownloadUMSResponse { lstEINSTDealerPErsonalDownloadUMS = new List<object>() };
+            lock (_institutionLock)
+            {
+                foreach (EInstDealerRegistrationRequest user in Registrations.Values.Where(r => r.MemberID == session.MemberId))
+                {
+                    reply.lstEINSTDealerPErsonalDownloadUMS.Add(new EINSTDealerPErsonalDownloadUMS
+                    {
+                        MemberID = user.MemberID, DealerID = user.DealerID, UserStatus = user.UserStatus, UserType = user.UserType, InstName = user.InstName,
+                        DealerName = user.DealerName, ShortName = user.ShortName, Branch = user.Branch, EmailID = user.EmailID, PriMobileNo = user.PriMobileNo,
+                        SecondaryMobNo = user.SecondaryMobNo, ConnIP1 = user.ConnIP1, ConnIP2 = user.ConnIP2, Role = user.Role, InternalID = user.InternalID, UserRights = user.UserRights,
+                    });
+                }
+            }
+            reply.NoOfRec = (short)reply.lstEINSTDealerPErsonalDownloadUMS.Count;
             session.Send(reply, tag);
         }
 

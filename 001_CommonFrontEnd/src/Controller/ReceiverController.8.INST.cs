@@ -10,6 +10,7 @@ namespace CommonFrontEnd.Controller
     {
         private static readonly bool INSTInstructionRoutes =
             Route(4014, (reply, requestType) => new INSTAuthenticationProcessor().ProcessInstDealerRegistrationResponse((EInstDealerRegistrationResponse)reply)) &&
+            Route(4015, (reply, requestType) => INSTAuthenticationProcessor.ProcessINSTPersonalDownloadDealerUMSResponse((EINSTPersonalDownloadUMSResponse)reply)) &&
             Route(4016, (reply, requestType) => INSTAuthenticationProcessor.ProcessINSTPersonalDownloadBrokerEmpanelmentUMSResponse((EINSTPersonalDownloadBrokerEmpanelmentUMSResponse)reply)) &&
             Route(4017, (reply, requestType) => INSTAuthenticationProcessor.ProcessPersonalDownloadInstitutionSettingsUMSResponse((EINSTSettingsPersonalDownloadUMSResponse)reply)) &&
             Route(4018, (reply, requestType) => INSTAuthenticationProcessor.ProcessPersonalDownloadInstitutionReportsUMSResponse((EINSTReportsPersonalDownloadUMSResponse)reply)) &&

@@ -149,6 +149,46 @@ namespace CommonFrontEnd.Processor.INST
             }
         }
 
+        /// <summary>
+        /// The institution's dealers (on its terminal) or the broker's traders from the personal
+        /// download, kept by identifier: institution * 10000 + dealer, member * 100000 + trader.
+        /// </summary>
+        public static void ProcessINSTPersonalDownloadDealerUMSResponse(EINSTPersonalDownloadUMSResponse response)
+        {
+            if (response?.lstEINSTDealerPErsonalDownloadUMS == null)
+                return;
+            bool instTerminal = UtilityLoginDetails.GETInstance.IsInstTerminal;
+            foreach (EINSTDealerPErsonalDownloadUMS record in response.lstEINSTDealerPErsonalDownloadUMS.OfType<EINSTDealerPErsonalDownloadUMS>())
+            {
+                int identifier = instTerminal ? record.MemberID * 10000 + record.DealerID : record.MemberID * 100000 + record.DealerID;
+                DealerTraderModel user = new DealerTraderModel
+                {
+                    Identifier = identifier,
+                    UserMemberId = record.MemberID,
+                    DealerTraderId = record.DealerID,
+                    InstituteName = record.InstName,
+                    DealerName = record.DealerName,
+                    ShortName = record.ShortName,
+                    Branch = record.Branch,
+                    EmailID = record.EmailID,
+                    PriMobileNo = record.PriMobileNo,
+                    SecondaryMobNo = record.SecondaryMobNo,
+                    ConnIP1 = record.ConnIP1,
+                    ConnIP2 = record.ConnIP2,
+                    InternalID = record.InternalID,
+                    UserRights = record.UserRights,
+                    UserType = record.UserType,
+                    UserStatus = record.UserStatus,
+                    UserStatusDescription = record.UserStatus == (short)UserStatus.Active ? UserStatus.Active.ToString() : UserStatus.Suspended.ToString(),
+                    Role = record.Role == (short)UserRole.ChiefDealer ? ConstantMessages.ChiefDealer : record.Role == (short)UserRole.FundManager ? "Fund Manager" : "Dealer",
+                };
+                if (instTerminal)
+                    MainWindowVM.GetInstance.DealerMemory[identifier] = user;
+                else
+                    MainWindowVM.GetInstance.TraderMemory[identifier] = user;
+            }
+        }
+
         private static System.Collections.Generic.IEnumerable<SplitInstructionDetailsUMSGrp> splitInstructionDetailsUMSGrpList(SplitInstructionDetailsUMS ums)
         {
             return ums.lstSplitInstructionDetailsUMSGrp.OfType<SplitInstructionDetailsUMSGrp>();
