@@ -1,4 +1,5 @@
 using CommonFrontEnd.Common;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View;
 using CommonFrontEnd.View.Admin;
 using CommonFrontEnd.View.Profiling;
@@ -66,12 +67,14 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// The stored preferences applied at start: the background theme and the colours.
+        /// The stored preferences applied at start: the grids' columns, the background theme and
+        /// the colours.
         /// </summary>
         public static void LoadPreferences()
         {
             try
             {
+                MemoryManager.ReadColumnHeaders();
                 ThemeColorVM.GetInstance.populateTheme();
                 ColourProfilingVM.LoadColourProfile();
             }
