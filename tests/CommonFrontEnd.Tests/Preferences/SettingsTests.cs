@@ -65,5 +65,31 @@ namespace CommonFrontEnd.Tests.Preferences
             Assert.False(reread.SaveChanges());
             Assert.Equal(leasedHost, new IniParser(MainWindowVM.BoltINIPath.ToString()).GetSetting("RSC_S", "EQTHOST1") ?? string.Empty);
         }
+
+        [Fact]
+        public void BowSettingsAreSavedOnlyWithValidAddressesAndPortsAndReadBack()
+        {
+            BowSettingsVM settings = new BowSettingsVM();
+            settings.SelectedEnvironment = "Simulation";
+            settings.SelectedConnectionType = "Internet";
+            settings.Values["txtInteractiveIPInternet"] = "127.0.0.1";
+            settings.Values["txtInteractivePortInternet"] = "9000";
+            settings.Values["txtBroadcastIPInternet"] = "...";
+            Assert.True(settings.SaveChanges());
+
+            BowSettingsVM reread = new BowSettingsVM();
+            Assert.Equal("Simulation", reread.SelectedEnvironment);
+            Assert.Equal("Internet", reread.SelectedConnectionType);
+            Assert.Equal("127.0.0.1", reread.Values["txtInteractiveIPInternet"]);
+            Assert.Equal("9000", reread.Values["txtInteractivePortInternet"]);
+            Assert.Equal(string.Empty, reread.Values["txtBroadcastIPInternet"]);
+
+            reread.Values["txtEquityIPDR"] = "127.0.0.256";
+            Assert.False(reread.SaveChanges());
+            reread.Values["txtEquityIPDR"] = "127.0.0.2";
+            reread.Values["txtEquityPortDR"] = "0";
+            Assert.False(reread.SaveChanges());
+            Assert.Equal(string.Empty, new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("BOW SETTINGS", "txtEquityIPDR"));
+        }
     }
 }

@@ -15,6 +15,7 @@ namespace CommonFrontEnd.View.Settings
             // Each instance gets its own view model, so settings state is not shared between
             // windows.
             DataContext = new BowSettingsVM();
+            ((BowSettingsVM)DataContext).LoadScreen(this);
             Owner = Application.Current.MainWindow;
             this.SourceInitialized += (x, y) =>
             {

@@ -91,7 +91,6 @@ namespace CommonFrontEnd.ViewModel.Settings
             EnvironmentList = Enum.GetNames(typeof(Enumerations.ConnectivityModeList)).ToList();
             ConnectionTypeList = new List<string> { "DR", "Internet", "Internet DR" };
             BindData();
-            LoadScreen(Application.Current?.Windows.OfType<BowSettings>().FirstOrDefault());
         }
 
         public void BindData()
@@ -133,7 +132,10 @@ namespace CommonFrontEnd.ViewModel.Settings
             return Result(true, "BOW Settings Saved Successfully");
         }
 
-        private void LoadScreen(BowSettings window)
+        /// <summary>
+        /// Shows the stored values in the window's fields, which are not bound.
+        /// </summary>
+        public void LoadScreen(BowSettings window)
         {
             if (window == null)
                 return;
