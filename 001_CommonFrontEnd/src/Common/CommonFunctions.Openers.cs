@@ -88,5 +88,16 @@ namespace CommonFrontEnd.Common
                 || DateTime.TryParseExact(expiryDate, new[] { "dd-MMM-yyyy", "ddMMMyyyy", "yyyyMMdd", "dd-MM-yyyy", "dd/MM/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out expiry))
                 calculator.SelectedExpiryDate = expiry;
         }
+
+        /// <summary>
+        /// After an order of a screen could not be handed to the sender, gives the screen its
+        /// submit buttons back so the user can send again (the odd lot window locks them while
+        /// an order is out).
+        /// </summary>
+        public static void disableButtonOnOrder(int screenId)
+        {
+            if (screenId == (int)Enumerations.InteractiveScreens.OddLotEntry)
+                ViewModel.Order.OddLotOrderEntryVM.GetInstance.EnableDisableOddLotBtn(true);
+        }
     }
 }

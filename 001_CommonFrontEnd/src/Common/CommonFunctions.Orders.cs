@@ -224,16 +224,6 @@ namespace CommonFrontEnd.Common
             return FormatDecimal(value, decimals);
         }
 
-        /// <summary>
-        /// After an order of a screen could not be handed to the sender, gives the screen its
-        /// submit buttons back so the user can send again (the odd lot window locks them while
-        /// an order is out).
-        /// </summary>
-        public static void disableButtonOnOrder(int screenId)
-        {
-            if (screenId == (int)Enumerations.InteractiveScreens.OddLotEntry)
-                ViewModel.Order.OddLotOrderEntryVM.GetInstance.EnableDisableOddLotBtn(true);
-        }
         #endregion
     }
 }

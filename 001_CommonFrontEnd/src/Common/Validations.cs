@@ -19,7 +19,7 @@ namespace CommonFrontEnd.Common
     /// value is refused in the message (empty when it passes) and a category: "ORDER ERROR"
     /// refuses the order, "ORDER WARNING" asks the user whether to go on.
     /// </summary>
-    public static class Validations
+    public static partial class Validations
     {
         public const string ORDER_ERROR = "ORDER ERROR";
         public const string ORDER_WARNING = "ORDER WARNING";
@@ -537,16 +537,6 @@ namespace CommonFrontEnd.Common
             return Pass(ref message);
         }
 
-        /// <summary>A market picture query needs the exchange logon and no query already running.</summary>
-        public static bool MarketPictureRequest(ref string message)
-        {
-            string category = string.Empty;
-            if (!UtilityLoginDetails.GETInstance.IsLoggedIN)
-                return Fail("Not logged in to the exchange", ref message, ref category);
-            if (!MainWindowVM.IsMarketRequestCompleted)
-                return Fail("Market picture request is in progress. Please wait.", ref message, ref category);
-            return Pass(ref message);
-        }
         #endregion
 
         #region Institution instructions
@@ -614,18 +604,6 @@ namespace CommonFrontEnd.Common
             return true;
         }
 
-        /// <summary>A modified split order may not raise the transmitted quantity above the split's quantity.</summary>
-        public static bool CheckUpdateInstTransmittedQty(OrderModel order, ref string errorMessage)
-        {
-            errorMessage = string.Empty;
-            if (order == null || !MainWindowVM.GetInstance.InstructionMemory.TryGetValue(order.SplitID, out var split) || split == null)
-                return true;
-            OrderModel original = MemoryManager.OrderDictionary.Values.FirstOrDefault(x => x != null && x.OrderId == order.OrderId && x.ScripCode == order.ScripCode);
-            long increase = order.OriginalQty - (original != null ? original.OriginalQty : order.OriginalQty);
-            if (increase <= 0)
-                return true;
-            return CheckInstTransmittedQty(order, split.Quantity, increase, split.TransmittedQty, ref errorMessage);
-        }
         #endregion
 
         #region Auction
