@@ -16,8 +16,13 @@ namespace CommonFrontEnd.Common
     /// </summary>
     public static partial class CommonFunctions
     {
-        /// <summary>Offers read from the last auction file without errors.</summary>
-        public static ObservableCollection<AuctionOrderModel> SuccessAuctionCollection = new ObservableCollection<AuctionOrderModel>();
+        /// <summary>Offers read from the last auction file without errors (created on first use).</summary>
+        public static ObservableCollection<AuctionOrderModel> SuccessAuctionCollection
+        {
+            get { return _successAuctionCollection ?? (_successAuctionCollection = new ObservableCollection<AuctionOrderModel>()); }
+            set { _successAuctionCollection = value; }
+        }
+        private static ObservableCollection<AuctionOrderModel> _successAuctionCollection;
         /// <summary>Rows read from the last batch file without errors.</summary>
         public static List<object> SuccessCollection = new List<object>();
 

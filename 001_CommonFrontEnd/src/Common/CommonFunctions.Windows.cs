@@ -15,10 +15,19 @@ namespace CommonFrontEnd.Common
     public static partial class CommonFunctions
     {
         #region Windows and their locations
-        /// <summary>Open windows by window name.</summary>
-        public static ConcurrentDictionary<string, Window> WindowsDict = new ConcurrentDictionary<string, Window>();
+        /// <summary>Open windows by window name (created on first use, so that nothing of WPF loads before).</summary>
+        public static ConcurrentDictionary<string, Window> WindowsDict
+        {
+            get { return _windowsDict ?? (_windowsDict = new ConcurrentDictionary<string, Window>()); }
+        }
+        private static ConcurrentDictionary<string, Window> _windowsDict;
+
         /// <summary>Last position of each kind of window (by window name, else type name), in this session.</summary>
-        public static ConcurrentDictionary<string, Point> WindowsLocationDict = new ConcurrentDictionary<string, Point>();
+        public static ConcurrentDictionary<string, Point> WindowsLocationDict
+        {
+            get { return _windowsLocationDict ?? (_windowsLocationDict = new ConcurrentDictionary<string, Point>()); }
+        }
+        private static ConcurrentDictionary<string, Point> _windowsLocationDict;
 
         private static string WindowKey(Window window)
         {
