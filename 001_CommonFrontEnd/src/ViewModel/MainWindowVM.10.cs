@@ -1,7 +1,6 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.View;
 using CommonFrontEnd.View.Admin;
-using CommonFrontEnd.View.Alerts;
 using CommonFrontEnd.View.Profiling;
 using CommonFrontEnd.View.Settings;
 using CommonFrontEnd.ViewModel.Profiling;
