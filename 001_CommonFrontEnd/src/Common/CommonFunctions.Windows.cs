@@ -35,7 +35,7 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>Registers an open window under its name (its type name when unnamed).</summary>
-        public static void AddInWindowsDict(this Window window)
+        public static void AddInWindowsDict(Window window)
         {
             if (window == null)
                 return;
@@ -43,14 +43,14 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>Forgets the open window of that name.</summary>
-        public static void RemoveFromWindowsDict(this string windowName)
+        public static void RemoveFromWindowsDict(string windowName)
         {
             if (string.IsNullOrEmpty(windowName))
                 return;
             WindowsDict.TryRemove(windowName, out _);
         }
 
-        public static void RemoveFromWindowsDict(this Window window)
+        public static void RemoveFromWindowsDict(Window window)
         {
             if (window == null)
                 return;
@@ -72,7 +72,7 @@ namespace CommonFrontEnd.Common
                 SetWindowsLocation(window);
         }
 
-        public static void SetWindowsLocation(this Window window)
+        public static void SetWindowsLocation(Window window)
         {
             if (window == null || double.IsNaN(window.Left) || double.IsNaN(window.Top) || window.WindowState != WindowState.Normal)
                 return;
@@ -80,7 +80,7 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>Puts the window back where a window of its kind was last (before it is shown).</summary>
-        public static void GetWindowsLocation(this Window window)
+        public static void GetWindowsLocation(Window window)
         {
             if (window == null)
                 return;
@@ -225,5 +225,37 @@ namespace CommonFrontEnd.Common
             }
         }
         #endregion
+    }
+
+    /// <summary>
+    /// The window helpers of CommonFunctions in the extension form some windows use
+    /// (this.SetWindowsLocation(), Name.RemoveFromWindowsDict()).
+    /// </summary>
+    public static class CommonFunctionsWindowExtensions
+    {
+        public static void AddInWindowsDict(this Window window)
+        {
+            CommonFunctions.AddInWindowsDict(window);
+        }
+
+        public static void RemoveFromWindowsDict(this string windowName)
+        {
+            CommonFunctions.RemoveFromWindowsDict(windowName);
+        }
+
+        public static void RemoveFromWindowsDict(this Window window)
+        {
+            CommonFunctions.RemoveFromWindowsDict(window);
+        }
+
+        public static void SetWindowsLocation(this Window window)
+        {
+            CommonFunctions.SetWindowsLocation(window);
+        }
+
+        public static void GetWindowsLocation(this Window window)
+        {
+            CommonFunctions.GetWindowsLocation(window);
+        }
     }
 }
