@@ -1,4 +1,6 @@
 using CommonFrontEnd.Common;
+using CommonFrontEnd.ViewModel.Profiling;
+using System;
 
 namespace CommonFrontEnd.Global
 {
@@ -32,22 +34,43 @@ namespace CommonFrontEnd.Global
         #endregion
 
         #region Order entry defaults
-        public string DefaultOrderEntry { get; set; } = Enumerations.OrderEntryWindow.Normal.ToString();
+        /// <summary>
+        /// The user's order profile (Preferences, Tws.ini): the defaults below come from it
+        /// unless a window sets them for the session.
+        /// </summary>
+        private static OrderProfilingVM Profile
+        {
+            get
+            {
+                try { return OrderProfilingVM.GetInstance; }
+                catch (Exception) { return null; }
+            }
+        }
+
+        private string _defaultOrderEntry, _fastCPCode1, _fastZALVITROClientId, _fastNSEClientId, _mktProtection, _defaultQtyNSE;
+        private bool? _default5LChecked_FOE, _default5LChecked_PendingWindow;
+
+        public string DefaultOrderEntry
+        {
+            get { return _defaultOrderEntry ?? (string.IsNullOrEmpty(Profile?.OrderEntryType) ? Enumerations.OrderEntryWindow.Normal.ToString() : Profile.OrderEntryType); }
+            set { _defaultOrderEntry = value; }
+        }
         public string CurrentOrderEntry { get; set; } = Enumerations.OrderEntryWindow.Normal.ToString();
-        public string FastCPCode1 { get; set; } = string.Empty;
-        public string FastZALVITROClientId { get; set; } = string.Empty;
-        public string FastNSEClientId { get; set; } = string.Empty;
+        public string FastCPCode1 { get { return _fastCPCode1 ?? Profile?.CPCode ?? string.Empty; } set { _fastCPCode1 = value; } }
+        public string FastZALVITROClientId { get { return _fastZALVITROClientId ?? Profile?.ZALVITROClientId ?? string.Empty; } set { _fastZALVITROClientId = value; } }
+        public string FastNSEClientId { get { return _fastNSEClientId ?? Profile?.NSEClientId ?? string.Empty; } set { _fastNSEClientId = value; } }
         public string SelectedClientType { get; set; } = Enumerations.Order.ClientTypes.CLIENT.ToString();
         public string SelectedRententionType { get; set; } = Enumerations.Order.RetType.EOD.ToString();
-        public string MktProtection { get; set; } = "1.00";
+        public string MktProtection { get { return _mktProtection ?? Profile?.MarketProtection; } set { _mktProtection = value; } }
         public string DefaultFocusOESettings { get; set; } = string.Empty;
-        public bool Default5LChecked_FOE { get; set; }
-        public bool Default5LChecked_PendingWindow { get; set; }
-        public string DefaultQtyEQ { get; set; } = string.Empty;
-        public string DefaultQtyDER { get; set; } = string.Empty;
-        public string DefaultQtyCurr { get; set; } = string.Empty;
-        public string DefaultQtyComm { get; set; } = string.Empty;
-        public string DefaultQtyNSE { get; set; } = string.Empty;
+        public bool Default5LChecked_FOE { get { return _default5LChecked_FOE ?? Profile?.Default5LFOE ?? false; } set { _default5LChecked_FOE = value; } }
+        public bool Default5LChecked_PendingWindow { get { return _default5LChecked_PendingWindow ?? Profile?.Default5L ?? false; } set { _default5LChecked_PendingWindow = value; } }
+        /// <summary>Default quantities of the fast order entry, in market lots.</summary>
+        public string DefaultQtyEQ { get; set; } = "1";
+        public string DefaultQtyDER { get; set; } = "1";
+        public string DefaultQtyCurr { get; set; } = "1";
+        public string DefaultQtyComm { get; set; } = "1";
+        public string DefaultQtyNSE { get { return _defaultQtyNSE ?? (string.IsNullOrEmpty(Profile?.DefaultQtyNSE) ? "1" : Profile.DefaultQtyNSE); } set { _defaultQtyNSE = value; } }
         public string SelectedKeystroketoSubmitOrder { get; set; } = string.Empty;
         public string SelectedTouchlineData { get; set; } = "B:[BQ@BR]//S:[SQ@SR]";
         /// <summary>Milliseconds after which the typed scrip search text is cleared.</summary>
