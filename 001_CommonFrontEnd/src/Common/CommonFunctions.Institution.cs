@@ -122,15 +122,6 @@ namespace CommonFrontEnd.Common
             return (int)(TradesOfSplit(splitId).Sum(x => (long)x.LastQty) + quantity);
         }
 
-        /// <summary>Open quantity of the split's orders on the exchange plus the quantity given.</summary>
-        public static int GetTotalPendingQtyOfInstruction(int splitId, long quantity)
-        {
-            long pending = MemoryManager.OrderDictionary.Values
-                .Where(x => x != null && x.isInstOrder && x.SplitID == splitId && x.PendingQuantity > 0)
-                .Sum(x => (long)x.PendingQuantity);
-            return (int)(pending + quantity);
-        }
-
         /// <summary>
         /// Average traded price of the split in 1/10000 of a rupee (shown by
         /// GetValueInDecimal(avg, 4)), from its recorded trades and the traded value given.
@@ -202,14 +193,6 @@ namespace CommonFrontEnd.Common
                 return true;
             }
             return false;
-        }
-
-        /// <summary>Whether the split has reached 9999 orders with the ones about to be sent.</summary>
-        public static bool CheckMaxSliceORder(int splitId, int newOrders)
-        {
-            int sent = InstitutionMessageTagMemory.TryGetValue(splitId, out int sequence) ? sequence : 0;
-            int orders = MemoryManager.OrderDictionary.Values.Count(x => x != null && x.isInstOrder && x.SplitID == splitId);
-            return Math.Max(sent, orders) + newOrders > 9999;
         }
 
         /// <summary>

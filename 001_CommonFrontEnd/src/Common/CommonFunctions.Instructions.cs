@@ -14,6 +14,23 @@ namespace CommonFrontEnd.Common
     public static partial class CommonFunctions
     {
         #region Quantities
+        /// <summary>Open quantity of the split's orders on the exchange plus the quantity given.</summary>
+        public static int GetTotalPendingQtyOfInstruction(int splitId, long quantity)
+        {
+            long pending = MemoryManager.OrderDictionary.Values
+                .Where(x => x != null && x.isInstOrder && x.SplitID == splitId && x.PendingQuantity > 0)
+                .Sum(x => (long)x.PendingQuantity);
+            return (int)(pending + quantity);
+        }
+
+        /// <summary>Whether the split has reached 9999 orders with the ones about to be sent.</summary>
+        public static bool CheckMaxSliceORder(int splitId, int newOrders)
+        {
+            int sent = InstitutionMessageTagMemory.TryGetValue(splitId, out int sequence) ? sequence : 0;
+            int orders = MemoryManager.OrderDictionary.Values.Count(x => x != null && x.isInstOrder && x.SplitID == splitId);
+            return Math.Max(sent, orders) + newOrders > 9999;
+        }
+
         /// <summary>Quantity of the split's time-based slices still waiting to be submitted.</summary>
         public static long GetTimeSlicePendigToSubmit(int splitId)
         {

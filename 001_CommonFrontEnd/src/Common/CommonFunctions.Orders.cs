@@ -181,22 +181,6 @@ namespace CommonFrontEnd.Common
         #endregion
 
         #region Surveillance
-        /// <summary>The surveillance stages (ASM, GSM, ...) of a scrip as a message; empty when none.</summary>
-        public static string ASMGSMText(long scripCode)
-        {
-            if (!MasterSharedMemory.objMastertxtDictBaseZALVITRO.TryGetValue(scripCode, out ScripMaster scrip))
-                return string.Empty;
-            List<string> stages = new List<string>();
-            if (scrip.ASM > 0) stages.Add("long term ASM stage " + scrip.ASM);
-            if (scrip.ASMST > 0) stages.Add("short term ASM stage " + scrip.ASMST);
-            if (scrip.Filler2_GSM > 0) stages.Add("GSM stage " + scrip.Filler2_GSM);
-            if (scrip.IRP > 0) stages.Add("IRP stage " + scrip.IRP);
-            if (scrip.SMS > 0) stages.Add("SMS stage " + scrip.SMS);
-            if (stages.Count == 0)
-                return string.Empty;
-            return string.Format("Scrip {0} is under surveillance: {1}.", scrip.ScripId, string.Join(", ", stages));
-        }
-
         /// <summary>Tells the user about the surveillance stages of the scrip of an order.</summary>
         public static void ASMGSMErrorMessage(long scripCode, string segment, string screen)
         {
@@ -204,26 +188,6 @@ namespace CommonFrontEnd.Common
             if (!string.IsNullOrEmpty(text))
                 MessageBox.Show(text, ConstantMessages.Warning, MessageBoxButton.OK, MessageBoxImage.Warning);
         }
-        #endregion
-
-        #region Rates
-        /// <summary>
-        /// The rate one tick up ("Up") or down ("Down") in the scrip's tick size; a rate that is
-        /// not a number is returned as it is, and the rate does not go below one tick.
-        /// </summary>
-        public static string RateKeyFunction(string rate, long scripCode, string direction)
-        {
-            if (!decimal.TryParse(rate?.Trim(), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out decimal value))
-                return rate;
-            int decimals = GetDecimal((int)scripCode);
-            decimal tick = GetTickSizeRate(scripCode, 1) / (decimal)Math.Pow(10, decimals);
-            if (string.Equals(direction, "Up", StringComparison.OrdinalIgnoreCase))
-                value += tick;
-            else if (string.Equals(direction, "Down", StringComparison.OrdinalIgnoreCase))
-                value = Math.Max(tick, value - tick);
-            return FormatDecimal(value, decimals);
-        }
-
         #endregion
     }
 }

@@ -10,11 +10,26 @@ namespace CommonFrontEnd.Tests.Common
     /// in the masters, the field checks of order windows, the gross limits and the message tags
     /// that carry a split or slicing run.
     /// </summary>
-    [Collection("Orders")]
-    public class CommonRulesTests
+    /// <remarks>
+    /// In the collection of the preference tests, which count the scrips of the equity master.
+    /// </remarks>
+    [Collection("Preferences")]
+    public class CommonRulesTests : System.IDisposable
     {
         private const long EquityCode = 990101;
         private const long DerivativeCode = 990102;
+
+        public CommonRulesTests()
+        {
+            LoadMasters();
+        }
+
+        public void Dispose()
+        {
+            MasterSharedMemory.objMastertxtDictBaseZALVITRO.Remove(EquityCode);
+            MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.Remove(DerivativeCode);
+            Limit.g_Limit = null;
+        }
 
         private static void LoadMasters()
         {
@@ -43,8 +58,6 @@ namespace CommonFrontEnd.Tests.Common
         [Fact]
         public void ScripsAreFoundByCodeAndByIdInTheirSegment()
         {
-            LoadMasters();
-
             Assert.Equal("TESTEQ", CommonFunctions.GetScripId(EquityCode, "ZALVITRO", "Equity"));
             Assert.Equal(EquityCode, CommonFunctions.GetScripCode("testeq", Enumerations.Exchange.ZALVITRO, Enumerations.Segment.Equity));
             Assert.Equal(EquityCode, CommonFunctions.GetScripCodeFromScripID("TESTEQ"));
@@ -63,7 +76,6 @@ namespace CommonFrontEnd.Tests.Common
         [Fact]
         public void QuantityMustBeWholeMarketLots()
         {
-            LoadMasters();
             string message = string.Empty, category = string.Empty;
 
             Assert.False(Validations.ValidateQuantity1(EquityCode.ToString(), "0", ref message, ref category));
@@ -84,7 +96,6 @@ namespace CommonFrontEnd.Tests.Common
         [Fact]
         public void RateMustBeInTickSizeAndPrecision()
         {
-            LoadMasters();
             string message = string.Empty, category = string.Empty;
 
             Assert.False(Validations.ValidatePrice1(EquityCode.ToString(), "100.03", ref message, ref category, 'R'));
@@ -103,7 +114,6 @@ namespace CommonFrontEnd.Tests.Common
         [Fact]
         public void OrdersAboveTheAvailableGrossLimitAreRefusedAndReleasedOnRejection()
         {
-            LoadMasters();
             Limit.g_Limit = new[] { new LimitDetails { GrossBuyLimit = 100000 }, new LimitDetails(), new LimitDetails(), new LimitDetails() };
             OrderModel first = new OrderModel { ScripCode = EquityCode, Segment = "Equity", BuySellIndicator = "B", OriginalQty = 500, PendingQuantity = 500, Price = 12000, decimalPoint = 2 };
             OrderModel second = new OrderModel { ScripCode = EquityCode, Segment = "Equity", BuySellIndicator = "B", OriginalQty = 500, PendingQuantity = 500, Price = 12000, decimalPoint = 2 };
