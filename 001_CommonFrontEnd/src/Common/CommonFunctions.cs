@@ -383,14 +383,12 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>
-        /// Tick size of a scrip as a price text in its own decimals (e.g. "0.05"); the masters
-        /// hold it in paise (1/10^precision).
+        /// Tick size of a scrip as text, in paise (units of 1/10^precision of its price): "5"
+        /// for a tick of 0.05 rupee.
         /// </summary>
         public static string GetTickSize(long scripCode)
         {
-            long tick = GetTickSizeRate(scripCode, 0);
-            int dec = GetDecimal((int)scripCode);
-            return FormatDecimal(tick / (decimal)Math.Pow(10, dec), dec);
+            return GetTickSizeRate(scripCode, 0).ToString();
         }
 
         /// <summary>
@@ -422,15 +420,19 @@ namespace CommonFrontEnd.Common
             return 1;
         }
 
-        /// <summary>Strike price of an option contract as text in rupees; empty for others.</summary>
+        /// <summary>
+        /// Strike price of an option contract as whole-number text: in rupees for a derivative
+        /// contract, as the master holds it (in paise) for currency and commodity contracts;
+        /// empty for contracts without a strike.
+        /// </summary>
         public static string GetStrikePrice(long scripCode, string exchange, string segment)
         {
-            if (segment == Enumerations.Segment.Derivative.ToString() && MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.TryGetValue(scripCode, out DerivativeMaster der))
-                return der.StrikePrice > 0 ? DisplayInDecimalFormat(der.StrikePrice, (long)Math.Pow(10, der.Precision > 0 ? der.Precision : 2), der.Precision > 0 ? der.Precision : 2) : string.Empty;
-            if (segment == Enumerations.Segment.Currency.ToString() && MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.TryGetValue(scripCode, out CurrencyMasterBase cur))
-                return cur.StrikePrice > 0 ? DisplayInDecimalFormat(cur.StrikePrice, (long)Math.Pow(10, cur.Precision > 0 ? cur.Precision : 4), cur.Precision > 0 ? cur.Precision : 4) : string.Empty;
-            if (segment == Enumerations.Segment.Commodity.ToString() && MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.TryGetValue(scripCode, out ZALVITROCommodityMasterBaseCO com))
-                return com.StrikePrice > 0 ? DisplayInDecimalFormat(com.StrikePrice, (long)Math.Pow(10, com.Precision > 0 ? com.Precision : 2), com.Precision > 0 ? com.Precision : 2) : string.Empty;
+            if (segment == Enumerations.Segment.Derivative.ToString() && MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.TryGetValue(scripCode, out DerivativeMaster der) && der.StrikePrice > 0)
+                return (der.StrikePrice / (long)Math.Pow(10, der.Precision > 0 ? der.Precision : 2)).ToString();
+            if (segment == Enumerations.Segment.Currency.ToString() && MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.TryGetValue(scripCode, out CurrencyMasterBase cur) && cur.StrikePrice > 0)
+                return cur.StrikePrice.ToString();
+            if (segment == Enumerations.Segment.Commodity.ToString() && MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.TryGetValue(scripCode, out ZALVITROCommodityMasterBaseCO com) && com.StrikePrice > 0)
+                return com.StrikePrice.ToString();
             return string.Empty;
         }
 

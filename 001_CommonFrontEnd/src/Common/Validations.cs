@@ -224,7 +224,7 @@ namespace CommonFrontEnd.Common
                     return Fail(name + " - More than " + decimals + " decimals", ref message, ref category);
                 long tick = CommonFunctions.GetTickSizeRate(code, 1);
                 if (tick > 0 && (long)paise % tick != 0)
-                    return Fail(name + " - Not a multiple of Tick Size " + CommonFunctions.GetTickSize(code), ref message, ref category);
+                    return Fail(name + " - Not a multiple of Tick Size " + CommonFunctions.GetValueInDecimal(tick, decimals), ref message, ref category);
             }
             return Pass(ref message);
         }
