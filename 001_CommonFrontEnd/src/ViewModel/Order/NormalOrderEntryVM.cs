@@ -1,4 +1,5 @@
 using CommonFrontEnd.Common;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Model.Order;
@@ -282,6 +283,18 @@ namespace CommonFrontEnd.ViewModel.Order
         /// <summary>
         /// Fills the scrip id of the scrip code entered and subscribes to its touchline.
         /// </summary>
+        /// <summary>
+        /// Puts the focus on the window's element that the order entry settings name as the default
+        /// one (UtilityOrderDetails.DefaultFocusOESettings).
+        /// </summary>
+        public void AssignDefaultFocusStart(object e)
+        {
+            string name = UtilityOrderDetails.GETInstance.DefaultFocusOESettings;
+            View.Order.NormalOrderEntry window = System.Windows.Application.Current?.Windows.OfType<View.Order.NormalOrderEntry>().FirstOrDefault();
+            if (window != null && !string.IsNullOrEmpty(name))
+                (window.FindName(name) as System.Windows.UIElement)?.Focus();
+        }
+
         public void SetScripCodeandID()
         {
             long scripCode;
