@@ -1,8 +1,10 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Processor;
 using CommonFrontEnd.Processor.BOW;
@@ -130,6 +132,32 @@ namespace CommonFrontEnd.ViewModel
             LoginScreenVM.GETInstanceLogin.ControleEnability();
             UpdateInstMenuItem();
             AssignTitle();
+        }
+        #endregion
+
+        #region Masters
+        /// <summary>
+        /// The exchange's master files are issued each trading day: a file of the "Master files"
+        /// folder older than the session's date is reported in the message window.
+        /// </summary>
+        public void CheckRegulatoryFileDate()
+        {
+            try
+            {
+                if (!Directory.Exists(MasterSharedMemory.MarketMastersPath))
+                    return;
+                DateTime today = UtilityLoginDetails.GETInstance.TodaysDateTime.Date;
+                foreach (string file in Directory.GetFiles(MasterSharedMemory.MarketMastersPath))
+                {
+                    DateTime written = File.GetLastWriteTime(file);
+                    if (written.Date < today)
+                        CommonMessagingWindowVM.ProcessMiscellaneousMessages(Path.GetFileName(file) + " is dated " + written.ToString("dd-MMM-yyyy") + ": download the day's file.", "INST", "Red");
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
         }
         #endregion
 
