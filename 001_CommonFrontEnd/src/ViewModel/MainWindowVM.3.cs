@@ -1,13 +1,13 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Processor;
-using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.Processor.BOW;
-using CommonFrontEnd.Processor.Trade;
 using CommonFrontEnd.View.DigitalClock;
 using CommonFrontEnd.View.Login;
 using CommonFrontEnd.View.Mobile;
@@ -17,8 +17,7 @@ namespace CommonFrontEnd.ViewModel
 {
     /// <summary>
     /// The session: the login screen and lock, the password and OTP windows, the digital clock,
-    /// the OTP timer, the trade download that waits for the OTP and the personal download's
-    /// progress window.
+    /// the OTP timer and the personal download's progress window.
     /// </summary>
     public partial class MainWindowVM
     {
@@ -68,29 +67,6 @@ namespace CommonFrontEnd.ViewModel
         #endregion
 
         #region Downloads after logon
-        /// <summary>
-        /// The day's trades: all of the member's for an admin, else the trader's own.
-        /// </summary>
-        public static void SendTradeRequest()
-        {
-            try
-            {
-                var request = new TradeRequest();
-                request.Hour = "0";
-                request.Minute = "0";
-                request.Second = "0";
-                request.Filler = "";
-                if (UtilityLoginDetails.GETInstance.Role?.ToLower() == "admin")
-                    new TradeRequestProcessor(new AdminTradePersonalDownload()).ProcessRequest(request, 50004);
-                else
-                    new TradeRequestProcessor(new TraderTradePersonalDownload()).ProcessRequest(request, 1095);
-            }
-            catch (Exception ex)
-            {
-                ExceptionUtility.LogError(ex);
-            }
-        }
-
         /// <summary>
         /// Shows the personal download's progress window (true) or hides it.
         /// </summary>
@@ -156,6 +132,32 @@ namespace CommonFrontEnd.ViewModel
             LoginScreenVM.GETInstanceLogin.ControleEnability();
             UpdateInstMenuItem();
             AssignTitle();
+        }
+        #endregion
+
+        #region Masters
+        /// <summary>
+        /// The exchange's master files are issued each trading day: a file of the "Master files"
+        /// folder older than the session's date is reported in the message window.
+        /// </summary>
+        public void CheckRegulatoryFileDate()
+        {
+            try
+            {
+                if (!Directory.Exists(MasterSharedMemory.MarketMastersPath))
+                    return;
+                DateTime today = UtilityLoginDetails.GETInstance.TodaysDateTime.Date;
+                foreach (string file in Directory.GetFiles(MasterSharedMemory.MarketMastersPath))
+                {
+                    DateTime written = File.GetLastWriteTime(file);
+                    if (written.Date < today)
+                        CommonMessagingWindowVM.ProcessMiscellaneousMessages(Path.GetFileName(file) + " is dated " + written.ToString("dd-MMM-yyyy") + ": download the day's file.", "INST", "Red");
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
         }
         #endregion
 
