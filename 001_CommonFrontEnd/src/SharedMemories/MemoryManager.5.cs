@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using CommonFrontEnd.Model.Trade;
 
 namespace CommonFrontEnd.SharedMemories
@@ -54,6 +55,7 @@ namespace CommonFrontEnd.SharedMemories
         {
             Processor.UMSProcessor.ProcessNetPositionCWDemo(oTradeUMS);
             Processor.UMSProcessor.ProcessNetPositionSWDemo(oTradeUMS);
+            UpdateScripNetPosition(oTradeUMS.ScripCode);
             OnTradeUMSRecieved?.Invoke(TradeMemoryConDict.Count);
         }
 
@@ -76,6 +78,31 @@ namespace CommonFrontEnd.SharedMemories
         /// Client-wise scrip-wise detail rows, as the details window shows them (for the position file).
         /// </summary>
         public static ConcurrentDictionary<string, CWSWDetailPositionModel> ClientScripDetNetPosConDict = new ConcurrentDictionary<string, CWSWDetailPositionModel>();
+
+        /// <summary>
+        /// Each scrip's net position over all its clients, as fast order entry shows it.
+        /// </summary>
+        public static ConcurrentDictionary<long, ScripNetPosition> ScripNetPosConDict = new ConcurrentDictionary<long, ScripNetPosition>();
+
+        /// <summary>
+        /// Sums the scrip-wise positions of a scrip; their values are at four decimals and are kept
+        /// at the scrip's precision.
+        /// </summary>
+        public static void UpdateScripNetPosition(long scripCode)
+        {
+            var positions = NetPositionSWDemoDict.Values.OfType<NetPosition>().Where(x => x.ScripCode == scripCode).ToList();
+            if (positions.Count == 0)
+                return;
+            int precision = MasterSharedMemory.objScripMasterDictAll.ContainsKey(scripCode) ? MasterSharedMemory.objScripMasterDictAll[scripCode].Precision : 2;
+            var scrip = new ScripNetPosition
+            {
+                ScripCode = scripCode,
+                NetQty = positions.Sum(x => x.NetQty),
+                NetValue_d = positions.Sum(x => x.BuyValue - x.SellValue) / Math.Pow(10, 4 - precision)
+            };
+            ScripNetPosConDict.AddOrUpdate(scripCode, scrip, (key, old) => scrip);
+            Processor.UMSProcessor.IntimateOrderEntryNetPosition?.Invoke(scripCode);
+        }
 
         public static double TotalGrossBuyVal = 0;
         public static double TotalGrossSellVal = 0;

@@ -60,6 +60,11 @@ namespace CommonFrontEnd.Tests.Trades
             Assert.Equal(150, scripWise.Sum(x => x.BuyQty));
             Assert.Equal(40, scripWise.Sum(x => x.SellQty));
             Assert.Equal(110, scripWise.Sum(x => x.NetQty));
+
+            // Fast order entry's figure for the scrip: net value at the scrip's two decimals.
+            ScripNetPosition forOrderEntry = MemoryManager.ScripNetPosConDict[Scrip];
+            Assert.Equal(110, forOrderEntry.NetQty);
+            Assert.Equal((250000.0 * 100 + 260000.0 * 50 - 270000.0 * 40), forOrderEntry.NetValue_d, 6);
         }
 
         [Fact]

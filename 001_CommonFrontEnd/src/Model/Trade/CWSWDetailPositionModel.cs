@@ -31,4 +31,15 @@ namespace CommonFrontEnd.Model.Trade
     public class ScripWiseDetailPositionModel : CWSWDetailPositionModel
     {
     }
+
+    /// <summary>
+    /// A scrip's net position over all its clients, for fast order entry: the net quantity and
+    /// the net value at the scrip's own precision.
+    /// </summary>
+    public class ScripNetPosition
+    {
+        public long ScripCode { get; set; }
+        public int NetQty { get; set; }
+        public double NetValue_d { get; set; }
+    }
 }
