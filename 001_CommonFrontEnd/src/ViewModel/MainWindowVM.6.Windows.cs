@@ -3,20 +3,16 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using CommonFrontEnd.Model;
-using CommonFrontEnd.TWSBroadcast;
 using CommonFrontEnd.View;
-using CommonFrontEnd.View.Alerts;
 using CommonFrontEnd.View.CorporateAction;
-using CommonFrontEnd.View.Option_Chain;
 using CommonFrontEnd.View.Session;
 using CommonFrontEnd.View.ZALVITROBulletin;
-using CommonFrontEnd.ViewModel.Alerts;
 
 namespace CommonFrontEnd.ViewModel
 {
     /// <summary>
-    /// The market's windows: the commands of the market menu items and toolbar buttons, the index
-    /// graph, and the alert window fed by the broadcast.
+    /// The market's windows: the commands of the market menu items and toolbar buttons and the
+    /// index graph.
     /// </summary>
     public partial class MainWindowVM
     {
@@ -48,19 +44,17 @@ namespace CommonFrontEnd.ViewModel
         }
 
         private RelayCommand _TouchLineCommand, _BestFiveCommand, _IndexDetailsCommand, _AllIndicesCommand, _SensexGraphCommand,
-            _AlertCatcherCommand, _NewsCommand, _OpenInterestCommand, _DerivativeChainCommand,
+            _NewsCommand, _OpenInterestCommand,
             _MarketReportsCommand, _RBIReferenceRateCommand, _VarPercentageCommand, _SessionBroadcastCommand,
-            _CorporateActionCommand, _ScripHelpCommand, _ScripHelpCommCommand, _OptionCalculatorCommand, _BulletinCommand, _DetailedCorporateActionCommand;
+            _CorporateActionCommand, _ScripHelpCommand, _ScripHelpCommCommand, _BulletinCommand, _DetailedCorporateActionCommand;
 
         public ICommand TouchLineCommand => MarketCommand(ref _TouchLineCommand, () => ShowMarketWindow<MarketWatch>());
         public ICommand BestFiveCommand => MarketCommand(ref _BestFiveCommand, () => ShowMarketWindow<BestFiveMarketPicture>());
         public ICommand IndexDetailsCommand => MarketCommand(ref _IndexDetailsCommand, () => ShowMarketWindow<IndexDetails>());
         public ICommand AllIndicesCommand => MarketCommand(ref _AllIndicesCommand, () => ShowMarketWindow<AllIndices>());
         public ICommand SensexGraphCommand => MarketCommand(ref _SensexGraphCommand, () => SensexGrpah(null));
-        public ICommand AlertCatcherCommand => MarketCommand(ref _AlertCatcherCommand, () => ShowMarketWindow<AlertCatcher>());
         public ICommand NewsCommand => MarketCommand(ref _NewsCommand, () => ShowMarketWindow<News>());
         public ICommand OpenInterestCommand => MarketCommand(ref _OpenInterestCommand, () => ShowMarketWindow<OpenInterest>());
-        public ICommand DerivativeChainCommand => MarketCommand(ref _DerivativeChainCommand, () => ShowMarketWindow<OptionChain>());
         public ICommand MarketReportsCommand => MarketCommand(ref _MarketReportsCommand, () => ShowMarketWindow<MarketReports>());
         public ICommand RBIReferenceRateCommand => MarketCommand(ref _RBIReferenceRateCommand, () => ShowMarketWindow<RBIReferanceRate>());
         public ICommand VarPercentageCommand => MarketCommand(ref _VarPercentageCommand, () => ShowMarketWindow<VarPercentageBroadcast>());
@@ -68,7 +62,6 @@ namespace CommonFrontEnd.ViewModel
         public ICommand CorporateActionCommand => MarketCommand(ref _CorporateActionCommand, () => ShowMarketWindow<CorporateAction>());
         public ICommand ScripHelpCommand => MarketCommand(ref _ScripHelpCommand, () => ShowScripHelp("Equity"));
         public ICommand ScripHelpCommCommand => MarketCommand(ref _ScripHelpCommCommand, () => ShowScripHelp("Commodity"));
-        public ICommand OptionCalculatorCommand => MarketCommand(ref _OptionCalculatorCommand, () => ShowMarketWindow<OptionCaculator>());
         public ICommand DetailedCorporateActionCommand => MarketCommand(ref _DetailedCorporateActionCommand, () => ShowMarketWindow<DetailedCorporateAction>());
         public ICommand BulletinCommand => MarketCommand(ref _BulletinCommand, () => ShowMarketWindow<ZALVITROBulletinsBoard>());
 
@@ -99,16 +92,6 @@ namespace CommonFrontEnd.ViewModel
                 UiThread.Run(() => graph.DrawBroadcast((indicesDetails.IndexValue - indicesDetails.PreviousIndexClose) / 100, indicesDetails, false, false));
         }
 
-        static partial void RegisterBroadcastWindows()
-        {
-            BroadcastProcessor.OnAlert -= ShowAlert;
-            BroadcastProcessor.OnAlert += ShowAlert;
-        }
-
-        private static void ShowAlert(BroadcastReceiver.AlertCatcherData alert)
-        {
-            UiThread.Run(() => AlertCatcherVM.DisplayAlerts(alert));
-        }
         #endregion
     }
 }

@@ -1,0 +1,35 @@
+using System.Windows.Input;
+using CommonFrontEnd.TWSBroadcast;
+using CommonFrontEnd.View;
+using CommonFrontEnd.View.Alerts;
+using CommonFrontEnd.View.Option_Chain;
+using CommonFrontEnd.ViewModel.Alerts;
+
+namespace CommonFrontEnd.ViewModel
+{
+    /// <summary>
+    /// The market's windows built on the alerts and the derivatives: the alert window fed by the
+    /// broadcast, the derivative chain and the option calculator.
+    /// </summary>
+    public partial class MainWindowVM
+    {
+        #region Alerts and derivatives
+        private RelayCommand _AlertCatcherCommand, _DerivativeChainCommand, _OptionCalculatorCommand;
+
+        public ICommand AlertCatcherCommand => MarketCommand(ref _AlertCatcherCommand, () => ShowMarketWindow<AlertCatcher>());
+        public ICommand DerivativeChainCommand => MarketCommand(ref _DerivativeChainCommand, () => ShowMarketWindow<OptionChain>());
+        public ICommand OptionCalculatorCommand => MarketCommand(ref _OptionCalculatorCommand, () => ShowMarketWindow<OptionCaculator>());
+
+        static partial void RegisterBroadcastWindows()
+        {
+            BroadcastProcessor.OnAlert -= ShowAlert;
+            BroadcastProcessor.OnAlert += ShowAlert;
+        }
+
+        private static void ShowAlert(BroadcastReceiver.AlertCatcherData alert)
+        {
+            UiThread.Run(() => AlertCatcherVM.DisplayAlerts(alert));
+        }
+        #endregion
+    }
+}
