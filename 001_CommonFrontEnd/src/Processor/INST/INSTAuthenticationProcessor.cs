@@ -377,7 +377,7 @@ namespace CommonFrontEnd.Processor.INST
                             LScreen = new LoginScreen();
                             LScreen.Activate();
                             LScreen.Show();
-                            AddInWindowsDict(LScreen);
+                            LScreen.AddInWindowsDict();
                         }
                         LoginScreenVM.GETInstanceLogin.MemberID = MainWindowVM.parser.GetSetting("Login Settings", "MEMBERID");
                         LoginScreenVM.GETInstanceLogin.TraderID = MainWindowVM.parser.GetSetting("Login Settings", "TRADERID");

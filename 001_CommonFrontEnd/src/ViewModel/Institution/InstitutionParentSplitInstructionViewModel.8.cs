@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
+using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

@@ -9,6 +9,7 @@ using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
 using System.Windows;
 using CommonFrontEnd.View.Institution;
+using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {
