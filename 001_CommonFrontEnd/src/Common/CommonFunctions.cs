@@ -127,10 +127,21 @@ namespace CommonFrontEnd.Common
             }
         }
 
-        /// <summary>"NSE" for scrips of the NSE masters, else "ZALVITRO".</summary>
+        /// <summary>
+        /// Exchange a scrip is listed on: "BOTH" for an equity scrip whose ISIN is listed on the
+        /// other exchange too, else "ZALVITRO" or "NSE" by its master.
+        /// </summary>
         public static string GetExchangeFromScripcode(long scripCode)
         {
             int segment = GetSegmentFromScripCode(scripCode);
+            if (segment == 1 && GetNSEScripCodeForZALVITROScripCode(scripCode).Item1 != 0)
+                return Enumerations.Exchange.BOTH.ToString();
+            if (segment == 7)
+            {
+                string isin = GetISIN(scripCode, Enumerations.Exchange.NSE.ToString(), Enumerations.Segment.NEquity.ToString());
+                if (!string.IsNullOrEmpty(isin) && GetNSEScripCodeFromISIN(isin, Enumerations.Exchange.ZALVITRO.ToString(), null) != 0)
+                    return Enumerations.Exchange.BOTH.ToString();
+            }
             if (segment == 6 || segment == 7)
                 return Enumerations.Exchange.NSE.ToString();
             return Enumerations.Exchange.ZALVITRO.ToString();

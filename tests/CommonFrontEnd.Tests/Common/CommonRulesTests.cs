@@ -18,6 +18,7 @@ namespace CommonFrontEnd.Tests.Common
     {
         private const long EquityCode = 990101;
         private const long DerivativeCode = 990102;
+        private const long NseCode = 990103;
 
         public CommonRulesTests()
         {
@@ -28,6 +29,7 @@ namespace CommonFrontEnd.Tests.Common
         {
             MasterSharedMemory.objMastertxtDictBaseZALVITRO.Remove(EquityCode);
             MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.Remove(DerivativeCode);
+            MasterSharedMemory.objNseEquityMasterDictBaseZALVITRO.Remove(NseCode);
             Limit.g_Limit = null;
         }
 
@@ -66,6 +68,12 @@ namespace CommonFrontEnd.Tests.Common
             Assert.Equal("TESTEQ 30DEC2026 FUT", CommonFunctions.GetScripName(DerivativeCode, "ZALVITRO", "Derivative"));
             Assert.Equal("75", CommonFunctions.GetMarketLot(DerivativeCode));
             Assert.Equal("INE000T01019", CommonFunctions.GetISIN(EquityCode, "ZALVITRO", "Equity"));
+
+            // The same ISIN on NSE makes the scrip listed on both exchanges.
+            Assert.Equal("ZALVITRO", CommonFunctions.GetExchangeFromScripcode(EquityCode));
+            MasterSharedMemory.objNseEquityMasterDictBaseZALVITRO[NseCode] = new NseEquityBase { ScripCode = NseCode, ScripId = "TESTEQ", ISIN = "INE000T01019" };
+            Assert.Equal(NseCode, CommonFunctions.GetNSEScripCodeForZALVITROScripCode(EquityCode).Item1);
+            Assert.Equal("BOTH", CommonFunctions.GetExchangeFromScripcode(EquityCode));
 
             // Unknown scrips give nothing rather than another scrip.
             Assert.Equal(string.Empty, CommonFunctions.GetScripId(990199, "ZALVITRO", "Equity"));
