@@ -182,31 +182,18 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>
-        /// On a trader terminal, an instruction created by the institution (another member) may
-        /// not be changed: tells the user so and returns true.
+        /// On the institution terminal, an instruction that came from the trader side (created
+        /// by a member other than the institution) may not be changed there: tells the user so
+        /// and returns true.
         /// </summary>
         public static bool CheckInstructionFromTraderside(int createdMemberBy)
         {
-            if (!UtilityLoginDetails.GETInstance.IsInstTerminal && createdMemberBy != 0 && createdMemberBy != UtilityLoginDetails.GETInstance.MemberId)
+            if (createdMemberBy != 0 && createdMemberBy != UtilityLoginDetails.GETInstance.InstId)
             {
-                MessageBox.Show("Instruction created by the institution cannot be changed.", ConstantMessages.Warning, MessageBoxButton.OK, MessageBoxImage.Warning);
+                MessageBox.Show("Instruction is created from the trader side. It cannot be changed here.", ConstantMessages.Warning, MessageBoxButton.OK, MessageBoxImage.Warning);
                 return true;
             }
             return false;
-        }
-
-        /// <summary>
-        /// Whether the logged-on dealer may act: an institution dealer who is not active gets a
-        /// message naming the window and false.
-        /// </summary>
-        public static bool IsDealerActiveOrSuspend(string title)
-        {
-            if (UtilityLoginDetails.GETInstance.IsInstTerminal && !UtilityLoginDetails.GETInstance.IsINSTLoggedIN)
-            {
-                MessageBox.Show("Dealer is not active.", title, MessageBoxButton.OK, MessageBoxImage.Warning);
-                return false;
-            }
-            return true;
         }
 
         /// <summary>Adds the member_dealer of a split to the logon list used for trade requests.</summary>

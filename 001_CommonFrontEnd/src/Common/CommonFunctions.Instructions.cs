@@ -53,6 +53,20 @@ namespace CommonFrontEnd.Common
 
         #region Statuses
         /// <summary>
+        /// Whether the logged-on institution dealer may act: a dealer the admin suspended
+        /// (MainWindowVM.IsActiveDealer false) is told so in a message titled with the window.
+        /// </summary>
+        public static bool IsDealerActiveOrSuspend(string title)
+        {
+            if (UtilityLoginDetails.GETInstance.IsInstTerminal && !MainWindowVM.IsActiveDealer)
+            {
+                System.Windows.MessageBox.Show("You are suspended by your admin.", title, System.Windows.MessageBoxButton.OK, System.Windows.MessageBoxImage.Warning);
+                return false;
+            }
+            return true;
+        }
+
+        /// <summary>
         /// Execution status of a split from its traded and pending quantities: not executed,
         /// partially executed or fully executed; deleted and recalled splits keep that status.
         /// </summary>
