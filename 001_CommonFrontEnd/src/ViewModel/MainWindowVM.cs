@@ -107,18 +107,6 @@ namespace CommonFrontEnd.ViewModel
         public static bool ScripInfoFlag;
         #endregion
 
-        #region Institution instructions
-        /// <summary>
-        /// After the institution logon, each instruction's quantity still waiting in time-based
-        /// slices is counted again from the slices held.
-        /// </summary>
-        public void CalculateQtyForTimeBasedSlicingInstruction()
-        {
-            foreach (var instruction in InstructionMemory)
-                instruction.Value.PendingToSubmitQuantity = CommonFunctions.GetTimeSlicePendigToSubmit(instruction.Key);
-        }
-        #endregion
-
         #region Logs and exit
         public static DirectoryInfo DirectoryCHMFile = IniFile("Help/Tws.chm");
 
