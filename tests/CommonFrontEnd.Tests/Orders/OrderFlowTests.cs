@@ -1,0 +1,140 @@
+using System;
+using System.Linq;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel.Order;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Orders
+{
+    /// <summary>
+    /// O1, O10-O13: orders placed from the order entry view model, through the program's send path
+    /// to the stand-in and back through the receive routes into the order memory and the books.
+    /// </summary>
+    [Collection("Servers")]
+    public class OrderFlowTests
+    {
+        private const int Hdfc = 500010;
+
+        private static ServerSession LoggedOn()
+        {
+            var session = new ServerSession();
+            MasterSharedMemory.ReadMarketMasters();
+            session.Connect(ServerKind.Exchange, 1001, 1);
+            var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
+            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
+            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+            return session;
+        }
+
+        private static bool Place(string buySell, string qty, string rate, string orderType = "L")
+        {
+            NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
+            entry.BuySellWindow(buySell);
+            entry.ScripCode = Hdfc.ToString();
+            entry.ScripId = "HDFC";
+            entry.qty = qty;
+            entry.RevealQty = qty;
+            entry.rate = rate;
+            entry.ClientType = "OWN";
+            entry.ClientId = "OWN";
+            entry.RetentionSelected = "EOD";
+            return entry.SubmitOrder(orderType);
+        }
+
+        private static OrderModel InBook(Func<OrderModel, bool> match)
+        {
+            OrderModel order = null;
+            ServerSession.Eventually(() => (order = MemoryManager.OrderDictionary.Values.FirstOrDefault(match)) != null);
+            return order;
+        }
+
+        [Fact]
+        public void ABuyAndASellThatDoNotCrossArePendingInTheBook()
+        {
+            using (LoggedOn())
+            {
+                Assert.True(Place("Buy", "10", "1500.05"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                Assert.True(Place("Sell", "7", "1510.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+
+                OrderModel buy = InBook(o => o.ScripCode == Hdfc && o.BuySellIndicator == "B" && o.Price == 150005);
+                OrderModel sell = InBook(o => o.ScripCode == Hdfc && o.BuySellIndicator == "S" && o.Price == 151000);
+                Assert.NotNull(buy);
+                Assert.NotNull(sell);
+                Assert.Equal(Enumerations.OrderExecutionStatus.Exits.ToString(), buy.InternalOrderStatus);
+                Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == buy.OrderKey && r.TotalQty == 10);
+                Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == sell.OrderKey && r.TotalQty == 7);
+            }
+        }
+
+        [Fact]
+        public void AnOrderWithQuantityZeroIsRefusedBeforeItIsSent()
+        {
+            using (var session = LoggedOn())
+            {
+                int sent = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().Received.Count;
+
+                Assert.False(Place("Buy", "0", "1500.00"));
+
+                Assert.False(string.IsNullOrEmpty(NormalOrderEntryVM.GetInstance.ErrorMsg));
+                Assert.Equal(sent, session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().Received.Count);
+            }
+        }
+
+        [Fact]
+        public void ModifyingAPendingOrderChangesItsRateAndCancellingTakesItOutOfTheBook()
+        {
+            using (LoggedOn())
+            {
+                Assert.True(Place("Buy", "5", "1400.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel order = InBook(o => o.ScripCode == Hdfc && o.Price == 140000 && o.InternalOrderStatus == "Exits");
+                PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
+
+                book.SelectedOrder = book.PendingOrders.Single(r => r.OrderKey == order.OrderKey);
+                book.TotalQtytxt = 5;
+                book.RateTxt = "1401.50";
+                Assert.True(book.ModifySelectedOrder(), book.Reply);
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[order.OrderKey].Price == 140150));
+
+                book.DeleteOrders(new[] { book.PendingOrders.Single(r => r.OrderKey == order.OrderKey) });
+                Assert.True(ServerSession.Eventually(() => !book.PendingOrderKeyInfo.ContainsKey(order.OrderKey)));
+            }
+        }
+
+        [Fact]
+        public void AnOrderThatCrossesARestingOrderTradesAndIsFullyExecuted()
+        {
+            using (LoggedOn())
+            {
+                FullyExecutedOrderVM executed = new FullyExecutedOrderVM();
+                Assert.True(Place("Sell", "4", "1300.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel sell = InBook(o => o.ScripCode == Hdfc && o.BuySellIndicator == "S" && o.Price == 130000);
+
+                Assert.True(Place("Buy", "4", "1300.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[sell.OrderKey].InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()));
+                Assert.True(ServerSession.Eventually(() => executed.Orders.Any(r => r.OrderKey == sell.OrderKey && r.Qty == 4)));
+            }
+        }
+
+        [Fact]
+        public void AnOrderTheExchangeReturnsIsListedAsReturned()
+        {
+            using (var session = LoggedOn())
+            {
+                ReturnedOrderVM returned = new ReturnedOrderVM();
+                Assert.True(Place("Buy", "3", "1200.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel order = InBook(o => o.ScripCode == Hdfc && o.Price == 120000 && o.InternalOrderStatus == "Exits");
+
+                Assert.True(session.Server.ReturnOrders(Hdfc) >= 1);
+
+                Assert.True(ServerSession.Eventually(() => returned.Orders.Any(r => r.OrderKey == order.OrderKey)));
+                Assert.DoesNotContain(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == order.OrderKey);
+            }
+        }
+    }
+}
