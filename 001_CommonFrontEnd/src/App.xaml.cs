@@ -27,6 +27,7 @@ namespace CommonFrontEnd
             MainWindowVM.mwindow = mainWindow;
             Current.MainWindow = mainWindow;
             mainWindow.DataContext = MainWindowVM.GetInstance;
+            MainWindowVM.LoadPreferences();
             mainWindow.Show();
         }
     }
