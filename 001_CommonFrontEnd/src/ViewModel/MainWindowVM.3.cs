@@ -7,7 +7,9 @@ using CommonFrontEnd.Global;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Processor;
+using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.Processor.BOW;
+using CommonFrontEnd.Processor.Trade;
 using CommonFrontEnd.View.DigitalClock;
 using CommonFrontEnd.View.Login;
 using CommonFrontEnd.View.Mobile;
@@ -17,7 +19,8 @@ namespace CommonFrontEnd.ViewModel
 {
     /// <summary>
     /// The session: the login screen and lock, the password and OTP windows, the digital clock,
-    /// the OTP timer and the personal download's progress window.
+    /// the OTP timer, the trade download that waits for the OTP and the personal download's
+    /// progress window.
     /// </summary>
     public partial class MainWindowVM
     {
@@ -67,6 +70,29 @@ namespace CommonFrontEnd.ViewModel
         #endregion
 
         #region Downloads after logon
+        /// <summary>
+        /// The day's trades: all of the member's for an admin, else the trader's own.
+        /// </summary>
+        public static void SendTradeRequest()
+        {
+            try
+            {
+                var request = new TradeRequest();
+                request.Hour = "0";
+                request.Minute = "0";
+                request.Second = "0";
+                request.Filler = "";
+                if (UtilityLoginDetails.GETInstance.Role?.ToLower() == "admin")
+                    new TradeRequestProcessor(new AdminTradePersonalDownload()).ProcessRequest(request, 50004);
+                else
+                    new TradeRequestProcessor(new TraderTradePersonalDownload()).ProcessRequest(request, 1095);
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
+        }
+
         /// <summary>
         /// Shows the personal download's progress window (true) or hides it.
         /// </summary>
