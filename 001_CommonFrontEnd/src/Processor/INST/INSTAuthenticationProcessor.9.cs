@@ -9,6 +9,7 @@ using CommonFrontEnd.ViewModel.Institution;
 using System;
 using System.Linq;
 using System.Windows;
+using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.Processor.INST
 {
@@ -146,6 +147,46 @@ namespace CommonFrontEnd.Processor.INST
                     MainWindowVM.GetInstance.AcknowledgeInstructionMemory[received.SplitInstructionID] = received;
                     MainWindowVM.RaiseSplitInstructionModelReceive(received);
                 }
+            }
+        }
+
+        /// <summary>
+        /// The institution's dealers (on its terminal) or the broker's traders from the personal
+        /// download, kept by identifier: institution * 10000 + dealer, member * 100000 + trader.
+        /// </summary>
+        public static void ProcessINSTPersonalDownloadDealerUMSResponse(EINSTPersonalDownloadUMSResponse response)
+        {
+            if (response?.lstEINSTDealerPErsonalDownloadUMS == null)
+                return;
+            bool instTerminal = UtilityLoginDetails.GETInstance.IsInstTerminal;
+            foreach (EINSTDealerPErsonalDownloadUMS record in response.lstEINSTDealerPErsonalDownloadUMS.OfType<EINSTDealerPErsonalDownloadUMS>())
+            {
+                int identifier = instTerminal ? record.MemberID * 10000 + record.DealerID : record.MemberID * 100000 + record.DealerID;
+                DealerTraderModel user = new DealerTraderModel
+                {
+                    Identifier = identifier,
+                    UserMemberId = record.MemberID,
+                    DealerTraderId = record.DealerID,
+                    InstituteName = record.InstName,
+                    DealerName = record.DealerName,
+                    ShortName = record.ShortName,
+                    Branch = record.Branch,
+                    EmailID = record.EmailID,
+                    PriMobileNo = record.PriMobileNo,
+                    SecondaryMobNo = record.SecondaryMobNo,
+                    ConnIP1 = record.ConnIP1,
+                    ConnIP2 = record.ConnIP2,
+                    InternalID = record.InternalID,
+                    UserRights = record.UserRights,
+                    UserType = record.UserType,
+                    UserStatus = record.UserStatus,
+                    UserStatusDescription = record.UserStatus == (short)UserStatus.Active ? UserStatus.Active.ToString() : UserStatus.Suspended.ToString(),
+                    Role = record.Role == (short)UserRole.ChiefDealer ? ConstantMessages.ChiefDealer : record.Role == (short)UserRole.FundManager ? "Fund Manager" : "Dealer",
+                };
+                if (instTerminal)
+                    MainWindowVM.GetInstance.DealerMemory[identifier] = user;
+                else
+                    MainWindowVM.GetInstance.TraderMemory[identifier] = user;
             }
         }
 
