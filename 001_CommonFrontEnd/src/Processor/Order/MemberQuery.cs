@@ -572,7 +572,7 @@ namespace CommonFrontEnd.Processor.Order
                         if (objEBESTOFFERRATE != null)
                         {
                             if (objEBESTOFFERRATE.OfferRate_l != MaxValue) { objAMPBESTCUT_OFF_RATES.CutOffRate_l = objEBESTOFFERRATE.OfferRate_l; }
-                            if (objEBESTOFFERRATE.OfferQty_l != MaxValue) { objAMPBESTCUT_OFF_RATES.OfferQty_l = (int)objEBESTOFFERRATE.OfferQty_l; }
+                            if (objEBESTOFFERRATE.OfferQty_l != MaxValue) { objAMPBESTCUT_OFF_RATES.OfferQty_l = objEBESTOFFERRATE.OfferQty_l; }
                             objScripDetails.DetBestCutOffRates_sa.Add(objAMPBESTCUT_OFF_RATES);
                         }
                     }
