@@ -70,5 +70,22 @@ namespace CommonFrontEnd.Tests.Market
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1) && BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue == expected));
             Assert.StartsWith("SENSEX " + (expected / 100.0).ToString("0.00"), MainWindowVM.GetInstance.IndexTicker);
         }
+
+        [Fact]
+        public void TradesOfADerivativeContractRaiseItsOpenInterest()
+        {
+            OpenInterestVM openInterest = OpenInterestVM.GetInstance;
+            _session.Server.Market.AddOrder(830004, true, 250000, 500);
+            _session.Server.Market.AddOrder(830004, false, 249500, 250);
+            _session.Server.Market.AddOrder(830004, false, 250000, 250);
+
+            Assert.True(ServerSession.Eventually(() => openInterest.OpenInterestCollection.Any(x => x.SeriesCode == 830004 && x.OI == 500)));
+            OpenInterestModel row = openInterest.OpenInterestCollection.First(x => x.SeriesCode == 830004);
+            Assert.Equal(250, row.ChangeInOI);
+            Assert.Equal(500 * 2500.00m, row.OIValue);
+            Assert.Equal("RELIANCE26DECFUT", row.SeriesID);
+            // Nothing rests on the book any more: no best rates.
+            Assert.Empty(_session.Server.Market.Picture(830004).Det);
+        }
     }
 }
