@@ -15,10 +15,19 @@ namespace CommonFrontEnd.Common
     public static partial class CommonFunctions
     {
         #region Windows and their locations
-        /// <summary>Open windows by window name.</summary>
-        public static ConcurrentDictionary<string, Window> WindowsDict = new ConcurrentDictionary<string, Window>();
+        /// <summary>Open windows by window name (created on first use, so that nothing of WPF loads before).</summary>
+        public static ConcurrentDictionary<string, Window> WindowsDict
+        {
+            get { return _windowsDict ?? (_windowsDict = new ConcurrentDictionary<string, Window>()); }
+        }
+        private static ConcurrentDictionary<string, Window> _windowsDict;
+
         /// <summary>Last position of each kind of window (by window name, else type name), in this session.</summary>
-        public static ConcurrentDictionary<string, Point> WindowsLocationDict = new ConcurrentDictionary<string, Point>();
+        public static ConcurrentDictionary<string, Point> WindowsLocationDict
+        {
+            get { return _windowsLocationDict ?? (_windowsLocationDict = new ConcurrentDictionary<string, Point>()); }
+        }
+        private static ConcurrentDictionary<string, Point> _windowsLocationDict;
 
         private static string WindowKey(Window window)
         {
@@ -26,7 +35,7 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>Registers an open window under its name (its type name when unnamed).</summary>
-        public static void AddInWindowsDict(this Window window)
+        public static void AddInWindowsDict(Window window)
         {
             if (window == null)
                 return;
@@ -34,14 +43,14 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>Forgets the open window of that name.</summary>
-        public static void RemoveFromWindowsDict(this string windowName)
+        public static void RemoveFromWindowsDict(string windowName)
         {
             if (string.IsNullOrEmpty(windowName))
                 return;
             WindowsDict.TryRemove(windowName, out _);
         }
 
-        public static void RemoveFromWindowsDict(this Window window)
+        public static void RemoveFromWindowsDict(Window window)
         {
             if (window == null)
                 return;
@@ -63,7 +72,7 @@ namespace CommonFrontEnd.Common
                 SetWindowsLocation(window);
         }
 
-        public static void SetWindowsLocation(this Window window)
+        public static void SetWindowsLocation(Window window)
         {
             if (window == null || double.IsNaN(window.Left) || double.IsNaN(window.Top) || window.WindowState != WindowState.Normal)
                 return;
@@ -71,7 +80,7 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>Puts the window back where a window of its kind was last (before it is shown).</summary>
-        public static void GetWindowsLocation(this Window window)
+        public static void GetWindowsLocation(Window window)
         {
             if (window == null)
                 return;
@@ -216,5 +225,37 @@ namespace CommonFrontEnd.Common
             }
         }
         #endregion
+    }
+
+    /// <summary>
+    /// The window helpers of CommonFunctions in the extension form some windows use
+    /// (this.SetWindowsLocation(), Name.RemoveFromWindowsDict()).
+    /// </summary>
+    public static class CommonFunctionsWindowExtensions
+    {
+        public static void AddInWindowsDict(this Window window)
+        {
+            CommonFunctions.AddInWindowsDict(window);
+        }
+
+        public static void RemoveFromWindowsDict(this string windowName)
+        {
+            CommonFunctions.RemoveFromWindowsDict(windowName);
+        }
+
+        public static void RemoveFromWindowsDict(this Window window)
+        {
+            CommonFunctions.RemoveFromWindowsDict(window);
+        }
+
+        public static void SetWindowsLocation(this Window window)
+        {
+            CommonFunctions.SetWindowsLocation(window);
+        }
+
+        public static void GetWindowsLocation(this Window window)
+        {
+            CommonFunctions.GetWindowsLocation(window);
+        }
     }
 }
