@@ -127,10 +127,21 @@ namespace CommonFrontEnd.Common
             }
         }
 
-        /// <summary>"NSE" for scrips of the NSE masters, else "ZALVITRO".</summary>
+        /// <summary>
+        /// Exchange a scrip is listed on: "BOTH" for an equity scrip whose ISIN is listed on the
+        /// other exchange too, else "ZALVITRO" or "NSE" by its master.
+        /// </summary>
         public static string GetExchangeFromScripcode(long scripCode)
         {
             int segment = GetSegmentFromScripCode(scripCode);
+            if (segment == 1 && GetNSEScripCodeForZALVITROScripCode(scripCode).Item1 != 0)
+                return Enumerations.Exchange.BOTH.ToString();
+            if (segment == 7)
+            {
+                string isin = GetISIN(scripCode, Enumerations.Exchange.NSE.ToString(), Enumerations.Segment.NEquity.ToString());
+                if (!string.IsNullOrEmpty(isin) && GetNSEScripCodeFromISIN(isin, Enumerations.Exchange.ZALVITRO.ToString(), null) != 0)
+                    return Enumerations.Exchange.BOTH.ToString();
+            }
             if (segment == 6 || segment == 7)
                 return Enumerations.Exchange.NSE.ToString();
             return Enumerations.Exchange.ZALVITRO.ToString();
@@ -383,14 +394,12 @@ namespace CommonFrontEnd.Common
         }
 
         /// <summary>
-        /// Tick size of a scrip as a price text in its own decimals (e.g. "0.05"); the masters
-        /// hold it in paise (1/10^precision).
+        /// Tick size of a scrip as text, in paise (units of 1/10^precision of its price): "5"
+        /// for a tick of 0.05 rupee.
         /// </summary>
         public static string GetTickSize(long scripCode)
         {
-            long tick = GetTickSizeRate(scripCode, 0);
-            int dec = GetDecimal((int)scripCode);
-            return FormatDecimal(tick / (decimal)Math.Pow(10, dec), dec);
+            return GetTickSizeRate(scripCode, 0).ToString();
         }
 
         /// <summary>
@@ -422,15 +431,19 @@ namespace CommonFrontEnd.Common
             return 1;
         }
 
-        /// <summary>Strike price of an option contract as text in rupees; empty for others.</summary>
+        /// <summary>
+        /// Strike price of an option contract as whole-number text: in rupees for a derivative
+        /// contract, as the master holds it (in paise) for currency and commodity contracts;
+        /// empty for contracts without a strike.
+        /// </summary>
         public static string GetStrikePrice(long scripCode, string exchange, string segment)
         {
-            if (segment == Enumerations.Segment.Derivative.ToString() && MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.TryGetValue(scripCode, out DerivativeMaster der))
-                return der.StrikePrice > 0 ? DisplayInDecimalFormat(der.StrikePrice, (long)Math.Pow(10, der.Precision > 0 ? der.Precision : 2), der.Precision > 0 ? der.Precision : 2) : string.Empty;
-            if (segment == Enumerations.Segment.Currency.ToString() && MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.TryGetValue(scripCode, out CurrencyMasterBase cur))
-                return cur.StrikePrice > 0 ? DisplayInDecimalFormat(cur.StrikePrice, (long)Math.Pow(10, cur.Precision > 0 ? cur.Precision : 4), cur.Precision > 0 ? cur.Precision : 4) : string.Empty;
-            if (segment == Enumerations.Segment.Commodity.ToString() && MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.TryGetValue(scripCode, out ZALVITROCommodityMasterBaseCO com))
-                return com.StrikePrice > 0 ? DisplayInDecimalFormat(com.StrikePrice, (long)Math.Pow(10, com.Precision > 0 ? com.Precision : 2), com.Precision > 0 ? com.Precision : 2) : string.Empty;
+            if (segment == Enumerations.Segment.Derivative.ToString() && MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.TryGetValue(scripCode, out DerivativeMaster der) && der.StrikePrice > 0)
+                return (der.StrikePrice / (long)Math.Pow(10, der.Precision > 0 ? der.Precision : 2)).ToString();
+            if (segment == Enumerations.Segment.Currency.ToString() && MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.TryGetValue(scripCode, out CurrencyMasterBase cur) && cur.StrikePrice > 0)
+                return cur.StrikePrice.ToString();
+            if (segment == Enumerations.Segment.Commodity.ToString() && MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.TryGetValue(scripCode, out ZALVITROCommodityMasterBaseCO com) && com.StrikePrice > 0)
+                return com.StrikePrice.ToString();
             return string.Empty;
         }
 
@@ -537,6 +550,41 @@ namespace CommonFrontEnd.Common
                 default:
                     return buySell;
             }
+        }
+
+        /// <summary>The surveillance stages (ASM, GSM, ...) of a scrip as a message; empty when none.</summary>
+        public static string ASMGSMText(long scripCode)
+        {
+            if (!MasterSharedMemory.objMastertxtDictBaseZALVITRO.TryGetValue(scripCode, out ScripMaster scrip))
+                return string.Empty;
+            List<string> stages = new List<string>();
+            if (scrip.ASM > 0) stages.Add("long term ASM stage " + scrip.ASM);
+            if (scrip.ASMST > 0) stages.Add("short term ASM stage " + scrip.ASMST);
+            if (scrip.Filler2_GSM > 0) stages.Add("GSM stage " + scrip.Filler2_GSM);
+            if (scrip.IRP > 0) stages.Add("IRP stage " + scrip.IRP);
+            if (scrip.SMS > 0) stages.Add("SMS stage " + scrip.SMS);
+            if (stages.Count == 0)
+                return string.Empty;
+            return string.Format("Scrip {0} is under surveillance: {1}.", scrip.ScripId, string.Join(", ", stages));
+        }
+        #endregion
+
+        #region Rates
+        /// <summary>
+        /// The rate one tick up ("Up") or down ("Down") in the scrip's tick size; a rate that is
+        /// not a number is returned as it is, and the rate does not go below one tick.
+        /// </summary>
+        public static string RateKeyFunction(string rate, long scripCode, string direction)
+        {
+            if (!decimal.TryParse(rate?.Trim(), NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out decimal value))
+                return rate;
+            int decimals = GetDecimal((int)scripCode);
+            decimal tick = GetTickSizeRate(scripCode, 1) / (decimal)Math.Pow(10, decimals);
+            if (string.Equals(direction, "Up", StringComparison.OrdinalIgnoreCase))
+                value += tick;
+            else if (string.Equals(direction, "Down", StringComparison.OrdinalIgnoreCase))
+                value = Math.Max(tick, value - tick);
+            return FormatDecimal(value, decimals);
         }
         #endregion
 
