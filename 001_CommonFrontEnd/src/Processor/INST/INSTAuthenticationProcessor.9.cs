@@ -9,7 +9,6 @@ using CommonFrontEnd.ViewModel.Institution;
 using System;
 using System.Linq;
 using System.Windows;
-using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.Processor.INST
 {

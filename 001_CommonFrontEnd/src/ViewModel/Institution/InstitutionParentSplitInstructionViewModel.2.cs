@@ -23,7 +23,6 @@ namespace CommonFrontEnd.ViewModel.Institution
     using System.Windows.Controls;
     using System.Windows.Data;
     using System.Windows.Threading;
-    using CommonFrontEnd.ViewModel.Order;
     #endregion
 
     /// <summary>

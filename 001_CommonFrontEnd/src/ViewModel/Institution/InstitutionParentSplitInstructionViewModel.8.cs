@@ -11,7 +11,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows;
-using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

@@ -9,7 +9,6 @@ using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
 using System.Windows;
 using CommonFrontEnd.View.Institution;
-using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

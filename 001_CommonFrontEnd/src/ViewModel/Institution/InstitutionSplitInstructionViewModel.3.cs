@@ -5,7 +5,6 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Global;
 using System.Windows;
 using CommonFrontEnd.SharedMemories;
-using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

@@ -10,7 +10,6 @@ using Newtonsoft.Json;
 using System;
 using System.Windows;
 using System.Linq;
-using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {

@@ -16,7 +16,6 @@ using CommonFrontEnd.View.Settings;
 using CommonFrontEnd.ViewModel.Profiling;
 using System.Collections.ObjectModel;
 using System.Data.SQLite;
-using CommonFrontEnd.ViewModel.Order;
 
 namespace CommonFrontEnd.ViewModel.Institution
 {
