@@ -34,7 +34,24 @@ namespace CommonFrontEnd.Global
         public int MemberId { get; set; }
         public int TraderId { get; set; }
         public int RequestTraderId { get; set; }
-        public string Role { get; set; }
+        /// <summary>
+        /// Role of the user (Enumerations.Role names). Unless the logon sets it, ids 0 and 200
+        /// are the admin logins: Admin or Trader on an exchange terminal, InstAdmin or InstDealer
+        /// on an institution terminal.
+        /// </summary>
+        public string Role
+        {
+            get
+            {
+                if (_role != null)
+                    return _role;
+                if (IsInstTerminal)
+                    return (DealerId == 0 || DealerId == 200 ? Common.Enumerations.Role.InstAdmin : Common.Enumerations.Role.InstDealer).ToString();
+                return (TraderId == 0 || TraderId == 200 ? Common.Enumerations.Role.Admin : Common.Enumerations.Role.Trader).ToString();
+            }
+            set { _role = value; }
+        }
+        private string _role;
         public string NewRole { get; set; }
         public string SenderLocationId { get; set; }
         public string DecryptedPassword { get; set; }
