@@ -29,6 +29,7 @@ namespace CommonFrontEnd
             mainWindow.DataContext = MainWindowVM.GetInstance;
             MainWindowVM.LoadPreferences();
             mainWindow.Show();
+            MainWindowVM.StartSession();
         }
     }
 }

@@ -137,6 +137,8 @@ namespace CommonFrontEnd.Tests.Market
             Action<AlertCatcherData> listener = x => { lock (alerts) alerts.Add(x); };
             BroadcastProcessor.OnAlert += listener;
             SubscribeAlertMemory.objAlertCatcherSet["VOL-QTY"] = false;
+            // The scrip's trades start here, whatever an earlier test broadcast.
+            BroadcastMasterMemory.objScripDetailsConDict.TryRemove(500112, out _);
             // Group A: trades of 5 lakh rupees and more.
             SubscribeAlertMemory.objValueQtyGroup["A"] = new ValueQtyDataClass { Value = 500000, Quantity = 0 };
             try

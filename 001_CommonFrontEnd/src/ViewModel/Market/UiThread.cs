@@ -17,7 +17,18 @@ namespace CommonFrontEnd.ViewModel
             if (InProgram)
                 RunOnDispatcher(action);
             else
-                action();
+            {
+                // Without the program's dispatcher the work runs at once; like work queued on the
+                // dispatcher, its failure does not reach the caller.
+                try
+                {
+                    action();
+                }
+                catch (Exception ex)
+                {
+                    CommonFrontEnd.Common.ExceptionUtility.LogError(ex);
+                }
+            }
         }
 
         private static void RunOnDispatcher(Action action)
