@@ -313,8 +313,10 @@ namespace TradingServer
             string settings = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "TradingServer.ini");
             var server = new TradingServer(settings);
             server.Start();
+            server.StartBroadcast();
             Console.WriteLine("Press Enter to stop.");
             Console.ReadLine();
+            server.StopBroadcast();
             server.Stop();
         }
     }
