@@ -116,9 +116,11 @@ namespace CommonFrontEnd.Tests.Market
                 Send(new IndexBroadcast { IndexCode = 1, IndexValue = 8080000, PreviousIndexClose = 8000000, IndexHigh = 8100000, IndexLow = 7990000, IndexOpen = 8000000, Session = 1, Hour = 11 }.Write());
 
                 WaitFor(() => { lock (heard) return heard.Any(x => x.IndexCode == 1 && x.IndexValue == 8080000); });
+                // The listeners run one after another on the broadcast's thread.
+                WaitFor(() => MainWindowVM.GetInstance.IndexTicker == "SENSEX 80800.00 (+1.00%)");
+                WaitFor(() => details.IndicesCollection.Any(x => x.IndexCode == 1 && x.IndexValue == 80800.00));
                 Assert.Equal(1.0, BroadcastMasterMemory.objIndexDetailsConDict[1].IndexChangeValue);
                 Assert.Equal("SENSEX", BroadcastMasterMemory.objIndexDetailsConDict[1].IndexId);
-                Assert.Equal("SENSEX 80800.00 (+1.00%)", MainWindowVM.GetInstance.IndexTicker);
                 AllIndicesModel row = details.IndicesCollection.First(x => x.IndexCode == 1);
                 Assert.Equal(80800.00, row.IndexValue);
                 Assert.Equal("800.00", row.chngInValue);

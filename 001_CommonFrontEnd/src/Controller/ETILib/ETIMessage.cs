@@ -141,6 +141,14 @@ namespace CommonFrontEnd.ETILib
 
         private static void WriteValue(BinaryWriter writer, object value, Type type)
         {
+            if (type == typeof(object))
+            {
+                // Items of object lists carry the name of their class before their fields.
+                WriteValue(writer, value?.GetType().FullName, typeof(string));
+                if (value != null)
+                    WriteValue(writer, value, value.GetType());
+                return;
+            }
             Type underlying = Nullable.GetUnderlyingType(type);
             if (underlying != null)
             {
@@ -206,6 +214,11 @@ namespace CommonFrontEnd.ETILib
 
         private static object ReadValue(BinaryReader reader, Type type)
         {
+            if (type == typeof(object))
+            {
+                string name = (string)ReadValue(reader, typeof(string));
+                return name == null ? null : ReadValue(reader, ClassNamed(name));
+            }
             Type underlying = Nullable.GetUnderlyingType(type);
             if (underlying != null)
                 return reader.ReadBoolean() ? ReadValue(reader, underlying) : null;
@@ -253,6 +266,13 @@ namespace CommonFrontEnd.ETILib
             if (Writable(type))
                 return reader.ReadBoolean() ? ReadObject(reader, type) : null;
             return type.IsValueType ? Activator.CreateInstance(type) : null;
+        }
+
+        private static readonly ConcurrentDictionary<string, Type> Classes = new ConcurrentDictionary<string, Type>();
+
+        private static Type ClassNamed(string name)
+        {
+            return Classes.GetOrAdd(name, n => AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetType(n)).FirstOrDefault(t => t != null));
         }
 
         /// <summary>
