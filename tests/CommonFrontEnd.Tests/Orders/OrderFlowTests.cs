@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
@@ -28,6 +29,11 @@ namespace CommonFrontEnd.Tests.Orders
             var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
             Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+            // What the login screen does on this reply (LoginScreenVM.LogOn and OnLogonReply): here the
+            // LogOn processor names WPF types and can't be compiled by the JIT, so its handlers never run.
+            UtilityLoginDetails.GETInstance.MemberId = 1001;
+            UtilityLoginDetails.GETInstance.TraderId = 1;
+            UtilityLoginDetails.GETInstance.IsLoggedIN = true;
             return session;
         }
 
