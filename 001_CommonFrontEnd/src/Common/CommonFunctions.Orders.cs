@@ -57,7 +57,8 @@ namespace CommonFrontEnd.Common
             order.OrderType = orderType?.Trim().ToUpper();
             order.OrderRetentionStatus = retention?.Trim();
             order.ParticipantCode = cpCode?.Trim().ToUpper();
-            order.ProtectionPercentage = marketProtection;
+            // Sent as a whole number (OrderBaseProcessor.Convert); none given is 0.
+            order.ProtectionPercentage = string.IsNullOrWhiteSpace(marketProtection) ? "0" : marketProtection;
 
             bool isMarket = order.OrderType == Enumerations.OrderTypeList.G.ToString() || string.IsNullOrWhiteSpace(rate)
                 || rate.Trim().ToUpper() == ConstantMessages.ORDER_TYPE_PF_CONV || rate.Trim() == "/";
