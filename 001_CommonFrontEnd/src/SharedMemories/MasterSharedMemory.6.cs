@@ -27,7 +27,10 @@ namespace CommonFrontEnd.SharedMemories
             try
             {
                 foreach (ScripMaster o in ReadMasterFile<ScripMaster>("Equity.csv"))
+                {
                     objMastertxtDictBaseZALVITRO[o.ScripCode] = o;
+                    objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, segmentNo = 1, Precision = o.Precision, MarketLot = o.MarketLot, TickSize = o.TickSize };
+                }
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;
                 foreach (CurrencyMasterBase o in ReadMasterFile<CurrencyMasterBase>("Currency.csv"))
