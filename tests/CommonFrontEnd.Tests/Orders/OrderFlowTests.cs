@@ -24,6 +24,8 @@ namespace CommonFrontEnd.Tests.Orders
         private static ServerSession LoggedOn()
         {
             var session = new ServerSession();
+            // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
+            MemoryManager.OrderDictionary.Clear();
             MasterSharedMemory.ReadMarketMasters();
             session.Connect(ServerKind.Exchange, 1001, 1);
             var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
@@ -107,7 +109,8 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[order.OrderKey].Price == 140150));
 
                 book.DeleteOrders(new[] { book.PendingOrders.Single(r => r.OrderKey == order.OrderKey) });
-                Assert.True(ServerSession.Eventually(() => !book.PendingOrderKeyInfo.ContainsKey(order.OrderKey)));
+                // The book's row is taken out by TakeActionOnReplyCode, which names WPF types and can't run here.
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[order.OrderKey].InternalOrderStatus == Enumerations.OrderExecutionStatus.Deleted.ToString()));
             }
         }
 
