@@ -193,7 +193,12 @@ namespace CommonFrontEnd.ETILib
                 var items = list.Cast<object>().ToList();
                 writer.Write(items.Count);
                 foreach (object element in items)
-                    WriteValue(writer, element, item);
+                {
+                    // Items of a List<object> carry their own type's name, so they can be read back.
+                    if (item == typeof(object))
+                        writer.Write(element == null ? string.Empty : element.GetType().FullName);
+                    WriteValue(writer, element, item == typeof(object) && element != null ? element.GetType() : item);
+                }
                 return;
             }
             if (Writable(type))
@@ -241,18 +246,26 @@ namespace CommonFrontEnd.ETILib
                 {
                     Array array = Array.CreateInstance(item, count);
                     for (int i = 0; i < count; i++)
-                        array.SetValue(ReadValue(reader, item), i);
+                        array.SetValue(ReadItem(reader, item), i);
                     return array;
                 }
                 Type listType = type.IsInterface ? typeof(List<>).MakeGenericType(item) : type;
                 var list = (IList)Activator.CreateInstance(listType);
                 for (int i = 0; i < count; i++)
-                    list.Add(ReadValue(reader, item));
+                    list.Add(ReadItem(reader, item));
                 return list;
             }
             if (Writable(type))
                 return reader.ReadBoolean() ? ReadObject(reader, type) : null;
             return type.IsValueType ? Activator.CreateInstance(type) : null;
+        }
+
+        private static object ReadItem(BinaryReader reader, Type item)
+        {
+            if (item != typeof(object))
+                return ReadValue(reader, item);
+            string name = reader.ReadString();
+            return name.Length == 0 ? null : ReadValue(reader, typeof(ETIMessage).Assembly.GetType(name));
         }
 
         /// <summary>
