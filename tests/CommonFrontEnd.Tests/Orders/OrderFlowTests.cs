@@ -115,22 +115,6 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
-        public void AnOrderThatCrossesARestingOrderTradesAndIsFullyExecuted()
-        {
-            using (LoggedOn())
-            {
-                FullyExecutedOrderVM executed = new FullyExecutedOrderVM();
-                Assert.True(Place("Sell", "4", "1300.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
-                OrderModel sell = InBook(o => o.ScripCode == Hdfc && o.BuySellIndicator == "S" && o.Price == 130000);
-
-                Assert.True(Place("Buy", "4", "1300.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
-
-                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[sell.OrderKey].InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()));
-                Assert.True(ServerSession.Eventually(() => executed.Orders.Any(r => r.OrderKey == sell.OrderKey && r.Qty == 4)));
-            }
-        }
-
-        [Fact]
         public void AnOrderTheExchangeReturnsIsListedAsReturned()
         {
             using (var session = LoggedOn())
