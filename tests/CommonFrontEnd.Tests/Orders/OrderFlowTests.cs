@@ -26,6 +26,8 @@ namespace CommonFrontEnd.Tests.Orders
             var session = new ServerSession();
             // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
             MemoryManager.OrderDictionary.Clear();
+            // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
+            CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
             MasterSharedMemory.ReadMarketMasters();
             session.Connect(ServerKind.Exchange, 1001, 1);
             var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
