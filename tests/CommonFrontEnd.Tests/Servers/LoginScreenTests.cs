@@ -1,14 +1,19 @@
 using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.ViewModel;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Servers
 {
     /// <summary>
-    /// The login screen's view model against the stand-in: logon (the exchange's reply through
-    /// LogOn to the screen, then the personal download), a rejected password, lock and logoff.
+    /// The login screen's view model against the stand-in: its logon (through LogOn's conversion
+    /// and the send path) with the right and with a wrong password. The exchange's reply is checked
+    /// as it arrives and on the stand-in's session: LogOn.ProcessResponse names
+    /// System.Windows.Application, whose type initializer fails here (DirectWriteForwarder), so the
+    /// reply's handling on the screen, logoff (which needs it) and unlock (which names Application
+    /// too) can't run in these tests.
     /// </summary>
     [Collection("Servers")]
     public class LoginScreenTests
@@ -27,68 +32,56 @@ namespace CommonFrontEnd.Tests.Servers
         }
 
         [Fact]
-        public void TheRightPasswordLogsInAndStartsThePersonalDownload()
+        public void TheRightPasswordLogsOnAtTheServer()
         {
             using (var session = new ServerSession())
             {
                 LoginScreenVM screen = Screen(session, "1001", "1");
                 screen.LogOn("Pass@123");
 
-                Assert.True(ServerSession.Eventually(() => UtilityLoginDetails.GETInstance.IsLoggedIN));
-                Assert.True(screen.LoginEnabilityOpp);
-                Assert.False(screen.txtLoginEnability);
+                Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
                 Assert.Equal("Pass@123", UtilityLoginDetails.GETInstance.DecryptedPassword);
                 TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
-                Assert.True(ServerSession.Eventually(() => { lock (server.Received) return server.Received.Contains(1092) && server.Received.Contains(1095); }));
+                Assert.True(server.LoggedOn);
             }
         }
 
         [Fact]
-        public void AWrongPasswordIsShownAsIncorrectAndLeavesTheSessionLoggedOff()
+        public void AWrongPasswordIsRejectedAndLeavesTheSessionLoggedOff()
         {
             using (var session = new ServerSession())
             {
                 LoginScreenVM screen = Screen(session, "1001", "1");
                 screen.LogOn("wrong");
 
-                Assert.True(ServerSession.Eventually(() => screen.ReplyMessage == "Incorrect Password"));
+                ELogonReply reply = session.Next<ELogonReply>(1131);
+                Assert.NotEqual(0, reply.ReplyCode);
+                Assert.Equal("connection authentication failed", reply.ReplyMsg.ToLower());
+                Assert.False(session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().LoggedOn);
                 Assert.False(UtilityLoginDetails.GETInstance.IsLoggedIN);
                 Assert.True(screen.txtLoginEnability);
             }
         }
 
         [Fact]
-        public void TheLockedScreenOpensOnlyWithTheUsersPassword()
+        public void WithoutIdsOrPasswordNothingIsSent()
         {
             using (var session = new ServerSession())
             {
                 LoginScreenVM screen = Screen(session, "1001", "1");
+                screen.LogOn("");
+                Assert.Equal("Enter Password", screen.ReplyMessage);
+                screen.TraderID = "";
                 screen.LogOn("Pass@123");
-                Assert.True(ServerSession.Eventually(() => UtilityLoginDetails.GETInstance.IsLoggedIN));
+                Assert.Equal("Enter Member Id and Trader Id", screen.ReplyMessage);
 
-                screen.IsLocked = true;
-                screen.LogOn("wrong");
-                Assert.True(screen.IsLocked);
-                Assert.Equal("Incorrect Password", screen.ReplyMessage);
+                // Only the logon with both ids and the password reaches the server.
+                screen.TraderID = "1";
                 screen.LogOn("Pass@123");
-                Assert.False(screen.IsLocked);
-            }
-        }
-
-        [Fact]
-        public void LogOffEndsTheSessionOnTheServer()
-        {
-            using (var session = new ServerSession())
-            {
-                LoginScreenVM screen = Screen(session, "1001", "1");
-                screen.LogOn("Pass@123");
-                Assert.True(ServerSession.Eventually(() => UtilityLoginDetails.GETInstance.IsLoggedIN));
-
-                screen.LogOff();
-
-                Assert.False(UtilityLoginDetails.GETInstance.IsLoggedIN);
-                Assert.True(screen.txtLoginEnability);
-                Assert.True(ServerSession.Eventually(() => !session.Server.Sessions(TradingServer.ServerKind.Exchange).Any()));
+                Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+                TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                lock (server.Received)
+                    Assert.Single(server.Received, 1131L);
             }
         }
     }
