@@ -16,9 +16,9 @@ namespace CommonFrontEnd.ViewModel
         #region Alerts and derivatives
         private RelayCommand _AlertCatcherCommand, _DerivativeChainCommand, _OptionCalculatorCommand;
 
-        public ICommand AlertCatcherCommand => MarketCommand(ref _AlertCatcherCommand, () => ShowMarketWindow<AlertCatcher>());
-        public ICommand DerivativeChainCommand => MarketCommand(ref _DerivativeChainCommand, () => ShowMarketWindow<OptionChain>());
-        public ICommand OptionCalculatorCommand => MarketCommand(ref _OptionCalculatorCommand, () => ShowMarketWindow<OptionCaculator>());
+        public ICommand AlertCatcherCommand => MarketCommand(ref _AlertCatcherCommand, () => ShowWindow<AlertCatcher>());
+        public ICommand DerivativeChainCommand => MarketCommand(ref _DerivativeChainCommand, () => ShowWindow<OptionChain>());
+        public ICommand OptionCalculatorCommand => MarketCommand(ref _OptionCalculatorCommand, () => ShowWindow<OptionCaculator>());
 
         static partial void RegisterBroadcastWindows()
         {

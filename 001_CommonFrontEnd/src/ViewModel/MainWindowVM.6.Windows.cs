@@ -22,22 +22,6 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         public static int GraphIndexCode = 1;
 
-        private static T ShowMarketWindow<T>() where T : Window, new()
-        {
-            T window = Application.Current?.Windows.OfType<T>().FirstOrDefault();
-            if (window == null)
-            {
-                window = new T();
-                if (Application.Current?.MainWindow != null && !ReferenceEquals(Application.Current.MainWindow, window))
-                    window.Owner = Application.Current.MainWindow;
-            }
-            if (window.WindowState == WindowState.Minimized)
-                window.WindowState = WindowState.Normal;
-            window.Show();
-            window.Activate();
-            return window;
-        }
-
         private static RelayCommand MarketCommand(ref RelayCommand field, Action open)
         {
             return field ?? (field = new RelayCommand(e => open()));
@@ -48,26 +32,26 @@ namespace CommonFrontEnd.ViewModel
             _MarketReportsCommand, _RBIReferenceRateCommand, _VarPercentageCommand, _SessionBroadcastCommand,
             _CorporateActionCommand, _ScripHelpCommand, _ScripHelpCommCommand, _BulletinCommand, _DetailedCorporateActionCommand;
 
-        public ICommand TouchLineCommand => MarketCommand(ref _TouchLineCommand, () => ShowMarketWindow<MarketWatch>());
-        public ICommand BestFiveCommand => MarketCommand(ref _BestFiveCommand, () => ShowMarketWindow<BestFiveMarketPicture>());
-        public ICommand IndexDetailsCommand => MarketCommand(ref _IndexDetailsCommand, () => ShowMarketWindow<IndexDetails>());
-        public ICommand AllIndicesCommand => MarketCommand(ref _AllIndicesCommand, () => ShowMarketWindow<AllIndices>());
+        public ICommand TouchLineCommand => MarketCommand(ref _TouchLineCommand, () => ShowWindow<MarketWatch>());
+        public ICommand BestFiveCommand => MarketCommand(ref _BestFiveCommand, () => ShowWindow<BestFiveMarketPicture>());
+        public ICommand IndexDetailsCommand => MarketCommand(ref _IndexDetailsCommand, () => ShowWindow<IndexDetails>());
+        public ICommand AllIndicesCommand => MarketCommand(ref _AllIndicesCommand, () => ShowWindow<AllIndices>());
         public ICommand SensexGraphCommand => MarketCommand(ref _SensexGraphCommand, () => SensexGrpah(null));
-        public ICommand NewsCommand => MarketCommand(ref _NewsCommand, () => ShowMarketWindow<News>());
-        public ICommand OpenInterestCommand => MarketCommand(ref _OpenInterestCommand, () => ShowMarketWindow<OpenInterest>());
-        public ICommand MarketReportsCommand => MarketCommand(ref _MarketReportsCommand, () => ShowMarketWindow<MarketReports>());
-        public ICommand RBIReferenceRateCommand => MarketCommand(ref _RBIReferenceRateCommand, () => ShowMarketWindow<RBIReferanceRate>());
-        public ICommand VarPercentageCommand => MarketCommand(ref _VarPercentageCommand, () => ShowMarketWindow<VarPercentageBroadcast>());
-        public ICommand SessionBroadcastCommand => MarketCommand(ref _SessionBroadcastCommand, () => ShowMarketWindow<SessionBroadcast>());
-        public ICommand CorporateActionCommand => MarketCommand(ref _CorporateActionCommand, () => ShowMarketWindow<CorporateAction>());
+        public ICommand NewsCommand => MarketCommand(ref _NewsCommand, () => ShowWindow<News>());
+        public ICommand OpenInterestCommand => MarketCommand(ref _OpenInterestCommand, () => ShowWindow<OpenInterest>());
+        public ICommand MarketReportsCommand => MarketCommand(ref _MarketReportsCommand, () => ShowWindow<MarketReports>());
+        public ICommand RBIReferenceRateCommand => MarketCommand(ref _RBIReferenceRateCommand, () => ShowWindow<RBIReferanceRate>());
+        public ICommand VarPercentageCommand => MarketCommand(ref _VarPercentageCommand, () => ShowWindow<VarPercentageBroadcast>());
+        public ICommand SessionBroadcastCommand => MarketCommand(ref _SessionBroadcastCommand, () => ShowWindow<SessionBroadcast>());
+        public ICommand CorporateActionCommand => MarketCommand(ref _CorporateActionCommand, () => ShowWindow<CorporateAction>());
         public ICommand ScripHelpCommand => MarketCommand(ref _ScripHelpCommand, () => ShowScripHelp("Equity"));
         public ICommand ScripHelpCommCommand => MarketCommand(ref _ScripHelpCommCommand, () => ShowScripHelp("Commodity"));
-        public ICommand DetailedCorporateActionCommand => MarketCommand(ref _DetailedCorporateActionCommand, () => ShowMarketWindow<DetailedCorporateAction>());
-        public ICommand BulletinCommand => MarketCommand(ref _BulletinCommand, () => ShowMarketWindow<ZALVITROBulletinsBoard>());
+        public ICommand DetailedCorporateActionCommand => MarketCommand(ref _DetailedCorporateActionCommand, () => ShowWindow<DetailedCorporateAction>());
+        public ICommand BulletinCommand => MarketCommand(ref _BulletinCommand, () => ShowWindow<ZALVITROBulletinsBoard>());
 
         private static void ShowScripHelp(string segment)
         {
-            ScripHelp window = ShowMarketWindow<ScripHelp>();
+            ScripHelp window = ShowWindow<ScripHelp>();
             ScripHelpVM help = window.DataContext as ScripHelpVM;
             if (help != null)
                 help.SelectedSegment = segment;
@@ -79,7 +63,7 @@ namespace CommonFrontEnd.ViewModel
         partial void OpenIndexGraph(object indexCode)
         {
             GraphIndexCode = indexCode == null ? TickerIndexCode : Convert.ToInt32(indexCode);
-            ShowMarketWindow<SensexGraphView>();
+            ShowWindow<SensexGraphView>();
             IdicesDetailsMain index;
             if (BroadcastMaster.BroadcastMasterMemory.objIndexDetailsConDict.TryGetValue(GraphIndexCode, out index))
                 SensexGraphViewModel.GetInstance.GenerateGraph(index.PreviousIndexClose / 100);

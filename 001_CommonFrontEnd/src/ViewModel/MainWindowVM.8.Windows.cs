@@ -15,68 +15,49 @@ namespace CommonFrontEnd.ViewModel
     public partial class MainWindowVM
     {
         #region Window openers
-        /// <summary>
-        /// Shows the open window of type T, or a new one, in front of the main window.
-        /// </summary>
-        private static T ShowInstWindow<T>() where T : Window, new()
-        {
-            T window = Application.Current?.Windows.OfType<T>().FirstOrDefault();
-            if (window == null)
-            {
-                window = new T();
-                if (Application.Current?.MainWindow != null && !ReferenceEquals(Application.Current.MainWindow, window))
-                    window.Owner = Application.Current.MainWindow;
-            }
-            if (window.WindowState == WindowState.Minimized)
-                window.WindowState = WindowState.Normal;
-            window.Show();
-            window.Activate();
-            return window;
-        }
-
         public void ChatWindow()
         {
-            ShowInstWindow<ChatWindow>();
+            ShowWindow<ChatWindow>();
         }
 
         public void InstructionScreen()
         {
-            ShowInstWindow<InstitutionInstructionListView>();
+            ShowWindow<InstitutionInstructionListView>();
         }
 
         public void AcknowledgeScreen()
         {
-            ShowInstWindow<InstitutionInstructionListAcknowledgeView>();
+            ShowWindow<InstitutionInstructionListAcknowledgeView>();
         }
 
         public void TransmittedWindow()
         {
-            ShowInstWindow<ReleaseTransmittedQuantity>();
+            ShowWindow<ReleaseTransmittedQuantity>();
         }
 
         public void Allocation()
         {
-            ShowInstWindow<AllocationScreen>();
+            ShowWindow<AllocationScreen>();
         }
 
         public void SplitAllocation()
         {
-            ShowInstWindow<Splitallocation>();
+            ShowWindow<Splitallocation>();
         }
 
         public void OpenOtherTerminalPositionScreen()
         {
-            ShowInstWindow<OtherTerminalPosition>();
+            ShowWindow<OtherTerminalPosition>();
         }
 
         public void OpenNewsWindow(object obj)
         {
-            ShowInstWindow<NewsWindow>();
+            ShowWindow<NewsWindow>();
         }
 
         public void AdminRegistrationclick(object obj)
         {
-            ShowInstWindow<AddEditDealerTraderRegistrationView>();
+            ShowWindow<AddEditDealerTraderRegistrationView>();
         }
         #endregion
 
@@ -97,33 +78,33 @@ namespace CommonFrontEnd.ViewModel
 
         public ICommand InstructionAcknowledgementCommand => InstCommand(ref _InstructionAcknowledgementCommand, AcknowledgeScreen);
         public ICommand InstructionCommand => InstCommand(ref _InstructionCommand, InstructionScreen);
-        public ICommand ParentInstructionCommand => InstCommand(ref _ParentInstructionCommand, () => ShowInstWindow<InstitutionParentInstructionView>());
-        public ICommand SplitInstructionCommand => InstCommand(ref _SplitInstructionCommand, () => ShowInstWindow<InstitutionSplitInstructionView>());
-        public ICommand ParentSplitInstructionCommand => InstCommand(ref _ParentSplitInstructionCommand, () => ShowInstWindow<InstitutionParentSplitInstructionView>());
-        public ICommand InstructionTradeCommand => InstCommand(ref _InstructionTradeCommand, () => ShowInstWindow<InstructionTradesView>());
+        public ICommand ParentInstructionCommand => InstCommand(ref _ParentInstructionCommand, () => ShowWindow<InstitutionParentInstructionView>());
+        public ICommand SplitInstructionCommand => InstCommand(ref _SplitInstructionCommand, () => ShowWindow<InstitutionSplitInstructionView>());
+        public ICommand ParentSplitInstructionCommand => InstCommand(ref _ParentSplitInstructionCommand, () => ShowWindow<InstitutionParentSplitInstructionView>());
+        public ICommand InstructionTradeCommand => InstCommand(ref _InstructionTradeCommand, () => ShowWindow<InstructionTradesView>());
         public ICommand OtherTerminalPositionCommand => InstCommand(ref _OtherTerminalPositionCommand, OpenOtherTerminalPositionScreen);
         public ICommand OpenChatWindowCommand => InstCommand(ref _OpenChatWindowCommand, ChatWindow);
-        public ICommand CreateDealerTraderCommand => InstCommand(ref _CreateDealerTraderCommand, () => ShowInstWindow<AddEditDealerTraderRegistrationView>());
+        public ICommand CreateDealerTraderCommand => InstCommand(ref _CreateDealerTraderCommand, () => ShowWindow<AddEditDealerTraderRegistrationView>());
         public ICommand AdminRegistrationCommand => InstCommand(ref _AdminRegistrationCommand, () => AdminRegistrationclick(null));
-        public ICommand BrokerEmpanelmentCommand => InstCommand(ref _BrokerEmpanelmentCommand, () => ShowInstWindow<BrokerEmpanelmentView>());
-        public ICommand DealerTraderCommand => InstCommand(ref _DealerTraderCommand, () => ShowInstWindow<DealerTraderView>());
-        public ICommand AllDealerTraderCommand => InstCommand(ref _AllDealerTraderCommand, () => ShowInstWindow<AllDealersView>());
-        public ICommand BrokerLimitSettingsCommand => InstCommand(ref _BrokerLimitSettingsCommand, () => ShowInstWindow<LimitManagementView>());
-        public ICommand InstAccessRightsCommand => InstCommand(ref _InstAccessRightsCommand, () => ShowInstWindow<InstitutionAccessRights>());
-        public ICommand INSTFileSettingsCommand => InstCommand(ref _INSTFileSettingsCommand, () => ShowInstWindow<InstFileSettings>());
-        public ICommand DoNotShowSettingCommand => InstCommand(ref _DoNotShowSettingCommand, () => ShowInstWindow<DoNotShowSetting>());
-        public ICommand GenerateCustomReportCommand => InstCommand(ref _GenerateCustomReportCommand, () => ShowInstWindow<GenerateCustomReport>());
-        public ICommand CustomReportCommand => InstCommand(ref _CustomReportCommand, () => ShowInstWindow<UserCustomReports>());
-        public ICommand BrokerLimitsCommand => InstCommand(ref _BrokerLimitsCommand, () => ShowInstWindow<BrokerLimits>());
-        public ICommand InstructionSummaryReportCommand => InstCommand(ref _InstructionSummaryReportCommand, () => ShowInstWindow<InstSummaryInstructionReport>());
-        public ICommand ParentSplitReportCommand => InstCommand(ref _ParentSplitReportCommand, () => ShowInstWindow<ParentSplitReport>());
-        public ICommand InstructionReportCommand => InstCommand(ref _InstructionReportCommand, () => ShowInstWindow<InstructionReportView>());
-        public ICommand AllocationReportCommand => InstCommand(ref _AllocationReportCommand, () => ShowInstWindow<AllocationReport>());
-        public ICommand DealerInstructionReportCommand => InstCommand(ref _DealerInstructionReportCommand, () => ShowInstWindow<InstructionReportView>());
-        public ICommand MISReportsCommand => InstCommand(ref _MISReportsCommand, () => ShowInstWindow<MISReports>());
-        public ICommand ViewTransactionCommand => InstCommand(ref _ViewTransactionCommand, () => ShowInstWindow<ViewTransaction>());
+        public ICommand BrokerEmpanelmentCommand => InstCommand(ref _BrokerEmpanelmentCommand, () => ShowWindow<BrokerEmpanelmentView>());
+        public ICommand DealerTraderCommand => InstCommand(ref _DealerTraderCommand, () => ShowWindow<DealerTraderView>());
+        public ICommand AllDealerTraderCommand => InstCommand(ref _AllDealerTraderCommand, () => ShowWindow<AllDealersView>());
+        public ICommand BrokerLimitSettingsCommand => InstCommand(ref _BrokerLimitSettingsCommand, () => ShowWindow<LimitManagementView>());
+        public ICommand InstAccessRightsCommand => InstCommand(ref _InstAccessRightsCommand, () => ShowWindow<InstitutionAccessRights>());
+        public ICommand INSTFileSettingsCommand => InstCommand(ref _INSTFileSettingsCommand, () => ShowWindow<InstFileSettings>());
+        public ICommand DoNotShowSettingCommand => InstCommand(ref _DoNotShowSettingCommand, () => ShowWindow<DoNotShowSetting>());
+        public ICommand GenerateCustomReportCommand => InstCommand(ref _GenerateCustomReportCommand, () => ShowWindow<GenerateCustomReport>());
+        public ICommand CustomReportCommand => InstCommand(ref _CustomReportCommand, () => ShowWindow<UserCustomReports>());
+        public ICommand BrokerLimitsCommand => InstCommand(ref _BrokerLimitsCommand, () => ShowWindow<BrokerLimits>());
+        public ICommand InstructionSummaryReportCommand => InstCommand(ref _InstructionSummaryReportCommand, () => ShowWindow<InstSummaryInstructionReport>());
+        public ICommand ParentSplitReportCommand => InstCommand(ref _ParentSplitReportCommand, () => ShowWindow<ParentSplitReport>());
+        public ICommand InstructionReportCommand => InstCommand(ref _InstructionReportCommand, () => ShowWindow<InstructionReportView>());
+        public ICommand AllocationReportCommand => InstCommand(ref _AllocationReportCommand, () => ShowWindow<AllocationReport>());
+        public ICommand DealerInstructionReportCommand => InstCommand(ref _DealerInstructionReportCommand, () => ShowWindow<InstructionReportView>());
+        public ICommand MISReportsCommand => InstCommand(ref _MISReportsCommand, () => ShowWindow<MISReports>());
+        public ICommand ViewTransactionCommand => InstCommand(ref _ViewTransactionCommand, () => ShowWindow<ViewTransaction>());
         public ICommand NewsWindowCommand => InstCommand(ref _NewsWindowCommand, () => OpenNewsWindow(null));
-        public ICommand InstituteSettingCommand => InstCommand(ref _InstituteSettingCommand, () => ShowInstWindow<InstituteSettingView>());
+        public ICommand InstituteSettingCommand => InstCommand(ref _InstituteSettingCommand, () => ShowWindow<InstituteSettingView>());
         #endregion
     }
 }

@@ -96,6 +96,25 @@ namespace CommonFrontEnd.ViewModel
         }
         #endregion
 
+        /// <summary>
+        /// Shows the open window of type T, or a new one, in front of the main window.
+        /// </summary>
+        private static T ShowWindow<T>() where T : Window, new()
+        {
+            T window = Application.Current?.Windows.OfType<T>().FirstOrDefault();
+            if (window == null)
+            {
+                window = new T();
+                if (Application.Current?.MainWindow != null && !ReferenceEquals(Application.Current.MainWindow, window))
+                    window.Owner = Application.Current.MainWindow;
+            }
+            if (window.WindowState == WindowState.Minimized)
+                window.WindowState = WindowState.Normal;
+            window.Show();
+            window.Activate();
+            return window;
+        }
+
         #region Order entry settings
         /// <summary>
         /// Retail (true) or institutional order entry, from Tws.ini [Login Settings]
