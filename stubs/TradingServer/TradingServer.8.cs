@@ -372,7 +372,7 @@ namespace TradingServer
         private void BroadcastNews(Session session, EBCastINSTNewsRequest request, uint tag)
         {
             string date = string.IsNullOrEmpty(request.BCastNewsDate) ? Stamp() : request.BCastNewsDate;
-            session.Send(new EBCastINSTNewsResponse { ReplyCode = Accepted, ReplyText = "News sent.", BCastNews = request.BCastNews, BCastNewsDate = date }, tag);
+            session.Send(new EBCastINSTNewsResponse { SourceMember = session.MemberId, SourceTrader = session.TraderId, ReplyCode = Accepted, ReplyText = "News sent.", BCastNews = request.BCastNews, BCastNewsDate = date }, tag);
             var ums = new EBCastINSTNewsRequestUMS { SourceMember = session.MemberId, SourceTrader = session.TraderId, BCastNews = request.BCastNews, BCastNewsDate = date };
             foreach (Session other in Sessions(ServerKind.INST).Where(s => s != session).ToList())
                 other.Send(ums, 0);

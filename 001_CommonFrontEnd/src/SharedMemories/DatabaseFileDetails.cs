@@ -84,6 +84,8 @@ namespace CommonFrontEnd.SharedMemories
                 new[] { new object[] { "1", "BlueTheme" }, new object[] { "2", "LightTheme" }, new object[] { "3", "DarkTheme" } });
             SeedTable(dataAccess, CFEWHOLESALE, "CFE_REPORT_SOURCE", "INSERT INTO CFE_REPORT_SOURCE (SOURCE) VALUES (@p0)",
                 new[] { new object[] { "Parent Instructions" }, new object[] { "Split Instructions" } });
+            SeedTable(dataAccess, CFEWHOLESALE, "REPORTS_MASTER", "INSERT INTO REPORTS_MASTER (Source,FieldName,ScreenFlag,Binding,Identifier) VALUES (@p0,@p1,@p2,@p3,@p4)",
+                ReadSeedFile("REPORTS_MASTER.csv"));
             foreach (IGrouping<object, object[]> screen in ReadSeedFile("MASTER_COLUMN_LIST.csv").GroupBy(x => x[0]))
                 SeedTable(dataAccess, APPDATA, "MASTER_COLUMN_LIST WHERE ScreenName=@p0", new object[] { screen.Key }, "INSERT INTO MASTER_COLUMN_LIST (ScreenName,FieldName,Width,FEColumns,DefaultColumns) VALUES (@p0,@p1,@p2,@p3,@p4)", screen);
         }
