@@ -89,7 +89,7 @@ namespace CommonFrontEnd.ViewModel
         public ICommand AdminRegistrationCommand => InstCommand(ref _AdminRegistrationCommand, () => AdminRegistrationclick(null));
         public ICommand BrokerEmpanelmentCommand => InstCommand(ref _BrokerEmpanelmentCommand, () => ShowWindow<BrokerEmpanelmentView>());
         public ICommand DealerTraderCommand => InstCommand(ref _DealerTraderCommand, () => ShowWindow<DealerTraderView>());
-        public ICommand AllDealerTraderCommand => InstCommand(ref _AllDealerTraderCommand, () => ShowWindow<AllDealersView>());
+        public ICommand AllDealerTraderCommand => InstCommand(ref _AllDealerTraderCommand, () => { ShowWindow<AllDealersView>(); ShowWindow<AllTradersView>(); });
         public ICommand BrokerLimitSettingsCommand => InstCommand(ref _BrokerLimitSettingsCommand, () => ShowWindow<LimitManagementView>());
         public ICommand InstAccessRightsCommand => InstCommand(ref _InstAccessRightsCommand, () => ShowWindow<InstitutionAccessRights>());
         public ICommand INSTFileSettingsCommand => InstCommand(ref _INSTFileSettingsCommand, () => ShowWindow<InstFileSettings>());
