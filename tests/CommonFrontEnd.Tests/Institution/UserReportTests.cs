@@ -283,5 +283,66 @@ namespace CommonFrontEnd.Tests.Institution
                 }
             }
         }
+
+        [Fact]
+        public void TheSummaryAndParentSplitReportsShowASplitTheBrokerAccepted()
+        {
+            const int Dealer = 201;
+            UtilityLoginDetails.GETInstance.DealerId = Dealer;
+            MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel { Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR" };
+            using (var session = new ServerSession())
+            {
+                session.Connect(ServerKind.INST, Institution, Dealer);
+                var parent = new EInstituteParentInstructionRequest
+                {
+                    AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000, ConditionPrice = 250000,
+                    PriceCondition = "CAP", Account = "SCHEME9", Remarks = "", InstMember = Institution, InstTrader = Dealer, BoltMember = -1, BoltTrader = -1,
+                };
+                SenderController.GetInstance.CheckAvailableMemory(parent);
+                int parentID = session.Next<EInstituteParentInstructionResponse>(4031).ParentInstructionID;
+                var split = new EInstituteSplitInstructionRequest
+                {
+                    AUDFlag = "A", ParentInstructionID = parentID, NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 400, ConditionPrice = 250000, PriceCondition = "CAP",
+                    InstructionType = "Limit", IsStartTime = "Y", StartTime = "Now", IsEndTimeEOD = "Y", Account = "SCHEME9", InstMember = Institution, InstTrader = Dealer,
+                    BoltMember = Broker, BoltTrader = 1, InstructionStatus = "AR",
+                };
+                SenderController.GetInstance.CheckAvailableMemory(split);
+                int splitID = session.Next<EInstituteSplitInstructionResponse>(4032).SplitInstructionID;
+
+                // The broker accepts on a connection of its own; its answer comes to the institution.
+                var broker = new TcpSocket.TcpSocketConnClientClass();
+                broker.SetConnectionParameter("127.0.0.1", session.INSTPort.ToString());
+                Assert.True(broker.StartConnection());
+                try
+                {
+                    broker.SendConnection(Broker, 1, 0);
+                    Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == Broker)));
+                    var accept = new ETraderSplitInstructionRequest { NoOfRecords = 1, SplitInstructionID = splitID, ParentInstructionID = parentID, InstructionStatus = "Accepted", AUDFlag = "A" };
+                    broker.SendMessage(CommonFrontEnd.ETILib.ETIMessage.Encode(4034, 9001, accept, false));
+                    // The institution's memory takes the answer as ProcessSplitInstructionDetailsUMS
+                    // does (that method names the workspace window's type, which doesn't load here).
+                    SplitInstructionDetailsUMSGrp answer;
+                    do
+                        answer = (SplitInstructionDetailsUMSGrp)session.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                    while (answer.InstructionStatus != "Accepted");
+                    MainInstructionModel accepted = INSTAuthenticationProcessor.SplitInstructionFromUMS(answer);
+                    Assert.Equal(InstructionStatus.Accepted, accepted.InstructionStatus);
+                    MainWindowVM.GetInstance.SplitInstructionMemory[splitID] = accepted;
+                    MemoryManager.UpdateParentIDSplitIdpairMemory(parentID, splitID);
+                }
+                finally
+                {
+                    broker.TcpSockDisconnect();
+                }
+
+                var splits = WithoutWindow<ParentSplitReportVM>().SplitInfo(parentID);
+                Assert.Equal("400", splits.Single().AllocatedQty.ToString());
+
+                var summary = new InstSummaryReportVM();
+                MainInstructionModel row = summary.SummaryReportDict.Values.Single(x => x.Scheme == "SCHEME9");
+                Assert.Equal(400 * 2500.0, row.Value_d);
+                Assert.Equal("Asha Rao", row.DealerName);
+            }
+        }
     }
 }
