@@ -344,5 +344,88 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("Asha Rao", row.DealerName);
             }
         }
+
+        private static DealerTraderModel Dealer(int dealerID, string name)
+        {
+            var dealer = new DealerTraderModel { Identifier = Institution * 10000 + dealerID, UserMemberId = Institution, DealerTraderId = dealerID, DealerName = name, ShortName = name.Substring(0, 2), Role = "Dealer", UserType = 4, UserStatusDescription = "Active" };
+            MainWindowVM.GetInstance.DealerMemory[dealer.Identifier] = dealer;
+            return dealer;
+        }
+
+        [Fact]
+        public void ABrokerMappedToADealerIsListedClonedToAnotherAndUnmapped()
+        {
+            string role = UtilityLoginDetails.GETInstance.Role;
+            UtilityLoginDetails.GETInstance.Role = "InstAdmin";
+            try
+            {
+                using (var session = AdminSession())
+                {
+                    DealerTraderModel source = Dealer(5, "Kiran Shah"), target = Dealer(6, "Ravi Nair");
+                    MainWindowVM.GetInstance.TraderMemory[Broker * 100000] = new DealerTraderModel { Identifier = Broker * 100000, UserMemberId = Broker, InstituteName = "Alpha Broking" };
+                    new INSTAuthenticationProcessor().ProcessInstituteDealerTraderMappingRequest(new EInstituteDealerTraderMappingRequest { MapDealerID = source.Identifier, MapSessionID = Broker, Flag = "A", Filler = "" }, false);
+                    Assert.True(ServerSession.Eventually(() => session.Server.Mappings.ContainsKey(source.Identifier)));
+
+                    var dealers = DealerTraderViewModel.GetInstance;
+                    dealers.SelectedDealer = source;
+                    Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker && t.InstituteName == "Alpha Broking")));
+
+                    var clone = DealerCloneMappingVM.GetInstance;
+                    clone.LoadDealerList(source.Identifier);
+                    Assert.DoesNotContain(DealerCloneMappingVM.CloneDealerList, d => d.Identifier == source.Identifier);
+                    DealerCloneMappingVM.CloneDealerList.Single(d => d.Identifier == target.Identifier).DealerIsChecked = true;
+                    // As SubmitButtonClick (after its confirmation box) names the dealers ticked.
+                    clone.selectedTarget = string.Join(",", DealerCloneMappingVM.CloneDealerList.Where(d => d.DealerIsChecked).Select(d => d.Identifier.ToString().Substring(d.Identifier.ToString().Length - 4)));
+                    clone.ProcessDealerCloneMappingRequest();
+                    Assert.True(ServerSession.Eventually(() => DealerCloneMappingVM.ErrorMessage == "Mapping cloned successfully."));
+                    Assert.Equal(new[] { Broker }, session.Server.Mappings[target.Identifier].ToArray());
+
+                    dealers.SelectedDealer = target;
+                    Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker)));
+                    dealers.SelectedMappedTrader = dealers.MappedTraderList.Single();
+                    dealers.UnmapSelected();
+                    Assert.True(ServerSession.Eventually(() => dealers.ReplyMessage == "Total Submitted:1 Successful:1 Unsuccessful:0"));
+                    Assert.Empty(session.Server.Mappings[target.Identifier]);
+                }
+            }
+            finally
+            {
+                UtilityLoginDetails.GETInstance.Role = role;
+            }
+        }
+
+        [Fact]
+        public void DoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
+        {
+            string file = MainWindowVM.OrderSettingsINIPath.ToString();
+            string before = File.ReadAllText(file);
+            try
+            {
+                var settings = new DoNotShowSettingVM { MessagePopUpVisiblity = "Visible", AutoRecallVisiblity = null };
+                settings.IsPermanentChecked = true;
+                settings.ChkTgroup = true;
+                settings.ChkZgroup = false;
+                settings.ChkSurvgroup = true;
+                settings.SaveBtn.Execute(null);
+                Assert.Equal("Permanent Settings Saved Successfully", settings.ReplyMessage);
+                Assert.Equal("True", new IniParser(file).GetSetting("DoNotShowSetting", "T_Group"));
+
+                var atLogon = new DoNotShowSettingVM();
+                atLogon.Loadwhilelogin();
+                Assert.True(atLogon.DNS_TgroupFlag);
+                Assert.False(atLogon.DNS_ZgroupFlag);
+                Assert.True(atLogon.DNS_SurvMsrFlag);
+
+                // Neither scope chosen: nothing is kept.
+                var none = new DoNotShowSettingVM { MessagePopUpVisiblity = "Visible", AutoRecallVisiblity = null };
+                none.SaveBtn.Execute(null);
+                Assert.Equal("Please select any settings", none.ReplyMessage);
+            }
+            finally
+            {
+                File.WriteAllText(file, before);
+                MainWindowVM.parserOS = new IniParser(file);
+            }
+        }
     }
 }
