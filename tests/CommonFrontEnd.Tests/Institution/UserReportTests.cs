@@ -25,12 +25,14 @@ namespace CommonFrontEnd.Tests.Institution
         private const int Institution = 20000, Broker = 1001;
         private readonly bool _instTerminal = UtilityLoginDetails.GETInstance.IsInstTerminal;
         private readonly int _instId = UtilityLoginDetails.GETInstance.InstId, _dealerId = UtilityLoginDetails.GETInstance.DealerId;
+        private readonly string _role = UtilityLoginDetails.GETInstance.Role;
 
         public UserReportTests()
         {
             UtilityLoginDetails.GETInstance.IsInstTerminal = true;
             UtilityLoginDetails.GETInstance.InstId = Institution;
             UtilityLoginDetails.GETInstance.DealerId = 0;
+            UtilityLoginDetails.GETInstance.Role = "InstAdmin";
         }
 
         public void Dispose()
@@ -38,6 +40,7 @@ namespace CommonFrontEnd.Tests.Institution
             UtilityLoginDetails.GETInstance.IsInstTerminal = _instTerminal;
             UtilityLoginDetails.GETInstance.InstId = _instId;
             UtilityLoginDetails.GETInstance.DealerId = _dealerId;
+            UtilityLoginDetails.GETInstance.Role = _role;
         }
 
         private static ServerSession AdminSession()
@@ -76,6 +79,7 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.DealerMemory.ContainsKey(Institution * 10000 + 41)));
                 DealerTraderViewModel.GetInstance.GetDealerListForSelectedDealer(0);
                 Assert.Contains(DealerTraderViewModel.GetInstance.DealerList, d => d.DealerName == "Meera Iyer");
+                Assert.Contains(new AllDealersViewModel().AvailableDealerList, d => d.DealerName == "Meera Iyer");
 
                 // A form without a name is not sent.
                 form.IsDealerInfoSubmited = true;
@@ -355,42 +359,34 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void ABrokerMappedToADealerIsListedClonedToAnotherAndUnmapped()
         {
-            string role = UtilityLoginDetails.GETInstance.Role;
-            UtilityLoginDetails.GETInstance.Role = "InstAdmin";
-            try
+            using (var session = AdminSession())
             {
-                using (var session = AdminSession())
-                {
-                    DealerTraderModel source = Dealer(5, "Kiran Shah"), target = Dealer(6, "Ravi Nair");
-                    MainWindowVM.GetInstance.TraderMemory[Broker * 100000] = new DealerTraderModel { Identifier = Broker * 100000, UserMemberId = Broker, InstituteName = "Alpha Broking" };
-                    new INSTAuthenticationProcessor().ProcessInstituteDealerTraderMappingRequest(new EInstituteDealerTraderMappingRequest { MapDealerID = source.Identifier, MapSessionID = Broker, Flag = "A", Filler = "" }, false);
-                    Assert.True(ServerSession.Eventually(() => session.Server.Mappings.ContainsKey(source.Identifier)));
+                DealerTraderModel source = Dealer(5, "Kiran Shah"), target = Dealer(6, "Ravi Nair");
+                MainWindowVM.GetInstance.TraderMemory[Broker * 100000] = new DealerTraderModel { Identifier = Broker * 100000, UserMemberId = Broker, InstituteName = "Alpha Broking" };
+                new INSTAuthenticationProcessor().ProcessInstituteDealerTraderMappingRequest(new EInstituteDealerTraderMappingRequest { MapDealerID = source.Identifier, MapSessionID = Broker, Flag = "A", Filler = "" }, false);
+                Assert.True(ServerSession.Eventually(() => session.Server.Mappings.ContainsKey(source.Identifier)));
 
-                    var dealers = DealerTraderViewModel.GetInstance;
-                    dealers.SelectedDealer = source;
-                    Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker && t.InstituteName == "Alpha Broking")));
+                var dealers = DealerTraderViewModel.GetInstance;
+                dealers.SelectedDealer = source;
+                Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker && t.InstituteName == "Alpha Broking")));
 
-                    var clone = DealerCloneMappingVM.GetInstance;
-                    clone.LoadDealerList(source.Identifier);
-                    Assert.DoesNotContain(DealerCloneMappingVM.CloneDealerList, d => d.Identifier == source.Identifier);
-                    DealerCloneMappingVM.CloneDealerList.Single(d => d.Identifier == target.Identifier).DealerIsChecked = true;
-                    // As SubmitButtonClick (after its confirmation box) names the dealers ticked.
-                    clone.selectedTarget = string.Join(",", DealerCloneMappingVM.CloneDealerList.Where(d => d.DealerIsChecked).Select(d => d.Identifier.ToString().Substring(d.Identifier.ToString().Length - 4)));
-                    clone.ProcessDealerCloneMappingRequest();
-                    Assert.True(ServerSession.Eventually(() => DealerCloneMappingVM.ErrorMessage == "Mapping cloned successfully."));
-                    Assert.Equal(new[] { Broker }, session.Server.Mappings[target.Identifier].ToArray());
+                var clone = DealerCloneMappingVM.GetInstance;
+                clone.LoadDealerList(source.Identifier);
+                Assert.DoesNotContain(DealerCloneMappingVM.CloneDealerList, d => d.Identifier == source.Identifier);
+                DealerCloneMappingVM.CloneDealerList.Single(d => d.Identifier == target.Identifier).DealerIsChecked = true;
+                // As SubmitButtonClick (after its confirmation box) names the dealers ticked.
+                clone.selectedTarget = string.Join(",", DealerCloneMappingVM.CloneDealerList.Where(d => d.DealerIsChecked).Select(d => d.Identifier.ToString().Substring(d.Identifier.ToString().Length - 4)));
+                clone.ProcessDealerCloneMappingRequest();
+                Assert.True(ServerSession.Eventually(() => DealerCloneMappingVM.ErrorMessage == "Mapping cloned successfully."));
+                Assert.Equal(new[] { Broker }, session.Server.Mappings[target.Identifier].ToArray());
 
-                    dealers.SelectedDealer = target;
-                    Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker)));
-                    dealers.SelectedMappedTrader = dealers.MappedTraderList.Single();
-                    dealers.UnmapSelected();
-                    Assert.True(ServerSession.Eventually(() => dealers.ReplyMessage == "Total Submitted:1 Successful:1 Unsuccessful:0"));
-                    Assert.Empty(session.Server.Mappings[target.Identifier]);
-                }
-            }
-            finally
-            {
-                UtilityLoginDetails.GETInstance.Role = role;
+                dealers.SelectedDealer = target;
+                Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker)));
+                dealers.SelectedMappedTrader = dealers.MappedTraderList.Single();
+                dealers.ReplyMessage = string.Empty;
+                dealers.UnmapSelected();
+                Assert.True(ServerSession.Eventually(() => dealers.ReplyMessage == "Total Submitted:1 Successful:1 Unsuccessful:0"));
+                Assert.Empty(session.Server.Mappings[target.Identifier]);
             }
         }
 
