@@ -220,7 +220,6 @@ namespace CommonFrontEnd.Tests.Institution
             using (var session = AdminSession())
             {
                 MasterSharedMemory.CustomReportList.Clear();
-                ReportColumnEditorVM.MasterReportsColumnsMemory.Clear();
                 var editor = ReportColumnEditorVM.GetInstance;
                 Assert.Contains("Split Instructions", editor.WindowNameISource);
                 ReportColumnEditorVM.SelectedWindow = "Split Instructions";
@@ -238,6 +237,12 @@ namespace CommonFrontEnd.Tests.Institution
                 ReportColumnEditorVM.ReportName = "Splits traded";
                 editor.SaveReportCommand.Execute(null);
                 Assert.Equal("Report Name already Exists", ReportColumnEditorVM.ReplyMessageReport);
+
+                // Generating it maps the saved fields back to the master's columns (the grid's).
+                UserCustomReportsVM.MappedReportsLists.Clear();
+                UserCustomReportsVM.GetInstanceUserReport.GenarateReports("Splits traded");
+                Assert.Equal(new[] { "SplitInstructionID", "TradedQuantity" }, UserCustomReportsVM.MappedReportsLists.Select(c => c.Binding).ToArray());
+                Assert.All(UserCustomReportsVM.MappedReportsLists, c => Assert.Equal("2", c.ScreenFlag));
             }
         }
 
