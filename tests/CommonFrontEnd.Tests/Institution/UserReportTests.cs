@@ -428,5 +428,20 @@ namespace CommonFrontEnd.Tests.Institution
                 MainWindowVM.parserOS = new IniParser(file);
             }
         }
+
+        [Fact]
+        public void TheAdminConvertsItsOwnTransactionLogFromTheWindow()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "INSTLog-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string log = Path.Combine(folder, "INST_20000_000_20261213.log");
+            File.WriteAllLines(log, new[] { "{\"SplitInstructionID\":7,\"ScripID\":\"RELIANCE\"}" });
+            var window = new ViewTransactionVM { InstBtnFlag = true, fileName = log, IsCSVFileFormat = true };
+            window.BrowseTextbox = Path.GetFileNameWithoutExtension(log).ToLower();
+
+            window.BtnConvertFile.Execute(null);
+
+            Assert.Equal(new[] { "SplitInstructionID,ScripID", "7,RELIANCE" }, File.ReadAllLines(Path.ChangeExtension(log, ".csv")));
+        }
     }
 }
