@@ -116,7 +116,8 @@ namespace TradingServer
 
         /// <summary>
         /// Tag 0 saves the four limits (each at most 1000 crore), tag 1 answers the limits held.
-        /// A save gives every empanelled broker its type's daily limit.
+        /// A save gives every empanelled broker its type's daily limit and tells the institution's
+        /// other users the daily limits (4027).
         /// </summary>
         private void BrokerLimits(Session session, EInstituteBrokerLimitsRequest request, uint tag)
         {
@@ -151,6 +152,11 @@ namespace TradingServer
                 reply.DailyNonInstBroker = held.DailyNonInstBroker;
             }
             session.Send(reply, tag);
+            if (tag == FetchLimits || reply.ReplyCode != Accepted)
+                return;
+            var ums = new EInstituteBrokerLimitsUMS { NoOfRecords = 1, lstEInstituteBrokerLimitsUMSGrp = new List<object> { new EInstituteBrokerLimitsUMSGrp { DailyInstBroker = request.DailyInstBroker, DailyNonInstBroker = request.DailyNonInstBroker } } };
+            foreach (Session other in INSTSessionsOf(session.MemberId, -1).Where(s => s != session).ToList())
+                other.Send(ums, 0);
         }
         #endregion
 
