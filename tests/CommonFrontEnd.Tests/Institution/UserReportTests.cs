@@ -443,5 +443,34 @@ namespace CommonFrontEnd.Tests.Institution
 
             Assert.Equal(new[] { "SplitInstructionID,ScripID", "7,RELIANCE" }, File.ReadAllLines(Path.ChangeExtension(log, ".csv")));
         }
+
+        [Fact]
+        public void TheAllocationReportListsTheSubmittedSchemeAllocationsOfAParent()
+        {
+            MainWindowVM.GetInstance.ParentInstructionMemory[9301] = new ParentInstructionModel { ParentInstructionID = 9301, Quantity = "1000", TradedQuantity = 600, BuyOrSell = "B", ScripID = "RELIANCE" };
+            var allocations = AllocationVM.objAllocationDict;
+            AllocationVM.objAllocationDict = new System.Collections.Generic.Dictionary<string, ParentInstructionModel>
+            {
+                { "9301_SCHEME1", new ParentInstructionModel { ParentInstructionID = 9301, SchemeName = "SCHEME1", AbsoluteQuantity = "400", Submitted = "Y", SchemewiseSplitAssignedQuantity = 250 } },
+                { "9301_SCHEME2", new ParentInstructionModel { ParentInstructionID = 9301, SchemeName = "SCHEME2", AbsoluteQuantity = "200", Submitted = "N" } },
+            };
+            try
+            {
+                var report = WithoutWindow<AllocationReportVM>();
+                report.AllocationReportList = new System.Collections.ObjectModel.ObservableCollection<AllocationReportModel>();
+
+                report.ParentID = true;
+
+                AllocationReportModel row = report.AllocationReportList.Single();
+                Assert.Equal("SCHEME1", row.SchemeName);
+                Assert.Equal("400", row.AllocationQuantity);
+                Assert.Equal("1000", row.ParentQuantity);
+                Assert.Equal("250", row.SplitTotalAssignedQuantity);
+            }
+            finally
+            {
+                AllocationVM.objAllocationDict = allocations;
+            }
+        }
     }
 }
