@@ -48,7 +48,12 @@ namespace CommonFrontEnd.Controller
                     return 0;
                 }
                 object model = oModel;
-                LoginProcessor.MapMessageTag(ref model);
+                // An order (1025) goes with the tag its processor parked it under in DummyOrderDictionary
+                // (OrderBaseProcessor.GetOrderMessageTag, split and slice tags): its reply finds the order by it.
+                if (messageType == 1025)
+                    MemoryManager.MessageTagResponseMappingDict[((Model.ETIMessageStructure.EorderBaseRequest)model).MessageTag] = messageType;
+                else
+                    LoginProcessor.MapMessageTag(ref model);
                 var tag = model.GetType().GetProperty("MessageTag");
                 uint messageTag = tag == null ? 0 : Convert.ToUInt32(tag.GetValue(model));
                 byte[] frame = ETIMessage.Encode(messageType, messageTag, model, CarriesPassword(model.GetType()));
