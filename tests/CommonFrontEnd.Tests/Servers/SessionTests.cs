@@ -2,6 +2,8 @@ using System.IO;
 using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Processor.Order;
 using CommonFrontEnd.SharedMemories;
 using Xunit;
 
@@ -116,6 +118,31 @@ namespace CommonFrontEnd.Tests.Servers
 
                 Assert.NotEqual(first.MessageTag, second.MessageTag);
                 Assert.Equal(1134, MemoryManager.MessageTagResponseMappingDict[second.MessageTag]);
+            }
+        }
+
+        [Fact]
+        public void AnOrderGoesWithTheTagItIsParkedUnderWhateverWasSentBefore()
+        {
+            using (var session = new ServerSession())
+            {
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session, "Pass@123");
+                MasterSharedMemory.ReadMarketMasters();
+                // The stand-in numbers its orders afresh: start with the order memory of a fresh session.
+                MemoryManager.OrderDictionary.Clear();
+                // Other requests draw their tags from MemoryManager.GetMesageTag, orders from their own counter.
+                SenderController.GetInstance.CheckAvailableMemory(new EChangePwdRequest { OldPassword = "a", NewPassword = "b" });
+                session.Next<EChangePwdReply>(1134);
+
+                var order = new OrderModel { ScripCode = 500010, OriginalQty = 2, RevealQty = 2, PendingQuantity = 2, Price = 99000, OrderAction = "A", BuySellIndicator = "B", OrderType = "L", ClientType = "OWN", ClientId = "OWN", OrderRetentionStatus = "EOD" };
+                EorderBaseRequest request = new AddOrder().ConvertRequest(order);
+                Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(request));
+
+                EOrderReply reply = session.Next<EOrderReply>(1025);
+                Assert.Equal(0, reply.ReplyCode);
+                Assert.Equal(order.MessageTag, reply.MessageTag);
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.Values.Any(o => o.MessageTag == order.MessageTag && o.Price == 99000)));
             }
         }
 
