@@ -276,9 +276,7 @@ namespace TradingServer
                     TransactionTag = order.MessageTag,
                     CAClass = (ushort)order.CAClass,
                 };
-                var ums = new ETraderTradeOnlineUMS { NoOfRecords = 1, lstETraderTradeOnlineUMSGrp = new List<object> { grp } };
-                DayOf(order.MemberId, order.TraderId).Add(grp);
-                SendTo(order.MemberId, order.TraderId, ums);
+                RecordTrade(order.MemberId, order.TraderId, grp);
             }
         }
 

@@ -14,11 +14,27 @@ namespace TradingServer
             Handle(1095, (session, request, tag) => session.Server.TraderTradeDownload(session, tag)) &&
             Handle(50004, (session, request, tag) => session.Server.AdminTradeDownload(session, tag));
 
+        /// <summary>
+        /// The trader's trades of the day as download rows: those recorded here and those the
+        /// order book made (kept as online rows, TradingServer.4.cs).
+        /// </summary>
         private List<ETraderTradeUMSGrp> TradesOf(int memberId, int traderId)
         {
             List<object> day = DayOf(memberId, traderId);
             lock (day)
-                return day.OfType<ETraderTradeUMSGrp>().ToList();
+                return day.OfType<ETraderTradeUMSGrp>().Concat(day.OfType<ETraderTradeOnlineUMSGrp>().Select(DownloadRow)).ToList();
+        }
+
+        private static ETraderTradeUMSGrp DownloadRow(ETraderTradeOnlineUMSGrp trade)
+        {
+            return new ETraderTradeUMSGrp
+            {
+                ScripCode = trade.ScripCode, TradeId = trade.TradeId, Rate = trade.Rate, Qty = trade.Qty, OppMemberId = trade.OppMemberId,
+                OppTraderId = trade.OppTraderId, Day = trade.Day, Month = trade.Month, Year = trade.Year, Hour = trade.Hour, Minute = trade.Minute,
+                Second = trade.Second, ClientId = trade.ClientId, TransactionType = trade.TransactionType, BuyOrSell = trade.BuyOrSell,
+                OrderTimeStamp = trade.OrderTimeStamp, TransactionId = trade.TransactionId, TransactionTag = trade.TransactionTag,
+                CustCode = trade.CustCode, CAClass = trade.CAClass, Yield = trade.Yield, DirtyPrice = trade.DirtyPrice
+            };
         }
 
         private static EAdminTradeDetailUMSGrp AdminRow(int traderId, ETraderTradeUMSGrp trade)
@@ -50,12 +66,28 @@ namespace TradingServer
                 OrderTimeStamp = trade.OrderTimeStamp, TransactionId = trade.TransactionId, TransactionTag = trade.TransactionTag,
                 CustCode = trade.CustCode, CAClass = trade.CAClass
             };
+            SendOnline(memberId, traderId, online);
+        }
+
+        /// <summary>
+        /// Records a trade the order book made (as its online row) and sends it like RecordTrade.
+        /// </summary>
+        public void RecordTrade(int memberId, int traderId, ETraderTradeOnlineUMSGrp online)
+        {
+            List<object> day = DayOf(memberId, traderId);
+            lock (day)
+                day.Add(online);
+            SendOnline(memberId, traderId, online);
+        }
+
+        private void SendOnline(int memberId, int traderId, ETraderTradeOnlineUMSGrp online)
+        {
             foreach (Session session in Sessions(ServerKind.Exchange).Where(s => s.LoggedOn && s.MemberId == memberId))
             {
                 if (session.TraderId == traderId)
                     session.Send(new ETraderTradeOnlineUMS { NoOfRecords = 1, lstETraderTradeOnlineUMSGrp = new List<object> { online } }, 0);
                 else if (session.User != null && session.User.Role == "Admin")
-                    session.Send(new EAdminTradeOnlineUMS { NoOfRecords = 1, lstEAdminTradeDetailOnlineUMSGrp = new List<object> { AdminOnlineRow(traderId, trade) } }, 0);
+                    session.Send(new EAdminTradeOnlineUMS { NoOfRecords = 1, lstEAdminTradeDetailOnlineUMSGrp = new List<object> { AdminOnlineRow(traderId, DownloadRow(online)) } }, 0);
             }
         }
 
@@ -79,8 +111,10 @@ namespace TradingServer
             }
             List<ETraderTradeUMSGrp> trades = TradesOf(session.MemberId, session.TraderId);
             session.Send(new ETraderTradeReply { ReplyCode = Accepted }, tag);
-            if (trades.Count > 0)
-                session.Send(new ETraderTradeUMS { NoOfRecords = (uint)trades.Count, lstETraderTradeUMSGrp = trades.Cast<object>().ToList() }, tag);
+            // One trade a message: the program's trade processors keep one record of each, and a
+            // frame holds at most 2048 bytes.
+            foreach (ETraderTradeUMSGrp trade in trades)
+                session.Send(new ETraderTradeUMS { NoOfRecords = 1, lstETraderTradeUMSGrp = new List<object> { trade } }, tag);
             session.Send(new ETraderTradeEndOfDownload { NoOfRecords = trades.Count }, tag);
         }
 
@@ -98,8 +132,8 @@ namespace TradingServer
             foreach (var entry in Day.Where(d => d.Key.Item1 == session.MemberId))
                 rows.AddRange(TradesOf(entry.Key.Item1, entry.Key.Item2).Select(t => (object)AdminRow(entry.Key.Item2, t)));
             session.Send(new EAdminTradeReply { ReplyCode = Accepted, ReplyMsg = "Trade download" }, tag);
-            if (rows.Count > 0)
-                session.Send(new EAdminTradeUMS { NoOfRecords = (uint)rows.Count, lstEAdminTradeDetailUMSGrp = rows }, tag);
+            foreach (object row in rows)
+                session.Send(new EAdminTradeUMS { NoOfRecords = 1, lstEAdminTradeDetailUMSGrp = new List<object> { row } }, tag);
             session.Send(new EAdminEndOfDownload { NoOfRecords = rows.Count }, tag);
         }
     }

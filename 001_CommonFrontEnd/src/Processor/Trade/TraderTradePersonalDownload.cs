@@ -61,11 +61,15 @@ namespace CommonFrontEnd.Processor.Trade
             EODResponse.MessageTag = traderTradeReply.MessageTag;
             // Looks up whichever progress window is open, if any. Hide is used rather than Close,
             // so the window can be shown again later.
-            PersonalDownloadProgessWindow PDWindow = Application.Current.Windows.OfType<PersonalDownloadProgessWindow>().FirstOrDefault();
-            if (PDWindow != null)
+            // Windows are looked up on the window thread; replies arrive on the receive thread.
+            ViewModel.UiThread.Run(() =>
             {
-                PDWindow.Hide();
-            }
+                PersonalDownloadProgessWindow PDWindow = Application.Current.Windows.OfType<PersonalDownloadProgessWindow>().FirstOrDefault();
+                if (PDWindow != null)
+                {
+                    PDWindow.Hide();
+                }
+            });
 
         }
     }

@@ -258,11 +258,15 @@ namespace CommonFrontEnd.Processor.Trade
                         // traded and its list window is open.
                         if (MainWindowVM.GetInstance.InstructionMemory[SplitId].TradedQuantity == Convert.ToInt64(MainWindowVM.GetInstance.InstructionMemory[SplitId].Quantity))
                         {
-                            InstitutionInstructionListView wndw = Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();
-                            if (wndw != null)
+                            // Windows are looked up on the window thread; trades arrive on the receive thread.
+                            UiThread.Run(() =>
                             {
-                                CommonFunctions.UpdateInstructionStatus(SplitId);
-                            }
+                                InstitutionInstructionListView wndw = Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();
+                                if (wndw != null)
+                                {
+                                    CommonFunctions.UpdateInstructionStatus(SplitId);
+                                }
+                            });
                         }
                         // Refers to the trade in the slot most recently added.
                         MemoryManager.SendInstituteTraderTradeRequest(MemoryManager.TradeMemoryConDict.Count - 1, -1, 1); // For Instituion Only

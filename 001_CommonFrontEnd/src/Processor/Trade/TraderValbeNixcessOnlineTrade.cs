@@ -91,11 +91,15 @@ namespace CommonFrontEnd.Processor.Trade
                         // window is open. If the window is closed, the status stays as it is.
                         if (MainWindowVM.GetInstance.InstructionMemory[id].TradedQuantity == Convert.ToInt64(MainWindowVM.GetInstance.InstructionMemory[id].Quantity))
                         {
-                            InstitutionInstructionListView window = System.Windows.Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();
-                            if (window != null)
+                            // Windows are looked up on the window thread; trades arrive on the receive thread.
+                            UiThread.Run(() =>
                             {
-                                CommonFunctions.UpdateInstructionStatus(id);
-                            }
+                                InstitutionInstructionListView window = System.Windows.Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();
+                                if (window != null)
+                                {
+                                    CommonFunctions.UpdateInstructionStatus(id);
+                                }
+                            });
                         }
 
                         CommonFrontEnd.SharedMemories.MemoryManager.SendInstituteTraderTradeRequest(MemoryManager.TradeMemoryConDict.Count - 1, -1, 1);
@@ -194,11 +198,15 @@ namespace CommonFrontEnd.Processor.Trade
                     WindowStartupLocation locationWindow = new WindowStartupLocation();
                     locationWindow = WindowStartupLocation.Manual;
 
-                    View.TradeTicker.TradeTicker window = System.Windows.Application.Current.Windows.OfType<View.TradeTicker.TradeTicker>().FirstOrDefault();
-                    if (window == null)
+                    // Windows are looked up on the window thread; trades arrive on the receive thread.
+                    UiThread.Run(() =>
                     {
-                        MainWindowVM.LoadTradeTicker(locationWindow);
-                    }
+                        View.TradeTicker.TradeTicker window = System.Windows.Application.Current.Windows.OfType<View.TradeTicker.TradeTicker>().FirstOrDefault();
+                        if (window == null)
+                        {
+                            MainWindowVM.LoadTradeTicker(locationWindow);
+                        }
+                    });
                     if (!string.IsNullOrEmpty(MainWindowVM.TradeTickerTextPrv))
                     {
                         MainWindowVM.separatorVisibility = "Visible";

@@ -1,0 +1,152 @@
+using System;
+using System.Linq;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Trade;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Trade;
+using CommonFrontEnd.ViewModel.TradeTicker;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Trades
+{
+    /// <summary>
+    /// T1, T3, D8: the day's trades downloaded from the stand-in after logon and its online trades,
+    /// through the receive routes and the trade processors into the trade memory, the trades
+    /// window, the trade ticker and the admin's trade feed.
+    /// </summary>
+    [Collection("Servers")]
+    public class TradeBookTests
+    {
+        private const int Hdfc = 500010;
+
+        internal static ServerSession LoggedOn(int traderId, string password, string role)
+        {
+            var session = new ServerSession();
+            LoggedOnTo(session, traderId, password, role);
+            return session;
+        }
+
+        internal static ETraderTradeUMSGrp Trade(uint tradeId, string side, int qty, int rate, string client = "C1")
+        {
+            DateTime now = DateTime.Now;
+            return new ETraderTradeUMSGrp
+            {
+                ScripCode = Hdfc, TradeId = tradeId, Rate = rate, Qty = qty, ClientId = client, BuyOrSell = side, TransactionType = "N",
+                TransactionId = tradeId + 100000, Day = now.Day.ToString(), Month = now.Month.ToString(), Year = now.Year.ToString(),
+                Hour = now.Hour.ToString(), Minute = now.Minute.ToString(), Second = now.Second.ToString(), OrderTimeStamp = now.ToString("HH:mm:ss")
+            };
+        }
+
+        private static string Key(uint tradeId, string side)
+        {
+            return string.Format("{0}_{1}_{2}", Hdfc, tradeId, side);
+        }
+
+        [Fact]
+        public void TradesOfTheDayAreDownloadedAfterLogonAndAnOnlineTradeJoinsThemInTheTradesWindow()
+        {
+            AdminTradeViewVM book = AdminTradeViewVM.GetInstance;
+            using (var session = new ServerSession())
+            {
+                // A trade of the day made before this logon.
+                session.Server.RecordTrade(1001, 1, Trade(7001, "B", 10, 150000));
+                using (var logged = LoggedOnTo(session, 1, "Pass@123", "Trader"))
+                {
+                    MainWindowVM.SendTradeRequest();
+                    Assert.True(ServerSession.Eventually(() => MemoryManager.OnlineTradesKeySet.ContainsKey(Key(7001, "B"))));
+                    Assert.True(ServerSession.Eventually(() => MemoryManager.EndOfDownloadCount == 1));
+
+                    session.Server.RecordTrade(1001, 1, Trade(7002, "S", 4, 151000));
+                    Assert.True(ServerSession.Eventually(() => MemoryManager.OnlineTradesKeySet.ContainsKey(Key(7002, "S"))));
+
+                    TradeUMS downloaded = book.Trades.Single(t => t.UniqueTradeKey == Key(7001, "B"));
+                    Assert.Equal("HDFC", downloaded.ScripID);
+                    Assert.Equal(10, downloaded.LastQty);
+                    Assert.Equal("1500.00", downloaded.RateInRupeesString);
+                    Assert.Equal("C1", downloaded.Client);
+                    TradeUMS online = book.Trades.Single(t => t.UniqueTradeKey == Key(7002, "S"));
+                    Assert.Equal("S", online.BSFlag);
+                    Assert.Equal("1510.00", online.RateInRupeesString);
+                    Assert.Equal(string.Format("Trades: {0}", book.Trades.Count), book.TradeCountText);
+
+                    // The same trades downloaded again are not counted twice.
+                    int held = MemoryManager.TradeMemoryConDict.Count;
+                    MainWindowVM.SendTradeRequest();
+                    Assert.True(ServerSession.Eventually(() => MemoryManager.EndOfDownloadCount == 2));
+                    Assert.Equal(held, MemoryManager.TradeMemoryConDict.Count);
+                }
+            }
+        }
+
+        [Fact]
+        public void AnOnlineTradeSetsTheTickerTextAndMovesTheLastOneBack()
+        {
+            ViewModel.Profiling.OrderProfilingVM.GetInstance.ScripCodeChecked = false;
+            TradeTickerVM ticker = TradeTickerVM.GetInstance;
+            using (var session = LoggedOn(1, "Pass@123", "Trader"))
+            {
+                session.Server.RecordTrade(1001, 1, Trade(7101, "B", 5, 150050));
+                Assert.True(ServerSession.Eventually(() => ticker.TradeTickerTextNext == "HDFC   5 @ 1500.50"));
+                Assert.Equal("Blue", ticker.Next);
+
+                session.Server.RecordTrade(1001, 1, Trade(7102, "S", 3, 149900));
+                Assert.True(ServerSession.Eventually(() => ticker.TradeTickerTextNext == "HDFC   3 @ 1499.00"));
+                Assert.Equal("Red", ticker.Next);
+                Assert.Equal("HDFC   5 @ 1500.50", ticker.TradeTickerTextPrv);
+                Assert.Equal("Blue", ticker.Prev);
+                Assert.Equal("HDFC   3 @ 1499.00", MainWindowVM.TradeTickerTextNext);
+            }
+        }
+
+        [Fact]
+        public void TheAdminTradeFeedHoldsEveryTradersTradesDownloadedAndOnline()
+        {
+            TradeFeedVM feed = TradeFeedVM.GetInstance;
+            using (var session = new ServerSession("1001,2,Pass@456,Trader"))
+            {
+                session.Server.RecordTrade(1001, 1, Trade(7201, "B", 20, 150000, "C7"));
+                session.Server.RecordTrade(1001, 2, Trade(7202, "S", 20, 150000, "C8"));
+                using (LoggedOnTo(session, 0, "Admin@123", "Admin"))
+                {
+                    feed.RequestCommand.Execute(null);
+                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.Any(t => t.UniqueTradeKey == Key(7202, "S"))));
+                    Assert.Contains(feed.TradeFeedCollection, t => t.UniqueTradeKey == Key(7201, "B") && t.TraderId == 1 && t.Client == "C7");
+                    Assert.Contains(feed.TradeFeedCollection, t => t.UniqueTradeKey == Key(7202, "S") && t.TraderId == 2);
+
+                    // A trade a trader makes now reaches the admin's feed online.
+                    session.Server.RecordTrade(1001, 2, Trade(7203, "B", 1, 150100, "C8"));
+                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.Any(t => t.UniqueTradeKey == Key(7203, "B") && t.TraderId == 2)));
+                }
+            }
+        }
+
+        /// <summary>
+        /// Logs on to a stand-in already started; disposing it only closes the connection.
+        /// </summary>
+        internal static IDisposable LoggedOnTo(ServerSession session, int traderId, string password, string role)
+        {
+            session.Connect(ServerKind.Exchange, 1001, traderId);
+            var logon = new ELogonRequest { Password = password, EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
+            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
+            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+            MasterSharedMemory.ReadMarketMasters();
+            UtilityLoginDetails.GETInstance.MemberId = 1001;
+            UtilityLoginDetails.GETInstance.TraderId = traderId;
+            UtilityLoginDetails.GETInstance.Role = role;
+            UtilityLoginDetails.GETInstance.IsLoggedIN = true;
+            return new Disconnect();
+        }
+
+        private sealed class Disconnect : IDisposable
+        {
+            public void Dispose()
+            {
+                BaseController.Disconnect(ServerKind.Exchange);
+            }
+        }
+    }
+}
