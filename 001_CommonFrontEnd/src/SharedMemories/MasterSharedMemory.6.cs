@@ -29,7 +29,7 @@ namespace CommonFrontEnd.SharedMemories
                 foreach (ScripMaster o in ReadMasterFile<ScripMaster>("Equity.csv"))
                 {
                     objMastertxtDictBaseZALVITRO[o.ScripCode] = o;
-                    objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, segmentNo = 1, Precision = o.Precision, MarketLot = o.MarketLot, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = -1 };
+                    objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, GroupName = o.GroupName, segmentNo = 1, Precision = o.Precision, MarketLot = o.MarketLot, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = -1 };
                 }
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;

@@ -1,0 +1,135 @@
+// Stand-in server (TradingServer.cs): the trader's limits. It keeps each trader's gross buy and
+// sell limits, net value limit and group-wise limits, and each BOW user's deposits (defaults from
+// TradingServer.ini [Limits]), and answers the trade limit and group-wise limit requests and the
+// BOW margin position from them and the trader's trades of the day.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Linq;
+using CommonFrontEnd.Model.BOWMessageStructure;
+using CommonFrontEnd.Model.ETIMessageStructure;
+
+namespace TradingServer
+{
+    /// <summary>
+    /// Limits of one trader, in rupees.
+    /// </summary>
+    public class TraderLimits
+    {
+        public long GrossBuy;
+        public long GrossSell;
+        public long NetValue;
+        public int MaxQuantity;
+        public int MaxValue;
+
+        /// <summary>
+        /// Group name to its buy and sell value limits.
+        /// </summary>
+        public readonly Dictionary<string, Tuple<long, long>> Groups = new Dictionary<string, Tuple<long, long>>();
+        public decimal CashDeposit;
+        public decimal AdditionalDeposit;
+    }
+
+    public partial class TradingServer
+    {
+        private static readonly bool LimitHandlers =
+            Handle(1160, (session, request, tag) => session.Server.TradeLimit(session, tag)) &&
+            Handle(1161, (session, request, tag) => session.Server.GroupWiseLimit(session, (ETradeGWLimitRequest)request, tag)) &&
+            Handle(6004, (session, request, tag) => session.Server.BowMarginPosition(session, (BowListMarginPositionRequest)request, tag));
+
+        private readonly ConcurrentDictionary<Tuple<int, int>, TraderLimits> _limits = new ConcurrentDictionary<Tuple<int, int>, TraderLimits>();
+
+        /// <summary>
+        /// The trader's limits, made from the [Limits] settings on first use.
+        /// </summary>
+        public TraderLimits LimitsOf(int memberId, int traderId)
+        {
+            return _limits.GetOrAdd(Tuple.Create(memberId, traderId), key =>
+            {
+                var limits = new TraderLimits
+                {
+                    GrossBuy = long.Parse(Setting("Limits.GrossBuy", "10000000")),
+                    GrossSell = long.Parse(Setting("Limits.GrossSell", "10000000")),
+                    NetValue = long.Parse(Setting("Limits.NetValue", "5000000")),
+                    MaxQuantity = int.Parse(Setting("Limits.MaxQuantity", "100000")),
+                    MaxValue = int.Parse(Setting("Limits.MaxValue", "2500000")),
+                    CashDeposit = decimal.Parse(Setting("Limits.CashDeposit", "500000")),
+                    AdditionalDeposit = decimal.Parse(Setting("Limits.AdditionalDeposit", "0"))
+                };
+                // Groups=A:2000000:2000000,B:1000000:1000000
+                foreach (string group in Setting("Limits.Groups", "A:2000000:2000000,B:1000000:1000000").Split(','))
+                {
+                    string[] parts = group.Split(':');
+                    limits.Groups[parts[0].Trim()] = Tuple.Create(long.Parse(parts[1]), long.Parse(parts[2]));
+                }
+                return limits;
+            });
+        }
+
+        /// <summary>
+        /// Rupee value bought and sold in the trader's trades of the day (rates in paise).
+        /// </summary>
+        private void TradedValues(int memberId, int traderId, out decimal bought, out decimal sold)
+        {
+            List<ETraderTradeUMSGrp> trades = TradesOf(memberId, traderId);
+            bought = trades.Where(t => t.BuyOrSell == "B").Sum(t => t.Rate * (decimal)t.Qty) / 100;
+            sold = trades.Where(t => t.BuyOrSell == "S").Sum(t => t.Rate * (decimal)t.Qty) / 100;
+        }
+
+        private void TradeLimit(Session session, uint tag)
+        {
+            if (!session.LoggedOn)
+            {
+                session.Send(new ETradeLimitReply { ReplyCode = Rejected, ReplyTxt = "Not logged on" }, tag);
+                return;
+            }
+            TraderLimits limits = LimitsOf(session.MemberId, session.TraderId);
+            session.Send(new ETradeLimitReply
+            {
+                ReplyCode = Accepted, MsgTag = tag, ReplyTxt = "Trade limits", TraderId = session.TraderId, Alias = "",
+                GrossLimitBuy = limits.GrossBuy, GrossLimitSell = limits.GrossSell, NetValue = limits.NetValue,
+                MaxQuantity = limits.MaxQuantity, MaxValue = limits.MaxValue
+            }, tag);
+        }
+
+        /// <summary>
+        /// The group limits of the trader the request names (an admin may ask for any of its member's).
+        /// </summary>
+        private void GroupWiseLimit(Session session, ETradeGWLimitRequest request, uint tag)
+        {
+            int traderId = (int)request.TraderId;
+            bool allowed = session.LoggedOn && (traderId == session.TraderId || (session.User != null && session.User.Role == "Admin"));
+            if (!allowed || FindUser(session.MemberId, traderId) == null)
+            {
+                session.Send(new ETradeGWLimitReply { ReplyCode = Rejected, MsgTag = tag, ReplyTxt = allowed ? "Trader not found" : "Not allowed" }, tag);
+                return;
+            }
+            List<object> groups = LimitsOf(session.MemberId, traderId).Groups
+                .Select(g => (object)new EGroupWiseLimitDet { GroupName = g.Key, Filler = "", BuyValue = g.Value.Item1, SellValue = g.Value.Item2 }).ToList();
+            session.Send(new ETradeGWLimitReply { ReplyCode = Accepted, MsgTag = tag, ReplyTxt = "Group-wise limits", NoOfRecs = groups.Count, lstTraderGwLimitGrp = groups }, tag);
+        }
+
+        /// <summary>
+        /// The BOW user's deposits, what its buys of the day use of them and its sales.
+        /// </summary>
+        private void BowMarginPosition(Session session, BowListMarginPositionRequest request, uint tag)
+        {
+            User user = BowUser(request.USLoginId ?? "");
+            if (!session.LoggedOn || user == null || user.TraderId != session.TraderId)
+            {
+                session.Send(new BowListMarginPositionReply { ReplyCode = Rejected, ReplyMsg = "Not logged on as " + request.USLoginId }, tag);
+                return;
+            }
+            TraderLimits limits = LimitsOf(user.MemberId, user.TraderId);
+            decimal bought, sold;
+            TradedValues(user.MemberId, user.TraderId, out bought, out sold);
+            session.Send(new BowListMarginPositionReply
+            {
+                ReplyCode = Accepted, ReplyMsg = "",
+                CashDeposit = limits.CashDeposit.ToString("0.00"), AdditionalDeposit = limits.AdditionalDeposit.ToString("0.00"),
+                PLMargin = "0.00", MTMMargin = "0.00", EquitySales = sold.ToString("0.00"), DepositUsed = bought.ToString("0.00"),
+                DepositRemaining = (limits.CashDeposit + limits.AdditionalDeposit - bought).ToString("0.00")
+            }, tag);
+        }
+    }
+}
