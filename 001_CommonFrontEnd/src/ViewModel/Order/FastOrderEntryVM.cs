@@ -1152,8 +1152,9 @@ namespace CommonFrontEnd.ViewModel.Order
                
                 // The default quantity is lot × multiplier. Example: lot 75 with multiplier 2
                 // gives 150. It goes through the TotalQty setter, which lot-aligns the value and
-                // recomputes the revealed quantity.
-                TotalQty = Convert.ToString(MasterSharedMemory.objScripMasterDictAll[ScripCode].MarketLot * QtyMultiplier);
+                // recomputes the revealed quantity. Return and square-off keep their quantity.
+                if (FromRet_SqOff == false)
+                    TotalQty = Convert.ToString(MasterSharedMemory.objScripMasterDictAll[ScripCode].MarketLot * QtyMultiplier);
 
                 if (FOESelectedScripCode != ScripCode)
                     FOESelectedScripCode = ScripCode;
