@@ -3,7 +3,8 @@
 // its own loopback port (Market.ini [Ports] Broadcast) the frames the program's broadcast receiver
 // reads (002 BroadcastReceiver.BroadcastMessage): the market picture with the best five after
 // each change of a book, the values of its own small indices computed from their members' last
-// rates, the open interest of the derivative contracts traded and the session of the clock.
+// rates, the open interest of the derivative contracts traded, the session of the clock and the
+// notices its operator posts on the bulletin board (typed at its console).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,10 +71,11 @@ namespace TradingServer
                 while (true)
                 {
                     TcpClient client = _broadcastListener.AcceptTcpClient();
-                    var frames = new List<byte[]> { Market.SessionFrame() };
-                    frames.AddRange(Market.AllFrames());
                     lock (_broadcastClients)
                     {
+                        // Under the lock, so that a notice posted meanwhile comes once.
+                        var frames = new List<byte[]> { Market.SessionFrame() };
+                        frames.AddRange(Market.AllFrames());
                         foreach (byte[] frame in frames)
                             client.GetStream().Write(frame, 0, frame.Length);
                         _broadcastClients.Add(client);
@@ -88,6 +90,21 @@ namespace TradingServer
             }
             catch (InvalidOperationException)
             {
+            }
+        }
+
+        /// <summary>
+        /// Posts a notice on the bulletin board: every broadcast connection gets it now, and one
+        /// that connects later gets the day's notices first.
+        /// </summary>
+        public void PostBulletin(string text)
+        {
+            DateTime time = DateTime.Now;
+            byte[] frame = new BulletinBroadcast { Hour = (short)time.Hour, Minute = (short)time.Minute, Second = (short)time.Second, Text = text }.Write();
+            lock (_broadcastClients)
+            {
+                Market.Bulletins.Add(frame);
+                Broadcast(frame);
             }
         }
 
@@ -171,6 +188,11 @@ namespace TradingServer
         private readonly Dictionary<string, string> _settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<int, ScripBook> _books = new Dictionary<int, ScripBook>();
         private readonly List<Index> _indices = new List<Index>();
+
+        /// <summary>
+        /// The frames of the notices posted on the bulletin board today, oldest first.
+        /// </summary>
+        public readonly List<byte[]> Bulletins = new List<byte[]>();
         private long _nextOrderId = 1;
 
         public MarketBook(TradingServer server, string marketFile)
@@ -402,7 +424,8 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// The pictures of every scrip with orders or trades and of every index.
+        /// The pictures of every scrip with orders or trades and of every index, and the notices of
+        /// the bulletin board.
         /// </summary>
         public List<byte[]> AllFrames()
         {
@@ -411,6 +434,7 @@ namespace TradingServer
                 codes = _books.Values.Where(x => x.Trades > 0 || x.Buys.Count > 0 || x.Sells.Count > 0).Select(x => x.ScripCode).ToList();
             var frames = codes.Select(code => BroadcastMessage.WriteMarketPicture(Picture(code))).ToList();
             frames.AddRange(_indices.Select(index => IndexPicture(index).Write()));
+            frames.AddRange(Bulletins);
             return frames;
         }
     }

@@ -314,8 +314,10 @@ namespace TradingServer
             var server = new TradingServer(settings);
             server.Start();
             server.StartBroadcast();
-            Console.WriteLine("Press Enter to stop.");
-            Console.ReadLine();
+            Console.WriteLine("Type a line to post it on the bulletin board; an empty line stops.");
+            string line;
+            while (!string.IsNullOrEmpty(line = Console.ReadLine()))
+                server.PostBulletin(line);
             server.StopBroadcast();
             server.Stop();
         }

@@ -79,14 +79,18 @@ namespace CommonFrontEnd.Common
         /// </summary>
         public static void CalloptionCalculatorUsingScripCode(string underlyingAsset, string segment, string strikePrice, string expiryDate)
         {
-            ShowSingleWindow(() => new OptionCaculator());
+            OptionCaculator window = ShowSingleWindow(() => new OptionCaculator());
             OptionCalculatorVM calculator = OptionCalculatorVM.GETInstance;
             calculator.ScripSelectedSegment = segment;
             calculator.UnderAssetSelected = underlyingAsset;
             calculator.StrikePriceText = strikePrice;
-            if (DateTime.TryParse(expiryDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime expiry)
-                || DateTime.TryParseExact(expiryDate, new[] { "dd-MMM-yyyy", "ddMMMyyyy", "yyyyMMdd", "dd-MM-yyyy", "dd/MM/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out expiry))
+            // The chain's expiries are dd-MM-yyyy; the calculator reads its expiry from the picker.
+            if (DateTime.TryParseExact(expiryDate, new[] { "dd-MM-yyyy", "dd-MMM-yyyy", "ddMMMyyyy", "yyyyMMdd", "dd/MM/yyyy" }, CultureInfo.InvariantCulture, DateTimeStyles.None, out DateTime expiry)
+                || DateTime.TryParse(expiryDate, CultureInfo.InvariantCulture, DateTimeStyles.None, out expiry))
+            {
                 calculator.SelectedExpiryDate = expiry;
+                window.ComboBoxExpiryDate.Value = expiry;
+            }
         }
 
         /// <summary>

@@ -72,18 +72,25 @@ namespace CommonFrontEnd.SharedMemories
             return records;
         }
 
+        /// <summary>
+        /// Sets the member of that name on each class of the record that declares one: a record
+        /// class that hides a member of its base (DerivativeMaster's StrategyID) is read through
+        /// either type.
+        /// </summary>
         private static void SetMember(object record, string name, string value)
         {
-            Type type = record.GetType();
-            PropertyInfo property = type.GetProperty(name);
-            if (property != null && property.CanWrite)
+            for (Type type = record.GetType(); type != null; type = type.BaseType)
             {
-                property.SetValue(record, ChangeType(value, property.PropertyType));
-                return;
+                PropertyInfo property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (property != null && property.CanWrite)
+                {
+                    property.SetValue(record, ChangeType(value, property.PropertyType));
+                    continue;
+                }
+                FieldInfo field = type.GetField(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    field.SetValue(record, ChangeType(value, field.FieldType));
             }
-            FieldInfo field = type.GetField(name);
-            if (field != null)
-                field.SetValue(record, ChangeType(value, field.FieldType));
         }
 
         private static object ChangeType(string value, Type type)

@@ -25,6 +25,7 @@ namespace CommonFrontEnd.TWSBroadcast
         public static event Action<VarPercentageMessage> OnVarPercentage;
         public static event Action<RBIReferenceRateBroadcast> OnRBIReferenceRate;
         public static event Action<AlertCatcherData> OnAlert;
+        public static event Action<BulletinBroadcast> OnBulletin;
 
         /// <summary>
         /// Handles one frame body (message type and fields, without the length).
@@ -58,6 +59,9 @@ namespace CommonFrontEnd.TWSBroadcast
                         break;
                     case BroadcastMessage.RBIReferenceRate:
                         OnRBIReferenceRate?.Invoke(RBIReferenceRateBroadcast.Read(reader));
+                        break;
+                    case BroadcastMessage.Bulletin:
+                        OnBulletin?.Invoke(BulletinBroadcast.Read(reader));
                         break;
                 }
             }

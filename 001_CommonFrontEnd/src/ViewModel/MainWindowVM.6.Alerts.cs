@@ -14,9 +14,10 @@ namespace CommonFrontEnd.ViewModel
     public partial class MainWindowVM
     {
         #region Alerts and derivatives
-        private RelayCommand _AlertCatcherCommand, _DerivativeChainCommand, _OptionCalculatorCommand;
+        private RelayCommand _AlertCatcherCommand, _AlertSettingCommand, _DerivativeChainCommand, _OptionCalculatorCommand;
 
         public ICommand AlertCatcherCommand => MarketCommand(ref _AlertCatcherCommand, () => ShowWindow<AlertCatcher>());
+        public ICommand AlertSettingCommand => MarketCommand(ref _AlertSettingCommand, () => ShowWindow<AlertCatcherSetting>());
         public ICommand DerivativeChainCommand => MarketCommand(ref _DerivativeChainCommand, () => ShowWindow<OptionChain>());
         public ICommand OptionCalculatorCommand => MarketCommand(ref _OptionCalculatorCommand, () => ShowWindow<OptionCaculator>());
 

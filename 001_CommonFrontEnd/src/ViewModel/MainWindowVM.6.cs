@@ -69,6 +69,7 @@ namespace CommonFrontEnd.ViewModel
                 Session.SessionVM.Listen();
                 VarPercentageBroadcastVM.Listen();
                 RBIReferanceRateVM.Listen();
+                ZALVITROBulletin.ZALVITROBulletinsBoardVM.Listen();
                 RegisterBroadcastWindows();
 
                 if (objBroadcastClient != null)

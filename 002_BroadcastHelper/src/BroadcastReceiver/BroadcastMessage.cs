@@ -17,6 +17,7 @@ namespace BroadcastReceiver
         public const short OpenInterest = 2015;
         public const short VarPercentage = 2016;
         public const short RBIReferenceRate = 2017;
+        public const short Bulletin = 2018;
 
         public static byte[] Frame(short messageType, System.Action<BinaryWriter> body)
         {
@@ -219,6 +220,27 @@ namespace BroadcastReceiver
         public static RBIReferenceRateBroadcast Read(BinaryReader r)
         {
             return new RBIReferenceRateBroadcast { AssetCode = r.ReadInt32(), AssetId = r.ReadString(), Price = r.ReadInt64(), Date = r.ReadString() };
+        }
+    }
+
+    /// <summary>
+    /// One notice the exchange posts on its bulletin board, with the time it was posted.
+    /// </summary>
+    public class BulletinBroadcast
+    {
+        public short Hour;
+        public short Minute;
+        public short Second;
+        public string Text = "";
+
+        public byte[] Write()
+        {
+            return BroadcastMessage.Frame(BroadcastMessage.Bulletin, w => { w.Write(Hour); w.Write(Minute); w.Write(Second); w.Write(Text); });
+        }
+
+        public static BulletinBroadcast Read(BinaryReader r)
+        {
+            return new BulletinBroadcast { Hour = r.ReadInt16(), Minute = r.ReadInt16(), Second = r.ReadInt16(), Text = r.ReadString() };
         }
     }
 }

@@ -3,6 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Collections.ObjectModel;
 using System.Threading;
 using BroadcastMaster;
 using BroadcastReceiver;
@@ -275,6 +278,51 @@ namespace CommonFrontEnd.Tests.Market
             Assert.Equal("1520.00", row.close);
             Assert.Equal("3", row.trades);
             Assert.Equal("30", row.Qty);
+        }
+    
+        [Fact]
+        public void TheOptionCalculatorPricesOnTheUnderlyingsBroadcastAndFindsTheVolatilityOfAPremium()
+        {
+            Send(BroadcastMessage.WriteMarketPicture(Picture(500325, 251050, 10, 3, 251000, 251100)));
+            Send(new IndexBroadcast { IndexCode = 1, IndexValue = 8000000, PreviousIndexClose = 8000000, Session = 1 }.Write());
+            WaitFor(() => BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(500325, out var s) && s.LastTradeRate_l == 251050
+                && BroadcastMasterMemory.objIndexDetailsConDict.TryGetValue(1, out var i) && i.IndexValue == 8000000);
+
+            // The view model but its window (the constructor reads the window's expiry picker, so
+            // the test gives the days to expiry itself).
+            OptionCalculatorVM calculator = (OptionCalculatorVM)RuntimeHelpers.GetUninitializedObject(typeof(OptionCalculatorVM));
+            OptionCalculatorVM.OptionCalculatorOutput = new ObservableCollection<OptionCalculatorModel>();
+            calculator.ScripSelectedSegment = "Derivative";
+            Assert.Equal("EU", calculator.StyleSelected);
+            Assert.Equal("RELIANCE", calculator.UnderAssetSelected);
+            Assert.Equal("2510.50", calculator.SpotPriceText);
+            calculator.UnderAssetSelected = "SENSEX";
+            Assert.Equal("80000.00", calculator.SpotPriceText);
+
+            // The premium (Black-Scholes) and the volatility a premium implies, as the Calculate
+            // button computes them: the button's handler itself reads the window's expiry picker,
+            // a Windows Forms control that can't be loaded here. At the money, one year, 10%
+            // interest, no dividend, 20% volatility.
+            MethodInfo premium = typeof(OptionCalculatorVM).GetMethod("CalculatePremium", BindingFlags.NonPublic | BindingFlags.Instance);
+            MethodInfo volatility = typeof(OptionCalculatorVM).GetMethod("CalculateVolatility", BindingFlags.NonPublic | BindingFlags.Instance);
+            double call = (double)premium.Invoke(calculator, new object[] { "EU", 80000.0, 80000.0, 10.0, 0.0, 20.0, 365.0, "CALL" });
+            double put = (double)premium.Invoke(calculator, new object[] { "EU", 80000.0, 80000.0, 10.0, 0.0, 20.0, 365.0, "PUT" });
+            Assert.InRange(call, 10614.7, 10616.7);
+            Assert.InRange(put, 3001.7, 3003.7);
+            // Put-call parity: C - P = S - K e^(-rT).
+            Assert.Equal(80000 - 80000 * Math.Exp(-0.1), call - put, 1);
+            // Past expiry an option is worth what it gives at once.
+            Assert.Equal(5000.0, (double)premium.Invoke(calculator, new object[] { "EU", 75000.0, 80000.0, 10.0, 0.0, 20.0, 0.0, "CALL" }));
+            Assert.Equal(0.0, (double)premium.Invoke(calculator, new object[] { "EU", 75000.0, 80000.0, 10.0, 0.0, 20.0, 0.0, "PUT" }));
+
+            // The search's bounds are the view model's own (its field initializers, which the
+            // test's view model skipped).
+            calculator.MINSEED = 0.00001;
+            calculator.MAXSEED = 100000.0;
+            calculator.MAXCOUNT = 500;
+            calculator.TOLERENCE = 0.00000001;
+            Assert.InRange((double)volatility.Invoke(calculator, new object[] { "EU", 80000.0, 80000.0, 10.0, 0.0, call, 365.0, "CALL" }), 19.99, 20.01);
+            Assert.InRange((double)volatility.Invoke(calculator, new object[] { "EU", 80000.0, 80000.0, 10.0, 0.0, put, 365.0, "PUT" }), 19.99, 20.01);
         }
     }
 }

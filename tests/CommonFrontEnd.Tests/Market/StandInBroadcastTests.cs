@@ -1,11 +1,18 @@
 using System;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using BroadcastMaster;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.OptionChainWindow;
 using CommonFrontEnd.ViewModel.Session;
+using CommonFrontEnd.ViewModel.ZALVITROBulletin;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Market
@@ -86,6 +93,89 @@ namespace CommonFrontEnd.Tests.Market
             Assert.Equal("RELIANCE26DECFUT", row.SeriesID);
             // Nothing rests on the book any more: no best rates.
             Assert.Empty(_session.Server.Market.Picture(830004).Det);
+        }
+    
+        [Fact]
+        public void TheOptionChainShowsTheContractsOfTheMastersWithTheirBookAndFollowsTheIndex()
+        {
+            BroadcastMasterMemory.objScripDetailsConDict.TryRemove(830002, out _);
+            BroadcastMasterMemory.objScripDetailsConDict.TryRemove(830003, out _);
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1) && BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue == 8000000));
+            // SENSEX 80000 call: 10 traded at 1250, 10 offered at 1250 and 30 bid at 1200; the put is only bid.
+            _session.Server.Market.AddOrder(830002, false, 125000, 20);
+            _session.Server.Market.AddOrder(830002, true, 125000, 10);
+            _session.Server.Market.AddOrder(830002, true, 120000, 30);
+            _session.Server.Market.AddOrder(830003, true, 40000, 10);
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict.ContainsKey(830003)
+                && BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(830002, out var call) && call.Det.Length > 0 && call.Det[0].BuyRate_l == 120000));
+
+            // The view model as its window's constructor makes it, but the window: the selectors
+            // fill from the masters; the chain is built by the two loads the expiry selection runs
+            // after the window's column toggle (HideExpiry), which needs the window.
+            OptionChainVM chain = (OptionChainVM)RuntimeHelpers.GetUninitializedObject(typeof(OptionChainVM));
+            chain.UnderLyingAssetLst = new ObservableCollection<string>();
+            chain.ExpDateLst = new ObservableCollection<string>();
+            chain.StkPrcLst = new ObservableCollection<string>();
+            chain.FutureChainItemSource = new ObservableCollection<FutureChainModel>();
+            chain.OptionChainItemSource = new ObservableCollection<OptionChainModel>();
+            chain.TempOptionChainItemSource = new ObservableCollection<OptionChainModel>();
+            chain.ExpDateLstForStrickPrice_OptionChainGrid = new ObservableCollection<string>();
+            chain.StrickPrice_OptionChainGrid = new ObservableCollection<long>();
+            chain.ScripSelectedSegment = "Derivative";
+            Assert.Equal(new[] { "RELIANCE", "SENSEX" }, chain.UnderLyingAssetLst);
+            chain.UnderAssetSelected = "SENSEX";
+            Assert.Equal(new[] { "ALL", "31-12-2026" }, chain.ExpDateLst);
+            Assert.Equal("31-12-2026", chain.ExpDateSelected);
+            Assert.Equal(new[] { "ALL", "80000.00" }, chain.StkPrcLst);
+            foreach (string load in new[] { "PopulateDataForFutureChain", "PopulateDataForOptionChain" })
+                typeof(OptionChainVM).GetMethod(load, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(chain, new object[] { "Derivative" });
+
+            Assert.Equal("SENSEX26DECFUT", Assert.Single(chain.FutureChainItemSource).ScripId);
+            Assert.Equal("80000.00", chain.AssetValue);
+            OptionChainModel row = Assert.Single(chain.OptionChainItemSource);
+            Assert.Equal("80000.00", row.OcStrkPrc);
+            Assert.Equal((830002L, 830003L), (row.CallScripCode, row.PutScripCode));
+            Assert.Equal(("1200.00", "30", "1250.00", "10"), (row.CBRate, row.CBQty, row.CORate, row.COQty));
+            Assert.Equal(("1250.00", "+50.00", "10"), (row.CLTP, row.CChg, row.CCallOI));
+            Assert.Equal(("400.00", "10", "", ""), (row.PBRate, row.PBQty, row.PLTP, row.PPutOI));
+            // The row of the strike nearest the index and those above it: the call side's colour.
+            Assert.Equal(("#fcf8cf", "#7af5bd"), (row.Color_CCallOI, row.Color_PPutOI));
+
+            // The index moves the underlying's value; the grid's timer brings the book's changes.
+            MainWindowVM.indicesBroadCast += chain.objIndicesBroadCastProcessor_OnBroadCastRecievedNewBow;
+            try
+            {
+                _session.Server.Market.AddOrder(532540, false, 352000, 10);
+                _session.Server.Market.AddOrder(532540, true, 352000, 10);
+                Assert.True(ServerSession.Eventually(() => chain.AssetValue != "80000.00"));
+                Assert.Equal((BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue / 100.0).ToString("0.00"), chain.AssetValue);
+            }
+            finally
+            {
+                MainWindowVM.indicesBroadCast -= chain.objIndicesBroadCastProcessor_OnBroadCastRecievedNewBow;
+            }
+            _session.Server.Market.AddOrder(830002, true, 125000, 10);
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict[830002].OI == 20));
+            chain.DataGridTimer_ElapsedOptionGrid(null, null);
+            Assert.Equal(("20", "", ""), (row.CCallOI, row.CORate, row.COQty));
+            Assert.Equal("20", chain.TextBlockTotalCallOI);
+        }
+
+        [Fact]
+        public void TheBulletinBoardShowsTheNoticesTheExchangePosts()
+        {
+            ZALVITROBulletinsBoardVM board = new ZALVITROBulletinsBoardVM();
+            int changes = 0;
+            board.PropertyChanged += (x, e) => { if (e.PropertyName == "BulletinText") changes++; };
+
+            _session.Server.PostBulletin("Trading in scrip 500112 is suspended from 14:00");
+            _session.Server.PostBulletin("Settlement holiday on 25-12-2026");
+
+            Assert.True(ServerSession.Eventually(() => board.BulletinText.Contains("Settlement holiday on 25-12-2026")));
+            string[] lines = board.BulletinText.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
+            Assert.EndsWith("  Trading in scrip 500112 is suspended from 14:00", lines[lines.Length - 2]);
+            Assert.Matches(@"^\d\d:\d\d:\d\d  Settlement holiday", lines[lines.Length - 1]);
+            Assert.Equal(2, changes);
         }
     }
 }
