@@ -96,6 +96,9 @@ namespace CommonFrontEnd.Processor.Auction
                 if (MessageType == 10011)
                 {
                     oOrderBaseInfo = oEorderBaseReply;
+                    UtilityAuctionDetails.GetInstance.AuctionNoticeNo = oOrderBaseInfo.NoticeNo_ca;
+                    UtilityAuctionDetails.GetInstance.AuctionNumber = oOrderBaseInfo.AucNo_s;
+                    UtilityAuctionDetails.GetInstance.AuctionSettNo = oOrderBaseInfo.SettlementNo_s;
                 }
                 else if (MessageType == 1170)
                 {

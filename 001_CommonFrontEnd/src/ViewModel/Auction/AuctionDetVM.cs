@@ -365,6 +365,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                 // This reads five entries of DetBestCutOffRates_sa, so the broadcast record is
                 // expected to carry at least five best rates. LowestRate ends as the last
                 // non-empty rate in that order.
+                uiContext.Send(x => AucDetdetails.Clear(), null);
                 for (int i = 0; i < 5; i++)
                 {
                     bstfiveAuctiondata5[i].OfferRate = (CommonFunctions.GetValueInDecimal(clientTBmapProtectionInfo.DetBestCutOffRates_sa[i].CutOffRate_l, decimalcount, scripCode));

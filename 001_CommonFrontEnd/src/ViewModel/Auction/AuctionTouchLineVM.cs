@@ -60,7 +60,9 @@ namespace CommonFrontEnd.ViewModel.Auction
         }
 
         /// <summary>
-        /// Builds the rows from the auction master and the market info held for each scrip.
+        /// Builds the rows from the auction master and the market info held for each scrip, and
+        /// asks the exchange for the market info of every auction scrip (one after the other:
+        /// MemberQuery.ProcessResponseAuc sends the next of TouchLineScripQueryList_Auction).
         /// </summary>
         public void LoadTouchLine()
         {
@@ -70,18 +72,44 @@ namespace CommonFrontEnd.ViewModel.Auction
             {
                 AuctionTouchLineModel row = new AuctionTouchLineModel();
                 row.Index = index++;
-                row.ScripID = scrip.ScripId_ca;
-                row.FloorRate = string.Format("{0:0.00}", scrip.FloorPrice_l / 100.0);
-                row.AucQTY = scrip.AuctionQty_l.ToString();
-                if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDictAuction.ContainsKey(scrip.ScripCode_l))
-                {
-                    var info = BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDictAuction[scrip.ScripCode_l];
-                    row.CelingRate = string.Format("{0:0.00}", info.CeilPrice_l / 100.0);
-                    row.AucQTY = info.AuctionQty_l.ToString();
-                    row.ORate = info.CutoffRate_l == 0 ? string.Empty : string.Format("{0:0.00}", info.CutoffRate_l / 100.0);
-                    row.CumQTY = info.CumulativeQty_l.ToString();
-                }
+                FillRow(row, scrip);
                 AucTouchLineData.Add(row);
+            }
+            if (AucTouchLineData.Count == 0 || !Global.UtilityLoginDetails.GETInstance.IsLoggedIN)
+                return;
+            List<int> scripCodes = MainWindowVM.AuctionMaster.Values.OrderBy(x => x.ScripId_ca).Select(x => x.ScripCode_l).ToList();
+            AuctionDetVM.TouchLineScripQueryList_Auction.AddRange(scripCodes.Skip(1));
+            AuctionDetVM.AuctionMemberQueryBF(scripCodes[0]);
+        }
+
+        /// <summary>
+        /// The market info of an auction scrip has come: its row shows it.
+        /// </summary>
+        public static void UpdateRow(int scripCode)
+        {
+            AuctionScripMasterModel scrip;
+            if (!MainWindowVM.AuctionMaster.TryGetValue(scripCode, out scrip))
+                return;
+            AuctionTouchLineModel row = AucTouchLineData.FirstOrDefault(x => x.ScripID == scrip.ScripId_ca);
+            if (row != null)
+                FillRow(row, scrip);
+        }
+
+        private static void FillRow(AuctionTouchLineModel row, AuctionScripMasterModel scrip)
+        {
+            row.ScripID = scrip.ScripId_ca;
+            row.FloorRate = string.Format("{0:0.00}", scrip.FloorPrice_l / 100.0);
+            row.AucQTY = scrip.AuctionQty_l.ToString();
+            if (BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDictAuction.ContainsKey(scrip.ScripCode_l))
+            {
+                var info = BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDictAuction[scrip.ScripCode_l];
+                row.CelingRate = string.Format("{0:0.00}", info.CeilPrice_l / 100.0);
+                row.AucQTY = info.AuctionQty_l.ToString();
+                row.ORate = info.CutoffRate_l == 0 ? string.Empty : string.Format("{0:0.00}", info.CutoffRate_l / 100.0);
+                row.CumQTY = info.CumulativeQty_l.ToString();
+                bool offered = info.DetBestCutOffRates_sa != null && info.DetBestCutOffRates_sa.Length > 0 && info.DetBestCutOffRates_sa[0].OfferQty_l != 0;
+                row.LowestRate = offered ? string.Format("{0:0.00}", info.DetBestCutOffRates_sa[0].CutOffRate_l / 100.0) : string.Empty;
+                row.TotOfferQTY = offered ? info.DetBestCutOffRates_sa[0].OfferQty_l.ToString() : string.Empty;
             }
         }
 

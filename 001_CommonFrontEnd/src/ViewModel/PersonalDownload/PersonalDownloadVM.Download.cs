@@ -28,6 +28,7 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                 new OrderRequestProcessor(new OrderRetStopPersonalDownload()).ProcessRequest(DownloadRequest(), 1173);
                 if (!MainWindowVM.OTPRequired || MainWindowVM.IsOTPVerified)
                     MainWindowVM.SendTradeRequest();
+                MainWindowVM.SendAuctionDownloadRequest();
             }
             catch (Exception ex)
             {

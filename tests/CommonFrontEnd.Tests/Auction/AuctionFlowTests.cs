@@ -1,0 +1,321 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.Auction;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Processor.Auction;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Auction;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Auction
+{
+    /// <summary>
+    /// A1-A6: the auction of the stand-in (stubs/TradingServer/Auction.ini: INFY wants 500 at
+    /// 1350.00-1650.00, TCS 200 at 3150.00-3850.00) reached from the auction view models and
+    /// processors, and its replies, market info and trades back in the auction memories.
+    /// The pending, batch and trade windows' view models look for their window in their
+    /// constructors (Application.Current, which can't start here): their requests and replies
+    /// are taken here as they send and read them.
+    /// </summary>
+    [Collection("Servers")]
+    public class AuctionFlowTests : IDisposable
+    {
+        private const int Infy = 500209;
+        private const int Tcs = 532540;
+
+        /// <summary>
+        /// The offer entry's handlers of replies and broadcasts name its window, which can't load
+        /// here: no later reply or broadcast may reach them.
+        /// </summary>
+        public void Dispose()
+        {
+            AuctionOrderBaseProcessor.AuctionOrderResponseReceived = null;
+            AuctionOfferEntryVM.AuctionOfferEntryTouchLine = null;
+            AuctionOfferEntryVM.GetInstance = null;
+        }
+
+        /// <summary>
+        /// Logs on to a fresh stand-in and takes the auction's part of the personal download.
+        /// </summary>
+        private ServerSession LoggedOn()
+        {
+            Dispose();
+            var session = new ServerSession();
+            MasterSharedMemory.ReadMarketMasters();
+            session.Connect(ServerKind.Exchange, 1001, 1);
+            var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
+            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
+            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+            UtilityLoginDetails.GETInstance.MemberId = 1001;
+            UtilityLoginDetails.GETInstance.TraderId = 1;
+            UtilityLoginDetails.GETInstance.IsLoggedIN = true;
+            // Each test's stand-in numbers its offers from 1 again: start with the memories of a fresh session.
+            MainWindowVM.AuctionMaster.Clear();
+            MainWindowVM.AuctionOrderMemory.Clear();
+            MainWindowVM.AuctionTradeMemory.Clear();
+            BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDictAuction.Clear();
+            // The offer entry shows an equity broadcast through the dispatcher, which can't run here.
+            BroadcastReceiver.ScripDetails ignored;
+            BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.TryRemove(Infy, out ignored);
+            BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.TryRemove(Tcs, out ignored);
+
+            MainWindowVM.SendAuctionDownloadRequest();
+            Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionMaster.Count == 2));
+            return session;
+        }
+
+        private static AuctionOrderModel Offer(int scripCode, int qty, int rate, string client = "C1")
+        {
+            return new AuctionOrderModel { ScripCode_l = scripCode, ScripId_ca = MainWindowVM.AuctionMaster[scripCode].ScripId_ca, OfferQty_l = qty, OfferRate_l = rate, ClientId_ca = client, DelvType_ca = " ", OfferId_l = "0" };
+        }
+
+        /// <summary>
+        /// Enters an offer as the offer entry's submit sends it and waits for it in the order memory.
+        /// </summary>
+        private static AuctionOrderModel Add(AuctionOrderModel offer)
+        {
+            new AuctionOrderRequestProcessor(new AddAuctionOrder()).ProcessRequest(offer);
+            AuctionOrderModel added = null;
+            Assert.True(ServerSession.Eventually(() => (added = MainWindowVM.AuctionOrderMemory.Values.ToList().FirstOrDefault(o => o.MessageTag == offer.MessageTag)) != null));
+            return added;
+        }
+
+        /// <summary>
+        /// The stand-in's reply to the request sent with the tag.
+        /// </summary>
+        private static T ReplyTo<T>(ServerSession session, long messageType, uint tag, Func<T, int> tagOf) where T : class
+        {
+            while (true)
+            {
+                T reply = session.Next<T>(messageType);
+                if (tagOf(reply) == (int)tag)
+                    return reply;
+            }
+        }
+
+        [Fact]
+        public void TheAuctionDownloadFillsTheAuctionMasterAndTheNoticeOfTheAuction()
+        {
+            using (LoggedOn())
+            {
+                AuctionScripMasterModel infy = MainWindowVM.AuctionMaster[Infy];
+                Assert.Equal("INFY", infy.ScripId_ca);
+                Assert.Equal(500, infy.AuctionQty_l);
+                Assert.Equal(135000, infy.FloorPrice_l);
+                Assert.Equal(165000, infy.CutOffRate_l);
+                Assert.Equal("20261213", UtilityAuctionDetails.GetInstance.AuctionNoticeNo);
+                Assert.Equal(12, UtilityAuctionDetails.GetInstance.AuctionNumber);
+            }
+        }
+
+        [Fact]
+        public void AnOfferEnteredFromTheOfferEntryIsPendingUnderTheExchangesOfferId()
+        {
+            using (LoggedOn())
+            {
+                AuctionOfferEntryVM entry = AuctionOfferEntryVM.GetInstance;
+                entry.SelectedScripCode = Infy.ToString();
+                Assert.Equal("INFY", entry.SelectedScripName);
+                Assert.Equal("1650.00", entry.CeilingRateAuction);
+                entry.OfferQty = "100";
+                entry.OfferRate = "1525.50";
+                entry.ShortClientId = "c1";
+
+                entry.LimitSubmitButton.Execute(null);
+
+                AuctionOrderModel offer = null;
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory.TryGetValue(Infy + "_1", out offer)), entry.ErrorMsg);
+                Assert.Equal(Enumerations.OrderExecutionStatus.AuctionExists.ToString(), offer.InternalOrderStatus);
+                Assert.Equal(100, offer.OfferQty_l);
+                Assert.Equal(152550, offer.OfferRate_l);
+                Assert.Equal("C1", offer.ClientId_ca);
+            }
+        }
+
+        [Fact]
+        public void AnOfferOutsideTheAuctionRangeIsRefusedBeforeItIsSentAndOneTheExchangeRefusesIsNotPending()
+        {
+            using (var session = LoggedOn())
+            {
+                AuctionOfferEntryVM entry = AuctionOfferEntryVM.GetInstance;
+                entry.SelectedScripCode = Infy.ToString();
+                int sent = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().Received.Count;
+                entry.OfferQty = "100";
+                entry.OfferRate = "1700.00";
+                entry.ShortClientId = "C1";
+
+                entry.LimitSubmitButton.Execute(null);
+
+                Assert.StartsWith("Invalid Rate - Outside the auction range", entry.ErrorMsg);
+                Assert.True(entry.addbuttonenable);
+                Assert.Equal(sent, session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().Received.Count);
+
+                // More than the auction wants passes no check of the program but the exchange's.
+                AuctionOrderModel refused = Offer(Tcs, 300, 360000);
+                new AuctionOrderRequestProcessor(new AddAuctionOrder()).ProcessRequest(refused);
+                EADDOrderReply reply = ReplyTo<EADDOrderReply>(session, 10001, refused.MessageTag, r => r.MsgTag_l);
+                Assert.NotEqual(0, reply.ReplyCode_s);
+                Assert.Equal("Offer quantity exceeds auction quantity", reply.ReplyText_ca);
+                Assert.True(ServerSession.Eventually(() => !MemoryManager.AuctionDummyOrderMemory.ContainsKey(refused.MessageTag)));
+                Assert.Empty(MainWindowVM.AuctionOrderMemory);
+            }
+        }
+
+        [Fact]
+        public void APendingOfferIsModifiedAndDeletedAsThePendingOffersWindowSendsThem()
+        {
+            using (var session = LoggedOn())
+            {
+                AuctionOrderModel offer = Add(Offer(Infy, 100, 150000));
+                string key = offer.OrderKey_l;
+
+                // AuctionPendingVM.ModifySelectedOrder: a new model with the key, offer id and new values.
+                var modify = new AuctionOrderModel
+                {
+                    ScripCode_l = Infy, ScripId_ca = "INFY", OrderKey_l = key, ScreenId = (int)Enumerations.ScreenId.AUCTION_PENDING,
+                    MessageTag = offer.MessageTag, OfferQty_l = 150, OfferRate_l = 149000, OfferId_l = offer.OfferId_l, DelvType_ca = offer.DelvType_ca, ClientId_ca = "C2"
+                };
+                new AuctionOrderRequestProcessor(new ModifyAuctionOrder()).ProcessRequest(modify);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].OfferRate_l == 149000), MainWindowVM.AuctionOrderMemory[key].ReplyText_ca);
+                Assert.Equal(150, MainWindowVM.AuctionOrderMemory[key].OfferQty_l);
+                Assert.Equal(150, session.Server.Offers[int.Parse(offer.OfferId_l)].Qty);
+
+                // A modify of an offer the exchange does not hold is refused and changes nothing.
+                modify = new AuctionOrderModel { ScripCode_l = Infy, OrderKey_l = key, OfferQty_l = 10, OfferRate_l = 149000, OfferId_l = "99", ClientId_ca = "C2" };
+                new AuctionOrderRequestProcessor(new ModifyAuctionOrder()).ProcessRequest(modify);
+                Assert.Equal("Offer not found", ReplyTo<EUpdateOrderReply>(session, 10002, modify.MessageTag, r => r.MsgTag_l).ReplyText_ca);
+                Assert.Equal(150, MainWindowVM.AuctionOrderMemory[key].OfferQty_l);
+
+                // AuctionPendingVM.RemoveSelectedOrder: the stored offer itself, marked as the pending window's.
+                AuctionOrderModel delete = MainWindowVM.AuctionOrderMemory[key];
+                delete.ScreenId = (int)Enumerations.ScreenId.AUCTION_PENDING;
+                new AuctionOrderRequestProcessor(new DeleteAuctionOrder()).ProcessRequest(delete);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].InternalOrderStatus == Enumerations.OrderExecutionStatus.AuctionDeleted.ToString()));
+                Assert.Empty(session.Server.Offers);
+            }
+        }
+
+        [Fact]
+        public void ABatchOfOffersGoesOneAtATimeAndItsBadRowComesBackWithTheExchangesReason()
+        {
+            using (LoggedOn())
+            {
+                var batch = new List<AuctionOrderModel> { Offer(Infy, 50, 140000), Offer(Infy, 50, 130000), Offer(Tcs, 20, 350000) };
+                for (int i = 0; i < batch.Count; i++)
+                {
+                    batch[i].IsAuctionBatchOrder = true;
+                    batch[i].BatchKey = "B" + i;
+                }
+                var replies = new List<AuctionOrderModel>();
+                // AuctionBatchVM.TakeActionOnBatchResponse: each reply sends the next offer of the batch.
+                Action<object, string> next = (order, status) =>
+                {
+                    replies.Add((AuctionOrderModel)order);
+                    if (replies.Count < batch.Count)
+                        new AuctionOrderRequestProcessor(new AddAuctionOrder()).ProcessRequest(batch[replies.Count]);
+                };
+                AuctionOrderBaseProcessor.AuctionBatchOrderResponseReceived += next;
+                try
+                {
+                    new AuctionOrderRequestProcessor(new AddAuctionOrder()).ProcessRequest(batch[0]);
+                    Assert.True(ServerSession.Eventually(() => replies.Count == 3));
+                }
+                finally
+                {
+                    AuctionOrderBaseProcessor.AuctionBatchOrderResponseReceived -= next;
+                }
+
+                Assert.Equal(new[] { "B0", "B1", "B2" }, replies.Select(r => r.BatchKey));
+                Assert.Equal(new short[] { 0, 1, 0 }, replies.Select(r => r.ReplyCode_s));
+                Assert.Equal("Offer rate outside floor and ceiling", replies[1].ReplyText_ca);
+                Assert.Equal(new[] { Infy + "_1", Tcs + "_2" }, MainWindowVM.AuctionOrderMemory.Keys.OrderBy(k => k));
+            }
+        }
+
+        [Fact]
+        public void TheAuctionDetailsShowTheBestOffersAndCumulativeQuantityTheExchangeHolds()
+        {
+            using (LoggedOn())
+            {
+                Add(Offer(Tcs, 50, 360000));
+                Add(Offer(Tcs, 30, 355000));
+                Add(Offer(Tcs, 20, 355000));
+                AuctionDetVM details = AuctionDetVM.GetInstance;
+                details.SelectedScripCode_Det = Tcs.ToString();
+
+                AuctionDetVM.AuctionMemberQueryBF(Tcs);
+
+                Assert.True(ServerSession.Eventually(() => details.CumulativeQty == "100"), details.CumulativeQty);
+                var info = BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDictAuction[Tcs];
+                Assert.Equal(360000, info.CutoffRate_l);
+                Assert.Equal(200, info.AuctionQty_l);
+                Assert.Equal(new[] { "3550.00", "3600.00" }, details.AucDetdetails.Take(2).Select(r => r.OfferRate));
+                Assert.Equal(new long[] { 50, 50 }, details.AucDetdetails.Take(2).Select(r => r.OfferQty));
+                Assert.Equal("50 @ 3550.00", AuctionOfferEntryVM.GetInstance.AuctionTouchLine);
+                Assert.Equal("100", AuctionOfferEntryVM.GetInstance.TotalOfferQty);
+            }
+        }
+
+        [Fact]
+        public void TheAuctionTouchlineShowsEachAuctionScripWithItsMarketInfo()
+        {
+            using (LoggedOn())
+            {
+                Add(Offer(Infy, 100, 152000));
+                Add(Offer(Infy, 150, 151000));
+
+                AuctionTouchLineVM touchline = AuctionTouchLineVM.GetInstance;
+                touchline.RefreshCommand.Execute(null);
+
+                Assert.Equal(new[] { "INFY", "TCS" }, touchline.TouchLineData.Select(r => r.ScripID));
+                AuctionTouchLineModel infy = touchline.TouchLineData[0];
+                Assert.True(ServerSession.Eventually(() => infy.CumQTY == "250"), infy.CumQTY);
+                Assert.Equal("1520.00", infy.ORate);
+                Assert.Equal("1510.00", infy.LowestRate);
+                Assert.Equal("150", infy.TotOfferQTY);
+                Assert.Equal("500", infy.AucQTY);
+                Assert.Equal("1650.00", infy.CelingRate);
+                // The touchline asks for the scrips one after another.
+                AuctionTouchLineModel tcs = touchline.TouchLineData[1];
+                Assert.True(ServerSession.Eventually(() => tcs.CumQTY == "0"), tcs.CumQTY);
+                Assert.Equal(string.Empty, tcs.ORate);
+                Assert.Equal("3850.00", tcs.CelingRate);
+            }
+        }
+
+        [Fact]
+        public void OffersThatCoverTheAuctionQuantityTradeLowestFirstAndTheTradesAreListedAndDownloaded()
+        {
+            using (var session = LoggedOn())
+            {
+                AuctionOrderModel dear = Add(Offer(Infy, 300, 150000));
+                Assert.Empty(MainWindowVM.AuctionTradeMemory);
+                AuctionOrderModel cheap = Add(Offer(Infy, 300, 145000, "C2"));
+
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionTradeMemory.Count == 2));
+                Auction_Trade_Model first = MainWindowVM.AuctionTradeMemory.Values.Single(t => t.OfferId == cheap.OfferId_l);
+                Auction_Trade_Model second = MainWindowVM.AuctionTradeMemory.Values.Single(t => t.OfferId == dear.OfferId_l);
+                Assert.Equal(new[] { "300", "145000", "C2", "INFY" }, new[] { first.ExeQty, first.Rate, first.Client, first.ScripId });
+                Assert.Equal(new[] { "200", "150000" }, new[] { second.ExeQty, second.Rate });
+                Assert.Equal(100, session.Server.Offers[int.Parse(dear.OfferId_l)].Qty);
+
+                // The auction is complete: no more offers.
+                AuctionOrderModel late = Offer(Infy, 10, 140000);
+                new AuctionOrderRequestProcessor(new AddAuctionOrder()).ProcessRequest(late);
+                Assert.Equal("Auction completed", ReplyTo<EADDOrderReply>(session, 10001, late.MessageTag, r => r.MsgTag_l).ReplyText_ca);
+
+                // The auction trade download of the next logon lists them again.
+                MainWindowVM.AuctionTradeMemory.Clear();
+                new AuctionTradeRequestProcessor(new AuctionTradePersonalDownload()).ProcessRequest(new AucTradeQueryRequest());
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionTradeMemory.Count == 2));
+                Assert.Equal(new[] { "200", "300" }, MainWindowVM.AuctionTradeMemory.Values.Select(t => t.ExeQty).OrderBy(q => q));
+            }
+        }
+    }
+}
