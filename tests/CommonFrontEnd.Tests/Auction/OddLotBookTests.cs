@@ -1,6 +1,10 @@
 using System.Linq;
+using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Processor.Order;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using Xunit;
@@ -53,6 +57,36 @@ namespace CommonFrontEnd.Tests.Auction
                 var offer = MainWindowVM.OddLotSellOrderMemory.Values.Single();
                 Assert.Equal(3, offer.OriginalQty);
                 Assert.Equal("S", offer.BuySellIndicator);
+            }
+        }
+
+        [Fact]
+        public void AnOddLotOrderPlacedAsTheOddLotEntrySendsItIsKeptUnderTheExchangesOrderId()
+        {
+            using (var session = new ServerSession())
+            {
+                MasterSharedMemory.ReadMarketMasters();
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session);
+
+                // OddLotOrderEntryVM's submit: the order of the window's fields, odd-lot type and add.
+                OrderModel order = new OrderModel();
+                CommonFunctions.ModelCreation(Scrip.ToString(), "RELIANCE", "Equity", "S", "4", "4", "2510.00", "", "OWN", "OWN", "O", "EOD", "", false, false, "1", "A", ref order);
+                order.ScreenId = 12;
+                order.OrderType = "O";
+                order.OddLotAUDCode = "A";
+                new OrderRequestProcessor(new AddOrder()).ProcessRequest(order);
+
+                EAddOddSellOrderReply reply = session.Next<EAddOddSellOrderReply>(20002);
+                Assert.Equal(0, reply.ReplyCode);
+                string key = Scrip + "_" + reply.TransactionId_l;
+                OrderModel kept = null;
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.TryGetValue(key, out kept)));
+                Assert.Equal(Enumerations.OrderExecutionStatus.Exits.ToString(), kept.InternalOrderStatus);
+                Assert.Equal(4, kept.OriginalQty);
+                Assert.Equal(251000, kept.Price);
+                Assert.Equal("S", kept.BuySellIndicator);
+                Assert.Equal(251000, session.Server.OddLotBook.Single().Rate);
             }
         }
     }

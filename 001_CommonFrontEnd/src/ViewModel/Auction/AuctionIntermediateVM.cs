@@ -201,6 +201,9 @@ namespace CommonFrontEnd.ViewModel.Auction
                             IntermediateCollection[findIndexInIntermediate].OrderKey = oAuctionOrderModel.OrderKey_l;
                         }
                     }
+                    // The next offer of a bulk change goes once this one is answered.
+                    if (oAuctionOrderModel.ScreenId == 15 && IntermediateAuctionOrderQueue.Contains(oAuctionOrderModel) && ++indexNo < IntermediateAuctionOrderQueue.Count)
+                        new AuctionOrderRequestProcessor(new ModifyAuctionOrder()).ProcessRequest((AuctionOrderModel)IntermediateAuctionOrderQueue[indexNo]);
                 }
                 else if (status == Enumerations.OrderExecutionStatus.AuctionDeleted.ToString())
                 {
@@ -648,9 +651,8 @@ namespace CommonFrontEnd.ViewModel.Auction
             }
             if (IntermediateAuctionOrderQueue.Count > 0)
             {
-                // Only the first queued order is sent here; the rest stay in
-                // IntermediateAuctionOrderQueue, which is public and static so code outside this
-                // class can reach them.
+                // Only the first queued order is sent here; each reply sends the next
+                // (UpdatePendingMemory).
                 _AuctionOrderProcessor.ProcessRequest((AuctionOrderModel)IntermediateAuctionOrderQueue[0]);
             }
         }

@@ -989,6 +989,9 @@ namespace CommonFrontEnd.ViewModel.Auction
                                         AuctionPendingCollection[index].Reply = oAuctionOrderModel.ReplyText_ca;
                                     }
                                 }
+                                // The next offer of a multi-select delete goes once this one is answered.
+                                if (AuctionPendingOfferQueue.Contains(oAuctionOrderModel) && ++indexNo < AuctionPendingOfferQueue.Count)
+                                    new AuctionOrderRequestProcessor(new DeleteAuctionOrder()).ProcessRequest((AuctionOrderModel)AuctionPendingOfferQueue[indexNo]);
                             }
                         }
                     }
@@ -1288,10 +1291,9 @@ namespace CommonFrontEnd.ViewModel.Auction
         }
 
         /// <summary>
-        /// Builds the cancel queue from the selected offers and sends only the first request.
-        /// AuctionPendingOfferQueue and indexNo are static, so the remaining entries are sent from
-        /// outside this class. Offers no longer in memory are skipped, and their ids are reported
-        /// in the reply.
+        /// Builds the cancel queue from the selected offers and sends the first request; each
+        /// reply sends the next (UpdatePendingMemory). Offers no longer in memory are skipped, and
+        /// their ids are reported in the reply.
         /// </summary>
         private void RemoveSelectedOrder()
         {
