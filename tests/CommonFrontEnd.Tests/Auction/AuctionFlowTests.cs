@@ -135,11 +135,12 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(100, offer.OfferQty_l);
                 Assert.Equal(152550, offer.OfferRate_l);
                 Assert.Equal("C1", offer.ClientId_ca);
+                // The reply text reaches the window through UpdateOrderResponse, which names the window and can't run here.
             }
         }
 
         [Fact]
-        public void AnOfferOutsideTheAuctionRangeIsRefusedBeforeItIsSentAndOneTheExchangeRefusesIsNotPending()
+        public void AnOfferOutsideTheAuctionRangeOrWithoutLogonIsRefusedBeforeItIsSentAndOneTheExchangeRefusesIsNotPending()
         {
             using (var session = LoggedOn())
             {
@@ -154,6 +155,12 @@ namespace CommonFrontEnd.Tests.Auction
 
                 Assert.StartsWith("Invalid Rate - Outside the auction range", entry.ErrorMsg);
                 Assert.True(entry.addbuttonenable);
+
+                UtilityLoginDetails.GETInstance.IsLoggedIN = false;
+                entry.OfferRate = "1500.00";
+                entry.LimitSubmitButton.Execute(null);
+                UtilityLoginDetails.GETInstance.IsLoggedIN = true;
+                Assert.Equal("Not logged in to the exchange", entry.ErrorMsg);
                 Assert.Equal(sent, session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().Received.Count);
 
                 // More than the auction wants passes no check of the program but the exchange's.
@@ -251,7 +258,7 @@ namespace CommonFrontEnd.Tests.Auction
 
                 AuctionDetVM.AuctionMemberQueryBF(Tcs);
 
-                Assert.True(ServerSession.Eventually(() => details.CumulativeQty == "100"), details.CumulativeQty);
+                Assert.True(ServerSession.Eventually(() => details.AucDetdetails.Count == 5 && details.CumulativeQty == "100"), details.CumulativeQty);
                 var info = BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDictAuction[Tcs];
                 Assert.Equal(360000, info.CutoffRate_l);
                 Assert.Equal(200, info.AuctionQty_l);
@@ -275,15 +282,16 @@ namespace CommonFrontEnd.Tests.Auction
 
                 Assert.Equal(new[] { "INFY", "TCS" }, touchline.TouchLineData.Select(r => r.ScripID));
                 AuctionTouchLineModel infy = touchline.TouchLineData[0];
-                Assert.True(ServerSession.Eventually(() => infy.CumQTY == "250"), infy.CumQTY);
+                Assert.True(ServerSession.Eventually(() => infy.TotOfferQTY == "150"), infy.CumQTY);
+                Assert.Equal("250", infy.CumQTY);
                 Assert.Equal("1520.00", infy.ORate);
                 Assert.Equal("1510.00", infy.LowestRate);
-                Assert.Equal("150", infy.TotOfferQTY);
                 Assert.Equal("500", infy.AucQTY);
                 Assert.Equal("1650.00", infy.CelingRate);
                 // The touchline asks for the scrips one after another.
                 AuctionTouchLineModel tcs = touchline.TouchLineData[1];
-                Assert.True(ServerSession.Eventually(() => tcs.CumQTY == "0"), tcs.CumQTY);
+                Assert.True(ServerSession.Eventually(() => tcs.TotOfferQTY == string.Empty), tcs.CumQTY);
+                Assert.Equal("0", tcs.CumQTY);
                 Assert.Equal(string.Empty, tcs.ORate);
                 Assert.Equal("3850.00", tcs.CelingRate);
             }
