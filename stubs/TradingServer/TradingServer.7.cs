@@ -2,7 +2,7 @@
 // its scrips (quantity wanted, market lot, floor and ceiling) come from Auction.ini. It holds the
 // offers members enter for each auction scrip, changes and removes them on request and answers each
 // request with the reply the program's auction processors read (offer id, reply code and text,
-// time). It answers the scrip download, the market info of a scrip (best offers, cut-off rate,
+// time). It answers the scrip download, the trader's pending offers, the market info of a scrip (best offers, cut-off rate,
 // cumulative quantity) and the trade query from what it holds. When the offers of a scrip cover
 // its auction quantity, the lowest offers (first come first at equal rates) are executed at their
 // rates and each trader is sent his trades. It keeps the odd-lot orders entered, and answers the
@@ -26,6 +26,7 @@ namespace TradingServer
         public int Rate;
         public string ClientId;
         public string DelvType;
+        public DateTime Time;
     }
 
     public class AuctionScrip
@@ -76,6 +77,7 @@ namespace TradingServer
             Handle(10002, (session, request, tag) => session.Server.ModifyOffer(session, (EUpdateOrderRequest)request, tag)) &&
             Handle(10003, (session, request, tag) => session.Server.DeleteOffer(session, (EDeleteOrderRequest)request, tag)) &&
             Handle(10004, (session, request, tag) => session.Server.QueryAuctionTrades(session, (ETradeQueryRequest)request, tag)) &&
+            Handle(10008, (session, request, tag) => session.Server.QueryPendingOffers(session, (EPendingOrderRequest)request, tag)) &&
             Handle(10011, (session, request, tag) => session.Server.SendAuctionScrips(session, tag)) &&
             Handle(2222, (session, request, tag) => session.Server.AuctionMarketInfo(session, (EAuctionMarketInfoRequest)request, tag)) &&
             Handle(20001, (session, request, tag) => session.Server.AddOddLotBuy(session, (EAddOddBuyOrderRequest)request, tag)) &&
@@ -125,7 +127,7 @@ namespace TradingServer
                 session.Send(reply, tag);
                 return;
             }
-            var offer = new AuctionOffer { MemberId = session.MemberId, TraderId = session.TraderId, ScripCode = request.ScripCode_l, Qty = request.Qty_l, Rate = request.Rate_l, ClientId = request.ClientId_ca, DelvType = request.DelvType_ca };
+            var offer = new AuctionOffer { MemberId = session.MemberId, TraderId = session.TraderId, ScripCode = request.ScripCode_l, Qty = request.Qty_l, Rate = request.Rate_l, ClientId = request.ClientId_ca, DelvType = request.DelvType_ca, Time = now };
             lock (Offers)
             {
                 offer.OfferId = ++_lastOfferId;
@@ -327,6 +329,23 @@ namespace TradingServer
                 foreach (Session trader in Sessions(ServerKind.Exchange).Where(s => s.LoggedOn && s.MemberId == byTrader.Key.Item1 && s.TraderId == byTrader.Key.Item2))
                     trader.Send(new EOnlineTradeUMS { NoOfRecords_l = details.Count, lstD_AUCTRADEDETAILS = details }, 0);
             }
+        }
+
+        /// <summary>
+        /// The trader's offers still pending (their quantity left).
+        /// </summary>
+        private void QueryPendingOffers(Session session, EPendingOrderRequest request, uint tag)
+        {
+            List<AuctionOffer> offers;
+            lock (Offers)
+                offers = session.LoggedOn ? Offers.Values.Where(o => o.MemberId == session.MemberId && o.TraderId == session.TraderId).OrderBy(o => o.OfferId).ToList() : new List<AuctionOffer>();
+            var details = offers.Select(o => (object)new EAUCORDERDETAILS
+            {
+                ScripCode_l = o.ScripCode, OfferId_l = o.OfferId, Rate_l = o.Rate, Qty_l = o.Qty, Day_c = o.Time.Day.ToString(), Month_c = o.Time.Month.ToString(),
+                Year_c = o.Time.Year.ToString(), Hour_c = o.Time.Hour.ToString(), Minute_c = o.Time.Minute.ToString(), Second_c = o.Time.Second.ToString(),
+                Delvtype_ca = o.DelvType, ClientId_ca = o.ClientId
+            }).ToList();
+            session.Send(new EPendingOrderUMS { MsgTag_l = request.MsgTag_l, NoOfRecs_l = details.Count, lstEAUCORDERDETAILS = details }, tag);
         }
 
         /// <summary>

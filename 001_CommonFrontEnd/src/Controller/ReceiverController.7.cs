@@ -7,7 +7,7 @@ namespace CommonFrontEnd.Controller
     /// <summary>
     /// Routes of the auction: replies to offers entered, modified and deleted, and the auction
     /// trades online and queried (Profile/MessageTypes.ini 10001-10005; the delete request carries 10003 in its body),
-    /// the auction scrip download (10011) and the market info of an auction scrip (2222), which the
+    /// the auction scrip download (10011), the trader's pending offers (10008) and the market info of an auction scrip (2222), which the
     /// auction touchline shows once it has come, and the auction details and the offer entry's
     /// best offer when it is of their scrip.
     /// </summary>
@@ -19,6 +19,7 @@ namespace CommonFrontEnd.Controller
             Route(10003, (reply, requestType) => new AuctionOrderResponseProcessor(new DeleteAuctionOrder()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
             Route(10004, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
             Route(10005, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
+            Route(10008, (reply, requestType) => new AuctionPersonalDownload().ProcessResponse((EPendingOrderUMS)reply)) &&
             Route(10011, (reply, requestType) => new AuctionOrderPerResponseProcessor(new AuctionPersonalDownload()).ProcessAuctionResponse((EScripDetailUMS)reply)) &&
             Route(2222, (reply, requestType) => OnAuctionMarketInfo((EAuctionMarketInfoReply)reply)) &&
             Route(20010, (reply, requestType) => new MemberOddLotQueryResponseProcessor(new MemberQuery()).ProcessResponseOddLot((EBaseRequest)reply));

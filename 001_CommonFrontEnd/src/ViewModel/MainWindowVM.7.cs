@@ -29,14 +29,15 @@ namespace CommonFrontEnd.ViewModel
         public static ConcurrentDictionary<string, Auction_Trade_Model> AuctionTradeMemory = new ConcurrentDictionary<string, Auction_Trade_Model>();
 
         /// <summary>
-        /// The auction's part of the personal download: the auction scrips (AuctionMaster) and the
-        /// trader's auction trades of the day.
+        /// The auction's part of the personal download: the auction scrips (AuctionMaster), the
+        /// trader's offers still pending (AuctionOrderMemory) and his auction trades of the day.
         /// </summary>
         public static void SendAuctionDownloadRequest()
         {
             try
             {
                 new Processor.Auction.AuctionOrderRequestProcessor(new Processor.Auction.Auction()).ProcessRequest("10011");
+                new Processor.Auction.AuctionOrderRequestProcessor(new Processor.Auction.Auction()).ProcessRequest("10008");
                 new Processor.Auction.AuctionTradeRequestProcessor(new Processor.Auction.AuctionTradePersonalDownload()).ProcessRequest(new AucTradeQueryRequest());
             }
             catch (Exception ex)

@@ -100,7 +100,7 @@ namespace CommonFrontEnd.Tests.Auction
         }
 
         [Fact]
-        public void TheAuctionDownloadFillsTheAuctionMasterAndTheNoticeOfTheAuction()
+        public void TheAuctionDownloadFillsTheAuctionMasterAndBringsBackThePendingOffers()
         {
             using (LoggedOn())
             {
@@ -111,6 +111,16 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(165000, infy.CutOffRate_l);
                 Assert.Equal("20261213", UtilityAuctionDetails.GetInstance.AuctionNoticeNo);
                 Assert.Equal(12, UtilityAuctionDetails.GetInstance.AuctionNumber);
+
+                AuctionOrderModel entered = Add(Offer(Infy, 100, 150000));
+                MainWindowVM.AuctionOrderMemory.Clear();
+                MainWindowVM.SendAuctionDownloadRequest();
+                AuctionOrderModel pending = null;
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory.TryGetValue(entered.OrderKey_l, out pending)));
+                Assert.Equal(Enumerations.OrderExecutionStatus.AuctionExists.ToString(), pending.InternalOrderStatus);
+                Assert.Equal(new[] { 100, 150000 }, new[] { pending.OfferQty_l, pending.OfferRate_l });
+                Assert.Equal(entered.OfferId_l, pending.OfferId_l);
+                Assert.Equal("INFY", pending.ScripId_ca);
             }
         }
 

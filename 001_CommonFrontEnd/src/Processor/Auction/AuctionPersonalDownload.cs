@@ -15,7 +15,8 @@ namespace CommonFrontEnd.Processor.Auction
 {
     /// <summary>
     /// Handles the auction personal download: copies a connection request's message tag into a new
-    /// request, and files scrip detail replies into the auction master list.
+    /// request, files scrip detail replies into the auction master list and the trader's pending
+    /// offers into the auction order memory.
     /// </summary>
     public class AuctionPersonalDownload : IAuctionRequestProcessor, IPersonalProcessorAuction
     {   
@@ -81,6 +82,47 @@ namespace CommonFrontEnd.Processor.Auction
         }
 
         /// <summary>
+        /// The trader's offers still pending at the exchange: each one not yet held is kept in
+        /// MainWindowVM.AuctionOrderMemory as an existing offer and handed to the auction windows.
+        /// </summary>
+        public void ProcessResponse(EPendingOrderUMS oPendingOffers)
+        {
+            try
+            {
+                if (oPendingOffers?.lstEAUCORDERDETAILS == null)
+                    return;
+                foreach (EAUCORDERDETAILS oDetail in oPendingOffers.lstEAUCORDERDETAILS)
+                {
+                    AuctionOrderModel oOrderModel = new AuctionOrderModel();
+                    oOrderModel.ScripCode_l = oDetail.ScripCode_l;
+                    if (MainWindowVM.AuctionMaster.ContainsKey(oDetail.ScripCode_l))
+                    {
+                        oOrderModel.ScripId_ca = MainWindowVM.AuctionMaster[oDetail.ScripCode_l].ScripId_ca;
+                        oOrderModel.ScripName_ca = MainWindowVM.AuctionMaster[oDetail.ScripCode_l].ScripName_ca;
+                    }
+                    oOrderModel.OfferId_l = oDetail.OfferId_l.ToString();
+                    oOrderModel.OrderKey_l = string.Format("{0}_{1}", oDetail.ScripCode_l, oDetail.OfferId_l);
+                    oOrderModel.OfferRate_l = oDetail.Rate_l;
+                    oOrderModel.OfferQty_l = oDetail.Qty_l;
+                    oOrderModel.ClientId_ca = oDetail.ClientId_ca;
+                    oOrderModel.DelvType_ca = oDetail.Delvtype_ca;
+                    oOrderModel.Day_c = oDetail.Day_c; oOrderModel.Month_c = oDetail.Month_c; oOrderModel.Year_c = oDetail.Year_c;
+                    oOrderModel.Hour_c = oDetail.Hour_c; oOrderModel.Minute_c = oDetail.Minute_c; oOrderModel.Second_c = oDetail.Second_c;
+                    oOrderModel.Time = string.Format("{0}:{1}:{2}", oDetail.Hour_c, oDetail.Minute_c, oDetail.Second_c);
+                    oOrderModel.InternalOrderStatus = Enumerations.OrderExecutionStatus.AuctionExists.ToString();
+                    if (MainWindowVM.AuctionOrderMemory.ContainsKey(oOrderModel.OrderKey_l))
+                        continue;
+                    MainWindowVM.AuctionOrderMemory.Add(oOrderModel.OrderKey_l, oOrderModel);
+                    AuctionOrderBaseProcessor.AuctionOrderResponseReceived?.Invoke(oOrderModel, Enumerations.OrderExecutionStatus.AuctionExists.ToString());
+                }
+            }
+            catch (Exception ex)
+            {
+                ExceptionUtility.LogError(ex);
+            }
+        }
+
+        /// <summary>
         /// Fills MainWindowVM.AuctionMaster from the reply's scrip group list and registers each
         /// newly added scrip code for price updates. Any exception is logged and ends processing of
         /// the remaining entries.
@@ -99,6 +141,7 @@ namespace CommonFrontEnd.Processor.Auction
                     UtilityAuctionDetails.GetInstance.AuctionNoticeNo = oOrderBaseInfo.NoticeNo_ca;
                     UtilityAuctionDetails.GetInstance.AuctionNumber = oOrderBaseInfo.AucNo_s;
                     UtilityAuctionDetails.GetInstance.AuctionSettNo = oOrderBaseInfo.SettlementNo_s;
+                    UtilityAuctionDetails.GetInstance.IsAuctionConnected = true;
                 }
                 else if (MessageType == 1170)
                 {
