@@ -42,30 +42,12 @@ namespace BroadcastHelper.Tests
 
             int gatewayPort = ExtranetServers.FreePort();
             int relayPort = ExtranetServers.FreePort();
-            ProcessStartInfo psi = new ProcessStartInfo("dotnet");
-            psi.ArgumentList.Add("run");
-            psi.ArgumentList.Add(Path.Combine(ExtranetServers.Dir(), "GatewayHost", "gateway.cs"));
-            psi.ArgumentList.Add("--");
-            psi.ArgumentList.Add(gatewayPort.ToString());
-            psi.ArgumentList.Add(ExtranetServers.SftpPort.ToString());
-            psi.ArgumentList.Add(ExtranetServers.User);
-            psi.ArgumentList.Add(ExtranetServers.Password);
-            psi.WorkingDirectory = gatewayDir;
-            psi.RedirectStandardInput = true;
-            psi.RedirectStandardOutput = true;
-            foreach (string name in new[] { "MSBuildSDKsPath", "MSBuildExtensionsPath", "MSBUILD_EXE_PATH", "DOTNET_HOST_PATH" })
-                psi.Environment.Remove(name);
-
             string oldDir = Environment.CurrentDirectory;
             TcpClientServerClass relay = new TcpClientServerClass();
-            using (Process gateway = Process.Start(psi))
+            using (Process gateway = ExtranetServers.StartGateway(gatewayPort, gatewayDir))
             {
                 try
                 {
-                    string line;
-                    while ((line = gateway.StandardOutput.ReadLine()) != null && line != "ready") { }
-                    Assert.Equal("ready", line);
-
                     string msg = string.Empty;
                     relay.SetConnectionParameter(relayPort.ToString(), gatewayPort.ToString(), "127.0.0.1");
                     Assert.True(relay.StartConnection(ref msg), msg);

@@ -35,6 +35,36 @@ namespace BroadcastHelper.Tests
             return dir;
         }
 
+        /// <summary>
+        /// The gateway (GatewayHost/gateway.cs, TcpFtpServerClass) in a process of its own,
+        /// listening on port and keeping its files in dir; ready when this returns.
+        /// </summary>
+        public static Process StartGateway(int port, string dir)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("dotnet");
+            psi.ArgumentList.Add("run");
+            psi.ArgumentList.Add(Path.Combine(Dir(), "GatewayHost", "gateway.cs"));
+            psi.ArgumentList.Add("--");
+            psi.ArgumentList.Add(port.ToString());
+            psi.ArgumentList.Add(SftpPort.ToString());
+            psi.ArgumentList.Add(User);
+            psi.ArgumentList.Add(Password);
+            psi.WorkingDirectory = dir;
+            psi.RedirectStandardInput = true;
+            psi.RedirectStandardOutput = true;
+            foreach (string name in new[] { "MSBuildSDKsPath", "MSBuildExtensionsPath", "MSBUILD_EXE_PATH", "DOTNET_HOST_PATH" })
+                psi.Environment.Remove(name);
+            Process gateway = Process.Start(psi);
+            string line;
+            while ((line = gateway.StandardOutput.ReadLine()) != null && line != "ready") { }
+            if (line != "ready")
+            {
+                gateway.Kill(true);
+                throw new InvalidOperationException("the gateway did not start");
+            }
+            return gateway;
+        }
+
         public static int FreePort()
         {
             TcpListener l = new TcpListener(IPAddress.Loopback, 0);

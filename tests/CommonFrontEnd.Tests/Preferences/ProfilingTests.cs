@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
@@ -194,6 +196,46 @@ namespace CommonFrontEnd.Tests.Preferences
 
             reread.FunctionKeyCollection[5].Action = "Fast_OE";
             Assert.False(reread.SaveFunctionKeys_Click());
+        }
+
+        [Fact]
+        public void BitsRetailOrderEntryIsStoredOnlyUnderAnInstitutionLogon()
+        {
+            bool retail = MainWindowVM.RetailOrderEntryFlag, inst = UtilityLoginDetails.GETInstance.IsINSTLoggedIN;
+            string stored = MainWindowVM.parser.GetSetting("Login Settings", "RETAILORDERENTRYCHECK") ?? "0";
+            try
+            {
+                MainWindowVM.RetailOrderEntryFlag = true;
+                UtilityLoginDetails.GETInstance.IsINSTLoggedIN = false;
+                MainWindowVM.parser.AddSetting("Login Settings", "RETAILORDERENTRYCHECK", "0");
+                BITSOrderSettingsVM bits = new BITSOrderSettingsVM();
+                Assert.True(bits.AllowedZalvitroOrderEntry);
+                Assert.False(bits.AllowedInstOrderEntry);
+
+                // "Inst Order Entry" was checked (its setter hides the order entry windows, which
+                // can't be compiled here); then "Retail + Inst Order Entry" is checked, and its
+                // radio group unchecks the other. Without an institution logon nothing is stored.
+                typeof(BITSOrderSettingsVM).GetField("_AllowedInstOrderEntry", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bits, true);
+                MainWindowVM.RetailOrderEntryFlag = false;
+                bits.AllowedZalvitroOrderEntry = true;
+                Assert.False(MainWindowVM.RetailOrderEntryFlag);
+
+                UtilityLoginDetails.GETInstance.IsINSTLoggedIN = true;
+                bits.AllowedZalvitroOrderEntry = true;
+                Assert.True(MainWindowVM.RetailOrderEntryFlag);
+                Assert.Equal("1", StoredTwsIni().GetSetting("Login Settings", "RETAILORDERENTRYCHECK"));
+
+                BITSOrderSettingsVM reread = new BITSOrderSettingsVM();
+                Assert.True(reread.AllowedZalvitroOrderEntry);
+                Assert.False(reread.AllowedInstOrderEntry);
+            }
+            finally
+            {
+                MainWindowVM.RetailOrderEntryFlag = retail;
+                UtilityLoginDetails.GETInstance.IsINSTLoggedIN = inst;
+                MainWindowVM.parser.AddSetting("Login Settings", "RETAILORDERENTRYCHECK", stored);
+                MainWindowVM.parser.SaveSettings();
+            }
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Runtime.CompilerServices;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Settings;
 using Xunit;
@@ -90,6 +91,31 @@ namespace CommonFrontEnd.Tests.Preferences
             reread.Values["txtEquityPortDR"] = "0";
             Assert.False(reread.SaveChanges());
             Assert.Equal(string.Empty, new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("BOW SETTINGS", "txtEquityIPDR"));
+        }
+
+        [Fact]
+        public void ProxySettingsAreReadBackWithThePasswordStoredShifted()
+        {
+            // The window's view model without its constructor, whose LoadData fills the window
+            // (and names it, which can't be compiled here); BindData is what it reads.
+            ProxySettingsVM proxy = (ProxySettingsVM)RuntimeHelpers.GetUninitializedObject(typeof(ProxySettingsVM));
+
+            // As the Save button writes them (it needs its window's password box).
+            byte[] password = System.Text.Encoding.ASCII.GetBytes("Pr0xy-pw");
+            proxy.encrypt(password, 10);
+            Assert.Equal("Fh&no#fm", System.Text.Encoding.ASCII.GetString(password));
+            MainWindowVM.parser.AddSetting("PROXY SERVER SETTINGS", "IPAddress", "127.0.0.1");
+            MainWindowVM.parser.AddSetting("PROXY SERVER SETTINGS", "SOCKSPort", "1081");
+            MainWindowVM.parser.AddSetting("PROXY SERVER SETTINGS", "ProxyUser", "dealer");
+            MainWindowVM.parser.AddSetting("PROXY SERVER SETTINGS", "ProxyPassword", System.Text.Encoding.ASCII.GetString(password));
+            MainWindowVM.parser.AddSetting("PROXY SERVER SETTINGS", "ISPROXY", "1");
+            MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
+
+            proxy.BindData();
+            Assert.Equal("127.0.0.1", proxy.IPaddress);
+            Assert.Equal("1081", proxy.SOCKSPort);
+            Assert.Equal("dealer", proxy.UserId);
+            Assert.Equal("Pr0xy-pw", proxy.Password);
         }
     }
 }
