@@ -221,6 +221,8 @@ namespace TradingServer
                 reply.SessionKey = Guid.NewGuid().ToString("N");
             }
             session.Send(reply, tag);
+            if (session.LoggedOn)
+                SendBowMasters(session);
         }
 
         private void BowLogOff(Session session, uint tag)

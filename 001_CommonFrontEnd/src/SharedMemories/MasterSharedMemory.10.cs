@@ -1,5 +1,7 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Admin;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.ViewModel;
 using System;
 using System.Collections.Generic;
@@ -12,7 +14,7 @@ namespace CommonFrontEnd.SharedMemories
     /// The entitlement masters of the admin: traders, clients and scrip blocks, read from the
     /// entitlement file (Export\TraderClient.zalvitro, written by UploadGenerateVM.GenerateBinaryFile)
     /// and from the client list the client master keeps (Profile\NewClientList.zalvitro, written by
-    /// ClientMasterVM.UploadInLocalFile).
+    /// ClientMasterVM.UploadInLocalFile). The BOW masters, from the BOW server.
     /// </summary>
     public static partial class MasterSharedMemory
     {
@@ -155,6 +157,54 @@ namespace CommonFrontEnd.SharedMemories
                 return;
             MainWindowVM.parser.AddSetting("Client Master", "Version", Version);
             MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
+        }
+
+        /// <summary>
+        /// A batch of the BOW server's client master: each client is kept by its USID, with its
+        /// status and type codes as sent (1 active, 2 inactive, 3 suspended; 1 normal, 2 dealer,
+        /// 3 administrator, 4 NRI), which the BOW Client Master window names.
+        /// </summary>
+        public static void ReadBowClientMaster(EBowClientUMS ums)
+        {
+            if (ums.lstEBowClientDetailsUMS == null)
+                return;
+            lock (objBOWClientMasterDictBase)
+            {
+                foreach (EBowClientDetailsUMS client in ums.lstEBowClientDetailsUMS)
+                {
+                    objBOWClientMasterDictBase[client.USID] = new BowClientProfilingModel
+                    {
+                        USID = client.USID,
+                        FirstName = client.FirstName,
+                        LastName = client.LastName,
+                        LoginId = client.LoginId,
+                        FullLoginId = client.LoginId,
+                        BackOfficeId = client.BackOfficeId,
+                        Status = client.Status,
+                        Type = client.Type,
+                        CreatedAt = client.CreatedAt,
+                        Flag = string.IsNullOrEmpty(client.Flag) ? '\0' : client.Flag[0],
+                        AdminUsId = client.AdminUsId
+                    };
+                }
+            }
+        }
+
+        /// <summary>
+        /// A batch of the BOW server's participant users: one a client, exchange and market.
+        /// </summary>
+        public static void ReadBowParticipantUserMaster(EBowParticipantUserMasterUMS ums)
+        {
+            if (ums.lstEBowParticipantUserMasterDetailsUMS == null)
+                return;
+            lock (objBowParticipantUserMaster)
+            {
+                foreach (EBowParticipantUserMasterDetailsUMS user in ums.lstEBowParticipantUserMasterDetailsUMS)
+                {
+                    objBowParticipantUserMaster.RemoveAll(x => x.ClientID == user.ClientID && x.ExchangeID == user.ExchangeID && x.MarketID == user.MarketID);
+                    objBowParticipantUserMaster.Add(new BowParticipantUserModel { ParticipantCode = user.ParticipantCode, ExchangeID = user.ExchangeID, MarketID = user.MarketID, ClientID = user.ClientID, Flag = user.Flag });
+                }
+            }
         }
 
         private static readonly string[] ClientViews = { "Only Admin Clients", "Admin + Trader Profiled", "Only Trader Profiled" };
