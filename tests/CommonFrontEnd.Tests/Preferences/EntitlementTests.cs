@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.ComponentModel;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
 using CommonFrontEnd.Model.Admin;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel.Admin;
@@ -105,6 +109,79 @@ namespace CommonFrontEnd.Tests.Preferences
                 MasterSharedMemory.objMastertxtDictBaseZALVITRO.Remove(990011);
                 MasterSharedMemory.objMastertxtDictBaseZALVITRO.Remove(990012);
             }
+        }
+
+        [Fact]
+        public void ClientsAreMappedOnlyToKnownTradersAndModifiedAndDeletedInTheClientMaster()
+        {
+            MasterSharedMemory.objClientEntitlementDictBase.Clear();
+            MasterSharedMemory.objTraderEntitlementDictBase[12] = new TraderEntitlementModel { TraderId = "12", TraderIdSort = 12, Branch = "B", TraderGroup = "G" };
+            MasterSharedMemory.objTraderEntitlementDictBase[5] = new TraderEntitlementModel { TraderId = "5", TraderIdSort = 5, Branch = "B", TraderGroup = "G" };
+            try
+            {
+                // The wizard's client master without its constructor, and its form's mode and
+                // selected row set without their setters: they look up its window, which can't be
+                // compiled here (so the form's reset after each action stops there).
+                ClientMasterVM master = (ClientMasterVM)RuntimeHelpers.GetUninitializedObject(typeof(ClientMasterVM));
+                master.ClientMastertCollection = new ObservableCollection<ClientEntitlementModel>();
+                master.NewClientMastertCollection = new ObservableCollection<ClientEntitlementModel>();
+                master.ClientAddModify = new BindingList<string> { "Add", "Modify", "Delete" };
+                master.ClientType = new BindingList<string> { "CLIENT" };
+                master.TraderStatusList = new BindingList<string> { "Active", "Debarred", "Inactive", "Only HO Allowed", "Only Sell Allowed" };
+                master.cTraderIDList = new BindingList<string> { "All" };
+                master.cGroupList = new BindingList<string> { "All" };
+                master.cBranchList = new BindingList<string> { "All" };
+                FieldInfo mode = typeof(ClientMasterVM).GetField("_SelectedAddModify", BindingFlags.NonPublic | BindingFlags.Instance);
+                FieldInfo selected = typeof(ClientMasterVM).GetField("_TESelectedItem", BindingFlags.NonPublic | BindingFlags.Instance);
+
+                mode.SetValue(master, "Add");
+                Fill(master, "C001", "RAVI", "12,7", "Active");
+                master.Submit.Execute(null);
+                Assert.Equal("Trader 7 not Present in Trader Records", master.Replytxt);
+                Fill(master, "C001", "RAVI", "12,5,12", "Active");
+                master.EmailAdress = "ravi@";
+                master.Submit.Execute(null);
+                Assert.Equal("Enter a valid email", master.Replytxt);
+                master.EmailAdress = "ravi@example.com";
+                master.Submit.Execute(null);
+                Assert.Equal("Client details added successfully", master.Replytxt);
+                Assert.Equal("12,5", MasterSharedMemory.objClientEntitlementDictBase["C001"].Mappedtraders);
+                Fill(master, "C001", "RAVI", "12", "Active");
+                master.Submit.Execute(null);
+                Assert.Equal("Client ID already present", master.Replytxt);
+
+                mode.SetValue(master, "Modify");
+                selected.SetValue(master, master.ClientMastertCollection.Single());
+                Fill(master, "C001", "RAVINDRA", "5", "Only Sell Allowed");
+                master.Submit.Execute(null);
+                Assert.Equal("Client details updated Successfully", master.Replytxt);
+                ClientEntitlementModel stored = MasterSharedMemory.objClientEntitlementDictBase["C001"];
+                Assert.Equal(("RAVINDRA", "5", "Only Sell Allowed"), (stored.FNAme, stored.Mappedtraders, stored.Status));
+                Assert.Same(stored, master.NewClientMastertCollection.Single());
+
+                mode.SetValue(master, "Delete");
+                selected.SetValue(master, master.ClientMastertCollection.Single());
+                master.ClientID = "C001";
+                master.Submit.Execute(null);
+                Assert.Equal("Client details deleted successfully.", master.Replytxt);
+                Assert.Empty(MasterSharedMemory.objClientEntitlementDictBase);
+                Assert.Empty(master.NewClientMastertCollection);
+            }
+            finally
+            {
+                MasterSharedMemory.objClientEntitlementDictBase.Clear();
+                MasterSharedMemory.objTraderEntitlementDictBase.Clear();
+            }
+        }
+
+        private static void Fill(ClientMasterVM master, string clientId, string firstName, string traders, string status)
+        {
+            master.ClientID = clientId;
+            master.selectedClientType = "CLIENT";
+            master.FNAme = firstName;
+            master.LName = "RAO";
+            master.Mappedtraders = traders;
+            master.SelectedTrdStatus = status;
         }
     }
 }
