@@ -2,6 +2,10 @@ using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Processor.Order;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.ViewModel.PersonalDownload;
 using CommonFrontEnd.ViewModel;
 using Xunit;
 
@@ -9,11 +13,10 @@ namespace CommonFrontEnd.Tests.Servers
 {
     /// <summary>
     /// The login screen's view model against the stand-in: its logon (through LogOn's conversion
-    /// and the send path) with the right and with a wrong password. The exchange's reply is checked
-    /// as it arrives and on the stand-in's session: LogOn.ProcessResponse names
-    /// System.Windows.Application, whose type initializer fails here (DirectWriteForwarder), so the
-    /// reply's handling on the screen, logoff (which needs it) and unlock (which names Application
-    /// too) can't run in these tests.
+    /// and the send path) with the right and with a wrong password, the logged-on state and the
+    /// personal download the logon reply starts, lock and unlock, and logoff. LogOn.ProcessResponse
+    /// stops at Application.Current (null here) before its version check and clock, and hands the
+    /// reply's code and text on to the screen.
     /// </summary>
     [Collection("Servers")]
     public class LoginScreenTests
@@ -26,22 +29,40 @@ namespace CommonFrontEnd.Tests.Servers
             UtilityLoginDetails.GETInstance.IsBowTerminal = false;
             LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
             screen.IsLocked = false;
+            screen.ControleEnability();
+            screen.ReplyMessage = "";
             screen.MemberID = member;
             screen.TraderID = trader;
             return screen;
         }
 
+        /// <summary>
+        /// Logs on from the screen and waits until the reply is handled: the screen shows the
+        /// logged-on state and the personal download has asked for the day's orders.
+        /// </summary>
+        private static TradingServer.Session LogOn(ServerSession session, LoginScreenVM screen)
+        {
+            screen.LogOn("Pass@123");
+            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+            TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+            Assert.True(ServerSession.Eventually(() => { lock (server.Received) return new long[] { 1092, 1170, 1097, 1173 }.All(server.Received.Contains); }));
+            Assert.True(ServerSession.Eventually(() => !screen.txtLoginEnability));
+            return server;
+        }
+
         [Fact]
-        public void TheRightPasswordLogsOnAtTheServer()
+        public void TheRightPasswordLogsOnAndStartsThePersonalDownload()
         {
             using (var session = new ServerSession())
             {
                 LoginScreenVM screen = Screen(session, "1001", "1");
-                screen.LogOn("Pass@123");
+                // The download asks for the day's pending, returned, stop-loss and returned stop-loss orders.
+                TradingServer.Session server = LogOn(session, screen);
 
-                Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+                Assert.True(UtilityLoginDetails.GETInstance.IsLoggedIN);
                 Assert.Equal("Pass@123", UtilityLoginDetails.GETInstance.DecryptedPassword);
-                TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                Assert.True(screen.LoginEnabilityOpp);
+                Assert.Equal("1001", new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("Login Settings", "MEMBERID"));
                 Assert.True(server.LoggedOn);
             }
         }
@@ -56,8 +77,73 @@ namespace CommonFrontEnd.Tests.Servers
 
                 ELogonReply reply = session.Next<ELogonReply>(1131);
                 Assert.NotEqual(0, reply.ReplyCode);
-                Assert.Equal("connection authentication failed", reply.ReplyMsg.ToLower());
+                Assert.True(ServerSession.Eventually(() => screen.ReplyMessage == "Incorrect Password"));
                 Assert.False(session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().LoggedOn);
+                Assert.False(UtilityLoginDetails.GETInstance.IsLoggedIN);
+                Assert.True(screen.txtLoginEnability);
+                TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                lock (server.Received)
+                    Assert.DoesNotContain(1092L, server.Received);
+            }
+        }
+        [Fact]
+        public void TheDownloadAfterLogonBringsBackTheDaysPendingOrders()
+        {
+            using (var session = new ServerSession())
+            {
+                // An order of the day at the exchange, placed in an earlier session.
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                SenderController.GetInstance.CheckAvailableMemory(new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" });
+                session.Next<ELogonReply>(1131);
+                MasterSharedMemory.ReadMarketMasters();
+                MemoryManager.OrderDictionary.Clear();
+                var order = new OrderModel { ScripCode = 500010, OriginalQty = 4, RevealQty = 4, PendingQuantity = 4, Price = 98000, OrderAction = "A", BuySellIndicator = "B", OrderType = "L", ClientType = "OWN", ClientId = "OWN", OrderRetentionStatus = "EOD" };
+                SenderController.GetInstance.CheckAvailableMemory(new AddOrder().ConvertRequest(order));
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.Count == 1));
+                long orderId = session.Server.OrdersOf(1001, 1).Single().OrderId;
+                MemoryManager.OrderDictionary.Clear();
+
+                LoginScreenVM screen = Screen(session, "1001", "1");
+                LogOn(session, screen);
+
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.Values.Any(o => o.OrderId == orderId.ToString() && o.Price == 98000 && o.InternalOrderStatus == "Exits")));
+                Assert.Equal(1, PersonalDownloadVM.GetInstance.NormalOrdersCount);
+            }
+        }
+
+        [Fact]
+        public void ALockedScreenOpensOnlyToTheLoggedOnUsersPasswordAndSendsNothing()
+        {
+            using (var session = new ServerSession())
+            {
+                LoginScreenVM screen = Screen(session, "1001", "1");
+                TradingServer.Session server = LogOn(session, screen);
+                // What LockMe does before it shows the screen (a window, which can't be made here).
+                screen.IsLocked = true;
+
+                screen.LogOn("wrong");
+                Assert.True(screen.IsLocked);
+                Assert.Equal("Incorrect Password", screen.ReplyMessage);
+                screen.LogOn("Pass@123");
+                Assert.False(screen.IsLocked);
+
+                lock (server.Received)
+                    Assert.Single(server.Received, 1131L);
+            }
+        }
+
+        [Fact]
+        public void LogOffEndsTheSessionAndEnablesTheLogonAgain()
+        {
+            using (var session = new ServerSession())
+            {
+                LoginScreenVM screen = Screen(session, "1001", "1");
+                LogOn(session, screen);
+
+                screen.LogOff();
+
+                Assert.Equal(0, session.Next<ELogOffReply>(1133).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => !session.Server.Sessions(TradingServer.ServerKind.Exchange).Any()));
                 Assert.False(UtilityLoginDetails.GETInstance.IsLoggedIN);
                 Assert.True(screen.txtLoginEnability);
             }
