@@ -2,6 +2,7 @@ using System.IO;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Login;
 using Xunit;
 
@@ -83,6 +84,25 @@ namespace CommonFrontEnd.Tests.Servers
 
                 Assert.True(ServerSession.Eventually(() => TraderPasswordResetVM.txtReply == "Password reset for trader 1"));
                 Assert.Contains("1001,1,Reset@111,Trader", File.ReadAllLines(session.UsersFile));
+            }
+        }
+
+        [Fact]
+        public void AnInstitutionAdminSetsADealersNewPassword()
+        {
+            using (var session = new ServerSession("20000,200,Inst@123,InstAdmin"))
+            {
+                session.Connect(ServerKind.INST, 20000, 200);
+                SenderController.GetInstance.CheckAvailableMemory(new EAuthenticationINSTRequest { SourceMember = 20000, SourceTrader = 200, Password = "Inst@123" });
+                Assert.Equal(0, session.Next<EAuthenticationINSTResponse>(4010).ReplyCode);
+                UtilityLoginDetails.GETInstance.InstId = 20000;
+                UtilityLoginDetails.GETInstance.DealerId = 200;
+                var vm = new DealerPasswordResetVM { TraderId = "201" };
+                TraderPasswordResetVM.btnChangeDefaultPasswordEnabled = false.ToString();
+                vm.ResetPassword("", "Deal@999", "Deal@999");
+
+                Assert.True(ServerSession.Eventually(() => TraderPasswordResetVM.txtReply == "Dealer Password Reset Successful"));
+                Assert.Contains("20000,201,Deal@999,InstDealer", File.ReadAllLines(session.UsersFile));
             }
         }
 
