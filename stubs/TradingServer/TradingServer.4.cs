@@ -4,7 +4,8 @@
 // side (price, then time) and sends both traders the trade, triggers waiting stop-loss orders
 // when a trade reaches their trigger rate, returns pending orders of a scrip on the exchange's
 // action (ReturnOrders), and sends the orders back in the personal download (1092, 1097, 1170,
-// 1173).
+// 1173). It keeps each trader's two-sided quotes (1040: add, modify, delete) and cancels orders or
+// quotes in a mass on the exchange's action (MassCancel, QuoteMassCancel).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -54,7 +55,8 @@ namespace TradingServer
             Handle(1092, (session, request, tag) => session.Server.OrderDownload(session, 1092, tag)) &&
             Handle(1170, (session, request, tag) => session.Server.OrderDownload(session, 1170, tag)) &&
             Handle(1097, (session, request, tag) => session.Server.OrderDownload(session, 1097, tag)) &&
-            Handle(1173, (session, request, tag) => session.Server.OrderDownload(session, 1173, tag));
+            Handle(1173, (session, request, tag) => session.Server.OrderDownload(session, 1173, tag)) &&
+            Handle(1040, (session, request, tag) => session.Server.QuoteEntry(session, (EQuoteOrderRequest)request, tag));
 
         private readonly object _book = new object();
         private readonly List<ExchangeOrder> _orders = new List<ExchangeOrder>();
@@ -429,6 +431,171 @@ namespace TradingServer
             row.Cpcode = order.CPCode;
             row.IsOnline = "N";
             return row;
+        }
+        #endregion
+
+        #region Quotes
+        /// <summary>
+        /// A trader's quote in one scrip: each side is absent when its quantity is 0.
+        /// </summary>
+        public class Quote
+        {
+            public int MemberId;
+            public int TraderId;
+            public int ScripCode;
+            public int ProductId;
+            public int BuyRate;
+            public int BuyQty;
+            public int SellRate;
+            public int SellQty;
+        }
+
+        private const int NoValue = int.MinValue;
+        private const int QuoteInvalidPrice = 8, QuoteInvalidQty = 106, QuoteAlreadyCancelled = 116;
+        private readonly List<Quote> _quotes = new List<Quote>();
+
+        public List<Quote> QuotesOf(int memberId, int traderId)
+        {
+            lock (_book)
+                return _quotes.Where(q => q.MemberId == memberId && q.TraderId == traderId).ToList();
+        }
+
+        /// <summary>
+        /// A quote request: the first for a scrip adds the quote, later ones change its sides; a
+        /// side sent as NOVALUE is left as it is, a side of quantity 0 is taken away, and a quote
+        /// with no side left is deleted. A request not logged on or without a scrip is refused
+        /// whole (rejection response); a wrong side is refused in the reply's rejected entries.
+        /// </summary>
+        private void QuoteEntry(Session session, EQuoteOrderRequest request, uint tag)
+        {
+            lock (_book)
+            {
+                if (!session.LoggedOn || request.ScripCode_l <= 0)
+                {
+                    string text = !session.LoggedOn ? "Not logged on" : "Invalid Scrip Code";
+                    session.Send(new EQuoteRejectionResponse { MessageTag = tag, OrderReferencetag_ll = request.OrderReferencetag_ll, RejectedReasonType = 1,
+                        ReasonTextLength = (short)text.Length, RejectedReasonText = text, QuoteOrderResRepeat = new List<object>() }, tag);
+                    return;
+                }
+                Quote quote = _quotes.FirstOrDefault(q => q.MemberId == session.MemberId && q.TraderId == session.TraderId && q.ScripCode == request.ScripCode_l);
+                int reason = CheckQuoteSide(request.BuyQty_l, request.BuyPrice_l);
+                if (reason == 0)
+                    reason = CheckQuoteSide(request.SellQty_l, request.SellPrice_l);
+                bool buy = quote != null ? quote.BuyQty > 0 : false, sell = quote != null ? quote.SellQty > 0 : false;
+                if (request.BuyQty_l != NoValue)
+                    buy = request.BuyQty_l > 0;
+                if (request.SellQty_l != NoValue)
+                    sell = request.SellQty_l > 0;
+                if (reason == 0 && quote == null && !buy && !sell)
+                    reason = request.BuyQty_l == 0 || request.SellQty_l == 0 ? QuoteAlreadyCancelled : QuoteInvalidQty;
+                if (reason != 0)
+                {
+                    session.Send(QuoteReply(request, tag, new QuoteOrderResRepeat { ScripCode_l = request.ScripCode_l, BuyQty_l = request.BuyQty_l, SellQty_l = request.SellQty_l, RejectedReason = reason, Status = 1 }), tag);
+                    return;
+                }
+                if (quote == null)
+                {
+                    quote = new Quote { MemberId = session.MemberId, TraderId = session.TraderId, ScripCode = request.ScripCode_l };
+                    _quotes.Add(quote);
+                }
+                quote.ProductId = request.ProductID_l;
+                if (request.BuyQty_l != NoValue)
+                {
+                    quote.BuyQty = request.BuyQty_l;
+                    quote.BuyRate = request.BuyPrice_l;
+                }
+                if (request.SellQty_l != NoValue)
+                {
+                    quote.SellQty = request.SellQty_l;
+                    quote.SellRate = request.SellPrice_l;
+                }
+                if (quote.BuyQty <= 0 && quote.SellQty <= 0)
+                    _quotes.Remove(quote);
+                session.Send(QuoteReply(request, tag, null), tag);
+            }
+        }
+
+        private static int CheckQuoteSide(int qty, int rate)
+        {
+            if (qty == NoValue || qty == 0)
+                return 0;
+            if (qty < 0)
+                return QuoteInvalidQty;
+            return rate <= 0 ? QuoteInvalidPrice : 0;
+        }
+
+        private static EQuoteOrderReply QuoteReply(EQuoteOrderRequest request, uint tag, QuoteOrderResRepeat rejected)
+        {
+            return new EQuoteOrderReply
+            {
+                MessageTag = tag,
+                OrderReferencetag_ll = request.OrderReferencetag_ll,
+                ResponseId = request.MsgTag_l,
+                ProductIdentifier = request.ProductID_l,
+                NoOfRejectedEntries = (short)(rejected == null ? 0 : 1),
+                QuoteOrderResRepeat = rejected == null ? new List<object>() : new List<object> { rejected },
+            };
+        }
+
+        /// <summary>
+        /// The exchange cancels the quotes of a product (a reason code of the mass action) and
+        /// tells their traders; returns how many.
+        /// </summary>
+        public int QuoteMassCancel(int productId, short reason)
+        {
+            lock (_book)
+            {
+                var cancelled = _quotes.Where(q => q.ProductId == productId).ToList();
+                foreach (var byTrader in cancelled.GroupBy(q => Tuple.Create(q.MemberId, q.TraderId)))
+                {
+                    SendTo(byTrader.Key.Item1, byTrader.Key.Item2, new EQuoteMassCancellationUMS
+                    {
+                        ProductID = productId,
+                        Reason = reason,
+                        NotAffectedIntrCount = 0,
+                        Group = "",
+                        LastMessage = "Y",
+                        QuoteMassCancelUMSRepeat = new List<object>(),
+                    });
+                }
+                foreach (Quote quote in cancelled)
+                    _quotes.Remove(quote);
+                return cancelled.Count;
+            }
+        }
+        #endregion
+
+        #region Mass cancel
+        /// <summary>
+        /// The exchange cancels the pending and waiting stop-loss orders of a scrip of the equity
+        /// segment for a mass-action reason (0 admin delete, 1 stop trading, ...) and tells their
+        /// traders; returns how many.
+        /// </summary>
+        public int MassCancel(int scripCode, short reason)
+        {
+            lock (_book)
+            {
+                var cancelled = _orders.Where(o => o.ScripCode == scripCode && (o.State == Pending || o.State == StopLoss)).ToList();
+                foreach (var byTrader in cancelled.GroupBy(o => Tuple.Create(o.MemberId, o.TraderId)))
+                {
+                    SendTo(byTrader.Key.Item1, byTrader.Key.Item2, new EMassCancelUMS
+                    {
+                        LastFragment = "1",
+                        MassActionReason = reason.ToString(),
+                        MassActionReportID = (++_lastTradeId).ToString(),
+                        Pad2 = "",
+                        SecurityID = scripCode,
+                        // No market segment: the cancel is of one scrip only.
+                        MarketSegmentID = -1,
+                        Fillerl1 = 1,
+                        NoOFNotAffectedOrders = 0,
+                        lstNoOFNotAffectedOrdersUMSGrp = new List<object>(),
+                    });
+                }
+                foreach (ExchangeOrder order in cancelled)
+                    order.State = Returned;
+                return cancelled.Count;
+            }
         }
         #endregion
     }

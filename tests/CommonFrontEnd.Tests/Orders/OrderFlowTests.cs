@@ -19,9 +19,9 @@ namespace CommonFrontEnd.Tests.Orders
     [Collection("Servers")]
     public class OrderFlowTests
     {
-        private const int Hdfc = 500010;
+        internal const int Hdfc = 500010;
 
-        private static ServerSession LoggedOn()
+        internal static ServerSession LoggedOn()
         {
             var session = new ServerSession();
             // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
@@ -41,7 +41,7 @@ namespace CommonFrontEnd.Tests.Orders
             return session;
         }
 
-        private static bool Place(string buySell, string qty, string rate, string orderType = "L")
+        internal static bool Place(string buySell, string qty, string rate, string orderType = "L")
         {
             NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
             entry.BuySellWindow(buySell);
@@ -56,7 +56,7 @@ namespace CommonFrontEnd.Tests.Orders
             return entry.SubmitOrder(orderType);
         }
 
-        private static OrderModel InBook(Func<OrderModel, bool> match)
+        internal static OrderModel InBook(Func<OrderModel, bool> match)
         {
             OrderModel order = null;
             ServerSession.Eventually(() => (order = MemoryManager.OrderDictionary.Values.FirstOrDefault(match)) != null);

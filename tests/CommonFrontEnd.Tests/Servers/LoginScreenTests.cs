@@ -25,6 +25,8 @@ namespace CommonFrontEnd.Tests.Servers
             UtilityLoginDetails.GETInstance.IsInstTerminal = false;
             UtilityLoginDetails.GETInstance.IsBowTerminal = false;
             LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+            // The screen's controls as logged off (a logon of an earlier test disabled them).
+            screen.ControleEnability();
             screen.IsLocked = false;
             screen.MemberID = member;
             screen.TraderID = trader;

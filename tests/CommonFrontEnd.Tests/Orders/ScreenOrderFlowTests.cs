@@ -1,0 +1,238 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Order;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Orders
+{
+    /// <summary>
+    /// O3-O6, O9, O11, O13, O16 and the exchange's mass cancel: orders from the other order
+    /// screens through the program's send path to the stand-in and back into their books. They
+    /// share the stand-in with OrderFlowTests and run in its process (.ci/run).
+    /// </summary>
+    [Collection("Servers")]
+    public class ScreenOrderFlowTests
+    {
+        private const int Hdfc = OrderFlowTests.Hdfc;
+        private const int Sbin = 500112;
+
+        [Fact]
+        public void AStopLossOrderWaitsForItsTriggerInTheStopLossBook()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                StopLossOrderVM entry = new StopLossOrderVM
+                {
+                    ScripCode = Sbin.ToString(), BuySell = "B", Qty = "20", LimitRate = "610.00", TriggerRate = "605.00",
+                    ClientType = "OWN", ClientId = "OWN", Retention = "EOD",
+                };
+
+                Assert.True(entry.SubmitStopLossOrder(), entry.txtReply);
+
+                Assert.True(ServerSession.Eventually(() => entry.StopLossOrders.Any(r => r.SCode == Sbin && r.TotalQty == 20)));
+                StopLossModel row = entry.StopLossOrders.Single(r => r.SCode == Sbin);
+                Assert.Equal("610.00", row.LimitRate);
+                Assert.Equal("605.00", row.TriggertRate);
+                Assert.Equal(TradingServer.TradingServer.StopLoss, session.Server.OrdersOf(1001, 1).Single().State);
+            }
+        }
+
+        [Fact]
+        public void ABatchSendsItsGoodRowsAndListsTheBadOne()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                BatchOrderVM batch = BatchOrderVM.GetInstance;
+                batch.BatchOrderCollection.Clear();
+                int read = batch.LoadBatchLines(new[]
+                {
+                    "B,500010,10,10,1500.00,,OWN,OWN,,EOD,LIMIT-L",
+                    "B,500010,0,0,1500.00,,OWN,OWN,,EOD,LIMIT-L",
+                    "S,500112,5,5,620.00,,OWN,OWN,,EOD,LIMIT-L",
+                });
+                Assert.Equal(3, read);
+                Assert.Single(CommonFunctions.ErrorCollection);
+                Assert.StartsWith("2 : ", CommonFunctions.ErrorCollection[0]);
+                Assert.Equal(2, batch.BatchOrderCollection.Count);
+
+                batch.OnClickOfSubmitButton();
+
+                Assert.True(ServerSession.Eventually(() => !batch.isbatchInProcess), "the batch did not complete");
+                Assert.Empty(batch.BatchOrderCollection);
+                Assert.Equal(2, session.Server.OrdersOf(1001, 1).Count(o => o.State == TradingServer.TradingServer.Pending));
+                OrderFlowTests.InBook(o => o.ScripCode == Hdfc && o.InternalOrderStatus == "Exits");
+                OrderFlowTests.InBook(o => o.ScripCode == Sbin && o.InternalOrderStatus == "Exits");
+            }
+        }
+
+        [Fact]
+        public void ABasketSendsOneOrderAScripForItsSharesTimesTheUnits()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                MasterSharedMemory.objBasketDict["NIFTYTWO"] = new List<string> { "HDFC_10_NIFTYTWO_60", "SBIN_20_NIFTYTWO_40" };
+                BasketOrderEntryVM basket = new BasketOrderEntryVM { SelectedBasketId = "NIFTYTWO", BsktQty = 2, BuySell = "B", ClientType = "OWN", ClientId = "OWN" };
+                BasketOrderEntryVM._getInstance = basket;
+
+                basket.addbtnClick();
+                Assert.Equal(new long[] { 20, 40 }, basket.ScripsList.Select(r => (long)r.OriginalQty));
+                basket.SubmitBasket(false);
+
+                Assert.True(ServerSession.Eventually(() => basket.IsAddEnabled), basket.ViewReply);
+                Assert.Equal("Submitted: 2   Rejected: 0", basket.ViewReply);
+                List<TradingServer.ExchangeOrder> sent = session.Server.OrdersOf(1001, 1);
+                Assert.Equal(20, sent.Single(o => o.ScripCode == Hdfc).PendingQty);
+                Assert.Equal(40, sent.Single(o => o.ScripCode == Sbin).PendingQty);
+            }
+        }
+
+        [Fact]
+        public void ABulkPriceChangeMovesTheRateOfEachChosenOrder()
+        {
+            using (OrderFlowTests.LoggedOn())
+            {
+                Assert.True(OrderFlowTests.Place("Buy", "4", "1300.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                Assert.True(OrderFlowTests.Place("Buy", "6", "1310.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel first = OrderFlowTests.InBook(o => o.Price == 130000 && o.InternalOrderStatus == "Exits");
+                OrderModel second = OrderFlowTests.InBook(o => o.Price == 131000 && o.InternalOrderStatus == "Exits");
+                PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
+                BulkPriceChnageVM bulk = new BulkPriceChnageVM();
+                bulk.SetOrders(book.PendingOrders.Where(r => r.OrderKey == first.OrderKey || r.OrderKey == second.OrderKey).ToList());
+                bulk.ChangeBy = "2.50";
+
+                Assert.True(bulk.SubmitBulkPriceChange(), bulk.Reply);
+
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[first.OrderKey].Price == 130250 && MemoryManager.OrderDictionary[second.OrderKey].Price == 131250));
+            }
+        }
+
+        [Fact]
+        public void ABuyAndASellThatCrossTradeAndAreFullyExecuted()
+        {
+            using (OrderFlowTests.LoggedOn())
+            {
+                FullyExecutedOrderVM executed = new FullyExecutedOrderVM();
+                Assert.True(OrderFlowTests.Place("Sell", "8", "1450.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel sell = OrderFlowTests.InBook(o => o.BuySellIndicator == "S" && o.Price == 145000);
+                Assert.True(OrderFlowTests.Place("Buy", "8", "1455.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+
+                Assert.True(ServerSession.Eventually(() => sell.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()), sell.InternalOrderStatus);
+                Assert.True(ServerSession.Eventually(() => executed.Orders.Any(r => r.OrderKey == sell.OrderKey)));
+                Assert.DoesNotContain(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == sell.OrderKey);
+            }
+        }
+
+        [Fact]
+        public void TheExchangesMassCancelReturnsThePendingOrdersOfTheScrip()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                ReturnedOrderVM returned = new ReturnedOrderVM();
+                Assert.True(OrderFlowTests.Place("Buy", "3", "1250.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel order = OrderFlowTests.InBook(o => o.Price == 125000 && o.InternalOrderStatus == "Exits");
+
+                Assert.Equal(1, session.Server.MassCancel(Hdfc, 1));
+
+                Assert.True(ServerSession.Eventually(() => order.InternalOrderStatus == Enumerations.OrderExecutionStatus.Return.ToString()), order.InternalOrderStatus);
+                Assert.True(ServerSession.Eventually(() => returned.Orders.Any(r => r.OrderKey == order.OrderKey)));
+            }
+        }
+
+        [Fact]
+        public void TimeBasedSlicesAreSentWhenTheirTimeComes()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                MainWindowVM main = MainWindowVM.GetInstance;
+                DateTime now = DateTime.Now;
+                for (int i = 0; i < 3; i++)
+                {
+                    OrderModel slice = new OrderModel();
+                    CommonFunctions.ModelCreation(Hdfc.ToString(), "HDFC", "Equity", "B", "5", "5", "1200.00", string.Empty, "OWN", "OWN", "L", "EOD", string.Empty,
+                        false, false, string.Empty, Enumerations.Order.Modes.A.ToString(), ref slice);
+                    slice.ScreenId = (int)OrderEntryVM.ScreenTypes.TimeBasedSlicing;
+                    slice.SliceTimer = i < 2 ? now.AddSeconds(-1) : now.AddHours(1);
+                    main.TimeBasedOrderSlicingDetailMemory["test-slice-" + i] = slice;
+                }
+
+                Assert.Equal(2, MainWindowVM.SendDueSlices(now));
+
+                Assert.True(ServerSession.Eventually(() => session.Server.OrdersOf(1001, 1).Count == 2));
+                Assert.False(main.TimeBasedOrderSlicingDetailMemory["test-slice-2"].IsTimeBasedInstructionProcessed);
+                foreach (int i in new[] { 0, 1, 2 })
+                    main.TimeBasedOrderSlicingDetailMemory.Remove("test-slice-" + i);
+            }
+        }
+
+        /// <summary>
+        /// The quote screen as its constructor makes it, but for the look-up of its window in
+        /// Application.Current.Windows, which WPF can't give here.
+        /// </summary>
+        private static QuoteEntryVM QuoteScreen()
+        {
+            QuoteEntryVM quote = (QuoteEntryVM)RuntimeHelpers.GetUninitializedObject(typeof(QuoteEntryVM));
+            typeof(QuoteEntryVM).GetField("_getinstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, quote);
+            QuoteEntryVM.QuoteOrderCollection = new ObservableCollection<QuoteEntryModel>();
+            QuoteEntryVM.dummyObservableCollection = new Collection<QuoteEntryModel>();
+            QuoteEntryVM.PendingOrderCollection = new Collection<QuoteEntryModel>();
+            QuoteEntryVM.ReturnOrderCollection = new Collection<QuoteEntryModel>();
+            quote.RetainTill = "EOSSES";
+            quote.SelectedOrderType = Enumerations.QuoteOrder.ADD.ToString();
+            quote.SelectedClientList = "OWN";
+            quote.ClientID = "OWN";
+            quote.ScripIDCodeTxt = Hdfc.ToString();
+            return quote;
+        }
+
+        [Fact]
+        public void AQuoteIsPendingOnceTheExchangeAcceptsItAndReturnedOnItsMassCancel()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                quote.BuyQuantity = "10";
+                quote.BuyRate = "1500.00";
+                quote.SellQuantity = "10";
+                quote.SellRate = "1510.00";
+
+                quote.SubmitButtonClick();
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.QuoteOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())), quote.Replybox);
+                Assert.Equal("Order Added Successfully", quote.Replybox);
+                TradingServer.TradingServer.Quote held = session.Server.QuotesOf(1001, 1).Single();
+                Assert.Equal(new[] { 150000, 10, 151000, 10 }, new[] { held.BuyRate, held.BuyQty, held.SellRate, held.SellQty });
+
+                Assert.Equal(1, session.Server.QuoteMassCancel(held.ProductId, 0));
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
+                Assert.Empty(QuoteEntryVM.PendingOrderCollection);
+            }
+        }
+
+        [Fact]
+        public void AQuoteSideWithAQuantityAndNoRateIsRefusedByTheExchangeAndComesBackToTheForm()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                quote.BuyQuantity = "10";
+
+                quote.SubmitButtonClick();
+
+                Assert.True(ServerSession.Eventually(() => quote.Replybox == "Invalid Price"), quote.Replybox);
+                Assert.Equal("10", quote.BuyQuantity);
+                Assert.Empty(QuoteEntryVM.PendingOrderCollection);
+                Assert.Empty(session.Server.QuotesOf(1001, 1));
+            }
+        }
+    }
+}
