@@ -5,6 +5,7 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using CommonFrontEnd.Common;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
@@ -144,6 +145,33 @@ namespace CommonFrontEnd.Tests.Orders
 
                 Assert.True(ServerSession.Eventually(() => order.InternalOrderStatus == Enumerations.OrderExecutionStatus.Return.ToString()), order.InternalOrderStatus);
                 Assert.True(ServerSession.Eventually(() => returned.Orders.Any(r => r.OrderKey == order.OrderKey)));
+            }
+        }
+
+        [Fact]
+        public void TheSlicesOfAnOrderGoOutOneAfterTheOtherUntilAllArePlaced()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                UtilityLoginDetails.GETInstance.IsEqConnected = true;
+                OrderSlicingViewModel slicing = OrderSlicingViewModel.GetInstance;
+                // 25 sliced as PrepareSliceOrder slices it (it reads the open window first, which
+                // can't be had here): two full slices of 10 and a partial one of 5.
+                foreach (string qty in new[] { "10", "10", "5" })
+                {
+                    OrderModel slice = new OrderModel { ScreenId = 17, MessageTag = slicing.GetOrderMessageTag(), Status = Enumerations.OrderExecutionStatus.ReadySlice.ToString() };
+                    CommonFunctions.ModelCreation(Sbin.ToString(), "SBIN", "Equity", "B", qty, qty, "600.00", string.Empty, "OWN", "OWN", "L", "EOD", string.Empty,
+                        false, false, string.Empty, "A", ref slice);
+                    slice.SliceID = 10;
+                    slicing.OrderSlicedList.Add(slice);
+                }
+
+                slicing.SubmitCommand.Execute(null);
+
+                Assert.True(ServerSession.Eventually(() => slicing.IsSuccessMessage == true), slicing.ErrorMessage);
+                Assert.Equal("3 of 3 orders submitted successfully", slicing.ErrorMessage);
+                Assert.Empty(slicing.OrderSlicedList);
+                Assert.Equal(new[] { 10, 10, 5 }, session.Server.OrdersOf(1001, 1).OrderBy(o => o.OrderId).Select(o => o.PendingQty));
             }
         }
 
