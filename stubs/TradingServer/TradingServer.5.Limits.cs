@@ -1,7 +1,9 @@
-// Stand-in server (TradingServer.cs): the trader's limits. It keeps each trader's gross buy and
-// sell limits, net value limit and group-wise limits, and each BOW user's deposits (defaults from
-// TradingServer.ini [Limits]), and answers the trade limit and group-wise limit requests and the
-// BOW margin position from them and the trader's trades of the day.
+// Stand-in server (TradingServer.cs): the trader's limits and the member's risk notices. It keeps
+// each trader's gross buy and sell limits, net value limit and group-wise limits, each BOW user's
+// deposits and each member's collateral (defaults from TradingServer.ini [Limits]), answers the
+// trade limit and group-wise limit requests and the BOW margin position from them and the trader's
+// trades of the day, and sends the capital adequacy notices, the broker suspension and its
+// reactivation as the member's trades use its collateral.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -64,6 +66,86 @@ namespace TradingServer
                 }
                 return limits;
             });
+        }
+
+        private readonly ConcurrentDictionary<int, long> _collateral = new ConcurrentDictionary<int, long>();
+        private readonly ConcurrentDictionary<int, int> _collateralBand = new ConcurrentDictionary<int, int>();
+
+        /// <summary>
+        /// Sets the member's collateral in rupees; 0 (the default of [Limits] Collateral) sends no
+        /// capital adequacy notices.
+        /// </summary>
+        public void SetCollateral(int memberId, long rupees)
+        {
+            _collateral[memberId] = rupees;
+        }
+
+        private long CollateralOf(int memberId)
+        {
+            return _collateral.GetOrAdd(memberId, key => long.Parse(Setting("Limits.Collateral", "0")));
+        }
+
+        /// <summary>
+        /// After a trade: the share of the member's collateral its traders' buys of the day use,
+        /// sent as a capital adequacy notice when it enters another band (below 70%, 70-80, 80-90,
+        /// 90 and above). Entering the last band puts the member in risk-reduction mode for equity
+        /// (a broker suspension); leaving it takes it out.
+        /// </summary>
+        private void CheckCollateral(int memberId)
+        {
+            long total = CollateralOf(memberId);
+            if (total <= 0)
+                return;
+            decimal used = 0;
+            foreach (Tuple<int, int> key in Day.Keys.Where(k => k.Item1 == memberId).ToList())
+            {
+                decimal bought, sold;
+                TradedValues(key.Item1, key.Item2, out bought, out sold);
+                used += bought;
+            }
+            int percentage = (int)(used * 10000 / total);
+            int band = percentage < 7000 ? 0 : percentage < 8000 ? 1 : percentage < 9000 ? 2 : 3;
+            int previous = _collateralBand.GetOrAdd(memberId, 0);
+            if (band == previous)
+                return;
+            _collateralBand[memberId] = band;
+            DateTime now = DateTime.Now;
+            var notice = new ECapitalInfoUMSDet
+            {
+                TMCode = memberId, Percentage = percentage, TotalCollateral = total * 100, UtilizedCollateral = (long)(used * 100),
+                UnutilizedCollateral = Math.Max(0, total * 100 - (long)(used * 100)),
+                CapitalStatusNew = (short)(band == 3 ? 1 : previous == 3 ? 2 : 0),
+                SegmentType = ((int)'1').ToString(), RRMStatus = band == 3 ? "Y" : "N", Status = "", Flag = "", ProductType = "",
+                Year = now.Year.ToString(), Month = now.Month.ToString(), Day = now.Day.ToString(), Hour = now.Hour.ToString(),
+                Min = now.Minute.ToString(), Sec = now.Second.ToString(), CPCode = "", ClientID = "",
+                Message = string.Format("Collateral utilization {0:0.00}%", percentage / 100m)
+            };
+            foreach (Session session in Sessions(ServerKind.Exchange).Where(s => s.LoggedOn && s.MemberId == memberId))
+            {
+                session.Send(new ECapitalInfoUMS { NoOfRecs = 1, lstCapitalInfoUMSDet = new List<object> { notice } }, 0);
+                if (band == 3)
+                    session.Send(new EBrokerSuspension
+                    {
+                        Reason = "C", FillerA = "", Year = notice.Year, Month = notice.Month, Day = notice.Day,
+                        Hour = notice.Hour, Minute = notice.Min, Second = notice.Sec
+                    }, 0);
+            }
+        }
+
+        /// <summary>
+        /// The exchange reactivates a suspended member: its collateral band starts again and its
+        /// sessions are told; returns how many.
+        /// </summary>
+        public int ReactivateBroker(int memberId)
+        {
+            _collateralBand[memberId] = 0;
+            int told = 0;
+            foreach (Session session in Sessions(ServerKind.Exchange).Where(s => s.LoggedOn && s.MemberId == memberId))
+            {
+                session.Send(new EBrokerReactivation { Message = "Member " + memberId + " has been reactivated by Exchange", TraderId = session.TraderId }, 0);
+                told++;
+            }
+            return told;
         }
 
         /// <summary>

@@ -89,6 +89,7 @@ namespace TradingServer
                 else if (session.User != null && session.User.Role == "Admin")
                     session.Send(new EAdminTradeOnlineUMS { NoOfRecords = 1, lstEAdminTradeDetailOnlineUMSGrp = new List<object> { AdminOnlineRow(traderId, DownloadRow(online)) } }, 0);
             }
+            CheckCollateral(memberId);
         }
 
         private static EAdminTradeDetailOnlineUMSGrp AdminOnlineRow(int traderId, ETraderTradeUMSGrp trade)
