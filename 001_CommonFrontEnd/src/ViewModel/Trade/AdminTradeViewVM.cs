@@ -42,7 +42,8 @@ namespace CommonFrontEnd.ViewModel.Trade
 
         private AdminTradeViewVM()
         {
-            MemoryManager.OnTradeUMSRecieved += count => LoadTrades();
+            // Trades arrive on the receive thread; the bound list changes on the window thread.
+            MemoryManager.OnTradeUMSRecieved += count => UiThread.Run(LoadTrades);
             LoadTrades();
         }
 

@@ -33,7 +33,7 @@ namespace CommonFrontEnd.ViewModel.Trade
 
         public NetPositionCWSWDetailsVM()
         {
-            UMSProcessor.OnTradeCWSWReceived += Refresh;
+            UMSProcessor.OnTradeCWSWReceived += () => UiThread.Run(Refresh);
             Refresh();
         }
 

@@ -29,7 +29,7 @@ namespace CommonFrontEnd.ViewModel.Trade
 
         public NetPositionClientWiseVM()
         {
-            UMSProcessor.OnTradeCWReceived += Refresh;
+            UMSProcessor.OnTradeCWReceived += () => UiThread.Run(Refresh);
             Refresh();
         }
 

@@ -32,7 +32,7 @@ namespace CommonFrontEnd.ViewModel.Trade
 
         public NetPositionScripWiseDetailsVM()
         {
-            UMSProcessor.OnTradeSWReceived += Refresh;
+            UMSProcessor.OnTradeSWReceived += () => UiThread.Run(Refresh);
             Refresh();
         }
 

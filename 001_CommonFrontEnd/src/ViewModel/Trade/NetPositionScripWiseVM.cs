@@ -38,7 +38,7 @@ namespace CommonFrontEnd.ViewModel.Trade
 
         public NetPositionScripWiseVM()
         {
-            UMSProcessor.OnTradeSWReceived += Refresh;
+            UMSProcessor.OnTradeSWReceived += () => UiThread.Run(Refresh);
             Refresh();
         }
 
