@@ -13,8 +13,8 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
     {
         /// <summary>
         /// Asks the exchange for the day's normal, returned, stop-loss and returned stop-loss orders,
-        /// then for the trades unless an OTP must be verified first. A forced password change
-        /// comes first.
+        /// then for the trades unless an OTP must be verified first, and for the trader's limits. A
+        /// forced password change comes first.
         /// </summary>
         static partial void QueryPersonalDownload()
         {
@@ -28,6 +28,9 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                 new OrderRequestProcessor(new OrderRetStopPersonalDownload()).ProcessRequest(DownloadRequest(), 1173);
                 if (!MainWindowVM.OTPRequired || MainWindowVM.IsOTPVerified)
                     MainWindowVM.SendTradeRequest();
+                // The trader's limits, which the logon status counts with the download.
+                Processor.Trade.TradeLimitProcessor.SendTradeLimitRequest();
+                Processor.Trade.TradeLimitProcessor.SendGroupWiseLimitRequest();
             }
             catch (Exception ex)
             {
