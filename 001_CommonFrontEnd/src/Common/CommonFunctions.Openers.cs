@@ -70,7 +70,11 @@ namespace CommonFrontEnd.Common
         public static void openInfo(long scripCode)
         {
             SelectScripGlobally(scripCode);
-            ShowSingleWindow(() => new ScripInfo());
+            // An equity scrip in the scrip window, a derivative contract in the contract window.
+            if (!ScripInfoVM.GetInstance.Show(scripCode) && ScripInfo2VM.GetInstance.Show(scripCode))
+                ShowSingleWindow(() => new ScripInfo2());
+            else
+                ShowSingleWindow(() => new ScripInfo());
         }
 
         /// <summary>

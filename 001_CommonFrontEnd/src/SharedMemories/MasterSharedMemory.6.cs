@@ -30,6 +30,9 @@ namespace CommonFrontEnd.SharedMemories
                 {
                     objMastertxtDictBaseZALVITRO[o.ScripCode] = o;
                     objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, segmentNo = 1, Precision = o.Precision, MarketLot = o.MarketLot, TickSize = o.TickSize };
+                    // The scrip groups (the alert settings' groups); their limits come from the server.
+                    if (!string.IsNullOrEmpty(o.GroupName) && !GroupWiseLimitDict.ContainsKey(o.GroupName))
+                        GroupWiseLimitDict[o.GroupName] = new CommonFrontEnd.Model.Trade.GroupWiseLimitsModel { Group = o.GroupName };
                 }
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;

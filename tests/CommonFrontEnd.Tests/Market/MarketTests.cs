@@ -324,5 +324,16 @@ namespace CommonFrontEnd.Tests.Market
             Assert.InRange((double)volatility.Invoke(calculator, new object[] { "EU", 80000.0, 80000.0, 10.0, 0.0, call, 365.0, "CALL" }), 19.99, 20.01);
             Assert.InRange((double)volatility.Invoke(calculator, new object[] { "EU", 80000.0, 80000.0, 10.0, 0.0, put, 365.0, "PUT" }), 19.99, 20.01);
         }
+    
+        [Fact]
+        public void ScripInfoShowsAScripOrAContractFromTheMasters()
+        {
+            Assert.True(ScripInfoVM.GetInstance.Show(500112));
+            Assert.Equal(("SBIN", "STATE BANK OF INDIA", "A", "INE062A01020"), (ScripInfoVM.GetInstance.Scrip.ScripId, ScripInfoVM.GetInstance.Scrip.ScripName, ScripInfoVM.GetInstance.Scrip.GroupName, ScripInfoVM.GetInstance.Scrip.IsinCode));
+            Assert.False(ScripInfoVM.GetInstance.Show(830002));
+            Assert.True(ScripInfo2VM.GetInstance.Show(830002));
+            Assert.Equal(("SENSEX", "CE", "80000.00"), (ScripInfo2VM.GetInstance.Contract.UnderlyingAsset, ScripInfo2VM.GetInstance.Contract.OptionType, ScripInfo2VM.GetInstance.Contract.StrikePrice));
+            Assert.False(ScripInfo2VM.GetInstance.Show(999999));
+        }
     }
 }
