@@ -48,7 +48,7 @@ namespace CommonFrontEnd.View
             // are ignored.
             if (link != null && link.NavigateUri != null && link.NavigateUri.IsAbsoluteUri
                 && (link.NavigateUri.Scheme == Uri.UriSchemeHttp || link.NavigateUri.Scheme == Uri.UriSchemeHttps))
-                Process.Start(link.NavigateUri.ToString()); 
+                Process.Start(new ProcessStartInfo(link.NavigateUri.ToString()) { UseShellExecute = true }); 
         }
 
         private void NEWSDLG_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)

@@ -20,9 +20,9 @@ namespace CommonFrontEnd.ViewModel
         public MarketReportsVM()
         {
             if (Global.UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
-                Process.Start("https://reports.example:3001/HomePage.aspx");
+                Process.Start(new ProcessStartInfo("https://reports.example:3001/HomePage.aspx") { UseShellExecute = true });
             else
-                Process.Start("https://reports.example:3001/HomePage.aspx");
+                Process.Start(new ProcessStartInfo("https://reports.example:3001/HomePage.aspx") { UseShellExecute = true });
         }
     }
 }
