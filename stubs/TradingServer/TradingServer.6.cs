@@ -3,8 +3,9 @@
 // its own loopback port (Market.ini [Ports] Broadcast) the frames the program's broadcast receiver
 // reads (002 BroadcastReceiver.BroadcastMessage): the market picture with the best five after
 // each change of a book, the values of its own small indices computed from their members' last
-// rates, the open interest of the derivative contracts traded, the session of the clock and the
-// notices its operator posts on the bulletin board (typed at its console).
+// rates, the open interest of the derivative contracts traded, the session of the clock, the
+// day's margin percentages, RBI reference rates and news of Market.ini, and the notices its
+// operator posts on the bulletin board (typed at its console).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -193,6 +194,12 @@ namespace TradingServer
         /// The frames of the notices posted on the bulletin board today, oldest first.
         /// </summary>
         public readonly List<byte[]> Bulletins = new List<byte[]>();
+
+        /// <summary>
+        /// The day's margin percentages, RBI reference rates and news (Market.ini), sent to each
+        /// broadcast connection first.
+        /// </summary>
+        private readonly List<byte[]> _daysFrames = new List<byte[]>();
         private long _nextOrderId = 1;
 
         public MarketBook(TradingServer server, string marketFile)
@@ -221,8 +228,15 @@ namespace TradingServer
                 string key = line.Substring(0, equals).Trim();
                 string value = line.Substring(equals + 1).Trim();
                 _settings[section + "." + key] = value;
+                string[] parts = value.Split(new[] { ',' }, 3);
                 if (section == "PrevClose")
                     BookOf(int.Parse(key)).PrevClose = int.Parse(value);
+                else if (section == "VarPercentage")
+                    _daysFrames.Add(new VarPercentageMessage { ScripCode = int.Parse(key), VarIMPercentage = int.Parse(parts[0]), ELMPercentage = int.Parse(parts[1]), Identifier = 'V' }.Write());
+                else if (section == "RBIReferenceRate")
+                    _daysFrames.Add(new RBIReferenceRateBroadcast { AssetCode = int.Parse(key), AssetId = parts[0], Price = long.Parse(parts[1]), Date = DateTime.Today.ToString("dd-MMM-yyyy") }.Write());
+                else if (section == "News")
+                    _daysFrames.Add(new NewsBroadcast { NewsId = long.Parse(key), Category = short.Parse(parts[0]), Url = parts[1], Headline = parts[2] }.Write());
                 else if (section.StartsWith("Index."))
                 {
                     int code = int.Parse(section.Substring(6));
@@ -424,15 +438,16 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// The pictures of every scrip with orders or trades and of every index, and the notices of
-        /// the bulletin board.
+        /// The day's margins, rates and news, the pictures of every scrip with orders or trades and
+        /// of every index, and the notices of the bulletin board.
         /// </summary>
         public List<byte[]> AllFrames()
         {
             List<int> codes;
             lock (_books)
                 codes = _books.Values.Where(x => x.Trades > 0 || x.Buys.Count > 0 || x.Sells.Count > 0).Select(x => x.ScripCode).ToList();
-            var frames = codes.Select(code => BroadcastMessage.WriteMarketPicture(Picture(code))).ToList();
+            var frames = new List<byte[]>(_daysFrames);
+            frames.AddRange(codes.Select(code => BroadcastMessage.WriteMarketPicture(Picture(code))));
             frames.AddRange(_indices.Select(index => IndexPicture(index).Write()));
             frames.AddRange(Bulletins);
             return frames;
