@@ -2,11 +2,11 @@
 // its scrips (quantity wanted, market lot, floor and ceiling) come from Auction.ini. It holds the
 // offers members enter for each auction scrip, changes and removes them on request and answers each
 // request with the reply the program's auction processors read (offer id, reply code and text,
-// time). It answers the scrip download, the trader's pending offers, the market info of a scrip (best offers, cut-off rate,
-// cumulative quantity) and the trade query from what it holds. When the offers of a scrip cover
-// its auction quantity, the lowest offers (first come first at equal rates) are executed at their
-// rates and each trader is sent his trades. It keeps the odd-lot orders entered, and answers the
-// odd-lot query with the bids and offers of the scrip.
+// time). It answers the scrip download, the trader's pending offers, the market info of a scrip
+// (best offers, cut-off rate, cumulative quantity) and the trade query from what it holds. When the
+// offers of a scrip cover its auction quantity, the lowest offers (first come first at equal rates)
+// are executed at their rates and each trader is sent his trades. It keeps the odd-lot orders
+// entered, and answers the odd-lot query with the bids and offers of the scrip.
 using System;
 using System.Collections.Generic;
 using System.IO;
