@@ -6,7 +6,8 @@
 // (best offers, cut-off rate, cumulative quantity) and the trade query from what it holds. When the
 // offers of a scrip cover its auction quantity, the lowest offers (first come first at equal rates)
 // are executed at their rates and each trader is sent his trades. It keeps the odd-lot orders
-// entered, and answers the odd-lot query with the bids and offers of the scrip.
+// entered, answers the odd-lot query with the bids and offers of the scrip, and lets a trader grab
+// an odd-lot order of the other side.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -82,7 +83,9 @@ namespace TradingServer
             Handle(2222, (session, request, tag) => session.Server.AuctionMarketInfo(session, (EAuctionMarketInfoRequest)request, tag)) &&
             Handle(20001, (session, request, tag) => session.Server.AddOddLotBuy(session, (EAddOddBuyOrderRequest)request, tag)) &&
             Handle(20002, (session, request, tag) => session.Server.AddOddLotSell(session, (EAddOddSellOrderRequest)request, tag)) &&
-            Handle(20010, (session, request, tag) => session.Server.QueryOddLotBook(session, (EOddLotQueryRequest)request, tag));
+            Handle(20010, (session, request, tag) => session.Server.QueryOddLotBook(session, (EOddLotQueryRequest)request, tag)) &&
+            Handle(20015, (session, request, tag) => session.Server.GrabSell(session, (EOddLotSellGrabRequest)request, tag)) &&
+            Handle(20016, (session, request, tag) => session.Server.GrabBuy(session, (EOddLotGrabRequest)request, tag));
 
         /// <summary>
         /// The offers held, by offer id.
@@ -411,6 +414,43 @@ namespace TradingServer
                 ReplyText_ca = error ?? "Odd lot sell order accepted", Day_c = now.Day.ToString(), Month_c = now.Month.ToString(), Year_c = now.Year.ToString(),
                 Hour_c = now.Hour.ToString(), Minute_c = now.Minute.ToString(), Second_c = now.Second.ToString()
             }, tag);
+        }
+
+        /// <summary>
+        /// A grab takes up (part of) an odd-lot order of the other side at its rate: a buy grab an
+        /// offer, a sell grab a bid. Returns the reply text; error is null when it is done.
+        /// </summary>
+        private string Grab(Session session, string side, int scripCode, long orderId, int qty, out string error)
+        {
+            error = null;
+            if (!session.LoggedOn)
+                return error = "Not logged on";
+            lock (OddLotBook)
+            {
+                OddLotOrder order = OddLotBook.FirstOrDefault(o => o.OrderId == orderId && o.ScripCode == scripCode && o.Side == side);
+                if (order == null)
+                    return error = "Odd lot order not found";
+                if (qty <= 0 || qty > order.Qty)
+                    return error = "Invalid grab quantity";
+                order.Qty -= qty;
+                if (order.Qty == 0)
+                    OddLotBook.Remove(order);
+                return string.Format("Odd lot order {0} grabbed: {1} @ {2:0.00}", order.OrderId, qty, order.Rate / 100.0);
+            }
+        }
+
+        private void GrabBuy(Session session, EOddLotGrabRequest request, uint tag)
+        {
+            string error;
+            string text = Grab(session, "S", request.ScripCode_l, request.OrderId_l, request.Qty_l, out error);
+            session.Send(new EOddLotGrabReply { MsgTag_l = request.MsgTag_l, ReplyCode_s = error == null ? Accepted : Rejected, ReplyText_ca = text }, tag);
+        }
+
+        private void GrabSell(Session session, EOddLotSellGrabRequest request, uint tag)
+        {
+            string error;
+            string text = Grab(session, "B", request.ScripCode_l, request.OrderId_l, request.Qty_l, out error);
+            session.Send(new EOddLotSellGrabReply { MsgTag_l = request.MsgTag_l, ReplyCode_s = error == null ? Accepted : Rejected, ReplyText_ca = text }, tag);
         }
 
         /// <summary>

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
@@ -87,6 +89,46 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(251000, kept.Price);
                 Assert.Equal("S", kept.BuySellIndicator);
                 Assert.Equal(251000, session.Server.OddLotBook.Single().Rate);
+            }
+        }
+
+        [Fact]
+        public void AnOddLotOfferIsGrabbedAsTheOddLotEntrySendsItAndLeavesTheBook()
+        {
+            using (var session = new ServerSession())
+            {
+                MasterSharedMemory.ReadMarketMasters();
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session);
+                SenderController.GetInstance.CheckAvailableMemory(new EAddOddSellOrderRequest { ScripCode_l = Scrip, Qty_l = 6, Rate_l = 249500, ClientId_ca = "C2" });
+                long offerId = session.Next<EAddOddSellOrderReply>(20002).TransactionId_l;
+                var told = new List<OrderModel>();
+                Action<object, string> listener = (model, status) => { if (status == Enumerations.WindowName.OddLot.ToString()) told.Add((OrderModel)model); };
+                OrderProcessor.OnOrderResponse += listener;
+                try
+                {
+                    // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
+                    foreach (int qty in new[] { 7, 6 })
+                    {
+                        var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
+                            ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
+                        new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
+                    }
+                    Assert.True(ServerSession.Eventually(() => told.Count == 2));
+                }
+                finally
+                {
+                    OrderProcessor.OnOrderResponse -= listener;
+                }
+
+                Assert.Equal(new short[] { 1, 0 }, told.Select(o => o.ReplyCode));
+                Assert.Equal("Invalid grab quantity", told[0].OrdStatus);
+                Assert.StartsWith("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", told[1].OrdStatus);
+                SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
+                EBESTODDLOTUMS offers = session.Next<EBESTODDLOTUMS>(20020);
+                while (offers.Type_c != "S")
+                    offers = session.Next<EBESTODDLOTUMS>(20020);
+                Assert.Equal(0, offers.NoOfRecs_s);
             }
         }
     }
