@@ -2,7 +2,8 @@
 // kept, added, modified and deleted; each split pushed (4033) to the broker it names, the
 // broker's accept or reject answered (4034) and pushed back to the institution; other-terminal
 // hand-overs and positions; chat relayed between the users named; news broadcast to every
-// institution session; dealer/trader registration, mappings and clones, empanelled brokers,
+// institution session; scheme allocations of parents and splits; dealer/trader registration,
+// mappings and clones, empanelled brokers,
 // limits and rights kept, and the users' personal download.
 using System;
 using System.Collections.Generic;
@@ -25,6 +26,7 @@ namespace TradingServer
             Handle(4037, (session, request, tag) => session.Server.OtherTerminalOrder(session, (EOtherTerminalOrderRequest)request, tag)) &&
             Handle(4038, (session, request, tag) => session.Server.OtherTerminalPosition(session, (EOtherTerminalPositionRequest)request, tag)) &&
             Handle(4046, (session, request, tag) => session.Server.BroadcastNews(session, (EBCastINSTNewsRequest)request, tag)) &&
+            Handle(4051, (session, request, tag) => session.Server.Allocate(session, (EOTParentAllocationRequest)request, tag)) &&
             Handle(4073, (session, request, tag) => session.Server.RelayChat(session, (InstChatRequest)request, tag));
 
         private readonly object _institutionLock = new object();
@@ -38,6 +40,8 @@ namespace TradingServer
         public readonly Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest> Registrations = new Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest>();
         /// <summary>The brokers (member IDs) mapped to each dealer identifier.</summary>
         public readonly Dictionary<int, List<int>> Mappings = new Dictionary<int, List<int>>();
+        /// <summary>Scheme allocations by "parentID_splitID_scheme" (split -1 for a parent's own).</summary>
+        public readonly Dictionary<string, EOTParentAllocationRequest> Allocations = new Dictionary<string, EOTParentAllocationRequest>();
         /// <summary>Other-terminal positions by "splitID_identifier".</summary>
         public readonly Dictionary<string, EOtherTerminalPositionRequest> Positions = new Dictionary<string, EOtherTerminalPositionRequest>();
 
@@ -350,6 +354,50 @@ namespace TradingServer
         }
         #endregion
 
+        #region Allocations
+        /// <summary>
+        /// Allocates a parent's quantity (split -1) or a split's to a scheme: added, changed or
+        /// deleted; what all schemes hold may not pass the parent's or the split's quantity.
+        /// </summary>
+        private void Allocate(Session session, EOTParentAllocationRequest request, uint tag)
+        {
+            string key = request.ParentInstructionID + "_" + request.SplitInstructionID + "_" + request.SchemeName;
+            var reply = new EOTParentAllocationResponse { InstructionTimeStamp = Stamp(), charFiller1 = string.Empty };
+            lock (_institutionLock)
+            {
+                EInstituteParentInstructionRequest parent;
+                SplitInstructionDetailsUMSGrp split = null;
+                long limit = 0;
+                if (!Parents.TryGetValue(request.ParentInstructionID, out parent))
+                    reply.ReplyText = "Parent instruction " + request.ParentInstructionID + " does not exist.";
+                else if (request.SplitInstructionID > 0 && (!Splits.TryGetValue(request.SplitInstructionID, out split) || split.ParentInstructionID != parent.ParentInstructionID))
+                    reply.ReplyText = "Split instruction " + request.SplitInstructionID + " does not exist.";
+                else
+                    limit = split != null ? split.Quantity : parent.Quantity;
+                if (reply.ReplyText == null)
+                {
+                    long others = Allocations.Where(a => a.Key != key && a.Value.ParentInstructionID == request.ParentInstructionID && a.Value.SplitInstructionID == request.SplitInstructionID).Sum(a => a.Value.AllocatedQuantity);
+                    if (request.AUDFlag == "D")
+                    {
+                        if (Allocations.Remove(key))
+                            reply.ReplyText = "Allocation deleted.";
+                        else
+                            reply.ReplyText = "No allocation of " + request.SchemeName + ".";
+                    }
+                    else if (request.AllocatedQuantity <= 0 || others + request.AllocatedQuantity > limit)
+                        reply.ReplyText = "Allocated quantity exceeds the instruction's quantity of " + limit + ".";
+                    else
+                    {
+                        Allocations[key] = request;
+                        reply.ReplyText = "Allocation saved.";
+                    }
+                }
+                reply.ReplyCode = reply.ReplyText == "Allocation saved." || reply.ReplyText == "Allocation deleted." ? Accepted : Rejected;
+            }
+            session.Send(reply, tag);
+        }
+        #endregion
+
         #region Chat and news
         /// <summary>
         /// Passes the message to the user it names (TargetMember/TargetTrader) and echoes it to
@@ -361,7 +409,7 @@ namespace TradingServer
             {
                 SourceMember = session.MemberId, SourceTrader = session.TraderId, TargetMember = request.TargetMember, TargetTrader = request.TargetTrader,
                 ChatMessageType = request.ChatMessageType, ChatMessage = request.ChatMessage,
-                ChatMessageTimeStamp = string.IsNullOrEmpty(request.ChatMessageTimeStamp) ? Stamp() : request.ChatMessageTimeStamp,
+                ChatMessageTimeStamp = string.IsNullOrEmpty(request.ChatMessageTimeStamp) ? DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") : request.ChatMessageTimeStamp,
             };
             foreach (Session target in INSTSessionsOf(request.TargetMember, request.TargetTrader).ToList())
                 target.Send(ums, 0);

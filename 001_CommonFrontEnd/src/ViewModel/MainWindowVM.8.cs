@@ -51,9 +51,6 @@ namespace CommonFrontEnd.ViewModel
         /// <summary>Every chat message of the session.</summary>
         public List<ChatWindowModel> ChatList = new List<ChatWindowModel>();
 
-        /// <summary>Trade numbers of each split instruction, comma separated.</summary>
-        public static Dictionary<int, string> SplitTradeDictionary = new Dictionary<int, string>();
-
         public string BOWuserid { get; set; }
         public int AutoInstRequestCount { get; set; }
         public static int dummySplitInstructionIdCount;

@@ -135,7 +135,7 @@ namespace CommonFrontEnd.Processor.INST
                         kept = received;
                     }
                     MemoryManager.UpdateParentIDSplitIdpairMemory(kept.ParentInstructionID, kept.SplitInstructionID);
-                    if (Application.Current != null && Application.Current.Windows.OfType<InstitutionParentSplitInstructionView>().Any())
+                    if (IsWorkspaceOpen())
                         InstitutionParentSplitInstructionViewModel.GetInstance.OnReceivingInstructionResponse(kept);
                 }
                 else
@@ -189,6 +189,17 @@ namespace CommonFrontEnd.Processor.INST
             }
         }
 
+        // The window checks are kept apart from the memory updates above: they name the windows.
+        private static bool IsWorkspaceOpen()
+        {
+            return Application.Current != null && Application.Current.Windows.OfType<InstitutionParentSplitInstructionView>().Any();
+        }
+
+        private static bool IsAcknowledgeScreenOpen()
+        {
+            return Application.Current != null && Application.Current.Windows.OfType<InstitutionInstructionListAcknowledgeView>().Any();
+        }
+
         private static System.Collections.Generic.IEnumerable<SplitInstructionDetailsUMSGrp> splitInstructionDetailsUMSGrpList(SplitInstructionDetailsUMS ums)
         {
             return ums.lstSplitInstructionDetailsUMSGrp.OfType<SplitInstructionDetailsUMSGrp>();
@@ -214,10 +225,10 @@ namespace CommonFrontEnd.Processor.INST
                     MainWindowVM.RaiseSplitInstructionModelAcceptReceive(acknowledged);
                 }
                 MainWindowVM.RaiseSplitInstructionModelResponse(response.SplitInstructionID);
-                if (Application.Current != null && Application.Current.Windows.OfType<InstitutionInstructionListAcknowledgeView>().Any())
+                if (IsAcknowledgeScreenOpen())
                     InstitutionInstructionListAcknowledgeViewModel.GetInstance.SendNextAcceptOrRejectRequest(acknowledged.InstructionStatus, acknowledged.AUDFlag);
             }
-            else if (response.ReplyCode != 0 && Application.Current != null && Application.Current.Windows.OfType<InstitutionInstructionListAcknowledgeView>().Any())
+            else if (response.ReplyCode != 0 && IsAcknowledgeScreenOpen())
             {
                 InstitutionInstructionListAcknowledgeViewModel.GetInstance.ReplyMessage = response.ReplyText;
             }

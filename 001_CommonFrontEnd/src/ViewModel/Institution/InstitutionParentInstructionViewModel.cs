@@ -293,6 +293,12 @@ namespace CommonFrontEnd.ViewModel.Institution
             SplitQuantity = sent.PendingQuantity;
             ReplyMessage = sent.AUDFlag == "A" ? "Parent instruction " + response.ParentInstructionID + " added." : "Parent instruction " + response.ParentInstructionID + " updated.";
 
+            RefreshOpenWorkspace();
+        }
+
+        /// <summary>The open parent/split workspace lists the parent (kept apart: it names the window).</summary>
+        private static void RefreshOpenWorkspace()
+        {
             if (Application.Current != null && Application.Current.Windows.OfType<InstitutionParentSplitInstructionView>().Any())
                 InstitutionParentSplitInstructionViewModel.GetInstance.LoadParentInstructionList();
         }

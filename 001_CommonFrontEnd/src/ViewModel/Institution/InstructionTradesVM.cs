@@ -142,12 +142,11 @@ namespace CommonFrontEnd.ViewModel.Institution
                 long NSETradedQty = 0;
                 TradedNseQty = 0;
                 #region "New"
-                if (MainWindowVM.SplitTradeDictionary.ContainsKey(iSplitId))
+                if (CommonFunctions.InstTradeMemory.ContainsKey(iSplitId))
                 {
-                    // The stored value is a comma-separated list of trade IDs, for example
-                    // "101,102,". Empty pieces from a trailing or doubled comma are skipped, and a
-                    // piece that is not an unsigned number throws into the catch below.
-                    string[] iValue = MainWindowVM.SplitTradeDictionary[Convert.ToInt32(iSplitId)].Split(',');
+                    // The split's trades are their slots in TradeMemoryConDict, kept in arrival
+                    // order by CommonFunctions.SyncInstTradeMemory.
+                    string[] iValue = string.Join(",", CommonFunctions.InstTradeMemory[iSplitId]).Split(',');
                     // The grid is cleared only when the split ID is known. The else branch clears
                     // it too, so rows from a previous instruction never remain.
                     SplitTradeCollection.Clear();
@@ -156,7 +155,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                         if (!string.IsNullOrEmpty(temp))
                         {
                             uint tradeID = Convert.ToUInt32(temp);
-                            // A trade ID missing from trade memory is dropped without notice, so
+                            // A slot missing from trade memory is dropped without notice, so
                             // the grid can show fewer trades than the list holds.
                             if (MemoryManager.TradeMemoryConDict.ContainsKey((int)tradeID))
                             {

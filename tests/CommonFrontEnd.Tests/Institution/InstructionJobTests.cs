@@ -1,0 +1,382 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.Model.Trade;
+using CommonFrontEnd.Processor.INST;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Institution;
+using Xunit;
+using static CommonFrontEnd.Common.Enumerations.Order;
+
+namespace CommonFrontEnd.Tests.Institution
+{
+    /// <summary>
+    /// The instruction jobs from their view models and processors through the program's send path
+    /// to the stand-in institution server, the user on the other side (OtherUser) and back
+    /// through the receive routes. The windows' own view models look their windows up in
+    /// Application.Current, which is null here: where a job's reply lands in one of them, the
+    /// test stops at the reply received.
+    /// </summary>
+    [Collection("Servers")]
+    public class InstructionJobTests
+    {
+        private const int Institution = 20000, Dealer = 201, Broker = 1001, BrokerTrader = 1;
+
+        private static void LogOn(ServerSession session, int memberId, int traderId, bool institution)
+        {
+            session.Connect(ServerKind.INST, memberId, traderId);
+            UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+            login.IsInstTerminal = institution;
+            login.IsInstServerConnected = true;
+            login.InstId = institution ? memberId : Institution;
+            login.DealerId = institution ? traderId : Dealer;
+            login.MemberId = memberId;
+            login.TraderId = traderId;
+            login.NewRole = institution ? "Dealer" : string.Empty;
+            MainWindowVM.IsActiveDealer = true;
+            // The institution's own dealer, as the personal download keeps it.
+            MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel
+            {
+                Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR",
+            };
+        }
+
+        /// <summary>A parent entered on the parent instruction form; its ID is the server's.</summary>
+        private static int NewParent(ServerSession session, string quantity)
+        {
+            InstitutionParentInstructionViewModel form = InstitutionParentInstructionViewModel.GetInstance;
+            form.Clear();
+            form.IsParentInstructionSubmited = true;
+            form.ScripCode = "500325";
+            form.ScripId = "RELIANCE";
+            form.BuySell = "B";
+            form.Quantity = quantity;
+            form.Price = "2500";
+            form.ConditionPrice = "2500";
+            form.Account = "SCHEME1";
+            Assert.True(form.Submit(), form.ReplyMessage);
+            ParentInstructionModel sent = MemoryManager.DummyParentInstructionModel;
+            EInstituteParentInstructionResponse reply = session.Next<EInstituteParentInstructionResponse>(4031);
+            Assert.Equal(0, reply.ReplyCode);
+            Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ParentInstructionMemory.TryGetValue(reply.ParentInstructionID, out ParentInstructionModel kept) && ReferenceEquals(kept, sent)));
+            form.Clear();
+            return reply.ParentInstructionID;
+        }
+
+        private static MainInstructionModel Split(int parentID, string quantity)
+        {
+            return new MainInstructionModel
+            {
+                ParentInstructionID = parentID, MemberID = Broker, TraderID = BrokerTrader, InstMember = Institution, InstTrader = Dealer,
+                ScripCode = "500325", ScripID = "RELIANCE", BuyOrSell = "B", SplitQuantity = quantity, Quantity = quantity, DisclosedQuantity = "0",
+                ConditionPrice = "2500.00", Price = "2500.00", PriceCondition = PriceConditionType.CAP, InstructionType = OrderPriceType.Limit,
+                Retention = RetType.EOD, IsStartTime = true, StartTime = "Now", IsEndTimeEOD = true, EndTime = string.Empty, IsMaxVolume = true,
+                MaxVolume = "None", Duration = string.Empty, Interval = string.Empty, Scheme = "SCHEME1", Instruction = string.Empty,
+                InternalRemarksForSplit = string.Empty, AUDFlag = "A", InstructionStatus = InstructionStatus.AR, CreatedMemberBy = Institution,
+                CreatedTraderBy = Dealer, UpdatedMemberBy = Institution, UpdatedTraderBy = Dealer, LastUpdated = string.Empty,
+            };
+        }
+
+        /// <summary>
+        /// A new split sent as the split form sends it (the form's SendETI4032 first takes the
+        /// quantity off the parent in a method that also looks for the parent form's window, so
+        /// the processor is called here); the server's reply gives its ID. The reply's own
+        /// handler looks for the open workspace windows, so the split is kept here as that
+        /// handler keeps it.
+        /// </summary>
+        private static MainInstructionModel SendSplit(ServerSession session, int parentID, string quantity)
+        {
+            MainInstructionModel split = Split(parentID, quantity);
+            UtilityINST.SplitAUD = "A";
+            MemoryManager.DummySplitInstructionModel = split;
+            new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
+            EInstituteSplitInstructionResponse reply = session.Next<EInstituteSplitInstructionResponse>(4032);
+            Assert.Equal(0, reply.ReplyCode);
+            split.SplitInstructionID = reply.SplitInstructionID;
+            split.LastUpdated = reply.InstructionTimeStamp;
+            MainWindowVM.GetInstance.SplitInstructionMemory[split.SplitInstructionID] = split;
+            return split;
+        }
+
+        [Fact]
+        public void N8_AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
+        {
+            using (var session = new ServerSession())
+            {
+                LogOn(session, Institution, Dealer, true);
+                int parentID = NewParent(session, "1000");
+                Assert.Equal(1000, session.Server.Parents[parentID].Quantity);
+                Assert.Equal(250000, session.Server.Parents[parentID].Price);
+                Assert.Equal("1000", MainWindowVM.GetInstance.ParentInstructionMemory[parentID].PendingQuantity);
+
+                // 400 of it split: a change to 1200 leaves 800 pending, one to 300 is refused.
+                MainWindowVM.GetInstance.ParentInstructionMemory[parentID].PendingQuantity = "600";
+                InstitutionParentInstructionViewModel form = InstitutionParentInstructionViewModel.GetInstance;
+                form.IsUpdateParentInstruction = true;
+                form.SelectedParentInstructionId = parentID;
+                form.Quantity = "300";
+                Assert.False(form.Submit());
+                Assert.Equal("Quantity is less than the quantity already split.", form.ReplyMessage);
+
+                form.Quantity = "1200";
+                Assert.True(form.Submit(), form.ReplyMessage);
+                Assert.Equal(0, session.Next<EInstituteParentInstructionResponse>(4031).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ParentInstructionMemory[parentID].PendingQuantity == "800"));
+                Assert.Equal(1200, session.Server.Parents[parentID].Quantity);
+                form.Clear();
+
+                form.ScripCode = "500325";
+                form.Quantity = "ten";
+                Assert.False(form.Submit());
+                Assert.Equal("Enter a valid quantity.", form.ReplyMessage);
+            }
+        }
+
+        [Fact]
+        public void N9_ASplitReachesTheBrokerItNamesWithinTheParentsQuantity()
+        {
+            using (var session = new ServerSession())
+            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            {
+                LogOn(session, Institution, Dealer, true);
+                int parentID = NewParent(session, "1000");
+
+                MainInstructionModel split = SendSplit(session, parentID, "400");
+                Assert.Equal(Institution, session.Server.Splits[split.SplitInstructionID].InstMember);
+
+                SplitInstructionDetailsUMS pushed = broker.Next<SplitInstructionDetailsUMS>(4033);
+                var record = (SplitInstructionDetailsUMSGrp)pushed.lstSplitInstructionDetailsUMSGrp.Single();
+                Assert.Equal(split.SplitInstructionID, record.SplitInstructionID);
+                Assert.Equal(400, record.Quantity);
+                Assert.Equal(250000, record.ConditionPrice);
+                Assert.Equal("AR", record.InstructionStatus);
+
+                // 700 more than the 600 left: the server refuses it.
+                new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(Split(parentID, "700"));
+                Assert.NotEqual(0, session.Next<EInstituteSplitInstructionResponse>(4032).ReplyCode);
+            }
+        }
+
+        [Fact]
+        public void N1_ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructions()
+        {
+            using (var session = new ServerSession())
+            using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
+            {
+                LogOn(session, Broker, BrokerTrader, false);
+                institution.Send(new EInstituteParentInstructionRequest
+                {
+                    AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000,
+                    ConditionPrice = 250000, PriceCondition = "CAP", Account = "SCHEME1", Remarks = "", InstMember = Institution, InstTrader = Dealer, BoltMember = -1, BoltTrader = -1,
+                });
+                int parentID = institution.Next<EInstituteParentInstructionResponse>(4031).ParentInstructionID;
+                institution.Send(new EInstituteSplitInstructionRequest
+                {
+                    AUDFlag = "A", ParentInstructionID = parentID, NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 400, ConditionPrice = 250000,
+                    PriceCondition = "CAP", InstructionType = "Limit", IsStartTime = "Y", StartTime = "Now", IsEndTimeEOD = "Y", Account = "SCHEME1",
+                    InstMember = Institution, InstTrader = Dealer, BoltMember = Broker, BoltTrader = BrokerTrader, InstructionStatus = "AR",
+                });
+                int splitID = institution.Next<EInstituteSplitInstructionResponse>(4032).SplitInstructionID;
+
+                MainInstructionModel received = null;
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out received) && received.ParentInstructionID == parentID));
+                Assert.Equal(InstructionStatus.N, received.InstructionStatus);
+                Assert.Equal("400", received.SplitQuantity);
+                Assert.Equal("2500.00", received.ConditionPrice);
+
+                // What the acknowledge window's Accept does with the row chosen.
+                received.InstructionStatus = InstructionStatus.Accepted;
+                var acknowledge = (InstitutionInstructionListAcknowledgeViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListAcknowledgeViewModel));
+                typeof(InstitutionInstructionListAcknowledgeViewModel).GetMethod("SendSplitInstructionAcceptReject", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(acknowledge, new object[] { received, InstructionStatus.Accepted });
+
+                Assert.Equal(0, session.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.InstructionMemory.TryGetValue(splitID, out MainInstructionModel kept) && ReferenceEquals(kept, received)));
+                Assert.Equal(400, received.PendingQuantity);
+                var answer = (SplitInstructionDetailsUMSGrp)institution.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                Assert.Equal("Accepted", answer.InstructionStatus);
+                Assert.Equal(400, answer.AcceptedQuantity);
+            }
+        }
+
+        [Fact]
+        public void N10_ASplitDeletedWithAReasonReachesTheBrokerWithIt()
+        {
+            using (var session = new ServerSession())
+            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            {
+                LogOn(session, Institution, Dealer, true);
+                int parentID = NewParent(session, "1000");
+                MainInstructionModel split = SendSplit(session, parentID, "400");
+                broker.Next<SplitInstructionDetailsUMS>(4033);
+
+                SplitDeleteReasonVM.GetInstance.SplitDeleteReason = "Client withdrew the order";
+                UtilityINST.SplitAUD = "D";
+                var workspace = (InstitutionParentSplitInstructionViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionParentSplitInstructionViewModel));
+                workspace.GenerateDeleteRequest(split);
+                SplitDeleteReasonVM.GetInstance.SplitDeleteReason = string.Empty;
+
+                Assert.Equal(0, session.Next<EInstituteSplitInstructionResponse>(4032).ReplyCode);
+                var deleted = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                Assert.Equal(split.SplitInstructionID, deleted.SplitInstructionID);
+                Assert.Equal("D", deleted.AUDFlag);
+                Assert.Equal("Y", deleted.IsDeleted);
+                Assert.Equal("Client withdrew the order", deleted.Instruction);
+            }
+        }
+
+        [Fact]
+        public void N13_ABulkPriceChangeSendsEachSplitWithItsNewPrice()
+        {
+            using (var session = new ServerSession())
+            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            {
+                LogOn(session, Institution, Dealer, true);
+                int parentID = NewParent(session, "1000");
+                MainInstructionModel first = SendSplit(session, parentID, "300");
+                MainInstructionModel second = SendSplit(session, parentID, "200");
+                broker.Next<SplitInstructionDetailsUMS>(4033);
+                broker.Next<SplitInstructionDetailsUMS>(4033);
+
+                InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
+                foreach (MainInstructionModel split in new[] { first, second })
+                {
+                    form.Bulk_ConditionPrice_List(new SplitBulkChangeModel
+                    {
+                        ParentInstructionID = parentID, SplitInstructionId = split.SplitInstructionID, BuyOrSell = "B", ScripID = "RELIANCE", ScripCode = "500325",
+                        PriceCondition = PriceConditionType.CAP, ConditionPrice = "2450.50", Account = "SCHEME1", Retention = RetType.EOD,
+                        InstructionType = OrderPriceType.Limit, Quantity = split.SplitQuantity, DisclosedQuantity = "0", MemberID = Broker,
+                        TraderID = BrokerTrader, Remarks = string.Empty, InternalRemarksForSplit = string.Empty,
+                    });
+                }
+                form.SubmitBulkSplit();
+                Assert.Equal(0, session.Next<EInstituteSplitInstructionResponse>(4032).ReplyCode);
+                form.SubmitBulkSplit();
+                Assert.Equal(0, session.Next<EInstituteSplitInstructionResponse>(4032).ReplyCode);
+
+                foreach (MainInstructionModel split in new[] { first, second })
+                {
+                    var changed = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                    Assert.Equal(split.SplitInstructionID, changed.SplitInstructionID);
+                    Assert.Equal("U", changed.AUDFlag);
+                    Assert.Equal(245050, changed.ConditionPrice);
+                    Assert.Equal(Convert.ToInt64(split.SplitQuantity), changed.Quantity);
+                }
+            }
+        }
+
+        [Fact]
+        public void N14_N15_AParentAndASplitAreAllocatedToSchemesWithinTheirQuantities()
+        {
+            var replies = new List<EOTParentAllocationResponse>();
+            Action<object, string> parentReply = (reply, kind) => { lock (replies) replies.Add((EOTParentAllocationResponse)reply); };
+            Action<object, string> splitReply = parentReply;
+            INSTAuthenticationProcessor.AllocationReceived += parentReply;
+            INSTAuthenticationProcessor.SplitReceived += splitReply;
+            try
+            {
+                using (var session = new ServerSession())
+                {
+                    LogOn(session, Institution, Dealer, true);
+                    int parentID = NewParent(session, "1000");
+                    MainInstructionModel split = SendSplit(session, parentID, "400");
+
+                    Func<string, string, ParentInstructionModel> scheme = (name, quantity) => new ParentInstructionModel
+                    {
+                        ParentInstructionID = parentID, SchemeName = name, AbsoluteQuantity = quantity, AUDFlag = "A",
+                    };
+                    INSTAuthenticationProcessor.ProcessInstitueParentAllocationRequest(scheme("SCHEME1", "600"), null, null, "P");
+                    Assert.Equal(0, session.Next<EOTParentAllocationResponse>(4051).ReplyCode);
+                    INSTAuthenticationProcessor.ProcessInstitueParentAllocationRequest(scheme("SCHEME2", "500"), null, null, "P");
+                    Assert.NotEqual(0, session.Next<EOTParentAllocationResponse>(4051).ReplyCode);
+                    Assert.True(ServerSession.Eventually(() => { lock (replies) return replies.Count == 2; }));
+                    Assert.Equal(new[] { 0, 1 }, replies.Select(r => r.ReplyCode).ToArray());
+                    Assert.Equal(600, session.Server.Allocations[parentID + "_-1_SCHEME1"].AllocatedQuantity);
+
+                    // The split allocation window's view model keeps the rows sent.
+                    if (SplitAllocationVM.objFullListDict == null)
+                        SplitAllocationVM.objFullListDict = new Dictionary<string, MainInstructionModel>();
+                    var row = new MainInstructionModel
+                    {
+                        ParentInstructionID = parentID, SplitIDcol = split.SplitInstructionID.ToString(), SchemeName = "SCHEME2", Assignedqty = "250", AUDFlag = "A",
+                    };
+                    INSTAuthenticationProcessor.ProcessInstitueParentAllocationRequest(null, null, row, "S");
+                    Assert.Equal(0, session.Next<EOTParentAllocationResponse>(4051).ReplyCode);
+                    Assert.Equal(Broker, session.Server.Allocations[parentID + "_" + split.SplitInstructionID + "_SCHEME2"].BoltMember);
+                    Assert.Equal(250, session.Server.Allocations[parentID + "_" + split.SplitInstructionID + "_SCHEME2"].AllocatedQuantity);
+                    Assert.True(SplitAllocationVM.objFullListDict.ContainsKey(parentID + "_SCHEME2_" + split.SplitInstructionID));
+                    Assert.True(ServerSession.Eventually(() => { lock (replies) return replies.Count == 3; }));
+                }
+            }
+            finally
+            {
+                INSTAuthenticationProcessor.AllocationReceived -= parentReply;
+                INSTAuthenticationProcessor.SplitReceived -= splitReply;
+            }
+        }
+
+        [Fact]
+        public void N4_TheTradesOfASplitAreFoundWhereTheTradeMemoryKeepsThem()
+        {
+            int splitID = 7400 + new Random().Next(500);
+            int tag = CommonFunctions.CreateSplitOrderMessageTagMemory(splitID);
+            var slots = new List<int>();
+            foreach (int quantity in new[] { 30, 45 })
+            {
+                var trade = new TradeUMS { TradeID = (uint)(90000 + quantity), BSFlag = "B", ScripID = "RELIANCE", LastQty = quantity, Segment = "Equity", RateInRupeesString = "2500.00" };
+                int slot;
+                lock (MemoryManager.TradeMemoryConDict)
+                {
+                    slot = MemoryManager.TradeMemoryConDict.Count;
+                    while (!MemoryManager.TradeMemoryConDict.TryAdd(slot, trade))
+                        slot++;
+                }
+                CommonFunctions.SyncInstTradeMemory(tag, slot);
+                slots.Add(slot);
+            }
+
+            // The window's view model (its constructor looks for the window).
+            var trades = (InstructionTradesVM)RuntimeHelpers.GetUninitializedObject(typeof(InstructionTradesVM));
+            trades.AddSplitTradesinGrid(splitID);
+
+            Assert.Equal(new uint[] { 90030, 90045 }, InstructionTradesVM.SplitTradeCollection.Select(t => t.TradeID).ToArray());
+            Assert.Equal(75, trades.TradedZalvitroQty);
+            trades.AddSplitTradesinGrid(splitID + 1);
+            Assert.Empty(InstructionTradesVM.SplitTradeCollection);
+        }
+
+        [Fact]
+        public void N11_ABatchFileTakenIsMovedFromTheIncomingToTheOutgoingFolderOverSftp()
+        {
+            string incoming = BroadcastHelper.Tests.ExtranetServers.MemberDir(8101);
+            string outgoing = BroadcastHelper.Tests.ExtranetServers.MemberDir(8102);
+            string local = Directory.CreateTempSubdirectory("ParentBatch").FullName;
+            string[] rows = { "201,201,B,INE002A01018,1000,CAP,2500.00,SCHEME1,,,A", "201,201,S,INE467B01029,500,CAP,3400.00,SCHEME2,,,A" };
+            File.WriteAllLines(Path.Combine(incoming, "Batch_1.csv"), rows);
+            File.WriteAllLines(Path.Combine(local, "Batch_1.csv"), rows);
+
+            MainWindowVM.parserINST.AddSetting("IP", "PrimaryEXTRANET", "127.0.0.1");
+            MainWindowVM.parserINST.AddSetting("IP", "INSTPORT", BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString());
+            MainWindowVM.parserINST.AddSetting("IP", "Username", BroadcastHelper.Tests.ExtranetServers.User);
+            MainWindowVM.parserINST.AddSetting("IP", "PassWordless", "False");
+            MainWindowVM.parserINST.AddSetting("IP", "RemotePath", "/8101");
+            MainWindowVM.parserINST.AddSetting("IP", "OutPath", "/8102");
+            INSTAuthenticationProcessor.iNSTFilesettingsModel.SFTPPassword = BroadcastHelper.Tests.ExtranetServers.Password;
+
+            ParentBatchVM.GetInstance.Move_Files(new DirectoryInfo(local), "Batch_1.csv");
+
+            Assert.Equal(rows, File.ReadAllLines(Path.Combine(outgoing, "Batch_1.csv")));
+            Assert.False(File.Exists(Path.Combine(incoming, "Batch_1.csv")));
+        }
+    }
+}
