@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -323,6 +324,81 @@ namespace CommonFrontEnd.Tests.Institution
                 INSTAuthenticationProcessor.AllocationReceived -= parentReply;
                 INSTAuthenticationProcessor.SplitReceived -= splitReply;
             }
+        }
+
+        [Fact]
+        public void N18_DummyOrdersAndTradesWorkAnInstructionUntilItIsFullyExecuted()
+        {
+            int splitID = 8800 + new Random().Next(100);
+            var instruction = new MainInstructionModel
+            {
+                SplitInstructionID = splitID, ParentInstructionID = 1, ScripCode = "500325", Quantity = "400", SplitQuantity = "400",
+                PendingQuantity = 400, InstructionStatus = InstructionStatus.Accepted, IsInstructionActive = true,
+            };
+            MainWindowVM.GetInstance.InstructionMemory[splitID] = instruction;
+            var list = (InstitutionInstructionListViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListViewModel));
+            list.InstitutionInstructionList = new ObservableCollection<MainInstructionModel> { instruction };
+            list.SelectedInstitutionInstruction = instruction;
+
+            list.OrderedQuantity = 250;
+            list.DummyOrderCommand.Execute(null);
+            Assert.Equal(250, instruction.PendingQuantity);
+            Assert.Equal(0, list.OrderedQuantity);
+
+            long traded = 0;
+            Action<long, int> onTrade = (quantity, split) => { if (split == splitID) traded += quantity; };
+            InstitutionInstructionListViewModel.OnTradeReceive += onTrade;
+            try
+            {
+                list.TradeQuantity = 150;
+                list.DummyTradeCommand.Execute(null);
+                Assert.Equal(150, instruction.TradedQuantity);
+                Assert.Equal(InstructionStatus.PE, instruction.InstructionStatus);
+
+                list.TradeQuantity = 250;
+                list.DummyTradeCommand.Execute(null);
+                Assert.Equal(InstructionStatus.FE, instruction.InstructionStatus);
+                Assert.Equal(400, traded);
+
+                // A fully traded instruction takes no more trades.
+                list.TradeQuantity = 10;
+                list.DummyTradeCommand.Execute(null);
+                Assert.Equal(400, instruction.TradedQuantity);
+                Assert.Equal(0, list.TradeQuantity);
+            }
+            finally
+            {
+                InstitutionInstructionListViewModel.OnTradeReceive -= onTrade;
+            }
+        }
+
+        [Fact]
+        public void N5_TransmittedQuantityIsReleasedOnlyWithinWhatIsTransmittedAndNotTraded()
+        {
+            int splitID = 8900 + new Random().Next(100);
+            var instruction = new MainInstructionModel { SplitInstructionID = splitID, ScripID = "RELIANCE", Quantity = "1000", TransmittedQty = 500, TradedQuantity = 200 };
+            MainWindowVM.GetInstance.InstructionMemory[splitID] = instruction;
+            var release = (ReleaseTransmittedViewModel)RuntimeHelpers.GetUninitializedObject(typeof(ReleaseTransmittedViewModel));
+            release.SplitInstId = splitID;
+
+            foreach (var attempt in new[]
+            {
+                Tuple.Create("000", "Cannot release the quantity"),
+                Tuple.Create("", "Enter release quantity"),
+                Tuple.Create("600", "Cannot release more than transmitted quantity 500"),
+                Tuple.Create("400", "Can release upto 300 quantity  "),
+            })
+            {
+                release.ReleaseQty = attempt.Item1;
+                release.SubmitButton.Execute(null);
+                Assert.Equal(attempt.Item2, ReleaseTransmittedViewModel.ErrorMessage);
+            }
+
+            instruction.ExchangeQuantity = 100;
+            release.ReleaseQty = "100";
+            release.SubmitButton.Execute(null);
+            Assert.Equal("Please remove orders from pending window", ReleaseTransmittedViewModel.ErrorMessage);
+            Assert.Equal(500, instruction.TransmittedQty);
         }
 
         [Fact]
