@@ -1,6 +1,7 @@
 // Stand-in server (TradingServer.cs) as the institution server: parent and split instructions
 // kept, added, modified and deleted; each split pushed (4033) to the broker it names, the
-// broker's accept or reject answered (4034) and pushed back to the institution; other-terminal
+// broker's accept or reject answered (4034) and pushed back to the institution; the splits and
+// each split's versions downloaded (4042); other-terminal
 // hand-overs and positions; chat relayed between the users named; news broadcast to every
 // institution session; scheme allocations of parents and splits; dealer/trader registration,
 // mappings and clones, empanelled brokers,
@@ -8,6 +9,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CommonFrontEnd.ETILib;
 using CommonFrontEnd.Model.ETIMessageStructure;
 
 namespace TradingServer
@@ -23,6 +25,7 @@ namespace TradingServer
             Handle(4031, (session, request, tag) => session.Server.ParentInstruction(session, (EInstituteParentInstructionRequest)request, tag)) &&
             Handle(4032, (session, request, tag) => session.Server.SplitInstruction(session, (EInstituteSplitInstructionRequest)request, tag)) &&
             Handle(4034, (session, request, tag) => session.Server.AcceptRejectSplit(session, (ETraderSplitInstructionRequest)request, tag)) &&
+            Handle(4042, (session, request, tag) => session.Server.SplitDownload(session, (EInstitutePersonalDownloadSplitInstructionRequest)request, tag)) &&
             Handle(4037, (session, request, tag) => session.Server.OtherTerminalOrder(session, (EOtherTerminalOrderRequest)request, tag)) &&
             Handle(4038, (session, request, tag) => session.Server.OtherTerminalPosition(session, (EOtherTerminalPositionRequest)request, tag)) &&
             Handle(4046, (session, request, tag) => session.Server.BroadcastNews(session, (EBCastINSTNewsRequest)request, tag)) &&
@@ -36,6 +39,8 @@ namespace TradingServer
         public readonly Dictionary<int, EInstituteParentInstructionRequest> Parents = new Dictionary<int, EInstituteParentInstructionRequest>();
         /// <summary>Split instructions by ID, as last pushed.</summary>
         public readonly Dictionary<int, SplitInstructionDetailsUMSGrp> Splits = new Dictionary<int, SplitInstructionDetailsUMSGrp>();
+        /// <summary>Every version of each split (added, changed, deleted, answered), oldest first.</summary>
+        public readonly Dictionary<int, List<SplitInstructionDetailsUMSGrp>> SplitHistory = new Dictionary<int, List<SplitInstructionDetailsUMSGrp>>();
         /// <summary>Registered dealers and traders by (member, dealer/trader).</summary>
         public readonly Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest> Registrations = new Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest>();
         /// <summary>The brokers (member IDs) mapped to each dealer identifier.</summary>
@@ -250,6 +255,7 @@ namespace TradingServer
                 split.InstructionStatus = "AR";
                 split.InstructionTimeStamp = reply.InstructionTimeStamp;
                 Splits[split.SplitInstructionID] = split;
+                KeepVersion(split);
             }
             reply.SplitInstructionID = split.SplitInstructionID;
             reply.ReplyCode = Accepted;
@@ -309,6 +315,7 @@ namespace TradingServer
                 split.AcceptedQuantity = split.InstructionStatus == "Accepted" ? split.Quantity : 0;
                 split.RejectionReason = request.RejectionReason ?? string.Empty;
                 split.InstructionTimeStamp = reply.InstructionTimeStamp;
+                KeepVersion(split);
             }
             reply.ReplyCode = Accepted;
             reply.ReplyText = "Split instruction " + split.InstructionStatus.ToLower() + ".";
@@ -316,6 +323,44 @@ namespace TradingServer
             var ums = new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { split } };
             foreach (Session institution in INSTSessionsOf(split.InstMember, split.InstTrader))
                 institution.Send(ums, 0);
+        }
+
+        private static SplitInstructionDetailsUMSGrp Copy(SplitInstructionDetailsUMSGrp split)
+        {
+            return (SplitInstructionDetailsUMSGrp)ETIMessage.Decode(ETIMessage.Encode(0, 0, split, false), typeof(SplitInstructionDetailsUMSGrp));
+        }
+
+        private void KeepVersion(SplitInstructionDetailsUMSGrp split)
+        {
+            List<SplitInstructionDetailsUMSGrp> versions;
+            if (!SplitHistory.TryGetValue(split.SplitInstructionID, out versions))
+                SplitHistory[split.SplitInstructionID] = versions = new List<SplitInstructionDetailsUMSGrp>();
+            versions.Add(Copy(split));
+        }
+
+        /// <summary>
+        /// The split download (4042) of the institution or the broker of the splits: every
+        /// version of the split named (its history), else the splits as they stand, of the parent
+        /// named or of all parents; one record a message (IsOnlineUMS "N"), tagged as the request.
+        /// </summary>
+        private void SplitDownload(Session session, EInstitutePersonalDownloadSplitInstructionRequest request, uint tag)
+        {
+            List<SplitInstructionDetailsUMSGrp> records;
+            lock (_institutionLock)
+            {
+                IEnumerable<SplitInstructionDetailsUMSGrp> found;
+                List<SplitInstructionDetailsUMSGrp> versions;
+                if (request.SplitInstructionID > 0)
+                    found = SplitHistory.TryGetValue(request.SplitInstructionID, out versions) ? versions : Enumerable.Empty<SplitInstructionDetailsUMSGrp>();
+                else
+                    found = Splits.Values.Where(s => request.ParentInstructionID <= 0 || s.ParentInstructionID == request.ParentInstructionID);
+                records = found.Where(s => s.InstMember == session.MemberId || s.BoltMember == session.MemberId).Select(Copy).ToList();
+            }
+            foreach (SplitInstructionDetailsUMSGrp record in records)
+            {
+                record.IsOnlineUMS = "N";
+                session.Send(new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { record } }, tag);
+            }
         }
 
         private void OtherTerminalOrder(Session session, EOtherTerminalOrderRequest request, uint tag)

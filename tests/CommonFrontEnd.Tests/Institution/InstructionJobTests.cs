@@ -169,7 +169,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N1_ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructions()
+        public void N1_N3_ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructionsWithItsHistory()
         {
             using (var session = new ServerSession())
             using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
@@ -207,6 +207,29 @@ namespace CommonFrontEnd.Tests.Institution
                 var answer = (SplitInstructionDetailsUMSGrp)institution.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
                 Assert.Equal("Accepted", answer.InstructionStatus);
                 Assert.Equal(400, answer.AcceptedQuantity);
+
+                // N3: the history of the instruction, asked as the instruction list's View History
+                // asks it, lands in the history window's view model (its constructor looks for
+                // the window, so it is made here as that window makes it).
+                var history = (ViewHistoryVM)RuntimeHelpers.GetUninitializedObject(typeof(ViewHistoryVM));
+                history.ViewHistoryList = new ObservableCollection<MainInstructionModel>();
+                ViewHistoryVM._getinstance = history;
+                try
+                {
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadSplitInstructionRequest(new EInstitutePersonalDownloadSplitInstructionRequest
+                    {
+                        MessageTag = 9999, SourceMember = Broker, SourceTrader = BrokerTrader, TargetMember = -1, TargetTrader = -1, PDType = 1,
+                        ParentInstructionID = parentID, SplitInstructionID = splitID,
+                    });
+                    Assert.True(ServerSession.Eventually(() => history.ViewHistoryList.Count == 2));
+                    Assert.Equal(new[] { InstructionStatus.AR, InstructionStatus.Accepted }, history.ViewHistoryList.Select(v => v.InstructionStatus).ToArray());
+                    Assert.All(history.ViewHistoryList, v => Assert.Equal("Add", v.RequestType));
+                    Assert.False(MainWindowVM.GetInstance.AcknowledgeInstructionMemory[splitID].InstructionStatus == InstructionStatus.N);
+                }
+                finally
+                {
+                    ViewHistoryVM._getinstance = null;
+                }
             }
         }
 

@@ -15,7 +15,8 @@ namespace CommonFrontEnd.Processor.INST
     /// <summary>
     /// Split instructions the server pushes: on a broker's terminal a split to accept or reject
     /// (AcknowledgeInstructionMemory), on the institution's terminal the broker's answer to a
-    /// split sent (SplitInstructionMemory); and the reply to the broker's accept or reject.
+    /// split sent (SplitInstructionMemory); the versions of a split downloaded for its history or
+    /// details; and the reply to the broker's accept or reject.
     /// </summary>
     public partial class INSTAuthenticationProcessor
     {
@@ -115,6 +116,16 @@ namespace CommonFrontEnd.Processor.INST
             foreach (SplitInstructionDetailsUMSGrp record in splitInstructionDetailsUMSGrpList(splitInstructionDetailsUMS))
             {
                 MainInstructionModel received = SplitInstructionFromUMS(record);
+                if (record.IsOnlineUMS == "N")
+                {
+                    // A split download (4042): the versions of the split asked for.
+                    received.RequestType = CommonFunctions.GetAUDDetails(received.AUDFlag);
+                    if (UtilityLoginDetails.GETInstance.IsInstTerminal)
+                        AddToSplitInfo(received);
+                    else
+                        AddToHistory(received);
+                    continue;
+                }
                 if (UtilityLoginDetails.GETInstance.IsInstTerminal)
                 {
                     MainInstructionModel kept;
@@ -187,6 +198,19 @@ namespace CommonFrontEnd.Processor.INST
                 else
                     MainWindowVM.GetInstance.TraderMemory[identifier] = user;
             }
+        }
+
+        /// <summary>A version of the split whose history the instruction list asked for.</summary>
+        private static void AddToHistory(MainInstructionModel version)
+        {
+            ViewHistoryVM.GetInstance.ViewHistoryList.Add(version);
+        }
+
+        /// <summary>A version of the split whose details the parent/split workspace asked for.</summary>
+        private static void AddToSplitInfo(MainInstructionModel version)
+        {
+            if (MainWindowVM.IscallfromParentSplitinfo && SplitInfoDetailsVM.SplitInfoList != null)
+                SplitInfoDetailsVM.SplitInfoList.Add(version);
         }
 
         // The window checks are kept apart from the memory updates above: they name the windows.
