@@ -25,12 +25,14 @@ namespace CommonFrontEnd.Tests.Institution
         private const int Institution = 20000, Broker = 1001;
         private readonly bool _instTerminal = UtilityLoginDetails.GETInstance.IsInstTerminal;
         private readonly int _instId = UtilityLoginDetails.GETInstance.InstId, _dealerId = UtilityLoginDetails.GETInstance.DealerId;
+        private readonly string _role = UtilityLoginDetails.GETInstance.Role;
 
         public UserReportTests()
         {
             UtilityLoginDetails.GETInstance.IsInstTerminal = true;
             UtilityLoginDetails.GETInstance.InstId = Institution;
             UtilityLoginDetails.GETInstance.DealerId = 0;
+            UtilityLoginDetails.GETInstance.Role = "InstAdmin";
         }
 
         public void Dispose()
@@ -38,6 +40,7 @@ namespace CommonFrontEnd.Tests.Institution
             UtilityLoginDetails.GETInstance.IsInstTerminal = _instTerminal;
             UtilityLoginDetails.GETInstance.InstId = _instId;
             UtilityLoginDetails.GETInstance.DealerId = _dealerId;
+            UtilityLoginDetails.GETInstance.Role = _role;
         }
 
         private static ServerSession AdminSession()
@@ -76,6 +79,7 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.DealerMemory.ContainsKey(Institution * 10000 + 41)));
                 DealerTraderViewModel.GetInstance.GetDealerListForSelectedDealer(0);
                 Assert.Contains(DealerTraderViewModel.GetInstance.DealerList, d => d.DealerName == "Meera Iyer");
+                Assert.Contains(new AllDealersViewModel().AvailableDealerList, d => d.DealerName == "Meera Iyer");
 
                 // A form without a name is not sent.
                 form.IsDealerInfoSubmited = true;
@@ -216,7 +220,6 @@ namespace CommonFrontEnd.Tests.Institution
             using (var session = AdminSession())
             {
                 MasterSharedMemory.CustomReportList.Clear();
-                ReportColumnEditorVM.MasterReportsColumnsMemory.Clear();
                 var editor = ReportColumnEditorVM.GetInstance;
                 Assert.Contains("Split Instructions", editor.WindowNameISource);
                 ReportColumnEditorVM.SelectedWindow = "Split Instructions";
@@ -234,6 +237,12 @@ namespace CommonFrontEnd.Tests.Institution
                 ReportColumnEditorVM.ReportName = "Splits traded";
                 editor.SaveReportCommand.Execute(null);
                 Assert.Equal("Report Name already Exists", ReportColumnEditorVM.ReplyMessageReport);
+
+                // Generating it maps the saved fields back to the master's columns (the grid's).
+                UserCustomReportsVM.MappedReportsLists.Clear();
+                UserCustomReportsVM.GetInstanceUserReport.GenarateReports("Splits traded");
+                Assert.Equal(new[] { "SplitInstructionID", "TradedQuantity" }, UserCustomReportsVM.MappedReportsLists.Select(c => c.Binding).ToArray());
+                Assert.All(UserCustomReportsVM.MappedReportsLists, c => Assert.Equal("2", c.ScreenFlag));
             }
         }
 
@@ -282,6 +291,157 @@ namespace CommonFrontEnd.Tests.Institution
                     dealer.TcpSockDisconnect();
                 }
             }
+        }
+
+        [Fact]
+        public void TheSummaryAndParentSplitReportsShowASplitTheBrokerAccepted()
+        {
+            const int Dealer = 201;
+            UtilityLoginDetails.GETInstance.DealerId = Dealer;
+            MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel { Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR" };
+            using (var session = new ServerSession())
+            {
+                session.Connect(ServerKind.INST, Institution, Dealer);
+                var parent = new EInstituteParentInstructionRequest
+                {
+                    AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000, ConditionPrice = 250000,
+                    PriceCondition = "CAP", Account = "SCHEME9", Remarks = "", InstMember = Institution, InstTrader = Dealer, BoltMember = -1, BoltTrader = -1,
+                };
+                SenderController.GetInstance.CheckAvailableMemory(parent);
+                int parentID = session.Next<EInstituteParentInstructionResponse>(4031).ParentInstructionID;
+                var split = new EInstituteSplitInstructionRequest
+                {
+                    AUDFlag = "A", ParentInstructionID = parentID, NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 400, ConditionPrice = 250000, PriceCondition = "CAP",
+                    InstructionType = "Limit", IsStartTime = "Y", StartTime = "Now", IsEndTimeEOD = "Y", Account = "SCHEME9", InstMember = Institution, InstTrader = Dealer,
+                    BoltMember = Broker, BoltTrader = 1, InstructionStatus = "AR",
+                };
+                SenderController.GetInstance.CheckAvailableMemory(split);
+                int splitID = session.Next<EInstituteSplitInstructionResponse>(4032).SplitInstructionID;
+
+                // The broker accepts on a connection of its own; its answer comes to the institution.
+                var broker = new TcpSocket.TcpSocketConnClientClass();
+                broker.SetConnectionParameter("127.0.0.1", session.INSTPort.ToString());
+                Assert.True(broker.StartConnection());
+                try
+                {
+                    broker.SendConnection(Broker, 1, 0);
+                    Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == Broker)));
+                    var accept = new ETraderSplitInstructionRequest { NoOfRecords = 1, SplitInstructionID = splitID, ParentInstructionID = parentID, InstructionStatus = "Accepted", AUDFlag = "A" };
+                    broker.SendMessage(CommonFrontEnd.ETILib.ETIMessage.Encode(4034, 9001, accept, false));
+                    // The institution's memory takes the answer as ProcessSplitInstructionDetailsUMS
+                    // does (that method names the workspace window's type, which doesn't load here).
+                    SplitInstructionDetailsUMSGrp answer;
+                    do
+                        answer = (SplitInstructionDetailsUMSGrp)session.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                    while (answer.InstructionStatus != "Accepted");
+                    MainInstructionModel accepted = INSTAuthenticationProcessor.SplitInstructionFromUMS(answer);
+                    Assert.Equal(InstructionStatus.Accepted, accepted.InstructionStatus);
+                    MainWindowVM.GetInstance.SplitInstructionMemory[splitID] = accepted;
+                    MemoryManager.UpdateParentIDSplitIdpairMemory(parentID, splitID);
+                }
+                finally
+                {
+                    broker.TcpSockDisconnect();
+                }
+
+                var splits = WithoutWindow<ParentSplitReportVM>().SplitInfo(parentID);
+                Assert.Equal("400", splits.Single().AllocatedQty.ToString());
+
+                var summary = new InstSummaryReportVM();
+                MainInstructionModel row = summary.SummaryReportDict.Values.Single(x => x.Scheme == "SCHEME9");
+                Assert.Equal(400 * 2500.0, row.Value_d);
+                Assert.Equal("Asha Rao", row.DealerName);
+            }
+        }
+
+        private static DealerTraderModel Dealer(int dealerID, string name)
+        {
+            var dealer = new DealerTraderModel { Identifier = Institution * 10000 + dealerID, UserMemberId = Institution, DealerTraderId = dealerID, DealerName = name, ShortName = name.Substring(0, 2), Role = "Dealer", UserType = 4, UserStatusDescription = "Active" };
+            MainWindowVM.GetInstance.DealerMemory[dealer.Identifier] = dealer;
+            return dealer;
+        }
+
+        [Fact]
+        public void ABrokerMappedToADealerIsListedClonedToAnotherAndUnmapped()
+        {
+            using (var session = AdminSession())
+            {
+                DealerTraderModel source = Dealer(5, "Kiran Shah"), target = Dealer(6, "Ravi Nair");
+                MainWindowVM.GetInstance.TraderMemory[Broker * 100000] = new DealerTraderModel { Identifier = Broker * 100000, UserMemberId = Broker, InstituteName = "Alpha Broking" };
+                new INSTAuthenticationProcessor().ProcessInstituteDealerTraderMappingRequest(new EInstituteDealerTraderMappingRequest { MapDealerID = source.Identifier, MapSessionID = Broker, Flag = "A", Filler = "" }, false);
+                Assert.True(ServerSession.Eventually(() => session.Server.Mappings.ContainsKey(source.Identifier)));
+
+                var dealers = DealerTraderViewModel.GetInstance;
+                dealers.SelectedDealer = source;
+                Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker && t.InstituteName == "Alpha Broking")));
+
+                var clone = DealerCloneMappingVM.GetInstance;
+                clone.LoadDealerList(source.Identifier);
+                Assert.DoesNotContain(DealerCloneMappingVM.CloneDealerList, d => d.Identifier == source.Identifier);
+                DealerCloneMappingVM.CloneDealerList.Single(d => d.Identifier == target.Identifier).DealerIsChecked = true;
+                // As SubmitButtonClick (after its confirmation box) names the dealers ticked.
+                clone.selectedTarget = string.Join(",", DealerCloneMappingVM.CloneDealerList.Where(d => d.DealerIsChecked).Select(d => d.Identifier.ToString().Substring(d.Identifier.ToString().Length - 4)));
+                clone.ProcessDealerCloneMappingRequest();
+                Assert.True(ServerSession.Eventually(() => DealerCloneMappingVM.ErrorMessage == "Mapping cloned successfully."));
+                Assert.Equal(new[] { Broker }, session.Server.Mappings[target.Identifier].ToArray());
+
+                dealers.SelectedDealer = target;
+                Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker)));
+                dealers.SelectedMappedTrader = dealers.MappedTraderList.Single();
+                dealers.ReplyMessage = string.Empty;
+                dealers.UnmapSelected();
+                Assert.True(ServerSession.Eventually(() => dealers.ReplyMessage == "Total Submitted:1 Successful:1 Unsuccessful:0"));
+                Assert.Empty(session.Server.Mappings[target.Identifier]);
+            }
+        }
+
+        [Fact]
+        public void DoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
+        {
+            string file = MainWindowVM.OrderSettingsINIPath.ToString();
+            string before = File.ReadAllText(file);
+            try
+            {
+                var settings = new DoNotShowSettingVM { MessagePopUpVisiblity = "Visible", AutoRecallVisiblity = null };
+                settings.IsPermanentChecked = true;
+                settings.ChkTgroup = true;
+                settings.ChkZgroup = false;
+                settings.ChkSurvgroup = true;
+                settings.SaveBtn.Execute(null);
+                Assert.Equal("Permanent Settings Saved Successfully", settings.ReplyMessage);
+                Assert.Equal("True", new IniParser(file).GetSetting("DoNotShowSetting", "T_Group"));
+
+                var atLogon = new DoNotShowSettingVM();
+                atLogon.Loadwhilelogin();
+                Assert.True(atLogon.DNS_TgroupFlag);
+                Assert.False(atLogon.DNS_ZgroupFlag);
+                Assert.True(atLogon.DNS_SurvMsrFlag);
+
+                // Neither scope chosen: nothing is kept.
+                var none = new DoNotShowSettingVM { MessagePopUpVisiblity = "Visible", AutoRecallVisiblity = null };
+                none.SaveBtn.Execute(null);
+                Assert.Equal("Please select any settings", none.ReplyMessage);
+            }
+            finally
+            {
+                File.WriteAllText(file, before);
+                MainWindowVM.parserOS = new IniParser(file);
+            }
+        }
+
+        [Fact]
+        public void TheAdminConvertsItsOwnTransactionLogFromTheWindow()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "INSTLog-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string log = Path.Combine(folder, "INST_20000_000_20261213.log");
+            File.WriteAllLines(log, new[] { "{\"SplitInstructionID\":7,\"ScripID\":\"RELIANCE\"}" });
+            var window = new ViewTransactionVM { InstBtnFlag = true, fileName = log, IsCSVFileFormat = true };
+            window.BrowseTextbox = Path.GetFileNameWithoutExtension(log).ToLower();
+
+            window.BtnConvertFile.Execute(null);
+
+            Assert.Equal(new[] { "SplitInstructionID,ScripID", "7,RELIANCE" }, File.ReadAllLines(Path.ChangeExtension(log, ".csv")));
         }
     }
 }
