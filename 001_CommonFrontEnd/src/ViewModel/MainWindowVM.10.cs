@@ -67,8 +67,9 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// The stored preferences applied at start: the grids' columns, the background theme and
-        /// the colours.
+        /// The stored preferences applied at start: the grids' columns, the background theme, the
+        /// colours, and the connection settings of the mode and line in use (the extranet addresses
+        /// the entitlement upload reads).
         /// </summary>
         public static void LoadPreferences()
         {
@@ -77,6 +78,7 @@ namespace CommonFrontEnd.ViewModel
                 MemoryManager.ReadColumnHeaders();
                 ThemeColorVM.GetInstance.populateTheme();
                 ColourProfilingVM.LoadColourProfile();
+                new Settings.BoltSettingsVM();
             }
             catch (Exception ex)
             {
