@@ -1,12 +1,15 @@
 // Stand-in server (TradingServer.cs) as the institution server: parent and split instructions
 // kept, added, modified and deleted; each split pushed (4033) to the broker it names, the
-// broker's accept or reject answered (4034) and pushed back to the institution; other-terminal
+// broker's accept or reject answered (4034) and pushed back to the institution; the splits and
+// each split's versions downloaded (4042); other-terminal
 // hand-overs and positions; chat relayed between the users named; news broadcast to every
-// institution session; dealer/trader registration, mappings and clones, empanelled brokers,
+// institution session; scheme allocations of parents and splits; dealer/trader registration,
+// mappings and clones, empanelled brokers,
 // limits and rights kept, and the users' personal download.
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using CommonFrontEnd.ETILib;
 using CommonFrontEnd.Model.ETIMessageStructure;
 
 namespace TradingServer
@@ -22,9 +25,11 @@ namespace TradingServer
             Handle(4031, (session, request, tag) => session.Server.ParentInstruction(session, (EInstituteParentInstructionRequest)request, tag)) &&
             Handle(4032, (session, request, tag) => session.Server.SplitInstruction(session, (EInstituteSplitInstructionRequest)request, tag)) &&
             Handle(4034, (session, request, tag) => session.Server.AcceptRejectSplit(session, (ETraderSplitInstructionRequest)request, tag)) &&
+            Handle(4042, (session, request, tag) => session.Server.SplitDownload(session, (EInstitutePersonalDownloadSplitInstructionRequest)request, tag)) &&
             Handle(4037, (session, request, tag) => session.Server.OtherTerminalOrder(session, (EOtherTerminalOrderRequest)request, tag)) &&
             Handle(4038, (session, request, tag) => session.Server.OtherTerminalPosition(session, (EOtherTerminalPositionRequest)request, tag)) &&
             Handle(4046, (session, request, tag) => session.Server.BroadcastNews(session, (EBCastINSTNewsRequest)request, tag)) &&
+            Handle(4051, (session, request, tag) => session.Server.Allocate(session, (EOTParentAllocationRequest)request, tag)) &&
             Handle(4073, (session, request, tag) => session.Server.RelayChat(session, (InstChatRequest)request, tag));
 
         private readonly object _institutionLock = new object();
@@ -34,10 +39,14 @@ namespace TradingServer
         public readonly Dictionary<int, EInstituteParentInstructionRequest> Parents = new Dictionary<int, EInstituteParentInstructionRequest>();
         /// <summary>Split instructions by ID, as last pushed.</summary>
         public readonly Dictionary<int, SplitInstructionDetailsUMSGrp> Splits = new Dictionary<int, SplitInstructionDetailsUMSGrp>();
+        /// <summary>Every version of each split (added, changed, deleted, answered), oldest first.</summary>
+        public readonly Dictionary<int, List<SplitInstructionDetailsUMSGrp>> SplitHistory = new Dictionary<int, List<SplitInstructionDetailsUMSGrp>>();
         /// <summary>Registered dealers and traders by (member, dealer/trader).</summary>
         public readonly Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest> Registrations = new Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest>();
         /// <summary>The brokers (member IDs) mapped to each dealer identifier.</summary>
         public readonly Dictionary<int, List<int>> Mappings = new Dictionary<int, List<int>>();
+        /// <summary>Scheme allocations by "parentID_splitID_scheme" (split -1 for a parent's own).</summary>
+        public readonly Dictionary<string, EOTParentAllocationRequest> Allocations = new Dictionary<string, EOTParentAllocationRequest>();
         /// <summary>Other-terminal positions by "splitID_identifier".</summary>
         public readonly Dictionary<string, EOtherTerminalPositionRequest> Positions = new Dictionary<string, EOtherTerminalPositionRequest>();
 
@@ -246,6 +255,7 @@ namespace TradingServer
                 split.InstructionStatus = "AR";
                 split.InstructionTimeStamp = reply.InstructionTimeStamp;
                 Splits[split.SplitInstructionID] = split;
+                KeepVersion(split);
             }
             reply.SplitInstructionID = split.SplitInstructionID;
             reply.ReplyCode = Accepted;
@@ -305,6 +315,7 @@ namespace TradingServer
                 split.AcceptedQuantity = split.InstructionStatus == "Accepted" ? split.Quantity : 0;
                 split.RejectionReason = request.RejectionReason ?? string.Empty;
                 split.InstructionTimeStamp = reply.InstructionTimeStamp;
+                KeepVersion(split);
             }
             reply.ReplyCode = Accepted;
             reply.ReplyText = "Split instruction " + split.InstructionStatus.ToLower() + ".";
@@ -312,6 +323,44 @@ namespace TradingServer
             var ums = new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { split } };
             foreach (Session institution in INSTSessionsOf(split.InstMember, split.InstTrader))
                 institution.Send(ums, 0);
+        }
+
+        private static SplitInstructionDetailsUMSGrp Copy(SplitInstructionDetailsUMSGrp split)
+        {
+            return (SplitInstructionDetailsUMSGrp)ETIMessage.Decode(ETIMessage.Encode(0, 0, split, false), typeof(SplitInstructionDetailsUMSGrp));
+        }
+
+        private void KeepVersion(SplitInstructionDetailsUMSGrp split)
+        {
+            List<SplitInstructionDetailsUMSGrp> versions;
+            if (!SplitHistory.TryGetValue(split.SplitInstructionID, out versions))
+                SplitHistory[split.SplitInstructionID] = versions = new List<SplitInstructionDetailsUMSGrp>();
+            versions.Add(Copy(split));
+        }
+
+        /// <summary>
+        /// The split download (4042) of the institution or the broker of the splits: every
+        /// version of the split named (its history), else the splits as they stand, of the parent
+        /// named or of all parents; one record a message (IsOnlineUMS "N"), tagged as the request.
+        /// </summary>
+        private void SplitDownload(Session session, EInstitutePersonalDownloadSplitInstructionRequest request, uint tag)
+        {
+            List<SplitInstructionDetailsUMSGrp> records;
+            lock (_institutionLock)
+            {
+                IEnumerable<SplitInstructionDetailsUMSGrp> found;
+                List<SplitInstructionDetailsUMSGrp> versions;
+                if (request.SplitInstructionID > 0)
+                    found = SplitHistory.TryGetValue(request.SplitInstructionID, out versions) ? versions : Enumerable.Empty<SplitInstructionDetailsUMSGrp>();
+                else
+                    found = Splits.Values.Where(s => request.ParentInstructionID <= 0 || s.ParentInstructionID == request.ParentInstructionID);
+                records = found.Where(s => s.InstMember == session.MemberId || s.BoltMember == session.MemberId).Select(Copy).ToList();
+            }
+            foreach (SplitInstructionDetailsUMSGrp record in records)
+            {
+                record.IsOnlineUMS = "N";
+                session.Send(new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { record } }, tag);
+            }
         }
 
         private void OtherTerminalOrder(Session session, EOtherTerminalOrderRequest request, uint tag)
@@ -350,6 +399,50 @@ namespace TradingServer
         }
         #endregion
 
+        #region Allocations
+        /// <summary>
+        /// Allocates a parent's quantity (split -1) or a split's to a scheme: added, changed or
+        /// deleted; what all schemes hold may not pass the parent's or the split's quantity.
+        /// </summary>
+        private void Allocate(Session session, EOTParentAllocationRequest request, uint tag)
+        {
+            string key = request.ParentInstructionID + "_" + request.SplitInstructionID + "_" + request.SchemeName;
+            var reply = new EOTParentAllocationResponse { InstructionTimeStamp = Stamp(), charFiller1 = string.Empty };
+            lock (_institutionLock)
+            {
+                EInstituteParentInstructionRequest parent;
+                SplitInstructionDetailsUMSGrp split = null;
+                long limit = 0;
+                if (!Parents.TryGetValue(request.ParentInstructionID, out parent))
+                    reply.ReplyText = "Parent instruction " + request.ParentInstructionID + " does not exist.";
+                else if (request.SplitInstructionID > 0 && (!Splits.TryGetValue(request.SplitInstructionID, out split) || split.ParentInstructionID != parent.ParentInstructionID))
+                    reply.ReplyText = "Split instruction " + request.SplitInstructionID + " does not exist.";
+                else
+                    limit = split != null ? split.Quantity : parent.Quantity;
+                if (reply.ReplyText == null)
+                {
+                    long others = Allocations.Where(a => a.Key != key && a.Value.ParentInstructionID == request.ParentInstructionID && a.Value.SplitInstructionID == request.SplitInstructionID).Sum(a => a.Value.AllocatedQuantity);
+                    if (request.AUDFlag == "D")
+                    {
+                        if (Allocations.Remove(key))
+                            reply.ReplyText = "Allocation deleted.";
+                        else
+                            reply.ReplyText = "No allocation of " + request.SchemeName + ".";
+                    }
+                    else if (request.AllocatedQuantity <= 0 || others + request.AllocatedQuantity > limit)
+                        reply.ReplyText = "Allocated quantity exceeds the instruction's quantity of " + limit + ".";
+                    else
+                    {
+                        Allocations[key] = request;
+                        reply.ReplyText = "Allocation saved.";
+                    }
+                }
+                reply.ReplyCode = reply.ReplyText == "Allocation saved." || reply.ReplyText == "Allocation deleted." ? Accepted : Rejected;
+            }
+            session.Send(reply, tag);
+        }
+        #endregion
+
         #region Chat and news
         /// <summary>
         /// Passes the message to the user it names (TargetMember/TargetTrader) and echoes it to
@@ -361,7 +454,7 @@ namespace TradingServer
             {
                 SourceMember = session.MemberId, SourceTrader = session.TraderId, TargetMember = request.TargetMember, TargetTrader = request.TargetTrader,
                 ChatMessageType = request.ChatMessageType, ChatMessage = request.ChatMessage,
-                ChatMessageTimeStamp = string.IsNullOrEmpty(request.ChatMessageTimeStamp) ? Stamp() : request.ChatMessageTimeStamp,
+                ChatMessageTimeStamp = string.IsNullOrEmpty(request.ChatMessageTimeStamp) ? DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") : request.ChatMessageTimeStamp,
             };
             foreach (Session target in INSTSessionsOf(request.TargetMember, request.TargetTrader).ToList())
                 target.Send(ums, 0);

@@ -29,7 +29,10 @@ namespace CommonFrontEnd.SharedMemories
                 foreach (ScripMaster o in ReadMasterFile<ScripMaster>("Equity.csv"))
                 {
                     objMastertxtDictBaseZALVITRO[o.ScripCode] = o;
-                    objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, segmentNo = 1, Precision = o.Precision, MarketLot = o.MarketLot, TickSize = o.TickSize };
+                    objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, GroupName = o.GroupName, segmentNo = 1, Precision = o.Precision, MarketLot = o.MarketLot, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = -1 };
+                    // The scrip groups (the alert settings' groups); their limits come from the server.
+                    if (!string.IsNullOrEmpty(o.GroupName) && !GroupWiseLimitDict.ContainsKey(o.GroupName))
+                        GroupWiseLimitDict[o.GroupName] = new CommonFrontEnd.Model.Trade.GroupWiseLimitsModel { Group = o.GroupName };
                 }
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;
@@ -72,18 +75,25 @@ namespace CommonFrontEnd.SharedMemories
             return records;
         }
 
+        /// <summary>
+        /// Sets the member of that name on each class of the record that declares one: a record
+        /// class that hides a member of its base (DerivativeMaster's StrategyID) is read through
+        /// either type.
+        /// </summary>
         private static void SetMember(object record, string name, string value)
         {
-            Type type = record.GetType();
-            PropertyInfo property = type.GetProperty(name);
-            if (property != null && property.CanWrite)
+            for (Type type = record.GetType(); type != null; type = type.BaseType)
             {
-                property.SetValue(record, ChangeType(value, property.PropertyType));
-                return;
+                PropertyInfo property = type.GetProperty(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (property != null && property.CanWrite)
+                {
+                    property.SetValue(record, ChangeType(value, property.PropertyType));
+                    continue;
+                }
+                FieldInfo field = type.GetField(name, BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly);
+                if (field != null)
+                    field.SetValue(record, ChangeType(value, field.FieldType));
             }
-            FieldInfo field = type.GetField(name);
-            if (field != null)
-                field.SetValue(record, ChangeType(value, field.FieldType));
         }
 
         private static object ChangeType(string value, Type type)

@@ -1,6 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Processor.Order;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using Xunit;
@@ -53,6 +59,76 @@ namespace CommonFrontEnd.Tests.Auction
                 var offer = MainWindowVM.OddLotSellOrderMemory.Values.Single();
                 Assert.Equal(3, offer.OriginalQty);
                 Assert.Equal("S", offer.BuySellIndicator);
+            }
+        }
+
+        [Fact]
+        public void AnOddLotOrderPlacedAsTheOddLotEntrySendsItIsKeptUnderTheExchangesOrderId()
+        {
+            using (var session = new ServerSession())
+            {
+                MasterSharedMemory.ReadMarketMasters();
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session);
+
+                // OddLotOrderEntryVM's submit: the order of the window's fields, odd-lot type and add.
+                OrderModel order = new OrderModel();
+                CommonFunctions.ModelCreation(Scrip.ToString(), "RELIANCE", "Equity", "S", "4", "4", "2510.00", "", "OWN", "OWN", "O", "EOD", "", false, false, "1", "A", ref order);
+                order.ScreenId = 12;
+                order.OrderType = "O";
+                order.OddLotAUDCode = "A";
+                new OrderRequestProcessor(new AddOrder()).ProcessRequest(order);
+
+                EAddOddSellOrderReply reply = session.Next<EAddOddSellOrderReply>(20002);
+                Assert.Equal(0, reply.ReplyCode);
+                string key = Scrip + "_" + reply.TransactionId_l;
+                OrderModel kept = null;
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.TryGetValue(key, out kept)));
+                Assert.Equal(Enumerations.OrderExecutionStatus.Exits.ToString(), kept.InternalOrderStatus);
+                Assert.Equal(4, kept.OriginalQty);
+                Assert.Equal(251000, kept.Price);
+                Assert.Equal("S", kept.BuySellIndicator);
+                Assert.Equal(251000, session.Server.OddLotBook.Single().Rate);
+            }
+        }
+
+        [Fact]
+        public void AnOddLotOfferIsGrabbedAsTheOddLotEntrySendsItAndLeavesTheBook()
+        {
+            using (var session = new ServerSession())
+            {
+                MasterSharedMemory.ReadMarketMasters();
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session);
+                SenderController.GetInstance.CheckAvailableMemory(new EAddOddSellOrderRequest { ScripCode_l = Scrip, Qty_l = 6, Rate_l = 249500, ClientId_ca = "C2" });
+                long offerId = session.Next<EAddOddSellOrderReply>(20002).TransactionId_l;
+                var told = new List<OrderModel>();
+                Action<object, string> listener = (model, status) => { if (status == Enumerations.WindowName.OddLot.ToString()) told.Add((OrderModel)model); };
+                OrderProcessor.OnOrderResponse += listener;
+                try
+                {
+                    // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
+                    foreach (int qty in new[] { 7, 6 })
+                    {
+                        var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
+                            ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
+                        new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
+                    }
+                    Assert.True(ServerSession.Eventually(() => told.Count == 2));
+                }
+                finally
+                {
+                    OrderProcessor.OnOrderResponse -= listener;
+                }
+
+                Assert.Equal(new short[] { 1, 0 }, told.Select(o => o.ReplyCode));
+                Assert.Equal("Invalid grab quantity", told[0].OrdStatus);
+                Assert.StartsWith("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", told[1].OrdStatus);
+                SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
+                EBESTODDLOTUMS offers = session.Next<EBESTODDLOTUMS>(20020);
+                while (offers.Type_c != "S")
+                    offers = session.Next<EBESTODDLOTUMS>(20020);
+                Assert.Equal(0, offers.NoOfRecs_s);
             }
         }
     }
