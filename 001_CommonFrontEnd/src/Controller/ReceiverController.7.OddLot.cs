@@ -32,11 +32,12 @@ namespace CommonFrontEnd.Controller
         private static void OnOddLotGrabReply(int msgTag, short replyCode, string replyText)
         {
             OrderModel order;
-            if (!MemoryManager.DummyOrderDictionary.TryRemove(msgTag, out order))
+            if (!MemoryManager.DummyOrderDictionary.TryGetValue(msgTag, out order))
                 return;
             order.ReplyCode = replyCode;
             order.ReplyText = replyText;
             order.OrdStatus = replyText;
+            MemoryManager.DummyOrderDictionary.TryRemove(msgTag, out order);
             OrderProcessor.OnOrderResponse?.Invoke(order, Enumerations.WindowName.OddLot.ToString());
         }
 

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using CommonFrontEnd.Common;
@@ -67,6 +66,8 @@ namespace CommonFrontEnd.Tests.Auction
         {
             using (var session = new ServerSession())
             {
+                // Each test's stand-in numbers its odd-lot orders from the start again.
+                MemoryManager.OrderDictionary.Clear();
                 MasterSharedMemory.ReadMarketMasters();
                 session.Connect(ServerKind.Exchange, 1001, 1);
                 LogOn(session);
@@ -97,33 +98,32 @@ namespace CommonFrontEnd.Tests.Auction
         {
             using (var session = new ServerSession())
             {
+                // Each test's stand-in numbers its odd-lot orders from the start again.
+                MemoryManager.OrderDictionary.Clear();
                 MasterSharedMemory.ReadMarketMasters();
                 session.Connect(ServerKind.Exchange, 1001, 1);
                 LogOn(session);
-                SenderController.GetInstance.CheckAvailableMemory(new EAddOddSellOrderRequest { ScripCode_l = Scrip, Qty_l = 6, Rate_l = 249500, ClientId_ca = "C2" });
+                OrderModel offer = new OrderModel();
+                CommonFunctions.ModelCreation(Scrip.ToString(), "RELIANCE", "Equity", "S", "6", "6", "2495.00", "", "OWN", "OWN", "O", "EOD", "", false, false, "1", "A", ref offer);
+                offer.OddLotAUDCode = "A";
+                new OrderRequestProcessor(new AddOrder()).ProcessRequest(offer);
                 long offerId = session.Next<EAddOddSellOrderReply>(20002).TransactionId_l;
-                var told = new List<OrderModel>();
-                Action<object, string> listener = (model, status) => { if (status == Enumerations.WindowName.OddLot.ToString()) told.Add((OrderModel)model); };
-                OrderProcessor.OnOrderResponse += listener;
-                try
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.ContainsKey(Scrip + "_" + offerId)));
+                // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
+                var grabs = new List<OrderModel>();
+                foreach (int qty in new[] { 7, 6 })
                 {
-                    // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
-                    foreach (int qty in new[] { 7, 6 })
-                    {
-                        var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
-                            ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
-                        new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
-                    }
-                    Assert.True(ServerSession.Eventually(() => told.Count == 2));
-                }
-                finally
-                {
-                    OrderProcessor.OnOrderResponse -= listener;
+                    var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
+                        ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
+                    new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
+                    grabs.Add(grab);
                 }
 
-                Assert.Equal(new short[] { 1, 0 }, told.Select(o => o.ReplyCode));
-                Assert.Equal("Invalid grab quantity", told[0].OrdStatus);
-                Assert.StartsWith("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", told[1].OrdStatus);
+                // The reply is handed on with the grab sent (OrderProcessor.OnOrderResponse, to the odd-lot entry).
+                Assert.True(ServerSession.Eventually(() => grabs.All(g => g.OrdStatus != null)));
+                Assert.Equal(new short[] { 1, 0 }, grabs.Select(o => o.ReplyCode));
+                Assert.Equal("Invalid grab quantity", grabs[0].OrdStatus);
+                Assert.Equal("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", grabs[1].OrdStatus);
                 SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
                 EBESTODDLOTUMS offers = session.Next<EBESTODDLOTUMS>(20020);
                 while (offers.Type_c != "S")
