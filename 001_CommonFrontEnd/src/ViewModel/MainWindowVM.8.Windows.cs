@@ -98,10 +98,10 @@ namespace CommonFrontEnd.ViewModel
         public ICommand CustomReportCommand => InstCommand(ref _CustomReportCommand, () => ShowWindow<ReportColumnEditor>());
         public ICommand BrokerLimitsCommand => InstCommand(ref _BrokerLimitsCommand, () => ShowWindow<BrokerLimits>());
         public ICommand InstructionSummaryReportCommand => InstCommand(ref _InstructionSummaryReportCommand, () => ShowWindow<InstSummaryInstructionReport>());
-        public ICommand ParentSplitReportCommand => InstCommand(ref _ParentSplitReportCommand, () => ShowWindow<ParentSplitReport>());
+        public ICommand ParentSplitReportCommand => InstCommand(ref _ParentSplitReportCommand, () => ParentSplitReportVM.GetInstance.OpenWindow());
         public ICommand InstructionReportCommand => InstCommand(ref _InstructionReportCommand, () => ShowWindow<InstructionReportView>());
         public ICommand AllocationReportCommand => InstCommand(ref _AllocationReportCommand, () => ShowWindow<AllocationReport>());
-        public ICommand DealerInstructionReportCommand => InstCommand(ref _DealerInstructionReportCommand, () => ShowWindow<InstructionReportView>());
+        public ICommand DealerInstructionReportCommand => InstCommand(ref _DealerInstructionReportCommand, () => ParentSplitReportVM.GetInstance.OpenWindow());
         public ICommand MISReportsCommand => InstCommand(ref _MISReportsCommand, () => MISReportsVM.GetInstance.OpenWindow());
         public ICommand ViewTransactionCommand => InstCommand(ref _ViewTransactionCommand, () => ShowWindow<ViewTransaction>());
         public ICommand NewsWindowCommand => InstCommand(ref _NewsWindowCommand, () => OpenNewsWindow(null));
