@@ -480,6 +480,8 @@ namespace TradingServer
                 TotSellQty_l = picture.TotSellQty_l, LowerCktLimit_l = picture.LowerCktLmt_l, UpperCktLimit_l = picture.UpperCktLmt_l,
                 WeightedAvg_l = picture.WtAvgRate_l, SessionNo_s = picture.SessionNo_s,
                 LTPHour_c = picture.LTP_HH_s.ToString(), LTPMinute_c = picture.LTP_MM_s.ToString(), LTPSecond_c = picture.LTP_SS_s.ToString(),
+                // No unit of trading given (a number: 0) and no block deal.
+                Unit_c = "0", AlNnFlag_c = "N",
                 NoOfPricePoint_s = (short)picture.Det.Length, lstPCASBESTRATESOLDGrp = new List<object>()
             };
             foreach (BroadcastReceiver.BestFive level in picture.Det)

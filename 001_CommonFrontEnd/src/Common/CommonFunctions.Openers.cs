@@ -54,6 +54,7 @@ namespace CommonFrontEnd.Common
         public static void CallBestFiveUsingScripCode(int scripCode)
         {
             SelectScripGlobally(scripCode);
+            BestFiveVM.SelectedScripCode = scripCode;
             ShowSingleWindow(() => new BestFiveMarketPicture());
         }
 

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using BroadcastMaster;
+using CommonFrontEnd.Common;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.TWSBroadcast;
 using BcastScripDetails = BroadcastReceiver.ScripDetails;
@@ -44,13 +45,16 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// Shows a scrip's market picture from what memory holds.
+        /// Shows a scrip's market picture from what memory holds; when memory holds none, asks the
+        /// server for it (the reply comes back here through MemberQuery).
         /// </summary>
         public static void MemberQueryBF()
         {
             BcastScripDetails s;
             if (BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(SelectedScripCode, out s))
                 GetInstance.Update(s);
+            else
+                CommonFunctions.MarketPicQuery(SelectedScripCode);
         }
 
         public static void objBroadCastProcessor_OnBroadCastRecieved(ScripDetails objScripDetails)
