@@ -62,6 +62,50 @@ namespace CommonFrontEnd.Tests.Trades
         }
 
         [Fact]
+        public void LimitRequestsRefusedBeforeLogonOrForAnotherTraderChangeNothing()
+        {
+            LimitDetails[] before = Limit.g_Limit;
+            try
+            {
+                using (var session = new ServerSession("1001,2,Pass@456,Trader"))
+                {
+                    session.Connect(ServerKind.Exchange, 1001, 1);
+                    UtilityLoginDetails.GETInstance.MemberId = 1001;
+                    UtilityLoginDetails.GETInstance.TraderId = 1;
+                    UtilityLoginDetails.GETInstance.SegmentIndex = 0;
+                    CommonFunctions.InitializeLimitMemory();
+
+                    int counted = MainWindowVM.objLogOnStatus[0].TradeLimitsDwnldCount;
+
+                    // Not logged on yet: refused.
+                    Assert.True(CommonFrontEnd.Processor.Trade.TradeLimitProcessor.SendTradeLimitRequest());
+                    Assert.Equal(1, session.Next<Model.ETIMessageStructure.ETradeLimitReply>(1160).ReplyCode);
+
+                    var logon = new Model.ETIMessageStructure.ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
+                    SenderController.GetInstance.CheckAvailableMemory(logon);
+                    Assert.Equal(0, session.Next<Model.ETIMessageStructure.ELogonReply>(1131).ReplyCode);
+                    // Trader 1 asking trader 2's group limits: refused.
+                    MasterSharedMemory.GroupWiseLimitDict.Remove("A");
+                    UtilityLoginDetails.GETInstance.TraderId = 2;
+                    Assert.True(CommonFrontEnd.Processor.Trade.TradeLimitProcessor.SendGroupWiseLimitRequest());
+                    Assert.Equal(1, session.Next<Model.ETIMessageStructure.ETradeGWLimitReply>(1161).ReplyCode);
+
+                    // Replies are handled in order: once the accepted one is in, the refused ones
+                    // have changed nothing.
+                    Assert.True(CommonFrontEnd.Processor.Trade.TradeLimitProcessor.SendTradeLimitRequest());
+                    Assert.True(ServerSession.Eventually(() => Limit.g_Limit[0].GrossBuyLimit == 10000000));
+                    Assert.Equal(counted + 1, MainWindowVM.objLogOnStatus[0].TradeLimitsDwnldCount);
+                    Assert.False(MasterSharedMemory.GroupWiseLimitDict.ContainsKey("A"));
+                }
+            }
+            finally
+            {
+                Limit.g_Limit = before;
+                UtilityLoginDetails.GETInstance.TraderId = 1;
+            }
+        }
+
+        [Fact]
         public void GroupWiseLimitsAreReadWithWhatTheDaysTradesLeaveOfThem()
         {
             using (var session = TradeBookTests.LoggedOn(1, "Pass@123", "Trader"))
