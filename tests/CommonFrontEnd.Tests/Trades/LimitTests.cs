@@ -112,7 +112,7 @@ namespace CommonFrontEnd.Tests.Trades
             {
                 // HDFC is of group A: 100 bought at 1500.00 uses 1.5 lakh of the group's buy limit.
                 session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7301, "B", 100, 150000));
-                Assert.True(ServerSession.Eventually(() => MemoryManager.OnlineTradesKeySet.ContainsKey("500010_7301_B")));
+                TradeBookTests.Stored("500010_7301_B");
                 session.Server.LimitsOf(1001, 1).Groups["A"] = System.Tuple.Create(900000L, 800000L);
                 double boughtInA = MemoryManager.TradeMemoryConDict.Values.OfType<TradeUMS>().Where(t => t.ScripGroup == "A" && t.BSFlag == "B").Sum(t => (double)t.RateInRupees * t.LastQty);
                 double soldInA = MemoryManager.TradeMemoryConDict.Values.OfType<TradeUMS>().Where(t => t.ScripGroup == "A" && t.BSFlag == "S").Sum(t => (double)t.RateInRupees * t.LastQty);

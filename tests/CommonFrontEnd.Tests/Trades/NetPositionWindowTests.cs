@@ -61,7 +61,7 @@ namespace CommonFrontEnd.Tests.Trades
                 session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7501, "B", 30, 150000, "SQ1"));
                 session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7502, "B", 20, 151000, "SQ1"));
                 session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7503, "S", 45, 152000, "SQ1"));
-                Assert.True(ServerSession.Eventually(() => MemoryManager.OnlineTradesKeySet.ContainsKey("500010_7503_S")));
+                TradeBookTests.Stored("500010_7503_S");
 
                 // Client-wise: the client's one position, 50 bought and 45 sold.
                 NetPosition client = new NetPositionClientWiseVM().NetPositionCWCollection.Single(x => x.ClientId == "SQ1");

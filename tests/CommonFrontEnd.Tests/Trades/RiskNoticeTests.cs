@@ -32,7 +32,7 @@ namespace CommonFrontEnd.Tests.Trades
                     // A sale uses no collateral: no other band.
                     session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7603, "S", 100, 150000));
                     session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7604, "B", 1, 150000));
-                    Assert.True(ServerSession.Eventually(() => CommonFrontEnd.SharedMemories.MemoryManager.OnlineTradesKeySet.ContainsKey("500010_7604_B")));
+                    TradeBookTests.Stored("500010_7604_B");
                     Assert.Equal(0, UMSProcessor.i070);
                     Assert.Equal(0, UMSProcessor.i90100);
                 }

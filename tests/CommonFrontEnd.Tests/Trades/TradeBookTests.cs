@@ -46,6 +46,18 @@ namespace CommonFrontEnd.Tests.Trades
             return string.Format("{0}_{1}_{2}", Hdfc, tradeId, side);
         }
 
+        /// <summary>
+        /// The trade once it is stored and all that follows a stored trade is done (net positions,
+        /// then the trades window, which is told last).
+        /// </summary>
+        internal static TradeUMS Stored(string uniqueTradeKey)
+        {
+            AdminTradeViewVM book = AdminTradeViewVM.GetInstance;
+            TradeUMS trade = null;
+            Assert.True(ServerSession.Eventually(() => (trade = book.Trades.ToArray().FirstOrDefault(t => t.UniqueTradeKey == uniqueTradeKey)) != null), "no trade " + uniqueTradeKey);
+            return trade;
+        }
+
         [Fact]
         public void TradesOfTheDayAreDownloadedAfterLogonAndAnOnlineTradeJoinsThemInTheTradesWindow()
         {
@@ -57,18 +69,16 @@ namespace CommonFrontEnd.Tests.Trades
                 using (var logged = LoggedOnTo(session, 1, "Pass@123", "Trader"))
                 {
                     MainWindowVM.SendTradeRequest();
-                    Assert.True(ServerSession.Eventually(() => MemoryManager.OnlineTradesKeySet.ContainsKey(Key(7001, "B"))));
+                    TradeUMS downloaded = Stored(Key(7001, "B"));
                     Assert.True(ServerSession.Eventually(() => MemoryManager.EndOfDownloadCount == 1));
 
                     session.Server.RecordTrade(1001, 1, Trade(7002, "S", 4, 151000));
-                    Assert.True(ServerSession.Eventually(() => MemoryManager.OnlineTradesKeySet.ContainsKey(Key(7002, "S"))));
+                    TradeUMS online = Stored(Key(7002, "S"));
 
-                    TradeUMS downloaded = book.Trades.Single(t => t.UniqueTradeKey == Key(7001, "B"));
                     Assert.Equal("HDFC", downloaded.ScripID);
                     Assert.Equal(10, downloaded.LastQty);
                     Assert.Equal("1500.00", downloaded.RateInRupeesString);
                     Assert.Equal("C1", downloaded.Client);
-                    TradeUMS online = book.Trades.Single(t => t.UniqueTradeKey == Key(7002, "S"));
                     Assert.Equal("S", online.BSFlag);
                     Assert.Equal("1510.00", online.RateInRupeesString);
                     Assert.Equal(string.Format("Trades: {0}", book.Trades.Count), book.TradeCountText);
@@ -113,13 +123,13 @@ namespace CommonFrontEnd.Tests.Trades
                 using (LoggedOnTo(session, 0, "Admin@123", "Admin"))
                 {
                     feed.RequestCommand.Execute(null);
-                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.Any(t => t.UniqueTradeKey == Key(7202, "S"))));
-                    Assert.Contains(feed.TradeFeedCollection, t => t.UniqueTradeKey == Key(7201, "B") && t.TraderId == 1 && t.Client == "C7");
-                    Assert.Contains(feed.TradeFeedCollection, t => t.UniqueTradeKey == Key(7202, "S") && t.TraderId == 2);
+                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.ToArray().Count(t => t.UniqueTradeKey == Key(7201, "B") || t.UniqueTradeKey == Key(7202, "S")) == 2));
+                    Assert.Contains(feed.TradeFeedCollection.ToArray(), t => t.UniqueTradeKey == Key(7201, "B") && t.TraderId == 1 && t.Client == "C7");
+                    Assert.Contains(feed.TradeFeedCollection.ToArray(), t => t.UniqueTradeKey == Key(7202, "S") && t.TraderId == 2);
 
                     // A trade a trader makes now reaches the admin's feed online.
                     session.Server.RecordTrade(1001, 2, Trade(7203, "B", 1, 150100, "C8"));
-                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.Any(t => t.UniqueTradeKey == Key(7203, "B") && t.TraderId == 2)));
+                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.ToArray().Any(t => t.UniqueTradeKey == Key(7203, "B") && t.TraderId == 2)));
                 }
             }
         }

@@ -37,12 +37,10 @@ namespace CommonFrontEnd.Tests.Trades
         [Fact]
         public void ADownloadedTradeIsWrittenInTheBRFormatAndItsPositionInThePositionFile()
         {
-            AdminTradeViewVM trades = AdminTradeViewVM.GetInstance;
             using (var session = TradeBookTests.LoggedOn(1, "Pass@123", "Trader"))
             {
                 session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7701, "B", 12, 150025, "FILE1"));
-                TradeUMS trade = null;
-                Assert.True(ServerSession.Eventually(() => (trade = trades.Trades.FirstOrDefault(t => t.UniqueTradeKey == "500010_7701_B")) != null));
+                TradeUMS trade = TradeBookTests.Stored("500010_7701_B");
 
                 // BR: no separator after the last column; the trader's own id; the date turned round with '/'.
                 string[] date = trade.DateOnly.Split('-');
