@@ -5,6 +5,7 @@ using System.Reflection;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Profiling;
 using CommonFrontEnd.ViewModel.Trade;
 using Xunit;
@@ -35,7 +36,7 @@ namespace CommonFrontEnd.Tests.Trades
         }
 
         [Fact]
-        public void ADownloadedTradeIsWrittenInTheBRFormatAndItsPositionInThePositionFile()
+        public void ATradeIsWrittenInTheProfilesColumnsAndTheBRFormatAndItsPositionInThePositionFile()
         {
             using (var session = TradeBookTests.LoggedOn(1, "Pass@123", "Trader"))
             {
@@ -46,6 +47,12 @@ namespace CommonFrontEnd.Tests.Trades
                 string[] date = trade.DateOnly.Split('-');
                 string row = Row(typeof(CustomFileSaveSettingViewModel), trade, "Trader Id|Buy/Sell|Scrip Code|Scrip Id|Quantity|Rate|Client Id|Trade Id|Date|Filler1", "|", "BRFormat", true);
                 Assert.Equal(string.Format("1|B|500010|HDFC|12|150025|FILE1|7701|{0}/{1}/{2}|0", date[2], date[1], date[0]), row);
+                // The profile's columns (Profile/CustomizeColumn.ini [Trade] CustomColumnList, comma
+                // format): a separator after each column.
+                string columns = MainWindowVM.parserCustColFile.GetSetting("Trade", "CustomColumnList");
+                Assert.Equal("True", MainWindowVM.parserCustColFile.GetSetting("Trade", "IsCommaFormat"));
+                Assert.Equal(string.Format("1,B,HDFC,500010,12,150025,FILE1,{0},{1}/{2}/{3},{4},7701,{5},", trade.TimeOnly, date[2], date[1], date[0], trade.OrderID, trade.ClientType),
+                    Row(typeof(CustomFileSaveSettingViewModel), trade, columns, ",", "Comma", false));
                 // BRQ turns the date round with '-'.
                 Assert.Equal(string.Format("{0}-{1}-{2},", date[2], date[1], date[0]), Row(typeof(CustomFileSaveSettingViewModel), trade, "Date", ",", "BRQFormat", false));
 
