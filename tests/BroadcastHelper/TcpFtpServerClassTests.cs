@@ -16,6 +16,8 @@ namespace BroadcastHelper.Tests
             File.WriteAllBytes(Path.Combine(local, "502_1_TraderClient.zip"), data);
 
             TcpFtpServerClass gateway = new TcpFtpServerClass();
+            // Its finalizer stops a listener, which this test never starts.
+            GC.SuppressFinalize(gateway);
             gateway.FtpUserId = ExtranetServers.User;
             gateway.FtpDownloadUserId = ExtranetServers.User;
             gateway.FtpPassword = ExtranetServers.Password;
