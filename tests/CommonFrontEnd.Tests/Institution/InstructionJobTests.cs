@@ -16,6 +16,7 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
+using CommonFrontEnd.ViewModel.OtherTerminal;
 using Xunit;
 using static CommonFrontEnd.Common.Enumerations.Order;
 
@@ -109,6 +110,88 @@ namespace CommonFrontEnd.Tests.Institution
             return split;
         }
 
+        /// <summary>The institution (OtherUser) enters a parent of 1000 and splits 400 of it to the broker.</summary>
+        private static int PushSplitToBroker(OtherUser institution, out int parentID)
+        {
+            institution.Send(new EInstituteParentInstructionRequest
+            {
+                AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000,
+                ConditionPrice = 250000, PriceCondition = "CAP", Account = "SCHEME1", Remarks = "", InstMember = Institution, InstTrader = Dealer, BoltMember = -1, BoltTrader = -1,
+            });
+            parentID = institution.Next<EInstituteParentInstructionResponse>(4031).ParentInstructionID;
+            institution.Send(new EInstituteSplitInstructionRequest
+            {
+                AUDFlag = "A", ParentInstructionID = parentID, NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 400, ConditionPrice = 250000,
+                PriceCondition = "CAP", InstructionType = "Limit", IsStartTime = "Y", StartTime = "Now", IsEndTimeEOD = "Y", Account = "SCHEME1",
+                InstMember = Institution, InstTrader = Dealer, BoltMember = Broker, BoltTrader = BrokerTrader, InstructionStatus = "AR",
+            });
+            return institution.Next<EInstituteSplitInstructionResponse>(4032).SplitInstructionID;
+        }
+
+        /// <summary>What the acknowledge window's Accept does with the row chosen (its constructor looks for the window).</summary>
+        private static void Accept(MainInstructionModel received)
+        {
+            received.InstructionStatus = InstructionStatus.Accepted;
+            var acknowledge = (InstitutionInstructionListAcknowledgeViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListAcknowledgeViewModel));
+            typeof(InstitutionInstructionListAcknowledgeViewModel).GetMethod("SendSplitInstructionAcceptReject", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(acknowledge, new object[] { received, InstructionStatus.Accepted });
+        }
+
+        [Fact]
+        public void N6_N7_AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKept()
+        {
+            using (var session = new ServerSession())
+            using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
+            {
+                LogOn(session, Broker, BrokerTrader, false);
+                int parentID;
+                int splitID = PushSplitToBroker(institution, out parentID);
+                MainInstructionModel received = null;
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out received) && received.ParentInstructionID == parentID));
+                Accept(received);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.InstructionMemory.TryGetValue(splitID, out MainInstructionModel kept) && ReferenceEquals(kept, received)));
+
+                // The other terminal and position windows' view models (their constructors look
+                // for their windows), as those windows make them.
+                var handOver = (OtherTerminalVM)RuntimeHelpers.GetUninitializedObject(typeof(OtherTerminalVM));
+                var position = (OtherTerminalPositionVM)RuntimeHelpers.GetUninitializedObject(typeof(OtherTerminalPositionVM));
+                OtherTerminalVM._getinstance = handOver;
+                FieldInfo positionInstance = typeof(OtherTerminalPositionVM).GetField("_getinstance", BindingFlags.Static | BindingFlags.NonPublic);
+                positionInstance.SetValue(null, position);
+                try
+                {
+                    handOver.txtInstructionId = splitID.ToString();
+                    handOver.txtQuantity = "300";
+                    handOver.txtTerminalName = "T2";
+                    handOver.TxtBoxMktVolume = string.Empty;
+                    handOver.txtRemark = string.Empty;
+                    handOver.btnSubmit.Execute("Add");
+                    Assert.Equal(0, session.Next<EOtherTerminalOrderResponse>(4037).ReplyCode);
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.OtherTerminalInstructionMemory.ContainsKey(splitID)));
+                    Assert.Equal(300, received.OtherTerminalQuantity);
+                    Assert.Equal(100, received.PendingQuantity);
+
+                    position.txtInstructionId = splitID.ToString();
+                    position.txtPosition = "400";
+                    position.txtAvgPrice = "2495.50";
+                    Assert.False(position.SubmitPosition("A"));
+                    position.txtPosition = "200";
+                    Assert.True(position.SubmitPosition("A"), position.txtReply);
+                    // The reply's handler drops the selection of the open position window, so it
+                    // is not followed here.
+                    Assert.Equal(0, session.Next<EOtherTerminalPositionResponse>(4038).ReplyCode);
+                    Assert.Equal(200, MemoryManager.DummyOtherTerminalPositionDictionary.IncreamentalQuantity);
+                    Assert.Equal(200, session.Server.Splits[splitID].TradedQuantity);
+                    Assert.Equal(249550, session.Server.Positions[splitID + "_1"].AvgRate);
+                }
+                finally
+                {
+                    OtherTerminalVM._getinstance = null;
+                    positionInstance.SetValue(null, null);
+                }
+            }
+        }
+
         [Fact]
         public void N8_AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
         {
@@ -175,19 +258,8 @@ namespace CommonFrontEnd.Tests.Institution
             using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
             {
                 LogOn(session, Broker, BrokerTrader, false);
-                institution.Send(new EInstituteParentInstructionRequest
-                {
-                    AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000,
-                    ConditionPrice = 250000, PriceCondition = "CAP", Account = "SCHEME1", Remarks = "", InstMember = Institution, InstTrader = Dealer, BoltMember = -1, BoltTrader = -1,
-                });
-                int parentID = institution.Next<EInstituteParentInstructionResponse>(4031).ParentInstructionID;
-                institution.Send(new EInstituteSplitInstructionRequest
-                {
-                    AUDFlag = "A", ParentInstructionID = parentID, NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 400, ConditionPrice = 250000,
-                    PriceCondition = "CAP", InstructionType = "Limit", IsStartTime = "Y", StartTime = "Now", IsEndTimeEOD = "Y", Account = "SCHEME1",
-                    InstMember = Institution, InstTrader = Dealer, BoltMember = Broker, BoltTrader = BrokerTrader, InstructionStatus = "AR",
-                });
-                int splitID = institution.Next<EInstituteSplitInstructionResponse>(4032).SplitInstructionID;
+                int parentID;
+                int splitID = PushSplitToBroker(institution, out parentID);
 
                 MainInstructionModel received = null;
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out received) && received.ParentInstructionID == parentID));
@@ -195,11 +267,7 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("400", received.SplitQuantity);
                 Assert.Equal("2500.00", received.ConditionPrice);
 
-                // What the acknowledge window's Accept does with the row chosen.
-                received.InstructionStatus = InstructionStatus.Accepted;
-                var acknowledge = (InstitutionInstructionListAcknowledgeViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListAcknowledgeViewModel));
-                typeof(InstitutionInstructionListAcknowledgeViewModel).GetMethod("SendSplitInstructionAcceptReject", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(acknowledge, new object[] { received, InstructionStatus.Accepted });
+                Accept(received);
 
                 Assert.Equal(0, session.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.InstructionMemory.TryGetValue(splitID, out MainInstructionModel kept) && ReferenceEquals(kept, received)));
