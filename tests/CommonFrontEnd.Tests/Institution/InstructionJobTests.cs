@@ -37,6 +37,9 @@ namespace CommonFrontEnd.Tests.Institution
         private static void LogOn(ServerSession session, int memberId, int traderId, bool institution)
         {
             session.Connect(ServerKind.INST, memberId, traderId);
+            // The stand-in knows the user once it has read the connect frame; what others send it
+            // reaches the user from then on.
+            Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == memberId && s.TraderId == traderId)));
             UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
             login.IsInstTerminal = institution;
             login.IsInstServerConnected = true;
@@ -188,6 +191,37 @@ namespace CommonFrontEnd.Tests.Institution
                 {
                     OtherTerminalVM._getinstance = null;
                     positionInstance.SetValue(null, null);
+                }
+            }
+        }
+
+        [Fact]
+        public void N17_AChatMessageFromTheBrokerIsDeliveredToTheDealersConversation()
+        {
+            using (var session = new ServerSession())
+            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            {
+                LogOn(session, Institution, Dealer, true);
+                // The chat window's view model (its constructor looks for the window).
+                ChatWindowVM._getinstance = (ChatWindowVM)RuntimeHelpers.GetUninitializedObject(typeof(ChatWindowVM));
+                try
+                {
+                    string conversation = Institution.ToString() + Dealer + Broker + BrokerTrader;
+                    MainWindowVM.GetInstance.ChatDictionary.Remove(conversation);
+                    broker.Send(new InstChatRequest { TargetMember = Institution, TargetTrader = Dealer, ChatMessageType = 1, ChatMessage = "Split 7 worked at 2495.50", ChatMessageTimeStamp = string.Empty });
+
+                    Assert.Equal("Split 7 worked at 2495.50", broker.Next<InstChatRequestUMS>(4075).ChatMessage);
+                    InstChatRequestUMS relayed = session.Next<InstChatRequestUMS>(4075);
+                    Assert.Equal(Broker, relayed.SourceMember);
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ChatDictionary.ContainsKey(conversation)));
+                    ChatWindowModel line = MainWindowVM.GetInstance.ChatDictionary[conversation].Single();
+                    Assert.Equal("Split 7 worked at 2495.50", line.Text);
+                    Assert.Equal("0", line.ChatFlag);
+                    Assert.Matches("^[0-2][0-9]:[0-5][0-9]$", line.Time);
+                }
+                finally
+                {
+                    ChatWindowVM._getinstance = null;
                 }
             }
         }
