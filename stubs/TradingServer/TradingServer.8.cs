@@ -216,7 +216,8 @@ namespace TradingServer
 
         /// <summary>
         /// Keeps the split (a new one gets its ID; a change or delete must name a kept one),
-        /// answers the institution and pushes it to the broker it names.
+        /// answers the institution with the broker it went to and pushes it to that broker: the
+        /// one it names, or under randomization (no broker named) one mapped to the dealer.
         /// </summary>
         private void SplitInstruction(Session session, EInstituteSplitInstructionRequest request, uint tag)
         {
@@ -242,6 +243,20 @@ namespace TradingServer
                         session.Send(reply, tag);
                         return;
                     }
+                    if (request.BoltMember <= 0)
+                    {
+                        // Randomization: the broker mapped to the dealer with the fewest splits.
+                        List<int> brokers;
+                        if (!Mappings.TryGetValue(request.InstMember * 10000 + request.InstTrader, out brokers) || brokers.Count == 0)
+                        {
+                            reply.ReplyCode = Rejected;
+                            reply.ReplyText = "No broker is mapped to the dealer.";
+                            session.Send(reply, tag);
+                            return;
+                        }
+                        request.BoltMember = brokers.OrderBy(b => Splits.Values.Count(x => x.BoltMember == b)).First();
+                        request.BoltTrader = -1;
+                    }
                     request.SplitInstructionID = ++_lastSplitID;
                 }
                 else if (!Splits.ContainsKey(request.SplitInstructionID))
@@ -258,6 +273,8 @@ namespace TradingServer
                 KeepVersion(split);
             }
             reply.SplitInstructionID = split.SplitInstructionID;
+            reply.TargetMember = split.BoltMember;
+            reply.TargetTrader = split.BoltTrader;
             reply.ReplyCode = Accepted;
             reply.ReplyText = "Split instruction sent to the broker.";
             session.Send(reply, tag);

@@ -107,6 +107,7 @@ namespace CommonFrontEnd.Tests.Institution
             new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
             EInstituteSplitInstructionResponse reply = session.Next<EInstituteSplitInstructionResponse>(4032);
             Assert.Equal(0, reply.ReplyCode);
+            Assert.Equal(split.MemberID, reply.TargetMember);
             split.SplitInstructionID = reply.SplitInstructionID;
             split.LastUpdated = reply.InstructionTimeStamp;
             MainWindowVM.GetInstance.SplitInstructionMemory[split.SplitInstructionID] = split;
@@ -358,6 +359,47 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("D", deleted.AUDFlag);
                 Assert.Equal("Y", deleted.IsDeleted);
                 Assert.Equal("Client withdrew the order", deleted.Instruction);
+            }
+        }
+
+        [Fact]
+        public void N12_AQuickSplitUnderRandomizationGoesToABrokerMappedToTheDealer()
+        {
+            using (var session = new ServerSession())
+            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            {
+                LogOn(session, Institution, Dealer, true);
+                var mapping = new EInstituteDealerTraderMappingRequest { MapDealerID = Institution * 10000 + Dealer, MapSessionID = Broker, Flag = "A", Filler = "" };
+                Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(mapping));
+                Assert.Equal(0, session.Next<EInstituteDealerTraderMappingResponse>(4020).ReplyCode);
+                int parentID = NewParent(session, "1000");
+
+                short randomization = INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization;
+                INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization = Convert.ToInt16(Enumerations.IsRandomization.True);
+                try
+                {
+                    InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
+                    form.SplitInstructionIdentifier = null;
+                    MainInstructionModel split = form.CreateQuickSplitInstructionModel(new ParentQuickSplitModel
+                    {
+                        ParentInstructionID = parentID, BuyOrSell = "B", Quantity = "250", ConditionPrice = "2490", ListedExch = "ZALVITRO",
+                    });
+                    Assert.Equal(-1, split.BoltMember);
+                    // Sent as the quick split's SubmitParentQuickSplit sends it (see SendSplit).
+                    new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
+
+                    EInstituteSplitInstructionResponse reply = session.Next<EInstituteSplitInstructionResponse>(4032);
+                    Assert.Equal(0, reply.ReplyCode);
+                    Assert.Equal(Broker, reply.TargetMember);
+                    var pushed = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                    Assert.Equal(reply.SplitInstructionID, pushed.SplitInstructionID);
+                    Assert.Equal(250, pushed.Quantity);
+                    Assert.Equal(249000, pushed.ConditionPrice);
+                }
+                finally
+                {
+                    INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization = randomization;
+                }
             }
         }
 
