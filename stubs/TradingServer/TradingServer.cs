@@ -278,6 +278,9 @@ namespace TradingServer
             catch (IOException)
             {
             }
+            catch (ObjectDisposedException)
+            {
+            }
             finally
             {
                 session.End();

@@ -73,6 +73,10 @@ namespace CommonFrontEnd.Tests.Trades
                     UtilityLoginDetails.GETInstance.MemberId = 1001;
                     UtilityLoginDetails.GETInstance.TraderId = 1;
                     UtilityLoginDetails.GETInstance.SegmentIndex = 0;
+                    // The limit memory starts from the logon status, which earlier logons filled:
+                    // without gross limits, only this test's accepted reply sets them.
+                    MainWindowVM.objLogOnStatus[0].GrossBuyLimit = 0;
+                    MainWindowVM.objLogOnStatus[0].GrossSellLimit = 0;
                     CommonFunctions.InitializeLimitMemory();
 
                     int counted = MainWindowVM.objLogOnStatus[0].TradeLimitsDwnldCount;
@@ -93,7 +97,7 @@ namespace CommonFrontEnd.Tests.Trades
                     // Replies are handled in order: once the accepted one is in, the refused ones
                     // have changed nothing.
                     Assert.True(CommonFrontEnd.Processor.Trade.TradeLimitProcessor.SendTradeLimitRequest());
-                    Assert.True(ServerSession.Eventually(() => Limit.g_Limit[0].GrossBuyLimit == 10000000));
+                    Assert.True(ServerSession.Eventually(() => Limit.g_Limit[0].GrossBuyLimit == 10000000 && MainWindowVM.objLogOnStatus[0].TradeLimitsDwnldCount == counted + 1));
                     Assert.Equal(counted + 1, MainWindowVM.objLogOnStatus[0].TradeLimitsDwnldCount);
                     Assert.False(MasterSharedMemory.GroupWiseLimitDict.ContainsKey("A"));
                 }
