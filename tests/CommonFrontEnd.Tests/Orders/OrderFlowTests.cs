@@ -26,6 +26,9 @@ namespace CommonFrontEnd.Tests.Orders
             var session = new ServerSession();
             // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
             MemoryManager.OrderDictionary.Clear();
+            // ... and its trades from 5001 again: a trade id seen before is taken for a repeat.
+            MemoryManager.OnlineTradesKeySet.Clear();
+            MemoryManager.TradeMemoryConDict.Clear();
             // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
             CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
             MasterSharedMemory.ReadMarketMasters();
@@ -111,8 +114,8 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[order.OrderKey].Price == 140150));
 
                 book.DeleteOrders(new[] { book.PendingOrders.Single(r => r.OrderKey == order.OrderKey) });
-                // The book's row is taken out by TakeActionOnReplyCode, which names WPF types and can't run here.
                 Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[order.OrderKey].InternalOrderStatus == Enumerations.OrderExecutionStatus.Deleted.ToString()));
+                Assert.True(ServerSession.Eventually(() => !book.PendingOrders.Any(r => r.OrderKey == order.OrderKey)));
             }
         }
 

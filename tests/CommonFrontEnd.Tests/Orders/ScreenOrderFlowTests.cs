@@ -48,6 +48,28 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
+        public void ATradeAtTheTriggerRateMakesAWaitingStopLossOrderPending()
+        {
+            using (OrderFlowTests.LoggedOn())
+            {
+                StopLossOrderVM entry = new StopLossOrderVM
+                {
+                    ScripCode = Hdfc.ToString(), BuySell = "B", Qty = "5", LimitRate = "1520.00", TriggerRate = "1510.00",
+                    ClientType = "OWN", ClientId = "OWN", Retention = "EOD",
+                };
+                Assert.True(entry.SubmitStopLossOrder(), entry.txtReply);
+                OrderModel stopLoss = OrderFlowTests.InBook(o => o.InternalOrderStatus == Enumerations.OrderExecutionStatus.StopExist.ToString());
+
+                Assert.True(OrderFlowTests.Place("Sell", "2", "1512.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                Assert.True(OrderFlowTests.Place("Buy", "2", "1512.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+
+                Assert.True(ServerSession.Eventually(() => stopLoss.IsStopLossTrigger && stopLoss.InternalOrderStatus == Enumerations.OrderExecutionStatus.Exits.ToString()), stopLoss.InternalOrderStatus);
+                Assert.True(ServerSession.Eventually(() => !entry.StopLossOrders.Any(r => r.OrderKey == stopLoss.OrderKey)));
+                Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == stopLoss.OrderKey);
+            }
+        }
+
+        [Fact]
         public void ABatchSendsItsGoodRowsAndListsTheBadOne()
         {
             using (var session = OrderFlowTests.LoggedOn())
@@ -198,6 +220,36 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.False(main.TimeBasedOrderSlicingDetailMemory["test-slice-2"].IsTimeBasedInstructionProcessed);
                 foreach (int i in new[] { 0, 1, 2 })
                     main.TimeBasedOrderSlicingDetailMemory.Remove("test-slice-" + i);
+            }
+        }
+
+        [Fact]
+        public void WithTheOrderLogOnEachOrderIsTimedInTheStopwatchFile()
+        {
+            using (OrderFlowTests.LoggedOn())
+            {
+                MainWindowVM main = MainWindowVM.GetInstance;
+                MainWindowVM.parserOS.AddSetting("Order Log", "LoggingOrder", "1");
+                main.LoggingOrder = null;
+                try
+                {
+                    Assert.Equal("1", main.LoggingOrder);
+                    string file = Global.StopwatchUtility.stopwatchLogPath.FullName;
+
+                    Assert.True(OrderFlowTests.Place("Buy", "1", "1100.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                    OrderFlowTests.InBook(o => o.Price == 110000);
+
+                    Global.StopwatchUtility.StopStopWatchUtility();
+                    string[] lines = System.IO.File.ReadAllLines(file);
+                    Assert.Contains(lines, l => l.StartsWith("Order Request Processing before validation."));
+                    Assert.All(lines, l => Assert.Equal(3, l.Split(',').Length));
+                }
+                finally
+                {
+                    Global.StopwatchUtility.StopStopWatchUtility();
+                    MainWindowVM.parserOS.AddSetting("Order Log", "LoggingOrder", "0");
+                    main.LoggingOrder = "0";
+                }
             }
         }
 
