@@ -1,7 +1,8 @@
 // Stand-in server (TradingServer.cs): the order book of the exchange. It answers order entry,
 // modify and cancel (1025) with the reply the program's order processors handle, keeps each
 // trader's orders, matches an order against the resting orders of the same scrip on the other
-// side (price, then time) and sends both traders the trade, triggers waiting stop-loss orders
+// side (price, then time) and sends both traders the trade, kills what an immediate-or-cancel
+// order leaves unmatched (1857), triggers waiting stop-loss orders
 // when a trade reaches their trigger rate, returns pending orders of a scrip on the exchange's
 // action (ReturnOrders), and sends the orders back in the personal download (1092, 1097, 1170,
 // 1173). It keeps each trader's two-sided quotes (1040: add, modify, delete) and cancels orders or
@@ -42,6 +43,8 @@ namespace TradingServer
     public partial class TradingServer
     {
         public const short OrderRejected = 1;
+        /// <summary>Retention of an immediate-or-cancel order (the program's RetType: EOD, EOS, IOC).</summary>
+        public const short ImmediateOrCancel = 2;
         private const int MarketRate = int.MinValue;
 
         public const string Pending = "Pending";
@@ -126,7 +129,24 @@ namespace TradingServer
             _orders.Add(order);
             session.Send(Reply(request, tag, 0, "Order Added", order.OrderId, order), tag);
             if (order.State == Pending)
+            {
                 Match(order);
+                KillImmediateOrCancel(order);
+            }
+        }
+
+        /// <summary>
+        /// An immediate-or-cancel order does not rest in the book: what its matching left is
+        /// killed and its trader told.
+        /// </summary>
+        private void KillImmediateOrCancel(ExchangeOrder order)
+        {
+            if (order.Retention != ImmediateOrCancel || order.State != Pending || order.PendingQty == 0)
+                return;
+            int killed = order.PendingQty;
+            order.PendingQty = 0;
+            order.State = order.TradedQty > 0 ? Executed : Cancelled;
+            SendTo(order.MemberId, order.TraderId, new EIOCCancelOrderUMS { MessageType = 1857, ScripCode = order.ScripCode, OrderId = order.OrderId, KilledQty = killed });
         }
 
         private void ModifyOrder(Session session, EOrderRequest request, uint tag)

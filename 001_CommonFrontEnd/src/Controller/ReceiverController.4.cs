@@ -6,7 +6,8 @@ namespace CommonFrontEnd.Controller
     /// <summary>
     /// Routes of the orders: the reply to an order entry, modify or cancel (1025, by its action),
     /// the stop-loss trigger and the returned orders, and the order downloads (1092 pending, 1097
-    /// stop-loss, 1170 returned, 1173 returned stop-loss), the exchange's mass cancel of orders (1856)
+    /// stop-loss, 1170 returned, 1173 returned stop-loss), the exchange's mass cancel of orders (1856),
+    /// the kill of what an immediate-or-cancel order left (1857)
     /// and the quotes' reply, rejection and mass cancel (1040-1042) (Profile/MessageTypes.ini).
     /// </summary>
     public static partial class ReceiverController
@@ -20,6 +21,7 @@ namespace CommonFrontEnd.Controller
             Route(1170, (reply, requestType) => new OrderPerResponseProcessor(new OrderRetPersonalDownload()).ProcessResponse((EorderBaseReply)reply)) &&
             Route(1173, (reply, requestType) => new OrderPerResponseProcessor(new OrderRetStopPersonalDownload()).ProcessResponse((EorderBaseReply)reply)) &&
             Route(1856, (reply, requestType) => new OrderUMSProcessor(new MassCancelUMS()).ProcessOrderUMS((EorderBaseReply)reply)) &&
+            Route(1857, (reply, requestType) => new OrderUMSProcessor(new IOCCancelOrderUMS()).ProcessOrderUMS((EorderBaseReply)reply)) &&
             Route(1040, (reply, requestType) => new OrderResponseProcessor((IOrderRsProcessor)new AddOrder()).ProcessResponse((EQuoteOrderReply)reply)) &&
             Route(1041, (reply, requestType) => new OrderResponseProcessor((IOrderRsProcessor)new AddOrder()).ProcessResponse((EQuoteRejectionResponse)reply)) &&
             Route(1042, (reply, requestType) => new OrderResponseProcessor((IOrderRsProcessor)new AddOrder()).ProcessResponse((EQuoteMassCancellationUMS)reply));

@@ -98,23 +98,34 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
-        public void ABasketSendsOneOrderAScripForItsSharesTimesTheUnits()
+        public void ABasketBuysEachScripForItsSharesTimesTheUnitsAtMarket()
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
+                // Sellers the basket's market orders trade with.
+                Assert.True(OrderFlowTests.Place("Sell", "20", "1500.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                NormalOrderEntryVM seller = NormalOrderEntryVM.GetInstance;
+                seller.BuySellWindow("Sell");
+                seller.ScripCode = Sbin.ToString();
+                seller.ScripId = "SBIN";
+                seller.qty = seller.RevealQty = "40";
+                seller.rate = "600.00";
+                Assert.True(seller.SubmitOrder("L"), seller.ErrorMsg);
+                Assert.True(ServerSession.Eventually(() => session.Server.OrdersOf(1001, 1).Count == 2));
+
                 MasterSharedMemory.objBasketDict["NIFTYTWO"] = new List<string> { "HDFC_10_NIFTYTWO_60", "SBIN_20_NIFTYTWO_40" };
                 BasketOrderEntryVM basket = new BasketOrderEntryVM { SelectedBasketId = "NIFTYTWO", BsktQty = 2, BuySell = "B", ClientType = "OWN", ClientId = "OWN" };
                 BasketOrderEntryVM._getInstance = basket;
-
                 basket.addbtnClick();
                 Assert.Equal(new long[] { 20, 40 }, basket.ScripsList.Select(r => (long)r.OriginalQty));
+
                 basket.SubmitBasket(false);
 
                 Assert.True(ServerSession.Eventually(() => basket.IsAddEnabled), basket.ViewReply);
                 Assert.Equal("Submitted: 2   Rejected: 0", basket.ViewReply);
-                List<TradingServer.ExchangeOrder> sent = session.Server.OrdersOf(1001, 1);
-                Assert.Equal(20, sent.Single(o => o.ScripCode == Hdfc).PendingQty);
-                Assert.Equal(40, sent.Single(o => o.ScripCode == Sbin).PendingQty);
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.Values.Count(o => o.ScreenId == (int)Enumerations.InteractiveScreens.BasketOrder
+                    && o.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()) == 2));
+                Assert.Equal(new[] { 20, 40 }, session.Server.OrdersOf(1001, 1).Where(o => o.BuyOrSell == "B").OrderBy(o => o.ScripCode).Select(o => o.TradedQty));
             }
         }
 
@@ -151,6 +162,41 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.True(ServerSession.Eventually(() => sell.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()), sell.InternalOrderStatus);
                 Assert.True(ServerSession.Eventually(() => executed.Orders.Any(r => r.OrderKey == sell.OrderKey)));
                 Assert.DoesNotContain(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == sell.OrderKey);
+            }
+        }
+
+        private static bool PlaceImmediateOrCancel(string buySell, string qty, string rate)
+        {
+            NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
+            entry.BuySellWindow(buySell);
+            entry.ScripCode = Hdfc.ToString();
+            entry.ScripId = "HDFC";
+            entry.qty = qty;
+            entry.RevealQty = qty;
+            entry.rate = rate;
+            entry.ClientType = "OWN";
+            entry.ClientId = "OWN";
+            entry.RetentionSelected = "IOC";
+            return entry.SubmitOrder("L");
+        }
+
+        [Fact]
+        public void WhatAnImmediateOrCancelOrderLeavesUnmatchedIsKilled()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                Assert.True(PlaceImmediateOrCancel("Buy", "5", "1405.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel killed = OrderFlowTests.InBook(o => o.Price == 140500);
+                Assert.True(ServerSession.Eventually(() => killed.InternalOrderStatus == Enumerations.OrderExecutionStatus.Deleted.ToString()), killed.InternalOrderStatus);
+                Assert.DoesNotContain(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == killed.OrderKey);
+
+                Assert.True(OrderFlowTests.Place("Sell", "3", "1400.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderFlowTests.InBook(o => o.BuySellIndicator == "S" && o.Price == 140000);
+                Assert.True(PlaceImmediateOrCancel("Buy", "5", "1406.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel partly = OrderFlowTests.InBook(o => o.Price == 140600);
+
+                Assert.True(ServerSession.Eventually(() => partly.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString() && partly.PendingQuantity == 0), partly.InternalOrderStatus + " " + partly.PendingQuantity);
+                Assert.Equal(3, session.Server.OrdersOf(1001, 1).Single(o => o.Rate == 140600).TradedQty);
             }
         }
 
