@@ -36,11 +36,13 @@ namespace CommonFrontEnd.Tests.Orders
             var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
             Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
-            // What the login screen does on this reply (LoginScreenVM.LogOn and OnLogonReply): here the
-            // LogOn processor names WPF types and can't be compiled by the JIT, so its handlers never run.
+            // What the login screen does on connecting and on this reply (LoginScreenVM.Connected, LogOn
+            // and OnLogonReply), done here: the LogOn processor reaches System.Windows.Application,
+            // whose type initializer fails here.
             UtilityLoginDetails.GETInstance.MemberId = 1001;
             UtilityLoginDetails.GETInstance.TraderId = 1;
             UtilityLoginDetails.GETInstance.IsLoggedIN = true;
+            UtilityLoginDetails.GETInstance.IsEqConnected = true;
             return session;
         }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
@@ -221,7 +220,6 @@ namespace CommonFrontEnd.Tests.Orders
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
-                UtilityLoginDetails.GETInstance.IsEqConnected = true;
                 OrderSlicingViewModel slicing = OrderSlicingViewModel.GetInstance;
                 // 25 sliced as PrepareSliceOrder slices it (it reads the open window first, which
                 // can't be had here): two full slices of 10 and a partial one of 5.
