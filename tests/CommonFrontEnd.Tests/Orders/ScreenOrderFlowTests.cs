@@ -314,6 +314,7 @@ namespace CommonFrontEnd.Tests.Orders
             quote.SelectedClientList = "OWN";
             quote.ClientID = "OWN";
             quote.ScripIDCodeTxt = Hdfc.ToString();
+            quote.IsDataPopulated = true;
             return quote;
         }
 
@@ -339,6 +340,28 @@ namespace CommonFrontEnd.Tests.Orders
 
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
                 Assert.Empty(QuoteEntryVM.PendingOrderCollection);
+            }
+        }
+
+        [Fact]
+        public void ADeletedQuoteLeavesThePendingListOnceTheExchangeConfirms()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                quote.BuyQuantity = "4";
+                quote.BuyRate = "1490.00";
+                quote.SubmitButtonClick();
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
+                Assert.Equal(0, session.Server.QuotesOf(1001, 1).Single().SellQty);
+
+                quote.SelectedQuoteEntry = QuoteEntryVM.PendingOrderCollection.Single();
+                quote.SelectedOrderType = Enumerations.QuoteOrder.DELETE.ToString();
+                quote.SubmitButtonClick();
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 0), quote.Replybox);
+                Assert.Equal("Order Deleted Successfully", quote.Replybox);
+                Assert.Empty(session.Server.QuotesOf(1001, 1));
             }
         }
 
