@@ -558,24 +558,25 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// The exchange cancels the quotes of a product (a reason code of the mass action) and
-        /// tells their traders; returns how many.
+        /// The exchange cancels the quotes of a product (a reason code of the mass action) but
+        /// those of the scrips it names as not affected, and tells their traders; returns how many
+        /// it cancelled.
         /// </summary>
-        public int QuoteMassCancel(int productId, short reason)
+        public int QuoteMassCancel(int productId, short reason, params int[] notAffectedScrips)
         {
             lock (_book)
             {
-                var cancelled = _quotes.Where(q => q.ProductId == productId).ToList();
+                var cancelled = _quotes.Where(q => q.ProductId == productId && !notAffectedScrips.Contains(q.ScripCode)).ToList();
                 foreach (var byTrader in cancelled.GroupBy(q => Tuple.Create(q.MemberId, q.TraderId)))
                 {
                     SendTo(byTrader.Key.Item1, byTrader.Key.Item2, new EQuoteMassCancellationUMS
                     {
                         ProductID = productId,
                         Reason = reason,
-                        NotAffectedIntrCount = 0,
+                        NotAffectedIntrCount = notAffectedScrips.Length,
                         Group = "",
                         LastMessage = "Y",
-                        QuoteMassCancelUMSRepeat = new List<object>(),
+                        QuoteMassCancelUMSRepeat = notAffectedScrips.Select(s => (object)new QuoteMassCancelUMSRepeat { NotAffectedIntrID = s }).ToList(),
                     });
                 }
                 foreach (Quote quote in cancelled)

@@ -366,6 +366,30 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
+        public void AQuoteTheMassCancelNamesAsNotAffectedStaysPending()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                foreach (int scrip in new[] { Hdfc, Sbin })
+                {
+                    quote.SelectedOrderType = Enumerations.QuoteOrder.ADD.ToString();
+                    quote.SelectedClientList = "OWN";
+                    quote.ScripIDCodeTxt = scrip.ToString();
+                    quote.SellQuantity = "6";
+                    quote.SellRate = scrip == Hdfc ? "1520.00" : "610.00";
+                    quote.SubmitButtonClick();
+                    Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Any(q => q.ScripCode == scrip.ToString())), quote.Replybox);
+                }
+
+                Assert.Equal(1, session.Server.QuoteMassCancel(0, 8, Sbin));
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
+                Assert.Equal(Sbin.ToString(), QuoteEntryVM.PendingOrderCollection.Single().ScripCode);
+            }
+        }
+
+        [Fact]
         public void AQuoteSideWithAQuantityAndNoRateIsRefusedByTheExchangeAndComesBackToTheForm()
         {
             using (var session = OrderFlowTests.LoggedOn())

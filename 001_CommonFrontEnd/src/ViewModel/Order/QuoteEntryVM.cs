@@ -1989,7 +1989,7 @@ namespace CommonFrontEnd.ViewModel.Order
         }
         /// <summary>
         /// Handles a mass cancellation for one product. Every pending quote with that ProductID_l
-        /// is returned, except those whose scrip code appears among the NotAffectedIntrCount values
+        /// is returned, except those whose scrip code appears among the NotAffectedIntrID values
         /// of the repeat group. Each returned quote has both limit legs released with mode D, is
         /// removed from the pending list, and is added to the returned list with the reason text
         /// for the message's reason code.
@@ -2003,8 +2003,8 @@ namespace CommonFrontEnd.ViewModel.Order
                 QuoteEntryModel oQuoteEntryModel = new QuoteEntryModel();
                 for (int count = 0; count < oEQuoteMassCancellationUMS.QuoteMassCancelUMSRepeat.Count; count++)
                 {
-                    Model.ETIMessageStructure.EQuoteMassCancellationUMS oQuote = (Model.ETIMessageStructure.EQuoteMassCancellationUMS)oEQuoteMassCancellationUMS.QuoteMassCancelUMSRepeat[count];
-                    ProductIDlist.Add(oQuote.NotAffectedIntrCount);
+                    Model.ETIMessageStructure.QuoteMassCancelUMSRepeat oQuote = (Model.ETIMessageStructure.QuoteMassCancelUMSRepeat)oEQuoteMassCancellationUMS.QuoteMassCancelUMSRepeat[count];
+                    ProductIDlist.Add(oQuote.NotAffectedIntrID);
                 }
 
                 // ToList takes a snapshot. The loop removes items from PendingOrderCollection, and
