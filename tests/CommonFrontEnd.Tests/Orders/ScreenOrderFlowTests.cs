@@ -242,28 +242,47 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
-        public void TimeBasedSlicesAreSentWhenTheirTimeComes()
+        public void TimeBasedSlicesAreSentWhenTheirTimeComesButTheDeletedOne()
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
                 MainWindowVM main = MainWindowVM.GetInstance;
                 DateTime now = DateTime.Now;
-                for (int i = 0; i < 3; i++)
+                string[] keys = { "901_0", "901_1", "901_2", "901_3" };
+                for (int i = 0; i < keys.Length; i++)
                 {
                     OrderModel slice = new OrderModel();
                     CommonFunctions.ModelCreation(Hdfc.ToString(), "HDFC", "Equity", "B", "5", "5", "1200.00", string.Empty, "OWN", "OWN", "L", "EOD", string.Empty,
                         false, false, string.Empty, Enumerations.Order.Modes.A.ToString(), ref slice);
                     slice.ScreenId = (int)OrderEntryVM.ScreenTypes.TimeBasedSlicing;
-                    slice.SliceTimer = i < 2 ? now.AddSeconds(-1) : now.AddHours(1);
-                    main.TimeBasedOrderSlicingDetailMemory["test-slice-" + i] = slice;
+                    slice.TimeBasedIdentifier = keys[i];
+                    slice.TimeBasedStatus = Model.Institution.TimeBasedStatus.PS;
+                    slice.SliceTimer = i < 3 ? now.AddSeconds(i - 3) : now.AddHours(1);
+                    main.TimeBasedOrderSlicingDetailMemory[keys[i]] = slice;
                 }
+                main.TimeBasedOrderSlicingIDMemory[901] = string.Join(",", keys);
+                try
+                {
+                    OrderSliceTimeBasedExecutionVM window = new OrderSliceTimeBasedExecutionVM { SelectedSliceIdentifier = "901" };
+                    window.RefreshSummary();
+                    Assert.Equal(4, window.CountPS);
+                    window.SelectedSlices = new List<OrderModel> { main.TimeBasedOrderSlicingDetailMemory["901_1"] };
+                    window.DeleteSelectedSlices();
+                    Assert.Equal(1, window.CountDE);
 
-                Assert.Equal(2, MainWindowVM.SendDueSlices(now));
+                    Assert.Equal(2, MainWindowVM.SendDueSlices(now));
 
-                Assert.True(ServerSession.Eventually(() => session.Server.OrdersOf(1001, 1).Count == 2));
-                Assert.False(main.TimeBasedOrderSlicingDetailMemory["test-slice-2"].IsTimeBasedInstructionProcessed);
-                foreach (int i in new[] { 0, 1, 2 })
-                    main.TimeBasedOrderSlicingDetailMemory.Remove("test-slice-" + i);
+                    Assert.True(ServerSession.Eventually(() => window.CountSS == 2), "submitted " + window.CountSS);
+                    Assert.Equal(2, session.Server.OrdersOf(1001, 1).Count);
+                    Assert.Equal(1, window.CountPS);
+                    Assert.Equal(5, window.PendingQuantity);
+                }
+                finally
+                {
+                    main.TimeBasedOrderSlicingIDMemory.Remove(901);
+                    foreach (string key in keys)
+                        main.TimeBasedOrderSlicingDetailMemory.Remove(key);
+                }
             }
         }
 
