@@ -5,8 +5,9 @@
 // order leaves unmatched (1857), triggers waiting stop-loss orders
 // when a trade reaches their trigger rate, returns pending orders of a scrip on the exchange's
 // action (ReturnOrders), and sends the orders back in the personal download (1092, 1097, 1170,
-// 1173). It keeps each trader's two-sided quotes (1040: add, modify, delete) and cancels orders or
-// quotes in a mass on the exchange's action (MassCancel, QuoteMassCancel).
+// 1173). It keeps each trader's two-sided quotes (1040: add, modify, delete), whose sides trade
+// like orders (trades of type Q), and cancels orders or quotes in a mass on the exchange's action
+// (MassCancel, QuoteMassCancel).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -205,7 +206,7 @@ namespace TradingServer
 
         private ExchangeOrder Find(Session session, long orderId)
         {
-            return _orders.FirstOrDefault(o => o.OrderId == orderId && o.MemberId == session.MemberId && o.TraderId == session.TraderId);
+            return _orders.FirstOrDefault(o => o.OrderId == orderId && o.MemberId == session.MemberId && o.TraderId == session.TraderId && o.OrderType != QuoteOrderType);
         }
 
         private static EOrderReply Reply(EOrderRequest request, uint tag, short code, string text, long orderId, ExchangeOrder order = null)
@@ -291,7 +292,7 @@ namespace TradingServer
                     Minute = now.Minute.ToString(),
                     Second = now.Second.ToString(),
                     ClientId = order.ClientId,
-                    TransactionType = "N",
+                    TransactionType = order.OrderType == QuoteOrderType ? QuoteOrderType : "N",
                     BuyOrSell = order.BuyOrSell,
                     OrderTimeStamp = order.Time.ToString("HH:mm:ss"),
                     TransactionId = (ulong)order.OrderId,
@@ -353,7 +354,7 @@ namespace TradingServer
         {
             lock (_book)
             {
-                var returned = _orders.Where(o => o.ScripCode == scripCode && (o.State == Pending || o.State == StopLoss)).ToList();
+                var returned = _orders.Where(o => o.ScripCode == scripCode && o.OrderType != QuoteOrderType && (o.State == Pending || o.State == StopLoss)).ToList();
                 foreach (var byTrader in returned.GroupBy(o => Tuple.Create(o.MemberId, o.TraderId)))
                 {
                     var message = new EOnlineReturnOrder { MsgType = 1855, lstOnlineReturnOrders = new List<object>() };
@@ -391,7 +392,7 @@ namespace TradingServer
             }
             bool stopLoss = messageType == 1097 || messageType == 1173;
             string state = messageType == 1092 ? Pending : messageType == 1097 ? StopLoss : Returned;
-            orders = orders.Where(o => o.State == state && (o.OrderType == "P") == stopLoss).ToList();
+            orders = orders.Where(o => o.State == state && o.OrderType != QuoteOrderType && (o.OrderType == "P") == stopLoss).ToList();
             EOrderNomralUMS ums = messageType == 1092 ? new EOrderNomralUMS() : messageType == 1170 ? new EOrderRetUMS()
                 : messageType == 1097 ? (EOrderNomralUMS)new EOrderStopLossUMS() : new EOrderRetStopLossUMS();
             ums.lstEOrderNomralUMSGrp = new List<object>();
@@ -456,7 +457,8 @@ namespace TradingServer
 
         #region Quotes
         /// <summary>
-        /// A trader's quote in one scrip: each side is absent when its quantity is 0.
+        /// A trader's quote in one scrip. Each side rests in the book as an order of type Q, which
+        /// trades like any other; a side is absent when nothing of it is left.
         /// </summary>
         public class Quote
         {
@@ -464,13 +466,17 @@ namespace TradingServer
             public int TraderId;
             public int ScripCode;
             public int ProductId;
-            public int BuyRate;
-            public int BuyQty;
-            public int SellRate;
-            public int SellQty;
+            public ExchangeOrder Buy;
+            public ExchangeOrder Sell;
+
+            public int BuyRate { get { return Buy == null ? 0 : Buy.Rate; } }
+            public int BuyQty { get { return Buy == null || Buy.State != Pending ? 0 : Buy.PendingQty; } }
+            public int SellRate { get { return Sell == null ? 0 : Sell.Rate; } }
+            public int SellQty { get { return Sell == null || Sell.State != Pending ? 0 : Sell.PendingQty; } }
         }
 
         private const int NoValue = int.MinValue;
+        private const string QuoteOrderType = "Q";
         private const int QuoteInvalidPrice = 8, QuoteInvalidQty = 106, QuoteAlreadyCancelled = 116;
         private readonly List<Quote> _quotes = new List<Quote>();
 
@@ -520,19 +526,48 @@ namespace TradingServer
                 }
                 quote.ProductId = request.ProductID_l;
                 if (request.BuyQty_l != NoValue)
-                {
-                    quote.BuyQty = request.BuyQty_l;
-                    quote.BuyRate = request.BuyPrice_l;
-                }
+                    quote.Buy = QuoteSide(session, quote.Buy, request, "B", request.BuyQty_l, request.BuyPrice_l, tag);
                 if (request.SellQty_l != NoValue)
-                {
-                    quote.SellQty = request.SellQty_l;
-                    quote.SellRate = request.SellPrice_l;
-                }
+                    quote.Sell = QuoteSide(session, quote.Sell, request, "S", request.SellQty_l, request.SellPrice_l, tag);
                 if (quote.BuyQty <= 0 && quote.SellQty <= 0)
                     _quotes.Remove(quote);
                 session.Send(QuoteReply(request, tag, null), tag);
+                foreach (ExchangeOrder side in new[] { quote.Buy, quote.Sell })
+                    if (side != null && side.State == Pending)
+                        Match(side);
             }
+        }
+
+        /// <summary>
+        /// A side of a quote as the request sets it: the side before is taken out of the book, and
+        /// a quantity above 0 puts the side in again at its rate.
+        /// </summary>
+        private ExchangeOrder QuoteSide(Session session, ExchangeOrder before, EQuoteOrderRequest request, string buyOrSell, int qty, int rate, uint tag)
+        {
+            if (before != null && before.State == Pending)
+                before.State = Cancelled;
+            if (qty <= 0)
+                return null;
+            var side = new ExchangeOrder
+            {
+                MemberId = session.MemberId,
+                TraderId = session.TraderId,
+                OrderId = ++_lastOrderId,
+                ScripCode = request.ScripCode_l,
+                BuyOrSell = buyOrSell,
+                OrderType = QuoteOrderType,
+                Rate = rate,
+                PendingQty = qty,
+                RevealQty = qty,
+                CAClass = request.CAClass_s,
+                ClientId = request.ClientId_ca,
+                CPCode = request.Cpcode_ca,
+                MessageTag = tag,
+                Time = DateTime.Now,
+                State = Pending,
+            };
+            _orders.Add(side);
+            return side;
         }
 
         private static int CheckQuoteSide(int qty, int rate)
@@ -580,7 +615,12 @@ namespace TradingServer
                     });
                 }
                 foreach (Quote quote in cancelled)
+                {
+                    foreach (ExchangeOrder side in new[] { quote.Buy, quote.Sell })
+                        if (side != null && side.State == Pending)
+                            side.State = Cancelled;
                     _quotes.Remove(quote);
+                }
                 return cancelled.Count;
             }
         }
@@ -596,7 +636,7 @@ namespace TradingServer
         {
             lock (_book)
             {
-                var cancelled = _orders.Where(o => o.ScripCode == scripCode && (o.State == Pending || o.State == StopLoss)).ToList();
+                var cancelled = _orders.Where(o => o.ScripCode == scripCode && o.OrderType != QuoteOrderType && (o.State == Pending || o.State == StopLoss)).ToList();
                 foreach (var byTrader in cancelled.GroupBy(o => Tuple.Create(o.MemberId, o.TraderId)))
                 {
                     SendTo(byTrader.Key.Item1, byTrader.Key.Item2, new EMassCancelUMS

@@ -26,9 +26,11 @@ namespace CommonFrontEnd.Tests.Orders
             var session = new ServerSession();
             // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
             MemoryManager.OrderDictionary.Clear();
-            // ... and its trades from 5001 again: a trade id seen before is taken for a repeat.
+            // ... and its trades from 5001 again: a trade id seen before is taken for a repeat, and a
+            // trade parked for an order not known (a quote's) would go to the new order of its number.
             MemoryManager.OnlineTradesKeySet.Clear();
             MemoryManager.TradeMemoryConDict.Clear();
+            MemoryManager.OnlineTradesParkMemory.Clear();
             // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
             CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
             MasterSharedMemory.ReadMarketMasters();

@@ -328,6 +328,7 @@ namespace CommonFrontEnd.Tests.Orders
             QuoteEntryVM.dummyObservableCollection = new Collection<QuoteEntryModel>();
             QuoteEntryVM.PendingOrderCollection = new Collection<QuoteEntryModel>();
             QuoteEntryVM.ReturnOrderCollection = new Collection<QuoteEntryModel>();
+            QuoteEntryVM.FullyExecutedOrderCollection.Clear();
             quote.RetainTill = "EOSSES";
             quote.SelectedOrderType = Enumerations.QuoteOrder.ADD.ToString();
             quote.SelectedClientList = "OWN";
@@ -359,6 +360,29 @@ namespace CommonFrontEnd.Tests.Orders
 
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
                 Assert.Empty(QuoteEntryVM.PendingOrderCollection);
+            }
+        }
+
+        [Fact]
+        public void AnOrderThatCrossesAQuoteSideTradesItAndTheQuoteIsExecuted()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                quote.SellQuantity = "6";
+                quote.SellRate = "1520.00";
+                quote.SubmitButtonClick();
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
+
+                Assert.True(OrderFlowTests.Place("Buy", "6", "1525.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.FullyExecutedOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
+                QuoteEntryModel executed = QuoteEntryVM.FullyExecutedOrderCollection.Single();
+                Assert.Equal("6", executed.ExectueSellQty);
+                Assert.Empty(QuoteEntryVM.PendingOrderCollection);
+                Assert.Empty(session.Server.QuotesOf(1001, 1).Where(q => q.SellQty > 0));
+                OrderModel buy = OrderFlowTests.InBook(o => o.Price == 152500);
+                Assert.True(ServerSession.Eventually(() => buy.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()), buy.InternalOrderStatus);
             }
         }
 
