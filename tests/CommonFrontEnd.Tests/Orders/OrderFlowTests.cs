@@ -26,6 +26,11 @@ namespace CommonFrontEnd.Tests.Orders
             var session = new ServerSession();
             // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
             MemoryManager.OrderDictionary.Clear();
+            // ... and its trades from 5001 again: a trade id seen before is taken for a repeat, and a
+            // trade parked for an order not known (a quote's) would go to the new order of its number.
+            MemoryManager.OnlineTradesKeySet.Clear();
+            MemoryManager.TradeMemoryConDict.Clear();
+            MemoryManager.OnlineTradesParkMemory.Clear();
             // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
             CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
             MasterSharedMemory.ReadMarketMasters();
@@ -33,11 +38,13 @@ namespace CommonFrontEnd.Tests.Orders
             var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
             Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
-            // What the login screen does on this reply (LoginScreenVM.LogOn and OnLogonReply): here the
-            // LogOn processor names WPF types and can't be compiled by the JIT, so its handlers never run.
+            // What the login screen does on connecting and on this reply (LoginScreenVM.Connected, LogOn
+            // and OnLogonReply), done here: the LogOn processor reaches System.Windows.Application,
+            // whose type initializer fails here.
             UtilityLoginDetails.GETInstance.MemberId = 1001;
             UtilityLoginDetails.GETInstance.TraderId = 1;
             UtilityLoginDetails.GETInstance.IsLoggedIN = true;
+            UtilityLoginDetails.GETInstance.IsEqConnected = true;
             return session;
         }
 
@@ -111,8 +118,8 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[order.OrderKey].Price == 140150));
 
                 book.DeleteOrders(new[] { book.PendingOrders.Single(r => r.OrderKey == order.OrderKey) });
-                // The book's row is taken out by TakeActionOnReplyCode, which names WPF types and can't run here.
                 Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary[order.OrderKey].InternalOrderStatus == Enumerations.OrderExecutionStatus.Deleted.ToString()));
+                Assert.True(ServerSession.Eventually(() => !book.PendingOrders.Any(r => r.OrderKey == order.OrderKey)));
             }
         }
 

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using CommonFrontEnd.Common;
-using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
@@ -48,6 +47,28 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
+        public void ATradeAtTheTriggerRateMakesAWaitingStopLossOrderPending()
+        {
+            using (OrderFlowTests.LoggedOn())
+            {
+                StopLossOrderVM entry = new StopLossOrderVM
+                {
+                    ScripCode = Hdfc.ToString(), BuySell = "B", Qty = "5", LimitRate = "1520.00", TriggerRate = "1510.00",
+                    ClientType = "OWN", ClientId = "OWN", Retention = "EOD",
+                };
+                Assert.True(entry.SubmitStopLossOrder(), entry.txtReply);
+                OrderModel stopLoss = OrderFlowTests.InBook(o => o.InternalOrderStatus == Enumerations.OrderExecutionStatus.StopExist.ToString());
+
+                Assert.True(OrderFlowTests.Place("Sell", "2", "1512.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                Assert.True(OrderFlowTests.Place("Buy", "2", "1512.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+
+                Assert.True(ServerSession.Eventually(() => stopLoss.IsStopLossTrigger && stopLoss.InternalOrderStatus == Enumerations.OrderExecutionStatus.Exits.ToString()), stopLoss.InternalOrderStatus);
+                Assert.True(ServerSession.Eventually(() => !entry.StopLossOrders.Any(r => r.OrderKey == stopLoss.OrderKey)));
+                Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == stopLoss.OrderKey);
+            }
+        }
+
+        [Fact]
         public void ABatchSendsItsGoodRowsAndListsTheBadOne()
         {
             using (var session = OrderFlowTests.LoggedOn())
@@ -76,23 +97,34 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
-        public void ABasketSendsOneOrderAScripForItsSharesTimesTheUnits()
+        public void ABasketBuysEachScripForItsSharesTimesTheUnitsAtMarket()
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
+                // Sellers the basket's market orders trade with.
+                Assert.True(OrderFlowTests.Place("Sell", "20", "1500.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                NormalOrderEntryVM seller = NormalOrderEntryVM.GetInstance;
+                seller.BuySellWindow("Sell");
+                seller.ScripCode = Sbin.ToString();
+                seller.ScripId = "SBIN";
+                seller.qty = seller.RevealQty = "40";
+                seller.rate = "600.00";
+                Assert.True(seller.SubmitOrder("L"), seller.ErrorMsg);
+                Assert.True(ServerSession.Eventually(() => session.Server.OrdersOf(1001, 1).Count == 2));
+
                 MasterSharedMemory.objBasketDict["NIFTYTWO"] = new List<string> { "HDFC_10_NIFTYTWO_60", "SBIN_20_NIFTYTWO_40" };
                 BasketOrderEntryVM basket = new BasketOrderEntryVM { SelectedBasketId = "NIFTYTWO", BsktQty = 2, BuySell = "B", ClientType = "OWN", ClientId = "OWN" };
                 BasketOrderEntryVM._getInstance = basket;
-
                 basket.addbtnClick();
                 Assert.Equal(new long[] { 20, 40 }, basket.ScripsList.Select(r => (long)r.OriginalQty));
+
                 basket.SubmitBasket(false);
 
                 Assert.True(ServerSession.Eventually(() => basket.IsAddEnabled), basket.ViewReply);
                 Assert.Equal("Submitted: 2   Rejected: 0", basket.ViewReply);
-                List<TradingServer.ExchangeOrder> sent = session.Server.OrdersOf(1001, 1);
-                Assert.Equal(20, sent.Single(o => o.ScripCode == Hdfc).PendingQty);
-                Assert.Equal(40, sent.Single(o => o.ScripCode == Sbin).PendingQty);
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.Values.Count(o => o.ScreenId == (int)Enumerations.InteractiveScreens.BasketOrder
+                    && o.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()) == 2));
+                Assert.Equal(new[] { 20, 40 }, session.Server.OrdersOf(1001, 1).Where(o => o.BuyOrSell == "B").OrderBy(o => o.ScripCode).Select(o => o.TradedQty));
             }
         }
 
@@ -132,6 +164,41 @@ namespace CommonFrontEnd.Tests.Orders
             }
         }
 
+        private static bool PlaceImmediateOrCancel(string buySell, string qty, string rate)
+        {
+            NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
+            entry.BuySellWindow(buySell);
+            entry.ScripCode = Hdfc.ToString();
+            entry.ScripId = "HDFC";
+            entry.qty = qty;
+            entry.RevealQty = qty;
+            entry.rate = rate;
+            entry.ClientType = "OWN";
+            entry.ClientId = "OWN";
+            entry.RetentionSelected = "IOC";
+            return entry.SubmitOrder("L");
+        }
+
+        [Fact]
+        public void WhatAnImmediateOrCancelOrderLeavesUnmatchedIsKilled()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                Assert.True(PlaceImmediateOrCancel("Buy", "5", "1405.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel killed = OrderFlowTests.InBook(o => o.Price == 140500);
+                Assert.True(ServerSession.Eventually(() => killed.InternalOrderStatus == Enumerations.OrderExecutionStatus.Deleted.ToString()), killed.InternalOrderStatus);
+                Assert.DoesNotContain(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == killed.OrderKey);
+
+                Assert.True(OrderFlowTests.Place("Sell", "3", "1400.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderFlowTests.InBook(o => o.BuySellIndicator == "S" && o.Price == 140000);
+                Assert.True(PlaceImmediateOrCancel("Buy", "5", "1406.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel partly = OrderFlowTests.InBook(o => o.Price == 140600);
+
+                Assert.True(ServerSession.Eventually(() => partly.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString() && partly.PendingQuantity == 0), partly.InternalOrderStatus + " " + partly.PendingQuantity);
+                Assert.Equal(3, session.Server.OrdersOf(1001, 1).Single(o => o.Rate == 140600).TradedQty);
+            }
+        }
+
         [Fact]
         public void TheExchangesMassCancelReturnsThePendingOrdersOfTheScrip()
         {
@@ -153,7 +220,6 @@ namespace CommonFrontEnd.Tests.Orders
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
-                UtilityLoginDetails.GETInstance.IsEqConnected = true;
                 OrderSlicingViewModel slicing = OrderSlicingViewModel.GetInstance;
                 // 25 sliced as PrepareSliceOrder slices it (it reads the open window first, which
                 // can't be had here): two full slices of 10 and a partial one of 5.
@@ -176,28 +242,77 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
-        public void TimeBasedSlicesAreSentWhenTheirTimeComes()
+        public void TimeBasedSlicesAreSentWhenTheirTimeComesButTheDeletedOne()
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
                 MainWindowVM main = MainWindowVM.GetInstance;
                 DateTime now = DateTime.Now;
-                for (int i = 0; i < 3; i++)
+                string[] keys = { "901_0", "901_1", "901_2", "901_3" };
+                for (int i = 0; i < keys.Length; i++)
                 {
                     OrderModel slice = new OrderModel();
                     CommonFunctions.ModelCreation(Hdfc.ToString(), "HDFC", "Equity", "B", "5", "5", "1200.00", string.Empty, "OWN", "OWN", "L", "EOD", string.Empty,
                         false, false, string.Empty, Enumerations.Order.Modes.A.ToString(), ref slice);
                     slice.ScreenId = (int)OrderEntryVM.ScreenTypes.TimeBasedSlicing;
-                    slice.SliceTimer = i < 2 ? now.AddSeconds(-1) : now.AddHours(1);
-                    main.TimeBasedOrderSlicingDetailMemory["test-slice-" + i] = slice;
+                    slice.TimeBasedIdentifier = keys[i];
+                    slice.TimeBasedStatus = Model.Institution.TimeBasedStatus.PS;
+                    slice.SliceTimer = i < 3 ? now.AddSeconds(i - 3) : now.AddHours(1);
+                    main.TimeBasedOrderSlicingDetailMemory[keys[i]] = slice;
                 }
+                main.TimeBasedOrderSlicingIDMemory[901] = string.Join(",", keys);
+                try
+                {
+                    OrderSliceTimeBasedExecutionVM window = new OrderSliceTimeBasedExecutionVM { SelectedSliceIdentifier = "901" };
+                    window.RefreshSummary();
+                    Assert.Equal(4, window.CountPS);
+                    window.SelectedSlices = new List<OrderModel> { main.TimeBasedOrderSlicingDetailMemory["901_1"] };
+                    window.DeleteSelectedSlices();
+                    Assert.Equal(1, window.CountDE);
 
-                Assert.Equal(2, MainWindowVM.SendDueSlices(now));
+                    Assert.Equal(2, MainWindowVM.SendDueSlices(now));
 
-                Assert.True(ServerSession.Eventually(() => session.Server.OrdersOf(1001, 1).Count == 2));
-                Assert.False(main.TimeBasedOrderSlicingDetailMemory["test-slice-2"].IsTimeBasedInstructionProcessed);
-                foreach (int i in new[] { 0, 1, 2 })
-                    main.TimeBasedOrderSlicingDetailMemory.Remove("test-slice-" + i);
+                    Assert.True(ServerSession.Eventually(() => window.CountSS == 2), "submitted " + window.CountSS);
+                    Assert.Equal(2, session.Server.OrdersOf(1001, 1).Count);
+                    Assert.Equal(1, window.CountPS);
+                    Assert.Equal(5, window.PendingQuantity);
+                }
+                finally
+                {
+                    main.TimeBasedOrderSlicingIDMemory.Remove(901);
+                    foreach (string key in keys)
+                        main.TimeBasedOrderSlicingDetailMemory.Remove(key);
+                }
+            }
+        }
+
+        [Fact]
+        public void WithTheOrderLogOnEachOrderIsTimedInTheStopwatchFile()
+        {
+            using (OrderFlowTests.LoggedOn())
+            {
+                MainWindowVM main = MainWindowVM.GetInstance;
+                MainWindowVM.parserOS.AddSetting("Order Log", "LoggingOrder", "1");
+                main.LoggingOrder = null;
+                try
+                {
+                    Assert.Equal("1", main.LoggingOrder);
+                    string file = Global.StopwatchUtility.stopwatchLogPath.FullName;
+
+                    Assert.True(OrderFlowTests.Place("Buy", "1", "1100.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                    OrderFlowTests.InBook(o => o.Price == 110000);
+
+                    Global.StopwatchUtility.StopStopWatchUtility();
+                    string[] lines = System.IO.File.ReadAllLines(file);
+                    Assert.Contains(lines, l => l.StartsWith("Order Request Processing before validation."));
+                    Assert.All(lines, l => Assert.Equal(3, l.Split(',').Length));
+                }
+                finally
+                {
+                    Global.StopwatchUtility.StopStopWatchUtility();
+                    MainWindowVM.parserOS.AddSetting("Order Log", "LoggingOrder", "0");
+                    main.LoggingOrder = "0";
+                }
             }
         }
 
@@ -213,11 +328,13 @@ namespace CommonFrontEnd.Tests.Orders
             QuoteEntryVM.dummyObservableCollection = new Collection<QuoteEntryModel>();
             QuoteEntryVM.PendingOrderCollection = new Collection<QuoteEntryModel>();
             QuoteEntryVM.ReturnOrderCollection = new Collection<QuoteEntryModel>();
+            QuoteEntryVM.FullyExecutedOrderCollection.Clear();
             quote.RetainTill = "EOSSES";
             quote.SelectedOrderType = Enumerations.QuoteOrder.ADD.ToString();
             quote.SelectedClientList = "OWN";
             quote.ClientID = "OWN";
             quote.ScripIDCodeTxt = Hdfc.ToString();
+            quote.IsDataPopulated = true;
             return quote;
         }
 
@@ -243,6 +360,75 @@ namespace CommonFrontEnd.Tests.Orders
 
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
                 Assert.Empty(QuoteEntryVM.PendingOrderCollection);
+            }
+        }
+
+        [Fact]
+        public void AnOrderThatCrossesAQuoteSideTradesItAndTheQuoteIsExecuted()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                quote.SellQuantity = "6";
+                quote.SellRate = "1520.00";
+                quote.SubmitButtonClick();
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
+
+                Assert.True(OrderFlowTests.Place("Buy", "6", "1525.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.FullyExecutedOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
+                QuoteEntryModel executed = QuoteEntryVM.FullyExecutedOrderCollection.Single();
+                Assert.Equal("6", executed.ExectueSellQty);
+                Assert.Empty(QuoteEntryVM.PendingOrderCollection);
+                Assert.Empty(session.Server.QuotesOf(1001, 1).Where(q => q.SellQty > 0));
+                OrderModel buy = OrderFlowTests.InBook(o => o.Price == 152500);
+                Assert.True(ServerSession.Eventually(() => buy.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()), buy.InternalOrderStatus);
+            }
+        }
+
+        [Fact]
+        public void ADeletedQuoteLeavesThePendingListOnceTheExchangeConfirms()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                quote.BuyQuantity = "4";
+                quote.BuyRate = "1490.00";
+                quote.SubmitButtonClick();
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
+                Assert.Equal(0, session.Server.QuotesOf(1001, 1).Single().SellQty);
+
+                quote.SelectedQuoteEntry = QuoteEntryVM.PendingOrderCollection.Single();
+                quote.SelectedOrderType = Enumerations.QuoteOrder.DELETE.ToString();
+                quote.SubmitButtonClick();
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 0), quote.Replybox);
+                Assert.Equal("Order Deleted Successfully", quote.Replybox);
+                Assert.Empty(session.Server.QuotesOf(1001, 1));
+            }
+        }
+
+        [Fact]
+        public void AQuoteTheMassCancelNamesAsNotAffectedStaysPending()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                foreach (int scrip in new[] { Hdfc, Sbin })
+                {
+                    quote.SelectedOrderType = Enumerations.QuoteOrder.ADD.ToString();
+                    quote.SelectedClientList = "OWN";
+                    quote.ScripIDCodeTxt = scrip.ToString();
+                    quote.SellQuantity = "6";
+                    quote.SellRate = scrip == Hdfc ? "1520.00" : "610.00";
+                    quote.SubmitButtonClick();
+                    Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Any(q => q.ScripCode == scrip.ToString())), quote.Replybox);
+                }
+
+                Assert.Equal(1, session.Server.QuoteMassCancel(0, 8, Sbin));
+
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
+                Assert.Equal(Sbin.ToString(), QuoteEntryVM.PendingOrderCollection.Single().ScripCode);
             }
         }
 
