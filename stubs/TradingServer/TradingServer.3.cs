@@ -69,6 +69,7 @@ namespace TradingServer
             reply.TWSCurVersion = Setting("Version.TWSCurVersion", "1");
             reply.TWSCurRelease = Setting("Version.TWSCurRelease", "0");
             reply.NormSettNo = (ushort)now.DayOfYear;
+            SendOTPIfRegistered(session);
             session.Send(reply, tag);
         }
 

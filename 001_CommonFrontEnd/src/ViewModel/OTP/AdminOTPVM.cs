@@ -16,7 +16,7 @@ namespace CommonFrontEnd.ViewModel.OTP
     /// their mobile number, e-mail and bypass flag. Reached through GETInstance, so field values
     /// outlive the window unless Escape clears them.
     /// </summary>
-    class AdminOTPVM : BaseViewModel
+    partial class AdminOTPVM : BaseViewModel
     {
         #region Declarations
 
@@ -101,7 +101,7 @@ namespace CommonFrontEnd.ViewModel.OTP
         }
         static bool _isGetEnable = true;
         /// <summary>
-        /// Set false when Get sends a lookup; this class never sets it back to true.
+        /// Set false when Get sends a lookup, true again when its reply arrives.
         /// </summary>
         public static bool isGetEnable
         {

@@ -1,0 +1,113 @@
+using System.Linq;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.OTP;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Servers
+{
+    /// <summary>
+    /// D9, S10: an admin registers a trader's mobile number and e-mail for the logon OTP
+    /// (AdminOTPVM), and the registered trader's logon asks for the OTP (OTPVerificationVM), whose
+    /// verification goes to the stand-in. OTPSend.ProcessResponse names Windows Forms, which isn't
+    /// here, so the verified state is checked on the stand-in's reply.
+    /// </summary>
+    [Collection("Servers")]
+    public class OTPTests
+    {
+        private static void LogOnAsAdmin(ServerSession session)
+        {
+            session.Connect(ServerKind.Exchange, 1001, 0);
+            UtilityLoginDetails.GETInstance.MemberId = 1001;
+            UtilityLoginDetails.GETInstance.TraderId = 0;
+            SenderController.GetInstance.CheckAvailableMemory(new ELogonRequest { Password = "Admin@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" });
+            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+        }
+
+        private static void Register(AdminOTPVM admin, string traderId)
+        {
+            admin.TraderIdSearch = traderId;
+            admin.MobileNumber = "9876543210";
+            admin.ConfirmMobileNumber = "9876543210";
+            admin.EmailID = "trader1@member.com";
+            admin.Bypass = 0;
+            admin.ReplyTextBox = "";
+            admin.OnClickOfSubmitButton.Execute(null);
+        }
+
+        [Fact]
+        public void AnAdminRegistersATradersMobileAndReadsItBack()
+        {
+            using (var session = new ServerSession())
+            {
+                LogOnAsAdmin(session);
+                AdminOTPVM admin = AdminOTPVM.GETInstance;
+                Register(admin, "1");
+                Assert.True(ServerSession.Eventually(() => admin.ReplyTextBox == "Details submitted successfully."));
+                Assert.Equal("9876543210", session.Server.OTPRegistrations["1001/1"].MobileNo);
+
+                admin.MobileNumber = admin.ConfirmMobileNumber = admin.EmailID = "";
+                admin.OnClickOfGetButton.Execute(null);
+                Assert.True(ServerSession.Eventually(() => admin.MobileNumber == "9876543210" && AdminOTPVM.isGetEnable));
+                Assert.Equal("trader1@member.com", admin.EmailID);
+
+                // An unknown trader is refused by the exchange; a short number before sending.
+                Register(admin, "77");
+                Assert.True(ServerSession.Eventually(() => admin.ReplyTextBox == "Details could not be submitted."));
+                admin.TraderIdSearch = "1";
+                admin.MobileNumber = admin.ConfirmMobileNumber = "98765";
+                admin.OnClickOfSubmitButton.Execute(null);
+                Assert.Equal("Mobile number is not valid.", admin.ReplyTextBox);
+                Assert.False(session.Server.OTPRegistrations.ContainsKey("1001/77"));
+            }
+        }
+
+        [Fact]
+        public void ARegisteredTradersLogonAsksForTheOTPAndHoldsTheTradeDownloadUntilItIsVerified()
+        {
+            using (var session = new ServerSession())
+            {
+                try
+                {
+                    LogOnAsAdmin(session);
+                    Register(AdminOTPVM.GETInstance, "1");
+                    Assert.True(ServerSession.Eventually(() => session.Server.OTPRegistrations.ContainsKey("1001/1")));
+
+                    session.Connect(ServerKind.Exchange, 1001, 1);
+                    UtilityLoginDetails.GETInstance.IsLoggedIN = false;
+                    UtilityLoginDetails.GETInstance.IsInstTerminal = false;
+                    UtilityLoginDetails.GETInstance.IsBowTerminal = false;
+                    UtilityLoginDetails.GETInstance.Role = "Trader";
+                    OTPVerificationVM otp = OTPVerificationVM.GetInstance;
+                    LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+                    screen.IsLocked = false;
+                    screen.MemberID = "1001";
+                    screen.TraderID = "1";
+                    screen.LogOn("Pass@123");
+
+                    session.Next<EOTPgenerationUMS>(1136);
+                    Assert.True(ServerSession.Eventually(() => otp.ReplyOTPBox == "You will receive an SMS on 98xxxxx210 with verification code."));
+                    TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                    Assert.True(ServerSession.Eventually(() => { lock (server.Received) return server.Received.Contains(1173L); }));
+                    Assert.True(MainWindowVM.OTPRequired);
+                    lock (server.Received)
+                        Assert.DoesNotContain(1095L, server.Received);
+
+                    int sent = session.Server.OTPOf(1001, 1);
+                    otp.EnterOTP = (sent == 999999 ? 100000 : sent + 1).ToString();
+                    otp.OnClickOfVerifyButton.Execute(null);
+                    Assert.Equal(1, session.Next<EOTPValidationResponse>(1137).OTP);
+                    otp.EnterOTP = sent.ToString();
+                    otp.OnClickOfVerifyButton.Execute(null);
+                    Assert.Equal(0, session.Next<EOTPValidationResponse>(1137).OTP);
+                }
+                finally
+                {
+                    MainWindowVM.OTPRequired = false;
+                }
+            }
+        }
+    }
+}
