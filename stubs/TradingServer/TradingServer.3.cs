@@ -1,6 +1,6 @@
 // Stand-in server (TradingServer.cs): the session of the exchange and of the institution server:
 // logon against the users file, logoff (ends the session), own password change and an admin's
-// reset of another user's password.
+// reset of another user's password, and the server's own logoff of a user (ForceLogOff).
 using System;
 using System.Linq;
 using CommonFrontEnd.Model.BOWMessageStructure;
@@ -86,6 +86,22 @@ namespace TradingServer
         {
             session.Send(new ELogOffReply { ReplyCode = Accepted, ReplyMsg = "Logged off" }, tag);
             session.End();
+        }
+
+        /// <summary>
+        /// The server logs a user off on its own: the sessions of the user on the server get the
+        /// logoff message (reply code -7) and are closed. Returns how many were.
+        /// </summary>
+        public int ForceLogOff(ServerKind kind, int memberId, int traderId)
+        {
+            int count = 0;
+            foreach (Session session in Sessions(kind).Where(s => s.MemberId == memberId && s.TraderId == traderId))
+            {
+                session.Send(new ELogOffUMS { ReplyCode = -7, ReplyMsg = "Logged off by the server" }, 0);
+                session.End();
+                count++;
+            }
+            return count;
         }
 
         private void ChangePassword(Session session, EChangePwdRequest request, uint tag)

@@ -76,6 +76,29 @@ namespace CommonFrontEnd.Tests.Servers
         }
 
         [Fact]
+        public void TheServersOwnLogoffIsShownInTheMessageWindowAndEndsTheInstitutionSession()
+        {
+            using (var session = new ServerSession())
+            {
+                Assert.Equal(0, LogOn(session, 20000, 201, "Deal@123").ReplyCode);
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                login.IsInstTerminal = false;
+                login.IsINSTLoggedIN = true;
+                login.IsInstSocketConnected = true;
+                login.IsInstServerConnected = true;
+                login.IsEqConnected = true;
+
+                Assert.Equal(1, session.Server.ForceLogOff(TradingServer.ServerKind.INST, 20000, 201));
+
+                Assert.Equal(-7, session.Next<ELogOffUMS>(1132).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => !login.IsINSTLoggedIN));
+                Assert.False(login.IsInstServerConnected);
+                Assert.Contains(CommonMessagingWindowVM.Messages.ToList(), m => m.Message == "You are disconnected from BITS Server." && m.ActivityName == "1132");
+                Assert.Empty(session.Server.Sessions(TradingServer.ServerKind.INST));
+            }
+        }
+
+        [Fact]
         public void AnInstitutionAdminResetsADealerToADefaultPassword()
         {
             using (var session = new ServerSession("20000,200,Inst@123,InstAdmin"))
