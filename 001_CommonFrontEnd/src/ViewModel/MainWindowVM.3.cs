@@ -194,6 +194,7 @@ namespace CommonFrontEnd.ViewModel
         private RelayCommand _AdminOTPResetCommand;
         private RelayCommand _AdminDealerPasswordResetCommand;
         private RelayCommand _DigitalClockCommand;
+        private RelayCommand _TwsHelpCommand;
 
         public RelayCommand LoginCommand
         {
@@ -235,6 +236,22 @@ namespace CommonFrontEnd.ViewModel
         public RelayCommand DigitalClockCommand
         {
             get { return _DigitalClockCommand ?? (_DigitalClockCommand = new RelayCommand(e => ShowWindow(() => new CustomDigitalWindow()))); }
+        }
+
+        /// <summary>
+        /// Opens the program's help (Help/Tws.chm), as the option calculator's help button does;
+        /// nothing is shown if the help file is absent.
+        /// </summary>
+        public RelayCommand TwsHelpCommand
+        {
+            get
+            {
+                return _TwsHelpCommand ?? (_TwsHelpCommand = new RelayCommand(e =>
+                {
+                    if (File.Exists(DirectoryCHMFile.ToString()))
+                        System.Windows.Forms.Help.ShowHelp(null, DirectoryCHMFile.ToString());
+                }));
+            }
         }
 
         /// <summary>
