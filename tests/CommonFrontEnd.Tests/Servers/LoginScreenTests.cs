@@ -14,9 +14,9 @@ namespace CommonFrontEnd.Tests.Servers
     /// <summary>
     /// The login screen's view model against the stand-in: its logon (through LogOn's conversion
     /// and the send path) with the right and with a wrong password, the logged-on state and the
-    /// personal download the logon reply starts, lock and unlock, and logoff. LogOn.ProcessResponse
-    /// stops at Application.Current (null here) before its version check and clock, and hands the
-    /// reply's code and text on to the screen.
+    /// personal download the logon reply starts, lock and unlock, logoff and the logoff on
+    /// closing. LogOn.ProcessResponse stops at Application.Current (null here) before its version
+    /// check and clock, and hands the reply's code and text on to the screen.
     /// </summary>
     [Collection("Servers")]
     public class LoginScreenTests
@@ -146,6 +146,21 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.True(ServerSession.Eventually(() => !session.Server.Sessions(TradingServer.ServerKind.Exchange).Any()));
                 Assert.False(UtilityLoginDetails.GETInstance.IsLoggedIN);
                 Assert.True(screen.txtLoginEnability);
+            }
+        }
+
+        [Fact]
+        public void ClosingTheProgramLogsOffTheExchangeFirst()
+        {
+            using (var session = new ServerSession())
+            {
+                LoginScreenVM screen = Screen(session, "1001", "1");
+                LogOn(session, screen);
+
+                MainWindowVM.GenerateCloseRequest();
+
+                Assert.Equal(0, session.Next<ELogOffReply>(1133).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => !session.Server.Sessions(TradingServer.ServerKind.Exchange).Any()));
             }
         }
 
