@@ -19,11 +19,19 @@ namespace CommonFrontEnd.Tests.Servers
     {
         private static void LogOnAsAdmin(ServerSession session)
         {
+            LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+            screen.IsLocked = false;
+            screen.MemberID = "1001";
+            screen.TraderID = "0";
+            UtilityLoginDetails.GETInstance.IsLoggedIN = false;
+            UtilityLoginDetails.GETInstance.IsInstTerminal = false;
+            UtilityLoginDetails.GETInstance.IsBowTerminal = false;
             session.Connect(ServerKind.Exchange, 1001, 0);
-            UtilityLoginDetails.GETInstance.MemberId = 1001;
-            UtilityLoginDetails.GETInstance.TraderId = 0;
-            SenderController.GetInstance.CheckAvailableMemory(new ELogonRequest { Password = "Admin@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" });
+            screen.LogOn("Admin@123");
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+            // The logon starts the personal download: it goes out on this connection before the next.
+            TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+            Assert.True(ServerSession.Eventually(() => { lock (server.Received) return server.Received.Contains(1173L) && (server.Received.Contains(1095L) || server.Received.Contains(50004L)); }));
         }
 
         private static void Register(AdminOTPVM admin, string traderId)
@@ -77,13 +85,9 @@ namespace CommonFrontEnd.Tests.Servers
 
                     session.Connect(ServerKind.Exchange, 1001, 1);
                     UtilityLoginDetails.GETInstance.IsLoggedIN = false;
-                    UtilityLoginDetails.GETInstance.IsInstTerminal = false;
-                    UtilityLoginDetails.GETInstance.IsBowTerminal = false;
                     UtilityLoginDetails.GETInstance.Role = "Trader";
                     OTPVerificationVM otp = OTPVerificationVM.GetInstance;
                     LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
-                    screen.IsLocked = false;
-                    screen.MemberID = "1001";
                     screen.TraderID = "1";
                     screen.LogOn("Pass@123");
 
