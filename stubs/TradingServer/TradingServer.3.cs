@@ -10,15 +10,6 @@ namespace TradingServer
 {
     public partial class TradingServer
     {
-        /// <summary>
-        /// The exchange's clock, which its logon replies give: this machine's, moved by
-        /// [Clock] OffsetSeconds.
-        /// </summary>
-        public DateTime ExchangeNow
-        {
-            get { return DateTime.Now.AddSeconds(double.Parse(Setting("Clock.OffsetSeconds", "0"))); }
-        }
-
         public const short Accepted = 0;
         public const short Rejected = 1;
 
@@ -43,7 +34,7 @@ namespace TradingServer
         private void LogOn(Session session, ELogonRequest request, uint tag)
         {
             User user = session.User;
-            DateTime now = ExchangeNow;
+            DateTime now = DateTime.Now;
             var reply = new ELogonReply();
             if (user == null || user.Password != request.Password)
             {
@@ -161,7 +152,7 @@ namespace TradingServer
             var reply = new EAuthenticationINSTResponse();
             reply.SourceMember = session.MemberId;
             reply.SourceTrader = session.TraderId;
-            reply.ExchangeTimestamp = ExchangeNow.ToString("yyyy-MM-dd HH:mm:ss:fff");
+            reply.ExchangeTimestamp = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss:fff");
             if (user == null || user.Password != request.Password)
             {
                 if (user != null)

@@ -16,6 +16,9 @@ namespace BroadcastHelper.Tests
             File.WriteAllBytes(Path.Combine(local, "502_1_TraderClient.zip"), data);
 
             TcpFtpServerClass gateway = new TcpFtpServerClass();
+            // Never started: its finalizer's StopConnection would stop a listener it hasn't, and
+            // the exception on the finalizer thread ends the test host.
+            GC.SuppressFinalize(gateway);
             gateway.FtpUserId = ExtranetServers.User;
             gateway.FtpDownloadUserId = ExtranetServers.User;
             gateway.FtpPassword = ExtranetServers.Password;

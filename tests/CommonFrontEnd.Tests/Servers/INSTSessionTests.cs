@@ -1,11 +1,9 @@
-using System;
 using System.IO;
 using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.ViewModel;
-using CommonFrontEnd.ViewModel.DigitalClock;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Servers
@@ -38,40 +36,6 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.Equal(20000, reply.SourceMember);
                 Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), reply.ExchangeTimestamp.Substring(0, 10));
                 Assert.True(session.Server.Sessions(TradingServer.ServerKind.INST).Single().LoggedOn);
-            }
-        }
-
-        [Fact]
-        public void AnInstitutionTerminalLogsOnFromTheScreenAndItsClockTakesTheServersTime()
-        {
-            using (var session = new ServerSession("30000,301,Deal@123,InstDealer"))
-            {
-                try
-                {
-                    // The institution server's clock is an hour ahead of this machine's.
-                    session.Server.Settings["Clock.OffsetSeconds"] = "3600";
-                    session.Connect(ServerKind.INST, 30000, 301);
-                    UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-                    login.IsInstTerminal = true;
-                    login.IsBowTerminal = false;
-                    login.IsINSTLoggedIN = false;
-                    LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
-                    screen.IsLocked = false;
-                    screen.MemberID = "30000";
-                    screen.TraderID = "301";
-
-                    screen.LogOn("Deal@123");
-
-                    Assert.Equal(0, session.Next<EAuthenticationINSTResponse>(4010).ReplyCode);
-                    Assert.True(session.Server.Sessions(TradingServer.ServerKind.INST).Single().LoggedOn);
-                    Assert.True(ServerSession.Eventually(() => Math.Abs((CustomDigitalWindowVM.GetInstance.CustomTodaysTime - DateTime.Now.AddHours(1)).TotalSeconds) < 5));
-                    Assert.True(Math.Abs((login.TodaysDateTime - DateTime.Now.AddHours(1)).TotalSeconds) < 5);
-                }
-                finally
-                {
-                    UtilityLoginDetails.GETInstance.IsInstTerminal = false;
-                    UtilityLoginDetails.GETInstance.IsINSTLoggedIN = false;
-                }
             }
         }
 

@@ -27,7 +27,7 @@ namespace CommonFrontEnd.Tests.Servers
             UtilityLoginDetails.GETInstance.IsLoggedIN = false;
             UtilityLoginDetails.GETInstance.IsInstTerminal = false;
             UtilityLoginDetails.GETInstance.IsBowTerminal = false;
-            LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+            LoginScreenVM screen = ServerSession.LoginScreen();
             screen.IsLocked = false;
             screen.ControleEnability();
             screen.ReplyMessage = "";

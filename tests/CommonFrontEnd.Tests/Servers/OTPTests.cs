@@ -19,7 +19,7 @@ namespace CommonFrontEnd.Tests.Servers
     {
         private static void LogOnAsAdmin(ServerSession session)
         {
-            LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+            LoginScreenVM screen = ServerSession.LoginScreen();
             screen.IsLocked = false;
             screen.MemberID = "1001";
             screen.TraderID = "0";

@@ -2,9 +2,12 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using CommonFrontEnd.Controller;
+using CommonFrontEnd.Model;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.ViewModel;
 
 namespace CommonFrontEnd.Tests.Servers
 {
@@ -40,6 +43,26 @@ namespace CommonFrontEnd.Tests.Servers
             ExchangePort = Server.Start(TradingServer.ServerKind.Exchange, 0);
             INSTPort = Server.Start(TradingServer.ServerKind.INST, 0);
             ReceiverController.MessageReceived += OnReceived;
+            MemoryManager.OnLogonReplyReceived -= LoginScreenHandler();
+        }
+
+        /// <summary>
+        /// The login screen, taking the exchange's logon reply as the program's does (its logged-on
+        /// state and the personal download it starts). Other tests' logons leave it out: each
+        /// ServerSession detaches it, so no download of theirs runs on behind them.
+        /// </summary>
+        public static LoginScreenVM LoginScreen()
+        {
+            Action<LogonReply> handler = LoginScreenHandler();
+            MemoryManager.OnLogonReplyReceived -= handler;
+            MemoryManager.OnLogonReplyReceived += handler;
+            return LoginScreenVM.GETInstanceLogin;
+        }
+
+        private static Action<LogonReply> LoginScreenHandler()
+        {
+            MethodInfo onLogonReply = typeof(LoginScreenVM).GetMethod("OnLogonReply", BindingFlags.Instance | BindingFlags.NonPublic);
+            return (Action<LogonReply>)Delegate.CreateDelegate(typeof(Action<LogonReply>), LoginScreenVM.GETInstanceLogin, onLogonReply);
         }
 
         private void OnReceived(long messageType, object message)
