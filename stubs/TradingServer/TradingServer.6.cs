@@ -3,7 +3,9 @@
 // its own loopback port (Market.ini [Ports] Broadcast) the frames the program's broadcast receiver
 // reads (002 BroadcastReceiver.BroadcastMessage): the market picture with the best five after
 // each change of a book, the values of its own small indices computed from their members' last
-// rates, the open interest of the derivative contracts traded and the session of the clock.
+// rates, the open interest of the derivative contracts traded, the session of the clock, the
+// day's margin percentages, RBI reference rates and news of Market.ini, and the notices its
+// operator posts on the bulletin board (typed at its console).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -70,10 +72,11 @@ namespace TradingServer
                 while (true)
                 {
                     TcpClient client = _broadcastListener.AcceptTcpClient();
-                    var frames = new List<byte[]> { Market.SessionFrame() };
-                    frames.AddRange(Market.AllFrames());
                     lock (_broadcastClients)
                     {
+                        // Under the lock, so that a notice posted meanwhile comes once.
+                        var frames = new List<byte[]> { Market.SessionFrame() };
+                        frames.AddRange(Market.AllFrames());
                         foreach (byte[] frame in frames)
                             client.GetStream().Write(frame, 0, frame.Length);
                         _broadcastClients.Add(client);
@@ -88,6 +91,21 @@ namespace TradingServer
             }
             catch (InvalidOperationException)
             {
+            }
+        }
+
+        /// <summary>
+        /// Posts a notice on the bulletin board: every broadcast connection gets it now, and one
+        /// that connects later gets the day's notices first.
+        /// </summary>
+        public void PostBulletin(string text)
+        {
+            DateTime time = DateTime.Now;
+            byte[] frame = new BulletinBroadcast { Hour = (short)time.Hour, Minute = (short)time.Minute, Second = (short)time.Second, Text = text }.Write();
+            lock (_broadcastClients)
+            {
+                Market.Bulletins.Add(frame);
+                Broadcast(frame);
             }
         }
 
@@ -171,6 +189,17 @@ namespace TradingServer
         private readonly Dictionary<string, string> _settings = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<int, ScripBook> _books = new Dictionary<int, ScripBook>();
         private readonly List<Index> _indices = new List<Index>();
+
+        /// <summary>
+        /// The frames of the notices posted on the bulletin board today, oldest first.
+        /// </summary>
+        public readonly List<byte[]> Bulletins = new List<byte[]>();
+
+        /// <summary>
+        /// The day's margin percentages, RBI reference rates and news (Market.ini), sent to each
+        /// broadcast connection first.
+        /// </summary>
+        private readonly List<byte[]> _daysFrames = new List<byte[]>();
         private long _nextOrderId = 1;
 
         public MarketBook(TradingServer server, string marketFile)
@@ -199,8 +228,15 @@ namespace TradingServer
                 string key = line.Substring(0, equals).Trim();
                 string value = line.Substring(equals + 1).Trim();
                 _settings[section + "." + key] = value;
+                string[] parts = value.Split(new[] { ',' }, 3);
                 if (section == "PrevClose")
                     BookOf(int.Parse(key)).PrevClose = int.Parse(value);
+                else if (section == "VarPercentage")
+                    _daysFrames.Add(new VarPercentageMessage { ScripCode = int.Parse(key), VarIMPercentage = int.Parse(parts[0]), ELMPercentage = int.Parse(parts[1]), Identifier = 'V' }.Write());
+                else if (section == "RBIReferenceRate")
+                    _daysFrames.Add(new RBIReferenceRateBroadcast { AssetCode = int.Parse(key), AssetId = parts[0], Price = long.Parse(parts[1]), Date = DateTime.Today.ToString("dd-MMM-yyyy") }.Write());
+                else if (section == "News")
+                    _daysFrames.Add(new NewsBroadcast { NewsId = long.Parse(key), Category = short.Parse(parts[0]), Url = parts[1], Headline = parts[2] }.Write());
                 else if (section.StartsWith("Index."))
                 {
                     int code = int.Parse(section.Substring(6));
@@ -402,15 +438,18 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// The pictures of every scrip with orders or trades and of every index.
+        /// The day's margins, rates and news, the pictures of every scrip with orders or trades and
+        /// of every index, and the notices of the bulletin board.
         /// </summary>
         public List<byte[]> AllFrames()
         {
             List<int> codes;
             lock (_books)
                 codes = _books.Values.Where(x => x.Trades > 0 || x.Buys.Count > 0 || x.Sells.Count > 0).Select(x => x.ScripCode).ToList();
-            var frames = codes.Select(code => BroadcastMessage.WriteMarketPicture(Picture(code))).ToList();
+            var frames = new List<byte[]>(_daysFrames);
+            frames.AddRange(codes.Select(code => BroadcastMessage.WriteMarketPicture(Picture(code))));
             frames.AddRange(_indices.Select(index => IndexPicture(index).Write()));
+            frames.AddRange(Bulletins);
             return frames;
         }
     }
@@ -441,6 +480,8 @@ namespace TradingServer
                 TotSellQty_l = picture.TotSellQty_l, LowerCktLimit_l = picture.LowerCktLmt_l, UpperCktLimit_l = picture.UpperCktLmt_l,
                 WeightedAvg_l = picture.WtAvgRate_l, SessionNo_s = picture.SessionNo_s,
                 LTPHour_c = picture.LTP_HH_s.ToString(), LTPMinute_c = picture.LTP_MM_s.ToString(), LTPSecond_c = picture.LTP_SS_s.ToString(),
+                // No unit of trading given (a number: 0) and no block deal.
+                Unit_c = "0", AlNnFlag_c = "N",
                 NoOfPricePoint_s = (short)picture.Det.Length, lstPCASBESTRATESOLDGrp = new List<object>()
             };
             foreach (BroadcastReceiver.BestFive level in picture.Det)

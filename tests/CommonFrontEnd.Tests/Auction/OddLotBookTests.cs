@@ -1,6 +1,11 @@
+using System.Collections.Generic;
 using System.Linq;
+using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Processor.Order;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using Xunit;
@@ -53,6 +58,77 @@ namespace CommonFrontEnd.Tests.Auction
                 var offer = MainWindowVM.OddLotSellOrderMemory.Values.Single();
                 Assert.Equal(3, offer.OriginalQty);
                 Assert.Equal("S", offer.BuySellIndicator);
+            }
+        }
+
+        [Fact]
+        public void AnOddLotOrderPlacedAsTheOddLotEntrySendsItIsKeptUnderTheExchangesOrderId()
+        {
+            using (var session = new ServerSession())
+            {
+                // Each test's stand-in numbers its odd-lot orders from the start again.
+                MemoryManager.OrderDictionary.Clear();
+                MasterSharedMemory.ReadMarketMasters();
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session);
+
+                // OddLotOrderEntryVM's submit: the order of the window's fields, odd-lot type and add.
+                OrderModel order = new OrderModel();
+                CommonFunctions.ModelCreation(Scrip.ToString(), "RELIANCE", "Equity", "S", "4", "4", "2510.00", "", "OWN", "OWN", "O", "EOD", "", false, false, "1", "A", ref order);
+                order.ScreenId = 12;
+                order.OrderType = "O";
+                order.OddLotAUDCode = "A";
+                new OrderRequestProcessor(new AddOrder()).ProcessRequest(order);
+
+                EAddOddSellOrderReply reply = session.Next<EAddOddSellOrderReply>(20002);
+                Assert.Equal(0, reply.ReplyCode);
+                string key = Scrip + "_" + reply.TransactionId_l;
+                OrderModel kept = null;
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.TryGetValue(key, out kept)));
+                Assert.Equal(Enumerations.OrderExecutionStatus.Exits.ToString(), kept.InternalOrderStatus);
+                Assert.Equal(4, kept.OriginalQty);
+                Assert.Equal(251000, kept.Price);
+                Assert.Equal("S", kept.BuySellIndicator);
+                Assert.Equal(251000, session.Server.OddLotBook.Single().Rate);
+            }
+        }
+
+        [Fact]
+        public void AnOddLotOfferIsGrabbedAsTheOddLotEntrySendsItAndLeavesTheBook()
+        {
+            using (var session = new ServerSession())
+            {
+                // Each test's stand-in numbers its odd-lot orders from the start again.
+                MemoryManager.OrderDictionary.Clear();
+                MasterSharedMemory.ReadMarketMasters();
+                session.Connect(ServerKind.Exchange, 1001, 1);
+                LogOn(session);
+                OrderModel offer = new OrderModel();
+                CommonFunctions.ModelCreation(Scrip.ToString(), "RELIANCE", "Equity", "S", "6", "6", "2495.00", "", "OWN", "OWN", "O", "EOD", "", false, false, "1", "A", ref offer);
+                offer.OddLotAUDCode = "A";
+                new OrderRequestProcessor(new AddOrder()).ProcessRequest(offer);
+                long offerId = session.Next<EAddOddSellOrderReply>(20002).TransactionId_l;
+                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.ContainsKey(Scrip + "_" + offerId)));
+                // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
+                var grabs = new List<OrderModel>();
+                foreach (int qty in new[] { 7, 6 })
+                {
+                    var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
+                        ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
+                    new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
+                    grabs.Add(grab);
+                }
+
+                // The reply is handed on with the grab sent (OrderProcessor.OnOrderResponse, to the odd-lot entry).
+                Assert.True(ServerSession.Eventually(() => grabs.All(g => g.OrdStatus != null)));
+                Assert.Equal(new short[] { 1, 0 }, grabs.Select(o => o.ReplyCode));
+                Assert.Equal("Invalid grab quantity", grabs[0].OrdStatus);
+                Assert.Equal("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", grabs[1].OrdStatus);
+                SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
+                EBESTODDLOTUMS offers = session.Next<EBESTODDLOTUMS>(20020);
+                while (offers.Type_c != "S")
+                    offers = session.Next<EBESTODDLOTUMS>(20020);
+                Assert.Equal(0, offers.NoOfRecs_s);
             }
         }
     }
