@@ -1,7 +1,9 @@
 using System.IO;
 using System.Linq;
 using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.ViewModel;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Servers
@@ -34,6 +36,29 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.Equal(20000, reply.SourceMember);
                 Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), reply.ExchangeTimestamp.Substring(0, 10));
                 Assert.True(session.Server.Sessions(TradingServer.ServerKind.INST).Single().LoggedOn);
+            }
+        }
+
+        [Fact]
+        public void TheServersOwnLogoffIsShownInTheMessageWindowAndEndsTheInstitutionSession()
+        {
+            using (var session = new ServerSession())
+            {
+                Assert.Equal(0, LogOn(session, 20000, 201, "Deal@123").ReplyCode);
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                login.IsInstTerminal = false;
+                login.IsINSTLoggedIN = true;
+                login.IsInstSocketConnected = true;
+                login.IsInstServerConnected = true;
+                login.IsEqConnected = true;
+
+                Assert.Equal(1, session.Server.ForceLogOff(TradingServer.ServerKind.INST, 20000, 201));
+
+                Assert.Equal(-7, session.Next<ELogOffUMS>(1132).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => !login.IsINSTLoggedIN));
+                Assert.False(login.IsInstServerConnected);
+                Assert.Contains(CommonMessagingWindowVM.Messages.ToList(), m => m.Message == "You are disconnected from BITS Server." && m.ActivityName == "1132");
+                Assert.Empty(session.Server.Sessions(TradingServer.ServerKind.INST));
             }
         }
 

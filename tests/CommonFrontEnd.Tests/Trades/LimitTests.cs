@@ -93,7 +93,8 @@ namespace CommonFrontEnd.Tests.Trades
                     // Replies are handled in order: once the accepted one is in, the refused ones
                     // have changed nothing.
                     Assert.True(CommonFrontEnd.Processor.Trade.TradeLimitProcessor.SendTradeLimitRequest());
-                    Assert.True(ServerSession.Eventually(() => Limit.g_Limit[0].GrossBuyLimit == 10000000));
+                    // The limits may hold these values from an earlier test's logon: wait for this reply's count.
+                    Assert.True(ServerSession.Eventually(() => Limit.g_Limit[0].GrossBuyLimit == 10000000 && MainWindowVM.objLogOnStatus[0].TradeLimitsDwnldCount == counted + 1));
                     Assert.Equal(counted + 1, MainWindowVM.objLogOnStatus[0].TradeLimitsDwnldCount);
                     Assert.False(MasterSharedMemory.GroupWiseLimitDict.ContainsKey("A"));
                 }
