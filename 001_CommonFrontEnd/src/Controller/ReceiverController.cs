@@ -73,7 +73,8 @@ namespace CommonFrontEnd.Controller
                     Thread.Sleep(2);
                     continue;
                 }
-                ProcessFrame(frame);
+                // The processors look up and open windows, as WPF allows on the window thread only.
+                ViewModel.UiThread.Run(() => ProcessFrame(frame));
             }
         }
 
