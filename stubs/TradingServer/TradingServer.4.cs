@@ -1,11 +1,13 @@
 // Stand-in server (TradingServer.cs): the order book of the exchange. It answers order entry,
 // modify and cancel (1025) with the reply the program's order processors handle, keeps each
 // trader's orders, matches an order against the resting orders of the same scrip on the other
-// side (price, then time) and sends both traders the trade, triggers waiting stop-loss orders
+// side (price, then time) and sends both traders the trade, kills what an immediate-or-cancel
+// order leaves unmatched (1857), triggers waiting stop-loss orders
 // when a trade reaches their trigger rate, returns pending orders of a scrip on the exchange's
 // action (ReturnOrders), and sends the orders back in the personal download (1092, 1097, 1170,
-// 1173). It keeps each trader's two-sided quotes (1040: add, modify, delete) and cancels orders or
-// quotes in a mass on the exchange's action (MassCancel, QuoteMassCancel).
+// 1173). It keeps each trader's two-sided quotes (1040: add, modify, delete), whose sides trade
+// like orders (trades of type Q), and cancels orders or quotes in a mass on the exchange's action
+// (MassCancel, QuoteMassCancel).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -42,6 +44,8 @@ namespace TradingServer
     public partial class TradingServer
     {
         public const short OrderRejected = 1;
+        /// <summary>Retention of an immediate-or-cancel order (the program's RetType: EOD, EOS, IOC).</summary>
+        public const short ImmediateOrCancel = 2;
         private const int MarketRate = int.MinValue;
 
         public const string Pending = "Pending";
@@ -126,7 +130,24 @@ namespace TradingServer
             _orders.Add(order);
             session.Send(Reply(request, tag, 0, "Order Added", order.OrderId, order), tag);
             if (order.State == Pending)
+            {
                 Match(order);
+                KillImmediateOrCancel(order);
+            }
+        }
+
+        /// <summary>
+        /// An immediate-or-cancel order does not rest in the book: what its matching left is
+        /// killed and its trader told.
+        /// </summary>
+        private void KillImmediateOrCancel(ExchangeOrder order)
+        {
+            if (order.Retention != ImmediateOrCancel || order.State != Pending || order.PendingQty == 0)
+                return;
+            int killed = order.PendingQty;
+            order.PendingQty = 0;
+            order.State = order.TradedQty > 0 ? Executed : Cancelled;
+            SendTo(order.MemberId, order.TraderId, new EIOCCancelOrderUMS { MessageType = 1857, ScripCode = order.ScripCode, OrderId = order.OrderId, KilledQty = killed });
         }
 
         private void ModifyOrder(Session session, EOrderRequest request, uint tag)
@@ -185,7 +206,7 @@ namespace TradingServer
 
         private ExchangeOrder Find(Session session, long orderId)
         {
-            return _orders.FirstOrDefault(o => o.OrderId == orderId && o.MemberId == session.MemberId && o.TraderId == session.TraderId);
+            return _orders.FirstOrDefault(o => o.OrderId == orderId && o.MemberId == session.MemberId && o.TraderId == session.TraderId && o.OrderType != QuoteOrderType);
         }
 
         private static EOrderReply Reply(EOrderRequest request, uint tag, short code, string text, long orderId, ExchangeOrder order = null)
@@ -271,7 +292,7 @@ namespace TradingServer
                     Minute = now.Minute.ToString(),
                     Second = now.Second.ToString(),
                     ClientId = order.ClientId,
-                    TransactionType = "N",
+                    TransactionType = order.OrderType == QuoteOrderType ? QuoteOrderType : "N",
                     BuyOrSell = order.BuyOrSell,
                     OrderTimeStamp = order.Time.ToString("HH:mm:ss"),
                     TransactionId = (ulong)order.OrderId,
@@ -331,7 +352,7 @@ namespace TradingServer
         {
             lock (_book)
             {
-                var returned = _orders.Where(o => o.ScripCode == scripCode && (o.State == Pending || o.State == StopLoss)).ToList();
+                var returned = _orders.Where(o => o.ScripCode == scripCode && o.OrderType != QuoteOrderType && (o.State == Pending || o.State == StopLoss)).ToList();
                 foreach (var byTrader in returned.GroupBy(o => Tuple.Create(o.MemberId, o.TraderId)))
                 {
                     var message = new EOnlineReturnOrder { MsgType = 1855, lstOnlineReturnOrders = new List<object>() };
@@ -369,7 +390,7 @@ namespace TradingServer
             }
             bool stopLoss = messageType == 1097 || messageType == 1173;
             string state = messageType == 1092 ? Pending : messageType == 1097 ? StopLoss : Returned;
-            orders = orders.Where(o => o.State == state && (o.OrderType == "P") == stopLoss).ToList();
+            orders = orders.Where(o => o.State == state && o.OrderType != QuoteOrderType && (o.OrderType == "P") == stopLoss).ToList();
             EOrderNomralUMS ums = messageType == 1092 ? new EOrderNomralUMS() : messageType == 1170 ? new EOrderRetUMS()
                 : messageType == 1097 ? (EOrderNomralUMS)new EOrderStopLossUMS() : new EOrderRetStopLossUMS();
             ums.lstEOrderNomralUMSGrp = new List<object>();
@@ -434,7 +455,8 @@ namespace TradingServer
 
         #region Quotes
         /// <summary>
-        /// A trader's quote in one scrip: each side is absent when its quantity is 0.
+        /// A trader's quote in one scrip. Each side rests in the book as an order of type Q, which
+        /// trades like any other; a side is absent when nothing of it is left.
         /// </summary>
         public class Quote
         {
@@ -442,13 +464,17 @@ namespace TradingServer
             public int TraderId;
             public int ScripCode;
             public int ProductId;
-            public int BuyRate;
-            public int BuyQty;
-            public int SellRate;
-            public int SellQty;
+            public ExchangeOrder Buy;
+            public ExchangeOrder Sell;
+
+            public int BuyRate { get { return Buy == null ? 0 : Buy.Rate; } }
+            public int BuyQty { get { return Buy == null || Buy.State != Pending ? 0 : Buy.PendingQty; } }
+            public int SellRate { get { return Sell == null ? 0 : Sell.Rate; } }
+            public int SellQty { get { return Sell == null || Sell.State != Pending ? 0 : Sell.PendingQty; } }
         }
 
         private const int NoValue = int.MinValue;
+        private const string QuoteOrderType = "Q";
         private const int QuoteInvalidPrice = 8, QuoteInvalidQty = 106, QuoteAlreadyCancelled = 116;
         private readonly List<Quote> _quotes = new List<Quote>();
 
@@ -498,19 +524,48 @@ namespace TradingServer
                 }
                 quote.ProductId = request.ProductID_l;
                 if (request.BuyQty_l != NoValue)
-                {
-                    quote.BuyQty = request.BuyQty_l;
-                    quote.BuyRate = request.BuyPrice_l;
-                }
+                    quote.Buy = QuoteSide(session, quote.Buy, request, "B", request.BuyQty_l, request.BuyPrice_l, tag);
                 if (request.SellQty_l != NoValue)
-                {
-                    quote.SellQty = request.SellQty_l;
-                    quote.SellRate = request.SellPrice_l;
-                }
+                    quote.Sell = QuoteSide(session, quote.Sell, request, "S", request.SellQty_l, request.SellPrice_l, tag);
                 if (quote.BuyQty <= 0 && quote.SellQty <= 0)
                     _quotes.Remove(quote);
                 session.Send(QuoteReply(request, tag, null), tag);
+                foreach (ExchangeOrder side in new[] { quote.Buy, quote.Sell })
+                    if (side != null && side.State == Pending)
+                        Match(side);
             }
+        }
+
+        /// <summary>
+        /// A side of a quote as the request sets it: the side before is taken out of the book, and
+        /// a quantity above 0 puts the side in again at its rate.
+        /// </summary>
+        private ExchangeOrder QuoteSide(Session session, ExchangeOrder before, EQuoteOrderRequest request, string buyOrSell, int qty, int rate, uint tag)
+        {
+            if (before != null && before.State == Pending)
+                before.State = Cancelled;
+            if (qty <= 0)
+                return null;
+            var side = new ExchangeOrder
+            {
+                MemberId = session.MemberId,
+                TraderId = session.TraderId,
+                OrderId = ++_lastOrderId,
+                ScripCode = request.ScripCode_l,
+                BuyOrSell = buyOrSell,
+                OrderType = QuoteOrderType,
+                Rate = rate,
+                PendingQty = qty,
+                RevealQty = qty,
+                CAClass = request.CAClass_s,
+                ClientId = request.ClientId_ca,
+                CPCode = request.Cpcode_ca,
+                MessageTag = tag,
+                Time = DateTime.Now,
+                State = Pending,
+            };
+            _orders.Add(side);
+            return side;
         }
 
         private static int CheckQuoteSide(int qty, int rate)
@@ -536,28 +591,34 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// The exchange cancels the quotes of a product (a reason code of the mass action) and
-        /// tells their traders; returns how many.
+        /// The exchange cancels the quotes of a product (a reason code of the mass action) but
+        /// those of the scrips it names as not affected, and tells their traders; returns how many
+        /// it cancelled.
         /// </summary>
-        public int QuoteMassCancel(int productId, short reason)
+        public int QuoteMassCancel(int productId, short reason, params int[] notAffectedScrips)
         {
             lock (_book)
             {
-                var cancelled = _quotes.Where(q => q.ProductId == productId).ToList();
+                var cancelled = _quotes.Where(q => q.ProductId == productId && !notAffectedScrips.Contains(q.ScripCode)).ToList();
                 foreach (var byTrader in cancelled.GroupBy(q => Tuple.Create(q.MemberId, q.TraderId)))
                 {
                     SendTo(byTrader.Key.Item1, byTrader.Key.Item2, new EQuoteMassCancellationUMS
                     {
                         ProductID = productId,
                         Reason = reason,
-                        NotAffectedIntrCount = 0,
+                        NotAffectedIntrCount = notAffectedScrips.Length,
                         Group = "",
                         LastMessage = "Y",
-                        QuoteMassCancelUMSRepeat = new List<object>(),
+                        QuoteMassCancelUMSRepeat = notAffectedScrips.Select(s => (object)new QuoteMassCancelUMSRepeat { NotAffectedIntrID = s }).ToList(),
                     });
                 }
                 foreach (Quote quote in cancelled)
+                {
+                    foreach (ExchangeOrder side in new[] { quote.Buy, quote.Sell })
+                        if (side != null && side.State == Pending)
+                            side.State = Cancelled;
                     _quotes.Remove(quote);
+                }
                 return cancelled.Count;
             }
         }
@@ -573,7 +634,7 @@ namespace TradingServer
         {
             lock (_book)
             {
-                var cancelled = _orders.Where(o => o.ScripCode == scripCode && (o.State == Pending || o.State == StopLoss)).ToList();
+                var cancelled = _orders.Where(o => o.ScripCode == scripCode && o.OrderType != QuoteOrderType && (o.State == Pending || o.State == StopLoss)).ToList();
                 foreach (var byTrader in cancelled.GroupBy(o => Tuple.Create(o.MemberId, o.TraderId)))
                 {
                     SendTo(byTrader.Key.Item1, byTrader.Key.Item2, new EMassCancelUMS
