@@ -26,6 +26,8 @@ namespace CommonFrontEnd.Tests.Market
     public class StandInBroadcastTests : IDisposable
     {
         private readonly ServerSession _session = new ServerSession();
+        private readonly string _host = MainWindowVM.parser.GetSetting("Broadcast", "Host");
+        private readonly string _port = MainWindowVM.parser.GetSetting("Broadcast", "Port");
 
         public StandInBroadcastTests()
         {
@@ -33,7 +35,11 @@ namespace CommonFrontEnd.Tests.Market
             int port = _session.Server.StartBroadcast(0);
             MainWindowVM.parser.AddSetting("Broadcast", "Host", "127.0.0.1");
             MainWindowVM.parser.AddSetting("Broadcast", "Port", port.ToString());
+            // The stand-in takes the connection on a thread of its own and sends it the indices
+            // first: once they are in, what its books broadcast reaches the program.
+            BroadcastMasterMemory.objIndexDetailsConDict.TryRemove(1, out _);
             MainWindowVM.GetInstance.StartBroadCast();
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1)));
         }
 
         public void Dispose()
@@ -41,6 +47,8 @@ namespace CommonFrontEnd.Tests.Market
             MainWindowVM.objBroadcastClient.Stop();
             _session.Server.StopBroadcast();
             _session.Dispose();
+            MainWindowVM.parser.AddSetting("Broadcast", "Host", _host);
+            MainWindowVM.parser.AddSetting("Broadcast", "Port", _port);
         }
 
         [Fact]
@@ -86,7 +94,8 @@ namespace CommonFrontEnd.Tests.Market
             _session.Server.Market.AddOrder(830004, false, 249500, 250);
             _session.Server.Market.AddOrder(830004, false, 250000, 250);
 
-            Assert.True(ServerSession.Eventually(() => openInterest.OpenInterestCollection.Any(x => x.SeriesCode == 830004 && x.OI == 500)));
+            // The row's figures are set one after the other: the last of them is awaited too.
+            Assert.True(ServerSession.Eventually(() => openInterest.OpenInterestCollection.Any(x => x.SeriesCode == 830004 && x.OI == 500 && x.OIValue == 500 * 2500.00m)));
             OpenInterestModel row = openInterest.OpenInterestCollection.First(x => x.SeriesCode == 830004);
             Assert.Equal(250, row.ChangeInOI);
             Assert.Equal(500 * 2500.00m, row.OIValue);
