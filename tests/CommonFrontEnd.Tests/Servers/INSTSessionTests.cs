@@ -35,6 +35,9 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.Equal(3, reply.Role);
                 Assert.Equal(20000, reply.SourceMember);
                 Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), reply.ExchangeTimestamp.Substring(0, 10));
+                // The second logon has a connection of its own: the stand-in's reader of the first
+                // one ends it once it reads the close.
+                Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Count() == 1));
                 Assert.True(session.Server.Sessions(TradingServer.ServerKind.INST).Single().LoggedOn);
             }
         }
