@@ -299,6 +299,11 @@ namespace CommonFrontEnd.Tests.Institution
             const int Dealer = 201;
             UtilityLoginDetails.GETInstance.DealerId = Dealer;
             MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel { Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR" };
+            // The stand-in numbers its instructions from 1: what the memories hold under those
+            // numbers came from earlier stand-ins.
+            MainWindowVM.GetInstance.ParentInstructionMemory.Clear();
+            MainWindowVM.GetInstance.SplitInstructionMemory.Clear();
+            MainWindowVM.GetInstance.ParentIDSplitIDpairMemory.Clear();
             using (var session = new ServerSession())
             {
                 session.Connect(ServerKind.INST, Institution, Dealer);
@@ -328,16 +333,15 @@ namespace CommonFrontEnd.Tests.Institution
                     Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == Broker)));
                     var accept = new ETraderSplitInstructionRequest { NoOfRecords = 1, SplitInstructionID = splitID, ParentInstructionID = parentID, InstructionStatus = "Accepted", AUDFlag = "A" };
                     broker.SendMessage(CommonFrontEnd.ETILib.ETIMessage.Encode(4034, 9001, accept, false));
-                    // The institution's memory takes the answer as ProcessSplitInstructionDetailsUMS
-                    // does (that method names the workspace window's type, which doesn't load here).
+                    // The institution's memory takes the answer (ProcessSplitInstructionDetailsUMS,
+                    // on the receive loop).
                     SplitInstructionDetailsUMSGrp answer;
                     do
                         answer = (SplitInstructionDetailsUMSGrp)session.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
                     while (answer.InstructionStatus != "Accepted");
-                    MainInstructionModel accepted = INSTAuthenticationProcessor.SplitInstructionFromUMS(answer);
-                    Assert.Equal(InstructionStatus.Accepted, accepted.InstructionStatus);
-                    MainWindowVM.GetInstance.SplitInstructionMemory[splitID] = accepted;
-                    MemoryManager.UpdateParentIDSplitIdpairMemory(parentID, splitID);
+                    MainInstructionModel accepted = null;
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.SplitInstructionMemory.TryGetValue(splitID, out accepted) && accepted.InstructionStatus == InstructionStatus.Accepted
+                        && MainWindowVM.GetInstance.ParentIDSplitIDpairMemory.TryGetValue(parentID, out var held) && held.Contains(splitID)));
                 }
                 finally
                 {
