@@ -378,14 +378,26 @@ namespace TradingServer
 
         /// <summary>
         /// Sends a reply or unsolicited message; encrypted when asked, or when the request was.
+        /// A connection its client has closed ends here, not in the handler of whoever sent to it.
         /// </summary>
         public void Send(object message, uint messageTag, bool? encrypt = null)
         {
             byte[] frame = ETIMessage.Encode(Server.MessageTypeOf(message.GetType()), messageTag, message, encrypt ?? LastRequestEncrypted);
             lock (_writeLock)
             {
-                if (IsOpen)
-                    _stream.Write(frame, 0, frame.Length);
+                try
+                {
+                    if (IsOpen)
+                        _stream.Write(frame, 0, frame.Length);
+                }
+                catch (IOException)
+                {
+                    End();
+                }
+                catch (ObjectDisposedException)
+                {
+                    End();
+                }
             }
         }
 
