@@ -2,8 +2,8 @@
 // each trader's gross buy and sell limits, net value limit and group-wise limits, each BOW user's
 // deposits and each member's collateral (defaults from TradingServer.ini [Limits]), answers the
 // trade limit and group-wise limit requests and the BOW margin position from them and the trader's
-// trades of the day, and sends the capital adequacy notices, the broker suspension and its
-// reactivation as the member's trades use its collateral.
+// trades of the day, and sends the capital adequacy notices and the broker suspension as the
+// member's trades use its collateral.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -130,22 +130,6 @@ namespace TradingServer
                         Hour = notice.Hour, Minute = notice.Min, Second = notice.Sec
                     }, 0);
             }
-        }
-
-        /// <summary>
-        /// The exchange reactivates a suspended member: its collateral band starts again and its
-        /// sessions are told; returns how many.
-        /// </summary>
-        public int ReactivateBroker(int memberId)
-        {
-            _collateralBand[memberId] = 0;
-            int told = 0;
-            foreach (Session session in Sessions(ServerKind.Exchange).Where(s => s.LoggedOn && s.MemberId == memberId))
-            {
-                session.Send(new EBrokerReactivation { Message = "Member " + memberId + " has been reactivated by Exchange", TraderId = session.TraderId }, 0);
-                told++;
-            }
-            return told;
         }
 
         /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using Mono.Cecil;
 
 namespace WpfIlOnly
@@ -36,10 +35,6 @@ namespace WpfIlOnly
                     SkipWindowsOnly(name, assembly.MainModule);
                     assembly.MainModule.Attributes |= ModuleAttributes.ILOnly;
                     assembly.MainModule.Architecture = TargetArchitecture.I386;
-                    TypeDefinition module = assembly.MainModule.GetType("<Module>");
-                    MethodDefinition initializer = module?.Methods.FirstOrDefault(m => m.IsConstructor && m.IsStatic);
-                    if (initializer != null)
-                        module.Methods.Remove(initializer);
                     assembly.Write(target);
                 }
             }

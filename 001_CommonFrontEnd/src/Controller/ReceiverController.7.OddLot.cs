@@ -22,10 +22,6 @@ namespace CommonFrontEnd.Controller
             Route(20016, (reply, requestType) => OnOddLotGrabReply(((EOddLotGrabReply)reply).MsgTag_l, ((EOddLotGrabReply)reply).ReplyCode_s, ((EOddLotGrabReply)reply).ReplyText_ca));
 
         /// <summary>
-        /// The order processors read a reply as the odd-lot order awaited (MemoryManager.4's
-        /// isOddLotOrder, OddLotBuySell, OddLotAUDCode): the one this reply's type answers.
-        /// </summary>
-        /// <summary>
         /// The reply to a grab (it carries no order of its own): the grab sent under the tag, with
         /// the reply, goes to the odd-lot entry window as an odd-lot order's reply does.
         /// </summary>
@@ -41,6 +37,10 @@ namespace CommonFrontEnd.Controller
             OrderProcessor.OnOrderResponse?.Invoke(order, Enumerations.WindowName.OddLot.ToString());
         }
 
+        /// <summary>
+        /// The order processors read a reply as the odd-lot order awaited (MemoryManager.4's
+        /// isOddLotOrder, OddLotBuySell, OddLotAUDCode): the one this reply's type answers.
+        /// </summary>
         private static void OnOddLotOrderReply(EorderBaseReply reply, string buySell)
         {
             MemoryManager.isOddLotOrder = true;

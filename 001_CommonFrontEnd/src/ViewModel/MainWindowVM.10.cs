@@ -78,7 +78,7 @@ namespace CommonFrontEnd.ViewModel
                 MemoryManager.ReadColumnHeaders();
                 ThemeColorVM.GetInstance.populateTheme();
                 ColourProfilingVM.LoadColourProfile();
-                new Settings.BoltSettingsVM();
+                new Settings.BoltSettingsVM(); // its constructor reads them (BindData)
             }
             catch (Exception ex)
             {

@@ -16,8 +16,7 @@ namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
     /// O3-O6, O9, O11, O13, O16 and the exchange's mass cancel: orders from the other order
-    /// screens through the program's send path to the stand-in and back into their books. They
-    /// share the stand-in with OrderFlowTests and run in its process (.ci/run).
+    /// screens through the program's send path to the stand-in and back into their books.
     /// </summary>
     [Collection("Servers")]
     public class ScreenOrderFlowTests

@@ -16,7 +16,7 @@ namespace CommonFrontEnd.Tests.Preferences
     /// <summary>
     /// The BOW masters: sent by the BOW server after the BOW logon, kept in the masters and shown
     /// by the BOW Client Master and BOW Participant User windows' view models (made without their
-    /// constructors, which look up their windows and can't be compiled here).
+    /// constructors, which look up their windows, which can't be made here).
     /// </summary>
     [Collection("Servers")]
     public class BowMasterTests

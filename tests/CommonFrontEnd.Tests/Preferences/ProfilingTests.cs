@@ -213,7 +213,7 @@ namespace CommonFrontEnd.Tests.Preferences
                 Assert.False(bits.AllowedInstOrderEntry);
 
                 // "Inst Order Entry" was checked (its setter hides the order entry windows, which
-                // can't be compiled here); then "Retail + Inst Order Entry" is checked, and its
+                // can't be made here); then "Retail + Inst Order Entry" is checked, and its
                 // radio group unchecks the other. Without an institution logon nothing is stored.
                 typeof(BITSOrderSettingsVM).GetField("_AllowedInstOrderEntry", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(bits, true);
                 MainWindowVM.RetailOrderEntryFlag = false;

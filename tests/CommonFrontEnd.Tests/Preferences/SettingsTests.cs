@@ -97,7 +97,7 @@ namespace CommonFrontEnd.Tests.Preferences
         public void ProxySettingsAreReadBackWithThePasswordStoredShifted()
         {
             // The window's view model without its constructor, whose LoadData fills the window
-            // (and names it, which can't be compiled here); BindData is what it reads.
+            // (which can't be made here); BindData is what it reads.
             ProxySettingsVM proxy = (ProxySettingsVM)RuntimeHelpers.GetUninitializedObject(typeof(ProxySettingsVM));
 
             // As the Save button writes them (it needs its window's password box).

@@ -61,7 +61,7 @@ namespace CommonFrontEnd.Processor.Trade
             EODResponse.MessageTag = traderTradeReply.MessageTag;
             // Looks up whichever progress window is open, if any. Hide is used rather than Close,
             // so the window can be shown again later.
-            // Windows are looked up on the window thread; replies arrive on the receive thread.
+            // The window lookup runs through UiThread (at once where no application runs, its failure kept here).
             ViewModel.UiThread.Run(() =>
             {
                 PersonalDownloadProgessWindow PDWindow = Application.Current.Windows.OfType<PersonalDownloadProgessWindow>().FirstOrDefault();

@@ -258,7 +258,7 @@ namespace CommonFrontEnd.Processor.Trade
                         // traded and its list window is open.
                         if (MainWindowVM.GetInstance.InstructionMemory[SplitId].TradedQuantity == Convert.ToInt64(MainWindowVM.GetInstance.InstructionMemory[SplitId].Quantity))
                         {
-                            // Windows are looked up on the window thread; trades arrive on the receive thread.
+                            // The window lookup runs through UiThread (at once where no application runs, its failure kept here).
                             UiThread.Run(() =>
                             {
                                 InstitutionInstructionListView wndw = Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();

@@ -91,7 +91,7 @@ namespace CommonFrontEnd.Processor.Trade
                         // window is open. If the window is closed, the status stays as it is.
                         if (MainWindowVM.GetInstance.InstructionMemory[id].TradedQuantity == Convert.ToInt64(MainWindowVM.GetInstance.InstructionMemory[id].Quantity))
                         {
-                            // Windows are looked up on the window thread; trades arrive on the receive thread.
+                            // The window lookup runs through UiThread (at once where no application runs, its failure kept here).
                             UiThread.Run(() =>
                             {
                                 InstitutionInstructionListView window = System.Windows.Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();
@@ -198,7 +198,7 @@ namespace CommonFrontEnd.Processor.Trade
                     WindowStartupLocation locationWindow = new WindowStartupLocation();
                     locationWindow = WindowStartupLocation.Manual;
 
-                    // Windows are looked up on the window thread; trades arrive on the receive thread.
+                    // The window lookup runs through UiThread (at once where no application runs, its failure kept here).
                     UiThread.Run(() =>
                     {
                         View.TradeTicker.TradeTicker window = System.Windows.Application.Current.Windows.OfType<View.TradeTicker.TradeTicker>().FirstOrDefault();

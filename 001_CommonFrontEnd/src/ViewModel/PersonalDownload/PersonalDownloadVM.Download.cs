@@ -13,8 +13,8 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
     {
         /// <summary>
         /// Asks the exchange for the day's normal, returned, stop-loss and returned stop-loss orders,
-        /// then for the trades unless an OTP must be verified first, and for the trader's limits. A
-        /// forced password change comes first.
+        /// then for the trades unless an OTP must be verified first, for the auction's scrips, pending
+        /// offers and trades, and for the trader's limits. A forced password change comes first.
         /// </summary>
         static partial void QueryPersonalDownload()
         {

@@ -42,7 +42,7 @@ namespace CommonFrontEnd.ViewModel.Trade
 
         private AdminTradeViewVM()
         {
-            // Trades arrive on the receive thread; the bound list changes on the window thread.
+            // The bound list changes on the window thread.
             MemoryManager.OnTradeUMSRecieved += count => UiThread.Run(LoadTrades);
             LoadTrades();
         }

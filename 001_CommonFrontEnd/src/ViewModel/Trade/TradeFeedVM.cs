@@ -29,7 +29,7 @@ namespace CommonFrontEnd.ViewModel.Trade
             foreach (object trade in MemoryManager.TradeMemoryConDict.Values)
                 if (trade is TradeUMS)
                     TradeFeedCollection.Add((TradeUMS)trade);
-            // Trades arrive on the receive thread; the bound list changes on the window thread.
+            // The bound list changes on the window thread.
             MemoryManager.OnAD2TRTradeReceived += trade => UiThread.Run(() => TradeFeedCollection.Add(trade));
         }
     }
