@@ -357,8 +357,9 @@ namespace TradingServer
 
         /// <summary>
         /// The split download (4042) of the institution or the broker of the splits: every
-        /// version of the split named (its history), else the splits as they stand, of the parent
-        /// named or of all parents; one record a message (IsOnlineUMS "N"), tagged as the request.
+        /// version of the split named (its history) in one message, else the splits as they
+        /// stand, of the parent named or of all parents, one record a message (IsOnlineUMS "N");
+        /// tagged as the request.
         /// </summary>
         private void SplitDownload(Session session, EInstitutePersonalDownloadSplitInstructionRequest request, uint tag)
         {
@@ -374,10 +375,14 @@ namespace TradingServer
                 records = found.Where(s => s.InstMember == session.MemberId || s.BoltMember == session.MemberId).Select(Copy).ToList();
             }
             foreach (SplitInstructionDetailsUMSGrp record in records)
-            {
                 record.IsOnlineUMS = "N";
-                session.Send(new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { record } }, tag);
+            if (request.SplitInstructionID > 0 && records.Count > 0)
+            {
+                session.Send(new SplitInstructionDetailsUMS { NoOfRecords = (short)records.Count, lstSplitInstructionDetailsUMSGrp = records.Cast<object>().ToList() }, tag);
+                return;
             }
+            foreach (SplitInstructionDetailsUMSGrp record in records)
+                session.Send(new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { record } }, tag);
         }
 
         private void OtherTerminalOrder(Session session, EOtherTerminalOrderRequest request, uint tag)

@@ -113,6 +113,7 @@ namespace CommonFrontEnd.Processor.INST
         {
             if (splitInstructionDetailsUMS?.lstSplitInstructionDetailsUMSGrp == null)
                 return;
+            bool downloaded = false;
             foreach (SplitInstructionDetailsUMSGrp record in splitInstructionDetailsUMSGrpList(splitInstructionDetailsUMS))
             {
                 MainInstructionModel received = SplitInstructionFromUMS(record);
@@ -124,6 +125,7 @@ namespace CommonFrontEnd.Processor.INST
                         AddToSplitInfo(received);
                     else
                         AddToHistory(received);
+                    downloaded = true;
                     continue;
                 }
                 if (UtilityLoginDetails.GETInstance.IsInstTerminal)
@@ -158,6 +160,9 @@ namespace CommonFrontEnd.Processor.INST
                     MainWindowVM.RaiseSplitInstructionModelReceive(received);
                 }
             }
+            // The versions of one split the allocation report asked for: it takes them and asks for the next split.
+            if (downloaded && UtilityLoginDetails.GETInstance.IsInstTerminal && MainWindowVM.IsCallFromAllocationReport)
+                InstitutionParentSplitInstructionViewModel.GetInstance.GenerateSplitInfoLocalMemory();
         }
 
         /// <summary>
@@ -206,10 +211,10 @@ namespace CommonFrontEnd.Processor.INST
             ViewHistoryVM.GetInstance.ViewHistoryList.Add(version);
         }
 
-        /// <summary>A version of the split whose details the parent/split workspace asked for.</summary>
+        /// <summary>A version of the split whose details the parent/split workspace or its allocation report asked for.</summary>
         private static void AddToSplitInfo(MainInstructionModel version)
         {
-            if (MainWindowVM.IscallfromParentSplitinfo && SplitInfoDetailsVM.SplitInfoList != null)
+            if ((MainWindowVM.IscallfromParentSplitinfo || MainWindowVM.IsCallFromAllocationReport) && SplitInfoDetailsVM.SplitInfoList != null)
                 SplitInfoDetailsVM.SplitInfoList.Add(version);
         }
 
