@@ -1,6 +1,7 @@
 // Stand-in server (TradingServer.cs) as the institution server: parent and split instructions
 // kept, added, modified and deleted; each split pushed (4033) to the broker it names, the
-// broker's accept or reject answered (4034) and pushed back to the institution; the splits and
+// broker's accept or reject answered (4034) and pushed back to the institution; a split the
+// broker has not answered recalled; the splits and
 // each split's versions downloaded (4042); other-terminal
 // hand-overs and positions; chat relayed between the users named; news broadcast to every
 // institution session; scheme allocations of parents and splits; dealer/trader registration,
@@ -215,14 +216,15 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// Keeps the split (a new one gets its ID; a change or delete must name a kept one),
+        /// Keeps the split (a new one gets its ID; a change or delete must name a kept one; a
+        /// recall, status ARR, one the broker has not answered, which becomes R or, auto, ARS),
         /// answers the institution with the broker it went to and pushes it to that broker: the
         /// one it names, or under randomization (no broker named) one mapped to the dealer.
         /// </summary>
         private void SplitInstruction(Session session, EInstituteSplitInstructionRequest request, uint tag)
         {
             var reply = new EInstituteSplitInstructionResponse { InstructionTimeStamp = Stamp(), ParentInstructionID = request.ParentInstructionID };
-            SplitInstructionDetailsUMSGrp split;
+            SplitInstructionDetailsUMSGrp split = null;
             lock (_institutionLock)
             {
                 EInstituteParentInstructionRequest parent;
@@ -233,7 +235,18 @@ namespace TradingServer
                     session.Send(reply, tag);
                     return;
                 }
-                if (request.AUDFlag == "A")
+                if (request.InstructionStatus == "ARR")
+                {
+                    // A recall (auto: AutoRecallStatus 1) of a split the broker has not answered.
+                    if (!Splits.TryGetValue(request.SplitInstructionID, out split) || split.InstructionStatus != "AR")
+                    {
+                        reply.ReplyCode = Rejected;
+                        reply.ReplyText = "Split instruction " + request.SplitInstructionID + " is not awaiting the broker's response.";
+                        session.Send(reply, tag);
+                        return;
+                    }
+                }
+                else if (request.AUDFlag == "A")
                 {
                     long split_ = Splits.Values.Where(s => s.ParentInstructionID == parent.ParentInstructionID && s.InstructionStatus != "Rejected").Sum(s => s.Quantity - s.DeletedQuantity);
                     if (split_ + request.Quantity > parent.Quantity)
@@ -266,8 +279,16 @@ namespace TradingServer
                     session.Send(reply, tag);
                     return;
                 }
-                split = ToSplitRecord(request);
-                split.InstructionStatus = "AR";
+                if (request.InstructionStatus == "ARR")
+                {
+                    split.InstructionStatus = request.AutoRecallStatus == 1 ? "ARS" : "R";
+                    split.AutoRecallStatus = request.AutoRecallStatus;
+                }
+                else
+                {
+                    split = ToSplitRecord(request);
+                    split.InstructionStatus = "AR";
+                }
                 split.InstructionTimeStamp = reply.InstructionTimeStamp;
                 Splits[split.SplitInstructionID] = split;
                 KeepVersion(split);
@@ -279,7 +300,7 @@ namespace TradingServer
             reply.ReplyText = "Split instruction sent to the broker.";
             session.Send(reply, tag);
             var ums = new SplitInstructionDetailsUMS { NoOfRecords = 1, lstSplitInstructionDetailsUMSGrp = new List<object> { split } };
-            foreach (Session broker in INSTSessionsOf(request.BoltMember, request.BoltTrader > 0 ? request.BoltTrader : -1))
+            foreach (Session broker in INSTSessionsOf(split.BoltMember, split.BoltTrader > 0 ? split.BoltTrader : -1))
                 broker.Send(ums, 0);
         }
 

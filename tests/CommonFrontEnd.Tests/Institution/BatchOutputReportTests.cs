@@ -206,6 +206,77 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
+        /// Auto-recall (the recall thread calls AutoRecallSplitInstruction once a split has waited
+        /// the file settings' AutoRecallTimer for the broker): the split goes back as awaiting its
+        /// recall, the server takes it from the broker as auto-recalled, and the broker can no
+        /// longer accept it.
+        /// </summary>
+        [Fact]
+        public void N16_ASplitTheBrokerHasNotAnsweredIsAutoRecalled()
+        {
+            InstitutionParentSplitInstructionViewModel workspace = Workspace();
+            using (var session = new ServerSession())
+            using (var institution = new OtherUser(session.INSTPort, Institution, OwnDealer))
+            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            {
+                session.Connect(ServerKind.INST, Institution, Dealer);
+                Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Count() == 3));
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                login.IsInstTerminal = true;
+                login.IsInstServerConnected = true;
+                login.InstId = Institution;
+                login.DealerId = Dealer;
+                MainWindowVM.IsActiveDealer = true;
+                institution.Send(new EInstituteParentInstructionRequest
+                {
+                    AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000,
+                    ConditionPrice = 250000, PriceCondition = "CAP", Account = "SCHEME1", Remarks = "", InstMember = Institution, InstTrader = Dealer, BoltMember = -1, BoltTrader = -1,
+                });
+                int parentID = institution.Next<EInstituteParentInstructionResponse>(4031).ParentInstructionID;
+                var split = new MainInstructionModel
+                {
+                    ParentInstructionID = parentID, MemberID = Broker, TraderID = BrokerTrader, InstMember = Institution, InstTrader = Dealer,
+                    ScripCode = "500325", ScripID = "RELIANCE", BuyOrSell = "B", SplitQuantity = "400", Quantity = "400", DisclosedQuantity = "0",
+                    ConditionPrice = "2500.00", Price = "2500.00", PriceCondition = PriceConditionType.CAP, InstructionType = CommonFrontEnd.Common.Enumerations.Order.OrderPriceType.Limit,
+                    Retention = CommonFrontEnd.Common.Enumerations.Order.RetType.EOD, IsStartTime = true, StartTime = "Now", IsEndTimeEOD = true, EndTime = string.Empty, IsMaxVolume = true,
+                    MaxVolume = "None", Duration = string.Empty, Interval = string.Empty, Scheme = "SCHEME1", Instruction = string.Empty,
+                    InternalRemarksForSplit = string.Empty, AUDFlag = "A", InstructionStatus = InstructionStatus.AR, CreatedMemberBy = Institution,
+                    CreatedTraderBy = Dealer, UpdatedMemberBy = Institution, UpdatedTraderBy = Dealer, LastUpdated = string.Empty,
+                };
+                InstitutionParentSplitInstructionViewModel._getinstance = workspace;
+                try
+                {
+                    UtilityINST.SplitAUD = "A";
+                    new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
+                    EInstituteSplitInstructionResponse added = session.Next<EInstituteSplitInstructionResponse>(4032);
+                    Assert.Equal(0, added.ReplyCode);
+                    split.SplitInstructionID = added.SplitInstructionID;
+                    split.LastUpdated = added.InstructionTimeStamp;
+                    split.RequestType = "Add";
+                    broker.Next<SplitInstructionDetailsUMS>(4033);
+
+                    workspace.AutoRecallSplitInstruction(split);
+
+                    Assert.Equal(InstructionStatus.ARR, split.InstructionStatus);
+                    Assert.Equal(0, session.Next<EInstituteSplitInstructionResponse>(4032).ReplyCode);
+                    var recalled = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                    Assert.Equal(split.SplitInstructionID, recalled.SplitInstructionID);
+                    Assert.Equal("ARS", recalled.InstructionStatus);
+                    Assert.Equal(1, recalled.AutoRecallStatus);
+                    var accept = new ETraderSplitInstructionRequest { ParentInstructionID = parentID, SplitInstructionID = split.SplitInstructionID, InstructionStatus = "Accepted" };
+                    foreach (PropertyInfo p in accept.GetType().GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanWrite && p.GetValue(accept) == null))
+                        p.SetValue(accept, string.Empty);
+                    broker.Send(accept);
+                    Assert.NotEqual(0, broker.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
+                }
+                finally
+                {
+                    InstitutionParentSplitInstructionViewModel._getinstance = null;
+                }
+            }
+        }
+
+        /// <summary>
         /// U11: the instruction report lists the splits but the rejected, recalled and deleted ones
         /// and exports them as CSV (its constructor still needs the window and a Dispatcher for its
         /// grouped view: the list and the export run here as the constructor and Export run them).
