@@ -734,11 +734,11 @@ namespace CommonFrontEnd.ViewModel.Settings
 
                 StringBuilder foundType = new StringBuilder(255);
                 string stringValue = string.Empty;
-                stringValue = foundType.ToString();
                 TitleBarHelperClass.GetPrivateProfileString("INST File Time", "AutoExecStartTime", "", foundType, 255, MainWindowVM.INSTINIPath.ToString());
+                stringValue = foundType.ToString();
                 if (!string.IsNullOrEmpty(stringValue)) oInstFileSettings.ExecutionStartTimeTextFile.Text = stringValue;
-                stringValue = string.Empty;
                 TitleBarHelperClass.GetPrivateProfileString("INST File Time", "AutoExecEndTime", "", foundType, 255, MainWindowVM.INSTINIPath.ToString());
+                stringValue = foundType.ToString();
                 if (!string.IsNullOrEmpty(stringValue)) oInstFileSettings.ExecutionEndTimeTextFile.Text = stringValue;
             }
             catch (Exception ex)
