@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Threading;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.Processor.INST;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.DigitalClock;
+using CommonFrontEnd.ViewModel.Institution;
+using CommonFrontEnd.ViewModel.Settings;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Servers
+{
+    /// <summary>
+    /// An institution terminal's logon from the login screen (LoginScreenVM ->
+    /// INSTAuthenticationProcessor.ProcessLogonRequest -> stand-in -> ProcessResponse). Here
+    /// ProcessResponse stops where it looks up the main window (Application.Current is null), after
+    /// the clock, the rights, the logged-on state and the first INI writes; the personal download
+    /// and the broadcast that follow on Windows are not reached. Each test puts back what the
+    /// logon changes: the login details, the screen, the clock, the rights, the INI files and
+    /// their parsers.
+    /// </summary>
+    [Collection("Servers")]
+    public class INSTLogonScreenTests
+    {
+        /// <summary>
+        /// A dealer of an institution (members 20000 and 20001 are BOW terminals' first logon).
+        /// </summary>
+        private const string Dealer = "30000,301,Deal@123,InstDealer";
+
+        private sealed class Restore : IDisposable
+        {
+            private readonly List<Action> _undo = new List<Action>();
+
+            /// <summary>
+            /// Every field of the object, put back on Dispose.
+            /// </summary>
+            public void Fields(object target)
+            {
+                for (Type type = target.GetType(); type != null; type = type.BaseType)
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        object value = field.GetValue(target);
+                        _undo.Add(() => field.SetValue(target, value));
+                    }
+            }
+
+            /// <summary>
+            /// A static field of the type, put back on Dispose.
+            /// </summary>
+            public void Static(Type type, string name)
+            {
+                FieldInfo field = type.GetField(name, BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                object value = field.GetValue(null);
+                _undo.Add(() => field.SetValue(null, value));
+            }
+
+            /// <summary>
+            /// The file as it is now (or its absence), put back on Dispose.
+            /// </summary>
+            public void File(string path)
+            {
+                byte[] content = System.IO.File.Exists(path) ? System.IO.File.ReadAllBytes(path) : null;
+                _undo.Add(() =>
+                {
+                    if (content != null)
+                        System.IO.File.WriteAllBytes(path, content);
+                    else
+                        System.IO.File.Delete(path);
+                });
+            }
+
+            public void Do(Action undo)
+            {
+                _undo.Add(undo);
+            }
+
+            public void Dispose()
+            {
+                for (int i = _undo.Count - 1; i >= 0; i--)
+                    _undo[i]();
+            }
+        }
+
+        /// <summary>
+        /// Keeps what an institution logon changes, and gives the logon its own copies of the
+        /// settings parsers of Tws.ini and INST.ini (the program's stay as they were).
+        /// </summary>
+        private static Restore KeepState()
+        {
+            var restore = new Restore();
+            restore.Fields(UtilityLoginDetails.GETInstance);
+            restore.Fields(LoginScreenVM.GETInstanceLogin);
+            restore.Fields(CustomDigitalWindowVM.GetInstance);
+            restore.Static(typeof(LoginScreenVM), "<UserAssignedRights>k__BackingField");
+            restore.Static(typeof(InstitutionAccessRightsViewModel), "_userRights");
+            List<InstitutionAccessRightsModel> rights = InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory.ToList();
+            List<bool> ticked = rights.Select(r => r.LstInstRightIsChecked).ToList();
+            restore.Do(() =>
+            {
+                InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory.Clear();
+                for (int i = 0; i < rights.Count; i++)
+                {
+                    rights[i].LstInstRightIsChecked = ticked[i];
+                    InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory.Add(rights[i]);
+                }
+            });
+            List<CommonMessagingWindowModel> messages = CommonMessagingWindowVM.Messages.ToList();
+            restore.Do(() =>
+            {
+                CommonMessagingWindowVM.Messages.Clear();
+                messages.ForEach(CommonMessagingWindowVM.Messages.Add);
+            });
+            restore.Static(typeof(MainWindowVM), "instsequencenumber");
+            foreach (string name in new[] { "g_AutoExecStart", "g_IsPartial", "g_AutoTriggerTime", "g_AutoInterval", "g_AutoTriggermin", "g_Endmin", "g_AutoFileLastCreateTime" })
+                restore.Static(typeof(MemoryManager), name);
+            restore.Static(typeof(INSTAuthenticationProcessor), "iNSTFilesettingsModel");
+            restore.File(MainWindowVM.TwsINIPath.ToString());
+            restore.File(MainWindowVM.INSTINIPath.ToString());
+            restore.Static(typeof(MainWindowVM), "parser");
+            restore.Static(typeof(MainWindowVM), "parserINST");
+            MainWindowVM.parser = new IniParser(MainWindowVM.TwsINIPath.ToString());
+            MainWindowVM.parserINST = new IniParser(MainWindowVM.INSTINIPath.ToString());
+            return restore;
+        }
+
+        /// <summary>
+        /// Logs the dealer on from the screen of an institution terminal and waits until the reply
+        /// is handled.
+        /// </summary>
+        private static EAuthenticationINSTResponse LogOnFromTheScreen(ServerSession session)
+        {
+            session.Connect(ServerKind.INST, 30000, 301);
+            UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+            login.IsInstTerminal = true;
+            login.IsBowTerminal = false;
+            login.IsLoggedIN = false;
+            login.IsINSTLoggedIN = false;
+            login.IsInstServerConnected = false;
+            LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+            screen.IsLocked = false;
+            screen.MemberID = "30000";
+            screen.TraderID = "301";
+
+            screen.LogOn("Deal@123");
+
+            EAuthenticationINSTResponse reply = session.Next<EAuthenticationINSTResponse>(4010);
+            Assert.True(ServerSession.Eventually(() => login.IsInstServerConnected));
+            // Its last step (a setting kept in memory) before the main window's lookup.
+            Thread.Sleep(200);
+            return reply;
+        }
+
+        [Fact]
+        public void AnInstitutionTerminalLogsOnFromTheScreenWithItsRightsAndTheLogonSaved()
+        {
+            using (KeepState())
+            using (var session = new ServerSession(Dealer))
+            {
+                LoginScreenVM.UserAssignedRights = -1;
+                InstitutionAccessRightsViewModel.UserRights = -1;
+
+                EAuthenticationINSTResponse reply = LogOnFromTheScreen(session);
+
+                Assert.Equal(0, reply.ReplyCode);
+                Assert.True(session.Server.Sessions(TradingServer.ServerKind.INST).Single().LoggedOn);
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                Assert.True(login.IsINSTLoggedIN);
+                Assert.True(login.IsLoggedIN);
+                Assert.False(login.IsInstLoginRequestSent);
+                Assert.Equal(30000, login.InstId);
+                Assert.Equal(301, login.DealerId);
+                Assert.Equal(reply.Rights, LoginScreenVM.UserAssignedRights);
+                Assert.Equal(reply.Rights, InstitutionAccessRightsViewModel.UserRights);
+                Assert.Equal("1", new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("Login Settings", "BYPASSLOGIN"));
+            }
+        }
+
+        [Fact]
+        public void TheInstitutionServersTimeSetsTheClockAndDrivesTheAutoExecutionReportTimer()
+        {
+            using (Restore restore = KeepState())
+            using (var session = new ServerSession(Dealer))
+            {
+                // The auto-execution report is due (its trigger minute is past) every 15 minutes
+                // until midnight, written into a folder of the test's own. The workspace and the
+                // file settings that write it are made bare, as their constructors would set
+                // the instruction windows' state and look up windows.
+                restore.Static(typeof(InstitutionParentSplitInstructionViewModel), "_getinstance");
+                restore.Static(typeof(INSTFileSettingsVM), "_getinstance");
+                InstitutionParentSplitInstructionViewModel._getinstance = (InstitutionParentSplitInstructionViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionParentSplitInstructionViewModel));
+                INSTFileSettingsVM._getinstance = (INSTFileSettingsVM)RuntimeHelpers.GetUninitializedObject(typeof(INSTFileSettingsVM));
+                string reports = Path.Combine(Path.GetTempPath(), "ExecReports-" + Guid.NewGuid().ToString("N"));
+                INSTAuthenticationProcessor.iNSTFilesettingsModel = new INSTFilesettingsModel { OutputFilePath = reports };
+                MemoryManager.g_AutoExecStart = true;
+                MemoryManager.g_IsPartial = false;
+                MemoryManager.g_AutoTriggerTime = TimeSpan.Zero;
+                MemoryManager.g_AutoTriggermin = 0;
+                MemoryManager.g_AutoInterval = TimeSpan.FromMinutes(15);
+                MemoryManager.g_Endmin = 24 * 60;
+                UtilityLoginDetails.GETInstance.TodaysDateTime = DateTime.MinValue;
+                try
+                {
+                    EAuthenticationINSTResponse reply = LogOnFromTheScreen(session);
+
+                    DateTime serverTime = DateTime.ParseExact(reply.ExchangeTimestamp.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", null);
+                    Assert.Equal(serverTime, UtilityLoginDetails.GETInstance.TodaysDateTime);
+                    Assert.Equal(serverTime, CustomDigitalWindowVM.GetInstance.CustomTodaysTime);
+                    Assert.Equal(TimeSpan.FromMinutes(15), MemoryManager.g_AutoTriggerTime);
+                    Assert.Equal(15, MemoryManager.g_AutoTriggermin);
+                    Assert.Equal(serverTime, MemoryManager.g_AutoFileLastCreateTime);
+                    Assert.Equal(serverTime.ToString(), new IniParser(MainWindowVM.INSTINIPath.ToString()).GetSetting("INST File Time", "AutoExecRprtLastGenTime"));
+                    Assert.Single(Directory.GetFiles(reports, "30000_301_AutoExecReport_Incr_*.csv", SearchOption.AllDirectories));
+                }
+                finally
+                {
+                    if (Directory.Exists(reports))
+                        Directory.Delete(reports, true);
+                }
+            }
+        }
+    }
+}
