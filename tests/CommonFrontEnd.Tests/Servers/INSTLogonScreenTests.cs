@@ -26,8 +26,8 @@ namespace CommonFrontEnd.Tests.Servers
     /// ProcessResponse stops where it looks up the main window (Application.Current is null), after
     /// the clock, the rights, the logged-on state and the first INI writes; the personal download
     /// and the broadcast that follow on Windows are not reached. Each test puts back what the
-    /// logon changes: the login details, the screen, the clock, the rights, the INI files and
-    /// their parsers.
+    /// logon changes: the login details, the screen, the clock, the rights, the INST timers, the
+    /// message window, the INI files and their parsers.
     /// </summary>
     [Collection("Servers")]
     public class INSTLogonScreenTests
@@ -155,7 +155,8 @@ namespace CommonFrontEnd.Tests.Servers
 
             EAuthenticationINSTResponse reply = session.Next<EAuthenticationINSTResponse>(4010);
             Assert.True(ServerSession.Eventually(() => login.IsInstServerConnected));
-            // Its last step (a setting kept in memory) before the main window's lookup.
+            // ProcessResponse has one step left after this flag (a setting kept in memory), then
+            // stops at the main window's lookup.
             Thread.Sleep(200);
             return reply;
         }
