@@ -2,7 +2,9 @@ using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.OTP;
+using CommonFrontEnd.ViewModel;
 
 namespace CommonFrontEnd.SharedMemories
 {
@@ -50,6 +52,30 @@ namespace CommonFrontEnd.SharedMemories
         public static int g_AutoTriggermin;
         public static int g_Endmin;
         public static DateTime g_AutoFileLastCreateTime;
+
+        /// <summary>
+        /// Starts the timers the digital clock drives on an institution terminal: the allocation
+        /// reports, and the execution report every 15 minutes from AutoExecStartTime to
+        /// AutoExecEndTime, each covering the time since the last one of the day.
+        /// </summary>
+        public static void StartInstTimers()
+        {
+            UtilityLoginDetails.GETInstance.CustomInstTimer = true;
+            DateTime start, end, last;
+            if (!DateTime.TryParse(MainWindowVM.parserINST.GetSetting("INST File Time", "AutoExecStartTime"), out start) ||
+                !DateTime.TryParse(MainWindowVM.parserINST.GetSetting("INST File Time", "AutoExecEndTime"), out end))
+                return;
+            DateTime now = UtilityLoginDetails.GETInstance.TodaysDateTime;
+            g_AutoInterval = TimeSpan.FromMinutes(15);
+            g_AutoTriggerTime = start.TimeOfDay;
+            while (g_AutoTriggerTime <= now.TimeOfDay && g_AutoTriggerTime < end.TimeOfDay)
+                g_AutoTriggerTime += g_AutoInterval;
+            g_AutoTriggermin = g_AutoTriggerTime.Hours * 60 + g_AutoTriggerTime.Minutes;
+            g_Endmin = end.Hour * 60 + end.Minute;
+            g_AutoFileLastCreateTime = DateTime.TryParse(MainWindowVM.parserINST.GetSetting("INST File Time", "AutoExecRprtLastGenTime"), out last) && last.Date == now.Date
+                ? last : now.Date + start.TimeOfDay;
+            g_AutoExecStart = now.Hour * 60 + now.Minute < g_Endmin;
+        }
         #endregion
     }
 }

@@ -119,7 +119,7 @@ namespace CommonFrontEnd.Processor.INST
                     MainWindowVM.parserINST.AddSetting("INST File Time", "AutoExecStartTime", inst.ExecutionStartTimeTextFile.Text.ToString());
                     MainWindowVM.parserINST.AddSetting("INST File Time", "AutoExecEndTime", inst.ExecutionEndTimeTextFile.Text.ToString());
                     MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath.ToString());
-
+                    MemoryManager.StartInstTimers();
                 }
 
             }

@@ -231,6 +231,7 @@ namespace CommonFrontEnd.Processor.INST
                         MainWindowVM.GetInstance.UpdateInstMenuItem();
                         MainWindowVM.GetInstance.IntializeRightsForInstMenuItem();
                         MainWindowVM.AssignTitle();
+                        MemoryManager.StartInstTimers();
                         MainWindowVM.parser.AddSetting("Download Settings", "CURRENTVERSION", UtilityLoginDetails.GETInstance.VersionNo);
                         // The version goes to the file at TwsINIPath, which is named explicitly,
                         // unlike the other saves.
