@@ -317,7 +317,8 @@ namespace CommonFrontEnd.Tests.Orders
 
         /// <summary>
         /// The quote screen as its constructor makes it, but for the look-up of its window in
-        /// Application.Current.Windows, which WPF can't give here.
+        /// Application.Current.Windows, which WPF can't give here. Its submit clears the form after
+        /// sending: it runs as on the window thread, so that the reply is handled after it.
         /// </summary>
         private static QuoteEntryVM QuoteScreen()
         {
@@ -348,7 +349,7 @@ namespace CommonFrontEnd.Tests.Orders
                 quote.SellQuantity = "10";
                 quote.SellRate = "1510.00";
 
-                quote.SubmitButtonClick();
+                ServerSession.OnWindowThread(quote.SubmitButtonClick);
 
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.QuoteOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())), quote.Replybox);
                 Assert.Equal("Order Added Successfully", quote.Replybox);
@@ -370,7 +371,7 @@ namespace CommonFrontEnd.Tests.Orders
                 QuoteEntryVM quote = QuoteScreen();
                 quote.SellQuantity = "6";
                 quote.SellRate = "1520.00";
-                quote.SubmitButtonClick();
+                ServerSession.OnWindowThread(quote.SubmitButtonClick);
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
 
                 Assert.True(OrderFlowTests.Place("Buy", "6", "1525.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
@@ -393,13 +394,13 @@ namespace CommonFrontEnd.Tests.Orders
                 QuoteEntryVM quote = QuoteScreen();
                 quote.BuyQuantity = "4";
                 quote.BuyRate = "1490.00";
-                quote.SubmitButtonClick();
+                ServerSession.OnWindowThread(quote.SubmitButtonClick);
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
                 Assert.Equal(0, session.Server.QuotesOf(1001, 1).Single().SellQty);
 
                 quote.SelectedQuoteEntry = QuoteEntryVM.PendingOrderCollection.Single();
                 quote.SelectedOrderType = Enumerations.QuoteOrder.DELETE.ToString();
-                quote.SubmitButtonClick();
+                ServerSession.OnWindowThread(quote.SubmitButtonClick);
 
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 0), quote.Replybox);
                 Assert.Equal("Order Deleted Successfully", quote.Replybox);
@@ -420,7 +421,7 @@ namespace CommonFrontEnd.Tests.Orders
                     quote.ScripIDCodeTxt = scrip.ToString();
                     quote.SellQuantity = "6";
                     quote.SellRate = scrip == Hdfc ? "1520.00" : "610.00";
-                    quote.SubmitButtonClick();
+                    ServerSession.OnWindowThread(quote.SubmitButtonClick);
                     Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Any(q => q.ScripCode == scrip.ToString())), quote.Replybox);
                 }
 
@@ -439,7 +440,7 @@ namespace CommonFrontEnd.Tests.Orders
                 QuoteEntryVM quote = QuoteScreen();
                 quote.BuyQuantity = "10";
 
-                quote.SubmitButtonClick();
+                ServerSession.OnWindowThread(quote.SubmitButtonClick);
 
                 Assert.True(ServerSession.Eventually(() => quote.Replybox == "Invalid Price"), quote.Replybox);
                 Assert.Equal("10", quote.BuyQuantity);

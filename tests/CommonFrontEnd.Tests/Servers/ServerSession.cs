@@ -95,6 +95,16 @@ namespace CommonFrontEnd.Tests.Servers
             throw new TimeoutException("no message " + messageType);
         }
 
+        /// <summary>
+        /// Runs what a window does on its thread. In the program the replies are handled on that
+        /// thread too (UiThread), after it; here the receive loop takes no frame until it is done.
+        /// </summary>
+        public static void OnWindowThread(Action action)
+        {
+            lock (TcpSocket.SubscribeClientAppMemory.SocketMsgQueueLock)
+                action();
+        }
+
         public static bool Eventually(Func<bool> condition)
         {
             for (int i = 0; i < 250 && !condition(); i++)
