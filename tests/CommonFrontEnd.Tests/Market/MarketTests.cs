@@ -244,19 +244,20 @@ namespace CommonFrontEnd.Tests.Market
             Send(new VarPercentageMessage { ScripCode = 500209, VarIMPercentage = 1250, ELMPercentage = 350, Identifier = 'V' }.Write());
             Send(new RBIReferenceRateBroadcast { AssetCode = 1, AssetId = "USDINR", Price = 845123, Date = "13-Dec-2026" }.Write());
 
-            WaitFor(() => NewsVM.NewsCollection.Any(x => x.NewsId == 77));
-            Assert.Equal("Trading holiday", NewsVM.NewsCollection.First(x => x.NewsId == 77).NewsHeadline);
-            WaitFor(() => openInterest.OpenInterestCollection.Any(x => x.SeriesCode == 830001));
-            OpenInterestModel oi = openInterest.OpenInterestCollection.First(x => x.SeriesCode == 830001);
+            // The broadcast's thread adds to the windows' lists: they are read through copies.
+            WaitFor(() => NewsVM.NewsCollection.ToArray().Any(x => x.NewsId == 77));
+            Assert.Equal("Trading holiday", NewsVM.NewsCollection.ToArray().First(x => x.NewsId == 77).NewsHeadline);
+            WaitFor(() => openInterest.OpenInterestCollection.ToArray().Any(x => x.SeriesCode == 830001));
+            OpenInterestModel oi = openInterest.OpenInterestCollection.ToArray().First(x => x.SeriesCode == 830001);
             Assert.Equal(1200, oi.OI);
             Assert.Equal(96000000m, oi.OIValue);
             Assert.Equal("SENSEX26DECFUT", oi.SeriesID);
             Assert.Equal(150, BroadcastMasterMemory.objScripDetailsConDict[830001].ChangeInOI);
-            WaitFor(() => SessionVM.SessionCollection.Any(x => x.Time == "09:15:00"));
-            Assert.Equal("Continuous", SessionVM.SessionCollection.First(x => x.Time == "09:15:00").SessionType);
-            WaitFor(() => VarPercentageBroadcastVM.VarPercentageCollection.Any(x => x.InstrumentCode == 500209));
-            Assert.Equal("12.50", VarPercentageBroadcastVM.VarPercentageCollection.First(x => x.InstrumentCode == 500209).VARIMPercetage);
-            Assert.Equal("INFY", VarPercentageBroadcastVM.VarPercentageCollection.First(x => x.InstrumentCode == 500209).ScripID);
+            WaitFor(() => SessionVM.SessionCollection.ToArray().Any(x => x.Time == "09:15:00"));
+            Assert.Equal("Continuous", SessionVM.SessionCollection.ToArray().First(x => x.Time == "09:15:00").SessionType);
+            WaitFor(() => VarPercentageBroadcastVM.VarPercentageCollection.ToArray().Any(x => x.InstrumentCode == 500209));
+            Assert.Equal("12.50", VarPercentageBroadcastVM.VarPercentageCollection.ToArray().First(x => x.InstrumentCode == 500209).VARIMPercetage);
+            Assert.Equal("INFY", VarPercentageBroadcastVM.VarPercentageCollection.ToArray().First(x => x.InstrumentCode == 500209).ScripID);
             WaitFor(() => RBIReferanceRateVM.RBIRateMemory.ContainsKey(1));
             RBIReferanceRateVM rbi = new RBIReferanceRateVM();
             RBIReferanceRateVM.RBIRefUpdateTimer.Stop();

@@ -94,9 +94,10 @@ namespace CommonFrontEnd.Tests.Market
             _session.Server.Market.AddOrder(830004, false, 249500, 250);
             _session.Server.Market.AddOrder(830004, false, 250000, 250);
 
-            // The row's figures are set one after the other: the last of them is awaited too.
-            Assert.True(ServerSession.Eventually(() => openInterest.OpenInterestCollection.Any(x => x.SeriesCode == 830004 && x.OI == 500 && x.OIValue == 500 * 2500.00m)));
-            OpenInterestModel row = openInterest.OpenInterestCollection.First(x => x.SeriesCode == 830004);
+            // The row's figures are set one after the other: the last of them is awaited too. The
+            // broadcast's thread adds the row: the list is read through a copy.
+            Assert.True(ServerSession.Eventually(() => openInterest.OpenInterestCollection.ToArray().Any(x => x.SeriesCode == 830004 && x.OI == 500 && x.OIValue == 500 * 2500.00m)));
+            OpenInterestModel row = openInterest.OpenInterestCollection.ToArray().First(x => x.SeriesCode == 830004);
             Assert.Equal(250, row.ChangeInOI);
             Assert.Equal(500 * 2500.00m, row.OIValue);
             Assert.Equal("RELIANCE26DECFUT", row.SeriesID);
