@@ -11,7 +11,8 @@ namespace CommonFrontEnd.Tests.Servers
     /// <summary>
     /// The password windows' view models against the stand-in: their requests go out through the
     /// send path and the replies come back by their message type to the processors, which hand
-    /// them to the view models.
+    /// them to the view models. The windows tell that a request was sent after sending it: they
+    /// run as on the window thread, where the reply is handled after them.
     /// </summary>
     [Collection("Servers")]
     public class PasswordTests
@@ -33,7 +34,7 @@ namespace CommonFrontEnd.Tests.Servers
             {
                 LogOn(session, 1001, 1, "Pass@123");
                 var vm = new ChangePasswordVM();
-                vm.ChangePassword("Pass@123", "New@4567", "New@4567");
+                ServerSession.OnWindowThread(() => vm.ChangePassword("Pass@123", "New@4567", "New@4567"));
 
                 Assert.True(ServerSession.Eventually(() => vm.txtReply == "Password changed successfully"));
                 Assert.Equal("New@4567", UtilityLoginDetails.GETInstance.DecryptedPassword);
@@ -51,7 +52,7 @@ namespace CommonFrontEnd.Tests.Servers
             {
                 LogOn(session, 1001, 1, "Pass@123");
                 var vm = new ChangePasswordVM();
-                vm.ChangePassword("wrong", "New@4567", "New@4567");
+                ServerSession.OnWindowThread(() => vm.ChangePassword("wrong", "New@4567", "New@4567"));
 
                 Assert.True(ServerSession.Eventually(() => vm.txtReply == "Old password is incorrect"));
                 Assert.Contains("1001,1,Pass@123,Trader", File.ReadAllLines(session.UsersFile));
@@ -80,7 +81,7 @@ namespace CommonFrontEnd.Tests.Servers
                 LogOn(session, 1001, 0, "Admin@123");
                 var vm = new TraderPasswordResetVM { TraderId = "1" };
                 TraderPasswordResetVM.btnChangeDefaultPasswordEnabled = true.ToString();
-                vm.ResetPassword("Reset@111", "", "");
+                ServerSession.OnWindowThread(() => vm.ResetPassword("Reset@111", "", ""));
 
                 Assert.True(ServerSession.Eventually(() => TraderPasswordResetVM.txtReply == "Password reset for trader 1"));
                 Assert.Contains("1001,1,Reset@111,Trader", File.ReadAllLines(session.UsersFile));
@@ -99,7 +100,7 @@ namespace CommonFrontEnd.Tests.Servers
                 UtilityLoginDetails.GETInstance.DealerId = 200;
                 var vm = new DealerPasswordResetVM { TraderId = "201" };
                 TraderPasswordResetVM.btnChangeDefaultPasswordEnabled = false.ToString();
-                vm.ResetPassword("", "Deal@999", "Deal@999");
+                ServerSession.OnWindowThread(() => vm.ResetPassword("", "Deal@999", "Deal@999"));
 
                 Assert.True(ServerSession.Eventually(() => TraderPasswordResetVM.txtReply == "Dealer Password Reset Successful"));
                 Assert.Contains("20000,201,Deal@999,InstDealer", File.ReadAllLines(session.UsersFile));
@@ -114,7 +115,7 @@ namespace CommonFrontEnd.Tests.Servers
                 LogOn(session, 1001, 1, "Pass@123");
                 var vm = new TraderPasswordResetVM { TraderId = "0" };
                 TraderPasswordResetVM.btnChangeDefaultPasswordEnabled = true.ToString();
-                vm.ResetPassword("Reset@111", "", "");
+                ServerSession.OnWindowThread(() => vm.ResetPassword("Reset@111", "", ""));
 
                 Assert.True(ServerSession.Eventually(() => TraderPasswordResetVM.txtReply == "Not allowed"));
                 Assert.Contains("1001,0,Admin@123,Admin", File.ReadAllLines(session.UsersFile));
