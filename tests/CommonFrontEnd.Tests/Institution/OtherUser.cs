@@ -40,14 +40,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// <summary>The next message of the type received within five seconds.</summary>
         public T Next<T>(long messageType) where T : class
         {
-            Tuple<long, object> item;
-            DateTime until = DateTime.Now.AddSeconds(5);
-            while (_received.TryTake(out item, until - DateTime.Now > TimeSpan.Zero ? until - DateTime.Now : TimeSpan.Zero))
-            {
-                if (item.Item1 == messageType && item.Item2 is T)
-                    return (T)item.Item2;
-            }
-            throw new TimeoutException("no message " + messageType);
+            return Servers.ServerSession.Next<T>(_received, messageType);
         }
 
         private void Read()

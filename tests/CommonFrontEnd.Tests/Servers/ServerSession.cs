@@ -85,9 +85,17 @@ namespace CommonFrontEnd.Tests.Servers
         /// </summary>
         public T Next<T>(long messageType) where T : class
         {
+            return Next<T>(_received, messageType);
+        }
+
+        /// <summary>
+        /// The next message of the type taken from a connection's received messages within five seconds.
+        /// </summary>
+        public static T Next<T>(BlockingCollection<Tuple<long, object>> received, long messageType) where T : class
+        {
             Tuple<long, object> item;
             DateTime until = DateTime.Now.AddSeconds(5);
-            while (_received.TryTake(out item, until - DateTime.Now > TimeSpan.Zero ? until - DateTime.Now : TimeSpan.Zero))
+            while (received.TryTake(out item, until - DateTime.Now > TimeSpan.Zero ? until - DateTime.Now : TimeSpan.Zero))
             {
                 if (item.Item1 == messageType && item.Item2 is T)
                     return (T)item.Item2;
