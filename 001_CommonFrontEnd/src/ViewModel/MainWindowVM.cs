@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -77,11 +78,16 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         public static List<LogOnStatus> objLogOnStatus = Enumerable.Range(0, 5).Select(x => new LogOnStatus()).ToList();
 
+        /// <summary>
+        /// WPF watches the change event of the class that declares a bound static property (Title).
+        /// </summary>
+        public static new event EventHandler<PropertyChangedEventArgs> StaticPropertyChanged = delegate { };
+
         private static string _title = "CommonFrontEnd";
         public static string Title
         {
             get { return _title; }
-            set { _title = value; NotifyStaticPropertyChanged("Title"); }
+            set { _title = value; StaticPropertyChanged(null, new PropertyChangedEventArgs("Title")); }
         }
 
         /// <summary>
