@@ -118,8 +118,9 @@ namespace CommonFrontEnd.Tests.Servers
             {
                 LoginScreenVM screen = Screen(session, "1001", "1");
                 TradingServer.Session server = LogOn(session, screen);
-                // What LockMe does before it shows the screen (a window, which can't be made here).
-                screen.IsLocked = true;
+                // The menu's Lock locks, then shows the screen as a dialog: a window, which can't be made here.
+                Assert.Throws<System.NullReferenceException>(() => MainWindowVM.GetInstance.LockMeCommand.Execute(null));
+                Assert.True(screen.IsLocked);
 
                 screen.LogOn("wrong");
                 Assert.True(screen.IsLocked);

@@ -42,6 +42,9 @@ namespace CommonFrontEnd.View.Login
       // The close is cancelled and the window hidden so the instance bound to the shared view
       // model is reused.
       e.Cancel = true;
+      // A locked screen stays: only the password hides it.
+      if (LoginScreenVM.GETInstanceLogin.IsLocked)
+        return;
       CommonFunctions.RemoveFromWindowsDict(this.Name);
       Hide();
       MainWindowVM.FocusOnMainWindow();

@@ -376,7 +376,8 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// Locks the terminal: only the logged-in user's password opens it again.
+        /// Locks the terminal: the screen shows as a dialog, which blocks the other windows until
+        /// the logged-in user's password hides it (Unlock).
         /// </summary>
         public void LockMe()
         {
@@ -384,7 +385,9 @@ namespace CommonFrontEnd.ViewModel
                 return;
             IsLocked = true;
             ReplyMessage = "Terminal locked: enter your password";
-            ShowScreen();
+            LoginScreen screen = Application.Current.Windows.OfType<LoginScreen>().FirstOrDefault() ?? new LoginScreen();
+            screen.Hide();
+            screen.ShowDialog();
         }
 
         private void Unlock(string password)
