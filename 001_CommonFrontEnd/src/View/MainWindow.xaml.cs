@@ -94,6 +94,22 @@ namespace CommonFrontEnd.View
                 }
             }
         }
+        private bool closeRequested;
+
+        /// <summary>
+        /// The first close logs off (MainWindowVM.GenerateCloseRequest): the logoff's reply, or
+        /// without a logon the request itself, shuts the program down.
+        /// </summary>
+        protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+        {
+            base.OnClosing(e);
+            if (closeRequested)
+                return;
+            closeRequested = true;
+            e.Cancel = true;
+            MainWindowVM.GenerateCloseRequest();
+        }
+
         private void ContentControl_MouseDoubleClick(object sender, MouseButtonEventArgs e)
         {
             if (MainWindowVM.GetInstance != null)

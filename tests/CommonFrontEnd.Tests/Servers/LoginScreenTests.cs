@@ -158,6 +158,7 @@ namespace CommonFrontEnd.Tests.Servers
                 LoginScreenVM screen = Screen(session, "1001", "1");
                 LogOn(session, screen);
 
+                // What the main window's closing runs (MainWindow.OnClosing: a window, which can't be made here).
                 MainWindowVM.GenerateCloseRequest();
 
                 Assert.Equal(0, session.Next<ELogOffReply>(1133).ReplyCode);
