@@ -70,7 +70,8 @@ namespace CommonFrontEnd.Processor.Trade
     }
 
     /// <summary>
-    /// Handles the admin end-of-download marker and publishes the exchange's record count.
+    /// Handles the admin end-of-download marker: publishes the exchange's record count and hides
+    /// the progress window.
     /// </summary>
     public class AdminTradeEndOfDownload : IResponseProcessor
     {
@@ -85,6 +86,7 @@ namespace CommonFrontEnd.Processor.Trade
             // count from the most recent download only.
             MemoryManager.EndOfDownloadCount = adminTradeReply.NoOfRecords;
             EODResponse.MessageTag = adminTradeReply.MessageTag;
+            MainWindowVM.LoadNPProgressBar(false);
         }
     }
 

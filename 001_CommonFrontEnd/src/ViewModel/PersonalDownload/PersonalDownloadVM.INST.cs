@@ -22,7 +22,8 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
                 if (login.IsGraceLoggedIn)
                     autoReset.WaitOne();
-                if (login.IsEqConnected && login.IsLoggedIN && !login.IsInstTerminal)
+                bool exchange = login.IsEqConnected && login.IsLoggedIN && !login.IsInstTerminal;
+                if (exchange)
                     QueryPersonalDownload();
 
                 var members = new EINSTPersonalDownloadRequest();
@@ -39,6 +40,9 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                 news.SourceMember = login.InstId;
                 news.SourceTrader = login.DealerId;
                 INSTAuthenticationProcessor.BCastInstNewsPDReqSend(news);
+                // Without the exchange's download, no end of its trades hides the progress window.
+                if (!exchange)
+                    MainWindowVM.LoadNPProgressBar(false);
             }
             catch (Exception ex)
             {
