@@ -1,8 +1,8 @@
 // Stand-in server (TradingServer.cs): the exchange's logon OTP. An admin registers a trader's
 // mobile number, e-mail and bypass flag (1139) and reads them back (1138); a registered trader
 // without the bypass gets a fresh six-digit OTP at logon (1136, sent before the logon reply) and
-// verifies it (1137; OTP 0 asks for a new one). The OTP, which the exchange would send by SMS,
-// can be read with OTPOf.
+// verifies it (1137; OTP 0 asks for a new one). A trader registers its own number with a logon of
+// request type "M". The OTP, which the exchange would send by SMS, can be read with OTPOf.
 using System;
 using System.Collections.Concurrent;
 using CommonFrontEnd.Model.ETIMessageStructure;
@@ -46,14 +46,36 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// At logon: a registered trader without the bypass is sent a new OTP.
+        /// At logon: a registered trader without the bypass is sent a new OTP. With [OTP]
+        /// Required=1 a trader no admin registered is asked to register its own: the OTP message
+        /// carries no number.
         /// </summary>
         private void SendOTPIfRegistered(Session session)
         {
             OTPRegistration registration;
-            if (!OTPRegistrations.TryGetValue(UserKey(session.MemberId, session.TraderId), out registration) || registration.BypassFlag != 0)
+            if (!OTPRegistrations.TryGetValue(UserKey(session.MemberId, session.TraderId), out registration))
+            {
+                if (Setting("OTP.Required", "0") == "1" && session.User.Role == "Trader")
+                    session.Send(new EOTPgenerationUMS { UserId = session.TraderId, DBMobileNo = "", DBMobileNo1 = "", EmailId = "" }, 0);
+                return;
+            }
+            if (registration.BypassFlag != 0)
                 return;
             SendOTP(session, registration);
+        }
+
+        /// <summary>
+        /// A logged-on trader's own registration, a logon of request type "M": its mobile numbers
+        /// and e-mail are kept and the OTP is sent to the number.
+        /// </summary>
+        private bool RegisteredOwnMobile(Session session, ELogonRequest request)
+        {
+            if (request.RequestType != "M" || !session.LoggedOn)
+                return false;
+            var registration = new OTPRegistration { MobileNo = request.PriMobileNo, AltMobileNo = request.SecMobileNo, EmailId = request.EmailId };
+            OTPRegistrations[UserKey(session.MemberId, session.TraderId)] = registration;
+            SendOTP(session, registration);
+            return true;
         }
 
         private void SendOTP(Session session, OTPRegistration registration)

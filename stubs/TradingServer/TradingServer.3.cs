@@ -33,6 +33,8 @@ namespace TradingServer
         #region Exchange
         private void LogOn(Session session, ELogonRequest request, uint tag)
         {
+            if (RegisteredOwnMobile(session, request))
+                return;
             User user = session.User;
             DateTime now = DateTime.Now;
             var reply = new ELogonReply();

@@ -266,15 +266,19 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// Opens the OTP window when the exchange asks for an OTP and starts its timer.
+        /// Opens the OTP window when the exchange asks for an OTP and starts its timer; when the
+        /// exchange holds no mobile number of the trader, the trader registers one first.
         /// </summary>
-        public static void ShowOTPVerification()
+        public static void ShowOTPVerification(string mobileNo)
         {
             OTPRequired = true;
             IsOTPVerified = false;
             OTPTimer.Stop();
             OTPTimer.Start();
-            Application.Current?.Dispatcher.Invoke(() => ShowWindow(() => new OTPVerification()));
+            if (string.IsNullOrEmpty(mobileNo))
+                Application.Current?.Dispatcher.Invoke(() => ShowWindow(() => new MobileRegistration()));
+            else
+                Application.Current?.Dispatcher.Invoke(() => ShowWindow(() => new OTPVerification()));
         }
         #endregion
     }

@@ -72,6 +72,49 @@ namespace CommonFrontEnd.Tests.Servers
             }
         }
 
+        /// <summary>
+        /// A trader the exchange asks for an OTP without a number registers its own in the mobile
+        /// registration (MobileRegistrationVM, opened by MainWindowVM.ShowOTPVerification on Windows),
+        /// and is sent the OTP at the number. The submit closes its window after sending: there is
+        /// none here.
+        /// </summary>
+        [Fact]
+        public void ATraderNoAdminRegisteredRegistersItsOwnMobileAndIsSentTheOTP()
+        {
+            using (var session = new ServerSession())
+            {
+                session.Server.Settings["OTP.Required"] = "1";
+                try
+                {
+                    session.Connect(ServerKind.Exchange, 1001, 1);
+                    UtilityLoginDetails.GETInstance.IsLoggedIN = false;
+                    UtilityLoginDetails.GETInstance.IsInstTerminal = false;
+                    UtilityLoginDetails.GETInstance.IsBowTerminal = false;
+                    OTPVerificationVM otp = OTPVerificationVM.GetInstance;
+                    LoginScreenVM screen = ServerSession.LoginScreen();
+                    screen.IsLocked = false;
+                    screen.MemberID = "1001";
+                    screen.TraderID = "1";
+                    screen.LogOn("Pass@123");
+
+                    Assert.True(string.IsNullOrEmpty(session.Next<EOTPgenerationUMS>(1136).DBMobileNo));
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.OTPRequired && UtilityLoginDetails.GETInstance.IsLoggedIN));
+
+                    var registration = new MobileRegistrationVM { PriMobileNo = "9876543210", ConformationMobileNo = "9876543210", EmailId = "trader1@member.com" };
+                    Assert.Throws<System.NullReferenceException>(() => registration.OnClickOfSubmitButton.Execute(null));
+
+                    Assert.Equal("9876543210", session.Next<EOTPgenerationUMS>(1136).DBMobileNo);
+                    Assert.True(ServerSession.Eventually(() => otp.ReplyOTPBox == "You will receive an SMS on 98xxxxx210 with verification code."));
+                    Assert.Equal("trader1@member.com", session.Server.OTPRegistrations["1001/1"].EmailId);
+                }
+                finally
+                {
+                    MainWindowVM.OTPRequired = false;
+                    MobileRegistrationVM.isSubmitEnable = true;
+                }
+            }
+        }
+
         [Fact]
         public void ARegisteredTradersLogonAsksForTheOTPAndHoldsTheTradeDownloadUntilItIsVerified()
         {
