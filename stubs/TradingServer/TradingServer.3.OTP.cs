@@ -2,7 +2,7 @@
 // mobile number, e-mail and bypass flag (1139) and reads them back (1138); a registered trader
 // without the bypass gets a fresh six-digit OTP at logon (1136, sent before the logon reply) and
 // verifies it (1137; OTP 0 asks for a new one). A trader registers its own number with a logon of
-// request type "M". The OTP, which the exchange would send by SMS, can be read with OTPOf.
+// request type "M". The OTP, which the exchange would send by SMS, is printed on the console and can be read with OTPOf.
 using System;
 using System.Collections.Concurrent;
 using CommonFrontEnd.Model.ETIMessageStructure;
@@ -84,6 +84,7 @@ namespace TradingServer
             lock (_otpRandom)
                 otp = _otpRandom.Next(100000, 1000000);
             _otps[UserKey(session.MemberId, session.TraderId)] = otp;
+            Console.WriteLine("OTP for " + session.MemberId + "/" + session.TraderId + " (SMS to " + registration.MobileNo + "): " + otp);
             session.Send(new EOTPgenerationUMS { UserId = session.TraderId, DBMobileNo = registration.MobileNo, DBMobileNo1 = registration.AltMobileNo, EmailId = registration.EmailId, BypassFlag = registration.BypassFlag }, 0);
         }
 
