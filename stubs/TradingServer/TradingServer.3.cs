@@ -36,6 +36,8 @@ namespace TradingServer
             User user = session.User;
             DateTime now = DateTime.Now;
             var reply = new ELogonReply();
+            reply.TWSCurVersion = Setting("Version.TWSCurVersion", "1");
+            reply.TWSCurRelease = Setting("Version.TWSCurRelease", "0");
             if (user == null || user.Password != request.Password)
             {
                 if (user != null)
@@ -66,8 +68,6 @@ namespace TradingServer
             reply.LastLogonHour = last.Hour.ToString();
             reply.LastLogonMinute = last.Minute.ToString();
             reply.LastLogonSecond = last.Second.ToString();
-            reply.TWSCurVersion = Setting("Version.TWSCurVersion", "1");
-            reply.TWSCurRelease = Setting("Version.TWSCurRelease", "0");
             reply.NormSettNo = (ushort)now.DayOfYear;
             SendOTPIfRegistered(session);
             session.Send(reply, tag);

@@ -77,6 +77,9 @@ namespace CommonFrontEnd.Tests.Servers
 
                 ELogonReply reply = session.Next<ELogonReply>(1131);
                 Assert.NotEqual(0, reply.ReplyCode);
+                // LogOn.ProcessResponse compares the version first (it stops before, here, at the
+                // main window) and ends the program on a mismatch: a refusal carries it too.
+                Assert.Equal(UtilityLoginDetails.TwsCurrentVersion, reply.TWSCurVersion);
                 Assert.True(ServerSession.Eventually(() => screen.ReplyMessage == "Incorrect Password"));
                 Assert.False(session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().LoggedOn);
                 Assert.False(UtilityLoginDetails.GETInstance.IsLoggedIN);
