@@ -8,6 +8,7 @@ using System.Threading;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
@@ -141,12 +142,11 @@ namespace CommonFrontEnd.Tests.Servers
         {
             session.Connect(ServerKind.INST, 30000, 301);
             UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-            login.IsInstTerminal = true;
-            login.IsBowTerminal = false;
             login.IsLoggedIN = false;
             login.IsINSTLoggedIN = false;
             login.IsInstServerConnected = false;
             LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+            screen.UserType = (int)BowLoginModel.UserType.INST;
             screen.IsLocked = false;
             screen.MemberID = "30000";
             screen.TraderID = "301";

@@ -1,6 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Processor.Order;
@@ -19,15 +22,23 @@ namespace CommonFrontEnd.Tests.Servers
     /// check and clock, and hands the reply's code and text on to the screen.
     /// </summary>
     [Collection("Servers")]
-    public class LoginScreenTests
+    public class LoginScreenTests : IDisposable
     {
+        private readonly bool[] _terminal = { UtilityLoginDetails.GETInstance.IsInstTerminal, UtilityLoginDetails.GETInstance.IsZalvitroTerminal, UtilityLoginDetails.GETInstance.IsBowTerminal };
+
+        public void Dispose()
+        {
+            UtilityLoginDetails.GETInstance.IsInstTerminal = _terminal[0];
+            UtilityLoginDetails.GETInstance.IsZalvitroTerminal = _terminal[1];
+            UtilityLoginDetails.GETInstance.IsBowTerminal = _terminal[2];
+        }
+
         private static LoginScreenVM Screen(ServerSession session, string member, string trader)
         {
             session.Connect(ServerKind.Exchange, int.Parse(member), int.Parse(trader));
             UtilityLoginDetails.GETInstance.IsLoggedIN = false;
-            UtilityLoginDetails.GETInstance.IsInstTerminal = false;
-            UtilityLoginDetails.GETInstance.IsBowTerminal = false;
             LoginScreenVM screen = ServerSession.LoginScreen();
+            screen.UserType = (int)BowLoginModel.UserType.ZALVITRO;
             screen.IsLocked = false;
             screen.ControleEnability();
             screen.ReplyMessage = "";

@@ -6,6 +6,7 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Processor;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Login;
@@ -86,6 +87,36 @@ namespace CommonFrontEnd.ViewModel
         {
             get { return _BOWUserID; }
             set { _BOWUserID = value; NotifyPropertyChanged("BOWUserID"); }
+        }
+
+        /// <summary>
+        /// The kinds of terminal of the screen's ComboBoxUserType, in BowLoginModel.UserType's order.
+        /// </summary>
+        public string[] UserTypes
+        {
+            get { return Enum.GetNames(typeof(BowLoginModel.UserType)); }
+        }
+
+        /// <summary>
+        /// The kind picked (its index in UserTypes), kept in the login details: INST is an
+        /// institution terminal, ZALVITRO the exchange's, ZALVITRO_BOW the exchange's with BOW.
+        /// </summary>
+        public int UserType
+        {
+            get
+            {
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                return login.IsInstTerminal ? (int)BowLoginModel.UserType.INST : login.IsBowTerminal ? (int)BowLoginModel.UserType.ZALVITRO_BOW
+                    : login.IsZalvitroTerminal ? (int)BowLoginModel.UserType.ZALVITRO : -1;
+            }
+            set
+            {
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                login.IsInstTerminal = value == (int)BowLoginModel.UserType.INST;
+                login.IsZalvitroTerminal = value == (int)BowLoginModel.UserType.ZALVITRO || value == (int)BowLoginModel.UserType.ZALVITRO_BOW;
+                login.IsBowTerminal = value == (int)BowLoginModel.UserType.ZALVITRO_BOW;
+                NotifyPropertyChanged("UserType");
+            }
         }
 
         /// <summary>
