@@ -172,6 +172,19 @@ namespace TradingServer
             reply.LoginMode = "0";
             reply.ByPassLogin = "0";
             reply.Role = (short)Math.Max(0, Array.IndexOf(Roles, user.Role));
+            // Filler2: "R" first asks a dealer not yet registered (4014) to register itself; then
+            // the dealer's state, suspended or active. The rights are those last stored (4028).
+            EInstDealerRegistrationRequest registration;
+            int rights;
+            lock (_institutionLock)
+            {
+                Registrations.TryGetValue(Tuple.Create(user.MemberId, user.TraderId), out registration);
+                Rights.TryGetValue(Tuple.Create(user.MemberId, user.TraderId), out rights);
+            }
+            bool dealer = user.Role == "InstDealer" || user.Role == "FundManager";
+            reply.Filler2 = (dealer && registration == null ? "R" : "N") + (registration != null && registration.UserStatus == 2 ? '\x1F' : '\x1E');
+            reply.Rights = rights;
+            reply.UserRights = rights.ToString();
             session.Send(reply, tag);
         }
 

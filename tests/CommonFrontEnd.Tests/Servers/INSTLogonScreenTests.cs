@@ -187,6 +187,34 @@ namespace CommonFrontEnd.Tests.Servers
         }
 
         [Fact]
+        public void RightsSubmittedOnTheRightsScreenComeWithTheNextLogon()
+        {
+            using (Restore restore = KeepState())
+            using (var session = new ServerSession(Dealer))
+            {
+                restore.Static(typeof(InstitutionAccessRightsViewModel), "_getinstance");
+                foreach (var list in new[] { InstitutionAccessRightsViewModel.lstDisplayInstRights, InstitutionAccessRightsViewModel.lstCopyTempDisplayInstRights })
+                {
+                    List<InstitutionAccessRightsModel> shown = list.ToList();
+                    restore.Do(() => { list.Clear(); shown.ForEach(list.Add); });
+                }
+                Assert.Equal(0, LogOnFromTheScreen(session).Rights);
+                // The rights window, opened the first time, lists the logon's rights; the user ticks the first.
+                InstitutionAccessRightsViewModel._getinstance = null;
+                InstitutionAccessRightsViewModel rightsScreen = InstitutionAccessRightsViewModel.GetInstance;
+                InstitutionAccessRightsViewModel.lstCopyTempDisplayInstRights[0].LstInstRightIsChecked = true;
+
+                rightsScreen.SubmitButton.Execute(null);
+                Assert.Equal(0, session.Next<InstAdminUserRightsResponse>(4028).ReplyCode);
+                EAuthenticationINSTResponse reply = LogOnFromTheScreen(session);
+
+                Assert.Equal(1, reply.Rights);
+                Assert.Equal(1, LoginScreenVM.UserAssignedRights);
+                Assert.True(InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[0].LstInstRightIsChecked);
+            }
+        }
+
+        [Fact]
         public void TheInstitutionServersTimeSetsTheClockAndDrivesTheAutoExecutionReportTimer()
         {
             using (Restore restore = KeepState())
