@@ -38,7 +38,7 @@ namespace CommonFrontEnd.Tests.Servers
         /// </summary>
         private const string Dealer = "30000,301,Deal@123,InstDealer";
 
-        private sealed class Restore : IDisposable
+        internal sealed class Restore : IDisposable
         {
             private readonly List<Action> _undo = new List<Action>();
 
@@ -96,7 +96,7 @@ namespace CommonFrontEnd.Tests.Servers
         /// Keeps what an institution logon changes, and gives the logon its own copies of the
         /// settings parsers of Tws.ini and INST.ini (the program's stay as they were).
         /// </summary>
-        private static Restore KeepState()
+        internal static Restore KeepState()
         {
             var restore = new Restore();
             restore.Fields(UtilityLoginDetails.GETInstance);

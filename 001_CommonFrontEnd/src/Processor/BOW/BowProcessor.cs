@@ -3,6 +3,7 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.BOWMessageStructure;
+using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.ViewModel;
 
 namespace CommonFrontEnd.Processor.BOW
@@ -34,13 +35,13 @@ namespace CommonFrontEnd.Processor.BOW
         }
 
         /// <summary>
-        /// Logs on to BOW with the user id and password of the login screen.
+        /// Logs on to BOW with the BOW user id and password of the login screen.
         /// </summary>
         public bool BowLogOnRequest()
         {
             var request = new BowLogonRequest();
             request.BowUserID = LoginScreenVM.GETInstanceLogin.BOWUserID;
-            request.BowPassword = UtilityLoginDetails.GETInstance.DecryptedPassword;
+            request.BowPassword = LoginScreenVM.GETInstanceLogin.BOWPassword;
             request.BOWTodaysDateTime = UtilityLoginDetails.GETInstance.TodaysDateTime;
             return Send(request);
         }
@@ -93,13 +94,21 @@ namespace CommonFrontEnd.Processor.BOW
         }
 
         #region Replies
+        /// <summary>
+        /// An accepted BOW logon completes the session as for a BOW user that needs none: the BOW
+        /// session's activity, then the institution's reply parked until BOW answered.
+        /// </summary>
         public static void ProcessBowLogonReply(BowLogonReply reply)
         {
             BowReqStatus = reply.ReplyCode == 0;
             UtilityLoginDetails.GETInstance.IsBOWLoggedIN = BowReqStatus;
-            if (BowReqStatus)
-                SessionKey = reply.SessionKey;
             LoginScreenVM.GETInstanceLogin.ReplyMessage = reply.ReplyMsg;
+            if (!BowReqStatus)
+                return;
+            SessionKey = reply.SessionKey;
+            MainWindowVM.GetInstance.ProcessOnlyBOWActivity();
+            if (INSTAuthenticationProcessor.ParkedOnlyBowAuthReponse != null)
+                new INSTAuthenticationProcessor().ProcessResponse(INSTAuthenticationProcessor.ParkedOnlyBowAuthReponse);
         }
 
         public static void ProcessBowLogOffReply(BowLogOffReply reply)
@@ -110,13 +119,13 @@ namespace CommonFrontEnd.Processor.BOW
         }
 
         /// <summary>
-        /// An accepted change makes the new password the session's; returns the text to show.
+        /// An accepted change makes the new password the BOW session's; returns the text to show.
         /// </summary>
         public static string ProcessBowChgPwdReply(BowCHGPasswordReply reply, string newPassword)
         {
             if (reply.ReplyCode != 0)
                 return reply.ErrorMsg;
-            UtilityLoginDetails.GETInstance.DecryptedPassword = newPassword;
+            LoginScreenVM.GETInstanceLogin.BOWPassword = newPassword;
             return "Password changed successfully";
         }
         #endregion

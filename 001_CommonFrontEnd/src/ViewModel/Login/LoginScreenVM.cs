@@ -120,6 +120,11 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
+        /// The BOW password box's password, read at logon for the BOW logon that follows.
+        /// </summary>
+        public string BOWPassword { get; set; }
+
+        /// <summary>
         /// The password kept in the settings; the screen's password box is read at logon.
         /// </summary>
         public string Password
@@ -228,11 +233,11 @@ namespace CommonFrontEnd.ViewModel
         private RelayCommand _ChangeBOWPasswordCommand;
 
         /// <summary>
-        /// Its parameter is the screen's password box.
+        /// Its parameter is the screen's password boxes (PasswordBoxesConverter): the password's, BOW's.
         /// </summary>
         public RelayCommand LoginCommand
         {
-            get { return _LoginCommand ?? (_LoginCommand = new RelayCommand(e => LogOn(PasswordOf(e)))); }
+            get { return _LoginCommand ?? (_LoginCommand = new RelayCommand(e => { BOWPassword = PasswordOf(e, 2); LogOn(PasswordOf(e, 1)); })); }
         }
 
         public RelayCommand LogOffCommand
@@ -260,10 +265,12 @@ namespace CommonFrontEnd.ViewModel
             get { return _ChangeBOWPasswordCommand ?? (_ChangeBOWPasswordCommand = new RelayCommand(e => OpenChangeBOWPassword())); }
         }
 
-        private static string PasswordOf(object passwordBox)
+        private static string PasswordOf(object passwordBoxes, int position)
         {
-            var box = passwordBox as PasswordBox;
-            return box != null ? box.Password : passwordBox as string;
+            var boxes = passwordBoxes as Tuple<object, object, object>;
+            object box = boxes != null ? (position == 1 ? boxes.Item1 : boxes.Item2) : position == 1 ? passwordBoxes : null;
+            var passwordBox = box as PasswordBox;
+            return passwordBox != null ? passwordBox.Password : box as string;
         }
         #endregion
 
