@@ -382,12 +382,12 @@ namespace TradingServer
         /// </summary>
         public void Send(object message, uint messageTag, bool? encrypt = null)
         {
-            byte[] frame = ETIMessage.Encode(Server.MessageTypeOf(message.GetType()), messageTag, message, encrypt ?? LastRequestEncrypted);
+            List<byte[]> frames = TradingServer.Frames(Server.MessageTypeOf(message.GetType()), messageTag, message, encrypt ?? LastRequestEncrypted);
             lock (_writeLock)
             {
                 try
                 {
-                    if (IsOpen)
+                    foreach (byte[] frame in frames.Where(f => IsOpen))
                         _stream.Write(frame, 0, frame.Length);
                 }
                 catch (IOException)

@@ -87,12 +87,16 @@ namespace CommonFrontEnd.Controller
         }
 
         #region Connections
+        /// <summary>
+        /// The open connection to the server, or null; a link the server dropped (its reader
+        /// thread has ended) is not used again.
+        /// </summary>
         public static TcpSocketConnClientClass GetConnection(ServerKind kind)
         {
             lock (ConnectionsLock)
             {
                 TcpSocketConnClientClass connection;
-                return Connections.TryGetValue(kind, out connection) ? connection : null;
+                return Connections.TryGetValue(kind, out connection) && connection.m_ListeningThread.IsAlive ? connection : null;
             }
         }
 

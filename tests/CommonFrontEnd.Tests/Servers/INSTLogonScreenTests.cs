@@ -16,6 +16,7 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.DigitalClock;
 using CommonFrontEnd.ViewModel.Institution;
+using CommonFrontEnd.ViewModel.PersonalDownload;
 using CommonFrontEnd.ViewModel.Settings;
 using Xunit;
 
@@ -211,6 +212,31 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.Equal(1, reply.Rights);
                 Assert.Equal(1, LoginScreenVM.UserAssignedRights);
                 Assert.True(InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[0].LstInstRightIsChecked);
+            }
+        }
+
+        /// <summary>
+        /// The user download of an institution with many users is longer than one frame of 004: it
+        /// comes in parts on the same link, all users kept.
+        /// </summary>
+        [Fact]
+        public void ALongUserDownloadComesWholeAndKeepsTheLink()
+        {
+            using (Restore restore = KeepState())
+            using (var session = new ServerSession(Dealer))
+            {
+                Dictionary<int, DealerTraderModel> dealers = MainWindowVM.GetInstance.DealerMemory;
+                List<KeyValuePair<int, DealerTraderModel>> kept = dealers.ToList();
+                restore.Do(() => { dealers.Clear(); kept.ForEach(d => dealers[d.Key] = d.Value); });
+                for (int dealer = 310; dealer < 325; dealer++)
+                    session.Server.Registrations[Tuple.Create(30000, dealer)] = new EInstDealerRegistrationRequest { MemberID = 30000, DealerID = dealer, UserStatus = 1, InstName = "Institution of the long download", DealerName = "Dealer " + dealer + " of the institution", ShortName = "D" + dealer, Branch = "Head office branch", EmailID = "dealer" + dealer + "@institution.example", PriMobileNo = "9800000" + dealer, SecondaryMobNo = "9700000" + dealer, ConnIP1 = "127.0.0.1", ConnIP2 = "127.0.0.1", InternalID = "INT" + dealer, UserRights = "0" };
+                LogOnFromTheScreen(session);
+
+                // What the logon's download thread runs (ProcessResponse stops before it here).
+                PersonalDownloadVM.QueryINSTPersonalDownload();
+
+                Assert.True(ServerSession.Eventually(() => Enumerable.Range(310, 15).All(d => dealers.ContainsKey(30000 * 10000 + d))));
+                Assert.NotNull(BaseController.GetConnection(ServerKind.INST));
             }
         }
 

@@ -179,6 +179,35 @@ namespace CommonFrontEnd.Tests.Servers
         }
 
         [Fact]
+        public void ALogonAfterTheServerDroppedTheLinkGoesOnANewConnection()
+        {
+            using (var session = new ServerSession())
+            {
+                LoginScreenVM screen = Screen(session, "1001", "1");
+                TradingServer.Session dropped = LogOn(session, screen);
+                dropped.End();
+                Assert.True(ServerSession.Eventually(() => BaseController.GetConnection(ServerKind.Exchange) == null));
+                // BOLT.ini names the stand-in's port in each section the settings may pick.
+                IniParser bolt = MainWindowVM.ParserBoltIni;
+                string file = Path.Combine(Path.GetTempPath(), "BOLT-" + Guid.NewGuid().ToString("N") + ".ini");
+                File.WriteAllLines(file, new[] { "INTERNET", "RSC", "INTERNET_S", "RSC_S" }.SelectMany(section => new[] { "[" + section + "]", "EQTHOST1=127.0.0.1", "EQTPORT1=" + session.ExchangePort }));
+                MainWindowVM.ParserBoltIni = new IniParser(file);
+                try
+                {
+                    screen.LogOn("Pass@123");
+
+                    Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+                    Assert.True(session.Server.Sessions(TradingServer.ServerKind.Exchange).Single(s => s != dropped).LoggedOn);
+                }
+                finally
+                {
+                    MainWindowVM.ParserBoltIni = bolt;
+                    File.Delete(file);
+                }
+            }
+        }
+
+        [Fact]
         public void WithoutIdsOrPasswordNothingIsSent()
         {
             using (var session = new ServerSession())
