@@ -28,6 +28,8 @@ namespace CommonFrontEnd.Tests.Preferences
             MasterSharedMemory.objBowParticipantUserMaster.Clear();
             BowClientMasterVM.BowClientMasterOrderCollection.Clear();
             string bowUser = LoginScreenVM.GETInstanceLogin.BOWUserID, password = UtilityLoginDetails.GETInstance.DecryptedPassword;
+            // The BOW logon completes the session (login details, screen, settings): put back after.
+            using (INSTLogonScreenTests.KeepState())
             using (ServerSession servers = new ServerSession())
             {
                 TradingServer.BowClient asha = new TradingServer.BowClient { MemberId = 20000, Client = new EBowClientDetailsUMS { USID = 7001, LoginId = "ASHA01", FirstName = "ASHA", LastName = "IYER", BackOfficeId = "BO7001", Status = "3", Type = "4", CreatedAt = "01/12/2026", Flag = "N", AdminUsId = "201" } };
@@ -40,7 +42,7 @@ namespace CommonFrontEnd.Tests.Preferences
                 try
                 {
                     LoginScreenVM.GETInstanceLogin.BOWUserID = "201";
-                    UtilityLoginDetails.GETInstance.DecryptedPassword = "Deal@123";
+                    LoginScreenVM.GETInstanceLogin.BOWPassword = "Deal@123";
                     Assert.True(new BowProcessor().BowLogOnRequest());
                     Assert.True(ServerSession.Eventually(() => MasterSharedMemory.objBowParticipantUserMaster.Count == 2));
                     Assert.True(BowProcessor.BowReqStatus);

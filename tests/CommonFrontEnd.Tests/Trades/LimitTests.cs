@@ -136,6 +136,8 @@ namespace CommonFrontEnd.Tests.Trades
         [Fact]
         public void TheBowMarginPositionShowsTheDepositsAndWhatTheDaysBuysUse()
         {
+            // The BOW logon completes the session (login details, screen, settings): put back after.
+            using (INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession("20001,301,Bow@123,Trader"))
             {
                 int bowPort = session.Server.Start(TradingServer.ServerKind.BOW, 0);
@@ -149,7 +151,7 @@ namespace CommonFrontEnd.Tests.Trades
                     session.Server.RecordTrade(20001, 301, TradeBookTests.Trade(7402, "S", 40, 151000));
 
                     LoginScreenVM.GETInstanceLogin.BOWUserID = "301";
-                    UtilityLoginDetails.GETInstance.DecryptedPassword = "Bow@123";
+                    LoginScreenVM.GETInstanceLogin.BOWPassword = "Bow@123";
                     Assert.True(new BowProcessor().BowLogOnRequest());
                     Assert.True(ServerSession.Eventually(() => BowProcessor.BowReqStatus));
 
