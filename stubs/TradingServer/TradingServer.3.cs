@@ -38,6 +38,8 @@ namespace TradingServer
             User user = session.User;
             DateTime now = DateTime.Now;
             var reply = new ELogonReply();
+            reply.TWSCurVersion = Setting("Version.TWSCurVersion", "1");
+            reply.TWSCurRelease = Setting("Version.TWSCurRelease", "0");
             if (user == null || user.Password != request.Password)
             {
                 if (user != null)
@@ -68,8 +70,6 @@ namespace TradingServer
             reply.LastLogonHour = last.Hour.ToString();
             reply.LastLogonMinute = last.Minute.ToString();
             reply.LastLogonSecond = last.Second.ToString();
-            reply.TWSCurVersion = Setting("Version.TWSCurVersion", "1");
-            reply.TWSCurRelease = Setting("Version.TWSCurRelease", "0");
             reply.NormSettNo = (ushort)now.DayOfYear;
             SendOTPIfRegistered(session);
             session.Send(reply, tag);
@@ -174,6 +174,19 @@ namespace TradingServer
             reply.LoginMode = "0";
             reply.ByPassLogin = "0";
             reply.Role = (short)Math.Max(0, Array.IndexOf(Roles, user.Role));
+            // Filler2: "R" first asks a dealer not yet registered (4014) to register itself; then
+            // the dealer's state, suspended or active. The rights are those last stored (4028).
+            EInstDealerRegistrationRequest registration;
+            int rights;
+            lock (_institutionLock)
+            {
+                Registrations.TryGetValue(Tuple.Create(user.MemberId, user.TraderId), out registration);
+                Rights.TryGetValue(Tuple.Create(user.MemberId, user.TraderId), out rights);
+            }
+            bool dealer = user.Role == "InstDealer" || user.Role == "FundManager";
+            reply.Filler2 = (dealer && registration == null ? "R" : "N") + (registration != null && registration.UserStatus == 2 ? '\x1F' : '\x1E');
+            reply.Rights = rights;
+            reply.UserRights = rights.ToString();
             session.Send(reply, tag);
         }
 

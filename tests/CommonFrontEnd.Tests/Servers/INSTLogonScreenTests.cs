@@ -8,6 +8,7 @@ using System.Threading;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
@@ -15,6 +16,7 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.DigitalClock;
 using CommonFrontEnd.ViewModel.Institution;
+using CommonFrontEnd.ViewModel.PersonalDownload;
 using CommonFrontEnd.ViewModel.Settings;
 using Xunit;
 
@@ -37,7 +39,7 @@ namespace CommonFrontEnd.Tests.Servers
         /// </summary>
         private const string Dealer = "30000,301,Deal@123,InstDealer";
 
-        private sealed class Restore : IDisposable
+        internal sealed class Restore : IDisposable
         {
             private readonly List<Action> _undo = new List<Action>();
 
@@ -95,7 +97,7 @@ namespace CommonFrontEnd.Tests.Servers
         /// Keeps what an institution logon changes, and gives the logon its own copies of the
         /// settings parsers of Tws.ini and INST.ini (the program's stay as they were).
         /// </summary>
-        private static Restore KeepState()
+        internal static Restore KeepState()
         {
             var restore = new Restore();
             restore.Fields(UtilityLoginDetails.GETInstance);
@@ -141,12 +143,11 @@ namespace CommonFrontEnd.Tests.Servers
         {
             session.Connect(ServerKind.INST, 30000, 301);
             UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-            login.IsInstTerminal = true;
-            login.IsBowTerminal = false;
             login.IsLoggedIN = false;
             login.IsINSTLoggedIN = false;
             login.IsInstServerConnected = false;
             LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+            screen.UserType = (int)BowLoginModel.UserType.INST;
             screen.IsLocked = false;
             screen.MemberID = "30000";
             screen.TraderID = "301";
@@ -183,6 +184,59 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.Equal(reply.Rights, LoginScreenVM.UserAssignedRights);
                 Assert.Equal(reply.Rights, InstitutionAccessRightsViewModel.UserRights);
                 Assert.Equal("1", new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("Login Settings", "BYPASSLOGIN"));
+            }
+        }
+
+        [Fact]
+        public void RightsSubmittedOnTheRightsScreenComeWithTheNextLogon()
+        {
+            using (Restore restore = KeepState())
+            using (var session = new ServerSession(Dealer))
+            {
+                restore.Static(typeof(InstitutionAccessRightsViewModel), "_getinstance");
+                foreach (var list in new[] { InstitutionAccessRightsViewModel.lstDisplayInstRights, InstitutionAccessRightsViewModel.lstCopyTempDisplayInstRights })
+                {
+                    List<InstitutionAccessRightsModel> shown = list.ToList();
+                    restore.Do(() => { list.Clear(); shown.ForEach(list.Add); });
+                }
+                Assert.Equal(0, LogOnFromTheScreen(session).Rights);
+                // The rights window, opened the first time, lists the logon's rights; the user ticks the first.
+                InstitutionAccessRightsViewModel._getinstance = null;
+                InstitutionAccessRightsViewModel rightsScreen = InstitutionAccessRightsViewModel.GetInstance;
+                InstitutionAccessRightsViewModel.lstCopyTempDisplayInstRights[0].LstInstRightIsChecked = true;
+
+                rightsScreen.SubmitButton.Execute(null);
+                Assert.Equal(0, session.Next<InstAdminUserRightsResponse>(4028).ReplyCode);
+                EAuthenticationINSTResponse reply = LogOnFromTheScreen(session);
+
+                Assert.Equal(1, reply.Rights);
+                Assert.Equal(1, LoginScreenVM.UserAssignedRights);
+                Assert.True(InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[0].LstInstRightIsChecked);
+            }
+        }
+
+        /// <summary>
+        /// The user download of an institution with many users is longer than one frame of 004: it
+        /// comes in parts on the same link, all users kept.
+        /// </summary>
+        [Fact]
+        public void ALongUserDownloadComesWholeAndKeepsTheLink()
+        {
+            using (Restore restore = KeepState())
+            using (var session = new ServerSession(Dealer))
+            {
+                Dictionary<int, DealerTraderModel> dealers = MainWindowVM.GetInstance.DealerMemory;
+                List<KeyValuePair<int, DealerTraderModel>> kept = dealers.ToList();
+                restore.Do(() => { dealers.Clear(); kept.ForEach(d => dealers[d.Key] = d.Value); });
+                for (int dealer = 310; dealer < 325; dealer++)
+                    session.Server.Registrations[Tuple.Create(30000, dealer)] = new EInstDealerRegistrationRequest { MemberID = 30000, DealerID = dealer, UserStatus = 1, InstName = "Institution of the long download", DealerName = "Dealer " + dealer + " of the institution", ShortName = "D" + dealer, Branch = "Head office branch", EmailID = "dealer" + dealer + "@institution.example", PriMobileNo = "9800000" + dealer, SecondaryMobNo = "9700000" + dealer, ConnIP1 = "127.0.0.1", ConnIP2 = "127.0.0.1", InternalID = "INT" + dealer, UserRights = "0" };
+                LogOnFromTheScreen(session);
+
+                // What the logon's download thread runs (ProcessResponse stops before it here).
+                PersonalDownloadVM.QueryINSTPersonalDownload();
+
+                Assert.True(ServerSession.Eventually(() => Enumerable.Range(310, 15).All(d => dealers.ContainsKey(30000 * 10000 + d))));
+                Assert.NotNull(BaseController.GetConnection(ServerKind.INST));
             }
         }
 

@@ -1,6 +1,9 @@
+using System;
+using System.IO;
 using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Processor.Order;
@@ -19,15 +22,23 @@ namespace CommonFrontEnd.Tests.Servers
     /// check and clock, and hands the reply's code and text on to the screen.
     /// </summary>
     [Collection("Servers")]
-    public class LoginScreenTests
+    public class LoginScreenTests : IDisposable
     {
+        private readonly bool[] _terminal = { UtilityLoginDetails.GETInstance.IsInstTerminal, UtilityLoginDetails.GETInstance.IsZalvitroTerminal, UtilityLoginDetails.GETInstance.IsBowTerminal };
+
+        public void Dispose()
+        {
+            UtilityLoginDetails.GETInstance.IsInstTerminal = _terminal[0];
+            UtilityLoginDetails.GETInstance.IsZalvitroTerminal = _terminal[1];
+            UtilityLoginDetails.GETInstance.IsBowTerminal = _terminal[2];
+        }
+
         private static LoginScreenVM Screen(ServerSession session, string member, string trader)
         {
             session.Connect(ServerKind.Exchange, int.Parse(member), int.Parse(trader));
             UtilityLoginDetails.GETInstance.IsLoggedIN = false;
-            UtilityLoginDetails.GETInstance.IsInstTerminal = false;
-            UtilityLoginDetails.GETInstance.IsBowTerminal = false;
             LoginScreenVM screen = ServerSession.LoginScreen();
+            screen.UserType = (int)BowLoginModel.UserType.ZALVITRO;
             screen.IsLocked = false;
             screen.ControleEnability();
             screen.ReplyMessage = "";
@@ -77,6 +88,9 @@ namespace CommonFrontEnd.Tests.Servers
 
                 ELogonReply reply = session.Next<ELogonReply>(1131);
                 Assert.NotEqual(0, reply.ReplyCode);
+                // LogOn.ProcessResponse compares the version first (it stops before, here, at the
+                // main window) and ends the program on a mismatch: a refusal carries it too.
+                Assert.Equal(UtilityLoginDetails.TwsCurrentVersion, reply.TWSCurVersion);
                 Assert.True(ServerSession.Eventually(() => screen.ReplyMessage == "Incorrect Password"));
                 Assert.False(session.Server.Sessions(TradingServer.ServerKind.Exchange).Single().LoggedOn);
                 Assert.False(UtilityLoginDetails.GETInstance.IsLoggedIN);
@@ -163,6 +177,35 @@ namespace CommonFrontEnd.Tests.Servers
 
                 Assert.Equal(0, session.Next<ELogOffReply>(1133).ReplyCode);
                 Assert.True(ServerSession.Eventually(() => !session.Server.Sessions(TradingServer.ServerKind.Exchange).Any()));
+            }
+        }
+
+        [Fact]
+        public void ALogonAfterTheServerDroppedTheLinkGoesOnANewConnection()
+        {
+            using (var session = new ServerSession())
+            {
+                LoginScreenVM screen = Screen(session, "1001", "1");
+                TradingServer.Session dropped = LogOn(session, screen);
+                dropped.End();
+                Assert.True(ServerSession.Eventually(() => BaseController.GetConnection(ServerKind.Exchange) == null));
+                // BOLT.ini names the stand-in's port in each section the settings may pick.
+                IniParser bolt = MainWindowVM.ParserBoltIni;
+                string file = Path.Combine(Path.GetTempPath(), "BOLT-" + Guid.NewGuid().ToString("N") + ".ini");
+                File.WriteAllLines(file, new[] { "INTERNET", "RSC", "INTERNET_S", "RSC_S" }.SelectMany(section => new[] { "[" + section + "]", "EQTHOST1=127.0.0.1", "EQTPORT1=" + session.ExchangePort }));
+                MainWindowVM.ParserBoltIni = new IniParser(file);
+                try
+                {
+                    screen.LogOn("Pass@123");
+
+                    Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+                    Assert.True(session.Server.Sessions(TradingServer.ServerKind.Exchange).Single(s => s != dropped).LoggedOn);
+                }
+                finally
+                {
+                    MainWindowVM.ParserBoltIni = bolt;
+                    File.Delete(file);
+                }
             }
         }
 

@@ -6,6 +6,7 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Processor;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Login;
@@ -87,6 +88,41 @@ namespace CommonFrontEnd.ViewModel
             get { return _BOWUserID; }
             set { _BOWUserID = value; NotifyPropertyChanged("BOWUserID"); }
         }
+
+        /// <summary>
+        /// The kinds of terminal of the screen's ComboBoxUserType, in BowLoginModel.UserType's order.
+        /// </summary>
+        public string[] UserTypes
+        {
+            get { return Enum.GetNames(typeof(BowLoginModel.UserType)); }
+        }
+
+        /// <summary>
+        /// The kind picked (its index in UserTypes), kept in the login details: INST is an
+        /// institution terminal, ZALVITRO the exchange's, ZALVITRO_BOW the exchange's with BOW.
+        /// </summary>
+        public int UserType
+        {
+            get
+            {
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                return login.IsInstTerminal ? (int)BowLoginModel.UserType.INST : login.IsBowTerminal ? (int)BowLoginModel.UserType.ZALVITRO_BOW
+                    : login.IsZalvitroTerminal ? (int)BowLoginModel.UserType.ZALVITRO : -1;
+            }
+            set
+            {
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                login.IsInstTerminal = value == (int)BowLoginModel.UserType.INST;
+                login.IsZalvitroTerminal = value == (int)BowLoginModel.UserType.ZALVITRO || value == (int)BowLoginModel.UserType.ZALVITRO_BOW;
+                login.IsBowTerminal = value == (int)BowLoginModel.UserType.ZALVITRO_BOW;
+                NotifyPropertyChanged("UserType");
+            }
+        }
+
+        /// <summary>
+        /// The BOW password box's password, read at logon for the BOW logon that follows.
+        /// </summary>
+        public string BOWPassword { get; set; }
 
         /// <summary>
         /// The password kept in the settings; the screen's password box is read at logon.
@@ -197,11 +233,11 @@ namespace CommonFrontEnd.ViewModel
         private RelayCommand _ChangeBOWPasswordCommand;
 
         /// <summary>
-        /// Its parameter is the screen's password box.
+        /// Its parameter is the screen's password boxes (PasswordBoxesConverter): the password's, BOW's.
         /// </summary>
         public RelayCommand LoginCommand
         {
-            get { return _LoginCommand ?? (_LoginCommand = new RelayCommand(e => LogOn(PasswordOf(e)))); }
+            get { return _LoginCommand ?? (_LoginCommand = new RelayCommand(e => { BOWPassword = PasswordOf(e, 2); LogOn(PasswordOf(e, 1)); })); }
         }
 
         public RelayCommand LogOffCommand
@@ -229,10 +265,12 @@ namespace CommonFrontEnd.ViewModel
             get { return _ChangeBOWPasswordCommand ?? (_ChangeBOWPasswordCommand = new RelayCommand(e => OpenChangeBOWPassword())); }
         }
 
-        private static string PasswordOf(object passwordBox)
+        private static string PasswordOf(object passwordBoxes, int position)
         {
-            var box = passwordBox as PasswordBox;
-            return box != null ? box.Password : passwordBox as string;
+            var boxes = passwordBoxes as Tuple<object, object, object>;
+            object box = boxes != null ? (position == 1 ? boxes.Item1 : boxes.Item2) : position == 1 ? passwordBoxes : null;
+            var passwordBox = box as PasswordBox;
+            return passwordBox != null ? passwordBox.Password : box as string;
         }
         #endregion
 
