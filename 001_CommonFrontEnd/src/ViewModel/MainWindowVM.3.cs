@@ -111,14 +111,18 @@ namespace CommonFrontEnd.ViewModel
 
         #region Session end
         /// <summary>
-        /// Logs off the exchange when logged on there (its reply closes the program), else closes it.
+        /// Logs off the institution when logged on there (its reply logs off BOW and comes back here,
+        /// or ends an institution terminal), else the exchange (its reply closes the program), else
+        /// closes it.
         /// </summary>
         public static void GenerateCloseRequest()
         {
             try
             {
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-                if (login.IsLoggedIN && login.IsEqConnected)
+                if (login.IsINSTLoggedIN)
+                    LoginScreenVM.GETInstanceLogin.LogOffFromInstitution();
+                else if (login.IsLoggedIN && login.IsEqConnected)
                 {
                     var request = new LogOffRequest();
                     request.MemberID = (uint)login.MemberId;

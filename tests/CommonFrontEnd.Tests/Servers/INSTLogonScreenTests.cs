@@ -188,6 +188,22 @@ namespace CommonFrontEnd.Tests.Servers
         }
 
         [Fact]
+        public void ClosingAnInstitutionTerminalLogsOffTheInstitution()
+        {
+            using (KeepState())
+            using (var session = new ServerSession(Dealer))
+            {
+                LogOnFromTheScreen(session);
+                TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.INST).Single();
+
+                // What the main window's closing runs (MainWindow.OnClosing).
+                MainWindowVM.GenerateCloseRequest();
+
+                Assert.True(ServerSession.Eventually(() => { lock (server.Received) return server.Received.Contains(4013); }));
+            }
+        }
+
+        [Fact]
         public void RightsSubmittedOnTheRightsScreenComeWithTheNextLogon()
         {
             using (Restore restore = KeepState())

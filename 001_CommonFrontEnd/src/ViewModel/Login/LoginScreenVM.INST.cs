@@ -19,7 +19,7 @@ namespace CommonFrontEnd.ViewModel
             new INSTAuthenticationProcessor().ProcessLogonRequest(request);
         }
 
-        partial void LogOffFromInstitution()
+        internal partial void LogOffFromInstitution()
         {
             UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
             var request = new ELogOffINSTRequest();

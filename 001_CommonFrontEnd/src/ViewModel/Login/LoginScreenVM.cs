@@ -340,7 +340,7 @@ namespace CommonFrontEnd.ViewModel
         /// The institution server's logon and logoff (LoginScreenVM.INST.cs).
         /// </summary>
         partial void LogOnToInstitution(int memberId, int traderId, string password);
-        partial void LogOffFromInstitution();
+        internal partial void LogOffFromInstitution();
 
         /// <summary>
         /// Uses the open connection to the server or opens it from BOLT.ini, and announces the user.
