@@ -125,11 +125,11 @@ namespace CommonFrontEnd.Controller
         }
 
         /// <summary>
-        /// Opens the connection at the address of the settings: BOLT.ini EQTHOST1/EQTPORT1,
-        /// INSTHOST1/INSTPORT1 or BOWHOST1/BOWPORT1, in the section of the line (Tws.ini
-        /// [LAUNCHER-LEASED/INTERNET] MASTER, INSTITUTION for the institution server: 1 internet,
-        /// else leased line) and the mode ([SETTINGS-LEASED/INTERNET] CONNECTMODE: Simulation
-        /// adds _S).
+        /// Opens the connection at the address of the settings: BOLT.ini EQTHOST1/EQTPORT1 or
+        /// INSTHOST1/INSTPORT1, in the section of the line (Tws.ini [LAUNCHER-LEASED/INTERNET]
+        /// MASTER, INSTITUTION for the institution server: 1 internet, else leased line) and the
+        /// mode ([SETTINGS-LEASED/INTERNET] CONNECTMODE: Simulation adds _S); the BOW server at
+        /// the interactive address of the BOW settings (Tws.ini [BOW SETTINGS]).
         /// </summary>
         public static bool Connect(ServerKind kind)
         {
@@ -139,8 +139,8 @@ namespace CommonFrontEnd.Controller
                 ? Enumerations.ConnectivityModes.INTERNET.ToString() : Enumerations.ConnectivityModes.RSC.ToString();
             if (MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE") == Enumerations.ConnectivityModeList.Simulation.ToString())
                 section += "_S";
-            string host = MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "HOST1");
-            string port = MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "PORT1");
+            string host = kind == ServerKind.BOW ? ViewModel.Settings.BowSettingsVM.Interactive("IP") : MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "HOST1");
+            string port = kind == ServerKind.BOW ? ViewModel.Settings.BowSettingsVM.Interactive("Port") : MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "PORT1");
             if (string.IsNullOrEmpty(host) || string.IsNullOrEmpty(port))
                 return false;
             return Connect(kind, host, port);

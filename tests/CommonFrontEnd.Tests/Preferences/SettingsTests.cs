@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.CompilerServices;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Settings;
@@ -69,6 +71,22 @@ namespace CommonFrontEnd.Tests.Preferences
 
         [Fact]
         public void BowSettingsAreSavedOnlyWithValidAddressesAndPortsAndReadBack()
+        {
+            // The BOW connection reads them: they are put back after.
+            List<KeyValuePair<string, string>> kept = MainWindowVM.parser.GetSettings("BOW SETTINGS").ToList();
+            try
+            {
+                SaveBowSettingsAndReadBack();
+            }
+            finally
+            {
+                foreach (string field in BowSettingsVM.AddressFields.Concat(BowSettingsVM.PortFields).Concat(BowSettingsVM.OtherFields).Concat(new[] { "Environment", "ConnectionType" }))
+                    MainWindowVM.parser.AddSetting("BOW SETTINGS", field, kept.FirstOrDefault(x => x.Key == field).Value ?? string.Empty);
+                MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
+            }
+        }
+
+        private static void SaveBowSettingsAndReadBack()
         {
             BowSettingsVM settings = new BowSettingsVM();
             settings.SelectedEnvironment = "Simulation";

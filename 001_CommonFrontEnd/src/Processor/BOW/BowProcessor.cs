@@ -9,7 +9,8 @@ namespace CommonFrontEnd.Processor.BOW
 {
     /// <summary>
     /// The requests to the BOW server and their replies, on the BOW connection of BaseController
-    /// (BOLT.ini BOWHOST1/BOWPORT1; message types 6000-6999 of Profile/MessageTypes.ini).
+    /// (the interactive address of the BOW settings, Tws.ini [BOW SETTINGS]; message types
+    /// 6000-6999 of Profile/MessageTypes.ini).
     /// </summary>
     public class BowProcessor
     {

@@ -168,5 +168,15 @@ namespace CommonFrontEnd.ViewModel.Settings
             Message = message;
             return result;
         }
+
+        /// <summary>
+        /// The interactive IP or port (field "IP" or "Port") saved for the connection type chosen
+        /// (DR when none is saved): where the BOW connection goes (BaseController.Connect).
+        /// </summary>
+        public static string Interactive(string field)
+        {
+            string type = MainWindowVM.parser.GetSetting(Section, "ConnectionType");
+            return MainWindowVM.parser.GetSetting(Section, "txtInteractive" + field + (type == "Internet" ? "Internet" : type == "Internet DR" ? "IntDR" : "DR"));
+        }
     }
 }
