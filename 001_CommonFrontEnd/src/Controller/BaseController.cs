@@ -128,8 +128,9 @@ namespace CommonFrontEnd.Controller
         /// Opens the connection at the address of the settings: BOLT.ini EQTHOST1/EQTPORT1 or
         /// INSTHOST1/INSTPORT1, in the section of the line (Tws.ini [LAUNCHER-LEASED/INTERNET]
         /// MASTER, INSTITUTION for the institution server: 1 internet, else leased line) and the
-        /// mode ([SETTINGS-LEASED/INTERNET] CONNECTMODE: Simulation adds _S); the BOW server at
-        /// the interactive address of the BOW settings (Tws.ini [BOW SETTINGS]).
+        /// mode ([SETTINGS-LEASED/INTERNET] CONNECTMODE, INSTMODE for the institution server:
+        /// Simulation adds _S); the BOW server at the interactive address of the BOW settings
+        /// (Tws.ini [BOW SETTINGS]).
         /// </summary>
         public static bool Connect(ServerKind kind)
         {
@@ -137,7 +138,7 @@ namespace CommonFrontEnd.Controller
             string lineKey = kind == ServerKind.INST ? "INSTITUTION" : "MASTER";
             string section = MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", lineKey) == "1"
                 ? Enumerations.ConnectivityModes.INTERNET.ToString() : Enumerations.ConnectivityModes.RSC.ToString();
-            if (MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE") == Enumerations.ConnectivityModeList.Simulation.ToString())
+            if (MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", kind == ServerKind.INST ? "INSTMODE" : "CONNECTMODE") == Enumerations.ConnectivityModeList.Simulation.ToString())
                 section += "_S";
             string host = kind == ServerKind.BOW ? ViewModel.Settings.BowSettingsVM.Interactive("IP") : MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "HOST1");
             string port = kind == ServerKind.BOW ? ViewModel.Settings.BowSettingsVM.Interactive("Port") : MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "PORT1");

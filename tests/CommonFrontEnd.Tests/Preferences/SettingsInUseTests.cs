@@ -69,5 +69,38 @@ namespace CommonFrontEnd.Tests.Preferences
                 }
             }
         }
+
+        [Fact]
+        public void TheInstitutionConnectionTakesTheSectionOfTheInstModeAndLineNotOfTheExchanges()
+        {
+            using (var session = new ServerSession())
+            using (new KeptSettings())
+            {
+                try
+                {
+                    // As the INST settings' Save writes them (INSTSettingsVM.SaveChanges, which
+                    // reads the addresses from its window, and the view model's constructor looks
+                    // its window up: neither can be made here): the mode and line in Tws.ini, the
+                    // address in BOLT.ini's section of them. The exchange stays in production on
+                    // the internet.
+                    MainWindowVM.parser.AddSetting("SETTINGS-LEASED/INTERNET", "INSTMODE", "Simulation");
+                    MainWindowVM.parser.AddSetting("LAUNCHER-LEASED/INTERNET", "INSTITUTION", "0");
+                    MainWindowVM.parser.AddSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE", "Production");
+                    MainWindowVM.parser.AddSetting("LAUNCHER-LEASED/INTERNET", "MASTER", "1");
+                    MainWindowVM.ParserBoltIni.AddSetting("RSC_S", "INSTHOST1", "127.0.0.1");
+                    MainWindowVM.ParserBoltIni.AddSetting("RSC_S", "INSTPORT1", session.INSTPort.ToString());
+                    MainWindowVM.ParserBoltIni.AddSetting("INTERNET", "INSTPORT1", "1");
+
+                    // As the login screen opens it (LoginScreenVM.Connected).
+                    Assert.True(BaseController.Connect(ServerKind.INST));
+                    BaseController.SendConnection(ServerKind.INST, 20000, 201, 0);
+                    Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == 20000)));
+                }
+                finally
+                {
+                    BaseController.Disconnect(ServerKind.INST);
+                }
+            }
+        }
     }
 }

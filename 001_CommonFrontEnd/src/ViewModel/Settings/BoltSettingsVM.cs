@@ -58,7 +58,7 @@ namespace CommonFrontEnd.ViewModel.Settings
         public bool InternetCheck
         {
             get { return _InternetCheck; }
-            set { _InternetCheck = value; NotifyPropertyChanged("InternetCheck"); NotifyPropertyChanged("LeasedLineCheck"); BindData(); }
+            set { _InternetCheck = value; NotifyPropertyChanged("InternetCheck"); NotifyPropertyChanged("LeasedLineCheck"); BindData(); INSTSettingsVM.ChangeLeaslineInternet?.Invoke(!value, value); }
         }
 
         public bool LeasedLineCheck
@@ -105,6 +105,15 @@ namespace CommonFrontEnd.ViewModel.Settings
         public RelayCommand SaveSettings
         {
             get { return _SaveSettings ?? (_SaveSettings = new RelayCommand(e => SaveChanges())); }
+        }
+
+        private RelayCommand _OpenINSTSettings;
+        /// <summary>
+        /// The institution server's connection settings (INSTSettings), in the mode chosen here.
+        /// </summary>
+        public RelayCommand OpenINSTSettings
+        {
+            get { return _OpenINSTSettings ?? (_OpenINSTSettings = new RelayCommand(e => OpenINSTSettings_Click())); }
         }
 
         private RelayCommand _OpenBroadcastSettings;
@@ -210,6 +219,13 @@ namespace CommonFrontEnd.ViewModel.Settings
                 InternetBoltSettingsVM.Multicast_InternetModeSettingsCheck = true;
             else
                 InternetBoltSettingsVM.UDP_InternetModeSettingsCheck = true;
+            window.Activate();
+        }
+
+        private void OpenINSTSettings_Click()
+        {
+            INSTSettings window = Application.Current.Windows.OfType<INSTSettings>().FirstOrDefault() ?? new INSTSettings();
+            window.Show();
             window.Activate();
         }
 
