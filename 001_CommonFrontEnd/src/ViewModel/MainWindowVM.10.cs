@@ -68,8 +68,8 @@ namespace CommonFrontEnd.ViewModel
 
         /// <summary>
         /// The stored preferences applied at start: the grids' columns, the background theme, the
-        /// colours, and the connection settings of the mode and line in use (the extranet addresses
-        /// the entitlement upload reads).
+        /// colours, the connection settings of the mode and line in use (the extranet addresses
+        /// the entitlement upload reads) and the function keys.
         /// </summary>
         public static void LoadPreferences()
         {
@@ -79,6 +79,7 @@ namespace CommonFrontEnd.ViewModel
                 ThemeColorVM.GetInstance.populateTheme();
                 ColourProfilingVM.LoadColourProfile();
                 new Settings.BoltSettingsVM(); // its constructor reads them (BindData)
+                FunctionKeysVM.RegisterFunctionKeys();
             }
             catch (Exception ex)
             {

@@ -181,21 +181,32 @@ namespace CommonFrontEnd.Tests.Preferences
         }
 
         [Fact]
-        public void FunctionKeysAreSavedAndAWindowOnTwoKeysIsRefused()
+        public void FunctionKeysAreSavedAndACommandOnTwoKeysIsRefused()
         {
-            FunctionKeysVM keys = new FunctionKeysVM();
-            Assert.Equal(12, keys.FunctionKeyCollection.Count);
-            keys.FunctionKeyCollection[2].Modifier = "Ctrl";
-            keys.FunctionKeyCollection[2].Action = "Fast_OE";
-            Assert.True(keys.SaveFunctionKeys_Click());
-            Assert.Equal("Ctrl,Fast_OE", StoredTwsIni().GetSetting("Function Keys", "F3"));
+            string f3 = MainWindowVM.parser.GetSetting("Function Keys", "F3");
+            try
+            {
+                FunctionKeysVM keys = new FunctionKeysVM();
+                Assert.Equal(12, keys.FunctionKeyCollection.Count);
+                Assert.Contains("PendingOrder", keys.Actions);
+                keys.FunctionKeyCollection[2].Modifier = "Ctrl";
+                keys.FunctionKeyCollection[2].Action = "PendingOrder";
+                Assert.True(keys.SaveFunctionKeys_Click());
+                Assert.Equal("Ctrl,PendingOrder", StoredTwsIni().GetSetting("Function Keys", "F3"));
 
-            FunctionKeysVM reread = new FunctionKeysVM();
-            Assert.Equal("Ctrl", reread.FunctionKeyCollection[2].Modifier);
-            Assert.Equal("Fast_OE", reread.FunctionKeyCollection[2].Action);
+                FunctionKeysVM reread = new FunctionKeysVM();
+                Assert.Equal("Ctrl", reread.FunctionKeyCollection[2].Modifier);
+                Assert.Equal("PendingOrder", reread.FunctionKeyCollection[2].Action);
 
-            reread.FunctionKeyCollection[5].Action = "Fast_OE";
-            Assert.False(reread.SaveFunctionKeys_Click());
+                reread.FunctionKeyCollection[5].Action = "PendingOrder";
+                Assert.False(reread.SaveFunctionKeys_Click());
+            }
+            finally
+            {
+                MainWindowVM.parser.AddSetting("Function Keys", "F3", f3 ?? "None,");
+                MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
+                FunctionKeysVM.RegisterFunctionKeys();
+            }
         }
 
         [Fact]

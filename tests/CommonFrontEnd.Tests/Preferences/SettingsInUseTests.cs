@@ -1,10 +1,14 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Windows.Input;
+using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Processor.BOW;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Order;
+using CommonFrontEnd.ViewModel.Profiling;
 using CommonFrontEnd.ViewModel.Settings;
 using Xunit;
 
@@ -68,6 +72,36 @@ namespace CommonFrontEnd.Tests.Preferences
                     BaseController.Disconnect(ServerKind.BOW);
                 }
             }
+        }
+
+        [Fact]
+        public void AFunctionKeySavedInThePreferencesRunsItsMainWindowCommandInAnyWindow()
+        {
+            NormalOrderEntryVM order = NormalOrderEntryVM.GetInstance;
+            bool sell = order.SellChecked;
+            using (new KeptSettings())
+            {
+                try
+                {
+                    FunctionKeysVM keys = new FunctionKeysVM();
+                    keys.FunctionKeyCollection[1].Modifier = "None";
+                    keys.FunctionKeyCollection[1].Action = "OrderEntrySell";
+                    Assert.True(keys.SaveFunctionKeys_Click());
+                    order.BuySellWindow("Buy");
+
+                    // What F2 pressed in any of the program's windows runs (a key press can't be
+                    // raised here): the sell order entry, whose window can't be made here.
+                    HotKey f2 = HotKey.Find(Key.F2, ModifierKeys.None);
+                    Assert.ThrowsAny<Exception>(() => f2.Action(f2));
+                    Assert.True(order.SellChecked);
+                    Assert.Null(HotKey.Find(Key.F2, ModifierKeys.Control));
+                }
+                finally
+                {
+                    order.BuySellWindow(sell ? "Sell" : "Buy");
+                }
+            }
+            FunctionKeysVM.RegisterFunctionKeys();
         }
 
         [Fact]

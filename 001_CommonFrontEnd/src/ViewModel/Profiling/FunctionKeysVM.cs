@@ -3,11 +3,12 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Windows.Input;
 
 namespace CommonFrontEnd.ViewModel.Profiling
 {
     /// <summary>
-    /// One function key: the modifier pressed with it and the window it opens.
+    /// One function key: the modifier pressed with it and the main window command it runs.
     /// </summary>
     public class FunctionKeyModel : BaseViewModel
     {
@@ -29,8 +30,10 @@ namespace CommonFrontEnd.ViewModel.Profiling
     }
 
     /// <summary>
-    /// Function keys (ProfileSettings tab 6): F1 to F12, each with a modifier and the window it
-    /// opens. Stored in Tws.ini [Function Keys] as F1=Modifier,Window.
+    /// Function keys (ProfileSettings tab 6): F1 to F12, each with a modifier and the main window
+    /// command it runs (its name without "Command", e.g. OrderEntrySell). Stored in Tws.ini
+    /// [Function Keys] as F1=Modifier,Command; registered as the program's hot keys at start and
+    /// when saved.
     /// </summary>
     public class FunctionKeysVM : BaseViewModel
     {
@@ -63,7 +66,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         {
             Modifiers = new[] { KeyModifier.None, KeyModifier.Alt, KeyModifier.Ctrl, KeyModifier.Shift }.Select(x => x.ToString()).ToList();
             Actions = new List<string> { string.Empty };
-            Actions.AddRange(Enum.GetNames(typeof(Enumerations.WindowName)));
+            Actions.AddRange(typeof(MainWindowVM).GetProperties().Where(x => x.PropertyType == typeof(RelayCommand) && x.Name.EndsWith("Command")).Select(x => x.Name.Substring(0, x.Name.Length - "Command".Length)));
             LoadFunctionKeys();
         }
 
@@ -99,8 +102,31 @@ namespace CommonFrontEnd.ViewModel.Profiling
             foreach (FunctionKeyModel key in FunctionKeyCollection)
                 MainWindowVM.parser.AddSetting(Section, key.Key, key.Modifier + "," + key.Action);
             MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
+            RegisterFunctionKeys();
             Message = "Function Keys Saved Successfully";
             return true;
+        }
+
+        private static readonly List<HotKey> Registered = new List<HotKey>();
+
+        /// <summary>
+        /// The stored keys in place of the ones registered before: each runs its main window
+        /// command.
+        /// </summary>
+        public static void RegisterFunctionKeys()
+        {
+            Registered.ForEach(x => x.Unregister());
+            Registered.Clear();
+            foreach (FunctionKeyModel key in new FunctionKeysVM().FunctionKeyCollection)
+            {
+                RelayCommand command = typeof(MainWindowVM).GetProperty(key.Action + "Command")?.GetValue(MainWindowVM.GetInstance) as RelayCommand;
+                KeyModifier modifier;
+                if (command == null || !Enum.TryParse(key.Modifier, out modifier))
+                    continue;
+                HotKey hotKey = new HotKey((Key)Enum.Parse(typeof(Key), key.Key), modifier, x => command.Execute(x));
+                hotKey.Register();
+                Registered.Add(hotKey);
+            }
         }
     }
 }
