@@ -127,6 +127,8 @@ namespace CommonFrontEnd.ViewModel
             DataAccessLayer dataaccess = new DataAccessLayer();
             try
             {
+                // The saved workspaces: the profiles Profile/TwsPro<name>.ini that the save writes.
+                Workspace = Directory.GetFiles(System.IO.Path.Combine(UtilityApplicationDetails.GetInstance.CurrentDirectory, "Profile"), "TwsPro*.ini").Select(x => System.IO.Path.GetFileNameWithoutExtension(x).Substring("TwsPro".Length)).ToList();
 
                 dataaccess.OpenConnection(1);
                 string Query = "SELECT * FROM TblWorkSpace WHERE IsOpen=1;";

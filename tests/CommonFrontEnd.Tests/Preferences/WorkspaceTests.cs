@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
@@ -9,7 +10,8 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Preferences
 {
     /// <summary>
-    /// The workspace saved with the windows open and restored by the workspace window's view model.
+    /// The workspace saved with the windows open, listed and restored by the workspace window's
+    /// view model.
     /// </summary>
     [Collection("Preferences")]
     public class WorkspaceTests
@@ -18,7 +20,10 @@ namespace CommonFrontEnd.Tests.Preferences
         public void AWorkspaceSavedWithTwoWindowsIsRestoredAndAWindowClosedSinceIsNot()
         {
             DatabaseFileDetails.CreateDatabases();
-            string profile = Path.Combine(Path.GetTempPath(), "TwsPro" + Guid.NewGuid().ToString("N") + ".ini");
+            // Where the toolbar's Save Workspace keeps the user's profile (its windows are read
+            // from Application.Current, which is null here).
+            string name = Guid.NewGuid().ToString("N");
+            string profile = Path.Combine(UtilityApplicationDetails.GetInstance.CurrentDirectory, "Profile", "TwsPro" + name + ".ini");
             try
             {
                 ReadConfigurations.SaveWorkspace(new[]
@@ -28,7 +33,8 @@ namespace CommonFrontEnd.Tests.Preferences
                 }, profile);
 
                 WorkspaceVM.lstDisplayColumns.Clear();
-                new WorkspaceVM();
+                WorkspaceVM workspace = new WorkspaceVM();
+                Assert.Contains(name, workspace.Workspace);
                 Assert.Equal(new[] { "CommonFrontEnd.View.Order.PendingOrderClassic", "CommonFrontEnd.View.Trade.TradeView" }, WorkspaceVM.lstDisplayColumns.Select(x => x.WindowName).OrderBy(x => x));
                 Assert.Equal("50,400,800,250", WorkspaceVM.lstDisplayColumns.Single(x => x.WindowName.EndsWith("TradeView")).AdditionalData);
                 IniParser saved = new IniParser(profile);
