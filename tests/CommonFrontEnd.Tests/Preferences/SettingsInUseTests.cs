@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Input;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
+using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.Processor.BOW;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
@@ -102,6 +104,46 @@ namespace CommonFrontEnd.Tests.Preferences
                 }
             }
             FunctionKeysVM.RegisterFunctionKeys();
+        }
+
+        [Fact]
+        public void ClientsImportedAreAddedAndTheLinesRefusedAreWhatTheClientErrorWindowShows()
+        {
+            string clientFile = ClientProfilingVM.ClientFile;
+            List<string> errors = CommonFunctions.ErrorCollection.ToList();
+            int warnings = CommonFunctions.WarningCount, total = ClientErrorWindowVM.TotalCount, added = ClientErrorWindowVM.AddedCount;
+            ClientProfilingVM.ClientFile = Path.Combine(Path.GetTempPath(), "ClientProfiling" + Guid.NewGuid().ToString("N") + ".csv");
+            string import = Path.Combine(Path.GetTempPath(), "Clients" + Guid.NewGuid().ToString("N") + ".csv");
+            File.WriteAllLines(import, new[]
+            {
+                "ShortClientId,CompleteClientId,FirstName,LastName,ClientType,ClientStatus,MobileNumber,EmailID,CPCodeEquity,CPCodeDerivative,CPCodeCurrency,CPCodeCommodity",
+                "C101,C101-FULL,Ravi,Rao,CLIENT,,9800000000,,CP1,,,",
+                "C 2,,,,CLIENT,,,,,,,",
+                "c101,,,,OWN,,,,,,,",
+                "C103,,,,CLIENT"
+            });
+            try
+            {
+                // The file the Import button's dialog gives (the dialog, and the error window
+                // opened after, can't be made here).
+                ClientProfilingVM clients = new ClientProfilingVM();
+                Assert.Equal(1, clients.ImportFile(import));
+                Assert.Equal(new[] { "3 : Client ID must be alphanumeric", "4 : Client already exists", "5 : 12 fields expected" }, CommonFunctions.ErrorCollection);
+                Assert.Equal(new[] { 4, 1 }, new[] { ClientErrorWindowVM.TotalCount, ClientErrorWindowVM.AddedCount });
+                ClientProfilingModel stored = ClientProfilingVM.ReadClients().Single();
+                Assert.Equal(new[] { "C101", "C101-FULL", "CLIENT", "CP1" }, new[] { stored.ShortClientId, stored.CompleteClientId, stored.ClientType, stored.CPCodeEquity });
+            }
+            finally
+            {
+                File.Delete(ClientProfilingVM.ClientFile);
+                File.Delete(import);
+                ClientProfilingVM.ClientFile = clientFile;
+                CommonFunctions.ErrorCollection.Clear();
+                CommonFunctions.ErrorCollection.AddRange(errors);
+                CommonFunctions.WarningCount = warnings;
+                ClientErrorWindowVM.TotalCount = total;
+                ClientErrorWindowVM.AddedCount = added;
+            }
         }
 
         [Fact]

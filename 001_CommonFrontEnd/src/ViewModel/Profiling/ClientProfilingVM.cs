@@ -1,10 +1,13 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Profiling;
+using CommonFrontEnd.View.Profiling;
+using Microsoft.Win32;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Windows;
 
 namespace CommonFrontEnd.ViewModel.Profiling
 {
@@ -108,6 +111,12 @@ namespace CommonFrontEnd.ViewModel.Profiling
             get { return _ClearClient ?? (_ClearClient = new RelayCommand(e => EditClient = new ClientProfilingModel { ClientType = ClientTypes[0] })); }
         }
 
+        private RelayCommand _ImportClients;
+        public RelayCommand ImportClients
+        {
+            get { return _ImportClients ?? (_ImportClients = new RelayCommand(e => ImportClients_Click())); }
+        }
+
         #endregion
 
         public ClientProfilingVM()
@@ -172,6 +181,72 @@ namespace CommonFrontEnd.ViewModel.Profiling
             ObjClientCollection.Remove(SelectedClient);
             SelectedClient = null;
             return SaveClients("Client Deleted Successfully");
+        }
+
+        /// <summary>
+        /// Adds the clients of a file laid out as the client file (a header line, then one client
+        /// a line). A line refused (fields missing, no valid ID or type, a client already there) is
+        /// listed in CommonFunctions.ErrorCollection, which the ClientErrorWindow shows; the other
+        /// clients are added and saved. Returns the number added.
+        /// </summary>
+        public int ImportFile(string path)
+        {
+            CommonFunctions.ErrorCollection.Clear();
+            CommonFunctions.WarningCount = 0;
+            string[] lines = File.ReadAllLines(path);
+            int total = 0, added = 0;
+            for (int i = 1; i < lines.Length; i++)
+            {
+                if (string.IsNullOrWhiteSpace(lines[i]))
+                    continue;
+                total++;
+                string[] fields = lines[i].Split(',');
+                ClientProfilingModel client = new ClientProfilingModel();
+                for (int j = 0; j < Columns.Length && j < fields.Length; j++)
+                    typeof(ClientProfilingModel).GetProperty(Columns[j]).SetValue(client, fields[j].Trim());
+                string error = fields.Length < Columns.Length ? Columns.Length + " fields expected"
+                    : !Validate(client) ? Message
+                    : ObjClientCollection.Any(x => string.Equals(x.ShortClientId, client.ShortClientId, StringComparison.OrdinalIgnoreCase)) ? "Client already exists" : null;
+                if (error != null)
+                {
+                    CommonFunctions.ErrorCollection.Add((i + 1) + " : " + error);
+                    continue;
+                }
+                if (string.IsNullOrWhiteSpace(client.CompleteClientId))
+                    client.CompleteClientId = client.ShortClientId;
+                ObjClientCollection.Add(client);
+                added++;
+            }
+            ClientErrorWindowVM.TotalCount = total;
+            ClientErrorWindowVM.AddedCount = added;
+            SaveClients(added + " Client(s) Imported, " + CommonFunctions.ErrorCollection.Count + " Error(s)");
+            return added;
+        }
+
+        private void ImportClients_Click()
+        {
+            OpenFileDialog dialog = new OpenFileDialog { DefaultExt = ".csv", Filter = "CSV Files (.csv)|*.csv" };
+            if (dialog.ShowDialog() != true)
+                return;
+            try
+            {
+                ImportFile(dialog.FileName);
+                if (CommonFunctions.ErrorCollection.Count > 0)
+                {
+                    // A window hidden since is shown again with the new errors.
+                    ClientErrorWindow window = Application.Current.Windows.OfType<ClientErrorWindow>().FirstOrDefault();
+                    if (window == null)
+                        window = new ClientErrorWindow();
+                    else
+                        window.DataContext = new ClientErrorWindowVM();
+                    window.Owner = Application.Current.MainWindow;
+                    window.ShowDialog();
+                }
+            }
+            catch (IOException)
+            {
+                Message = "The file may be open in another application, please close the file and try again.";
+            }
         }
 
         private bool Validate(ClientProfilingModel client)
