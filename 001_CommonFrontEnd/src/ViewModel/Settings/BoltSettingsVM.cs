@@ -12,8 +12,8 @@ namespace CommonFrontEnd.ViewModel.Settings
     /// Connection (IP) settings of the trading server (ProfileSettings tab 8). Tws.ini holds the
     /// mode ([SETTINGS-LEASED/INTERNET] CONNECTMODE: Production or Simulation) and the line
     /// ([LAUNCHER-LEASED/INTERNET] MASTER: 0 leased, 1 internet); BOLT.ini holds the hosts, ports,
-    /// extranet and broadcast addresses in the section of the mode and line (RSC, RSC_S, INTERNET,
-    /// INTERNET_S).
+    /// extranet addresses and SFTP login (SFTPUSER, SFTPPASSWORD) and broadcast addresses in the
+    /// section of the mode and line (RSC, RSC_S, INTERNET, INTERNET_S).
     /// </summary>
     public class BoltSettingsVM : BaseViewModel
     {
@@ -58,7 +58,7 @@ namespace CommonFrontEnd.ViewModel.Settings
         public bool InternetCheck
         {
             get { return _InternetCheck; }
-            set { _InternetCheck = value; NotifyPropertyChanged("InternetCheck"); NotifyPropertyChanged("LeasedLineCheck"); BindData(); }
+            set { _InternetCheck = value; NotifyPropertyChanged("InternetCheck"); NotifyPropertyChanged("LeasedLineCheck"); BindData(); INSTSettingsVM.ChangeLeaslineInternet?.Invoke(!value, value); }
         }
 
         public bool LeasedLineCheck
@@ -107,6 +107,15 @@ namespace CommonFrontEnd.ViewModel.Settings
             get { return _SaveSettings ?? (_SaveSettings = new RelayCommand(e => SaveChanges())); }
         }
 
+        private RelayCommand _OpenINSTSettings;
+        /// <summary>
+        /// The institution server's connection settings (INSTSettings), in the mode chosen here.
+        /// </summary>
+        public RelayCommand OpenINSTSettings
+        {
+            get { return _OpenINSTSettings ?? (_OpenINSTSettings = new RelayCommand(e => OpenINSTSettings_Click())); }
+        }
+
         private RelayCommand _OpenBroadcastSettings;
         public RelayCommand OpenBroadcastSettings
         {
@@ -149,6 +158,9 @@ namespace CommonFrontEnd.ViewModel.Settings
             }
             PrimaryExtranet = bolt.GetSetting(section, "PrimaryEXTRANET") ?? string.Empty;
             SecondaryExtranet = bolt.GetSetting(section, "SecondaryEXTRANET") ?? string.Empty;
+            // The extranet's SFTP login, for the entitlement upload over the leased line.
+            CommonFunctions.SFTPUser = bolt.GetSetting(section, "SFTPUSER") ?? string.Empty;
+            CommonFunctions.SFTPPassword = bolt.GetSetting(section, "SFTPPASSWORD") ?? string.Empty;
             BranchOption = bolt.GetSetting(section, "BRANCHOPTION") ?? "1";
             InternetBoltSettingsVM.MulticastAddress = bolt.GetSetting(section, "MCASTADDRESS") ?? string.Empty;
             InternetBoltSettingsVM.MulticastPort = bolt.GetSetting(section, "MCASTPORT") ?? string.Empty;
@@ -210,6 +222,13 @@ namespace CommonFrontEnd.ViewModel.Settings
                 InternetBoltSettingsVM.Multicast_InternetModeSettingsCheck = true;
             else
                 InternetBoltSettingsVM.UDP_InternetModeSettingsCheck = true;
+            window.Activate();
+        }
+
+        private void OpenINSTSettings_Click()
+        {
+            INSTSettings window = Application.Current.Windows.OfType<INSTSettings>().FirstOrDefault() ?? new INSTSettings();
+            window.Show();
             window.Activate();
         }
 
