@@ -2,7 +2,9 @@ using System.IO;
 using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.ViewModel;
 using Xunit;
 
@@ -42,18 +44,23 @@ namespace CommonFrontEnd.Tests.Servers
             }
         }
 
+        /// <summary>
+        /// A BOW terminal's dealer (not a BOW admin, so no BOW logon follows) is logged on at the
+        /// institution from the login screen; the server logs it off there, and the terminal stays.
+        /// </summary>
         [Fact]
         public void TheServersOwnLogoffIsShownInTheMessageWindowAndEndsTheInstitutionSession()
         {
+            using (INSTLogonScreenTests.Restore restore = INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession())
             {
-                Assert.Equal(0, LogOn(session, 20000, 201, "Deal@123").ReplyCode);
+                // As at the program's start (institution logons of member 20000 in other tests clear it).
+                INSTAuthenticationProcessor.IsOnlyBowFirstResponse = true;
+                restore.Do(() => INSTAuthenticationProcessor.IsOnlyBowFirstResponse = true);
+                LoginScreenVM screen = LoginScreenTests.Screen(session, "20000", "201", BowLoginModel.UserType.ZALVITRO_BOW);
+                Assert.Equal(0, LoginScreenTests.LogOnToTheInstitution(session, screen, "Deal@123").ReplyCode);
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-                login.IsInstTerminal = false;
-                login.IsINSTLoggedIN = true;
-                login.IsInstSocketConnected = true;
-                login.IsInstServerConnected = true;
-                login.IsEqConnected = true;
+                Assert.True(ServerSession.Eventually(() => login.IsInstServerConnected));
 
                 Assert.Equal(1, session.Server.ForceLogOff(TradingServer.ServerKind.INST, 20000, 201));
 
@@ -62,23 +69,6 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.False(login.IsInstServerConnected);
                 Assert.Contains(CommonMessagingWindowVM.Messages.ToList(), m => m.Message == "You are disconnected from BITS Server." && m.ActivityName == "1132");
                 Assert.Empty(session.Server.Sessions(TradingServer.ServerKind.INST));
-            }
-        }
-
-        [Fact]
-        public void AnInstitutionAdminResetsADealerToADefaultPassword()
-        {
-            using (var session = new ServerSession("20000,200,Inst@123,InstAdmin"))
-            {
-                Assert.Equal(0, LogOn(session, 20000, 200, "Inst@123").ReplyCode);
-
-                var reset = new EChangePWDINSTRequest { SourceMember = 20000, SourceTrader = 200, RequestInstTraderId = 201, OldPassword = "", NewPassword = "" };
-                SenderController.GetInstance.CheckAvailableMemory(reset);
-                EChangePWDINSTResponse reply = session.Next<EChangePWDINSTResponse>(4012);
-
-                Assert.Equal(0, reply.ReplyCode);
-                Assert.Equal("I", reply.ResetPassword);
-                Assert.Contains("20000,201,Def@0201,InstDealer", File.ReadAllLines(session.UsersFile));
             }
         }
     }

@@ -33,12 +33,17 @@ namespace CommonFrontEnd.Tests.Servers
             UtilityLoginDetails.GETInstance.IsBowTerminal = _terminal[2];
         }
 
-        private static LoginScreenVM Screen(ServerSession session, string member, string trader)
+        /// <summary>
+        /// The login screen as at the program's start, the ids typed and the user type picked; an
+        /// exchange terminal logs on to the exchange, the others to the institution server.
+        /// </summary>
+        internal static LoginScreenVM Screen(ServerSession session, string member, string trader, BowLoginModel.UserType type = BowLoginModel.UserType.ZALVITRO)
         {
-            session.Connect(ServerKind.Exchange, int.Parse(member), int.Parse(trader));
+            session.Connect(type == BowLoginModel.UserType.ZALVITRO ? ServerKind.Exchange : ServerKind.INST, int.Parse(member), int.Parse(trader));
             UtilityLoginDetails.GETInstance.IsLoggedIN = false;
+            UtilityLoginDetails.GETInstance.IsINSTLoggedIN = false;
             LoginScreenVM screen = ServerSession.LoginScreen();
-            screen.UserType = (int)BowLoginModel.UserType.ZALVITRO;
+            screen.UserType = (int)type;
             screen.IsLocked = false;
             screen.ControleEnability();
             screen.ReplyMessage = "";
@@ -51,14 +56,26 @@ namespace CommonFrontEnd.Tests.Servers
         /// Logs on from the screen and waits until the reply is handled: the screen shows the
         /// logged-on state and the personal download has asked for the day's orders.
         /// </summary>
-        private static TradingServer.Session LogOn(ServerSession session, LoginScreenVM screen)
+        internal static TradingServer.Session LogOn(ServerSession session, LoginScreenVM screen, string password = "Pass@123")
         {
-            screen.LogOn("Pass@123");
+            screen.LogOn(password);
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
             TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
             Assert.True(ServerSession.Eventually(() => { lock (server.Received) return new long[] { 1092, 1170, 1097, 1173 }.All(server.Received.Contains); }));
             Assert.True(ServerSession.Eventually(() => !screen.txtLoginEnability));
             return server;
+        }
+
+        /// <summary>
+        /// Logs on from the screen of an institution or BOW terminal and waits until the
+        /// institution's reply has logged the session on.
+        /// </summary>
+        internal static EAuthenticationINSTResponse LogOnToTheInstitution(ServerSession session, LoginScreenVM screen, string password)
+        {
+            screen.LogOn(password);
+            EAuthenticationINSTResponse reply = session.Next<EAuthenticationINSTResponse>(4010);
+            Assert.True(ServerSession.Eventually(() => UtilityLoginDetails.GETInstance.IsINSTLoggedIN));
+            return reply;
         }
 
         [Fact]

@@ -19,18 +19,8 @@ namespace CommonFrontEnd.Tests.Servers
     {
         private static void LogOnAsAdmin(ServerSession session)
         {
-            LoginScreenVM screen = ServerSession.LoginScreen();
-            screen.IsLocked = false;
-            screen.MemberID = "1001";
-            screen.TraderID = "0";
-            UtilityLoginDetails.GETInstance.IsLoggedIN = false;
-            UtilityLoginDetails.GETInstance.IsInstTerminal = false;
-            UtilityLoginDetails.GETInstance.IsBowTerminal = false;
-            session.Connect(ServerKind.Exchange, 1001, 0);
-            screen.LogOn("Admin@123");
-            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
             // The logon starts the personal download: it goes out on this connection before the next.
-            TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+            TradingServer.Session server = LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", "0"), "Admin@123");
             Assert.True(ServerSession.Eventually(() => { lock (server.Received) return server.Received.Contains(1173L) && (server.Received.Contains(1095L) || server.Received.Contains(50004L)); }));
         }
 
@@ -48,6 +38,7 @@ namespace CommonFrontEnd.Tests.Servers
         [Fact]
         public void AnAdminRegistersATradersMobileAndReadsItBack()
         {
+            using (INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession())
             {
                 LogOnAsAdmin(session);
@@ -81,21 +72,14 @@ namespace CommonFrontEnd.Tests.Servers
         [Fact]
         public void ATraderNoAdminRegisteredRegistersItsOwnMobileAndIsSentTheOTP()
         {
+            using (INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession())
             {
                 session.Server.Settings["OTP.Required"] = "1";
                 try
                 {
-                    session.Connect(ServerKind.Exchange, 1001, 1);
-                    UtilityLoginDetails.GETInstance.IsLoggedIN = false;
-                    UtilityLoginDetails.GETInstance.IsInstTerminal = false;
-                    UtilityLoginDetails.GETInstance.IsBowTerminal = false;
                     OTPVerificationVM otp = OTPVerificationVM.GetInstance;
-                    LoginScreenVM screen = ServerSession.LoginScreen();
-                    screen.IsLocked = false;
-                    screen.MemberID = "1001";
-                    screen.TraderID = "1";
-                    screen.LogOn("Pass@123");
+                    LoginScreenTests.Screen(session, "1001", "1").LogOn("Pass@123");
 
                     Assert.True(string.IsNullOrEmpty(session.Next<EOTPgenerationUMS>(1136).DBMobileNo));
                     Assert.True(ServerSession.Eventually(() => MainWindowVM.OTPRequired && UtilityLoginDetails.GETInstance.IsLoggedIN));
@@ -118,6 +102,7 @@ namespace CommonFrontEnd.Tests.Servers
         [Fact]
         public void ARegisteredTradersLogonAsksForTheOTPAndHoldsTheTradeDownloadUntilItIsVerified()
         {
+            using (INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession())
             {
                 try
@@ -126,13 +111,8 @@ namespace CommonFrontEnd.Tests.Servers
                     Register(AdminOTPVM.GETInstance, "1");
                     Assert.True(ServerSession.Eventually(() => session.Server.OTPRegistrations.ContainsKey("1001/1")));
 
-                    session.Connect(ServerKind.Exchange, 1001, 1);
-                    UtilityLoginDetails.GETInstance.IsLoggedIN = false;
-                    UtilityLoginDetails.GETInstance.Role = "Trader";
                     OTPVerificationVM otp = OTPVerificationVM.GetInstance;
-                    LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
-                    screen.TraderID = "1";
-                    screen.LogOn("Pass@123");
+                    LoginScreenTests.Screen(session, "1001", "1").LogOn("Pass@123");
 
                     session.Next<EOTPgenerationUMS>(1136);
                     Assert.True(ServerSession.Eventually(() => otp.ReplyOTPBox == "You will receive an SMS on 98xxxxx210 with verification code."));

@@ -1,6 +1,9 @@
+using System;
 using System.IO;
+using System.Runtime.CompilerServices;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Login;
@@ -15,16 +18,19 @@ namespace CommonFrontEnd.Tests.Servers
     /// run as on the window thread, where the reply is handled after them.
     /// </summary>
     [Collection("Servers")]
-    public class PasswordTests
+    public class PasswordTests : IDisposable
     {
-        private static void LogOn(ServerSession session, int memberId, int traderId, string password)
+        private const string InstAdmin = "30000,200,Inst@123,InstAdmin", Dealer = "30000,301,Deal@123,InstDealer";
+        private readonly IDisposable _logon = INSTLogonScreenTests.KeepState();
+
+        public void Dispose()
         {
-            session.Connect(ServerKind.Exchange, memberId, traderId);
-            UtilityLoginDetails.GETInstance.MemberId = memberId;
-            UtilityLoginDetails.GETInstance.TraderId = traderId;
-            UtilityLoginDetails.GETInstance.IsInstTerminal = false;
-            SenderController.GetInstance.CheckAvailableMemory(new ELogonRequest { Password = password, EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" });
-            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
+            _logon.Dispose();
+        }
+
+        private static void LogOn(ServerSession session, string traderId, string password)
+        {
+            LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", traderId), password);
         }
 
         [Fact]
@@ -32,7 +38,7 @@ namespace CommonFrontEnd.Tests.Servers
         {
             using (var session = new ServerSession())
             {
-                LogOn(session, 1001, 1, "Pass@123");
+                LogOn(session, "1", "Pass@123");
                 var vm = new ChangePasswordVM();
                 ServerSession.OnWindowThread(() => vm.ChangePassword("Pass@123", "New@4567", "New@4567"));
 
@@ -50,7 +56,7 @@ namespace CommonFrontEnd.Tests.Servers
         {
             using (var session = new ServerSession())
             {
-                LogOn(session, 1001, 1, "Pass@123");
+                LogOn(session, "1", "Pass@123");
                 var vm = new ChangePasswordVM();
                 ServerSession.OnWindowThread(() => vm.ChangePassword("wrong", "New@4567", "New@4567"));
 
@@ -64,7 +70,7 @@ namespace CommonFrontEnd.Tests.Servers
         {
             using (var session = new ServerSession())
             {
-                LogOn(session, 1001, 1, "Pass@123");
+                LogOn(session, "1", "Pass@123");
                 var vm = new ChangePasswordVM();
                 vm.ChangePassword("Pass@123", "New@4567", "New@4568");
 
@@ -78,7 +84,7 @@ namespace CommonFrontEnd.Tests.Servers
         {
             using (var session = new ServerSession())
             {
-                LogOn(session, 1001, 0, "Admin@123");
+                LogOn(session, "0", "Admin@123");
                 var vm = new TraderPasswordResetVM { TraderId = "1" };
                 TraderPasswordResetVM.btnChangeDefaultPasswordEnabled = true.ToString();
                 ServerSession.OnWindowThread(() => vm.ResetPassword("Reset@111", "", ""));
@@ -91,19 +97,40 @@ namespace CommonFrontEnd.Tests.Servers
         [Fact]
         public void AnInstitutionAdminSetsADealersNewPassword()
         {
-            using (var session = new ServerSession("20000,200,Inst@123,InstAdmin"))
+            using (var session = new ServerSession(InstAdmin, Dealer))
             {
-                session.Connect(ServerKind.INST, 20000, 200);
-                SenderController.GetInstance.CheckAvailableMemory(new EAuthenticationINSTRequest { SourceMember = 20000, SourceTrader = 200, Password = "Inst@123" });
-                Assert.Equal(0, session.Next<EAuthenticationINSTResponse>(4010).ReplyCode);
-                UtilityLoginDetails.GETInstance.InstId = 20000;
-                UtilityLoginDetails.GETInstance.DealerId = 200;
-                var vm = new DealerPasswordResetVM { TraderId = "201" };
+                Assert.Equal(0, LoginScreenTests.LogOnToTheInstitution(session, LoginScreenTests.Screen(session, "30000", "200", BowLoginModel.UserType.INST), "Inst@123").ReplyCode);
+                var vm = new DealerPasswordResetVM { TraderId = "301" };
                 TraderPasswordResetVM.btnChangeDefaultPasswordEnabled = false.ToString();
                 ServerSession.OnWindowThread(() => vm.ResetPassword("", "Deal@999", "Deal@999"));
 
                 Assert.True(ServerSession.Eventually(() => TraderPasswordResetVM.txtReply == "Dealer Password Reset Successful"));
-                Assert.Contains("20000,201,Deal@999,InstDealer", File.ReadAllLines(session.UsersFile));
+                Assert.Contains("30000,301,Deal@999,InstDealer", File.ReadAllLines(session.UsersFile));
+            }
+        }
+
+        /// <summary>
+        /// F4: the window opened by the menu's AdminDealerPasswordResetCommand sets a dealer's
+        /// password to the default. Its view model looks its window up when made (here it is made
+        /// without one), and so does the reply's handler: the test stops at the reply received.
+        /// </summary>
+        [Fact]
+        public void AnInstitutionAdminResetsADealerToADefaultPassword()
+        {
+            using (var session = new ServerSession(InstAdmin, Dealer))
+            {
+                LoginScreenTests.LogOnToTheInstitution(session, LoginScreenTests.Screen(session, "30000", "200", BowLoginModel.UserType.INST), "Inst@123");
+                var vm = (AdmDealerPasswordResetVM)RuntimeHelpers.GetUninitializedObject(typeof(AdmDealerPasswordResetVM));
+                vm.TraderId = "200";
+                vm.btnGenerateClick.Execute(null);
+                Assert.Equal("Cannot change Password for 200 Dealer Id", vm.txtReply);
+                vm.TraderId = "301";
+                vm.btnGenerateClick.Execute(null);
+
+                EChangePWDINSTResponse reply = session.Next<EChangePWDINSTResponse>(4012);
+                Assert.Equal(0, reply.ReplyCode);
+                Assert.Equal("I", reply.ResetPassword);
+                Assert.Contains("30000,301,Def@0301,InstDealer", File.ReadAllLines(session.UsersFile));
             }
         }
 
@@ -112,7 +139,7 @@ namespace CommonFrontEnd.Tests.Servers
         {
             using (var session = new ServerSession())
             {
-                LogOn(session, 1001, 1, "Pass@123");
+                LogOn(session, "1", "Pass@123");
                 var vm = new TraderPasswordResetVM { TraderId = "0" };
                 TraderPasswordResetVM.btnChangeDefaultPasswordEnabled = true.ToString();
                 ServerSession.OnWindowThread(() => vm.ResetPassword("Reset@111", "", ""));
