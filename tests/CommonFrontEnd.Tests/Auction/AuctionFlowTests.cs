@@ -48,13 +48,6 @@ namespace CommonFrontEnd.Tests.Auction
             Dispose();
             var session = new ServerSession();
             MasterSharedMemory.ReadMarketMasters();
-            session.Connect(ServerKind.Exchange, 1001, 1);
-            var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
-            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
-            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
-            UtilityLoginDetails.GETInstance.MemberId = 1001;
-            UtilityLoginDetails.GETInstance.TraderId = 1;
-            UtilityLoginDetails.GETInstance.IsLoggedIN = true;
             // Each test's stand-in numbers its offers from 1 again: start with the memories of a fresh session.
             MainWindowVM.AuctionMaster.Clear();
             MainWindowVM.AuctionOrderMemory.Clear();
@@ -65,7 +58,8 @@ namespace CommonFrontEnd.Tests.Auction
             BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.TryRemove(Infy, out ignored);
             BroadcastMaster.BroadcastMasterMemory.objScripDetailsConDict.TryRemove(Tcs, out ignored);
 
-            MainWindowVM.SendAuctionDownloadRequest();
+            // The logon's personal download asks for the auction's scrips, pending offers and trades.
+            LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", "1"));
             Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionMaster.Count == 2));
             return session;
         }

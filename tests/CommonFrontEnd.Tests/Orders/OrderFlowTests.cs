@@ -34,17 +34,7 @@ namespace CommonFrontEnd.Tests.Orders
             // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
             CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
             MasterSharedMemory.ReadMarketMasters();
-            session.Connect(ServerKind.Exchange, 1001, 1);
-            var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
-            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
-            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
-            // What the login screen does on connecting and on this reply (LoginScreenVM.Connected, LogOn
-            // and OnLogonReply), done here: the LogOn processor reaches System.Windows.Application,
-            // whose type initializer fails here.
-            UtilityLoginDetails.GETInstance.MemberId = 1001;
-            UtilityLoginDetails.GETInstance.TraderId = 1;
-            UtilityLoginDetails.GETInstance.IsLoggedIN = true;
-            UtilityLoginDetails.GETInstance.IsEqConnected = true;
+            LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", "1"));
             return session;
         }
 

@@ -22,26 +22,21 @@ namespace CommonFrontEnd.Tests.Servers
     /// check and clock, and hands the reply's code and text on to the screen.
     /// </summary>
     [Collection("Servers")]
-    public class LoginScreenTests : IDisposable
+    public class LoginScreenTests
     {
-        private readonly bool[] _terminal = { UtilityLoginDetails.GETInstance.IsInstTerminal, UtilityLoginDetails.GETInstance.IsZalvitroTerminal, UtilityLoginDetails.GETInstance.IsBowTerminal };
-
-        public void Dispose()
-        {
-            UtilityLoginDetails.GETInstance.IsInstTerminal = _terminal[0];
-            UtilityLoginDetails.GETInstance.IsZalvitroTerminal = _terminal[1];
-            UtilityLoginDetails.GETInstance.IsBowTerminal = _terminal[2];
-        }
-
         /// <summary>
         /// The login screen as at the program's start, the ids typed and the user type picked; an
-        /// exchange terminal logs on to the exchange, the others to the institution server.
+        /// exchange terminal logs on to the exchange, the others to the institution server. What
+        /// the logon changes is put back when the session ends.
         /// </summary>
         internal static LoginScreenVM Screen(ServerSession session, string member, string trader, BowLoginModel.UserType type = BowLoginModel.UserType.ZALVITRO)
         {
+            session.Keep(INSTLogonScreenTests.KeepState());
             session.Connect(type == BowLoginModel.UserType.ZALVITRO ? ServerKind.Exchange : ServerKind.INST, int.Parse(member), int.Parse(trader));
             UtilityLoginDetails.GETInstance.IsLoggedIN = false;
             UtilityLoginDetails.GETInstance.IsINSTLoggedIN = false;
+            // No role: the program takes it from the ids (another test's may be left).
+            UtilityLoginDetails.GETInstance.Role = null;
             LoginScreenVM screen = ServerSession.LoginScreen();
             screen.UserType = (int)type;
             screen.IsLocked = false;
@@ -54,14 +49,15 @@ namespace CommonFrontEnd.Tests.Servers
 
         /// <summary>
         /// Logs on from the screen and waits until the reply is handled: the screen shows the
-        /// logged-on state and the personal download has asked for the day's orders.
+        /// logged-on state and the personal download has asked for the day's orders, and for the
+        /// group-wise limits last.
         /// </summary>
         internal static TradingServer.Session LogOn(ServerSession session, LoginScreenVM screen, string password = "Pass@123")
         {
             screen.LogOn(password);
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
             TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
-            Assert.True(ServerSession.Eventually(() => { lock (server.Received) return new long[] { 1092, 1170, 1097, 1173 }.All(server.Received.Contains); }));
+            Assert.True(ServerSession.Eventually(() => { lock (server.Received) return new long[] { 1092, 1170, 1097, 1173, 1161 }.All(server.Received.Contains); }));
             Assert.True(ServerSession.Eventually(() => !screen.txtLoginEnability));
             return server;
         }

@@ -38,7 +38,6 @@ namespace CommonFrontEnd.Tests.Servers
         [Fact]
         public void AnAdminRegistersATradersMobileAndReadsItBack()
         {
-            using (INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession())
             {
                 LogOnAsAdmin(session);
@@ -72,7 +71,6 @@ namespace CommonFrontEnd.Tests.Servers
         [Fact]
         public void ATraderNoAdminRegisteredRegistersItsOwnMobileAndIsSentTheOTP()
         {
-            using (INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession())
             {
                 session.Server.Settings["OTP.Required"] = "1";
@@ -102,7 +100,6 @@ namespace CommonFrontEnd.Tests.Servers
         [Fact]
         public void ARegisteredTradersLogonAsksForTheOTPAndHoldsTheTradeDownloadUntilItIsVerified()
         {
-            using (INSTLogonScreenTests.KeepState())
             using (var session = new ServerSession())
             {
                 try

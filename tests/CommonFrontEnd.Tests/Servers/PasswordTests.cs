@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using CommonFrontEnd.Controller;
@@ -18,15 +17,9 @@ namespace CommonFrontEnd.Tests.Servers
     /// run as on the window thread, where the reply is handled after them.
     /// </summary>
     [Collection("Servers")]
-    public class PasswordTests : IDisposable
+    public class PasswordTests
     {
         private const string InstAdmin = "30000,200,Inst@123,InstAdmin", Dealer = "30000,301,Deal@123,InstDealer";
-        private readonly IDisposable _logon = INSTLogonScreenTests.KeepState();
-
-        public void Dispose()
-        {
-            _logon.Dispose();
-        }
 
         private static void LogOn(ServerSession session, string traderId, string password)
         {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -22,6 +23,7 @@ namespace CommonFrontEnd.Tests.Servers
         public readonly int ExchangePort;
         public readonly int INSTPort;
         private readonly BlockingCollection<Tuple<long, object>> _received = new BlockingCollection<Tuple<long, object>>();
+        private readonly List<IDisposable> _kept = new List<IDisposable>();
 
         private static readonly string Profile = Path.Combine(Environment.CurrentDirectory, "Profile");
 
@@ -113,6 +115,14 @@ namespace CommonFrontEnd.Tests.Servers
                 action();
         }
 
+        /// <summary>
+        /// Puts the state back once the session ends (after its connections are closed).
+        /// </summary>
+        public void Keep(IDisposable state)
+        {
+            _kept.Add(state);
+        }
+
         public static bool Eventually(Func<bool> condition)
         {
             for (int i = 0; i < 250 && !condition(); i++)
@@ -126,6 +136,8 @@ namespace CommonFrontEnd.Tests.Servers
             BaseController.Disconnect(ServerKind.Exchange);
             BaseController.Disconnect(ServerKind.INST);
             Server.Stop();
+            for (int i = _kept.Count - 1; i >= 0; i--)
+                _kept[i].Dispose();
         }
     }
 }

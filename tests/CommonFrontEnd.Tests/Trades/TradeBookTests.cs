@@ -68,7 +68,6 @@ namespace CommonFrontEnd.Tests.Trades
                 session.Server.RecordTrade(1001, 1, Trade(7001, "B", 10, 150000));
                 using (var logged = LoggedOnTo(session, 1, "Pass@123", "Trader"))
                 {
-                    MainWindowVM.SendTradeRequest();
                     TradeUMS downloaded = Stored(Key(7001, "B"));
                     Assert.True(ServerSession.Eventually(() => MemoryManager.EndOfDownloadCount == 1));
 
@@ -139,15 +138,9 @@ namespace CommonFrontEnd.Tests.Trades
         /// </summary>
         internal static IDisposable LoggedOnTo(ServerSession session, int traderId, string password, string role)
         {
-            session.Connect(ServerKind.Exchange, 1001, traderId);
-            var logon = new ELogonRequest { Password = password, EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
-            Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
-            Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
             MasterSharedMemory.ReadMarketMasters();
-            UtilityLoginDetails.GETInstance.MemberId = 1001;
-            UtilityLoginDetails.GETInstance.TraderId = traderId;
-            UtilityLoginDetails.GETInstance.Role = role;
-            UtilityLoginDetails.GETInstance.IsLoggedIN = true;
+            LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", traderId.ToString()), password);
+            Assert.Equal(role, UtilityLoginDetails.GETInstance.Role);
             return new Disconnect();
         }
 
