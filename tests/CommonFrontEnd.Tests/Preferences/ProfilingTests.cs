@@ -4,8 +4,10 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Profiling;
 using Xunit;
@@ -220,14 +222,18 @@ namespace CommonFrontEnd.Tests.Preferences
                 bits.AllowedZalvitroOrderEntry = true;
                 Assert.False(MainWindowVM.RetailOrderEntryFlag);
 
-                UtilityLoginDetails.GETInstance.IsINSTLoggedIN = true;
-                bits.AllowedZalvitroOrderEntry = true;
-                Assert.True(MainWindowVM.RetailOrderEntryFlag);
-                Assert.Equal("1", StoredTwsIni().GetSetting("Login Settings", "RETAILORDERENTRYCHECK"));
+                // A trader of an exchange terminal with BOW logs on at the institution from the login screen.
+                using (var session = new ServerSession())
+                {
+                    LoginScreenTests.LogOnToTheInstitution(session, LoginScreenTests.Screen(session, "1001", "1", BowLoginModel.UserType.ZALVITRO_BOW), "Pass@123");
+                    bits.AllowedZalvitroOrderEntry = true;
+                    Assert.True(MainWindowVM.RetailOrderEntryFlag);
+                    Assert.Equal("1", StoredTwsIni().GetSetting("Login Settings", "RETAILORDERENTRYCHECK"));
 
-                BITSOrderSettingsVM reread = new BITSOrderSettingsVM();
-                Assert.True(reread.AllowedZalvitroOrderEntry);
-                Assert.False(reread.AllowedInstOrderEntry);
+                    BITSOrderSettingsVM reread = new BITSOrderSettingsVM();
+                    Assert.True(reread.AllowedZalvitroOrderEntry);
+                    Assert.False(reread.AllowedInstOrderEntry);
+                }
             }
             finally
             {
