@@ -87,6 +87,9 @@ namespace CommonFrontEnd.Tests.Servers
             }
         }
 
+        /// <summary>
+        /// D6: the window the menu's PasswordResetCommand opens on an institution terminal.
+        /// </summary>
         [Fact]
         public void AnInstitutionAdminSetsADealersNewPassword()
         {
