@@ -43,7 +43,11 @@ namespace CommonFrontEnd.Tests.Servers
             ExchangePort = Server.Start(TradingServer.ServerKind.Exchange, 0);
             INSTPort = Server.Start(TradingServer.ServerKind.INST, 0);
             ReceiverController.MessageReceived += OnReceived;
-            MemoryManager.OnLogonReplyReceived -= LoginScreenHandler();
+            // The handler first: making the login screen may first make the main window's view
+            // model, whose logon handler (the broadcast's start) a removal from the list read
+            // before would drop.
+            Action<LogonReply> loginScreen = LoginScreenHandler();
+            MemoryManager.OnLogonReplyReceived -= loginScreen;
         }
 
         /// <summary>
