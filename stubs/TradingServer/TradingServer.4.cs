@@ -96,6 +96,7 @@ namespace TradingServer
                         session.Send(Reply(request, tag, OrderRejected, "Invalid order action " + request.AUDCode, 0), tag);
                         break;
                 }
+                ShowBook(request.ScripCode);
             }
         }
 
@@ -269,6 +270,7 @@ namespace TradingServer
         private void Trade(ExchangeOrder incoming, ExchangeOrder resting, int qty, int rate)
         {
             uint tradeId = ++_lastTradeId;
+            Market.AddTrade(incoming.ScripCode, rate, qty);
             foreach (ExchangeOrder order in new[] { incoming, resting })
             {
                 order.PendingQty -= qty;
@@ -336,6 +338,17 @@ namespace TradingServer
             }
         }
 
+        /// <summary>
+        /// Puts the scrip's pending orders on the market's book (TradingServer.6.cs), which the
+        /// broadcast feed and the market-picture query show.
+        /// </summary>
+        private void ShowBook(int scripCode)
+        {
+            var pending = _orders.Where(o => o.ScripCode == scripCode && o.State == Pending).OrderBy(o => o.Time)
+                .Select(o => new BookOrder { OrderId = o.OrderId, MemberId = o.MemberId, TraderId = o.TraderId, Buy = o.BuyOrSell == "B", Rate = o.Rate, Qty = o.PendingQty }).ToList();
+            Market.SetOrders(scripCode, pending.Where(o => o.Buy).OrderByDescending(o => o.Rate), pending.Where(o => !o.Buy).OrderBy(o => o.Rate));
+        }
+
         private void SendTo(int memberId, int traderId, object message)
         {
             foreach (Session session in Sessions(ServerKind.Exchange).Where(s => s.MemberId == memberId && s.TraderId == traderId && s.LoggedOn))
@@ -371,6 +384,7 @@ namespace TradingServer
                     message.NoOfRecs = (short)message.lstOnlineReturnOrders.Count;
                     SendTo(byTrader.Key.Item1, byTrader.Key.Item2, message);
                 }
+                ShowBook(scripCode);
                 return returned.Count;
             }
         }
@@ -533,6 +547,7 @@ namespace TradingServer
                 foreach (ExchangeOrder side in new[] { quote.Buy, quote.Sell })
                     if (side != null && side.State == Pending)
                         Match(side);
+                ShowBook(quote.ScripCode);
             }
         }
 
@@ -618,6 +633,7 @@ namespace TradingServer
                         if (side != null && side.State == Pending)
                             side.State = Cancelled;
                     _quotes.Remove(quote);
+                    ShowBook(quote.ScripCode);
                 }
                 return cancelled.Count;
             }
@@ -653,6 +669,7 @@ namespace TradingServer
                 }
                 foreach (ExchangeOrder order in cancelled)
                     order.State = Returned;
+                ShowBook(scripCode);
                 return cancelled.Count;
             }
         }

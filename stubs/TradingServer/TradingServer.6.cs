@@ -1,5 +1,6 @@
 // Stand-in server (TradingServer.cs): the exchange's broadcast feed, which can't be had here. It
-// keeps the book of each scrip (the orders resting on it, matched by price and time) and sends on
+// keeps the book of each scrip as the order handlers (TradingServer.4.cs) put it there (the orders
+// resting on it, the trades they matched) and sends on
 // its own loopback port (Market.ini [Ports] Broadcast) the frames the program's broadcast receiver
 // reads (002 BroadcastReceiver.BroadcastMessage): the market picture with the best five after
 // each change of a book, the values of its own small indices computed from their members' last
@@ -146,18 +147,6 @@ namespace TradingServer
     }
 
     /// <summary>
-    /// One trade made by matching an order against the book.
-    /// </summary>
-    public class BookTrade
-    {
-        public int ScripCode;
-        public int Rate;
-        public long Qty;
-        public BookOrder BuyOrder;
-        public BookOrder SellOrder;
-    }
-
-    /// <summary>
     /// The book and the day's figures of one scrip.
     /// </summary>
     public class ScripBook
@@ -200,7 +189,6 @@ namespace TradingServer
         /// broadcast connection first.
         /// </summary>
         private readonly List<byte[]> _daysFrames = new List<byte[]>();
-        private long _nextOrderId = 1;
 
         public MarketBook(TradingServer server, string marketFile)
         {
@@ -269,60 +257,40 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// Puts an order on the book of its scrip: it trades against the best orders of the other
-        /// side at their rates while its rate reaches them, and what is left rests on the book.
-        /// Broadcasts the scrip's new picture, and the indices and open interest a trade changed.
+        /// The orders resting on a scrip's book as the order handlers (TradingServer.4.cs) hold
+        /// them, best rate first, then the oldest; broadcasts the scrip's new picture.
         /// </summary>
-        public List<BookTrade> AddOrder(int scripCode, bool buy, int rate, long qty, int memberId = 0, int traderId = 0)
+        public void SetOrders(int scripCode, IEnumerable<BookOrder> buys, IEnumerable<BookOrder> sells)
         {
-            var trades = new List<BookTrade>();
             ScripBook book = BookOf(scripCode);
-            var order = new BookOrder { OrderId = Interlocked.Increment(ref _nextOrderId), MemberId = memberId, TraderId = traderId, Buy = buy, Rate = rate, Qty = qty };
             lock (book)
             {
-                List<BookOrder> other = buy ? book.Sells : book.Buys;
-                while (order.Qty > 0 && other.Count > 0 && (buy ? other[0].Rate <= rate : other[0].Rate >= rate))
-                {
-                    BookOrder resting = other[0];
-                    long traded = Math.Min(order.Qty, resting.Qty);
-                    order.Qty -= traded;
-                    resting.Qty -= traded;
-                    if (resting.Qty == 0)
-                        other.RemoveAt(0);
-                    trades.Add(new BookTrade { ScripCode = scripCode, Rate = resting.Rate, Qty = traded, BuyOrder = buy ? order : resting, SellOrder = buy ? resting : order });
-                    RecordTrade(book, resting.Rate, traded);
-                }
-                if (order.Qty > 0)
-                {
-                    List<BookOrder> side = buy ? book.Buys : book.Sells;
-                    // Price first, then time: the new order goes behind those of the same rate.
-                    int at = side.FindIndex(x => buy ? x.Rate < rate : x.Rate > rate);
-                    side.Insert(at < 0 ? side.Count : at, order);
-                }
+                book.Buys.Clear();
+                book.Buys.AddRange(buys);
+                book.Sells.Clear();
+                book.Sells.AddRange(sells);
             }
             _server.Broadcast(BroadcastMessage.WriteMarketPicture(Picture(scripCode)));
-            if (trades.Count > 0)
-            {
-                foreach (Index index in _indices.Where(x => x.Members.Any(m => m.Item1 == scripCode)))
-                    _server.Broadcast(IndexPicture(index).Write());
-                if (book.OpenInterest > 0)
-                    _server.Broadcast(new OpenInterestBroadcast { ScripCode = scripCode, OI = book.OpenInterest, OIValue = book.OpenInterest * book.LastRate, ChangeInOI = book.ChangeInOpenInterest }.Write());
-            }
-            return trades;
         }
 
         /// <summary>
-        /// Takes a resting order off its book; false when it is not there (traded or unknown).
+        /// A trade the order handlers made: the scrip's day figures, and the indices and open
+        /// interest it changes, broadcast.
         /// </summary>
-        public bool CancelOrder(int scripCode, long orderId)
+        public void AddTrade(int scripCode, int rate, long qty)
         {
             ScripBook book = BookOf(scripCode);
-            bool removed;
             lock (book)
-                removed = book.Buys.RemoveAll(x => x.OrderId == orderId) + book.Sells.RemoveAll(x => x.OrderId == orderId) > 0;
-            if (removed)
-                _server.Broadcast(BroadcastMessage.WriteMarketPicture(Picture(scripCode)));
-            return removed;
+                RecordTrade(book, rate, qty);
+            foreach (Index index in _indices.Where(x => x.Members.Any(m => m.Item1 == scripCode)))
+                _server.Broadcast(IndexPicture(index).Write());
+            if (book.OpenInterest > 0)
+                _server.Broadcast(OpenInterestFrame(book));
+        }
+
+        private static byte[] OpenInterestFrame(ScripBook book)
+        {
+            return new OpenInterestBroadcast { ScripCode = book.ScripCode, OI = book.OpenInterest, OIValue = book.OpenInterest * book.LastRate, ChangeInOI = book.ChangeInOpenInterest }.Write();
         }
 
         private static void RecordTrade(ScripBook book, int rate, long qty)
@@ -439,15 +407,17 @@ namespace TradingServer
 
         /// <summary>
         /// The day's margins, rates and news, the pictures of every scrip with orders or trades and
-        /// of every index, and the notices of the bulletin board.
+        /// the open interest of the contracts traded, of every index, and the notices of the
+        /// bulletin board.
         /// </summary>
         public List<byte[]> AllFrames()
         {
-            List<int> codes;
+            List<ScripBook> books;
             lock (_books)
-                codes = _books.Values.Where(x => x.Trades > 0 || x.Buys.Count > 0 || x.Sells.Count > 0).Select(x => x.ScripCode).ToList();
+                books = _books.Values.Where(x => x.Trades > 0 || x.Buys.Count > 0 || x.Sells.Count > 0).ToList();
             var frames = new List<byte[]>(_daysFrames);
-            frames.AddRange(codes.Select(code => BroadcastMessage.WriteMarketPicture(Picture(code))));
+            frames.AddRange(books.Select(book => BroadcastMessage.WriteMarketPicture(Picture(book.ScripCode))));
+            frames.AddRange(books.Where(book => book.OpenInterest > 0).Select(OpenInterestFrame));
             frames.AddRange(_indices.Select(index => IndexPicture(index).Write()));
             frames.AddRange(Bulletins);
             return frames;

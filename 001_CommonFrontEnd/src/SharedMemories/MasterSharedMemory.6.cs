@@ -35,7 +35,10 @@ namespace CommonFrontEnd.SharedMemories
                         GroupWiseLimitDict[o.GroupName] = new CommonFrontEnd.Model.Trade.GroupWiseLimitsModel { Group = o.GroupName };
                 }
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
+                {
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;
+                    objScripMasterDictAll[o.ContractTokenNum] = new ScripMasterAll { ScripCode = o.ContractTokenNum, ScripId = o.ScripId, ScripName = o.InstrumentName, segmentNo = 2, Precision = o.Precision, MarketLot = o.MinimumLotSize, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = o.StrategyID };
+                }
                 foreach (CurrencyMasterBase o in ReadMasterFile<CurrencyMasterBase>("Currency.csv"))
                     objMasterCurrencyDictBaseZALVITRO[o.ContractTokenNum] = o;
                 foreach (ZALVITROCommodityMasterBaseCO o in ReadMasterFile<ZALVITROCommodityMasterBaseCO>("Commodity.csv"))

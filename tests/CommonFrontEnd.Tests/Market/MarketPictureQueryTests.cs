@@ -1,16 +1,16 @@
 using BroadcastMaster;
-using CommonFrontEnd.Controller;
-using CommonFrontEnd.Model.ETIMessageStructure;
-using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Orders;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Order;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Market
 {
     /// <summary>
     /// The best five of a scrip whose broadcast has not come: the market-picture query goes to the
-    /// stand-in, which answers from its book, and the reply fills the window.
+    /// stand-in, which answers from its book (the orders placed from the order entry), and the
+    /// reply fills the window.
     /// </summary>
     [Collection("Market")]
     public class MarketPictureQueryTests
@@ -18,17 +18,13 @@ namespace CommonFrontEnd.Tests.Market
         [Fact]
         public void TheBestFiveOfAScripWithNoBroadcastIsAskedOfTheServer()
         {
-            MasterSharedMemory.ReadMarketMasters();
-            using (var session = new ServerSession())
+            using (OrderFlowTests.LoggedOn())
             {
-                session.Connect(ServerKind.Exchange, 1001, 1);
-                SenderController.GetInstance.CheckAvailableMemory(new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" });
-                Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
                 BroadcastMasterMemory.objScripDetailsConDict.TryRemove(500010, out _);
-                session.Server.Market.AddOrder(500010, true, 274000, 40);
-                session.Server.Market.AddOrder(500010, false, 276000, 25);
-                session.Server.Market.AddOrder(500010, false, 276000, 5);
-                session.Server.Market.AddOrder(500010, false, 277500, 10);
+                Assert.True(OrderFlowTests.Place("Buy", "40", "2740.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                Assert.True(OrderFlowTests.Place("Sell", "25", "2760.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                Assert.True(OrderFlowTests.Place("Sell", "5", "2760.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                Assert.True(OrderFlowTests.Place("Sell", "10", "2775.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
 
                 BestFiveVM bestFive = BestFiveVM.GetInstance;
                 BestFiveVM.SelectedScripCode = 500010;

@@ -8,8 +8,10 @@ using BroadcastMaster;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Orders;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.OptionChainWindow;
 using CommonFrontEnd.ViewModel.Session;
 using CommonFrontEnd.ViewModel.ZALVITROBulletin;
@@ -19,27 +21,45 @@ namespace CommonFrontEnd.Tests.Market
 {
     /// <summary>
     /// The broadcast the program starts after logon (MainWindowVM.StartBroadCast), fed by the
-    /// stand-in's book: orders put on it move the touchline, the best five, the index and the
-    /// session window.
+    /// stand-in's book: orders placed from the order entry move the touchline, the best five, the
+    /// index, the open interest and the derivative chain.
     /// </summary>
     [Collection("Market")]
     public class StandInBroadcastTests : IDisposable
     {
-        private readonly ServerSession _session = new ServerSession();
+        private readonly ServerSession _session;
         private readonly string _host = MainWindowVM.parser.GetSetting("Broadcast", "Host");
         private readonly string _port = MainWindowVM.parser.GetSetting("Broadcast", "Port");
 
         public StandInBroadcastTests()
         {
-            MasterSharedMemory.ReadMarketMasters();
-            int port = _session.Server.StartBroadcast(0);
-            MainWindowVM.parser.AddSetting("Broadcast", "Host", "127.0.0.1");
-            MainWindowVM.parser.AddSetting("Broadcast", "Port", port.ToString());
-            // The stand-in takes the connection on a thread of its own and sends it the indices
-            // first: once they are in, what its books broadcast reaches the program.
+            // Tws.ini names the stand-in's feed (here on a free port): the logon starts the
+            // program's connection to it. The stand-in takes the connection on a thread of its own
+            // and sends it the indices first: once they are in, what its books broadcast reaches
+            // the program.
             BroadcastMasterMemory.objIndexDetailsConDict.TryRemove(1, out _);
-            MainWindowVM.GetInstance.StartBroadCast();
+            _session = OrderFlowTests.LoggedOn(session =>
+            {
+                MainWindowVM.parser.AddSetting("Broadcast", "Host", "127.0.0.1");
+                MainWindowVM.parser.AddSetting("Broadcast", "Port", session.Server.StartBroadcast(0).ToString());
+            });
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1)));
+        }
+
+        /// <summary>
+        /// An order of the scrip as the order entry window submits it.
+        /// </summary>
+        private static void Place(int scripCode, string buySell, string qty, string rate)
+        {
+            NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
+            entry.BuySellWindow(buySell);
+            entry.ScripCode = scripCode.ToString();
+            entry.ScripId = string.Empty;
+            entry.qty = entry.RevealQty = qty;
+            entry.rate = rate;
+            entry.ClientType = entry.ClientId = "OWN";
+            entry.RetentionSelected = "EOD";
+            Assert.True(entry.SubmitOrder("L"), entry.ErrorMsg);
         }
 
         public void Dispose()
@@ -52,26 +72,25 @@ namespace CommonFrontEnd.Tests.Market
         }
 
         [Fact]
-        public void TouchlineBestFiveAndIndexFollowTheOrdersOnTheBook()
+        public void OrdersPlacedFromTheOrderEntryMoveTheTouchlineBestFiveAndIndex()
         {
             Assert.True(ServerSession.Eventually(() => SessionVM.SessionCollection.Count > 0));
             MarketWatchVM.AddScrip(532540);
             BestFiveVM.SelectedScripCode = 532540;
             BestFiveVM bestFive = BestFiveVM.GetInstance;
 
-            _session.Server.Market.AddOrder(532540, false, 352000, 100);
-            _session.Server.Market.AddOrder(532540, false, 351000, 30);
-            _session.Server.Market.AddOrder(532540, true, 349000, 50);
-            var trades = _session.Server.Market.AddOrder(532540, true, 352000, 60);
+            Place(532540, "Sell", "100", "3520.00");
+            Place(532540, "Sell", "30", "3510.00");
+            Place(532540, "Buy", "50", "3490.00");
+            Place(532540, "Buy", "60", "3520.00");
 
-            Assert.Equal(new[] { 351000, 352000 }, trades.Select(x => x.Rate));
+            // The last buy traded 30 at 3510 and 30 at 3520.
             MarketWatchModel row = MarketWatchVM.TouchlineCollection.First(x => x.Scriptcode1 == 532540);
-            Assert.True(ServerSession.Eventually(() => row.LTP1 == "3520.00"));
+            Assert.True(ServerSession.Eventually(() => row.LTP1 == "3520.00" && row.NoOfTrds == 2), row.LTP1);
             Assert.Equal("3490.00", row.BuyRate1);
             Assert.Equal(50, row.BuyQualtity1);
             Assert.Equal("3520.00", row.SellRate1);
             Assert.Equal(70, row.SellQuantity1);
-            Assert.Equal(2, row.NoOfTrds);
             Assert.Equal(30, row.LTQ1);
             Assert.True(ServerSession.Eventually(() => bestFive.ScripSummary.LastTradePrice == "3520.00"));
             Assert.Equal("3490.00", bestFive.BestFiveCollection[0].BuyRate);
@@ -87,22 +106,23 @@ namespace CommonFrontEnd.Tests.Market
         }
 
         [Fact]
-        public void TradesOfADerivativeContractRaiseItsOpenInterest()
+        public void TradesOfADerivativeContractRaiseItsOpenInterestWhichAWindowOrAConnectionOpenedLaterGets()
         {
-            OpenInterestVM openInterest = OpenInterestVM.GetInstance;
-            _session.Server.Market.AddOrder(830004, true, 250000, 500);
-            _session.Server.Market.AddOrder(830004, false, 249500, 250);
-            _session.Server.Market.AddOrder(830004, false, 250000, 250);
+            BroadcastMasterMemory.objScripDetailsConDict.TryRemove(830004, out _);
+            Place(830004, "Buy", "500", "2500.00");
+            Place(830004, "Sell", "250", "2495.00");
+            Place(830004, "Sell", "250", "2500.00");
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(830004, out var s) && s.OI == 500 && s.Det?.Length == 0));
 
-            // The row's figures are set one after the other: the last of them is awaited too. The
-            // broadcast's thread adds the row: the list is read through a copy.
-            Assert.True(ServerSession.Eventually(() => openInterest.OpenInterestCollection.ToArray().Any(x => x.SeriesCode == 830004 && x.OI == 500 && x.OIValue == 500 * 2500.00m)));
-            OpenInterestModel row = openInterest.OpenInterestCollection.ToArray().First(x => x.SeriesCode == 830004);
-            Assert.Equal(250, row.ChangeInOI);
-            Assert.Equal(500 * 2500.00m, row.OIValue);
-            Assert.Equal("RELIANCE26DECFUT", row.SeriesID);
-            // Nothing rests on the book any more: no best rates.
-            Assert.Empty(_session.Server.Market.Picture(830004).Det);
+            // The window opened now (its view model as the window's first opening makes it).
+            OpenInterestModel row = new OpenInterestVM().OpenInterestCollection.Single(x => x.SeriesCode == 830004);
+            Assert.Equal((500L, 250L, 500 * 2500.00m, "RELIANCE26DECFUT"), (row.OI, row.ChangeInOI, row.OIValue, row.SeriesID));
+
+            // A feed connection made after the trades.
+            MainWindowVM.objBroadcastClient.Stop();
+            BroadcastMasterMemory.objScripDetailsConDict.TryRemove(830004, out _);
+            MainWindowVM.GetInstance.StartBroadCast();
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(830004, out var s) && s.OI == 500));
         }
     
         [Fact]
@@ -112,10 +132,10 @@ namespace CommonFrontEnd.Tests.Market
             BroadcastMasterMemory.objScripDetailsConDict.TryRemove(830003, out _);
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1) && BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue == 8000000));
             // SENSEX 80000 call: 10 traded at 1250, 10 offered at 1250 and 30 bid at 1200; the put is only bid.
-            _session.Server.Market.AddOrder(830002, false, 125000, 20);
-            _session.Server.Market.AddOrder(830002, true, 125000, 10);
-            _session.Server.Market.AddOrder(830002, true, 120000, 30);
-            _session.Server.Market.AddOrder(830003, true, 40000, 10);
+            Place(830002, "Sell", "20", "1250.00");
+            Place(830002, "Buy", "10", "1250.00");
+            Place(830002, "Buy", "30", "1200.00");
+            Place(830003, "Buy", "10", "400.00");
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict.ContainsKey(830003)
                 && BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(830002, out var call) && call.Det.Length > 0 && call.Det[0].BuyRate_l == 120000));
 
@@ -155,8 +175,8 @@ namespace CommonFrontEnd.Tests.Market
             MainWindowVM.indicesBroadCast += chain.objIndicesBroadCastProcessor_OnBroadCastRecievedNewBow;
             try
             {
-                _session.Server.Market.AddOrder(532540, false, 352000, 10);
-                _session.Server.Market.AddOrder(532540, true, 352000, 10);
+                Place(532540, "Sell", "10", "3520.00");
+                Place(532540, "Buy", "10", "3520.00");
                 Assert.True(ServerSession.Eventually(() => chain.AssetValue != "80000.00"));
                 Assert.Equal((BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue / 100.0).ToString("0.00"), chain.AssetValue);
             }
@@ -164,7 +184,7 @@ namespace CommonFrontEnd.Tests.Market
             {
                 MainWindowVM.indicesBroadCast -= chain.objIndicesBroadCastProcessor_OnBroadCastRecievedNewBow;
             }
-            _session.Server.Market.AddOrder(830002, true, 125000, 10);
+            Place(830002, "Buy", "10", "1250.00");
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict[830002].OI == 20));
             chain.DataGridTimer_ElapsedOptionGrid(null, null);
             Assert.Equal(("20", "", ""), (row.CCallOI, row.CORate, row.COQty));

@@ -21,9 +21,10 @@ namespace CommonFrontEnd.Tests.Orders
     {
         internal const int Hdfc = 500010;
 
-        internal static ServerSession LoggedOn()
+        internal static ServerSession LoggedOn(Action<ServerSession> beforeLogon = null)
         {
             var session = new ServerSession();
+            beforeLogon?.Invoke(session);
             // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
             MemoryManager.OrderDictionary.Clear();
             // ... and its trades from 5001 again: a trade id seen before is taken for a repeat, and a

@@ -1,5 +1,6 @@
 using System.Collections.ObjectModel;
 using System.Linq;
+using BroadcastMaster;
 using BroadcastReceiver;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.SharedMemories;
@@ -29,6 +30,9 @@ namespace CommonFrontEnd.ViewModel
         {
             OpenInterestCollection = new ObservableCollection<OpenInterestModel>();
             BroadcastProcessor.OnOpenInterest += oi => UiThread.Run(() => Update(oi));
+            // What the broadcast brought before the window was opened.
+            foreach (BroadcastReceiver.ScripDetails s in BroadcastMasterMemory.objScripDetailsConDict.Values.Where(x => x.OI != 0))
+                Update(new OpenInterestBroadcast { ScripCode = s.ScripCode_l, OI = s.OI, OIValue = s.OIValue, ChangeInOI = s.ChangeInOI });
         }
 
         public void Update(OpenInterestBroadcast oi)
