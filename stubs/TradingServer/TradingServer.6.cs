@@ -23,6 +23,7 @@ namespace TradingServer
         private MarketBook _market;
         private TcpListener _broadcastListener;
         private readonly List<TcpClient> _broadcastClients = new List<TcpClient>();
+        private Timer _sessionClock;
 
         /// <summary>
         /// The books of the scrips; the order handlers put the orders they accept on it.
@@ -51,6 +52,17 @@ namespace TradingServer
             _broadcastListener = new TcpListener(IPAddress.Loopback, port);
             _broadcastListener.Start();
             new Thread(AcceptBroadcast) { IsBackground = true, Name = "TradingServer broadcast" }.Start();
+            // Each second: when the trading hours have moved the session on, every connection gets it.
+            short session = Market.SessionNow();
+            _sessionClock = new Timer(x =>
+            {
+                short now = Market.SessionNow();
+                if (now != session)
+                {
+                    session = now;
+                    Broadcast(Market.SessionFrame());
+                }
+            }, null, 1000, 1000);
             return ((IPEndPoint)_broadcastListener.LocalEndpoint).Port;
         }
 
@@ -58,6 +70,8 @@ namespace TradingServer
         {
             if (_broadcastListener != null)
                 _broadcastListener.Stop();
+            if (_sessionClock != null)
+                _sessionClock.Dispose();
             lock (_broadcastClients)
             {
                 foreach (TcpClient client in _broadcastClients)

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.ObjectModel;
 using System.ComponentModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -206,6 +207,42 @@ namespace CommonFrontEnd.Tests.Market
             Assert.EndsWith("  Trading in scrip 500112 is suspended from 14:00", lines[lines.Length - 2]);
             Assert.Matches(@"^\d\d:\d\d:\d\d  Settlement holiday", lines[lines.Length - 1]);
             Assert.Equal(2, changes);
+        }
+    }
+
+    /// <summary>
+    /// M19: the session window follows the stand-in's trading hours (its Market.ini [Session]).
+    /// </summary>
+    [Collection("Market")]
+    public class StandInSessionTests
+    {
+        [Fact]
+        public void TheSessionWindowGetsTheSessionTheTradingHoursMoveTo()
+        {
+            string host = MainWindowVM.parser.GetSetting("Broadcast", "Host"), port = MainWindowVM.parser.GetSetting("Broadcast", "Port");
+            using (var session = new ServerSession())
+            {
+                // The market opens two seconds from now.
+                string open = DateTime.Now.AddSeconds(2).ToString("HH:mm:ss");
+                File.WriteAllLines(Path.Combine(Path.GetDirectoryName(session.UsersFile), "Market.ini"), new[] { "[Session]", "Open=" + open, "Close=23:59:59", "PostClose=23:59:59" });
+                MainWindowVM.parser.AddSetting("Broadcast", "Host", "127.0.0.1");
+                MainWindowVM.parser.AddSetting("Broadcast", "Port", session.Server.StartBroadcast(0).ToString());
+                try
+                {
+                    MainWindowVM.GetInstance.StartBroadCast();
+                    Assert.True(ServerSession.Eventually(() => SessionVM.SessionCollection.ToArray().FirstOrDefault()?.SessionType == "Pre-open"));
+
+                    Assert.True(ServerSession.Eventually(() => SessionVM.SessionCollection.ToArray().FirstOrDefault()?.SessionType == "Continuous"));
+                    Assert.True(string.CompareOrdinal(SessionVM.SessionCollection.ToArray().First().Time, open) >= 0);
+                }
+                finally
+                {
+                    MainWindowVM.objBroadcastClient.Stop();
+                    session.Server.StopBroadcast();
+                    MainWindowVM.parser.AddSetting("Broadcast", "Host", host);
+                    MainWindowVM.parser.AddSetting("Broadcast", "Port", port);
+                }
+            }
         }
     }
 }
