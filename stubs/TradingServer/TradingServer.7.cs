@@ -6,8 +6,8 @@
 // (best offers, cut-off rate, cumulative quantity) and the trade query from what it holds. When the
 // offers of a scrip cover its auction quantity, the lowest offers (first come first at equal rates)
 // are executed at their rates and each trader is sent his trades. It keeps the odd-lot orders
-// entered, answers the odd-lot query with the bids and offers of the scrip, and lets a trader grab
-// an odd-lot order of the other side.
+// entered with their traders, answers the odd-lot query with the bids and offers of the scrip, and
+// lets a trader grab an odd-lot order of the other side, which trades with its owner.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -63,6 +63,8 @@ namespace TradingServer
 
     public class OddLotOrder
     {
+        public int MemberId;
+        public int TraderId;
         public long OrderId;
         public string Side;
         public int ScripCode;
@@ -381,7 +383,7 @@ namespace TradingServer
             error = !session.LoggedOn ? "Not logged on" : qty <= 0 ? "Invalid quantity" : rate <= 0 ? "Invalid rate" : null;
             if (error != null)
                 return null;
-            var order = new OddLotOrder { Side = side, ScripCode = scripCode, Qty = qty, Rate = rate, ClientId = clientId };
+            var order = new OddLotOrder { MemberId = session.MemberId, TraderId = session.TraderId, Side = side, ScripCode = scripCode, Qty = qty, Rate = rate, ClientId = clientId };
             lock (OddLotBook)
             {
                 order.OrderId = ++_lastOddLotOrderId;
@@ -418,9 +420,10 @@ namespace TradingServer
 
         /// <summary>
         /// A grab takes up (part of) an odd-lot order of the other side at its rate: a buy grab an
-        /// offer, a sell grab a bid. Returns the reply text; error is null when it is done.
+        /// offer, a sell grab a bid; the order's owner and the grabber each get the trade (type O,
+        /// of the order grabbed). Returns the reply text; error is null when it is done.
         /// </summary>
-        private string Grab(Session session, string side, int scripCode, long orderId, int qty, out string error)
+        private string Grab(Session session, string side, int scripCode, long orderId, int qty, string clientId, int tag, out string error)
         {
             error = null;
             if (!session.LoggedOn)
@@ -435,21 +438,38 @@ namespace TradingServer
                 order.Qty -= qty;
                 if (order.Qty == 0)
                     OddLotBook.Remove(order);
+                uint tradeId;
+                lock (_book)
+                    tradeId = ++_lastTradeId;
+                RecordTrade(order.MemberId, order.TraderId, OddLotTrade(order, tradeId, qty, order.Side, session.MemberId, session.TraderId, order.ClientId, 0));
+                RecordTrade(session.MemberId, session.TraderId, OddLotTrade(order, tradeId, qty, side == "S" ? "B" : "S", order.MemberId, order.TraderId, clientId, tag));
                 return string.Format("Odd lot order {0} grabbed: {1} @ {2:0.00}", order.OrderId, qty, order.Rate / 100.0);
             }
+        }
+
+        private static ETraderTradeOnlineUMSGrp OddLotTrade(OddLotOrder order, uint tradeId, int qty, string buyOrSell, int oppMemberId, int oppTraderId, string clientId, int tag)
+        {
+            DateTime now = DateTime.Now;
+            return new ETraderTradeOnlineUMSGrp
+            {
+                ScripCode = (uint)order.ScripCode, TradeId = tradeId, Rate = order.Rate, Qty = qty, OppMemberId = oppMemberId, OppTraderId = oppTraderId,
+                Day = now.Day.ToString(), Month = now.Month.ToString(), Year = now.Year.ToString(), Hour = now.Hour.ToString(), Minute = now.Minute.ToString(),
+                Second = now.Second.ToString(), ClientId = clientId, TransactionType = "O", BuyOrSell = buyOrSell, OrderTimeStamp = now.ToString("HH:mm:ss"),
+                TransactionId = (ulong)order.OrderId, TransactionTag = (uint)tag,
+            };
         }
 
         private void GrabBuy(Session session, EOddLotGrabRequest request, uint tag)
         {
             string error;
-            string text = Grab(session, "S", request.ScripCode_l, request.OrderId_l, request.Qty_l, out error);
+            string text = Grab(session, "S", request.ScripCode_l, request.OrderId_l, request.Qty_l, request.ClientId_ca, request.MsgTag_l, out error);
             session.Send(new EOddLotGrabReply { MsgTag_l = request.MsgTag_l, ReplyCode_s = error == null ? Accepted : Rejected, ReplyText_ca = text }, tag);
         }
 
         private void GrabSell(Session session, EOddLotSellGrabRequest request, uint tag)
         {
             string error;
-            string text = Grab(session, "B", request.ScripCode_l, request.OrderId_l, request.Qty_l, out error);
+            string text = Grab(session, "B", request.ScripCode_l, request.OrderId_l, request.Qty_l, request.ClientId_ca, request.MsgTag_l, out error);
             session.Send(new EOddLotSellGrabReply { MsgTag_l = request.MsgTag_l, ReplyCode_s = error == null ? Accepted : Rejected, ReplyText_ca = text }, tag);
         }
 

@@ -4,9 +4,12 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.Processor.Order;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Institution;
 using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.Tests.Trades;
 using CommonFrontEnd.ViewModel;
 using Xunit;
 
@@ -94,41 +97,49 @@ namespace CommonFrontEnd.Tests.Auction
         }
 
         [Fact]
-        public void AnOddLotOfferIsGrabbedAsTheOddLotEntrySendsItAndLeavesTheBook()
+        public void AnOddLotOfferIsGrabbedAsTheOddLotEntrySendsItLeavesTheBookAndTradesWithItsOwner()
         {
-            using (var session = new ServerSession())
+            using (var session = new ServerSession("1001,2,Pass@123,Trader"))
+            using (var owner = new OtherUser(session.ExchangePort, 1001, 2))
             {
-                // Each test's stand-in numbers its odd-lot orders from the start again.
+                // Each test's stand-in numbers its odd-lot orders and trades from the start again.
                 MemoryManager.OrderDictionary.Clear();
-                MasterSharedMemory.ReadMarketMasters();
-                session.Connect(ServerKind.Exchange, 1001, 1);
-                LogOn(session);
-                OrderModel offer = new OrderModel();
-                CommonFunctions.ModelCreation(Scrip.ToString(), "RELIANCE", "Equity", "S", "6", "6", "2495.00", "", "OWN", "OWN", "O", "EOD", "", false, false, "1", "A", ref offer);
-                offer.OddLotAUDCode = "A";
-                new OrderRequestProcessor(new AddOrder()).ProcessRequest(offer);
-                long offerId = session.Next<EAddOddSellOrderReply>(20002).TransactionId_l;
-                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.ContainsKey(Scrip + "_" + offerId)));
-                // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
-                var grabs = new List<OrderModel>();
-                foreach (int qty in new[] { 7, 6 })
+                MemoryManager.OnlineTradesKeySet.Clear();
+                MemoryManager.TradeMemoryConDict.Clear();
+                using (TradeBookTests.LoggedOnTo(session, 1, "Pass@123", "Trader"))
                 {
-                    var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
-                        ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
-                    new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
-                    grabs.Add(grab);
-                }
+                    // Another trader's odd-lot offer.
+                    owner.Send(new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" });
+                    Assert.Equal(0, owner.Next<ELogonReply>(1131).ReplyCode);
+                    owner.Send(new EAddOddSellOrderRequest { ScripCode_l = Scrip, Qty_l = 6, Rate_l = 249500, ClientId_ca = "C2" });
+                    long offerId = owner.Next<EAddOddSellOrderReply>(20002).TransactionId_l;
+                    // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
+                    var grabs = new List<OrderModel>();
+                    foreach (int qty in new[] { 7, 6 })
+                    {
+                        var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
+                            ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
+                        new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
+                        grabs.Add(grab);
+                    }
 
-                // The reply is handed on with the grab sent (OrderProcessor.OnOrderResponse, to the odd-lot entry).
-                Assert.True(ServerSession.Eventually(() => grabs.All(g => g.OrdStatus != null)));
-                Assert.Equal(new short[] { 1, 0 }, grabs.Select(o => o.ReplyCode));
-                Assert.Equal("Invalid grab quantity", grabs[0].OrdStatus);
-                Assert.Equal("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", grabs[1].OrdStatus);
-                SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
-                EBESTODDLOTUMS offers = session.Next<EBESTODDLOTUMS>(20020);
-                while (offers.Type_c != "S")
-                    offers = session.Next<EBESTODDLOTUMS>(20020);
-                Assert.Equal(0, offers.NoOfRecs_s);
+                    // The reply is handed on with the grab sent (OrderProcessor.OnOrderResponse, to the odd-lot entry).
+                    Assert.True(ServerSession.Eventually(() => grabs.All(g => g.OrdStatus != null)));
+                    Assert.Equal(new short[] { 1, 0 }, grabs.Select(o => o.ReplyCode));
+                    Assert.Equal("Invalid grab quantity", grabs[0].OrdStatus);
+                    Assert.Equal("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", grabs[1].OrdStatus);
+                    SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
+                    EBESTODDLOTUMS offers = session.Next<EBESTODDLOTUMS>(20020);
+                    while (offers.Type_c != "S")
+                        offers = session.Next<EBESTODDLOTUMS>(20020);
+                    Assert.Equal(0, offers.NoOfRecs_s);
+
+                    // Each side gets its trade of the grabbed order: the grabber (the program) in its trades window.
+                    TradeUMS bought = TradeBookTests.Stored(Scrip + "_5001_B");
+                    Assert.Equal(("O", 6L, 249500L, (long)offerId, 2L), (bought.OrderType, (long)bought.LastQty, (long)bought.Rate, (long)bought.TransactionId, (long)bought.OppTraderId));
+                    var sold = (ETraderTradeOnlineUMSGrp)owner.Next<ETraderTradeOnlineUMS>(1192).lstETraderTradeOnlineUMSGrp.Single();
+                    Assert.Equal(("O", "S", 6L, (long)offerId, 1L), (sold.TransactionType, sold.BuyOrSell, (long)sold.Qty, (long)sold.TransactionId, (long)sold.OppTraderId));
+                }
             }
         }
     }
