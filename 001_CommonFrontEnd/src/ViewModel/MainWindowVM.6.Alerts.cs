@@ -1,3 +1,5 @@
+using System.Linq;
+using System.Windows;
 using System.Windows.Input;
 using CommonFrontEnd.TWSBroadcast;
 using CommonFrontEnd.View;
@@ -25,6 +27,14 @@ namespace CommonFrontEnd.ViewModel
         {
             BroadcastProcessor.OnAlert -= ShowAlert;
             BroadcastProcessor.OnAlert += ShowAlert;
+            // The alert settings (Profile/Alerts.ini, DefaultAlerts.CSV) reach the alert memory when
+            // the settings window's view model is made, which needs its window: made now, unshown
+            // (closing it only hides it), so the alerts run before the user opens it.
+            UiThread.Run(() =>
+            {
+                if (Application.Current?.Windows.OfType<AlertCatcherSetting>().Any() == false)
+                    new AlertCatcherSetting();
+            });
         }
 
         private static void ShowAlert(BroadcastReceiver.AlertCatcherData alert)
