@@ -7,6 +7,7 @@ using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Order;
 using Xunit;
 
@@ -24,7 +25,6 @@ namespace CommonFrontEnd.Tests.Orders
         internal static ServerSession LoggedOn(Action<ServerSession> beforeLogon = null)
         {
             var session = new ServerSession();
-            beforeLogon?.Invoke(session);
             // Each test's stand-in numbers its orders from 1 again: start with the memories of a fresh session.
             MemoryManager.OrderDictionary.Clear();
             // ... and its trades from 5001 again: a trade id seen before is taken for a repeat, and a
@@ -35,7 +35,10 @@ namespace CommonFrontEnd.Tests.Orders
             // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
             CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
             MasterSharedMemory.ReadMarketMasters();
-            LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", "1"));
+            LoginScreenVM screen = LoginScreenTests.Screen(session, "1001", "1");
+            // After the screen: it takes the settings afresh from Tws.ini (put back at the end).
+            beforeLogon?.Invoke(session);
+            LoginScreenTests.LogOn(session, screen);
             return session;
         }
 

@@ -56,7 +56,7 @@ namespace CommonFrontEnd.Tests.Servers
         {
             screen.LogOn(password);
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
-            TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+            TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single(s => s.TraderId.ToString() == screen.TraderID);
             Assert.True(ServerSession.Eventually(() => { lock (server.Received) return new long[] { 1092, 1170, 1097, 1173, 1161 }.All(server.Received.Contains); }));
             Assert.True(ServerSession.Eventually(() => !screen.txtLoginEnability));
             return server;
