@@ -4,9 +4,13 @@
 // [Files] BowClients, beside the users file, one client a line:
 // member,usid,login id,first name,last name,back office id,status,type,created at,flag,admin usid,participants
 // where participants are code:exchange:market:flag, separated by ';'.
+// It keeps the orders BOW users send (6010: add, modify, cancel) and answers each with the order
+// reply the program's order processors read, under the request's message type.
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 
 namespace TradingServer
@@ -20,6 +24,67 @@ namespace TradingServer
 
     public partial class TradingServer
     {
+        private static readonly bool BowOrderHandlers =
+            Handle(6010, (session, request, tag) => session.Server.BowOrderEntry(session, (BOWOrderRequest)request, tag));
+
+        private readonly List<ExchangeOrder> _bowOrders = new List<ExchangeOrder>();
+        private long _lastBowOrderId = 3000000;
+
+        /// <summary>
+        /// The orders a BOW user holds, by scrip's internal token (ScripCode).
+        /// </summary>
+        public List<ExchangeOrder> BowOrdersOf(int memberId, int traderId)
+        {
+            lock (_bowOrders)
+                return _bowOrders.Where(o => o.MemberId == memberId && o.TraderId == traderId).ToList();
+        }
+
+        /// <summary>
+        /// A BOW order: added when it names a scrip, a quantity and (unless at market) a rate;
+        /// modified or cancelled while pending.
+        /// </summary>
+        private void BowOrderEntry(Session session, BOWOrderRequest request, uint tag)
+        {
+            lock (_bowOrders)
+            {
+                bool add = request.AUDCode == "A";
+                ExchangeOrder order = add ? null : _bowOrders.FirstOrDefault(o => o.OrderId == request.OrderId && o.MemberId == session.MemberId && o.TraderId == session.TraderId);
+                string error = !session.LoggedOn ? "Not logged on"
+                    : add || request.AUDCode == "U" || request.AUDCode == "D" ? null : "Invalid order action " + request.AUDCode;
+                if (error == null && !add && (order == null || order.State != Pending))
+                    error = order == null ? "Order does not exist" : "Order is " + order.State.ToLower();
+                if (error == null && request.AUDCode != "D")
+                    error = request.InternalToken <= 0 ? "Invalid Scrip" : request.BuyOrSell != "B" && request.BuyOrSell != "S" ? "Invalid Buy/Sell"
+                        : request.Qty <= 0 ? "Invalid Quantity" : request.RevealQty < 0 || request.RevealQty > request.Qty ? "Invalid Reveal Quantity"
+                        : request.OrdType != "G" && request.Price <= 0 ? "Invalid Rate" : null;
+                if (error == null && add)
+                {
+                    order = new ExchangeOrder { MemberId = session.MemberId, TraderId = session.TraderId, OrderId = ++_lastBowOrderId, ScripCode = (int)request.InternalToken,
+                        BuyOrSell = request.BuyOrSell, OrderType = request.OrdType, ClientId = request.ClientId, CPCode = request.CPcode, CAClass = request.CAClass, MessageTag = tag, State = Pending };
+                    _bowOrders.Add(order);
+                }
+                if (error == null && request.AUDCode == "D")
+                    order.State = Cancelled;
+                else if (error == null)
+                {
+                    order.Rate = (int)request.Price;
+                    order.PendingQty = request.Qty;
+                    order.RevealQty = request.RevealQty;
+                    order.Retention = request.Retention;
+                    order.Time = DateTime.Now;
+                }
+                DateTime now = DateTime.Now;
+                session.Send(new EOrderReply
+                {
+                    MessageTag = tag, ReplyCode = error == null ? Accepted : OrderRejected,
+                    ReplyTxt = error ?? (add ? "Order Added" : request.AUDCode == "U" ? "Order Updated" : "Order Deleted"),
+                    TransactionId = error == null ? order.OrderId : request.OrderId, AUDCode = request.AUDCode, BuyOrSell = request.BuyOrSell, OrderType = request.OrdType,
+                    Cpcode = request.CPcode, PendingQty = error == null ? order.PendingQty : 0, Day = now.Day.ToString(), Month = now.Month.ToString(),
+                    Year = now.Year.ToString(), Hour = now.Hour.ToString(), Minute = now.Minute.ToString(), Second = now.Second.ToString(), MilliSecond = now.Millisecond.ToString(),
+                }, tag, null, 6010);
+            }
+        }
+
         private List<BowClient> _bowClients;
 
         /// <summary>

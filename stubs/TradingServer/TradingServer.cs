@@ -379,10 +379,11 @@ namespace TradingServer
         /// <summary>
         /// Sends a reply or unsolicited message; encrypted when asked, or when the request was.
         /// A connection its client has closed ends here, not in the handler of whoever sent to it.
+        /// The message type is its model's in MessageTypes.ini [UMS] unless one is given.
         /// </summary>
-        public void Send(object message, uint messageTag, bool? encrypt = null)
+        public void Send(object message, uint messageTag, bool? encrypt = null, long messageType = 0)
         {
-            byte[] frame = ETIMessage.Encode(Server.MessageTypeOf(message.GetType()), messageTag, message, encrypt ?? LastRequestEncrypted);
+            byte[] frame = ETIMessage.Encode(messageType != 0 ? messageType : Server.MessageTypeOf(message.GetType()), messageTag, message, encrypt ?? LastRequestEncrypted);
             lock (_writeLock)
             {
                 try

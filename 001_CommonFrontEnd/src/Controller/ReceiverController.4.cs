@@ -4,7 +4,8 @@ using CommonFrontEnd.Processor.Order;
 namespace CommonFrontEnd.Controller
 {
     /// <summary>
-    /// Routes of the orders: the reply to an order entry, modify or cancel (1025, by its action),
+    /// Routes of the orders: the reply to an order entry, modify or cancel (1025, by its action;
+    /// 6010 for an order sent to BOW),
     /// the stop-loss trigger and the returned orders, and the order downloads (1092 pending, 1097
     /// stop-loss, 1170 returned, 1173 returned stop-loss), the exchange's mass cancel of orders (1856),
     /// the kill of what an immediate-or-cancel order left (1857)
@@ -14,6 +15,7 @@ namespace CommonFrontEnd.Controller
     {
         private static readonly bool OrderRoutes =
             Route(1025, (reply, requestType) => new OrderResponseProcessor(OrderReplyProcessor((EOrderReply)reply)).ProcessResponse((EorderBaseReply)reply)) &&
+            Route(6010, (reply, requestType) => new OrderResponseProcessor(OrderReplyProcessor((EOrderReply)reply)).ProcessResponse((EorderBaseReply)reply)) &&
             Route(1026, (reply, requestType) => new OrderUMSProcessor(new SLTrigger()).ProcessOrderUMS((EorderBaseReply)reply)) &&
             Route(1855, (reply, requestType) => new OrderUMSProcessor(new ReturnOrderUMS()).ProcessOrderUMS((EorderBaseReply)reply)) &&
             Route(1092, (reply, requestType) => new OrderPerResponseProcessor(new OrderNormalPersonalDownload()).ProcessResponse((EorderBaseReply)reply)) &&

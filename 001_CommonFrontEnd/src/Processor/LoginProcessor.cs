@@ -38,7 +38,7 @@ namespace CommonFrontEnd.Processor
                 var messageType = ConfigurationMasterMemory.RequestDict.Where(x => x.Value.Name.ToLower() == modelName.ToLower()).FirstOrDefault().Key;
                 // These message types keep the tag already set on the model, so the caller can
                 // match the reply. All others get a new tag from the shared counter.
-                if (new[] { 1131, 1025, 4026, 50004, 1095, 1092, 1170, 1097, 1173, 2111, 10011, 2222, 20001, 20002, 20010, 10020, 20015, 20016 }.Any(x => x == messageType)){
+                if (new[] { 1131, 1025, 6010, 4026, 50004, 1095, 1092, 1170, 1097, 1173, 2111, 10011, 2222, 20001, 20002, 20010, 10020, 20015, 20016 }.Any(x => x == messageType)){
                     MsgTag = Convert.ToUInt32(oModel.GetType().GetProperty("MessageTag").GetValue(oModel));
                 }
                 else { MsgTag = MemoryManager.GetMesageTag(); }

@@ -19,7 +19,7 @@ namespace CommonFrontEnd.SharedMemories
         public static string MarketMastersPath = Path.Combine(Environment.CurrentDirectory, "Master files");
 
         /// <summary>
-        /// Reads the equity, derivative, currency, commodity, index and corporate-action masters.
+        /// Reads the equity, NSE equity, derivative, currency, commodity, index and corporate-action masters.
         /// A file that is missing leaves its dictionary empty.
         /// </summary>
         public static void ReadMarketMasters()
@@ -33,6 +33,12 @@ namespace CommonFrontEnd.SharedMemories
                     // The scrip groups (the alert settings' groups); their limits come from the server.
                     if (!string.IsNullOrEmpty(o.GroupName) && !GroupWiseLimitDict.ContainsKey(o.GroupName))
                         GroupWiseLimitDict[o.GroupName] = new CommonFrontEnd.Model.Trade.GroupWiseLimitsModel { Group = o.GroupName };
+                }
+                // The NSE cash scrips, traded through BOW (segment 7).
+                foreach (NseEquityBase o in ReadMasterFile<NseEquityBase>("NSEEquity.csv"))
+                {
+                    objNseEquityMasterDictBaseZALVITRO[o.ScripCode] = o;
+                    objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, segmentNo = 7, Precision = 2, MarketLot = (int)o.NSCBoardLotQuantity, TickSize = o.TickSize, QuantityMultiplier = 1, statergyID = -1 };
                 }
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;

@@ -1,0 +1,84 @@
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Controller;
+using CommonFrontEnd.Global;
+using CommonFrontEnd.Model.BOWMessageStructure;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Processor.BOW;
+using CommonFrontEnd.Processor.INST;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Order;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Orders
+{
+    /// <summary>
+    /// O1 through BOW: an NSE scrip's order from the normal order entry goes to the stand-in's BOW
+    /// server (6010) and its reply comes back through the order processors into the order memory.
+    /// </summary>
+    [Collection("Servers")]
+    public class BowOrderTests
+    {
+        [Fact]
+        public void AnNseOrderGoesToBowAndItsReplyPutsItInTheOrderBook()
+        {
+            using (var session = new ServerSession("20000,200,Inst@123,InstAdmin"))
+            {
+                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                try
+                {
+                    MemoryManager.OrderDictionary.Clear();
+                    MasterSharedMemory.ReadMarketMasters();
+                    // The BOW session as the login screen opens it (BowSessionTests).
+                    int bowPort = session.Server.Start(TradingServer.ServerKind.BOW, 0);
+                    Assert.True(BaseController.Connect(ServerKind.BOW, "127.0.0.1", bowPort.ToString()));
+                    session.Connect(ServerKind.INST, 20000, 200);
+                    login.IsBowTerminal = true;
+                    login.IsInstTerminal = false;
+                    login.IsLoggedIN = false;
+                    login.IsBOWLoggedIN = false;
+                    INSTAuthenticationProcessor.IsOnlyBowFirstResponse = true;
+                    LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
+                    screen.IsLocked = false;
+                    screen.MemberID = "20000";
+                    screen.TraderID = "200";
+                    screen.BOWUserID = "200";
+                    screen.LogOn("Inst@123");
+                    Assert.Equal(0, session.Next<BowLogonReply>(6001).ReplyCode);
+                    Assert.True(ServerSession.Eventually(() => login.IsBOWLoggedIN && BowProcessor.BowReqStatus));
+
+                    NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
+                    entry.BuySellWindow("Buy");
+                    entry.ScripCode = "2885";
+                    entry.ScripId = null;
+                    entry.qty = entry.RevealQty = "15";
+                    entry.rate = "2450.05";
+                    entry.ClientType = "OWN";
+                    entry.ClientId = "OWN";
+                    entry.RetentionSelected = "EOD";
+                    Assert.True(entry.SubmitOrder("L"), entry.ErrorMsg);
+
+                    EOrderReply reply = session.Next<EOrderReply>(6010);
+                    Assert.Equal(0, reply.ReplyCode);
+                    OrderModel order = OrderFlowTests.InBook(o => o.ScripCode == 2885 && o.OrderId == reply.TransactionId.ToString());
+                    Assert.NotNull(order);
+                    Assert.True(order.IsBOWOrder);
+                    Assert.Equal(Enumerations.OrderExecutionStatus.Exits.ToString(), order.InternalOrderStatus);
+                    TradingServer.ExchangeOrder held = Assert.Single(session.Server.BowOrdersOf(20000, 200));
+                    Assert.Equal(2885, held.ScripCode);
+                    Assert.Equal(245005, held.Rate);
+                    Assert.Equal(15, held.PendingQty);
+                }
+                finally
+                {
+                    login.IsBowTerminal = false;
+                    login.IsBOWLoggedIN = false;
+                    BowProcessor.BowReqStatus = false;
+                    BaseController.Disconnect(ServerKind.BOW);
+                }
+            }
+        }
+    }
+}
