@@ -47,7 +47,7 @@ namespace CommonFrontEnd.Global
             }
         }
 
-        private string _defaultOrderEntry, _fastCPCode1, _fastZALVITROClientId, _fastNSEClientId, _mktProtection, _defaultQtyNSE;
+        private string _defaultOrderEntry, _currentOrderEntry, _fastCPCode1, _fastZALVITROClientId, _fastNSEClientId, _mktProtection, _defaultQtyNSE;
         private bool? _default5LChecked_FOE, _default5LChecked_PendingWindow;
 
         public string DefaultOrderEntry
@@ -55,7 +55,11 @@ namespace CommonFrontEnd.Global
             get { return _defaultOrderEntry ?? (string.IsNullOrEmpty(Profile?.OrderEntryType) ? Enumerations.OrderEntryWindow.Normal.ToString() : Profile.OrderEntryType); }
             set { _defaultOrderEntry = value; }
         }
-        public string CurrentOrderEntry { get; set; } = Enumerations.OrderEntryWindow.Normal.ToString();
+        /// <summary>
+        /// The order entry the order windows open (Normal or Fast): the default one until a
+        /// window switches it for the session.
+        /// </summary>
+        public string CurrentOrderEntry { get { return _currentOrderEntry ?? DefaultOrderEntry; } set { _currentOrderEntry = value; } }
         public string FastCPCode1 { get { return _fastCPCode1 ?? Profile?.CPCode ?? string.Empty; } set { _fastCPCode1 = value; } }
         public string FastZALVITROClientId { get { return _fastZALVITROClientId ?? Profile?.ZALVITROClientId ?? string.Empty; } set { _fastZALVITROClientId = value; } }
         public string FastNSEClientId { get { return _fastNSEClientId ?? Profile?.NSEClientId ?? string.Empty; } set { _fastNSEClientId = value; } }

@@ -143,10 +143,45 @@ namespace CommonFrontEnd.ViewModel
             OpenNormalOrderEntry(buySell);
         }
 
+        /// <summary>
+        /// Opens the order entry the order profile names (UtilityOrderDetails.CurrentOrderEntry)
+        /// on the side given.
+        /// </summary>
         private static void OpenNormalOrderEntry(string buySell)
         {
+            if (string.Equals(UtilityOrderDetails.GETInstance.CurrentOrderEntry, Common.Enumerations.OrderEntryWindow.Fast.ToString(), StringComparison.OrdinalIgnoreCase))
+            {
+                OpenFastOrderEntry().FastBuySellWindow(buySell);
+                return;
+            }
             Order.NormalOrderEntryVM.GetInstance.BuySellWindow(buySell);
             ShowOrderWindow(() => new NormalOrderEntry());
+        }
+
+        /// <summary>
+        /// Shows fast order entry as the option chain opens it: an open window is restored and
+        /// its profiled values read again; a new one is registered on its view model and put where
+        /// it was last.
+        /// </summary>
+        internal static Order.FastOrderEntryVM OpenFastOrderEntry()
+        {
+            FastOrderEntryWindow window = Application.Current.Windows.OfType<FastOrderEntryWindow>().FirstOrDefault();
+            if (window != null)
+            {
+                if (window.WindowState == WindowState.Minimized) window.WindowState = WindowState.Normal;
+                window.Show();
+                Order.FastOrderEntryVM.GetInstance.InitializeProfiledValues();
+            }
+            else
+            {
+                window = new FastOrderEntryWindow();
+                Order.FastOrderEntryVM.objFOE = window;
+                Common.CommonFunctions.GetWindowsLocation(window);
+                window.Show();
+            }
+            window.Activate();
+            Common.CommonFunctions.AddInWindowsDict(window);
+            return Order.FastOrderEntryVM.GetInstance;
         }
 
         private RelayCommand _orderEntryBuyCommand, _orderEntrySellCommand, _stopLossEntryCommand, _batchOrderCommand,

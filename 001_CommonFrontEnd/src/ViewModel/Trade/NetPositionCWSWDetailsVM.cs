@@ -84,6 +84,8 @@ namespace CommonFrontEnd.ViewModel.Trade
         {
             if (SelectedRow == null || SelectedRow.NetQty == 0)
                 return;
+            // A bought position is squared off by a sale, a sold one by a purchase.
+            MainWindowVM.OpenFastOrderEntry().FastBuySellWindow(SelectedRow.NetQty > 0 ? "Sell" : "Buy");
             FastOrderEntryVM.GetInstance.PassByNetPositionClientWiseDetails(SelectedRow.ScripCode, SelectedRow);
         }
     }

@@ -47,6 +47,8 @@ namespace CommonFrontEnd.ViewModel.Trade
         {
             if (SelectedRow == null || SelectedRow.NetQty == 0)
                 return;
+            // A bought position is squared off by a sale, a sold one by a purchase.
+            MainWindowVM.OpenFastOrderEntry().FastBuySellWindow(SelectedRow.NetQty > 0 ? "Sell" : "Buy");
             FastOrderEntryVM.GetInstance.PassByNetPositionScripWiseDetails(SelectedRow.ScripCode, SelectedRow);
         }
     }
