@@ -183,7 +183,8 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// The checks of the exchange: logged on, a scrip, a quantity, a rate unless at market.
+        /// The checks of the exchange: logged on, a scrip, a quantity, a rate unless at market, a
+        /// stop-loss trigger not beyond its limit rate (a buy's at or below it, a sell's at or above).
         /// </summary>
         private static string CheckOrder(Session session, EOrderRequest request)
         {
@@ -201,6 +202,8 @@ namespace TradingServer
                 return "Invalid Rate";
             if (request.OrdType == "P" && request.TriggeredRate <= 0)
                 return "Invalid Trigger Rate";
+            if (request.OrdType == "P" && request.Rate != MarketRate && (request.BuyOrSell == "B" ? request.TriggeredRate > request.Rate : request.TriggeredRate < request.Rate))
+                return "Trigger Rate beyond the Limit Rate";
             return null;
         }
 

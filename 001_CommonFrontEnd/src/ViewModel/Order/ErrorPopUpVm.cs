@@ -1,3 +1,5 @@
+using CommonFrontEnd.Model.Order;
+
 namespace CommonFrontEnd.ViewModel.Order
 {
     /// <summary>
@@ -16,6 +18,20 @@ namespace CommonFrontEnd.ViewModel.Order
         public ErrorPopUpVm()
         {
             ErrorMessage = LastError;
+        }
+
+        /// <summary>
+        /// The text of the exchange's answer to an order, for its entry window; a rejection's text
+        /// is also shown in the pop-up.
+        /// </summary>
+        public static string Reply(OrderModel order)
+        {
+            if (order.ReplyCode > 0)
+            {
+                LastError = order.ReplyText;
+                UiThread.Run(() => new View.Order.ErrorPopUpWindow().Show());
+            }
+            return order.ReplyText;
         }
     }
 }

@@ -680,6 +680,17 @@ namespace CommonFrontEnd.ViewModel.Order
             Objwindow.PreviewKeyDown += FastOrderEntry_PreviewKeyDown;
             Objwindow.SubmitBtn.LostFocus += SubmitBtn_LostFocus;
             Objwindow.Deactivated += Fastwindow_Deactivated;
+            OrderProcessor.OnOrderResponse += FastOrderReceived;
+        }
+
+        /// <summary>
+        /// The exchange's answer to an order of this window shows in its reply line.
+        /// </summary>
+        private void FastOrderReceived(object oModel, string window)
+        {
+            OrderModel order = oModel as OrderModel;
+            if (order != null && window == Enumerations.WindowName.Fast_OE.ToString())
+                FOEReply = ErrorPopUpVm.Reply(order);
         }
 
         /// <summary>

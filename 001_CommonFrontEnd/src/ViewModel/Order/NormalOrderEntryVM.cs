@@ -44,6 +44,17 @@ namespace CommonFrontEnd.ViewModel.Order
             ClientType = Enumerations.Order.ClientTypes.CLIENT.ToString();
             RetentionSelected = Enumerations.Order.RetType.EOD.ToString();
             MemoryManager.InvokeWindowOnScripCodeSelection += OnScripCodeSelection;
+            OrderProcessor.OnOrderResponse += OnOrderResponse;
+        }
+
+        /// <summary>
+        /// The exchange's answer to an order of this window shows in its reply line.
+        /// </summary>
+        private void OnOrderResponse(object oOrder, string window)
+        {
+            OrderModel order = oOrder as OrderModel;
+            if (order != null && window == Enumerations.WindowName.Normal_OE.ToString())
+                ErrorMsg = ErrorPopUpVm.Reply(order);
         }
 
         #region Fields bound to the window

@@ -42,6 +42,7 @@ namespace CommonFrontEnd.ViewModel.Order
         public StopLossOrderVM()
         {
             OrderProcessor.OnOrderResponseReceived += OnOrderChanged;
+            OrderProcessor.OnOrderResponse += OnOrderResponse;
             foreach (OrderModel order in MemoryManager.OrderDictionary.Values.ToList())
                 OnOrderChanged(order, order.InternalOrderStatus);
         }
@@ -181,6 +182,16 @@ namespace CommonFrontEnd.ViewModel.Order
             if (!sent && !string.IsNullOrEmpty(orderModel.ReplyText))
                 txtReply = orderModel.ReplyText;
             return sent;
+        }
+
+        /// <summary>
+        /// The exchange's answer to a stop-loss order shows in the window's reply line.
+        /// </summary>
+        private void OnOrderResponse(object oOrder, string window)
+        {
+            OrderModel order = oOrder as OrderModel;
+            if (order != null && window == Enumerations.WindowName.Stoploss_OE.ToString())
+                txtReply = ErrorPopUpVm.Reply(order);
         }
         #endregion
 
