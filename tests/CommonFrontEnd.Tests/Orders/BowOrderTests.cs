@@ -27,6 +27,7 @@ namespace CommonFrontEnd.Tests.Orders
             using (var session = new ServerSession("20000,200,Inst@123,InstAdmin"))
             {
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
+                bool bowFirst = INSTAuthenticationProcessor.IsOnlyBowFirstResponse;
                 try
                 {
                     MemoryManager.OrderDictionary.Clear();
@@ -75,6 +76,7 @@ namespace CommonFrontEnd.Tests.Orders
                 {
                     login.IsBowTerminal = false;
                     login.IsBOWLoggedIN = false;
+                    INSTAuthenticationProcessor.IsOnlyBowFirstResponse = bowFirst;
                     BowProcessor.BowReqStatus = false;
                     BaseController.Disconnect(ServerKind.BOW);
                 }
