@@ -36,6 +36,11 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         public static ObservableCollection<InstitutionalPOEModel> InstitutionOrderCollection = new ObservableCollection<InstitutionalPOEModel>();
 
+        /// <summary>
+        /// Opens the pop-up as each institution order arrives, from the start.
+        /// </summary>
+        private static readonly Order.InstitutionalPOEVM InstitutionOrderPopUp = Order.InstitutionalPOEVM.GetInstance;
+
         private string _loggingOrder;
         /// <summary>
         /// "1" when the order latency log (Timer files/...stopwatch.csv) is kept: [Order Log]

@@ -32,9 +32,9 @@ namespace CommonFrontEnd.Tests.Institution
     [Collection("Servers")]
     public class InstructionJobTests
     {
-        private const int Institution = 20000, Dealer = 201, Broker = 1001, BrokerTrader = 1;
+        internal const int Institution = 20000, Dealer = 201, Broker = 1001, BrokerTrader = 1;
 
-        private static void LogOn(ServerSession session, int memberId, int traderId, bool institution)
+        internal static void LogOn(ServerSession session, int memberId, int traderId, bool institution)
         {
             session.Connect(ServerKind.INST, memberId, traderId);
             // The stand-in knows the user once it has read the connect frame; what others send it
@@ -115,7 +115,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>The institution (OtherUser) enters a parent of 1000 and splits 400 of it to the broker.</summary>
-        private static int PushSplitToBroker(OtherUser institution, out int parentID)
+        internal static int PushSplitToBroker(OtherUser institution, out int parentID)
         {
             institution.Send(new EInstituteParentInstructionRequest
             {
@@ -133,7 +133,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>What the acknowledge window's Accept does with the row chosen (its constructor looks for the window).</summary>
-        private static void Accept(MainInstructionModel received)
+        internal static void Accept(MainInstructionModel received)
         {
             received.InstructionStatus = InstructionStatus.Accepted;
             var acknowledge = (InstitutionInstructionListAcknowledgeViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListAcknowledgeViewModel));

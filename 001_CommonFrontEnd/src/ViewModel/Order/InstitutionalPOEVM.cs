@@ -40,17 +40,28 @@ namespace CommonFrontEnd.ViewModel.Order
         #region Constructor
         public InstitutionalPOEVM()
         {
-            // Each new instance adds another handler to the static OrderProcessor.OnOrderResponse,
+            // Each new instance adds another handler to the static OrderProcessor.OnOrderResponseReceived,
             // so the handler runs once per instance created.
-            OrderProcessor.OnOrderResponse += InstOrderReceived;
+            OrderProcessor.OnOrderResponseReceived += InstOrderReceived;
         }
         #endregion
         #region Methods
+        /// <summary>
+        /// An institution order's news from the exchange fills the confirmation pop-up with the
+        /// order and shows it; its OK puts the order in the institution orders.
+        /// </summary>
         private void InstOrderReceived(object obj, string status)
         {
-            if (status== Enumerations.OrderExecutionStatus.InstOrder.ToString())
+            OrderModel order = obj as OrderModel;
+            if (status== Enumerations.OrderExecutionStatus.InstOrder.ToString() && order != null)
             {
-                
+                PopUpWindowVM popUp = PopUpWindowVM.GetInstance;
+                popUp.ClientID = order.ClientId;
+                popUp.ScripID = order.Symbol;
+                popUp.BuySell = order.BuySellIndicator;
+                popUp.qty = order.OriginalQty.ToString();
+                popUp.Rate = order.PriceS;
+                UiThread.Run(() => (Application.Current.Windows.OfType<PopUpWindow>().FirstOrDefault() ?? new PopUpWindow()).Show());
             }
         }
         #endregion
