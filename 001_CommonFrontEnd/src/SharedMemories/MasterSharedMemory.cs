@@ -4,8 +4,11 @@ using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.Model.Trade;
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 
 namespace CommonFrontEnd.SharedMemories
 {
@@ -65,6 +68,27 @@ namespace CommonFrontEnd.SharedMemories
         public static Dictionary<string, GroupWiseLimitsModel> GroupWiseLimitDict = new Dictionary<string, GroupWiseLimitsModel>();
         public static ConcurrentDictionary<string, List<string>> objBasketDict = new ConcurrentDictionary<string, List<string>>();
         public static ConcurrentDictionary<string, List<string>> objUserBasketDict = new ConcurrentDictionary<string, List<string>>();
+
+        /// <summary>
+        /// Reads the user's saved baskets (UserBasket&lt;member&gt;&lt;trader&gt;.csv in CsvFilesPath, as
+        /// Basket Profile writes it) in place of the last user's: each row's scrip, shares, basket id
+        /// and weight become an entry ScripID_Shares_BasketID_Percent of its basket.
+        /// </summary>
+        public static void ReadBaskets()
+        {
+            foreach (string name in objUserBasketDict.Keys)
+                objBasketDict.TryRemove(name, out _);
+            objUserBasketDict.Clear();
+            string file = CsvFilesPath + "UserBasket" + MemoryManager.MemTrdFileName + ".csv";
+            if (!File.Exists(file))
+                return;
+            foreach (IGrouping<string, string[]> basket in File.ReadAllLines(file).Skip(1).Select(x => x.Split(',')).Where(x => x.Length >= 7).GroupBy(x => x[0]))
+            {
+                List<string> entries = basket.Select(x => x[1].Trim() + "_" + x[5].Trim() + "_" + x[6].Trim() + "_" + x[3].Trim().TrimEnd('%')).ToList();
+                objBasketDict[basket.Key] = entries;
+                objUserBasketDict[basket.Key] = entries;
+            }
+        }
         public static List<MemberTraderLoginStatus> MemberTraderListForTradeRequestBackup = new List<MemberTraderLoginStatus>();
         #endregion
 
@@ -99,7 +123,8 @@ namespace CommonFrontEnd.SharedMemories
         #region Files and database
         public static DataAccessLayer oDataAccessLayer = new DataAccessLayer();
         public static DataAccessLayer oDataAccessLayer1 = new DataAccessLayer();
-        public static string CsvFilesPath;
+        /// <summary>The folder of the user's basket files (Profile), ending with its separator.</summary>
+        public static string CsvFilesPath = Path.Combine(Environment.CurrentDirectory, "Profile") + Path.DirectorySeparatorChar;
         /// <summary>Header of the trader-client file last generated (dd/MM/yy, days, version).</summary>
         public static string FileExpiryDate;
         public static int GracePeriod;

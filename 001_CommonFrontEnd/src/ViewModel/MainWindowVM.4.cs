@@ -41,6 +41,22 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         private static readonly Order.InstitutionalPOEVM InstitutionOrderPopUp = Order.InstitutionalPOEVM.GetInstance;
 
+        /// <summary>
+        /// The user's saved baskets are read once the exchange accepts the logon (their file is
+        /// the user's).
+        /// </summary>
+        private static readonly bool BasketsAtLogon = ReadBasketsAtLogon();
+
+        private static bool ReadBasketsAtLogon()
+        {
+            SharedMemories.MemoryManager.OnLogonReplyReceived += reply =>
+            {
+                if (reply.ReplyCode == 0)
+                    SharedMemories.MasterSharedMemory.ReadBaskets();
+            };
+            return true;
+        }
+
         private string _loggingOrder;
         /// <summary>
         /// "1" when the order latency log (Timer files/...stopwatch.csv) is kept: [Order Log]

@@ -34,6 +34,9 @@ namespace CommonFrontEnd.Tests.Orders
             // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
             CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
             MasterSharedMemory.ReadMarketMasters();
+            // The user the login screen names before it sends the logon.
+            UtilityLoginDetails.GETInstance.MemberId = 1001;
+            UtilityLoginDetails.GETInstance.TraderId = 1;
             session.Connect(ServerKind.Exchange, 1001, 1);
             var logon = new ELogonRequest { Password = "Pass@123", EmailId = "", PriMobileNo = "", SecMobileNo = "", RequestType = "" };
             Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(logon));
@@ -41,8 +44,6 @@ namespace CommonFrontEnd.Tests.Orders
             // What the login screen does on connecting and on this reply (LoginScreenVM.Connected, LogOn
             // and OnLogonReply), done here: the LogOn processor reaches System.Windows.Application,
             // whose type initializer fails here.
-            UtilityLoginDetails.GETInstance.MemberId = 1001;
-            UtilityLoginDetails.GETInstance.TraderId = 1;
             UtilityLoginDetails.GETInstance.IsLoggedIN = true;
             UtilityLoginDetails.GETInstance.IsEqConnected = true;
             return session;

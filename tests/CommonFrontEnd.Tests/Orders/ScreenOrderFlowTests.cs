@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
@@ -98,32 +99,47 @@ namespace CommonFrontEnd.Tests.Orders
         [Fact]
         public void ABasketBuysEachScripForItsSharesTimesTheUnitsAtMarket()
         {
-            using (var session = OrderFlowTests.LoggedOn())
+            // The basket Basket Profile saved for this user in an earlier session, read at logon.
+            string saved = MasterSharedMemory.CsvFilesPath + "UserBasket100100001.csv";
+            File.WriteAllLines(saved, new[] { "Basket Name,Scrip ID,Approx Qty,Percent Weightage,LTP,Shares,Basket ID",
+                "NIFTYTWO,HDFC, 10, 60%, 1500.00,10,NIFTYTWO", "NIFTYTWO,SBIN, 20, 40%, 600.00,20,NIFTYTWO" });
+            try
             {
-                // Sellers the basket's market orders trade with.
-                Assert.True(OrderFlowTests.Place("Sell", "20", "1500.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
-                NormalOrderEntryVM seller = NormalOrderEntryVM.GetInstance;
-                seller.BuySellWindow("Sell");
-                seller.ScripCode = Sbin.ToString();
-                seller.ScripId = "SBIN";
-                seller.qty = seller.RevealQty = "40";
-                seller.rate = "600.00";
-                Assert.True(seller.SubmitOrder("L"), seller.ErrorMsg);
-                Assert.True(ServerSession.Eventually(() => session.Server.OrdersOf(1001, 1).Count == 2));
+                using (var session = OrderFlowTests.LoggedOn())
+                {
+                    // Sellers the basket's market orders trade with.
+                    Assert.True(OrderFlowTests.Place("Sell", "20", "1500.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                    NormalOrderEntryVM seller = NormalOrderEntryVM.GetInstance;
+                    seller.BuySellWindow("Sell");
+                    seller.ScripCode = Sbin.ToString();
+                    seller.ScripId = "SBIN";
+                    seller.qty = seller.RevealQty = "40";
+                    seller.rate = "600.00";
+                    Assert.True(seller.SubmitOrder("L"), seller.ErrorMsg);
+                    Assert.True(ServerSession.Eventually(() => session.Server.OrdersOf(1001, 1).Count == 2));
 
-                MasterSharedMemory.objBasketDict["NIFTYTWO"] = new List<string> { "HDFC_10_NIFTYTWO_60", "SBIN_20_NIFTYTWO_40" };
-                BasketOrderEntryVM basket = new BasketOrderEntryVM { SelectedBasketId = "NIFTYTWO", BsktQty = 2, BuySell = "B", ClientType = "OWN", ClientId = "OWN" };
-                BasketOrderEntryVM._getInstance = basket;
-                basket.addbtnClick();
-                Assert.Equal(new long[] { 20, 40 }, basket.ScripsList.Select(r => (long)r.OriginalQty));
+                    Assert.True(ServerSession.Eventually(() => MasterSharedMemory.objUserBasketDict.ContainsKey("NIFTYTWO")));
+                    BasketOrderEntryVM basket = new BasketOrderEntryVM { SelectedBasketId = "NIFTYTWO", BsktQty = 2, BuySell = "B", ClientType = "OWN", ClientId = "OWN" };
+                    Assert.Contains("NIFTYTWO", basket.BasketIdCombo);
+                    BasketOrderEntryVM._getInstance = basket;
+                    basket.addbtnClick();
+                    Assert.Equal(new long[] { 20, 40 }, basket.ScripsList.Select(r => (long)r.OriginalQty));
 
-                basket.SubmitBasket(false);
+                    basket.SubmitBasket(false);
 
-                Assert.True(ServerSession.Eventually(() => basket.IsAddEnabled), basket.ViewReply);
-                Assert.Equal("Submitted: 2   Rejected: 0", basket.ViewReply);
-                Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.Values.Count(o => o.ScreenId == (int)Enumerations.InteractiveScreens.BasketOrder
-                    && o.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()) == 2));
-                Assert.Equal(new[] { 20, 40 }, session.Server.OrdersOf(1001, 1).Where(o => o.BuyOrSell == "B").OrderBy(o => o.ScripCode).Select(o => o.TradedQty));
+                    // The add button comes back just before the count is shown.
+                    Assert.True(ServerSession.Eventually(() => basket.IsAddEnabled && !string.IsNullOrEmpty(basket.ViewReply)), basket.ViewReply);
+                    Assert.Equal("Submitted: 2   Rejected: 0", basket.ViewReply);
+                    Assert.True(ServerSession.Eventually(() => MemoryManager.OrderDictionary.Values.Count(o => o.ScreenId == (int)Enumerations.InteractiveScreens.BasketOrder
+                        && o.InternalOrderStatus == Enumerations.OrderExecutionStatus.Executed.ToString()) == 2));
+                    Assert.Equal(new[] { 20, 40 }, session.Server.OrdersOf(1001, 1).Where(o => o.BuyOrSell == "B").OrderBy(o => o.ScripCode).Select(o => o.TradedQty));
+                }
+            }
+            finally
+            {
+                File.Delete(saved);
+                MasterSharedMemory.objBasketDict.TryRemove("NIFTYTWO", out _);
+                MasterSharedMemory.objUserBasketDict.TryRemove("NIFTYTWO", out _);
             }
         }
 

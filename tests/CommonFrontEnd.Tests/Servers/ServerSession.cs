@@ -43,7 +43,10 @@ namespace CommonFrontEnd.Tests.Servers
             ExchangePort = Server.Start(TradingServer.ServerKind.Exchange, 0);
             INSTPort = Server.Start(TradingServer.ServerKind.INST, 0);
             ReceiverController.MessageReceived += OnReceived;
-            MemoryManager.OnLogonReplyReceived -= LoginScreenHandler();
+            // The handler first: making the login screen the first time makes the main window's
+            // view model, whose own logon handlers would be lost if the event were read before.
+            Action<LogonReply> handler = LoginScreenHandler();
+            MemoryManager.OnLogonReplyReceived -= handler;
         }
 
         /// <summary>

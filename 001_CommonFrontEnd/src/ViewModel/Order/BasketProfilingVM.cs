@@ -654,8 +654,8 @@ namespace CommonFrontEnd.ViewModel.Order
             EditWeightTxt = string.Empty;
             BasketNameTxt = string.Empty;
             BasketStatusTxt = maxval;
-            // BasketIdCombo must not be empty here. Setting the item also reloads the stock list.
-            BasketIdSelectedItem = BasketIdCombo[0];
+            // Setting the item also reloads the stock list; with no basket none is chosen.
+            BasketIdSelectedItem = BasketIdCombo.FirstOrDefault();
             ReplyTxt = string.Empty;
         }
 
@@ -1388,7 +1388,7 @@ namespace CommonFrontEnd.ViewModel.Order
             {
                 BasketIdCombo.Add(kvp.Key);
             }
-            BasketIdSelectedItem = BasketIdCombo[0];
+            BasketIdSelectedItem = BasketIdCombo.FirstOrDefault();
         }
         /// <summary>
         /// mWindow is static and set only once, so the window must already exist when the first
