@@ -48,12 +48,13 @@ namespace CommonFrontEnd.SharedMemories
         }
 
         /// <summary>
-        /// Called once a new trade is in TradeMemoryConDict: brings the net positions up to date
-        /// and tells the trade windows.
+        /// Called once a new trade is in TradeMemoryConDict: brings the net positions and the
+        /// position file's rows up to date and tells the trade windows.
         /// </summary>
         public static void TradeStored(TradeUMS oTradeUMS)
         {
             Processor.UMSProcessor.ProcessNetPositionCWDemo(oTradeUMS);
+            ViewModel.Trade.NetPositionCWSWDetailsVM.StoreDetailRows();
             Processor.UMSProcessor.ProcessNetPositionSWDemo(oTradeUMS);
             UpdateScripNetPosition(oTradeUMS.ScripCode);
             OnTradeUMSRecieved?.Invoke(TradeMemoryConDict.Count);

@@ -7,7 +7,6 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Profiling;
-using CommonFrontEnd.ViewModel.Trade;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Trades
@@ -56,9 +55,8 @@ namespace CommonFrontEnd.Tests.Trades
                 // BRQ turns the date round with '-'.
                 Assert.Equal(string.Format("{0}-{1}-{2},", date[2], date[1], date[0]), Row(typeof(CustomFileSaveSettingViewModel), trade, "Date", ",", "BRQFormat", false));
 
-                // The position file: the client's row of the details window, comma format.
-                NetPositionCWSWDetailsVM.SelectedClientId = "FILE1";
-                new NetPositionCWSWDetailsVM();
+                // The position file, kept as the trade is stored (no details window opened): the
+                // client's row, comma format.
                 CWSWDetailPositionModel position = MemoryManager.ClientScripDetNetPosConDict.Values.Single(x => x.ClientID == "FILE1");
                 Assert.Equal("FILE1,500010,HDFC,12,0,1500.25,18003.00,",
                     Row(typeof(CustomNetPositionSaveVM), position, "Client Id|Scrip Code|Scrip Id|BuyQty|SellQty|AvgBuyRate|AvgBuyValue", ",", "Comma", false));

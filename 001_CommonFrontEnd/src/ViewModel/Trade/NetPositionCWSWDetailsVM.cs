@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using CommonFrontEnd.Model.Trade;
@@ -8,7 +9,7 @@ using CommonFrontEnd.ViewModel.Order;
 namespace CommonFrontEnd.ViewModel.Trade
 {
     /// <summary>
-    /// One client's positions scrip by scrip; the rows are also kept in
+    /// One client's positions scrip by scrip; the rows of all clients are kept in
     /// MemoryManager.ClientScripDetNetPosConDict for the position file. Square-off hands the selected
     /// row to fast order entry.
     /// </summary>
@@ -40,6 +41,20 @@ namespace CommonFrontEnd.ViewModel.Trade
         public void Refresh()
         {
             CWSWDetailsCollection.Clear();
+            foreach (CWSWDetailPositionModel row in StoreDetailRows())
+            {
+                if (string.IsNullOrEmpty(SelectedClientId) || row.ClientID == SelectedClientId)
+                    CWSWDetailsCollection.Add(row);
+            }
+        }
+
+        /// <summary>
+        /// The detail rows of the client-wise positions, kept in
+        /// MemoryManager.ClientScripDetNetPosConDict for the position file as each trade is stored.
+        /// </summary>
+        public static List<CWSWDetailPositionModel> StoreDetailRows()
+        {
+            List<CWSWDetailPositionModel> rows = new List<CWSWDetailPositionModel>();
             foreach (var item in MemoryManager.NetPositionCWDemoDict)
             {
                 NetPosition position = item.Value as NetPosition;
@@ -47,9 +62,9 @@ namespace CommonFrontEnd.ViewModel.Trade
                     continue;
                 CWSWDetailPositionModel row = ToDetailRow<CWSWDetailPositionModel>(position);
                 MemoryManager.ClientScripDetNetPosConDict.AddOrUpdate(item.Key, row, (k, old) => row);
-                if (string.IsNullOrEmpty(SelectedClientId) || position.ClientId == SelectedClientId)
-                    CWSWDetailsCollection.Add(row);
+                rows.Add(row);
             }
+            return rows;
         }
 
         /// <summary>
