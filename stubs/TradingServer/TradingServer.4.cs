@@ -2,7 +2,8 @@
 // modify and cancel (1025) with the reply the program's order processors handle, keeps each
 // trader's orders, matches an order against the resting orders of the same scrip on the other
 // side (price, then time) and sends both traders the trade, kills what an immediate-or-cancel
-// order leaves unmatched (1857), triggers waiting stop-loss orders
+// order leaves unmatched (1857), turns what a market order that traded leaves into a limit order
+// (1858), triggers waiting stop-loss orders
 // when a trade reaches their trigger rate, returns pending orders of a scrip on the exchange's
 // action (ReturnOrders), and sends the orders back in the personal download (1092, 1097, 1170,
 // 1173). It keeps each trader's two-sided quotes (1040: add, modify, delete), whose sides trade
@@ -128,12 +129,28 @@ namespace TradingServer
                 State = request.OrdType == "P" ? StopLoss : Pending,
             };
             _orders.Add(order);
+            if (RiskReductionEntry(session, request, order, tag))
+                return;
             session.Send(Reply(request, tag, 0, "Order Added", order.OrderId, order), tag);
             if (order.State == Pending)
             {
                 Match(order);
                 KillImmediateOrCancel(order);
+                ConvertMarketRemainder(order);
             }
+        }
+
+        /// <summary>
+        /// What a market order that traded leaves stays in the book as a limit order at the rate
+        /// it last traded at, and its trader is told.
+        /// </summary>
+        private void ConvertMarketRemainder(ExchangeOrder order)
+        {
+            if (order.State != Pending || order.OrderType != "G" || order.TradedQty == 0)
+                return;
+            order.Rate = TradesOf(order.MemberId, order.TraderId).Where(t => t.TransactionId == (ulong)order.OrderId).Select(t => t.Rate).Last();
+            order.OrderType = "L";
+            SendTo(order.MemberId, order.TraderId, new EMarketOrderUMS { MessageType = 1858, ScripCode = order.ScripCode, OrderId = order.OrderId, OrderTag = (int)order.MessageTag, CnvtdRate = order.Rate });
         }
 
         /// <summary>

@@ -3,7 +3,10 @@
 // deposits and each member's collateral (defaults from TradingServer.ini [Limits]), answers the
 // trade limit and group-wise limit requests and the BOW margin position from them and the trader's
 // trades of the day, and sends the capital adequacy notices and the broker suspension as the
-// member's trades use its collateral.
+// member's trades use its collateral: in the top band the member is in risk-reduction mode (its
+// pending orders returned, 3233; new orders checked, 1920) until leaving it reactivates it (1872).
+// It sends the member-level position notices (1873) as its proprietary position uses its
+// position limit ([Limits] PositionLimit).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -89,7 +92,8 @@ namespace TradingServer
         /// After a trade: the share of the member's collateral its traders' buys of the day use,
         /// sent as a capital adequacy notice when it enters another band (below 70%, 70-80, 80-90,
         /// 90 and above). Entering the last band puts the member in risk-reduction mode for equity
-        /// (a broker suspension); leaving it takes it out.
+        /// (a broker suspension, its pending orders returned); leaving it takes it out (a
+        /// reactivation).
         /// </summary>
         private void CheckCollateral(int memberId)
         {
@@ -104,7 +108,7 @@ namespace TradingServer
                 used += bought;
             }
             int percentage = (int)(used * 10000 / total);
-            int band = percentage < 7000 ? 0 : percentage < 8000 ? 1 : percentage < 9000 ? 2 : 3;
+            int band = Band(percentage);
             int previous = _collateralBand.GetOrAdd(memberId, 0);
             if (band == previous)
                 return;
@@ -129,7 +133,124 @@ namespace TradingServer
                         Reason = "C", FillerA = "", Year = notice.Year, Month = notice.Month, Day = notice.Day,
                         Hour = notice.Hour, Minute = notice.Min, Second = notice.Sec
                     }, 0);
+                else if (previous == 3)
+                    session.Send(new EBrokerReactivation { Message = "Member " + memberId + " has been reactivated by Exchange", TraderId = session.TraderId }, 0);
             }
+            if (band == 3)
+                ReturnForRiskReduction(memberId);
+        }
+
+        /// <summary>Below 70%, 70-80, 80-90, 90 and above (percentages in hundredths).</summary>
+        private static int Band(int percentage)
+        {
+            return percentage < 7000 ? 0 : percentage < 8000 ? 1 : percentage < 9000 ? 2 : 3;
+        }
+
+        private bool InRiskReduction(int memberId)
+        {
+            int band;
+            return _collateralBand.TryGetValue(memberId, out band) && band == 3;
+        }
+
+        /// <summary>
+        /// Entering risk-reduction mode returns all the member's pending orders; each trader is told
+        /// of each (ECancelledOrderUMS, the reason text and who returned it in Filler8).
+        /// </summary>
+        private void ReturnForRiskReduction(int memberId)
+        {
+            lock (_book)
+            {
+                DateTime now = DateTime.Now;
+                foreach (ExchangeOrder order in _orders.Where(o => o.MemberId == memberId && o.OrderType != QuoteOrderType && (o.State == Pending || o.State == StopLoss)).ToList())
+                {
+                    order.State = Returned;
+                    SendTo(order.MemberId, order.TraderId, new ECancelledOrderUMS
+                    {
+                        NoOfRecs = 1, InstrmntCode = order.ScripCode, Quantity = order.PendingQty, OrderId = order.OrderId, Year = now.Year.ToString(), Month = now.Month.ToString(),
+                        Day = now.Day.ToString(), Hour = now.Hour.ToString(), Minute = now.Minute.ToString(), Second = now.Second.ToString(),
+                        Filler5 = "", Filler6 = "", Filler7 = "", Filler8 = "Returned in risk reduction mode~RMS",
+                    });
+                }
+            }
+        }
+
+        /// <summary>
+        /// In risk-reduction mode the exchange takes a new order under its check (reply -784) and
+        /// then tells its fate (ERRMUMS): a sale, which squares off, and a purchase for immediate
+        /// or cancel are accepted and go to the book; any other purchase is returned. False when
+        /// the member is not in that mode.
+        /// </summary>
+        private bool RiskReductionEntry(Session session, EOrderRequest request, ExchangeOrder order, uint tag)
+        {
+            if (!InRiskReduction(session.MemberId))
+                return false;
+            session.Send(Reply(request, tag, -784, "Order under risk reduction check", order.OrderId, order), tag);
+            bool accepted = order.BuyOrSell == "S" || order.Retention == ImmediateOrCancel;
+            if (!accepted)
+                order.State = Returned;
+            DateTime now = DateTime.Now;
+            session.Send(new ERRMUMS
+            {
+                NoOfRecs = 1,
+                lstRRMDetailUMSGrp = new List<object>
+                {
+                    new ERRMDetailUMSGrp
+                    {
+                        ScripCode = order.ScripCode, Rate = order.Rate, Qty = order.PendingQty, OrderTag = (int)tag, OrderId = order.OrderId, Event = (short)(accepted ? 0 : 1),
+                        Retention = order.Retention, Type = order.OrderType, filler4 = "A", Client = order.ClientId, Cpcode = order.CPCode ?? "", Message = accepted ? "Accepted" : "Returned",
+                        Year = now.Year.ToString(), Month = now.Month.ToString(), Day = now.Day.ToString(), Hour = now.Hour.ToString(), Minute = now.Minute.ToString(),
+                        Second = now.Second.ToString(), filler5 = "", filler6 = "",
+                    }
+                }
+            }, 0);
+            if (accepted && order.State == Pending)
+            {
+                Match(order);
+                KillImmediateOrCancel(order);
+            }
+            return true;
+        }
+
+        private readonly ConcurrentDictionary<int, long> _positionLimit = new ConcurrentDictionary<int, long>();
+        private readonly ConcurrentDictionary<int, int> _positionBand = new ConcurrentDictionary<int, int>();
+
+        /// <summary>
+        /// Sets the member's proprietary position limit in rupees; 0 (the default of [Limits]
+        /// PositionLimit) sends no position notices.
+        /// </summary>
+        public void SetPositionLimit(int memberId, long rupees)
+        {
+            _positionLimit[memberId] = rupees;
+        }
+
+        /// <summary>
+        /// After a trade: the member's proprietary position (what its traders' OWN trades of the day
+        /// bought less what they sold, in rupees, either way) as a share of its position limit, sent
+        /// as a member-level position notice when it enters another band.
+        /// </summary>
+        private void CheckPositionLimit(int memberId)
+        {
+            long limit = _positionLimit.GetOrAdd(memberId, key => long.Parse(Setting("Limits.PositionLimit", "0")));
+            if (limit <= 0)
+                return;
+            decimal position = 0;
+            foreach (Tuple<int, int> key in Day.Keys.Where(k => k.Item1 == memberId).ToList())
+                position += TradesOf(key.Item1, key.Item2).Where(t => t.ClientId == "OWN").Sum(t => (t.BuyOrSell == "B" ? 1 : -1) * t.Rate * (decimal)t.Qty) / 100;
+            int percentage = (int)(Math.Abs(position) * 10000 / limit);
+            int band = Band(percentage);
+            int previous = _positionBand.GetOrAdd(memberId, 0);
+            if (band == previous)
+                return;
+            _positionBand[memberId] = band;
+            DateTime now = DateTime.Now;
+            var notice = new EMemLevelPosDetailUMSGrp
+            {
+                ScripCode = 0, AlertType = 1, Percentage = percentage, SegType = 1, ClientId = "OWN", chMemberId = memberId.ToString(), Filler7 = limit, Filler8 = (long)Math.Abs(position),
+                Filler12 = band > previous ? ">" : "<", Year = now.Year.ToString(), Month = now.Month.ToString(), Day = now.Day.ToString(), Hour = now.Hour.ToString(),
+                Minute = now.Minute.ToString(), Second = now.Second.ToString(), Filler13 = "", Filler14 = "", Message = "", Cpcode = "", Filler15 = "",
+            };
+            foreach (Session session in Sessions(ServerKind.Exchange).Where(s => s.LoggedOn && s.MemberId == memberId))
+                session.Send(new EMemLevelPosUMS { NoOfRecs = 1, lstMemLevelPosDetailUMSGrp = new List<object> { notice } }, 0);
         }
 
         /// <summary>

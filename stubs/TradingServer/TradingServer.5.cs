@@ -90,6 +90,7 @@ namespace TradingServer
                     session.Send(new EAdminTradeOnlineUMS { NoOfRecords = 1, lstEAdminTradeDetailOnlineUMSGrp = new List<object> { AdminOnlineRow(traderId, DownloadRow(online)) } }, 0);
             }
             CheckCollateral(memberId);
+            CheckPositionLimit(memberId);
         }
 
         private static EAdminTradeDetailOnlineUMSGrp AdminOnlineRow(int traderId, ETraderTradeUMSGrp trade)
