@@ -30,6 +30,8 @@ namespace CommonFrontEnd.Tests.Orders
             // trade parked for an order not known (a quote's) would go to the new order of its number.
             MemoryManager.OnlineTradesKeySet.Clear();
             MemoryManager.TradeMemoryConDict.Clear();
+            // (the trades window shows the memory's trades from the slot after its last row)
+            CommonFrontEnd.ViewModel.Trade.AdminTradeViewVM.TradeViewDataCollection.Clear();
             MemoryManager.OnlineTradesParkMemory.Clear();
             // The equity order profile these orders assume has no minimum quantity (another test's profile may be loaded).
             CommonFrontEnd.ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;

@@ -52,7 +52,10 @@ namespace CommonFrontEnd.Tests.Trades
         /// </summary>
         internal static TradeUMS Stored(string uniqueTradeKey)
         {
-            AdminTradeViewVM book = AdminTradeViewVM.GetInstance;
+            // Made as on the window thread: the window's first reading of the trades and the
+            // receive loop's would both add the trades stored so far.
+            AdminTradeViewVM book = null;
+            ServerSession.OnWindowThread(() => book = AdminTradeViewVM.GetInstance);
             TradeUMS trade = null;
             Assert.True(ServerSession.Eventually(() => (trade = book.Trades.ToArray().FirstOrDefault(t => t.UniqueTradeKey == uniqueTradeKey)) != null), "no trade " + uniqueTradeKey);
             return trade;
