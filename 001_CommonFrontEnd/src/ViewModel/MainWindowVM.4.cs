@@ -36,6 +36,27 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         public static ObservableCollection<InstitutionalPOEModel> InstitutionOrderCollection = new ObservableCollection<InstitutionalPOEModel>();
 
+        /// <summary>
+        /// Opens the pop-up as each institution order arrives, from the start.
+        /// </summary>
+        private static readonly Order.InstitutionalPOEVM InstitutionOrderPopUp = Order.InstitutionalPOEVM.GetInstance;
+
+        /// <summary>
+        /// The user's saved baskets are read once the exchange accepts the logon (their file is
+        /// the user's).
+        /// </summary>
+        private static readonly bool BasketsAtLogon = ReadBasketsAtLogon();
+
+        private static bool ReadBasketsAtLogon()
+        {
+            SharedMemories.MemoryManager.OnLogonReplyReceived += reply =>
+            {
+                if (reply.ReplyCode == 0)
+                    SharedMemories.MasterSharedMemory.ReadBaskets();
+            };
+            return true;
+        }
+
         private string _loggingOrder;
         /// <summary>
         /// "1" when the order latency log (Timer files/...stopwatch.csv) is kept: [Order Log]
@@ -143,10 +164,45 @@ namespace CommonFrontEnd.ViewModel
             OpenNormalOrderEntry(buySell);
         }
 
+        /// <summary>
+        /// Opens the order entry the order profile names (UtilityOrderDetails.CurrentOrderEntry)
+        /// on the side given.
+        /// </summary>
         private static void OpenNormalOrderEntry(string buySell)
         {
+            if (string.Equals(UtilityOrderDetails.GETInstance.CurrentOrderEntry, Common.Enumerations.OrderEntryWindow.Fast.ToString(), StringComparison.OrdinalIgnoreCase))
+            {
+                OpenFastOrderEntry().FastBuySellWindow(buySell);
+                return;
+            }
             Order.NormalOrderEntryVM.GetInstance.BuySellWindow(buySell);
             ShowOrderWindow(() => new NormalOrderEntry());
+        }
+
+        /// <summary>
+        /// Shows fast order entry as the option chain opens it: an open window is restored and
+        /// its profiled values read again; a new one is registered on its view model and put where
+        /// it was last.
+        /// </summary>
+        internal static Order.FastOrderEntryVM OpenFastOrderEntry()
+        {
+            FastOrderEntryWindow window = Application.Current.Windows.OfType<FastOrderEntryWindow>().FirstOrDefault();
+            if (window != null)
+            {
+                if (window.WindowState == WindowState.Minimized) window.WindowState = WindowState.Normal;
+                window.Show();
+                Order.FastOrderEntryVM.GetInstance.InitializeProfiledValues();
+            }
+            else
+            {
+                window = new FastOrderEntryWindow();
+                Order.FastOrderEntryVM.objFOE = window;
+                Common.CommonFunctions.GetWindowsLocation(window);
+                window.Show();
+            }
+            window.Activate();
+            Common.CommonFunctions.AddInWindowsDict(window);
+            return Order.FastOrderEntryVM.GetInstance;
         }
 
         private RelayCommand _orderEntryBuyCommand, _orderEntrySellCommand, _stopLossEntryCommand, _batchOrderCommand,
