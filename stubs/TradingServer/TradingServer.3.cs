@@ -141,8 +141,6 @@ namespace TradingServer
         #endregion
 
         #region Institution
-        private static readonly string[] Roles = { "Admin", "Trader", "InstAdmin", "InstDealer", "FundManager" };
-
         private void INSTLogOn(Session session, EAuthenticationINSTRequest request, uint tag)
         {
             if (session.MemberId < 0)
@@ -173,7 +171,7 @@ namespace TradingServer
             reply.ResetPassword = "\0";
             reply.LoginMode = "0";
             reply.ByPassLogin = "0";
-            reply.Role = (short)Math.Max(0, Array.IndexOf(Roles, user.Role));
+            reply.Role = DealerRoleOf(user.Role);
             // Filler2: "R" first asks a dealer not yet registered (4014) to register itself; then
             // the dealer's state, suspended or active. The rights are those last stored (4028).
             EInstDealerRegistrationRequest registration;

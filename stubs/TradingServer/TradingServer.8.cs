@@ -6,7 +6,9 @@
 // hand-overs and positions; chat relayed between the users named; news broadcast to every
 // institution session; scheme allocations of parents and splits; dealer/trader registration,
 // mappings and clones, empanelled brokers,
-// limits and rights kept, and the users' personal download.
+// limits and rights kept, and the users' personal download: the member's users (the users file's
+// and those registered), the brokers to an institution (4019), its parents (4041) and their
+// allocations (4061), the day's news (4047) and the user's chat (4074).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +22,11 @@ namespace TradingServer
         private static readonly bool InstitutionHandlers =
             Handle(4014, (session, request, tag) => session.Server.RegisterDealer(session, (EInstDealerRegistrationRequest)request, tag)) &&
             Handle(4015, (session, request, tag) => session.Server.DealerDownload(session, tag)) &&
+            Handle(4019, (session, request, tag) => session.Server.MemberDownload(session, tag)) &&
+            Handle(4041, (session, request, tag) => session.Server.ParentDownload(session, (EInstitutePersonalDownloadParentInstructionRequest)request, tag)) &&
+            Handle(4047, (session, request, tag) => session.Server.NewsDownload(session, tag)) &&
+            Handle(4061, (session, request, tag) => session.Server.AllocationDownload(session, (EInstitutePersonalDownloadParentAllocationRequest)request, tag)) &&
+            Handle(4074, (session, request, tag) => session.Server.ChatDownload(session, tag)) &&
             Handle(4020, (session, request, tag) => session.Server.MapDealerTrader(session, (EInstituteDealerTraderMappingRequest)request, tag)) &&
             Handle(4021, (session, request, tag) => session.Server.MappedTraders(session, (EInstituteSelectedDealerMappedTraderRequest)request, tag)) &&
             Handle(4024, (session, request, tag) => session.Server.CloneMapping(session, (EInstituteDealerCloneMappingRequest)request, tag)) &&
@@ -50,6 +57,11 @@ namespace TradingServer
         public readonly Dictionary<string, EOTParentAllocationRequest> Allocations = new Dictionary<string, EOTParentAllocationRequest>();
         /// <summary>Other-terminal positions by "splitID_identifier".</summary>
         public readonly Dictionary<string, EOtherTerminalPositionRequest> Positions = new Dictionary<string, EOtherTerminalPositionRequest>();
+        /// <summary>Every version of each parent (added, changed, deleted), oldest first.</summary>
+        public readonly Dictionary<int, List<EInstitutePersonalDownloadParentInstruction>> ParentHistory = new Dictionary<int, List<EInstitutePersonalDownloadParentInstruction>>();
+        /// <summary>The day's news and chat messages, in order.</summary>
+        public readonly List<EBCastINSTNewsRequestUMS> News = new List<EBCastINSTNewsRequestUMS>();
+        public readonly List<InstChatRequestUMS> Chats = new List<InstChatRequestUMS>();
 
         private static string Stamp()
         {
@@ -91,23 +103,71 @@ namespace TradingServer
             session.Send(reply, tag);
         }
 
-        /// <summary>The users registered under the member or institution of the session.</summary>
+        /// <summary>
+        /// The users the server knows: those registered (4014), and the other users of the users
+        /// file by their ids (type and dealer role from the file's role).
+        /// </summary>
+        private List<EInstDealerRegistrationRequest> KnownUsers()
+        {
+            var known = new Dictionary<Tuple<int, int>, EInstDealerRegistrationRequest>();
+            lock (Users)
+                foreach (User user in Users)
+                    known[Tuple.Create(user.MemberId, user.TraderId)] = new EInstDealerRegistrationRequest
+                    {
+                        MemberID = user.MemberId, DealerID = user.TraderId, UserStatus = 1, UserType = UserTypeOf(user.Role), Role = DealerRoleOf(user.Role),
+                        InstName = "Member " + user.MemberId, DealerName = "User " + user.MemberId + "-" + user.TraderId, ShortName = user.MemberId + "-" + user.TraderId,
+                        SebiRegNo = "INZ" + user.MemberId.ToString("000000000"), Branch = "", EmailID = "", PriMobileNo = "", SecondaryMobNo = "", ConnIP1 = "", ConnIP2 = "", InternalID = "", UserRights = "",
+                    };
+            lock (_institutionLock)
+                foreach (KeyValuePair<Tuple<int, int>, EInstDealerRegistrationRequest> registered in Registrations)
+                    known[registered.Key] = registered.Value;
+            return known.Values.OrderBy(u => u.MemberID).ThenBy(u => u.DealerID).ToList();
+        }
+
+        /// <summary>UserType: 1 and 2 a broker's admin and trader, 3 an institution's admin, 4 its dealer.</summary>
+        private static short UserTypeOf(string role)
+        {
+            return (short)(role == "Admin" ? 1 : role == "Trader" ? 2 : role == "InstAdmin" ? 3 : 4);
+        }
+
+        /// <summary>The dealer role of the logon reply and the user download: 0 dealer, 1 chief dealer, 2 fund manager.</summary>
+        private static short DealerRoleOf(string role)
+        {
+            return (short)(role == "InstAdmin" ? 1 : role == "FundManager" ? 2 : 0);
+        }
+
+        /// <summary>The users of the member or institution of the session.</summary>
         private void DealerDownload(Session session, uint tag)
         {
             var reply = new EINSTPersonalDownloadUMSResponse { lstEINSTDealerPErsonalDownloadUMS = new List<object>() };
-            lock (_institutionLock)
+            foreach (EInstDealerRegistrationRequest user in KnownUsers().Where(r => r.MemberID == session.MemberId))
             {
-                foreach (EInstDealerRegistrationRequest user in Registrations.Values.Where(r => r.MemberID == session.MemberId))
+                reply.lstEINSTDealerPErsonalDownloadUMS.Add(new EINSTDealerPErsonalDownloadUMS
                 {
-                    reply.lstEINSTDealerPErsonalDownloadUMS.Add(new EINSTDealerPErsonalDownloadUMS
-                    {
-                        MemberID = user.MemberID, DealerID = user.DealerID, UserStatus = user.UserStatus, UserType = user.UserType, InstName = user.InstName,
-                        DealerName = user.DealerName, ShortName = user.ShortName, Branch = user.Branch, EmailID = user.EmailID, PriMobileNo = user.PriMobileNo,
-                        SecondaryMobNo = user.SecondaryMobNo, ConnIP1 = user.ConnIP1, ConnIP2 = user.ConnIP2, Role = user.Role, InternalID = user.InternalID, UserRights = user.UserRights,
-                    });
-                }
+                    MemberID = user.MemberID, DealerID = user.DealerID, UserStatus = user.UserStatus, UserType = user.UserType, InstName = user.InstName,
+                    DealerName = user.DealerName, ShortName = user.ShortName, Branch = user.Branch, EmailID = user.EmailID, PriMobileNo = user.PriMobileNo,
+                    SecondaryMobNo = user.SecondaryMobNo, ConnIP1 = user.ConnIP1, ConnIP2 = user.ConnIP2, Role = user.Role, InternalID = user.InternalID, UserRights = user.UserRights,
+                });
             }
             reply.NoOfRec = (short)reply.lstEINSTDealerPErsonalDownloadUMS.Count;
+            session.Send(reply, tag);
+        }
+
+        /// <summary>The brokers' users (their admins and traders), whether logged on here, with their SEBI registrations.</summary>
+        private void MemberDownload(Session session, uint tag)
+        {
+            var reply = new EINSTPersonalDownloadMemberUMSResponse { lstEINSTMemberPersonalDownloadUMS = new List<object>() };
+            foreach (EInstDealerRegistrationRequest user in KnownUsers().Where(r => r.UserType == 1 || r.UserType == 2))
+            {
+                reply.lstEINSTMemberPersonalDownloadUMS.Add(new EINSTMemberPersonalDownloadUMS
+                {
+                    MemberID = user.MemberID, DealerID = user.DealerID, UserStatus = user.UserStatus, UserType = user.UserType, InstName = user.InstName,
+                    DealerName = user.DealerName, ShortName = user.ShortName, Branch = user.Branch, EmailID = user.EmailID, PriMobileNo = user.PriMobileNo,
+                    SecondaryMobNo = user.SecondaryMobNo, ConnIP1 = user.ConnIP1, ConnIP2 = user.ConnIP2, SebiRegNo = user.SebiRegNo, InternalID = user.InternalID,
+                    IsLoggedIn = INSTSessionsOf(user.MemberID, user.DealerID).Any(s => s.LoggedOn) ? "1" : "0",
+                });
+            }
+            reply.NoOfRec = (short)reply.lstEINSTMemberPersonalDownloadUMS.Count;
             session.Send(reply, tag);
         }
 
@@ -210,6 +270,8 @@ namespace TradingServer
                     reply.ReplyCode = Accepted;
                     reply.ReplyText = request.AUDFlag == "D" ? "Parent instruction deleted." : "Parent instruction updated.";
                 }
+                if (reply.ReplyCode == Accepted)
+                    KeepVersion(request, reply.InstructionTimeStamp);
             }
             reply.ParentInstructionID = request.ParentInstructionID;
             session.Send(reply, tag);
@@ -363,6 +425,48 @@ namespace TradingServer
                 institution.Send(ums, 0);
         }
 
+        /// <summary>Keeps the parent as the server took it, stamped, among its versions.</summary>
+        private void KeepVersion(EInstituteParentInstructionRequest parent, string stamp)
+        {
+            parent.InstructionTimeStamp = stamp;
+            var version = new EInstitutePersonalDownloadParentInstruction();
+            foreach (System.Reflection.PropertyInfo field in typeof(EInstitutePersonalDownloadParentInstruction).GetProperties())
+            {
+                System.Reflection.PropertyInfo held = typeof(EInstituteParentInstructionRequest).GetProperty(field.Name);
+                if (held != null && held.PropertyType == field.PropertyType)
+                    field.SetValue(version, held.GetValue(parent));
+            }
+            List<EInstitutePersonalDownloadParentInstruction> versions;
+            if (!ParentHistory.TryGetValue(parent.ParentInstructionID, out versions))
+                ParentHistory[parent.ParentInstructionID] = versions = new List<EInstitutePersonalDownloadParentInstruction>();
+            versions.Add(version);
+        }
+
+        /// <summary>
+        /// The parent download (4041) of the institution: every version of the parent named (its
+        /// Parent Info), else its parents as they stand; one message, tagged as the request.
+        /// </summary>
+        private void ParentDownload(Session session, EInstitutePersonalDownloadParentInstructionRequest request, uint tag)
+        {
+            List<object> records;
+            lock (_institutionLock)
+            {
+                List<EInstitutePersonalDownloadParentInstruction> versions;
+                IEnumerable<EInstitutePersonalDownloadParentInstruction> found = request.ParentInstructionID > 0
+                    ? (ParentHistory.TryGetValue(request.ParentInstructionID, out versions) ? versions : Enumerable.Empty<EInstitutePersonalDownloadParentInstruction>())
+                    : ParentHistory.Values.Select(v => PendingNow((EInstitutePersonalDownloadParentInstruction)CloneMessage.Invoke(v.Last(), null)));
+                records = found.Where(p => p.InstMember == session.MemberId).Cast<object>().ToList();
+            }
+            session.Send(new ParentInstructionDetailsUMS { NoOfRecords = (short)records.Count, ParentInstructionList = records }, tag);
+        }
+
+        /// <summary>A parent's pending quantity: what its splits (but those rejected) have not taken.</summary>
+        private EInstitutePersonalDownloadParentInstruction PendingNow(EInstitutePersonalDownloadParentInstruction parent)
+        {
+            parent.PendingQuantity = parent.Quantity - Splits.Values.Where(s => s.ParentInstructionID == parent.ParentInstructionID && s.InstructionStatus != "Rejected").Sum(s => s.Quantity - s.DeletedQuantity);
+            return parent;
+        }
+
         private static SplitInstructionDetailsUMSGrp Copy(SplitInstructionDetailsUMSGrp split)
         {
             return (SplitInstructionDetailsUMSGrp)ETIMessage.Decode(ETIMessage.Encode(0, 0, split, false), typeof(SplitInstructionDetailsUMSGrp));
@@ -484,6 +588,32 @@ namespace TradingServer
             }
             session.Send(reply, tag);
         }
+        /// <summary>
+        /// The allocations (4061) of the institution's parents and splits, or of the broker's
+        /// splits, of the parent or split named (0: all).
+        /// </summary>
+        private void AllocationDownload(Session session, EInstitutePersonalDownloadParentAllocationRequest request, uint tag)
+        {
+            var records = new List<object>();
+            lock (_institutionLock)
+            {
+                foreach (EOTParentAllocationRequest allocation in Allocations.Values)
+                {
+                    EInstituteParentInstructionRequest parent;
+                    if (!Parents.TryGetValue(allocation.ParentInstructionID, out parent) || (request.ParentInstructionID > 0 && allocation.ParentInstructionID != request.ParentInstructionID)
+                        || (request.SplitInstructionID > 0 && allocation.SplitInstructionID != request.SplitInstructionID)
+                        || (parent.InstMember != session.MemberId && allocation.BoltMember != session.MemberId))
+                        continue;
+                    records.Add(new EInstitutePersonalDownloadParentInstructionAllocation
+                    {
+                        ParentInstructionID = allocation.ParentInstructionID, SplitInstructionID = allocation.SplitInstructionID, InstMember = parent.InstMember, InstTrader = parent.InstTrader,
+                        BoltMember = allocation.BoltMember, BoltTrader = allocation.BoltTrader, AUDFlag = allocation.AUDFlag, charFiller = allocation.charFiller ?? string.Empty,
+                        AllocatedQuantity = allocation.AllocatedQuantity, SchemeName = allocation.SchemeName, InstructionTimeStamp = Stamp(),
+                    });
+                }
+            }
+            session.Send(new ParentInstructionAllocationDetailsUMS { NoOfRecords = (short)records.Count, ParentAllocationList = records }, tag);
+        }
         #endregion
 
         #region Chat and news
@@ -499,9 +629,35 @@ namespace TradingServer
                 ChatMessageType = request.ChatMessageType, ChatMessage = request.ChatMessage,
                 ChatMessageTimeStamp = string.IsNullOrEmpty(request.ChatMessageTimeStamp) ? DateTime.Now.ToString("dd-MM-yyyy HH:mm:ss") : request.ChatMessageTimeStamp,
             };
+            lock (Chats)
+                Chats.Add(ums);
             foreach (Session target in INSTSessionsOf(request.TargetMember, request.TargetTrader).ToList())
                 target.Send(ums, 0);
             session.Send(ums, tag);
+        }
+
+        /// <summary>The day's chat of the session's user (4074), one message each, in order.</summary>
+        private void ChatDownload(Session session, uint tag)
+        {
+            List<InstChatRequestUMS> chats;
+            lock (Chats)
+                chats = Chats.Where(c => (c.SourceMember == session.MemberId && c.SourceTrader == session.TraderId) || (c.TargetMember == session.MemberId && c.TargetTrader == session.TraderId)).ToList();
+            foreach (InstChatRequestUMS chat in chats)
+                session.Send(new InstChatPDUMSRepeat
+                {
+                    SourceMember = chat.SourceMember, SourceTrader = chat.SourceTrader, TargetMember = chat.TargetMember, TargetTrader = chat.TargetTrader,
+                    ChatMessageType = chat.ChatMessageType, ChatMessage = chat.ChatMessage, ChatMessageTimeStamp = chat.ChatMessageTimeStamp,
+                }, tag);
+        }
+
+        /// <summary>The day's news (4047), one message each, in order.</summary>
+        private void NewsDownload(Session session, uint tag)
+        {
+            List<EBCastINSTNewsRequestUMS> news;
+            lock (News)
+                news = News.ToList();
+            foreach (EBCastINSTNewsRequestUMS item in news)
+                session.Send(new BCastINSTNewsPDUMSRepeat { SourceMember = item.SourceMember, BCastNews = item.BCastNews, BCastNewsDate = item.BCastNewsDate }, tag);
         }
 
         /// <summary>News from one user goes to every other institution session.</summary>
@@ -510,6 +666,8 @@ namespace TradingServer
             string date = string.IsNullOrEmpty(request.BCastNewsDate) ? Stamp() : request.BCastNewsDate;
             session.Send(new EBCastINSTNewsResponse { SourceMember = session.MemberId, SourceTrader = session.TraderId, ReplyCode = Accepted, ReplyText = "News sent.", BCastNews = request.BCastNews, BCastNewsDate = date }, tag);
             var ums = new EBCastINSTNewsRequestUMS { SourceMember = session.MemberId, SourceTrader = session.TraderId, BCastNews = request.BCastNews, BCastNewsDate = date };
+            lock (News)
+                News.Add(ums);
             foreach (Session other in Sessions(ServerKind.INST).Where(s => s != session).ToList())
                 other.Send(ums, 0);
         }

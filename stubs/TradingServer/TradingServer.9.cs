@@ -1,7 +1,8 @@
 // Stand-in server (TradingServer.cs) as the institution server for its users and reports: the
 // brokers each institution empanels, its broker limits, its dealers' rights, its file settings
-// and custom reports are kept; MIS reports are computed from the parents and splits it holds
-// (TradingServer.8.cs); the EOD/BOD reply gives the session's times from TradingServer.ini.
+// and custom reports are kept and downloaded (4016-4018); MIS reports are computed from the
+// parents and splits it holds (TradingServer.8.cs); the EOD/BOD reply gives the session's times
+// from TradingServer.ini.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -13,6 +14,8 @@ namespace TradingServer
     {
         private static readonly bool InstitutionUserHandlers =
             Handle(4016, (session, request, tag) => session.Server.EmpanelmentDownload(session, tag)) &&
+            Handle(4017, (session, request, tag) => session.Server.SettingsDownload(session, tag)) &&
+            Handle(4018, (session, request, tag) => session.Server.ReportsDownload(session, tag)) &&
             Handle(4025, (session, request, tag) => session.Server.EmpanelBroker(session, (EInstituteBrokerEmpanelmentRequest)request, tag)) &&
             Handle(4026, (session, request, tag) => session.Server.BrokerLimits(session, (EInstituteBrokerLimitsRequest)request, tag)) &&
             Handle(4028, (session, request, tag) => session.Server.UserRights(session, (InstAdminUserRightsRequest)request, tag)) &&
@@ -95,18 +98,26 @@ namespace TradingServer
             session.Send(reply, tag);
         }
 
-        /// <summary>The brokers the session's institution has empanelled.</summary>
+        /// <summary>
+        /// The brokers the session's institution has empanelled, named as their admins are, with
+        /// what the institution's live splits to each use of its limit (quantity by condition
+        /// price, in paise).
+        /// </summary>
         private void EmpanelmentDownload(Session session, uint tag)
         {
             var reply = new EINSTPersonalDownloadBrokerEmpanelmentUMSResponse { lstEINSTBrokerEmpanelmentPersonalDownloadUMS = new List<object>() };
+            List<EInstDealerRegistrationRequest> users = KnownUsers();
             lock (_institutionLock)
             {
                 foreach (EInstituteBrokerEmpanelmentRequest broker in EmpanelledOf(session.MemberId).Values)
                 {
+                    EInstDealerRegistrationRequest admin = users.FirstOrDefault(u => u.MemberID == broker.BrokerID && u.UserType == 1);
                     reply.lstEINSTBrokerEmpanelmentPersonalDownloadUMS.Add(new EINSTBrokerEmpanelmentPersonalDownloadUMS
                     {
                         BrokerID = broker.BrokerID, BrokerEmpanelShortName = broker.BrokerEmpanelShortName, Exchange = broker.Exchange, ValueLimit = broker.ValueLimit,
                         EmpaneledBrokerStatus = broker.EmpaneledBrokerStatus, EmpaneledBrokerType = broker.EmpaneledBrokerType, Rank = broker.Rank,
+                        BrokerName = admin == null ? string.Empty : admin.InstName, SebiRegNo = admin == null ? string.Empty : admin.SebiRegNo, AudFlag = "A",
+                        UtilizedLimit = Splits.Values.Where(s => s.InstMember == session.MemberId && s.BoltMember == broker.BrokerID && new[] { "AR", "Accepted" }.Contains(s.InstructionStatus)).Sum(s => s.Quantity * s.ConditionPrice),
                     });
                 }
             }
@@ -191,9 +202,44 @@ namespace TradingServer
             }
             session.Send(reply, tag);
         }
+        /// <summary>The institution's file settings (4017), as last saved, with the session's end time.</summary>
+        private void SettingsDownload(Session session, uint tag)
+        {
+            EInstitutionSettingsRequest held;
+            lock (_institutionLock)
+                InstitutionFileSettings.TryGetValue(session.MemberId, out held);
+            var reply = new EINSTSettingsPersonalDownloadUMSResponse { lstEINSTSettingsPersonalDownloadUMS = new List<object>() };
+            if (held != null)
+                reply.lstEINSTSettingsPersonalDownloadUMS.Add(new EINSTSettingsPersonalDownloadUMS
+                {
+                    BrokerMasterDailyUpload = held.BrokerMasterDailyUpload, AutoRecallTimer = held.AutoRecallTimer, InputFilePath = held.InputFilePath, DealerReferenceID = held.DealerReferenceID,
+                    OutputFilePath = held.OutputFilePath, AutoReportGenIntervalTime = held.AutoReportGenIntervalTime, ParentFileUploadMethod = held.ParentFileUploadMethod,
+                    SessionEndTime = Setting("Session.SessionEndTime", "23:59:59"), IsRandomization = held.IsRandomization, IsSFTP = held.IsSFTP, SFTPAddress = held.SFTPAddress,
+                    SFTPPort = held.SFTPPort, SFTPUserName = held.SFTPUserName, SFTPPassword = held.SFTPPassword, SFTPInputFilePath = held.SFTPInputFilePath,
+                    SFTPOutputFilePath = held.SFTPOutputFilePath, IsSFTPPasswordless = held.IsSFTPPasswordless,
+                });
+            reply.NoOfRec = (short)reply.lstEINSTSettingsPersonalDownloadUMS.Count;
+            if (held != null)
+                session.Send(reply, tag);
+        }
         #endregion
 
         #region Reports
+        /// <summary>The custom reports (4018) of the session's dealer and those its institution shares.</summary>
+        private void ReportsDownload(Session session, uint tag)
+        {
+            var reply = new EINSTReportsPersonalDownloadUMSResponse { lstEINSTReportsPersonalDownloadUMS = new List<object>() };
+            lock (_institutionLock)
+                foreach (EInstitutionCustomReportRequest report in CustomReports.Values.Where(r => r.InstId == session.MemberId && (r.DealerId == session.TraderId || r.ShareFlag == "Y")))
+                    reply.lstEINSTReportsPersonalDownloadUMS.Add(new EINSTReportsPersonalDownloadUMS
+                    {
+                        InstId = report.InstId, DealerId = report.DealerId, AUDFlag = report.AUDFlag, ShareFlag = report.ShareFlag ?? string.Empty,
+                        LastUpdatedTime = report.LastUpdatedTime ?? string.Empty, ReportName = report.ReportName, Fields = report.Fields,
+                    });
+            reply.NoOfRec = (short)reply.lstEINSTReportsPersonalDownloadUMS.Count;
+            session.Send(reply, tag);
+        }
+
         /// <summary>
         /// A report name belongs to the dealer who made it: adding a name another dealer of the
         /// institution holds gives reply code 1. The flag comes back as its character code.

@@ -683,11 +683,15 @@ namespace CommonFrontEnd.Common
             return string.Join(",", line.Split(',').Select(x => Regex.Replace(x, "[^A-Za-z0-9_.\\-/:]", string.Empty)));
         }
 
+        /// <summary>
+        /// The fields of a file's header or row trimmed and without special characters; the
+        /// blanks within a field stay, as the headers compared ("SAP Broker", "Scrip ID") have them.
+        /// </summary>
         public static string[] ConvertDatatoFormat(string[] fields)
         {
             if (fields == null)
                 return null;
-            return fields.Select(x => Regex.Replace(x ?? string.Empty, "[^A-Za-z0-9_.\\-/:]", string.Empty)).ToArray();
+            return fields.Select(x => Regex.Replace(x ?? string.Empty, "[^A-Za-z0-9_.\\-/: ]", string.Empty).Trim()).ToArray();
         }
 
         /// <summary>Whether the text is made of digits only (and is not empty).</summary>

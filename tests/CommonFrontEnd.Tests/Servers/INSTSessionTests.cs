@@ -32,7 +32,7 @@ namespace CommonFrontEnd.Tests.Servers
 
                 EAuthenticationINSTResponse reply = LogOn(session, 20000, 201, "Deal@123");
                 Assert.Equal(0, reply.ReplyCode);
-                Assert.Equal(3, reply.Role);
+                Assert.Equal(0, reply.Role);
                 Assert.Equal(20000, reply.SourceMember);
                 Assert.Equal(System.DateTime.Now.ToString("yyyy-MM-dd"), reply.ExchangeTimestamp.Substring(0, 10));
                 // The second logon has a connection of its own: the stand-in's reader of the first

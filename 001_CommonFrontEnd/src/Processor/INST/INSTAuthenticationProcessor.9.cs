@@ -117,9 +117,10 @@ namespace CommonFrontEnd.Processor.INST
             foreach (SplitInstructionDetailsUMSGrp record in splitInstructionDetailsUMSGrpList(splitInstructionDetailsUMS))
             {
                 MainInstructionModel received = SplitInstructionFromUMS(record);
-                if (record.IsOnlineUMS == "N")
+                if (record.IsOnlineUMS == "N" && (!UtilityLoginDetails.GETInstance.IsInstTerminal || MainWindowVM.IscallfromParentSplitinfo || MainWindowVM.IsCallFromAllocationReport))
                 {
-                    // A split download (4042): the versions of the split asked for.
+                    // A split download (4042): the versions of the split asked for; the logon's
+                    // download of the institution's splits is kept as they stand, below.
                     received.RequestType = CommonFunctions.GetAUDDetails(received.AUDFlag);
                     if (UtilityLoginDetails.GETInstance.IsInstTerminal)
                         AddToSplitInfo(received);
@@ -163,6 +164,11 @@ namespace CommonFrontEnd.Processor.INST
             // The versions of one split the allocation report asked for: it takes them and asks for the next split.
             if (downloaded && UtilityLoginDetails.GETInstance.IsInstTerminal && MainWindowVM.IsCallFromAllocationReport)
                 InstitutionParentSplitInstructionViewModel.GetInstance.GenerateSplitInfoLocalMemory();
+            // The button that asked for them (Split Info, View History) is on again.
+            else if (downloaded && UtilityLoginDetails.GETInstance.IsInstTerminal && InstitutionParentSplitInstructionViewModel._getinstance != null)
+                InstitutionParentSplitInstructionViewModel._getinstance.IsSplitInfoEnabled = true;
+            else if (downloaded && !UtilityLoginDetails.GETInstance.IsInstTerminal && InstitutionInstructionListViewModel._getinstance != null)
+                InstitutionInstructionListViewModel._getinstance.IsViewHistoryEnabled = true;
         }
 
         /// <summary>

@@ -13,7 +13,9 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
     {
         /// <summary>
         /// After the institution's logon: the exchange orders when connected there too, then the
-        /// institution's members, chat and news. A forced password change comes first.
+        /// institution's members; on the institution's terminal its brokers, empanelled brokers,
+        /// file settings, custom reports, parents, splits and allocations; then chat and news. A
+        /// forced password change comes first.
         /// </summary>
         public static void QueryINSTPersonalDownload()
         {
@@ -30,6 +32,16 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                 members.SourceMember = login.InstId;
                 members.SourceTrader = login.DealerId;
                 INSTAuthenticationProcessor.ProcessPersonalDownloadRequest(members);
+                if (login.IsInstTerminal)
+                {
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadMemberRequest(Own(new EINSTPersonalDownloadMemberRequest()));
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadBrokerEmpanelmentRequest(Own(new EINSTPersonalDownloadBrokerEmpanelmentRequest()));
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadInstitutionSettingsRequest(Own(new EINSTSettingsPersonalDownloadRequest()));
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadInstitutionReportsRequest(Own(new EINSTReportsPersonalDownloadRequest()));
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadParentInstructionRequest(Own(new EInstitutePersonalDownloadParentInstructionRequest()));
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadSplitInstructionRequest(Own(new EInstitutePersonalDownloadSplitInstructionRequest()));
+                    SharedMemories.MemoryManager.AllocationPD();
+                }
 
                 var chat = new InstChatPersonDownloadRequest();
                 chat.SourceMember = login.InstId;
@@ -48,6 +60,16 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
             {
                 ExceptionUtility.LogError(ex);
             }
+        }
+
+        /// <summary>A download request of the user logged on, for itself (target -1).</summary>
+        private static T Own<T>(T request) where T : EInstitutionInstructionBaseRequest
+        {
+            request.SourceMember = UtilityLoginDetails.GETInstance.InstId;
+            request.SourceTrader = UtilityLoginDetails.GETInstance.DealerId;
+            request.TargetMember = -1;
+            request.TargetTrader = -1;
+            return request;
         }
     }
 }
