@@ -28,7 +28,7 @@ namespace CommonFrontEnd.Common
         public enum ConnectivityModeList { Production, Simulation }
         public enum OrderTypeList { L, G }
         public enum OrderTypeDownload { QuoteCancelUMS }
-        public enum AccessRights { FullyExecuted }
+        public enum AccessRights { FullyExecuted, ParentInstruction, SplitInstruction, FileUpload, InstructionRecall, Allocation }
         public enum Bow_Exchange { NSE, ZALVITRO }
         public enum Bow_Market { Equity, Derivative, Currency, Commodity }
         public enum Bow_ClientType { Normal, NRI, Dealer, Administrator }

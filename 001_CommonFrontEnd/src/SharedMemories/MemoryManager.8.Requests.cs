@@ -31,7 +31,8 @@ namespace CommonFrontEnd.SharedMemories
 
         /// <summary>
         /// Sets the institution rights the logon reply gave: bit i of the mask ticks the right
-        /// at place i of InstitutionAccessRightsMemory.
+        /// at place i of InstitutionAccessRightsMemory (Enumerations.AccessRights), and the
+        /// parent/split workspace's rights follow them.
         /// </summary>
         public static void RightsInitializeToscreens(int userRights)
         {
@@ -42,6 +43,13 @@ namespace CommonFrontEnd.SharedMemories
                 InstitutionAccessRightsViewModel.InstitutionAccessRightsMemory[i].LstInstRightIsChecked = ((userRights >> i) & 1) == 1;
             }
             InstitutionAccessRightsViewModel.UserRights = userRights;
+            Func<Common.Enumerations.AccessRights, bool> granted = right => ((userRights >> (int)right) & 1) == 1;
+            ParentInstructionManualAddUpdateDeleteFlag = granted(Common.Enumerations.AccessRights.ParentInstruction);
+            SplitInstructionManualAddUpdateDeleteFlag = granted(Common.Enumerations.AccessRights.SplitInstruction);
+            ParentInstructionFileUploadFlag = granted(Common.Enumerations.AccessRights.FileUpload);
+            InstructionRecallFlag = granted(Common.Enumerations.AccessRights.InstructionRecall);
+            InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility = SplitInstructionManualAddUpdateDeleteFlag;
+            InstitutionParentSplitInstructionViewModel.ButtonAllocationVisibility = granted(Common.Enumerations.AccessRights.Allocation);
         }
 
         public static void RightsInitializeToscreens(string userRights)

@@ -216,7 +216,8 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// </summary>
         public static void LoadRightsList()
         {
-            string[] instRights = { "Modification of Fully Executed Instruction" };
+            // In Enumerations.AccessRights' order: each right's place is its bit.
+            string[] instRights = { "Modification of Fully Executed Instruction", "Parent Instruction Add/Modify/Delete", "Split Instruction Add/Modify/Delete", "Parent Instruction File Upload", "Instruction Recall", "Allocation" };
             for (int i = 0; i < instRights.Length; i++)
             {
                 InstitutionAccessRightsModel InstitutionAccessRightsModelObj = new InstitutionAccessRightsModel()
