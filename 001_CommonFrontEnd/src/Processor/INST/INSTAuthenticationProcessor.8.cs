@@ -111,6 +111,13 @@ namespace CommonFrontEnd.Processor.INST
             }
         }
 
+        /// <summary>The short name of the news sender the user download listed, else the sender's ids.</summary>
+        private static string NewsSender(int identifier, string ids)
+        {
+            DealerTraderModel sender;
+            return MainWindowVM.GetInstance.DealerMemory.TryGetValue(identifier, out sender) ? sender.ShortName : ids;
+        }
+
         internal static void ProcessBCastNewsRequest(EBCastINSTNewsRequest objEBCastINSTNewsRequest)
         {
             SenderController.GetInstance.CheckAvailableMemory(objEBCastINSTNewsRequest);
@@ -128,7 +135,7 @@ namespace CommonFrontEnd.Processor.INST
             NewsWindowModel objNewsWindowModel = new NewsWindowModel();
             // DealerMemory is keyed by member * 10000 + trader; for example, member 12 and trader
             // 34 give key 120034.
-            objNewsWindowModel.NewsTxt = MainWindowVM.GetInstance.DealerMemory[eBCastINSTNewsResponse.SourceMember * 10000 + eBCastINSTNewsResponse.SourceTrader].ShortName + " - " + eBCastINSTNewsResponse.BCastNews;
+            objNewsWindowModel.NewsTxt = NewsSender(eBCastINSTNewsResponse.SourceMember * 10000 + eBCastINSTNewsResponse.SourceTrader, eBCastINSTNewsResponse.SourceMember + "-" + eBCastINSTNewsResponse.SourceTrader) + " - " + eBCastINSTNewsResponse.BCastNews;
             objNewsWindowModel.Time = eBCastINSTNewsResponse.BCastNewsDate;
             objNewsWindowModel.isOnline = "Y";
             // A news item counts as a duplicate when both its text and its time match an existing
@@ -165,7 +172,7 @@ namespace CommonFrontEnd.Processor.INST
                 {
                     NewsWindowModel objNewsWindowModel = new NewsWindowModel();
                     // The key is member * 10000 + trader, the same as in ProcessBCastNewsResponse.
-                    objNewsWindowModel.NewsTxt = MainWindowVM.GetInstance.DealerMemory[bCastINSTNewsReqUMS.SourceMember * 10000 + bCastINSTNewsReqUMS.SourceTrader].ShortName + " - " + bCastINSTNewsReqUMS.BCastNews;
+                    objNewsWindowModel.NewsTxt = NewsSender(bCastINSTNewsReqUMS.SourceMember * 10000 + bCastINSTNewsReqUMS.SourceTrader, bCastINSTNewsReqUMS.SourceMember + "-" + bCastINSTNewsReqUMS.SourceTrader) + " - " + bCastINSTNewsReqUMS.BCastNews;
                     objNewsWindowModel.Time = bCastINSTNewsReqUMS.BCastNewsDate;
                     objNewsWindowModel.isOnline = "Y";
                     bool blnDuplicateFound = NewsWindowVM.InstNewsCollection.Where(x => x.NewsTxt == objNewsWindowModel.NewsTxt && x.Time == objNewsWindowModel.Time).Any();
@@ -204,7 +211,7 @@ namespace CommonFrontEnd.Processor.INST
                     NewsWindowModel newsWindow = new NewsWindowModel();
                     // Only the member part of the key is used, so the lookup hits the entry whose
                     // trader part is 0; for example, member 12 gives key 120000.
-                    newsWindow.NewsTxt = MainWindowVM.GetInstance.DealerMemory[eBcastInstNewsPDUMS.SourceMember * 10000].ShortName + " - " + eBcastInstNewsPDUMS.BCastNews;
+                    newsWindow.NewsTxt = NewsSender(eBcastInstNewsPDUMS.SourceMember * 10000, eBcastInstNewsPDUMS.SourceMember.ToString()) + " - " + eBcastInstNewsPDUMS.BCastNews;
                     newsWindow.Time = eBcastInstNewsPDUMS.BCastNewsDate;
                     // These items start as "N" because they are appended to MessageTxt directly
                     // below rather than by the online pass.

@@ -230,6 +230,7 @@ namespace CommonFrontEnd.Processor.INST
                         LoginScreenVM.GETInstanceLogin.ControleEnability();
                         MainWindowVM.GetInstance.UpdateInstMenuItem();
                         MainWindowVM.GetInstance.IntializeRightsForInstMenuItem();
+                        DoNotShowSettingVM.GetInstance.Loadwhilelogin();
                         MainWindowVM.AssignTitle();
                         MemoryManager.StartInstTimers();
                         MainWindowVM.parser.AddSetting("Download Settings", "CURRENTVERSION", UtilityLoginDetails.GETInstance.VersionNo);

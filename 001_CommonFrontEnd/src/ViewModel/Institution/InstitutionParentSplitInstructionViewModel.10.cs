@@ -175,8 +175,15 @@ namespace CommonFrontEnd.ViewModel.Institution
             ShowWindow<SplitPriceBulkChange>();
         }
 
+        /// <summary>The chat opens on the split's broker, as the instruction list's does on its institution.</summary>
         private void OpenChatWindow(int splitInstructionID)
         {
+            MainInstructionModel split;
+            if (splitInstructionID > 0 && MainWindowVM.GetInstance.SplitInstructionMemory.TryGetValue(splitInstructionID, out split) && split != null)
+            {
+                ChatWindowVM.GetInstance.SplitInstructionId = splitInstructionID;
+                ChatWindowVM.GetInstance.SelectedUser = ChatWindowVM.UsersList.FirstOrDefault(x => x.UserMemberId == split.MemberID + " - " + split.TraderID);
+            }
             MainWindowVM.GetInstance.ChatWindow();
         }
         #endregion
