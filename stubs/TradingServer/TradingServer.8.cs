@@ -115,7 +115,7 @@ namespace TradingServer
                     known[Tuple.Create(user.MemberId, user.TraderId)] = new EInstDealerRegistrationRequest
                     {
                         MemberID = user.MemberId, DealerID = user.TraderId, UserStatus = 1, UserType = UserTypeOf(user.Role), Role = DealerRoleOf(user.Role),
-                        InstName = "Member " + user.MemberId, DealerName = "User " + user.MemberId + "-" + user.TraderId, ShortName = user.MemberId + "-" + user.TraderId,
+                        InstName = "Member " + user.MemberId, DealerName = "User " + user.MemberId + "-" + user.TraderId, ShortName = "U" + user.MemberId + "-" + user.TraderId,
                         SebiRegNo = "INZ" + user.MemberId.ToString("000000000"), Branch = "", EmailID = "", PriMobileNo = "", SecondaryMobNo = "", ConnIP1 = "", ConnIP2 = "", InternalID = "", UserRights = "",
                     };
             lock (_institutionLock)

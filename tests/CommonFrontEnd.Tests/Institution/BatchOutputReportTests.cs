@@ -28,7 +28,23 @@ namespace CommonFrontEnd.Tests.Institution
     [Collection("Servers")]
     public class BatchOutputReportTests
     {
-        private const int Institution = 20000, Dealer = 201, OwnDealer = 202, Broker = 1001, BrokerTrader = 1;
+        // The dealer logged on (OwnDealer) and another dealer of the institution (Dealer).
+        private const int Institution = InstitutionTerminal.Institution, Dealer = 302, OwnDealer = InstitutionTerminal.Dealer, Broker = InstitutionTerminal.Broker, BrokerTrader = InstitutionTerminal.BrokerTrader;
+
+        /// <summary>The institution's other dealer and its file settings (output path, SFTP, dealer reference), as its admin made them.</summary>
+        private static void AsTheAdminMadeThem(InstitutionTerminal terminal, string output, string sftpOutput)
+        {
+            terminal.Session.Server.Registrations[Tuple.Create(Institution, Dealer)] = new EInstDealerRegistrationRequest
+            {
+                MemberID = Institution, DealerID = Dealer, DealerName = "Asha Rao", ShortName = "AR", InstName = "", UserStatus = 1, UserType = 4, Branch = "", EmailID = "",
+                PriMobileNo = "", SecondaryMobNo = "", ConnIP1 = "", ConnIP2 = "", InternalID = "", UserRights = "", SebiRegNo = "",
+            };
+            terminal.Session.Server.InstitutionFileSettings[Institution] = new EInstitutionSettingsRequest
+            {
+                InputFilePath = "", OutputFilePath = output, DealerReferenceID = 2, IsSFTP = 1, SFTPAddress = "127.0.0.1", SFTPPort = BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString(),
+                SFTPUserName = BroadcastHelper.Tests.ExtranetServers.User, SFTPPassword = BroadcastHelper.Tests.ExtranetServers.Password, SFTPInputFilePath = "", SFTPOutputFilePath = sftpOutput,
+            };
+        }
 
         private static InstitutionParentSplitInstructionViewModel Workspace()
         {
@@ -66,26 +82,16 @@ namespace CommonFrontEnd.Tests.Institution
         {
             string remote = BroadcastHelper.Tests.ExtranetServers.MemberDir(8161);
             string output = Directory.CreateTempSubdirectory("InstOutput").FullName;
-            var parents = MainWindowVM.GetInstance.ParentInstructionMemory.ToList();
-            var splits = MainWindowVM.GetInstance.SplitInstructionMemory.ToList();
-            INSTFilesettingsModel settings = INSTAuthenticationProcessor.iNSTFilesettingsModel;
-            var kept = Tuple.Create(settings.OutputFilePath, settings.SFTPAddress, settings.SFTPPort, settings.SFTPUserName, settings.SFTPPassword, settings.SFTPOutputFilePath, settings.DealerReferenceID);
-            var fileSettings = (INSTFileSettingsVM)RuntimeHelpers.GetUninitializedObject(typeof(INSTFileSettingsVM));
-            fileSettings.IncrementalSftp = true;
-            INSTFileSettingsVM._getinstance = fileSettings;
-            try
+            using (var terminal = new InstitutionTerminal())
             {
-                UtilityLoginDetails.GETInstance.InstId = Institution;
-                UtilityLoginDetails.GETInstance.DealerId = Dealer;
-                settings.OutputFilePath = output;
-                settings.SFTPAddress = "127.0.0.1";
-                settings.SFTPPort = BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString();
-                settings.SFTPUserName = BroadcastHelper.Tests.ExtranetServers.User;
-                settings.SFTPPassword = BroadcastHelper.Tests.ExtranetServers.Password;
-                settings.SFTPOutputFilePath = "/8161";
-                settings.DealerReferenceID = 2;
-                MainWindowVM.GetInstance.ParentInstructionMemory.Clear();
-                MainWindowVM.GetInstance.SplitInstructionMemory.Clear();
+                AsTheAdminMadeThem(terminal, output, "/8161");
+                terminal.LogOn();
+                var fileSettings = (INSTFileSettingsVM)RuntimeHelpers.GetUninitializedObject(typeof(INSTFileSettingsVM));
+                fileSettings.IncrementalSftp = INSTAuthenticationProcessor.iNSTFilesettingsModel.IsSFTP == 1;
+                terminal.Restore.Static(typeof(INSTFileSettingsVM), "_getinstance");
+                INSTFileSettingsVM._getinstance = fileSettings;
+                // The parents and the splits as the workspace keeps them once the broker's trades
+                // have executed them (the broker's side of the trades is not followed here).
                 MainWindowVM.GetInstance.ParentInstructionMemory[9601] = Parent(9601, "Fully Split");
                 MainWindowVM.GetInstance.ParentInstructionMemory[9602] = Parent(9602, "Not Split");
                 DateTime today = DateTime.Today;
@@ -98,23 +104,13 @@ namespace CommonFrontEnd.Tests.Institution
 
                 Workspace().AutoExecReportFileWrite(new TimeSpan(10, 0, 0), new TimeSpan(11, 0, 0));
 
-                string name = string.Format("{0}_{1}_AutoExecReport_Incr_{2:ddMMyyyy}_110000.csv", Institution, Dealer, CommonFrontEnd.ViewModel.DigitalClock.CustomDigitalWindowVM.GetInstance.CustomTodaysTime);
+                string name = string.Format("{0}_{1}_AutoExecReport_Incr_{2:ddMMyyyy}_110000.csv", Institution, OwnDealer, CommonFrontEnd.ViewModel.DigitalClock.CustomDigitalWindowVM.GetInstance.CustomTodaysTime);
                 string written = Path.Combine(output, "ExecReports_" + today.ToString("ddMMyyyy"), name);
                 string[] lines = File.ReadAllLines(written);
                 Assert.Equal(2, lines.Length);
                 Assert.StartsWith("Created By, DealerID", lines[0]);
-                Assert.Equal("201,201,U9601,INE002A01018,B,1000,CAP,250000,0007,,,400,400,0,", lines[1]);
+                Assert.Equal("302,302,U9601,INE002A01018,B,1000,CAP,250000,0007,,,400,400,0,INZ000001001", lines[1]);
                 Assert.Equal(lines, File.ReadAllLines(Path.Combine(remote, name)));
-            }
-            finally
-            {
-                INSTFileSettingsVM._getinstance = null;
-                settings.OutputFilePath = kept.Item1; settings.SFTPAddress = kept.Item2; settings.SFTPPort = kept.Item3; settings.SFTPUserName = kept.Item4;
-                settings.SFTPPassword = kept.Item5; settings.SFTPOutputFilePath = kept.Item6; settings.DealerReferenceID = kept.Item7;
-                MainWindowVM.GetInstance.ParentInstructionMemory.Clear();
-                MainWindowVM.GetInstance.SplitInstructionMemory.Clear();
-                foreach (var p in parents) MainWindowVM.GetInstance.ParentInstructionMemory[p.Key] = p.Value;
-                foreach (var s in splits) MainWindowVM.GetInstance.SplitInstructionMemory[s.Key] = s.Value;
             }
         }
 
@@ -131,17 +127,13 @@ namespace CommonFrontEnd.Tests.Institution
             string output = Directory.CreateTempSubdirectory("InstAllocation").FullName;
             string file = Path.Combine(output, Institution + "_AllocationReport_test.csv");
             InstitutionParentSplitInstructionViewModel workspace = Workspace();
-            using (var session = new ServerSession())
-            using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                session.Connect(ServerKind.INST, Institution, OwnDealer);
-                Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Count() == 3));
-                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-                login.IsInstTerminal = true;
-                login.IsInstServerConnected = true;
-                login.InstId = Institution;
-                login.DealerId = OwnDealer;
+                ServerSession session = terminal.Session;
+                AsTheAdminMadeThem(terminal, output, "/8162");
+                terminal.LogOn();
 
                 institution.Send(new EInstituteParentInstructionRequest
                 {
@@ -164,10 +156,8 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal(0, broker.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
                 string acceptedAt = session.Server.SplitHistory[splitID].Last().InstructionTimeStamp;
 
-                // The parent and split as the workspace keeps them, the dealer as the personal download keeps it.
-                MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel { Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR" };
-                short dealerReference = INSTAuthenticationProcessor.iNSTFilesettingsModel.DealerReferenceID;
-                INSTAuthenticationProcessor.iNSTFilesettingsModel.DealerReferenceID = 2;
+                // The parent and split as the workspace keeps them (the workspace's own status
+                // and the institution's id of the parent, UserInstId, are its own).
                 MainWindowVM.GetInstance.ParentInstructionMemory[parentID] = Parent(parentID, "Partially Split");
                 MainWindowVM.GetInstance.SplitInstructionMemory[splitID] = new MainInstructionModel
                 {
@@ -191,15 +181,10 @@ namespace CommonFrontEnd.Tests.Institution
                     Assert.True(ServerSession.Eventually(() => MainWindowVM.AllocationReportEnabled));
                     Assert.False(MainWindowVM.IsCallFromAllocationReport);
                     string[] lines = File.ReadAllLines(file);
-                    Assert.Equal(new[] { "201,201,U" + parentID + ",A,INE002A01018,B,1000,CAP,250000,SCHEME1,,,400,250000," + Convert.ToDateTime(acceptedAt).ToString("HH:mm:ss") + "," }, lines);
+                    Assert.Equal(new[] { Dealer + "," + Dealer + ",U" + parentID + ",A,INE002A01018,B,1000,CAP,250000,SCHEME1,,,400,250000," + Convert.ToDateTime(acceptedAt).ToString("HH:mm:ss") + ",INZ000001001" }, lines);
                 }
                 finally
                 {
-                    InstitutionParentSplitInstructionViewModel._getinstance = null;
-                    INSTAuthenticationProcessor.iNSTFilesettingsModel.DealerReferenceID = dealerReference;
-                    MainWindowVM.IsCallFromAllocationReport = false;
-                    MainWindowVM.GetInstance.ParentInstructionMemory.Remove(parentID);
-                    MainWindowVM.GetInstance.SplitInstructionMemory.Remove(splitID);
                     stream.Dispose();
                 }
             }
@@ -215,18 +200,12 @@ namespace CommonFrontEnd.Tests.Institution
         public void N16_ASplitTheBrokerHasNotAnsweredIsAutoRecalled()
         {
             InstitutionParentSplitInstructionViewModel workspace = Workspace();
-            using (var session = new ServerSession())
-            using (var institution = new OtherUser(session.INSTPort, Institution, OwnDealer))
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                session.Connect(ServerKind.INST, Institution, Dealer);
-                Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Count() == 3));
-                UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-                login.IsInstTerminal = true;
-                login.IsInstServerConnected = true;
-                login.InstId = Institution;
-                login.DealerId = Dealer;
-                MainWindowVM.IsActiveDealer = true;
+                ServerSession session = terminal.Session;
+                terminal.LogOn();
                 institution.Send(new EInstituteParentInstructionRequest
                 {
                     AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000,

@@ -32,32 +32,37 @@ namespace CommonFrontEnd.Tests.Institution
     [Collection("Servers")]
     public class InstructionJobTests
     {
-        private const int Institution = 20000, Dealer = 201, Broker = 1001, BrokerTrader = 1;
+        private const int Institution = InstitutionTerminal.Institution, Dealer = InstitutionTerminal.Dealer, Broker = InstitutionTerminal.Broker, BrokerTrader = InstitutionTerminal.BrokerTrader;
 
-        private static void LogOn(ServerSession session, int memberId, int traderId, bool institution)
+        /// <summary>
+        /// A broker's terminal as the institution server knows it: connected and logged on there
+        /// (the broker's logon from the login screen goes to the exchange first, issue of the
+        /// logons). The institution's split reaches it from then on.
+        /// </summary>
+        private static void BrokerLogOn(ServerSession session)
         {
-            session.Connect(ServerKind.INST, memberId, traderId);
-            // The stand-in knows the user once it has read the connect frame; what others send it
-            // reaches the user from then on.
-            Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == memberId && s.TraderId == traderId)));
+            session.Connect(ServerKind.INST, Broker, BrokerTrader);
+            Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == Broker && s.TraderId == BrokerTrader)));
             UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-            login.IsInstTerminal = institution;
+            login.IsInstTerminal = false;
             login.IsInstServerConnected = true;
-            login.InstId = institution ? memberId : Institution;
-            login.DealerId = institution ? traderId : Dealer;
-            login.MemberId = memberId;
-            login.TraderId = traderId;
-            login.NewRole = institution ? "Dealer" : string.Empty;
-            MainWindowVM.IsActiveDealer = true;
-            // The institution's own dealer, as the personal download keeps it.
-            MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel
-            {
-                Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR",
-            };
+            login.InstId = Institution;
+            login.DealerId = Dealer;
+            login.MemberId = Broker;
+            login.TraderId = BrokerTrader;
+            login.NewRole = string.Empty;
+        }
+
+        /// <summary>The institution's dealer, with every right its admin can give, logs on from the screen.</summary>
+        private static ServerSession LogOn(InstitutionTerminal terminal)
+        {
+            terminal.Session.Server.Rights[Tuple.Create(Institution, Dealer)] = (1 << Enum.GetValues(typeof(Enumerations.AccessRights)).Length) - 1;
+            terminal.LogOn();
+            return terminal.Session;
         }
 
         /// <summary>A parent entered on the parent instruction form; its ID is the server's.</summary>
-        private static int NewParent(ServerSession session, string quantity)
+        internal static int NewParent(ServerSession session, string quantity)
         {
             InstitutionParentInstructionViewModel form = InstitutionParentInstructionViewModel.GetInstance;
             form.Clear();
@@ -99,7 +104,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// handler looks for the open workspace windows, so the split is kept here as that
         /// handler keeps it.
         /// </summary>
-        private static MainInstructionModel SendSplit(ServerSession session, int parentID, string quantity)
+        internal static MainInstructionModel SendSplit(ServerSession session, int parentID, string quantity)
         {
             MainInstructionModel split = Split(parentID, quantity);
             UtilityINST.SplitAUD = "A";
@@ -147,7 +152,7 @@ namespace CommonFrontEnd.Tests.Institution
             using (var session = new ServerSession())
             using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
             {
-                LogOn(session, Broker, BrokerTrader, false);
+                BrokerLogOn(session);
                 int parentID;
                 int splitID = PushSplitToBroker(institution, out parentID);
                 MainInstructionModel received = null;
@@ -197,42 +202,39 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N17_AChatMessageFromTheBrokerIsDeliveredToTheDealersConversation()
+        public void N17_AChatMessageFromTheBrokerIsDeliveredToTheDealersConversationAndComesWithTheNextLogon()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
-                // The chat window's view model (its constructor looks for the window).
-                ChatWindowVM._getinstance = (ChatWindowVM)RuntimeHelpers.GetUninitializedObject(typeof(ChatWindowVM));
-                try
-                {
-                    string conversation = Institution.ToString() + Dealer + Broker + BrokerTrader;
-                    MainWindowVM.GetInstance.ChatDictionary.Remove(conversation);
-                    broker.Send(new InstChatRequest { TargetMember = Institution, TargetTrader = Dealer, ChatMessageType = 1, ChatMessage = "Split 7 worked at 2495.50", ChatMessageTimeStamp = string.Empty });
+                ServerSession session = LogOn(terminal);
+                string conversation = Institution.ToString() + Dealer + Broker + BrokerTrader;
+                broker.Send(new InstChatRequest { TargetMember = Institution, TargetTrader = Dealer, ChatMessageType = 1, ChatMessage = "Split 7 worked at 2495.50", ChatMessageTimeStamp = string.Empty });
 
-                    Assert.Equal("Split 7 worked at 2495.50", broker.Next<InstChatRequestUMS>(4075).ChatMessage);
-                    InstChatRequestUMS relayed = session.Next<InstChatRequestUMS>(4075);
-                    Assert.Equal(Broker, relayed.SourceMember);
-                    Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ChatDictionary.ContainsKey(conversation)));
-                    ChatWindowModel line = MainWindowVM.GetInstance.ChatDictionary[conversation].Single();
-                    Assert.Equal("Split 7 worked at 2495.50", line.Text);
-                    Assert.Equal("0", line.ChatFlag);
-                    Assert.Matches("^[0-2][0-9]:[0-5][0-9]$", line.Time);
-                }
-                finally
-                {
-                    ChatWindowVM._getinstance = null;
-                }
+                Assert.Equal("Split 7 worked at 2495.50", broker.Next<InstChatRequestUMS>(4075).ChatMessage);
+                InstChatRequestUMS relayed = session.Next<InstChatRequestUMS>(4075);
+                Assert.Equal(Broker, relayed.SourceMember);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ChatDictionary.ContainsKey(conversation)));
+                ChatWindowModel line = MainWindowVM.GetInstance.ChatDictionary[conversation].Single();
+                Assert.Equal("Split 7 worked at 2495.50", line.Text);
+                Assert.Equal("0", line.ChatFlag);
+                Assert.Matches("^[0-2][0-9]:[0-5][0-9]$", line.Time);
+                // The chat window's contacts: the broker, empanelled, as the download gives it.
+                Assert.True(MainWindowVM.GetInstance.TraderMemory.ContainsKey(Broker * 100000 + BrokerTrader));
+
+                MainWindowVM.GetInstance.ChatDictionary.Clear();
+                terminal.LogOn();
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ChatDictionary.ContainsKey(conversation)));
+                Assert.Equal("Split 7 worked at 2495.50", MainWindowVM.GetInstance.ChatDictionary[conversation].Single().Text);
             }
         }
 
         [Fact]
         public void N8_AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
         {
-            using (var session = new ServerSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
                 Assert.Equal(1000, session.Server.Parents[parentID].Quantity);
                 Assert.Equal(250000, session.Server.Parents[parentID].Price);
@@ -264,10 +266,10 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void N9_ASplitReachesTheBrokerItNamesWithinTheParentsQuantity()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
 
                 MainInstructionModel split = SendSplit(session, parentID, "400");
@@ -292,7 +294,7 @@ namespace CommonFrontEnd.Tests.Institution
             using (var session = new ServerSession())
             using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
             {
-                LogOn(session, Broker, BrokerTrader, false);
+                BrokerLogOn(session);
                 int parentID;
                 int splitID = PushSplitToBroker(institution, out parentID);
 
@@ -311,20 +313,24 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("Accepted", answer.InstructionStatus);
                 Assert.Equal(400, answer.AcceptedQuantity);
 
-                // N3: the history of the instruction, asked as the instruction list's View History
-                // asks it, lands in the history window's view model (its constructor looks for
-                // the window, so it is made here as that window makes it).
+                // N3: View History on the instruction list (its window and the history window
+                // are made as they make their view models; the command stops at the lookup of the
+                // history window, after its request) is off until the history lands.
                 var history = (ViewHistoryVM)RuntimeHelpers.GetUninitializedObject(typeof(ViewHistoryVM));
                 history.ViewHistoryList = new ObservableCollection<MainInstructionModel>();
                 ViewHistoryVM._getinstance = history;
+                var list = (InstitutionInstructionListViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListViewModel));
+                list.InstitutionInstructionList = new ObservableCollection<MainInstructionModel> { received };
+                list.SelectedInstitutionInstruction = received;
+                InstitutionInstructionListViewModel._getinstance = list;
                 try
                 {
-                    INSTAuthenticationProcessor.ProcessPersonalDownloadSplitInstructionRequest(new EInstitutePersonalDownloadSplitInstructionRequest
+                    ServerSession.OnWindowThread(() =>
                     {
-                        MessageTag = 9999, SourceMember = Broker, SourceTrader = BrokerTrader, TargetMember = -1, TargetTrader = -1, PDType = 1,
-                        ParentInstructionID = parentID, SplitInstructionID = splitID,
+                        Assert.Throws<NullReferenceException>(() => list.ViewHistoryCommand.Execute(null));
+                        Assert.False(list.IsViewHistoryEnabled);
                     });
-                    Assert.True(ServerSession.Eventually(() => history.ViewHistoryList.Count == 2));
+                    Assert.True(ServerSession.Eventually(() => history.ViewHistoryList.Count == 2 && list.IsViewHistoryEnabled));
                     Assert.Equal(new[] { InstructionStatus.AR, InstructionStatus.Accepted }, history.ViewHistoryList.Select(v => v.InstructionStatus).ToArray());
                     Assert.All(history.ViewHistoryList, v => Assert.Equal("Add", v.RequestType));
                     Assert.False(MainWindowVM.GetInstance.AcknowledgeInstructionMemory[splitID].InstructionStatus == InstructionStatus.N);
@@ -332,6 +338,7 @@ namespace CommonFrontEnd.Tests.Institution
                 finally
                 {
                     ViewHistoryVM._getinstance = null;
+                    InstitutionInstructionListViewModel._getinstance = null;
                 }
             }
         }
@@ -339,10 +346,10 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void N10_ASplitDeletedWithAReasonReachesTheBrokerWithIt()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
                 MainInstructionModel split = SendSplit(session, parentID, "400");
                 broker.Next<SplitInstructionDetailsUMS>(4033);
@@ -365,51 +372,43 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void N12_AQuickSplitUnderRandomizationGoesToABrokerMappedToTheDealer()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
-                var mapping = new EInstituteDealerTraderMappingRequest { MapDealerID = Institution * 10000 + Dealer, MapSessionID = Broker, Flag = "A", Filler = "" };
-                Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(mapping));
-                Assert.Equal(0, session.Next<EInstituteDealerTraderMappingResponse>(4020).ReplyCode);
+                // The admin switched randomization on in the file settings and mapped the broker
+                // to the dealer.
+                terminal.Session.Server.InstitutionFileSettings[Institution] = new EInstitutionSettingsRequest { IsRandomization = Convert.ToInt16(Enumerations.IsRandomization.True), InputFilePath = "", OutputFilePath = "", SFTPAddress = "", SFTPPort = "", SFTPUserName = "", SFTPPassword = "", SFTPInputFilePath = "", SFTPOutputFilePath = "" };
+                terminal.Session.Server.Mappings[Institution * 10000 + Dealer] = new List<int> { Broker };
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
 
-                short randomization = INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization;
-                INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization = Convert.ToInt16(Enumerations.IsRandomization.True);
-                try
+                InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
+                form.SplitInstructionIdentifier = null;
+                MainInstructionModel split = form.CreateQuickSplitInstructionModel(new ParentQuickSplitModel
                 {
-                    InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
-                    form.SplitInstructionIdentifier = null;
-                    MainInstructionModel split = form.CreateQuickSplitInstructionModel(new ParentQuickSplitModel
-                    {
-                        ParentInstructionID = parentID, BuyOrSell = "B", Quantity = "250", ConditionPrice = "2490", ListedExch = "ZALVITRO",
-                    });
-                    Assert.Equal(-1, split.BoltMember);
-                    // Sent as the quick split's SubmitParentQuickSplit sends it (see SendSplit).
-                    new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
+                    ParentInstructionID = parentID, BuyOrSell = "B", Quantity = "250", ConditionPrice = "2490", ListedExch = "ZALVITRO",
+                });
+                Assert.Equal(-1, split.BoltMember);
+                // Sent as the quick split's SubmitParentQuickSplit sends it (see SendSplit).
+                new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
 
-                    EInstituteSplitInstructionResponse reply = session.Next<EInstituteSplitInstructionResponse>(4032);
-                    Assert.Equal(0, reply.ReplyCode);
-                    Assert.Equal(Broker, reply.TargetMember);
-                    var pushed = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
-                    Assert.Equal(reply.SplitInstructionID, pushed.SplitInstructionID);
-                    Assert.Equal(250, pushed.Quantity);
-                    Assert.Equal(249000, pushed.ConditionPrice);
-                }
-                finally
-                {
-                    INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization = randomization;
-                }
+                EInstituteSplitInstructionResponse reply = session.Next<EInstituteSplitInstructionResponse>(4032);
+                Assert.Equal(0, reply.ReplyCode);
+                Assert.Equal(Broker, reply.TargetMember);
+                var pushed = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                Assert.Equal(reply.SplitInstructionID, pushed.SplitInstructionID);
+                Assert.Equal(250, pushed.Quantity);
+                Assert.Equal(249000, pushed.ConditionPrice);
             }
         }
 
         [Fact]
         public void N13_ABulkPriceChangeSendsEachSplitWithItsNewPrice()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
                 MainInstructionModel first = SendSplit(session, parentID, "300");
                 MainInstructionModel second = SendSplit(session, parentID, "200");
@@ -453,9 +452,9 @@ namespace CommonFrontEnd.Tests.Institution
             INSTAuthenticationProcessor.SplitReceived += splitReply;
             try
             {
-                using (var session = new ServerSession())
+                using (var terminal = new InstitutionTerminal())
                 {
-                    LogOn(session, Institution, Dealer, true);
+                    ServerSession session = LogOn(terminal);
                     int parentID = NewParent(session, "1000");
                     MainInstructionModel split = SendSplit(session, parentID, "400");
 

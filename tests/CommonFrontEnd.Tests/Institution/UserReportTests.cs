@@ -1,9 +1,11 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
+using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
@@ -16,53 +18,47 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Institution
 {
     /// <summary>
-    /// The institution's users and reports from their view models (or processors, where the view
-    /// model needs its window) through the stand-in institution server and back.
+    /// The institution's users and reports from their view models (or, where the view model
+    /// needs its window, from what the window's command sends), after a logon from the login
+    /// screen and its download (InstitutionTerminal), through the stand-in institution server
+    /// and back.
     /// </summary>
     [Collection("Servers")]
-    public class UserReportTests : IDisposable
+    public class UserReportTests
     {
-        private const int Institution = 20000, Broker = 1001;
-        private readonly bool _instTerminal = UtilityLoginDetails.GETInstance.IsInstTerminal;
-        private readonly int _instId = UtilityLoginDetails.GETInstance.InstId, _dealerId = UtilityLoginDetails.GETInstance.DealerId;
-        private readonly string _role = UtilityLoginDetails.GETInstance.Role;
-
-        public UserReportTests()
-        {
-            UtilityLoginDetails.GETInstance.IsInstTerminal = true;
-            UtilityLoginDetails.GETInstance.InstId = Institution;
-            UtilityLoginDetails.GETInstance.DealerId = 0;
-            UtilityLoginDetails.GETInstance.Role = "InstAdmin";
-        }
-
-        public void Dispose()
-        {
-            UtilityLoginDetails.GETInstance.IsInstTerminal = _instTerminal;
-            UtilityLoginDetails.GETInstance.InstId = _instId;
-            UtilityLoginDetails.GETInstance.DealerId = _dealerId;
-            UtilityLoginDetails.GETInstance.Role = _role;
-        }
-
-        private static ServerSession AdminSession()
-        {
-            var session = new ServerSession("20000,0,Admin@123,InstAdmin");
-            session.Connect(ServerKind.INST, Institution, 0);
-            return session;
-        }
+        private const int Institution = InstitutionTerminal.Institution, Broker = InstitutionTerminal.Broker;
 
         /// <summary>A view model whose constructor looks for its window (Application.Current).</summary>
         private static T WithoutWindow<T>()
         {
-            return (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
+            return InstitutionTerminal.WithoutWindow<T>();
+        }
+
+        /// <summary>A user of the institution as its admin registered it (4014) before.</summary>
+        private static void Registered(InstitutionTerminal terminal, int dealerID, string name)
+        {
+            terminal.Session.Server.Registrations[Tuple.Create(Institution, dealerID)] = new EInstDealerRegistrationRequest
+            {
+                MemberID = Institution, DealerID = dealerID, DealerName = name, ShortName = name.Substring(0, 2), InstName = "Institution " + Institution, UserStatus = 1, UserType = 4, Role = 0,
+                Branch = "", EmailID = "", PriMobileNo = "", SecondaryMobNo = "", ConnIP1 = "", ConnIP2 = "", InternalID = "", UserRights = "", SebiRegNo = "",
+            };
+        }
+
+        /// <summary>The broker the admin empanelled before, with its limit (crore).</summary>
+        private static void Empanelled(InstitutionTerminal terminal, long valueLimit)
+        {
+            terminal.Session.Server.Empanelled[Institution] = new Dictionary<int, EInstituteBrokerEmpanelmentRequest>
+            {
+                { Broker, new EInstituteBrokerEmpanelmentRequest { BrokerID = Broker, BrokerEmpanelShortName = "ALPHA", Exchange = "ZALVITRO", AUDFlag = "A", EmpaneledBrokerStatus = 1, EmpaneledBrokerType = 1, ValueLimit = valueLimit } },
+            };
         }
 
         [Fact]
         public void ADealerRegisteredThroughTheFormIsListed()
         {
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                UtilityLoginDetails.GETInstance.IsSelfRegistered = true;
-                MainWindowVM.GetInstance.DealerMemory.Remove(Institution * 10000 + 41);
+                terminal.LogOn(InstitutionTerminal.Admin);
                 var form = AddEditDealerTraderRegistrationViewModel.GetInstance;
                 form.IsDealerInfoSubmited = true;
                 form.UserDealerID = "41";
@@ -70,13 +66,14 @@ namespace CommonFrontEnd.Tests.Institution
                 form.ShortName = "MI";
                 form.SelectedStatus = "Active";
                 Assert.True(form.Submit());
-                Assert.Equal(0, session.Next<EInstDealerRegistrationResponse>(4014).ReplyCode);
-                Assert.Equal("Meera Iyer", session.Server.Registrations[Tuple.Create(Institution, 41)].DealerName);
+                Assert.Equal(0, terminal.Session.Next<EInstDealerRegistrationResponse>(4014).ReplyCode);
+                Assert.Equal("Meera Iyer", terminal.Session.Server.Registrations[Tuple.Create(Institution, 41)].DealerName);
 
-                // The users' download lists it (the reply's own handler names the window's types,
-                // which don't load here).
-                INSTAuthenticationProcessor.ProcessPersonalDownloadRequest(new EINSTPersonalDownloadRequest());
-                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.DealerMemory.ContainsKey(Institution * 10000 + 41)));
+                // The next logon's users' download lists it (the reply's own handler names the
+                // window's types, which don't load here).
+                MainWindowVM.GetInstance.DealerMemory.Clear();
+                terminal.LogOn(InstitutionTerminal.Admin);
+                Assert.True(MainWindowVM.GetInstance.DealerMemory.ContainsKey(Institution * 10000 + 41));
                 DealerTraderViewModel.GetInstance.GetDealerListForSelectedDealer(0);
                 Assert.Contains(DealerTraderViewModel.GetInstance.DealerList, d => d.DealerName == "Meera Iyer");
                 Assert.Contains(new AllDealersViewModel().AvailableDealerList, d => d.DealerName == "Meera Iyer");
@@ -86,43 +83,57 @@ namespace CommonFrontEnd.Tests.Institution
                 form.UserDealerID = "42";
                 form.DealerName = " ";
                 Assert.False(form.Submit());
-                Assert.False(session.Server.Registrations.ContainsKey(Tuple.Create(Institution, 42)));
+                Assert.False(terminal.Session.Server.Registrations.ContainsKey(Tuple.Create(Institution, 42)));
             }
         }
 
+        /// <summary>
+        /// U6 and U9: the rows of a broker file (ReadCSVFile: the upload's confirmation and its
+        /// window follow) are empanelled one by one; the next logon's download gives them to the
+        /// broker limits report with what the institution's splits to the broker use.
+        /// </summary>
         [Fact]
-        public void ABrokerIsEmpanelledAndARowWithoutBrokerRefused()
+        public void U6_U9_BrokersOfAFileAreEmpanelledAndTheirLimitsReportedAfterTheNextLogon()
         {
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                long key = Convert.ToInt64(Institution.ToString() + Broker);
-                var broker = new BrokerEmpanelmentModel { BrokerId = Broker, BrokerName = "Alpha Broking", BrokerEmpanelShortName = "ALPHA", Exchange = "ZALVITRO", AUDFlag = "A", EmpaneledBrokerStatus = 1, EmpaneledBrokerType = 1, ValueLimit = 50 };
-                MainWindowVM.GetInstance.BrokerEmpanelmentMemory[key] = broker;
-                BrokerEmpanelmentVM._getinstance = WithoutWindow<BrokerEmpanelmentVM>();
-                BrokerEmpanelmentVM.BrokerEmpList = new System.Collections.Generic.List<BrokerEmpanelmentModel> { broker };
-                BrokerEmpanelmentVM.GetInstance.ProcessBrokerEmpanelmentRequest();
-
-                Assert.Equal(0, session.Next<EInstituteBrokerEmpanelmentResponse>(4025).ReplyCode);
-                Assert.Equal("ALPHA", session.Server.Empanelled[Institution][Broker].BrokerEmpanelShortName);
-                Assert.Equal(1, BrokerEmpanelmentVM.GetInstance.totalSubmittedRequest);
-
-                // A file row whose SEBI number names no broker goes with broker ID 0 and is refused.
-                BrokerEmpanelmentVM.BrokerEmpList = new System.Collections.Generic.List<BrokerEmpanelmentModel> { new BrokerEmpanelmentModel { BrokerId = 0, BrokerEmpanelShortName = "OMEGA", Exchange = "ZALVITRO", AUDFlag = "A" } };
+                terminal.LogOn(InstitutionTerminal.Admin);
+                string file = Path.Combine(Path.GetTempPath(), "Brokers-" + Guid.NewGuid().ToString("N") + ".csv");
+                File.WriteAllLines(file, new[] { "SAP Broker,SEBI RegNo,Broker Name,Ord,Exch", "ALPHA,INZ000001001,Alpha Broking,1,ZALVITRO" });
+                try
+                {
+                    BrokerEmpanelmentVM.BrokerEmpList = BrokerEmpanelmentVM.ReadCSVFile(file).ToList();
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
                 BrokerEmpanelmentVM.GetInstance.counter = 0;
                 BrokerEmpanelmentVM.GetInstance.ProcessBrokerEmpanelmentRequest();
-                Assert.NotEqual(0, session.Next<EInstituteBrokerEmpanelmentResponse>(4025).ReplyCode);
-                Assert.Single(session.Server.Empanelled[Institution]);
+                Assert.Equal(0, terminal.Session.Next<EInstituteBrokerEmpanelmentResponse>(4025).ReplyCode);
+                Assert.Equal("ALPHA", terminal.Session.Server.Empanelled[Institution][Broker].BrokerEmpanelShortName);
+                terminal.Session.Server.Empanelled[Institution][Broker].ValueLimit = 40;
+                // The dealer's split of 400 at 2500.00 to the broker, awaiting its answer.
+                terminal.Session.Server.Splits[7] = new SplitInstructionDetailsUMSGrp { SplitInstructionID = 7, ParentInstructionID = 1, InstMember = Institution, BoltMember = Broker, Quantity = 400, ConditionPrice = 250000, InstructionStatus = "AR" };
+
+                terminal.LogOn(InstitutionTerminal.Admin);
+                BrokerEmpanelmentModel broker = MainWindowVM.GetInstance.BrokerEmpanelmentMemory[Convert.ToInt64(Institution.ToString() + Broker)];
+                Assert.Equal("Member 1001", broker.BrokerName);
+                Assert.Equal("INZ000001001", broker.SebiRegNo);
+                WithoutWindow<BrokerLimitsVM>().BrokerLimitsDataCollection();
+                BrokerEmpanelmentModel row = BrokerLimitsVM.BrokerLimitsDataCollectionWindow.Single();
+                Assert.Equal(0.1, row.UtilizedLimitDetails);
+                Assert.Equal(39.9, row.BalancedLimitDetails);
             }
         }
 
         [Fact]
-        public void BrokerLimitsAreSavedFetchedAndShownInTheLimitsReport()
+        public void BrokerLimitsAreSavedFetchedAndGiveTheEmpanelledBrokersTheirDailyLimit()
         {
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                long key = Convert.ToInt64(Institution.ToString() + Broker);
-                MainWindowVM.GetInstance.BrokerEmpanelmentMemory.Clear();
-                MainWindowVM.GetInstance.BrokerEmpanelmentMemory[key] = new BrokerEmpanelmentModel { BrokerId = Broker, BrokerName = "Alpha Broking", AUDFlag = "", EmpaneledBrokerType = 1, UtilizedLimit = 250000000 };
+                Empanelled(terminal, 50);
+                terminal.LogOn(InstitutionTerminal.Admin);
                 var limits = LimitManagementVM.GetInstance;
 
                 limits.DefaultInstBroker = "1001";
@@ -137,47 +148,29 @@ namespace CommonFrontEnd.Tests.Institution
                 limits.SaveLimitsBtn.Execute(null);
                 // The processor's handler names the dealer window's grid, which doesn't load here:
                 // the reply goes to the screen's handler as the processor hands it on.
-                limits.ProcessLimitManagementResponse(session.Next<EInstituteBrokerLimitsResponse>(4026));
+                limits.ProcessLimitManagementResponse(terminal.Session.Next<EInstituteBrokerLimitsResponse>(4026));
                 Assert.Equal("Limits saved successfully.", limits.ReplyBox);
-                Assert.Equal(40, session.Server.Limits[Institution].DailyInstBroker);
+                Assert.Equal(40, terminal.Session.Server.Limits[Institution].DailyInstBroker);
 
                 limits.DefaultInstBroker = limits.DailyInstBroker = limits.DefaultNonInstBroker = limits.DailyNonInstBroker = null;
                 limits.InstituteRequestBrokerLimits();
-                limits.ProcessLimitManagementResponse(session.Next<EInstituteBrokerLimitsResponse>(4026));
+                limits.ProcessLimitManagementResponse(terminal.Session.Next<EInstituteBrokerLimitsResponse>(4026));
                 Assert.Equal("8", limits.DailyNonInstBroker);
                 Assert.Equal("100", limits.DefaultInstBroker);
-                MainWindowVM.GetInstance.BrokerEmpanelmentMemory[key].ValueLimit = session.Server.Limits[Institution].DailyInstBroker;
 
-                // The report: the daily limit of 40 less what the broker used.
-                WithoutWindow<BrokerLimitsVM>().BrokerLimitsDataCollection();
-                BrokerEmpanelmentModel row = BrokerLimitsVM.BrokerLimitsDataCollectionWindow.Single();
-                Assert.Equal(0.25, row.UtilizedLimitDetails);
-                Assert.Equal(39.75, row.BalancedLimitDetails);
-            }
-        }
-
-        [Fact]
-        public void AccessRightsChangedAreKeptAndReadBack()
-        {
-            using (var session = AdminSession())
-            {
-                MemoryManager.RightsInitializeToscreens(0);
-                var rights = new InstitutionAccessRightsViewModel();
-                InstitutionAccessRightsViewModel.lstDisplayInstRights[0].LstInstRightIsChecked = true;
-                rights.SubmitButton.Execute(null);
-
-                Assert.True(ServerSession.Eventually(() => InstitutionAccessRightsViewModel.ErrorMessage == "Rights updated successfully."));
-                Assert.Equal(1, session.Server.Rights[Tuple.Create(Institution, 0)]);
-                new InstitutionAccessRightsViewModel();
-                Assert.True(InstitutionAccessRightsViewModel.lstDisplayInstRights[0].LstInstRightIsChecked);
+                // The next logon's download gives the broker the daily limit of its type.
+                terminal.LogOn(InstitutionTerminal.Admin);
+                Assert.Equal(40, MainWindowVM.GetInstance.BrokerEmpanelmentMemory[Convert.ToInt64(Institution.ToString() + Broker)].ValueLimit);
             }
         }
 
         [Fact]
         public void AnEODBODReplyGivesTheMISWindowItsSessionTimes()
         {
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
+                ServerSession session = terminal.Session;
+                terminal.LogOn(InstitutionTerminal.Admin);
                 MISReportsVM._getinstance = MISReportsVM._getinstance ?? WithoutWindow<MISReportsVM>();
                 new INSTAuthenticationProcessor().ApplicationEODBODRequest(new EApplicationEODBODRequest { SourceMember = Institution, TargetMember = Institution, LocalTimeStamp = string.Empty });
                 Assert.True(ServerSession.Eventually(() => MISReportsVM.GetInstance.NextTrading == DateTime.Today.AddDays(1).ToString("yyyy-MM-dd")));
@@ -188,8 +181,10 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void AParentMISReportIsWrittenFromTheInstructionsHeld()
         {
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
+                ServerSession session = terminal.Session;
+                terminal.LogOn(InstitutionTerminal.Admin);
                 var parent = new EInstituteParentInstructionRequest
                 {
                     AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000, ConditionPrice = 250000,
@@ -214,12 +209,13 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void ACustomReportIsSavedOnceFromTheReportsMaster()
+        public void U15_ACustomReportIsSavedOnceFromTheReportsMasterAndComesWithTheNextLogon()
         {
             DatabaseFileDetails.CreateDatabases();
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                MasterSharedMemory.CustomReportList.Clear();
+                ServerSession session = terminal.Session;
+                terminal.LogOn(InstitutionTerminal.Admin);
                 var editor = ReportColumnEditorVM.GetInstance;
                 Assert.Contains("Split Instructions", editor.WindowNameISource);
                 ReportColumnEditorVM.SelectedWindow = "Split Instructions";
@@ -243,70 +239,96 @@ namespace CommonFrontEnd.Tests.Institution
                 UserCustomReportsVM.GetInstanceUserReport.GenarateReports("Splits traded");
                 Assert.Equal(new[] { "SplitInstructionID", "TradedQuantity" }, UserCustomReportsVM.MappedReportsLists.Select(c => c.Binding).ToArray());
                 Assert.All(UserCustomReportsVM.MappedReportsLists, c => Assert.Equal("2", c.ScreenFlag));
+
+                // The next logon's download gives it back.
+                MasterSharedMemory.CustomReportList.Clear();
+                terminal.LogOn(InstitutionTerminal.Admin);
+                Assert.Equal("S01|S07", MasterSharedMemory.CustomReportList.Single(r => r.ReportName == "Splits traded").Fields);
             }
         }
 
+        /// <summary>
+        /// The settings the file settings window's Save sends (it reads its window's time boxes,
+        /// so they are sent as it sends them) come back with the next logon, and drive what
+        /// reads them (N12's randomisation, N16's output path and SFTP).
+        /// </summary>
         [Fact]
-        public void InstitutionFileSettingsAreKeptByTheServer()
+        public void P16_InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
         {
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                var settings = new EInstitutionSettingsRequest { InputFilePath = "C:\\In", OutputFilePath = "C:\\Out", AutoRecallTimer = 15, SFTPAddress = "", SFTPPort = "", SFTPUserName = "", SFTPPassword = "", SFTPInputFilePath = "", SFTPOutputFilePath = "" };
-                new INSTAuthenticationProcessor().ProcessInstitutionSettingsRequest(settings);
-                Assert.Equal(0, session.Next<EInstitutionSettingsResponse>(4029).ReplyCode);
-                Assert.Equal("C:\\Out", session.Server.InstitutionFileSettings[Institution].OutputFilePath);
-
-                settings.IsSFTP = 1;
-                new INSTAuthenticationProcessor().ProcessInstitutionSettingsRequest(settings);
-                Assert.NotEqual(0, session.Next<EInstitutionSettingsResponse>(4029).ReplyCode);
-            }
-        }
-
-        [Fact]
-        public void NewsSentByOneUserReachesTheOthers()
-        {
-            using (var session = AdminSession())
-            {
-                MainWindowVM.GetInstance.DealerMemory[Institution * 10000] = new DealerTraderModel { Identifier = Institution * 10000, UserMemberId = Institution, ShortName = "ADM" };
-                // The other user: a dealer on a connection of its own.
-                var dealer = new TcpSocket.TcpSocketConnClientClass();
-                dealer.SetConnectionParameter("127.0.0.1", session.INSTPort.ToString());
-                Assert.True(dealer.StartConnection());
-                try
+                terminal.LogOn(InstitutionTerminal.Admin);
+                var settings = new EInstitutionSettingsRequest
                 {
-                    dealer.SendConnection(Institution, 201, 0);
-                    Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Count(s => s.TraderId == 201) == 1));
+                    InputFilePath = "C:\\In", OutputFilePath = "C:\\Out", AutoRecallTimer = 15, IsRandomization = 1, IsSFTP = 1, SFTPAddress = "127.0.0.1", SFTPPort = "2222",
+                    SFTPUserName = "inst", SFTPPassword = "Sftp@123", SFTPInputFilePath = "/in", SFTPOutputFilePath = "/out", ParentFileUploadMethod = 2, DealerReferenceID = 2,
+                };
+                new INSTAuthenticationProcessor().ProcessInstitutionSettingsRequest(settings);
+                Assert.Equal(0, terminal.Session.Next<EInstitutionSettingsResponse>(4029).ReplyCode);
+                settings.SFTPAddress = "";
+                new INSTAuthenticationProcessor().ProcessInstitutionSettingsRequest(settings);
+                Assert.NotEqual(0, terminal.Session.Next<EInstitutionSettingsResponse>(4029).ReplyCode);
 
+                INSTAuthenticationProcessor.iNSTFilesettingsModel = new INSTFilesettingsModel();
+                terminal.LogOn();
+                INSTFilesettingsModel kept = INSTAuthenticationProcessor.iNSTFilesettingsModel;
+                Assert.Equal("C:\\Out", kept.OutputFilePath);
+                Assert.Equal(1, kept.IsRandomization);
+                Assert.Equal(15, kept.AutoRecallTimer);
+                Assert.Equal(2, kept.DealerReferenceID);
+                Assert.Equal(Tuple.Create("127.0.0.1", "2222", "inst", "Sftp@123", "/out"), Tuple.Create(kept.SFTPAddress, kept.SFTPPort, kept.SFTPUserName, kept.SFTPPassword, kept.SFTPOutputFilePath));
+                // Randomization on: dealers may not be added or changed.
+                Assert.False(MainWindowVM.DealerAddUpdateRight);
+            }
+        }
+
+        /// <summary>
+        /// M10: news sent from the news window names its sender as the user download lists it
+        /// (its admin, a user of the stand-in's users file); news from a user the download did not
+        /// list shows the sender's ids; the day's news comes with the next logon.
+        /// </summary>
+        [Fact]
+        public void M10_NewsSentByOneUserReachesTheOthersAndComesWithTheNextLogon()
+        {
+            using (var terminal = new InstitutionTerminal())
+            {
+                ServerSession session = terminal.Session;
+                terminal.LogOn(InstitutionTerminal.Admin);
+                NewsWindowVM._getinstance = null;
+                // The other users: a dealer and a broker on connections of their own.
+                using (var dealer = new OtherUser(session.INSTPort, Institution, InstitutionTerminal.Dealer))
+                using (var broker = new OtherUser(session.INSTPort, Broker, InstitutionTerminal.BrokerTrader))
+                {
+                    Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Count() == 3));
                     NewsWindowVM.GetInstance.SendMsgText = "Block window opens at 14:00";
                     NewsWindowVM.GetInstance.BCastNewsRequest();
 
                     Assert.True(ServerSession.Eventually(() => NewsWindowVM.GetInstance.ReplyMsg == "News sent."));
-                    Assert.Contains(NewsWindowVM.InstNewsCollection, n => n.NewsTxt == "ADM - Block window opens at 14:00");
-                    EBCastINSTNewsRequestUMS received = session.Next<EBCastINSTNewsRequestUMS>(4048);
+                    Assert.Contains(NewsWindowVM.InstNewsCollection, n => n.NewsTxt == "U50000-0 - Block window opens at 14:00");
+                    EBCastINSTNewsRequestUMS received = dealer.Next<EBCastINSTNewsRequestUMS>(4048);
                     Assert.Equal("Block window opens at 14:00", received.BCastNews);
                     Assert.Equal(Institution, received.SourceMember);
+
+                    broker.Send(new EBCastINSTNewsRequest { BCastNews = "Broker desk closes early", BCastNewsDate = "" });
+                    Assert.True(ServerSession.Eventually(() => NewsWindowVM.InstNewsCollection.Any(n => n.NewsTxt == "1001-1 - Broker desk closes early")));
                 }
-                finally
-                {
-                    dealer.TcpSockDisconnect();
-                }
+
+                NewsWindowVM.InstNewsCollection.Clear();
+                terminal.LogOn(InstitutionTerminal.Admin);
+                Assert.True(ServerSession.Eventually(() => NewsWindowVM.InstNewsCollection.Any(n => n.NewsTxt == "U50000-0 - Block window opens at 14:00")));
+                Assert.True(ServerSession.Eventually(() => NewsWindowVM.InstNewsCollection.Any(n => n.NewsTxt == "1001 - Broker desk closes early")));
             }
         }
 
         [Fact]
         public void TheSummaryAndParentSplitReportsShowASplitTheBrokerAccepted()
         {
-            const int Dealer = 201;
-            UtilityLoginDetails.GETInstance.DealerId = Dealer;
-            MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel { Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR" };
-            // The stand-in numbers its instructions from 1: what the memories hold under those
-            // numbers came from earlier stand-ins.
-            MainWindowVM.GetInstance.ParentInstructionMemory.Clear();
-            MainWindowVM.GetInstance.SplitInstructionMemory.Clear();
-            MainWindowVM.GetInstance.ParentIDSplitIDpairMemory.Clear();
-            using (var session = new ServerSession())
+            const int Dealer = InstitutionTerminal.Dealer;
+            using (var terminal = new InstitutionTerminal())
             {
-                session.Connect(ServerKind.INST, Institution, Dealer);
+                Registered(terminal, Dealer, "Asha Rao");
+                ServerSession session = terminal.Session;
+                terminal.LogOn();
                 var parent = new EInstituteParentInstructionRequest
                 {
                     AUDFlag = "A", NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 1000, PendingQuantity = 1000, Price = 250000, ConditionPrice = 250000,
@@ -358,26 +380,22 @@ namespace CommonFrontEnd.Tests.Institution
             }
         }
 
-        private static DealerTraderModel Dealer(int dealerID, string name)
-        {
-            var dealer = new DealerTraderModel { Identifier = Institution * 10000 + dealerID, UserMemberId = Institution, DealerTraderId = dealerID, DealerName = name, ShortName = name.Substring(0, 2), Role = "Dealer", UserType = 4, UserStatusDescription = "Active" };
-            MainWindowVM.GetInstance.DealerMemory[dealer.Identifier] = dealer;
-            return dealer;
-        }
-
         [Fact]
         public void ABrokerMappedToADealerIsListedClonedToAnotherAndUnmapped()
         {
-            using (var session = AdminSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                DealerTraderModel source = Dealer(5, "Kiran Shah"), target = Dealer(6, "Ravi Nair");
-                MainWindowVM.GetInstance.TraderMemory[Broker * 100000] = new DealerTraderModel { Identifier = Broker * 100000, UserMemberId = Broker, InstituteName = "Alpha Broking" };
+                ServerSession session = terminal.Session;
+                Registered(terminal, 5, "Kiran Shah");
+                Registered(terminal, 6, "Ravi Nair");
+                terminal.LogOn(InstitutionTerminal.Admin);
+                DealerTraderModel source = MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + 5], target = MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + 6];
                 new INSTAuthenticationProcessor().ProcessInstituteDealerTraderMappingRequest(new EInstituteDealerTraderMappingRequest { MapDealerID = source.Identifier, MapSessionID = Broker, Flag = "A", Filler = "" }, false);
                 Assert.True(ServerSession.Eventually(() => session.Server.Mappings.ContainsKey(source.Identifier)));
 
                 var dealers = DealerTraderViewModel.GetInstance;
                 dealers.SelectedDealer = source;
-                Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker && t.InstituteName == "Alpha Broking")));
+                Assert.True(ServerSession.Eventually(() => dealers.MappedTraderList.Any(t => t.UserMemberId == Broker && t.InstituteName == "Member 1001")));
 
                 var clone = DealerCloneMappingVM.GetInstance;
                 clone.LoadDealerList(source.Identifier);
@@ -399,81 +417,77 @@ namespace CommonFrontEnd.Tests.Institution
             }
         }
 
+        /// <summary>
+        /// P15: a dealer's Do-Not-Show window (the menu item every institution user has) is the T
+        /// group, Z group and surveillance one, an admin's the auto recall one; the menus are set
+        /// by what the logon runs after the main window's lookup (UpdateInstMenuItem), as is the
+        /// reading of the saved settings (Loadwhilelogin), so both are run here as it runs them.
+        /// </summary>
         [Fact]
-        public void DoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
+        public void P15_ADealersDoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
         {
             string file = MainWindowVM.OrderSettingsINIPath.ToString();
             string before = File.ReadAllText(file);
-            try
+            using (var terminal = new InstitutionTerminal())
             {
-                var settings = new DoNotShowSettingVM { MessagePopUpVisiblity = "Visible", AutoRecallVisiblity = null };
-                settings.IsPermanentChecked = true;
-                settings.ChkTgroup = true;
-                settings.ChkZgroup = false;
-                settings.ChkSurvgroup = true;
-                settings.SaveBtn.Execute(null);
-                Assert.Equal("Permanent Settings Saved Successfully", settings.ReplyMessage);
-                Assert.Equal("True", new IniParser(file).GetSetting("DoNotShowSetting", "T_Group"));
+                terminal.Restore.Static(typeof(DoNotShowSettingVM), "_getinstance");
+                terminal.Restore.Static(typeof(MainWindowVM), "DoNotShowSettingVisibility");
+                terminal.Restore.Static(typeof(MainWindowVM), "OpenChatWindowvisiblity");
+                try
+                {
+                    terminal.LogOn(InstitutionTerminal.Admin);
+                    MainWindowVM.GetInstance.UpdateInstMenuItem();
+                    Assert.Equal("Visible", new DoNotShowSettingVM().AutoRecallVisiblity);
+                    Assert.Equal("Collapsed", MainWindowVM.GetInstance.OpenChatWindowVisibilityBinding);
 
-                var atLogon = new DoNotShowSettingVM();
-                atLogon.Loadwhilelogin();
-                Assert.True(atLogon.DNS_TgroupFlag);
-                Assert.False(atLogon.DNS_ZgroupFlag);
-                Assert.True(atLogon.DNS_SurvMsrFlag);
+                    terminal.LogOn();
+                    MainWindowVM.GetInstance.UpdateInstMenuItem();
+                    Assert.Equal("Visible", MainWindowVM.GetInstance.OpenChatWindowVisibilityBinding);
+                    var settings = new DoNotShowSettingVM();
+                    Assert.Equal("Visible", settings.MessagePopUpVisiblity);
+                    settings.IsPermanentChecked = true;
+                    settings.ChkTgroup = true;
+                    settings.ChkZgroup = false;
+                    settings.ChkSurvgroup = true;
+                    settings.SaveBtn.Execute(null);
+                    Assert.Equal("Permanent Settings Saved Successfully", settings.ReplyMessage);
+                    Assert.Equal("True", new IniParser(file).GetSetting("DoNotShowSetting", "T_Group"));
 
-                // Neither scope chosen: nothing is kept.
-                var none = new DoNotShowSettingVM { MessagePopUpVisiblity = "Visible", AutoRecallVisiblity = null };
-                none.SaveBtn.Execute(null);
-                Assert.Equal("Please select any settings", none.ReplyMessage);
-            }
-            finally
-            {
-                File.WriteAllText(file, before);
-                MainWindowVM.parserOS = new IniParser(file);
+                    DoNotShowSettingVM._getinstance = null;
+                    DoNotShowSettingVM.GetInstance.Loadwhilelogin();
+                    Assert.True(DoNotShowSettingVM.GetInstance.DNS_TgroupFlag);
+                    Assert.False(DoNotShowSettingVM.GetInstance.DNS_ZgroupFlag);
+                    Assert.True(DoNotShowSettingVM.GetInstance.DNS_SurvMsrFlag);
+
+                    // Neither scope chosen: nothing is kept.
+                    var none = new DoNotShowSettingVM();
+                    none.SaveBtn.Execute(null);
+                    Assert.Equal("Please select any settings", none.ReplyMessage);
+                }
+                finally
+                {
+                    File.WriteAllText(file, before);
+                    MainWindowVM.parserOS = new IniParser(file);
+                }
             }
         }
 
         [Fact]
         public void TheAdminConvertsItsOwnTransactionLogFromTheWindow()
         {
-            string folder = Path.Combine(Path.GetTempPath(), "INSTLog-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(folder);
-            string log = Path.Combine(folder, "INST_20000_000_20261213.log");
-            File.WriteAllLines(log, new[] { "{\"SplitInstructionID\":7,\"ScripID\":\"RELIANCE\"}" });
-            var window = new ViewTransactionVM { InstBtnFlag = true, fileName = log, IsCSVFileFormat = true };
-            window.BrowseTextbox = Path.GetFileNameWithoutExtension(log).ToLower();
-
-            window.BtnConvertFile.Execute(null);
-
-            Assert.Equal(new[] { "SplitInstructionID,ScripID", "7,RELIANCE" }, File.ReadAllLines(Path.ChangeExtension(log, ".csv")));
-        }
-
-        [Fact]
-        public void TheAllocationReportListsTheSubmittedSchemeAllocationsOfAParent()
-        {
-            MainWindowVM.GetInstance.ParentInstructionMemory[9301] = new ParentInstructionModel { ParentInstructionID = 9301, Quantity = "1000", TradedQuantity = 600, BuyOrSell = "B", ScripID = "RELIANCE" };
-            var allocations = AllocationVM.objAllocationDict;
-            AllocationVM.objAllocationDict = new System.Collections.Generic.Dictionary<string, ParentInstructionModel>
+            using (var terminal = new InstitutionTerminal())
             {
-                { "9301_SCHEME1", new ParentInstructionModel { ParentInstructionID = 9301, SchemeName = "SCHEME1", AbsoluteQuantity = "400", Submitted = "Y", SchemewiseSplitAssignedQuantity = 250 } },
-                { "9301_SCHEME2", new ParentInstructionModel { ParentInstructionID = 9301, SchemeName = "SCHEME2", AbsoluteQuantity = "200", Submitted = "N" } },
-            };
-            try
-            {
-                var report = WithoutWindow<AllocationReportVM>();
-                report.AllocationReportList = new System.Collections.ObjectModel.ObservableCollection<AllocationReportModel>();
+                terminal.LogOn(InstitutionTerminal.Admin);
+                string folder = Path.Combine(Path.GetTempPath(), "INSTLog-" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(folder);
+                string log = Path.Combine(folder, "INST_" + Institution + "_000_20261213.log");
+                File.WriteAllLines(log, new[] { "{\"SplitInstructionID\":7,\"ScripID\":\"RELIANCE\"}" });
+                var window = new ViewTransactionVM { InstBtnFlag = true, fileName = log, IsCSVFileFormat = true };
+                window.BrowseTextbox = Path.GetFileNameWithoutExtension(log).ToLower();
 
-                report.ParentID = true;
+                window.BtnConvertFile.Execute(null);
 
-                AllocationReportModel row = report.AllocationReportList.Single();
-                Assert.Equal("SCHEME1", row.SchemeName);
-                Assert.Equal("400", row.AllocationQuantity);
-                Assert.Equal("1000", row.ParentQuantity);
-                Assert.Equal("250", row.SplitTotalAssignedQuantity);
-            }
-            finally
-            {
-                AllocationVM.objAllocationDict = allocations;
+                Assert.Equal(new[] { "SplitInstructionID,ScripID", "7,RELIANCE" }, File.ReadAllLines(Path.ChangeExtension(log, ".csv")));
             }
         }
     }

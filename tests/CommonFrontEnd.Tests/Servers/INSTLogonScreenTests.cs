@@ -139,9 +139,9 @@ namespace CommonFrontEnd.Tests.Servers
         /// Logs the dealer on from the screen of an institution terminal and waits until the reply
         /// is handled.
         /// </summary>
-        private static EAuthenticationINSTResponse LogOnFromTheScreen(ServerSession session)
+        internal static EAuthenticationINSTResponse LogOnFromTheScreen(ServerSession session, int memberId = 30000, int traderId = 301, string password = "Deal@123")
         {
-            session.Connect(ServerKind.INST, 30000, 301);
+            session.Connect(ServerKind.INST, memberId, traderId);
             UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
             login.IsLoggedIN = false;
             login.IsINSTLoggedIN = false;
@@ -149,10 +149,10 @@ namespace CommonFrontEnd.Tests.Servers
             LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
             screen.UserType = (int)BowLoginModel.UserType.INST;
             screen.IsLocked = false;
-            screen.MemberID = "30000";
-            screen.TraderID = "301";
+            screen.MemberID = memberId.ToString();
+            screen.TraderID = traderId.ToString();
 
-            screen.LogOn("Deal@123");
+            screen.LogOn(password);
 
             EAuthenticationINSTResponse reply = session.Next<EAuthenticationINSTResponse>(4010);
             Assert.True(ServerSession.Eventually(() => login.IsInstServerConnected));

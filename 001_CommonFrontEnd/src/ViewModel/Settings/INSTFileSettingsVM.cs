@@ -1116,7 +1116,7 @@ namespace CommonFrontEnd.ViewModel.Settings
                     oInstitutionSettingsRequestData.AutoRecallTimer = Convert.ToInt32(AutoRecallTimer);
                     oInstitutionSettingsRequestData.InputFilePath = InstructionFilePath;
                     oInstitutionSettingsRequestData.OutputFilePath = OutputFilePath;
-                    oInstitutionSettingsRequestData.IsRandomization = Convert.ToInt16(IsRandomization ? 1 : 2);
+                    oInstitutionSettingsRequestData.IsRandomization = Convert.ToInt16(IsRandomization ? Enumerations.IsRandomization.True : Enumerations.IsRandomization.False);
                     oInstitutionSettingsRequestData.IsSFTP = IncrementalSftp == true ? (short)1 : (short)2;
                     oInstitutionSettingsRequestData.SFTPAddress = string.IsNullOrWhiteSpace(TextIPAdress) ? string.Empty : TextIPAdress;
                     oInstitutionSettingsRequestData.SFTPPort = string.IsNullOrWhiteSpace(PortNumber) ? string.Empty : PortNumber;

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.Processor.INST;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Institution;
+using CommonFrontEnd.ViewModel.PersonalDownload;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Institution
+{
+    /// <summary>
+    /// An institution terminal against the stand-in: the institution's admin and dealer in its
+    /// users file (beside ServerSession's broker 1001), a user logged on from the login screen
+    /// (INSTLogonScreenTests.LogOnFromTheScreen) and the logon's personal download landed. Here
+    /// the logon stops at the main window's lookup, before the thread of the download starts,
+    /// so LogOn runs what that thread runs (PersonalDownloadVM.QueryINSTPersonalDownload). The
+    /// institution's memories start empty and everything the logon and its download change is
+    /// put back on Dispose.
+    /// </summary>
+    internal sealed class InstitutionTerminal : IDisposable
+    {
+        // Parent Info is for instructions of institutions, whose member ids start at 50000.
+        public const int Institution = 50000, Admin = 0, Dealer = 301, Broker = 1001, BrokerTrader = 1;
+        public readonly ServerSession Session;
+        public readonly INSTLogonScreenTests.Restore Restore;
+
+        public InstitutionTerminal(params string[] moreUsers)
+        {
+            Restore = INSTLogonScreenTests.KeepState();
+            // No logon sets the role: it follows the user's id, unless an earlier test set it.
+            CommonFrontEnd.Global.UtilityLoginDetails.GETInstance.Role = null;
+            MainWindowVM main = MainWindowVM.GetInstance;
+            Keep(main.DealerMemory);
+            Keep(main.TraderMemory);
+            Keep(main.BrokerEmpanelmentMemory);
+            Keep(main.ParentInstructionMemory);
+            Keep(main.SplitInstructionMemory);
+            Keep(main.ParentIDSplitIDpairMemory);
+            Keep(main.ChatDictionary);
+            Keep(main.MappedDealersTraders);
+            Keep(MasterSharedMemory.CustomReportList);
+            Keep(NewsWindowVM.InstNewsCollection);
+            Keep(InstitutionAccessRightsViewModel.lstDisplayInstRights);
+            Keep(InstitutionAccessRightsViewModel.lstCopyTempDisplayInstRights);
+            foreach (string flag in new[] { "ParentInstructionManualAddUpdateDeleteFlag", "SplitInstructionManualAddUpdateDeleteFlag", "ParentInstructionFileUploadFlag", "InstructionRecallFlag" })
+                Restore.Static(typeof(MemoryManager), flag);
+            foreach (string field in new[] { "_ButtonAllocationVisibility", "_ButtonDeleteVisibility", "_getinstance" })
+                Restore.Static(typeof(InstitutionParentSplitInstructionViewModel), field);
+            foreach (string field in new[] { "IscallfromParentSplitinfo", "IsCallFromAllocationReport", "DealerAddUpdateRight", "IsActiveDealer" })
+                Restore.Static(typeof(MainWindowVM), field);
+            Restore.Static(typeof(AllocationVM), "objAllocationDict");
+            Restore.Static(typeof(SplitAllocationVM), "objFullListDict");
+            Restore.Static(typeof(ParentInfoDetailsVM), "_ParentInfoList");
+            Restore.Static(typeof(BrokerEmpanelmentVM), "_getinstance");
+            Restore.Static(typeof(NewsWindowVM), "_getinstance");
+            Restore.Static(typeof(ChatWindowVM), "_getinstance");
+            // The windows the download refreshes, as they stand when open (their constructors look
+            // for their windows).
+            BrokerEmpanelmentVM._getinstance = WithoutWindow<BrokerEmpanelmentVM>();
+            ChatWindowVM._getinstance = WithoutWindow<ChatWindowVM>();
+            AllocationVM.objAllocationDict = null;
+            Session = new ServerSession(new[] { Institution + ",0,Admin@123,InstAdmin", Institution + "," + Dealer + ",Deal@123,InstDealer" }.Concat(moreUsers).ToArray());
+        }
+
+        /// <summary>A view model as its window makes it: its constructor looks for the window.</summary>
+        public static T WithoutWindow<T>()
+        {
+            return (T)RuntimeHelpers.GetUninitializedObject(typeof(T));
+        }
+
+        private void Keep<K, V>(Dictionary<K, V> memory)
+        {
+            List<KeyValuePair<K, V>> kept = memory.ToList();
+            memory.Clear();
+            Restore.Do(() => { memory.Clear(); kept.ForEach(e => memory[e.Key] = e.Value); });
+        }
+
+        private void Keep<T>(IList<T> memory)
+        {
+            List<T> kept = memory.ToList();
+            memory.Clear();
+            Restore.Do(() => { memory.Clear(); kept.ForEach(memory.Add); });
+        }
+
+        /// <summary>
+        /// The user (0 the admin, else a dealer) logs on from the screen, and the logon's download
+        /// lands: its last reply is the allocations' (4061), whose processor makes the allocation
+        /// window's memory.
+        /// </summary>
+        public EAuthenticationINSTResponse LogOn(int trader = Dealer)
+        {
+            EAuthenticationINSTResponse reply = INSTLogonScreenTests.LogOnFromTheScreen(Session, Institution, trader, trader == Admin ? "Admin@123" : "Deal@123");
+            Assert.Equal(0, reply.ReplyCode);
+            // The dealer's state, which the logon takes from the reply's Filler2 after the main
+            // window's lookup (active: '\x1E').
+            MainWindowVM.IsActiveDealer = reply.Filler2[1] == '\x1E';
+            AllocationVM.objAllocationDict = null;
+            PersonalDownloadVM.QueryINSTPersonalDownload();
+            Assert.True(ServerSession.Eventually(() => AllocationVM.objAllocationDict != null));
+            return reply;
+        }
+
+        public void Dispose()
+        {
+            Session.Dispose();
+            Restore.Dispose();
+        }
+    }
+}

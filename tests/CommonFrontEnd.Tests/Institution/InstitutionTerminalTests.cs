@@ -1,0 +1,178 @@
+using System;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using CommonFrontEnd.Common;
+using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Institution;
+using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Institution;
+using Xunit;
+
+namespace CommonFrontEnd.Tests.Institution
+{
+    /// <summary>
+    /// What an institution terminal has after a logon from the login screen and its personal
+    /// download against the stand-in: its brokers, the rights of its user, its instructions and
+    /// their allocations, and the buttons that ask the server for an instruction's versions.
+    /// </summary>
+    [Collection("Servers")]
+    public class InstitutionTerminalTests
+    {
+        private const int Institution = InstitutionTerminal.Institution, Dealer = InstitutionTerminal.Dealer, Broker = InstitutionTerminal.Broker;
+
+        private static T WithoutWindow<T>()
+        {
+            return InstitutionTerminal.WithoutWindow<T>();
+        }
+
+        /// <summary>Rights of the stand-in's dealer, as its admin stored them (4028): all of Enumerations.AccessRights.</summary>
+        private static void GrantEveryRight(InstitutionTerminal terminal)
+        {
+            terminal.Session.Server.Rights[Tuple.Create(Institution, Dealer)] = (1 << Enum.GetValues(typeof(Enumerations.AccessRights)).Length) - 1;
+        }
+
+        [Fact]
+        public void N9_U5_U6_TheBrokersComeWithTheLogonToTheSplitFormTheBrokersListAndTheBrokerFile()
+        {
+            using (var terminal = new InstitutionTerminal())
+            {
+                terminal.LogOn();
+
+                InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
+                form.LoadMemberTraderList();
+                Assert.Equal(new[] { Broker }, form.MemberNameList.Select(b => b.BrokerId).ToArray());
+                Assert.Equal("Member 1001", form.MemberNameList.Single().BrokerName);
+                var brokers = WithoutWindow<AllTradersViewModel>();
+                brokers.LoadTraderList();
+                Assert.Equal(new[] { Broker }, brokers.AvailableTraderList.Select(t => t.UserMemberId).ToArray());
+                // The institution's own users are its dealers.
+                Assert.Equal(new[] { Institution * 10000, Institution * 10000 + Dealer }, MainWindowVM.GetInstance.DealerMemory.Keys.OrderBy(k => k).ToArray());
+
+                // A broker file names brokers by SEBI registration: the broker's goes out with its
+                // ID, one no broker has is an error.
+                string file = Path.Combine(Path.GetTempPath(), "Brokers-" + Guid.NewGuid().ToString("N") + ".csv");
+                File.WriteAllLines(file, new[] { "SAP Broker,SEBI RegNo,Broker Name,Ord,Exch", "ALPHA,INZ000001001,Alpha Broking,1,ZALVITRO", "OMEGA,INZ000009999,Omega Broking,2,ZALVITRO" });
+                try
+                {
+                    BrokerEmpanelmentModel row = BrokerEmpanelmentVM.ReadCSVFile(file).Single();
+                    Assert.Equal(Broker, row.BrokerId);
+                    Assert.Equal("ALPHA", row.BrokerEmpanelShortName);
+                    Assert.Contains(BrokerEmpanelmentVM.ErrorCollection, e => e.Contains("INZ000009999"));
+                }
+                finally
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The rights the admin stored for the dealer reach the workspace's buttons at its logon:
+        /// none, none shown; each right its own (the allocation right only the allocation button).
+        /// </summary>
+        [Fact]
+        public void N10_N11_N13_N14_TheDealersRightsAtLogonShowTheWorkspacesButtons()
+        {
+            using (var terminal = new InstitutionTerminal())
+            {
+                terminal.LogOn();
+                Assert.False(MemoryManager.ParentInstructionManualAddUpdateDeleteFlag || MemoryManager.SplitInstructionManualAddUpdateDeleteFlag || MemoryManager.ParentInstructionFileUploadFlag
+                    || MemoryManager.InstructionRecallFlag || InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility || InstitutionParentSplitInstructionViewModel.ButtonAllocationVisibility);
+
+                terminal.Session.Server.Rights[Tuple.Create(Institution, Dealer)] = 1 << (int)Enumerations.AccessRights.Allocation;
+                terminal.LogOn();
+                Assert.True(InstitutionParentSplitInstructionViewModel.ButtonAllocationVisibility);
+                Assert.False(MemoryManager.ParentInstructionManualAddUpdateDeleteFlag || MemoryManager.SplitInstructionManualAddUpdateDeleteFlag || InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility);
+
+                GrantEveryRight(terminal);
+                terminal.LogOn();
+                Assert.True(MemoryManager.ParentInstructionManualAddUpdateDeleteFlag && MemoryManager.SplitInstructionManualAddUpdateDeleteFlag && MemoryManager.ParentInstructionFileUploadFlag
+                    && MemoryManager.InstructionRecallFlag && InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility);
+                // The rights window lists them ticked.
+                new InstitutionAccessRightsViewModel();
+                Assert.All(InstitutionAccessRightsViewModel.lstDisplayInstRights, r => Assert.True(r.LstInstRightIsChecked));
+            }
+        }
+
+        /// <summary>
+        /// Parent Info (its window can't open here: the workspace's command stops at the lookup of
+        /// it, after its request) lists the parent's versions, and the button is on again.
+        /// </summary>
+        [Fact]
+        public void N10_ParentInfoListsTheParentsVersionsAndComesOnAgain()
+        {
+            using (var terminal = new InstitutionTerminal())
+            {
+                GrantEveryRight(terminal);
+                terminal.LogOn();
+                int parentID = InstructionJobTests.NewParent(terminal.Session, "1000");
+                InstitutionParentInstructionViewModel form = InstitutionParentInstructionViewModel.GetInstance;
+                form.IsUpdateParentInstruction = true;
+                form.SelectedParentInstructionId = parentID;
+                form.Quantity = "1200";
+                Assert.True(form.Submit(), form.ReplyMessage);
+                Assert.Equal(0, terminal.Session.Next<EInstituteParentInstructionResponse>(4031).ReplyCode);
+                form.Clear();
+
+                var workspace = WithoutWindow<InstitutionParentSplitInstructionViewModel>();
+                InstitutionParentSplitInstructionViewModel._getinstance = workspace;
+                ParentInfoDetailsVM.ParentInfoList = new ObservableCollection<ParentInstructionModel>();
+                workspace.SelectedParentInstruction = MainWindowVM.GetInstance.ParentInstructionMemory[parentID];
+                workspace.SelectedParentInstructionList = new System.Collections.Generic.List<ParentInstructionModel> { workspace.SelectedParentInstruction };
+                ServerSession.OnWindowThread(() =>
+                {
+                    Assert.Throws<NullReferenceException>(() => workspace.ParentInfoCommand.Execute(null));
+                    Assert.False(workspace.IsParentInfoEnabled);
+                });
+
+                Assert.True(ServerSession.Eventually(() => workspace.IsParentInfoEnabled));
+                Assert.Equal(new[] { "Add", "Update" }, ParentInfoDetailsVM.ParentInfoList.Select(p => p.InstructionStatus).ToArray());
+                Assert.Equal(new[] { "1000", "1200" }, ParentInfoDetailsVM.ParentInfoList.Select(p => p.Quantity).ToArray());
+                Assert.Equal("1200", MainWindowVM.GetInstance.ParentInstructionMemory[parentID].Quantity);
+            }
+        }
+
+        /// <summary>
+        /// A parent, its split and their scheme allocations made in one session come back with
+        /// the next logon's download, and the allocation report lists the parent's.
+        /// </summary>
+        [Fact]
+        public void N10_U13_TheInstructionsAndTheirAllocationsComeBackWithTheNextLogon()
+        {
+            using (var terminal = new InstitutionTerminal())
+            {
+                GrantEveryRight(terminal);
+                terminal.LogOn();
+                int parentID = InstructionJobTests.NewParent(terminal.Session, "1000");
+                MainInstructionModel split = InstructionJobTests.SendSplit(terminal.Session, parentID, "400");
+                Processor.INST.INSTAuthenticationProcessor.ProcessInstitueParentAllocationRequest(new ParentInstructionModel { ParentInstructionID = parentID, SchemeName = "SCHEME1", AbsoluteQuantity = "600", AUDFlag = "A" }, null, null, "P");
+                Assert.Equal(0, terminal.Session.Next<EOTParentAllocationResponse>(4051).ReplyCode);
+
+                MainWindowVM.GetInstance.ParentInstructionMemory.Clear();
+                MainWindowVM.GetInstance.SplitInstructionMemory.Clear();
+                MainWindowVM.GetInstance.ParentIDSplitIDpairMemory.Clear();
+                terminal.LogOn();
+
+                ParentInstructionModel parent = MainWindowVM.GetInstance.ParentInstructionMemory[parentID];
+                Assert.Equal("1000", parent.Quantity);
+                Assert.Equal("600", parent.PendingQuantity);
+                Assert.Equal("2500.00", parent.ConditionPrice);
+                MainInstructionModel kept = MainWindowVM.GetInstance.SplitInstructionMemory[split.SplitInstructionID];
+                Assert.Equal("400", kept.SplitQuantity);
+                Assert.Equal(Broker, kept.MemberID);
+                Assert.Equal(new[] { split.SplitInstructionID }, MainWindowVM.GetInstance.ParentIDSplitIDpairMemory[parentID].ToArray());
+
+                var report = WithoutWindow<AllocationReportVM>();
+                report.AllocationReportList = new ObservableCollection<AllocationReportModel>();
+                report.ParentID = true;
+                AllocationReportModel row = report.AllocationReportList.Single();
+                Assert.Equal("SCHEME1", row.SchemeName);
+                Assert.Equal("600", row.AllocationQuantity);
+                Assert.Equal("1000", row.ParentQuantity);
+            }
+        }
+    }
+}
