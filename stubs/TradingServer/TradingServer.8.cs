@@ -8,7 +8,8 @@
 // mappings and clones, empanelled brokers,
 // limits and rights kept, and the users' personal download: the member's users (the users file's
 // and those registered), the brokers to an institution (4019), its parents (4041) and their
-// allocations (4061), the day's news (4047) and the user's chat (4074).
+// allocations (4061), a broker's hand-overs to other terminals and their positions (4043,
+// 4044), the day's news (4047) and the user's chat (4074).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -24,6 +25,8 @@ namespace TradingServer
             Handle(4015, (session, request, tag) => session.Server.DealerDownload(session, tag)) &&
             Handle(4019, (session, request, tag) => session.Server.MemberDownload(session, tag)) &&
             Handle(4041, (session, request, tag) => session.Server.ParentDownload(session, (EInstitutePersonalDownloadParentInstructionRequest)request, tag)) &&
+            Handle(4043, (session, request, tag) => session.Server.OtherTerminalDownload(session, tag)) &&
+            Handle(4044, (session, request, tag) => session.Server.OtherTerminalPositionDownload(session, tag)) &&
             Handle(4047, (session, request, tag) => session.Server.NewsDownload(session, tag)) &&
             Handle(4061, (session, request, tag) => session.Server.AllocationDownload(session, (EInstitutePersonalDownloadParentAllocationRequest)request, tag)) &&
             Handle(4074, (session, request, tag) => session.Server.ChatDownload(session, tag)) &&
@@ -57,6 +60,8 @@ namespace TradingServer
         public readonly Dictionary<string, EOTParentAllocationRequest> Allocations = new Dictionary<string, EOTParentAllocationRequest>();
         /// <summary>Other-terminal positions by "splitID_identifier".</summary>
         public readonly Dictionary<string, EOtherTerminalPositionRequest> Positions = new Dictionary<string, EOtherTerminalPositionRequest>();
+        /// <summary>Hand-overs to other terminals by split ID, as last taken.</summary>
+        public readonly Dictionary<int, EOtherTerminalOrderRequest> OtherTerminalOrders = new Dictionary<int, EOtherTerminalOrderRequest>();
         /// <summary>Every version of each parent (added, changed, deleted), oldest first.</summary>
         public readonly Dictionary<int, List<EInstitutePersonalDownloadParentInstruction>> ParentHistory = new Dictionary<int, List<EInstitutePersonalDownloadParentInstruction>>();
         /// <summary>The day's news and chat messages, in order.</summary>
@@ -429,17 +434,23 @@ namespace TradingServer
         private void KeepVersion(EInstituteParentInstructionRequest parent, string stamp)
         {
             parent.InstructionTimeStamp = stamp;
-            var version = new EInstitutePersonalDownloadParentInstruction();
-            foreach (System.Reflection.PropertyInfo field in typeof(EInstitutePersonalDownloadParentInstruction).GetProperties())
-            {
-                System.Reflection.PropertyInfo held = typeof(EInstituteParentInstructionRequest).GetProperty(field.Name);
-                if (held != null && held.PropertyType == field.PropertyType)
-                    field.SetValue(version, held.GetValue(parent));
-            }
             List<EInstitutePersonalDownloadParentInstruction> versions;
             if (!ParentHistory.TryGetValue(parent.ParentInstructionID, out versions))
                 ParentHistory[parent.ParentInstructionID] = versions = new List<EInstitutePersonalDownloadParentInstruction>();
-            versions.Add(version);
+            versions.Add(CopyAs<EInstitutePersonalDownloadParentInstruction>(parent));
+        }
+
+        /// <summary>A download record with the fields of the request it was kept from.</summary>
+        private static T CopyAs<T>(object held) where T : new()
+        {
+            var record = new T();
+            foreach (System.Reflection.PropertyInfo field in typeof(T).GetProperties())
+            {
+                System.Reflection.PropertyInfo from = held.GetType().GetProperty(field.Name);
+                if (from != null && from.PropertyType == field.PropertyType && field.CanWrite)
+                    field.SetValue(record, from.GetValue(held));
+            }
+            return record;
         }
 
         /// <summary>
@@ -519,8 +530,33 @@ namespace TradingServer
                 bool known = Splits.TryGetValue(request.SplitInstructionID, out split) && split.InstructionStatus == "Accepted";
                 reply.ReplyCode = known ? Accepted : Rejected;
                 reply.ReplyText = known ? "Quantity assigned to the other terminal." : "Split instruction is not accepted.";
+                if (known)
+                {
+                    request.InstructionTimeStamp = reply.InstructionTimeStamp;
+                    OtherTerminalOrders[request.SplitInstructionID] = request;
+                }
             }
             session.Send(reply, tag);
+        }
+
+        /// <summary>The hand-overs of the broker's splits to other terminals (4043).</summary>
+        private void OtherTerminalDownload(Session session, uint tag)
+        {
+            List<object> records;
+            lock (_institutionLock)
+                records = OtherTerminalOrders.Values.Where(o => Splits.ContainsKey(o.SplitInstructionID) && Splits[o.SplitInstructionID].BoltMember == session.MemberId)
+                    .Select(o => (object)CopyAs<EOtherTerminalOrderPDUMSRepeat>(o)).ToList();
+            session.Send(new EOtherTerminalOrderPDUMS { NoOfRecords = (short)records.Count, EOtherTerminalOrderPDUMSRepeat = records }, tag);
+        }
+
+        /// <summary>The other terminals' positions of the broker's splits (4044).</summary>
+        private void OtherTerminalPositionDownload(Session session, uint tag)
+        {
+            List<object> records;
+            lock (_institutionLock)
+                records = Positions.Values.Where(p => Splits.ContainsKey(p.SplitInstructionID) && Splits[p.SplitInstructionID].BoltMember == session.MemberId)
+                    .Select(p => (object)CopyAs<EOtherTerminalPositionPDUMSRepeat>(p)).ToList();
+            session.Send(new EOtherTerminalPositionPDUMS { NoOfRecords = (short)records.Count, EOtherTerminalPositionPDUMSRepeat = records }, tag);
         }
 
         private void OtherTerminalPosition(Session session, EOtherTerminalPositionRequest request, uint tag)

@@ -43,6 +43,11 @@ namespace CommonFrontEnd.Tests.Institution
             Keep(main.SplitInstructionMemory);
             Keep(main.ParentIDSplitIDpairMemory);
             Keep(main.ChatDictionary);
+            Keep(main.ChatList);
+            Keep(main.InstructionMemory);
+            Keep(main.AcknowledgeInstructionMemory);
+            Keep(main.OtherTerminalInstructionMemory);
+            Keep(main.OtherTerminalPositionDictionary);
             Keep(main.MappedDealersTraders);
             Keep(MasterSharedMemory.CustomReportList);
             Keep(NewsWindowVM.InstNewsCollection);

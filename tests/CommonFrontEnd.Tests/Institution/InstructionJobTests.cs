@@ -51,6 +51,7 @@ namespace CommonFrontEnd.Tests.Institution
             login.MemberId = Broker;
             login.TraderId = BrokerTrader;
             login.NewRole = string.Empty;
+            login.IsEqConnected = false;
         }
 
         /// <summary>The institution's dealer, with every right its admin can give, logs on from the screen.</summary>
@@ -147,11 +148,12 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N6_N7_AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKept()
+        public void N6_N7_AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKeptAndBothComeWithTheNextLogon()
         {
-            using (var session = new ServerSession())
-            using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
+            using (var terminal = new InstitutionTerminal())
+            using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
             {
+                ServerSession session = terminal.Session;
                 BrokerLogOn(session);
                 int parentID;
                 int splitID = PushSplitToBroker(institution, out parentID);
@@ -192,6 +194,21 @@ namespace CommonFrontEnd.Tests.Institution
                     Assert.Equal(200, MemoryManager.DummyOtherTerminalPositionDictionary.IncreamentalQuantity);
                     Assert.Equal(200, session.Server.Splits[splitID].TradedQuantity);
                     Assert.Equal(249550, session.Server.Positions[splitID + "_1"].AvgRate);
+
+                    // The broker's next logon: its download (as the logon's download thread runs
+                    // it) gives back the instruction, its hand-over and the position.
+                    MainWindowVM.GetInstance.InstructionMemory.Clear();
+                    MainWindowVM.GetInstance.OtherTerminalInstructionMemory.Clear();
+                    MainWindowVM.GetInstance.OtherTerminalPositionDictionary.Clear();
+                    CommonFrontEnd.ViewModel.PersonalDownload.PersonalDownloadVM.QueryINSTPersonalDownload();
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.OtherTerminalPositionDictionary.ContainsKey(splitID + "_1")));
+                    MainInstructionModel instruction = MainWindowVM.GetInstance.InstructionMemory[splitID];
+                    Assert.Equal(InstructionStatus.Accepted, instruction.InstructionStatus);
+                    Assert.Equal(300, instruction.OtherTerminalQuantity);
+                    Assert.Equal(100, instruction.PendingQuantity);
+                    Assert.Equal("T2", MainWindowVM.GetInstance.OtherTerminalInstructionMemory[splitID].TerminalName);
+                    Assert.Equal(200, MainWindowVM.GetInstance.OtherTerminalPositionDictionary[splitID + "_1"].OtherTerminalTradedQuantity);
+                    Assert.Equal("2495.5000", MainWindowVM.GetInstance.OtherTerminalPositionDictionary[splitID + "_1"].OtherTerminalAvgPrice);
                 }
                 finally
                 {

@@ -12,7 +12,8 @@ namespace CommonFrontEnd.Processor.INST
 {
     /// <summary>
     /// The institution's personal download of its brokers (the member download), its parents (or
-    /// one parent's versions for Parent Info) and their scheme allocations.
+    /// one parent's versions for Parent Info) and their scheme allocations; a broker's of its
+    /// hand-overs to other terminals and their positions.
     /// </summary>
     public partial class INSTAuthenticationProcessor
     {
@@ -105,6 +106,64 @@ namespace CommonFrontEnd.Processor.INST
                         SchemeName = record.SchemeName, Assignedqty = record.AllocatedQuantity.ToString(), MemberID = record.BoltMember, TraderID = record.BoltTrader,
                         InstMember = record.InstMember, InstTrader = record.InstTrader, AUDFlag = "U",
                     };
+            }
+        }
+
+        /// <summary>
+        /// The broker's hand-overs to other terminals: each downloaded instruction's hand-over
+        /// quantity leaves its pending quantity, as an accepted hand-over does.
+        /// </summary>
+        public static void ProcessOtherTerminalOrderPDUMS(EOtherTerminalOrderPDUMS response)
+        {
+            if (response?.EOtherTerminalOrderPDUMSRepeat == null)
+                return;
+            foreach (EOtherTerminalOrderPDUMSRepeat record in response.EOtherTerminalOrderPDUMSRepeat.OfType<EOtherTerminalOrderPDUMSRepeat>())
+            {
+                MainInstructionModel instruction;
+                if (!MainWindowVM.GetInstance.InstructionMemory.TryGetValue(record.SplitInstructionID, out instruction) || MainWindowVM.GetInstance.OtherTerminalInstructionMemory.ContainsKey(record.SplitInstructionID))
+                    continue;
+                long quantity = record.Quantity - record.DeletedQuantity;
+                instruction.OtherTerminalQuantity = quantity;
+                instruction.PendingQuantity -= quantity;
+                instruction.OTMktVolumel = record.MarketVolOT;
+                MainWindowVM.GetInstance.OtherTerminalInstructionMemory[record.SplitInstructionID] = new MainInstructionModel
+                {
+                    SplitInstructionID = record.SplitInstructionID, ParentInstructionID = record.ParentInstructionID, ScripCode = record.ScripCode.ToString(), ScripID = instruction.ScripID,
+                    BuyOrSell = record.BuyOrSell, Quantity = record.Quantity.ToString(), DeletedQuantity = record.DeletedQuantity, TradedQuantity = record.TradedQuantity,
+                    PendingQuantity = quantity - record.TradedQuantity, TerminalName = record.TerminalName, AUDFlag = record.AUDFlag, OTMktVolumel = record.MarketVolOT,
+                    DGOTMktVolumes = record.MarketVolOT.ToString(), InstMember = instruction.InstMember, InstDealer = instruction.InstDealer, InstShortName = instruction.InstShortName,
+                    LastUpdated = record.InstructionTimeStamp,
+                };
+            }
+        }
+
+        /// <summary>
+        /// The positions the other terminals reported, kept by "splitID_identifier". The server
+        /// counts them in the split's traded quantity, which the split's download took off its
+        /// pending quantity; they are traded within the hand-over, which the hand-over's download
+        /// took off already, so they are given back.
+        /// </summary>
+        public static void ProcessOtherTerminalPositionPDUMS(EOtherTerminalPositionPDUMS response)
+        {
+            if (response?.EOtherTerminalPositionPDUMSRepeat == null)
+                return;
+            foreach (EOtherTerminalPositionPDUMSRepeat record in response.EOtherTerminalPositionPDUMSRepeat.OfType<EOtherTerminalPositionPDUMSRepeat>())
+            {
+                MainInstructionModel instruction;
+                MainWindowVM.GetInstance.InstructionMemory.TryGetValue(record.SplitInstructionID, out instruction);
+                if (instruction != null && !MainWindowVM.GetInstance.OtherTerminalPositionDictionary.ContainsKey(record.SplitInstructionID + "_" + record.UniqueIdentifierID))
+                {
+                    instruction.IsOTPositionAvailable = true;
+                    instruction.PendingQuantity += record.Qty;
+                }
+                MainWindowVM.GetInstance.OtherTerminalPositionDictionary[record.SplitInstructionID + "_" + record.UniqueIdentifierID] = new OTPositionModel
+                {
+                    SplitInstructionID = record.SplitInstructionID, ParentInstructionID = record.ParentInstructionID, ScripCode = record.ScripCode.ToString(), ScripID = instruction?.ScripID,
+                    BuyOrSell = record.BuyOrSell, AUDFlag = record.AUDFlag, UniqueIdentifierID = record.UniqueIdentifierID, OtherTerminalTradedQuantity = record.Qty,
+                    IncreamentalQuantity = record.IncrementalQty, DG_CuTrdQty = record.CuTrdQty, OtherTerminalAvgPriceInPaise = record.AvgRate,
+                    OtherTerminalAvgPrice = (record.AvgRate / 100m).ToString("0.0000"), AvgValue = record.TradeValue, GeneratedFrom = record.GeneratedFrom, OTFiller = record.OTFiller,
+                    OTMktVoll = record.MarketVolOT, OTPMktVoll = record.OTPMarketVol, LastUpdated = record.InstructionTimeStamp,
+                };
             }
         }
     }

@@ -117,10 +117,10 @@ namespace CommonFrontEnd.Processor.INST
             foreach (SplitInstructionDetailsUMSGrp record in splitInstructionDetailsUMSGrpList(splitInstructionDetailsUMS))
             {
                 MainInstructionModel received = SplitInstructionFromUMS(record);
-                if (record.IsOnlineUMS == "N" && (!UtilityLoginDetails.GETInstance.IsInstTerminal || MainWindowVM.IscallfromParentSplitinfo || MainWindowVM.IsCallFromAllocationReport))
+                if (record.IsOnlineUMS == "N" && (UtilityLoginDetails.GETInstance.IsInstTerminal ? MainWindowVM.IscallfromParentSplitinfo || MainWindowVM.IsCallFromAllocationReport : IsHistoryAsked()))
                 {
                     // A split download (4042): the versions of the split asked for; the logon's
-                    // download of the institution's splits is kept as they stand, below.
+                    // download of the splits is kept as they stand, below.
                     received.RequestType = CommonFunctions.GetAUDDetails(received.AUDFlag);
                     if (UtilityLoginDetails.GETInstance.IsInstTerminal)
                         AddToSplitInfo(received);
@@ -151,6 +151,12 @@ namespace CommonFrontEnd.Processor.INST
                     MemoryManager.UpdateParentIDSplitIdpairMemory(kept.ParentInstructionID, kept.SplitInstructionID);
                     if (IsWorkspaceOpen())
                         InstitutionParentSplitInstructionViewModel.GetInstance.OnReceivingInstructionResponse(kept);
+                }
+                else if (record.IsOnlineUMS == "N" && received.InstructionStatus != InstructionStatus.AR)
+                {
+                    // The broker's logon download: a split it accepted is among its instructions.
+                    if (received.InstructionStatus == InstructionStatus.Accepted || received.InstructionStatus == InstructionStatus.PE || received.InstructionStatus == InstructionStatus.FE)
+                        MainWindowVM.GetInstance.InstructionMemory[received.SplitInstructionID] = received;
                 }
                 else
                 {
@@ -222,6 +228,12 @@ namespace CommonFrontEnd.Processor.INST
         {
             if ((MainWindowVM.IscallfromParentSplitinfo || MainWindowVM.IsCallFromAllocationReport) && SplitInfoDetailsVM.SplitInfoList != null)
                 SplitInfoDetailsVM.SplitInfoList.Add(version);
+        }
+
+        /// <summary>The instruction list's View History waits for its reply (its button is off).</summary>
+        private static bool IsHistoryAsked()
+        {
+            return InstitutionInstructionListViewModel._getinstance != null && !InstitutionInstructionListViewModel._getinstance.IsViewHistoryEnabled;
         }
 
         // The window checks are kept apart from the memory updates above: they name the windows.

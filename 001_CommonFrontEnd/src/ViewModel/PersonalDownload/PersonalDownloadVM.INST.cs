@@ -14,8 +14,9 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
         /// <summary>
         /// After the institution's logon: the exchange orders when connected there too, then the
         /// institution's members; on the institution's terminal its brokers, empanelled brokers,
-        /// file settings, custom reports, parents, splits and allocations; then chat and news. A
-        /// forced password change comes first.
+        /// file settings, custom reports, parents, splits and allocations, on a broker's its
+        /// splits, hand-overs to other terminals and their positions; then chat and news. A forced
+        /// password change comes first.
         /// </summary>
         public static void QueryINSTPersonalDownload()
         {
@@ -41,6 +42,12 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                     INSTAuthenticationProcessor.ProcessPersonalDownloadParentInstructionRequest(Own(new EInstitutePersonalDownloadParentInstructionRequest()));
                     INSTAuthenticationProcessor.ProcessPersonalDownloadSplitInstructionRequest(Own(new EInstitutePersonalDownloadSplitInstructionRequest()));
                     SharedMemories.MemoryManager.AllocationPD();
+                }
+                else
+                {
+                    INSTAuthenticationProcessor.ProcessPersonalDownloadSplitInstructionRequest(Own(new EInstitutePersonalDownloadSplitInstructionRequest()));
+                    INSTAuthenticationProcessor.OtherTerminalPDOrderRequest(Own(new EOtherTerminalOrderPDRequest()));
+                    INSTAuthenticationProcessor.OtherTerminalPDOrderPositionRequest(Own(new EOtherTerminalPositionPDRequest()));
                 }
 
                 var chat = new InstChatPersonDownloadRequest();
