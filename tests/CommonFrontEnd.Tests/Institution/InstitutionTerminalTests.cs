@@ -81,6 +81,11 @@ namespace CommonFrontEnd.Tests.Institution
                 terminal.LogOn();
                 Assert.False(MemoryManager.ParentInstructionManualAddUpdateDeleteFlag || MemoryManager.SplitInstructionManualAddUpdateDeleteFlag || MemoryManager.ParentInstructionFileUploadFlag
                     || MemoryManager.InstructionRecallFlag || InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility || InstitutionParentSplitInstructionViewModel.ButtonAllocationVisibility);
+                // N9: the split form's New Parent is refused.
+                InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
+                form.SelectedParentInstructionId = form.newParentInstructionConstant;
+                form.SubmitCommand.Execute(null);
+                Assert.Equal("Add New Parent is not allowed by your Admin.", form.ReplyMessage);
 
                 terminal.Session.Server.Rights[Tuple.Create(Institution, Dealer)] = 1 << (int)Enumerations.AccessRights.Allocation;
                 terminal.LogOn();
@@ -89,6 +94,12 @@ namespace CommonFrontEnd.Tests.Institution
 
                 GrantEveryRight(terminal);
                 terminal.LogOn();
+                // New Parent passes the right and stops at the next check, the broker master's
+                // upload, whose message box can't show here.
+                form.ReplyMessage = string.Empty;
+                Assert.NotNull(Record.Exception(() => form.SubmitCommand.Execute(null)));
+                Assert.Equal(string.Empty, form.ReplyMessage);
+                form.SelectedParentInstructionId = null;
                 Assert.True(MemoryManager.ParentInstructionManualAddUpdateDeleteFlag && MemoryManager.SplitInstructionManualAddUpdateDeleteFlag && MemoryManager.ParentInstructionFileUploadFlag
                     && MemoryManager.InstructionRecallFlag && InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility);
                 // The rights window lists them ticked.

@@ -224,6 +224,7 @@ namespace CommonFrontEnd.Tests.Institution
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
+                terminal.Session.Server.Empanelled[Institution] = new Dictionary<int, EInstituteBrokerEmpanelmentRequest> { { Broker, new EInstituteBrokerEmpanelmentRequest { BrokerID = Broker, BrokerEmpanelShortName = "ALPHA", Exchange = "ZALVITRO", EmpaneledBrokerStatus = 1, EmpaneledBrokerType = 1 } } };
                 ServerSession session = LogOn(terminal);
                 string conversation = Institution.ToString() + Dealer + Broker + BrokerTrader;
                 broker.Send(new InstChatRequest { TargetMember = Institution, TargetTrader = Dealer, ChatMessageType = 1, ChatMessage = "Split 7 worked at 2495.50", ChatMessageTimeStamp = string.Empty });
@@ -236,8 +237,10 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("Split 7 worked at 2495.50", line.Text);
                 Assert.Equal("0", line.ChatFlag);
                 Assert.Matches("^[0-2][0-9]:[0-5][0-9]$", line.Time);
-                // The chat window's contacts: the broker, empanelled, as the download gives it.
+                // What the chat window's contacts are made of (its constructor looks for the
+                // window): the broker's trader and its empanelment, as the download gives them.
                 Assert.True(MainWindowVM.GetInstance.TraderMemory.ContainsKey(Broker * 100000 + BrokerTrader));
+                Assert.True(MainWindowVM.GetInstance.BrokerEmpanelmentMemory.ContainsKey(Convert.ToInt64(Institution.ToString() + Broker)));
 
                 MainWindowVM.GetInstance.ChatDictionary.Clear();
                 terminal.LogOn();
