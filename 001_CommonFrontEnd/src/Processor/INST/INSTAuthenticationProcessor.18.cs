@@ -48,9 +48,13 @@ namespace CommonFrontEnd.Processor.INST
                 ParentInstructionModel parent = ParentInstructionFromPD(record);
                 if (MainWindowVM.IscallfromParentSplitinfo)
                 {
+                    // Parent Info's Action column: what each version did.
+                    parent.InstructionStatus = CommonFunctions.GetAUDDetails(record.AUDFlag);
                     ParentInfoDetailsVM.ParentInfoList?.Add(parent);
                     continue;
                 }
+                if (parent.IsDeleted)
+                    parent.PendingQuantity = "0";
                 MainWindowVM.GetInstance.ParentInstructionMemory[parent.ParentInstructionID] = parent;
                 if (!MainWindowVM.GetInstance.ParentIDSplitIDpairMemory.ContainsKey(parent.ParentInstructionID))
                     MainWindowVM.GetInstance.ParentIDSplitIDpairMemory[parent.ParentInstructionID] = new System.Collections.Generic.List<int>();
@@ -71,7 +75,7 @@ namespace CommonFrontEnd.Processor.INST
                 BuyOrSell = record.BuyOrSell, Quantity = record.Quantity.ToString(), PendingQuantity = record.PendingQuantity.ToString(), TradedQuantity = record.TradedQuantity,
                 DeletedQuantity = record.DeletedQuantity, SplitDeletedQuantity = record.SplitDeletedQty, SplitIncrementalQty = record.SplitIncrementalQty,
                 Price = (record.Price / 100m).ToString("0.00"), ConditionPrice = (record.ConditionPrice / 100m).ToString("0.00"), PriceCondition = priceCondition,
-                Account = record.Account, Remarks = record.Remarks, AUDFlag = record.AUDFlag, InstructionStatus = CommonFunctions.GetAUDDetails(record.AUDFlag),
+                Account = record.Account, Remarks = record.Remarks, AUDFlag = record.AUDFlag,
                 IsDeleted = record.IsDeleted == "Y", LastUpdated = record.InstructionTimeStamp, ISIN = record.ISIN, ExecutionIntimation = record.ExecutionIntimation == "1",
                 UserId = record.InstMember, DealerId = record.InstTrader, InstMember = record.InstMember, InstTrader = record.InstTrader, BoltMember = record.BoltMember, BoltTrader = record.BoltTrader,
                 CreatedMemberBy = record.CreatedMemberBy, CreatedTraderBy = record.CreatedTraderBy, UpdatedMemberBy = record.UpdatedMemberBy, UpdatedTraderBy = record.UpdatedTraderBy,
