@@ -617,6 +617,12 @@ namespace CommonFrontEnd.Tests.Institution
             Assert.Empty(InstructionTradesVM.SplitTradeCollection);
         }
 
+        /// <summary>
+        /// The parent batch's upload (shown with the file upload right) moves a batch file taken
+        /// from the incoming to the outgoing folder of the SFTP server, with the password of the
+        /// file settings the logon downloads. The server's address, user and folders are INST.ini's
+        /// [IP], which no window of the program writes (the installation's).
+        /// </summary>
         [Fact]
         public void N11_ABatchFileTakenIsMovedFromTheIncomingToTheOutgoingFolderOverSftp()
         {
@@ -626,19 +632,27 @@ namespace CommonFrontEnd.Tests.Institution
             string[] rows = { "201,201,B,INE002A01018,1000,CAP,2500.00,SCHEME1,,,A", "201,201,S,INE467B01029,500,CAP,3400.00,SCHEME2,,,A" };
             File.WriteAllLines(Path.Combine(incoming, "Batch_1.csv"), rows);
             File.WriteAllLines(Path.Combine(local, "Batch_1.csv"), rows);
+            using (var terminal = new InstitutionTerminal())
+            {
+                terminal.Session.Server.InstitutionFileSettings[Institution] = new EInstitutionSettingsRequest
+                {
+                    InputFilePath = local, OutputFilePath = "", IsSFTP = 1, SFTPAddress = "127.0.0.1", SFTPPort = BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString(), SFTPUserName = BroadcastHelper.Tests.ExtranetServers.User,
+                    SFTPPassword = BroadcastHelper.Tests.ExtranetServers.Password, SFTPInputFilePath = "/8101", SFTPOutputFilePath = "/8102",
+                };
+                LogOn(terminal);
+                Assert.True(MemoryManager.ParentInstructionFileUploadFlag);
+                MainWindowVM.parserINST.AddSetting("IP", "PrimaryEXTRANET", "127.0.0.1");
+                MainWindowVM.parserINST.AddSetting("IP", "INSTPORT", BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString());
+                MainWindowVM.parserINST.AddSetting("IP", "Username", BroadcastHelper.Tests.ExtranetServers.User);
+                MainWindowVM.parserINST.AddSetting("IP", "PassWordless", "False");
+                MainWindowVM.parserINST.AddSetting("IP", "RemotePath", "/8101");
+                MainWindowVM.parserINST.AddSetting("IP", "OutPath", "/8102");
 
-            MainWindowVM.parserINST.AddSetting("IP", "PrimaryEXTRANET", "127.0.0.1");
-            MainWindowVM.parserINST.AddSetting("IP", "INSTPORT", BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString());
-            MainWindowVM.parserINST.AddSetting("IP", "Username", BroadcastHelper.Tests.ExtranetServers.User);
-            MainWindowVM.parserINST.AddSetting("IP", "PassWordless", "False");
-            MainWindowVM.parserINST.AddSetting("IP", "RemotePath", "/8101");
-            MainWindowVM.parserINST.AddSetting("IP", "OutPath", "/8102");
-            INSTAuthenticationProcessor.iNSTFilesettingsModel.SFTPPassword = BroadcastHelper.Tests.ExtranetServers.Password;
+                ParentBatchVM.GetInstance.Move_Files(new DirectoryInfo(local), "Batch_1.csv");
 
-            ParentBatchVM.GetInstance.Move_Files(new DirectoryInfo(local), "Batch_1.csv");
-
-            Assert.Equal(rows, File.ReadAllLines(Path.Combine(outgoing, "Batch_1.csv")));
-            Assert.False(File.Exists(Path.Combine(incoming, "Batch_1.csv")));
+                Assert.Equal(rows, File.ReadAllLines(Path.Combine(outgoing, "Batch_1.csv")));
+                Assert.False(File.Exists(Path.Combine(incoming, "Batch_1.csv")));
+            }
         }
     }
 }
