@@ -32,32 +32,38 @@ namespace CommonFrontEnd.Tests.Institution
     [Collection("Servers")]
     public class InstructionJobTests
     {
-        internal const int Institution = 20000, Dealer = 201, Broker = 1001, BrokerTrader = 1;
+        internal const int Institution = InstitutionTerminal.Institution, Dealer = InstitutionTerminal.Dealer, Broker = InstitutionTerminal.Broker, BrokerTrader = InstitutionTerminal.BrokerTrader;
 
-        internal static void LogOn(ServerSession session, int memberId, int traderId, bool institution)
+        /// <summary>
+        /// A broker's terminal as the institution server knows it: connected and logged on there
+        /// (the broker's logon from the login screen goes to the exchange first, issue of the
+        /// logons). The institution's split reaches it from then on.
+        /// </summary>
+        internal static void BrokerLogOn(ServerSession session)
         {
-            session.Connect(ServerKind.INST, memberId, traderId);
-            // The stand-in knows the user once it has read the connect frame; what others send it
-            // reaches the user from then on.
-            Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == memberId && s.TraderId == traderId)));
+            session.Connect(ServerKind.INST, Broker, BrokerTrader);
+            Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == Broker && s.TraderId == BrokerTrader)));
             UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-            login.IsInstTerminal = institution;
+            login.IsInstTerminal = false;
             login.IsInstServerConnected = true;
-            login.InstId = institution ? memberId : Institution;
-            login.DealerId = institution ? traderId : Dealer;
-            login.MemberId = memberId;
-            login.TraderId = traderId;
-            login.NewRole = institution ? "Dealer" : string.Empty;
-            MainWindowVM.IsActiveDealer = true;
-            // The institution's own dealer, as the personal download keeps it.
-            MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + Dealer] = new DealerTraderModel
-            {
-                Identifier = Institution * 10000 + Dealer, UserMemberId = Institution, DealerTraderId = Dealer, DealerName = "Asha Rao", ShortName = "AR",
-            };
+            login.InstId = Institution;
+            login.DealerId = Dealer;
+            login.MemberId = Broker;
+            login.TraderId = BrokerTrader;
+            login.NewRole = string.Empty;
+            login.IsEqConnected = false;
+        }
+
+        /// <summary>The institution's dealer, with every right its admin can give, logs on from the screen.</summary>
+        private static ServerSession LogOn(InstitutionTerminal terminal)
+        {
+            terminal.Session.Server.Rights[Tuple.Create(Institution, Dealer)] = (1 << Enum.GetValues(typeof(Enumerations.AccessRights)).Length) - 1;
+            terminal.LogOn();
+            return terminal.Session;
         }
 
         /// <summary>A parent entered on the parent instruction form; its ID is the server's.</summary>
-        private static int NewParent(ServerSession session, string quantity)
+        internal static int NewParent(ServerSession session, string quantity)
         {
             InstitutionParentInstructionViewModel form = InstitutionParentInstructionViewModel.GetInstance;
             form.Clear();
@@ -99,7 +105,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// handler looks for the open workspace windows, so the split is kept here as that
         /// handler keeps it.
         /// </summary>
-        private static MainInstructionModel SendSplit(ServerSession session, int parentID, string quantity)
+        internal static MainInstructionModel SendSplit(ServerSession session, int parentID, string quantity)
         {
             MainInstructionModel split = Split(parentID, quantity);
             UtilityINST.SplitAUD = "A";
@@ -142,12 +148,13 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N6_N7_AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKept()
+        public void N6_N7_AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKeptAndBothComeWithTheNextLogon()
         {
-            using (var session = new ServerSession())
-            using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
+            using (var terminal = new InstitutionTerminal())
+            using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
             {
-                LogOn(session, Broker, BrokerTrader, false);
+                ServerSession session = terminal.Session;
+                BrokerLogOn(session);
                 int parentID;
                 int splitID = PushSplitToBroker(institution, out parentID);
                 MainInstructionModel received = null;
@@ -187,6 +194,21 @@ namespace CommonFrontEnd.Tests.Institution
                     Assert.Equal(200, MemoryManager.DummyOtherTerminalPositionDictionary.IncreamentalQuantity);
                     Assert.Equal(200, session.Server.Splits[splitID].TradedQuantity);
                     Assert.Equal(249550, session.Server.Positions[splitID + "_1"].AvgRate);
+
+                    // The broker's next logon: its download (as the logon's download thread runs
+                    // it) gives back the instruction, its hand-over and the position.
+                    MainWindowVM.GetInstance.InstructionMemory.Clear();
+                    MainWindowVM.GetInstance.OtherTerminalInstructionMemory.Clear();
+                    MainWindowVM.GetInstance.OtherTerminalPositionDictionary.Clear();
+                    CommonFrontEnd.ViewModel.PersonalDownload.PersonalDownloadVM.QueryINSTPersonalDownload();
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.OtherTerminalPositionDictionary.ContainsKey(splitID + "_1")));
+                    MainInstructionModel instruction = MainWindowVM.GetInstance.InstructionMemory[splitID];
+                    Assert.Equal(InstructionStatus.Accepted, instruction.InstructionStatus);
+                    Assert.Equal(300, instruction.OtherTerminalQuantity);
+                    Assert.Equal(100, instruction.PendingQuantity);
+                    Assert.Equal("T2", MainWindowVM.GetInstance.OtherTerminalInstructionMemory[splitID].TerminalName);
+                    Assert.Equal(200, MainWindowVM.GetInstance.OtherTerminalPositionDictionary[splitID + "_1"].OtherTerminalTradedQuantity);
+                    Assert.Equal("2495.5000", MainWindowVM.GetInstance.OtherTerminalPositionDictionary[splitID + "_1"].OtherTerminalAvgPrice);
                 }
                 finally
                 {
@@ -197,42 +219,42 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N17_AChatMessageFromTheBrokerIsDeliveredToTheDealersConversation()
+        public void N17_AChatMessageFromTheBrokerIsDeliveredToTheDealersConversationAndComesWithTheNextLogon()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
-                // The chat window's view model (its constructor looks for the window).
-                ChatWindowVM._getinstance = (ChatWindowVM)RuntimeHelpers.GetUninitializedObject(typeof(ChatWindowVM));
-                try
-                {
-                    string conversation = Institution.ToString() + Dealer + Broker + BrokerTrader;
-                    MainWindowVM.GetInstance.ChatDictionary.Remove(conversation);
-                    broker.Send(new InstChatRequest { TargetMember = Institution, TargetTrader = Dealer, ChatMessageType = 1, ChatMessage = "Split 7 worked at 2495.50", ChatMessageTimeStamp = string.Empty });
+                terminal.Session.Server.Empanelled[Institution] = new Dictionary<int, EInstituteBrokerEmpanelmentRequest> { { Broker, new EInstituteBrokerEmpanelmentRequest { BrokerID = Broker, BrokerEmpanelShortName = "ALPHA", Exchange = "ZALVITRO", EmpaneledBrokerStatus = 1, EmpaneledBrokerType = 1 } } };
+                ServerSession session = LogOn(terminal);
+                string conversation = Institution.ToString() + Dealer + Broker + BrokerTrader;
+                broker.Send(new InstChatRequest { TargetMember = Institution, TargetTrader = Dealer, ChatMessageType = 1, ChatMessage = "Split 7 worked at 2495.50", ChatMessageTimeStamp = string.Empty });
 
-                    Assert.Equal("Split 7 worked at 2495.50", broker.Next<InstChatRequestUMS>(4075).ChatMessage);
-                    InstChatRequestUMS relayed = session.Next<InstChatRequestUMS>(4075);
-                    Assert.Equal(Broker, relayed.SourceMember);
-                    Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ChatDictionary.ContainsKey(conversation)));
-                    ChatWindowModel line = MainWindowVM.GetInstance.ChatDictionary[conversation].Single();
-                    Assert.Equal("Split 7 worked at 2495.50", line.Text);
-                    Assert.Equal("0", line.ChatFlag);
-                    Assert.Matches("^[0-2][0-9]:[0-5][0-9]$", line.Time);
-                }
-                finally
-                {
-                    ChatWindowVM._getinstance = null;
-                }
+                Assert.Equal("Split 7 worked at 2495.50", broker.Next<InstChatRequestUMS>(4075).ChatMessage);
+                InstChatRequestUMS relayed = session.Next<InstChatRequestUMS>(4075);
+                Assert.Equal(Broker, relayed.SourceMember);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ChatDictionary.ContainsKey(conversation)));
+                ChatWindowModel line = MainWindowVM.GetInstance.ChatDictionary[conversation].Single();
+                Assert.Equal("Split 7 worked at 2495.50", line.Text);
+                Assert.Equal("0", line.ChatFlag);
+                Assert.Matches("^[0-2][0-9]:[0-5][0-9]$", line.Time);
+                // What the chat window's contacts are made of (its constructor looks for the
+                // window): the broker's trader and its empanelment, as the download gives them.
+                Assert.True(MainWindowVM.GetInstance.TraderMemory.ContainsKey(Broker * 100000 + BrokerTrader));
+                Assert.True(MainWindowVM.GetInstance.BrokerEmpanelmentMemory.ContainsKey(Convert.ToInt64(Institution.ToString() + Broker)));
+
+                MainWindowVM.GetInstance.ChatDictionary.Clear();
+                terminal.LogOn();
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.ChatDictionary.ContainsKey(conversation)));
+                Assert.Equal("Split 7 worked at 2495.50", MainWindowVM.GetInstance.ChatDictionary[conversation].Single().Text);
             }
         }
 
         [Fact]
         public void N8_AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
         {
-            using (var session = new ServerSession())
+            using (var terminal = new InstitutionTerminal())
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
                 Assert.Equal(1000, session.Server.Parents[parentID].Quantity);
                 Assert.Equal(250000, session.Server.Parents[parentID].Price);
@@ -264,10 +286,10 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void N9_ASplitReachesTheBrokerItNamesWithinTheParentsQuantity()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
 
                 MainInstructionModel split = SendSplit(session, parentID, "400");
@@ -292,7 +314,7 @@ namespace CommonFrontEnd.Tests.Institution
             using (var session = new ServerSession())
             using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
             {
-                LogOn(session, Broker, BrokerTrader, false);
+                BrokerLogOn(session);
                 int parentID;
                 int splitID = PushSplitToBroker(institution, out parentID);
 
@@ -311,20 +333,24 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("Accepted", answer.InstructionStatus);
                 Assert.Equal(400, answer.AcceptedQuantity);
 
-                // N3: the history of the instruction, asked as the instruction list's View History
-                // asks it, lands in the history window's view model (its constructor looks for
-                // the window, so it is made here as that window makes it).
+                // N3: View History on the instruction list (its window and the history window
+                // are made as they make their view models; the command stops at the lookup of the
+                // history window, after its request) is off until the history lands.
                 var history = (ViewHistoryVM)RuntimeHelpers.GetUninitializedObject(typeof(ViewHistoryVM));
                 history.ViewHistoryList = new ObservableCollection<MainInstructionModel>();
                 ViewHistoryVM._getinstance = history;
+                var list = (InstitutionInstructionListViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListViewModel));
+                list.InstitutionInstructionList = new ObservableCollection<MainInstructionModel> { received };
+                list.SelectedInstitutionInstruction = received;
+                InstitutionInstructionListViewModel._getinstance = list;
                 try
                 {
-                    INSTAuthenticationProcessor.ProcessPersonalDownloadSplitInstructionRequest(new EInstitutePersonalDownloadSplitInstructionRequest
+                    ServerSession.OnWindowThread(() =>
                     {
-                        MessageTag = 9999, SourceMember = Broker, SourceTrader = BrokerTrader, TargetMember = -1, TargetTrader = -1, PDType = 1,
-                        ParentInstructionID = parentID, SplitInstructionID = splitID,
+                        Assert.Throws<NullReferenceException>(() => list.ViewHistoryCommand.Execute(null));
+                        Assert.False(list.IsViewHistoryEnabled);
                     });
-                    Assert.True(ServerSession.Eventually(() => history.ViewHistoryList.Count == 2));
+                    Assert.True(ServerSession.Eventually(() => history.ViewHistoryList.Count == 2 && list.IsViewHistoryEnabled));
                     Assert.Equal(new[] { InstructionStatus.AR, InstructionStatus.Accepted }, history.ViewHistoryList.Select(v => v.InstructionStatus).ToArray());
                     Assert.All(history.ViewHistoryList, v => Assert.Equal("Add", v.RequestType));
                     Assert.False(MainWindowVM.GetInstance.AcknowledgeInstructionMemory[splitID].InstructionStatus == InstructionStatus.N);
@@ -332,6 +358,7 @@ namespace CommonFrontEnd.Tests.Institution
                 finally
                 {
                     ViewHistoryVM._getinstance = null;
+                    InstitutionInstructionListViewModel._getinstance = null;
                 }
             }
         }
@@ -339,10 +366,10 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void N10_ASplitDeletedWithAReasonReachesTheBrokerWithIt()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
                 MainInstructionModel split = SendSplit(session, parentID, "400");
                 broker.Next<SplitInstructionDetailsUMS>(4033);
@@ -365,51 +392,43 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void N12_AQuickSplitUnderRandomizationGoesToABrokerMappedToTheDealer()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
-                var mapping = new EInstituteDealerTraderMappingRequest { MapDealerID = Institution * 10000 + Dealer, MapSessionID = Broker, Flag = "A", Filler = "" };
-                Assert.Equal(BaseController.RequestSent, SenderController.GetInstance.CheckAvailableMemory(mapping));
-                Assert.Equal(0, session.Next<EInstituteDealerTraderMappingResponse>(4020).ReplyCode);
+                // The admin switched randomization on in the file settings and mapped the broker
+                // to the dealer.
+                terminal.Session.Server.InstitutionFileSettings[Institution] = new EInstitutionSettingsRequest { IsRandomization = Convert.ToInt16(Enumerations.IsRandomization.True), InputFilePath = "", OutputFilePath = "", SFTPAddress = "", SFTPPort = "", SFTPUserName = "", SFTPPassword = "", SFTPInputFilePath = "", SFTPOutputFilePath = "" };
+                terminal.Session.Server.Mappings[Institution * 10000 + Dealer] = new List<int> { Broker };
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
 
-                short randomization = INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization;
-                INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization = Convert.ToInt16(Enumerations.IsRandomization.True);
-                try
+                InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
+                form.SplitInstructionIdentifier = null;
+                MainInstructionModel split = form.CreateQuickSplitInstructionModel(new ParentQuickSplitModel
                 {
-                    InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
-                    form.SplitInstructionIdentifier = null;
-                    MainInstructionModel split = form.CreateQuickSplitInstructionModel(new ParentQuickSplitModel
-                    {
-                        ParentInstructionID = parentID, BuyOrSell = "B", Quantity = "250", ConditionPrice = "2490", ListedExch = "ZALVITRO",
-                    });
-                    Assert.Equal(-1, split.BoltMember);
-                    // Sent as the quick split's SubmitParentQuickSplit sends it (see SendSplit).
-                    new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
+                    ParentInstructionID = parentID, BuyOrSell = "B", Quantity = "250", ConditionPrice = "2490", ListedExch = "ZALVITRO",
+                });
+                Assert.Equal(-1, split.BoltMember);
+                // Sent as the quick split's SubmitParentQuickSplit sends it (see SendSplit).
+                new INSTAuthenticationProcessor().ProcessInstitueSplitInstructionRequest(split);
 
-                    EInstituteSplitInstructionResponse reply = session.Next<EInstituteSplitInstructionResponse>(4032);
-                    Assert.Equal(0, reply.ReplyCode);
-                    Assert.Equal(Broker, reply.TargetMember);
-                    var pushed = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
-                    Assert.Equal(reply.SplitInstructionID, pushed.SplitInstructionID);
-                    Assert.Equal(250, pushed.Quantity);
-                    Assert.Equal(249000, pushed.ConditionPrice);
-                }
-                finally
-                {
-                    INSTAuthenticationProcessor.iNSTFilesettingsModel.IsRandomization = randomization;
-                }
+                EInstituteSplitInstructionResponse reply = session.Next<EInstituteSplitInstructionResponse>(4032);
+                Assert.Equal(0, reply.ReplyCode);
+                Assert.Equal(Broker, reply.TargetMember);
+                var pushed = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                Assert.Equal(reply.SplitInstructionID, pushed.SplitInstructionID);
+                Assert.Equal(250, pushed.Quantity);
+                Assert.Equal(249000, pushed.ConditionPrice);
             }
         }
 
         [Fact]
         public void N13_ABulkPriceChangeSendsEachSplitWithItsNewPrice()
         {
-            using (var session = new ServerSession())
-            using (var broker = new OtherUser(session.INSTPort, Broker, BrokerTrader))
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
             {
-                LogOn(session, Institution, Dealer, true);
+                ServerSession session = LogOn(terminal);
                 int parentID = NewParent(session, "1000");
                 MainInstructionModel first = SendSplit(session, parentID, "300");
                 MainInstructionModel second = SendSplit(session, parentID, "200");
@@ -453,9 +472,9 @@ namespace CommonFrontEnd.Tests.Institution
             INSTAuthenticationProcessor.SplitReceived += splitReply;
             try
             {
-                using (var session = new ServerSession())
+                using (var terminal = new InstitutionTerminal())
                 {
-                    LogOn(session, Institution, Dealer, true);
+                    ServerSession session = LogOn(terminal);
                     int parentID = NewParent(session, "1000");
                     MainInstructionModel split = SendSplit(session, parentID, "400");
 
@@ -598,6 +617,12 @@ namespace CommonFrontEnd.Tests.Institution
             Assert.Empty(InstructionTradesVM.SplitTradeCollection);
         }
 
+        /// <summary>
+        /// The parent batch's upload (shown with the file upload right) moves a batch file taken
+        /// from the incoming to the outgoing folder of the SFTP server, with the password of the
+        /// file settings the logon downloads. The server's address, user and folders are INST.ini's
+        /// [IP], which no window of the program writes (the installation's).
+        /// </summary>
         [Fact]
         public void N11_ABatchFileTakenIsMovedFromTheIncomingToTheOutgoingFolderOverSftp()
         {
@@ -607,19 +632,27 @@ namespace CommonFrontEnd.Tests.Institution
             string[] rows = { "201,201,B,INE002A01018,1000,CAP,2500.00,SCHEME1,,,A", "201,201,S,INE467B01029,500,CAP,3400.00,SCHEME2,,,A" };
             File.WriteAllLines(Path.Combine(incoming, "Batch_1.csv"), rows);
             File.WriteAllLines(Path.Combine(local, "Batch_1.csv"), rows);
+            using (var terminal = new InstitutionTerminal())
+            {
+                terminal.Session.Server.InstitutionFileSettings[Institution] = new EInstitutionSettingsRequest
+                {
+                    InputFilePath = local, OutputFilePath = "", IsSFTP = 1, SFTPAddress = "127.0.0.1", SFTPPort = BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString(), SFTPUserName = BroadcastHelper.Tests.ExtranetServers.User,
+                    SFTPPassword = BroadcastHelper.Tests.ExtranetServers.Password, SFTPInputFilePath = "/8101", SFTPOutputFilePath = "/8102",
+                };
+                LogOn(terminal);
+                Assert.True(MemoryManager.ParentInstructionFileUploadFlag);
+                MainWindowVM.parserINST.AddSetting("IP", "PrimaryEXTRANET", "127.0.0.1");
+                MainWindowVM.parserINST.AddSetting("IP", "INSTPORT", BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString());
+                MainWindowVM.parserINST.AddSetting("IP", "Username", BroadcastHelper.Tests.ExtranetServers.User);
+                MainWindowVM.parserINST.AddSetting("IP", "PassWordless", "False");
+                MainWindowVM.parserINST.AddSetting("IP", "RemotePath", "/8101");
+                MainWindowVM.parserINST.AddSetting("IP", "OutPath", "/8102");
 
-            MainWindowVM.parserINST.AddSetting("IP", "PrimaryEXTRANET", "127.0.0.1");
-            MainWindowVM.parserINST.AddSetting("IP", "INSTPORT", BroadcastHelper.Tests.ExtranetServers.SftpPort.ToString());
-            MainWindowVM.parserINST.AddSetting("IP", "Username", BroadcastHelper.Tests.ExtranetServers.User);
-            MainWindowVM.parserINST.AddSetting("IP", "PassWordless", "False");
-            MainWindowVM.parserINST.AddSetting("IP", "RemotePath", "/8101");
-            MainWindowVM.parserINST.AddSetting("IP", "OutPath", "/8102");
-            INSTAuthenticationProcessor.iNSTFilesettingsModel.SFTPPassword = BroadcastHelper.Tests.ExtranetServers.Password;
+                ParentBatchVM.GetInstance.Move_Files(new DirectoryInfo(local), "Batch_1.csv");
 
-            ParentBatchVM.GetInstance.Move_Files(new DirectoryInfo(local), "Batch_1.csv");
-
-            Assert.Equal(rows, File.ReadAllLines(Path.Combine(outgoing, "Batch_1.csv")));
-            Assert.False(File.Exists(Path.Combine(incoming, "Batch_1.csv")));
+                Assert.Equal(rows, File.ReadAllLines(Path.Combine(outgoing, "Batch_1.csv")));
+                Assert.False(File.Exists(Path.Combine(incoming, "Batch_1.csv")));
+            }
         }
     }
 }

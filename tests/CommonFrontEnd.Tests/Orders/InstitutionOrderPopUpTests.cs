@@ -27,7 +27,7 @@ namespace CommonFrontEnd.Tests.Orders
             using (var session = new ServerSession())
             using (var institution = new OtherUser(session.INSTPort, InstructionJobTests.Institution, InstructionJobTests.Dealer))
             {
-                InstructionJobTests.LogOn(session, InstructionJobTests.Broker, InstructionJobTests.BrokerTrader, false);
+                InstructionJobTests.BrokerLogOn(session);
                 int parentID;
                 int splitID = InstructionJobTests.PushSplitToBroker(institution, out parentID);
                 MainInstructionModel split = null;
