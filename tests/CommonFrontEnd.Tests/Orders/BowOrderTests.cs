@@ -35,18 +35,11 @@ namespace CommonFrontEnd.Tests.Orders
                     // The BOW session as the login screen opens it (BowSessionTests).
                     int bowPort = session.Server.Start(TradingServer.ServerKind.BOW, 0);
                     Assert.True(BaseController.Connect(ServerKind.BOW, "127.0.0.1", bowPort.ToString()));
-                    session.Connect(ServerKind.INST, 20000, 200);
-                    login.IsBowTerminal = true;
-                    login.IsInstTerminal = false;
-                    login.IsLoggedIN = false;
                     login.IsBOWLoggedIN = false;
                     INSTAuthenticationProcessor.IsOnlyBowFirstResponse = true;
-                    LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
-                    screen.IsLocked = false;
-                    screen.MemberID = "20000";
-                    screen.TraderID = "200";
+                    LoginScreenVM screen = LoginScreenTests.Screen(session, "20000", "200", BowLoginModel.UserType.ZALVITRO_BOW);
                     screen.BOWUserID = "200";
-                    screen.LogOn("Inst@123");
+                    screen.LoginCommand.Execute(System.Tuple.Create<object, object, object>("Inst@123", "Inst@123", null));
                     Assert.Equal(0, session.Next<BowLogonReply>(6001).ReplyCode);
                     Assert.True(ServerSession.Eventually(() => login.IsBOWLoggedIN && BowProcessor.BowReqStatus));
 
