@@ -44,12 +44,12 @@ namespace CommonFrontEnd.Tests.Servers
             private readonly List<Action> _undo = new List<Action>();
 
             /// <summary>
-            /// Every field of the object, put back on Dispose.
+            /// Every field of the object (but those named), put back on Dispose.
             /// </summary>
-            public void Fields(object target)
+            public void Fields(object target, params string[] but)
             {
                 for (Type type = target.GetType(); type != null; type = type.BaseType)
-                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly).Where(f => !but.Contains(f.Name)))
                     {
                         object value = field.GetValue(target);
                         _undo.Add(() => field.SetValue(target, value));
@@ -100,7 +100,9 @@ namespace CommonFrontEnd.Tests.Servers
         internal static Restore KeepState()
         {
             var restore = new Restore();
-            restore.Fields(UtilityLoginDetails.GETInstance);
+            // The message tags go on rising, as in the program's run: an order sent under a tag
+            // stays parked there until its reply, which may still be on its way.
+            restore.Fields(UtilityLoginDetails.GETInstance, "<MaxMessageTag>k__BackingField");
             restore.Fields(LoginScreenVM.GETInstanceLogin);
             restore.Fields(CustomDigitalWindowVM.GetInstance);
             restore.Static(typeof(LoginScreenVM), "<UserAssignedRights>k__BackingField");
