@@ -28,6 +28,9 @@ namespace CommonFrontEnd.Tests.Orders
             {
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
                 bool bowFirst = INSTAuthenticationProcessor.IsOnlyBowFirstResponse;
+                // The institution's reply parked for the BOW logon, which a later BOW logon would take up.
+                EAuthenticationINSTResponse parked = INSTAuthenticationProcessor.ParkedOnlyBowAuthReponse;
+                BowProcessor bow = MainWindowVM.oBowProcessorRequest;
                 try
                 {
                     MemoryManager.OrderDictionary.Clear();
@@ -70,6 +73,8 @@ namespace CommonFrontEnd.Tests.Orders
                     login.IsBowTerminal = false;
                     login.IsBOWLoggedIN = false;
                     INSTAuthenticationProcessor.IsOnlyBowFirstResponse = bowFirst;
+                    INSTAuthenticationProcessor.ParkedOnlyBowAuthReponse = parked;
+                    MainWindowVM.oBowProcessorRequest = bow;
                     BowProcessor.BowReqStatus = false;
                     BaseController.Disconnect(ServerKind.BOW);
                 }
