@@ -85,6 +85,8 @@ namespace CommonFrontEnd.Tests.Servers
 
                 Assert.True(UtilityLoginDetails.GETInstance.IsLoggedIN);
                 Assert.Equal("Pass@123", UtilityLoginDetails.GETInstance.DecryptedPassword);
+                // The workspace is saved under the user's name (WorkspaceVM.SaveWorkspace_Click).
+                Assert.Equal("100100001", UtilityLoginDetails.GETInstance.FileName);
                 Assert.True(screen.LoginEnabilityOpp);
                 Assert.Equal("1001", new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("Login Settings", "MEMBERID"));
                 Assert.True(server.LoggedOn);

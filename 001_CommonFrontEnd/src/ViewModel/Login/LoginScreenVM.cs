@@ -302,6 +302,8 @@ namespace CommonFrontEnd.ViewModel
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
                 login.MemberId = memberId;
                 login.TraderId = traderId;
+                // The user's workspace profile (Profile/TwsPro<member><trader, five digits>.ini).
+                login.FileName = memberId + traderId.ToString().PadLeft(5, '0');
                 login.DecryptedPassword = password;
                 login.IsEQXChecked = EquitySegChk;
                 login.IsCURChecked = CurSegChk;
