@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SQLite;
 using System.Linq;
+using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel.Profiling;
 using Xunit;
@@ -79,6 +80,28 @@ namespace CommonFrontEnd.Tests.Preferences
             tab.DeleteProfile_Click();
             Assert.Equal(string.Empty, ColumnProfilingVM.CheckUserDefaultProfilePresentOrNNot(screen));
             Assert.Equal(new[] { "DEFAULT", "Mine" }, ColumnProfilingVM.cmbCreatedProfileNameCollection);
+        }
+
+        /// <summary>
+        /// The institution's grids take their columns from the master column list the start seeds
+        /// from Profile/MASTER_COLUMN_LIST.csv: Column Profiling lists them, and each column of a
+        /// grid's default profile is "Header (Property)", the property its grid column binds (the
+        /// brokers' grid matches its headers).
+        /// </summary>
+        [Fact]
+        public void TheInstitutionGridsHaveTheirColumnsInColumnProfiling()
+        {
+            DatabaseFileDetails.CreateDatabases();
+            MemoryManager.ReadColumnHeaders();
+            new ColumnProfilingVM();
+            foreach ((string screen, Type row) in new[] { ("Instruction", typeof(MainInstructionModel)), ("Instruction Acknowledgement", typeof(MainInstructionModel)), ("Parent Instruction View", typeof(ParentInstructionModel)), ("Split Instruction View", typeof(MainInstructionModel)), ("View All Brokers", null) })
+            {
+                Assert.Contains(screen, ColumnProfilingVM.WindowNameCollection);
+                ColumnProfilingVM.FetchColumnsFromMemory("DEFAULT", screen);
+                Assert.NotEmpty(ColumnProfilingVM.FetchedColumnsFromMemory);
+                if (row != null)
+                    Assert.All(ColumnProfilingVM.FetchedColumnsFromMemory, x => Assert.NotNull(row.GetProperty(x.ColumnName.Split('(')[1].TrimEnd(')'))));
+            }
         }
 
         private static List<string> GridDefaultColumns(string screen)
