@@ -47,8 +47,10 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// Connects to the broadcast feed named in Tws.ini [Broadcast] (Host, Port), unless it is
-        /// connected already.
+        /// Connects to the broadcast feed at the address and port the IP settings' Broadcast
+        /// Settings save in BOLT.ini, in the section of the exchange's mode and line: MCASTADDRESS
+        /// and MCASTPORT, or UDPADDRESS and UDPPORT where BRANCHOPTION is 0 (UDP). The feed comes
+        /// over TCP. Does nothing when it is connected already.
         /// </summary>
         public void StartBroadCast()
         {
@@ -56,8 +58,10 @@ namespace CommonFrontEnd.ViewModel
             {
                 if (objBroadcastClient != null && objBroadcastClient.IsConnected)
                     return;
-                string host = parser.GetSetting("Broadcast", "Host");
-                string port = parser.GetSetting("Broadcast", "Port");
+                string section = Settings.BoltSettingsVM.FindConnectionModeFlag(parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE"), parser.GetSetting("LAUNCHER-LEASED/INTERNET", "MASTER") == "1");
+                bool udp = ParserBoltIni.GetSetting(section, "BRANCHOPTION") == "0";
+                string host = ParserBoltIni.GetSetting(section, udp ? "UDPADDRESS" : "MCASTADDRESS");
+                string port = ParserBoltIni.GetSetting(section, udp ? "UDPPORT" : "MCASTPORT");
                 string tickerIndex = parser.GetSetting("Broadcast", "TickerIndexCode");
                 if (!string.IsNullOrEmpty(tickerIndex))
                     TickerIndexCode = Convert.ToInt32(tickerIndex);

@@ -10,11 +10,13 @@ using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Orders;
+using CommonFrontEnd.Tests.Preferences;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.OptionChainWindow;
 using CommonFrontEnd.ViewModel.Session;
+using CommonFrontEnd.ViewModel.Settings;
 using CommonFrontEnd.ViewModel.ZALVITROBulletin;
 using Xunit;
 
@@ -29,22 +31,32 @@ namespace CommonFrontEnd.Tests.Market
     public class StandInBroadcastTests : IDisposable
     {
         private readonly ServerSession _session;
-        private readonly string _host = MainWindowVM.parser.GetSetting("Broadcast", "Host");
-        private readonly string _port = MainWindowVM.parser.GetSetting("Broadcast", "Port");
 
         public StandInBroadcastTests()
         {
-            // Tws.ini names the stand-in's feed (here on a free port): the logon starts the
-            // program's connection to it. The stand-in takes the connection on a thread of its own
-            // and sends it the indices first: once they are in, what its books broadcast reaches
-            // the program.
+            // The IP settings' Broadcast Settings name the stand-in's feed (here on a free port):
+            // the logon starts the program's connection to it. The stand-in takes the connection
+            // on a thread of its own and sends it the indices first: once they are in, what its
+            // books broadcast reaches the program.
             BroadcastMasterMemory.objIndexDetailsConDict.TryRemove(1, out _);
             _session = OrderFlowTests.LoggedOn(session =>
             {
-                MainWindowVM.parser.AddSetting("Broadcast", "Host", "127.0.0.1");
-                MainWindowVM.parser.AddSetting("Broadcast", "Port", session.Server.StartBroadcast(0).ToString());
+                session.Keep(new KeptSettings());
+                SaveFeedAddress(session.Server.StartBroadcast(0));
             });
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1)));
+        }
+
+        /// <summary>
+        /// The feed's address and port as the Broadcast Settings window's OK takes them from its
+        /// boxes (the window can't be made here), written to BOLT.ini by the IP settings' Save.
+        /// </summary>
+        internal static void SaveFeedAddress(int port)
+        {
+            BoltSettingsVM settings = new BoltSettingsVM();
+            InternetBoltSettingsVM.MulticastAddress = "127.0.0.1";
+            InternetBoltSettingsVM.MulticastPort = port.ToString();
+            Assert.True(settings.SaveChanges());
         }
 
         /// <summary>
@@ -68,8 +80,6 @@ namespace CommonFrontEnd.Tests.Market
             MainWindowVM.objBroadcastClient.Stop();
             _session.Server.StopBroadcast();
             _session.Dispose();
-            MainWindowVM.parser.AddSetting("Broadcast", "Host", _host);
-            MainWindowVM.parser.AddSetting("Broadcast", "Port", _port);
         }
 
         [Fact]
@@ -219,14 +229,13 @@ namespace CommonFrontEnd.Tests.Market
         [Fact]
         public void TheSessionWindowGetsTheSessionTheTradingHoursMoveTo()
         {
-            string host = MainWindowVM.parser.GetSetting("Broadcast", "Host"), port = MainWindowVM.parser.GetSetting("Broadcast", "Port");
             using (var session = new ServerSession())
+            using (new KeptSettings())
             {
                 // The market opens two seconds from now.
                 string open = DateTime.Now.AddSeconds(2).ToString("HH:mm:ss");
                 File.WriteAllLines(Path.Combine(Path.GetDirectoryName(session.UsersFile), "Market.ini"), new[] { "[Session]", "Open=" + open, "Close=23:59:59", "PostClose=23:59:59" });
-                MainWindowVM.parser.AddSetting("Broadcast", "Host", "127.0.0.1");
-                MainWindowVM.parser.AddSetting("Broadcast", "Port", session.Server.StartBroadcast(0).ToString());
+                StandInBroadcastTests.SaveFeedAddress(session.Server.StartBroadcast(0));
                 try
                 {
                     MainWindowVM.GetInstance.StartBroadCast();
@@ -239,8 +248,6 @@ namespace CommonFrontEnd.Tests.Market
                 {
                     MainWindowVM.objBroadcastClient.Stop();
                     session.Server.StopBroadcast();
-                    MainWindowVM.parser.AddSetting("Broadcast", "Host", host);
-                    MainWindowVM.parser.AddSetting("Broadcast", "Port", port);
                 }
             }
         }
