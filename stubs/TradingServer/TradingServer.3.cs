@@ -71,6 +71,9 @@ namespace TradingServer
             reply.LastLogonMinute = last.Minute.ToString();
             reply.LastLogonSecond = last.Second.ToString();
             reply.NormSettNo = (ushort)now.DayOfYear;
+            // The site this server is ([Site] Primary): the program then uploads its entitlement
+            // file to the primary extranet (1) or the secondary one (0).
+            reply.RollSettNo = ushort.Parse(Setting("Site.Primary", "1"));
             SendOTPIfRegistered(session);
             session.Send(reply, tag);
         }

@@ -3,6 +3,7 @@
 # vsftpd (FTP) and OpenSSH's sshd (SFTP, chrooted), both serving one folder, root/, with one
 # test user. Installs nothing (needs the Debian packages vsftpd and openssh-server) and must run
 # as root. Idempotent: when both servers are already running it only prints their settings.
+# BH_SFTP_PORT, when set, is the port sshd listens on (else a free one).
 # Prints KEY=VALUE lines: BH_FTP_PORT, BH_SFTP_PORT, BH_USER, BH_PASSWORD, BH_ROOT.
 set -e
 STATE=${BH_SERVERS_DIR:-/run/bh-servers}   # sshd's chroot needs root-owned parents, not /tmp
@@ -32,8 +33,8 @@ echo "$USER_NAME:$PASSWORD" | chpasswd
 grep -qx /bin/sh /etc/shells || echo /bin/sh >> /etc/shells
 
 FTP_PORT=$(free_port)
-SFTP_PORT=$(free_port)
-while [ "$SFTP_PORT" = "$FTP_PORT" ]; do SFTP_PORT=$(free_port); done
+SFTP_PORT=${BH_SFTP_PORT:-$(free_port)}
+while [ "$SFTP_PORT" = "$FTP_PORT" ]; do FTP_PORT=$(free_port); done
 
 cat > "$STATE/vsftpd.conf" <<EOF
 listen=YES

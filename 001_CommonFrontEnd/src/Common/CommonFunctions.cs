@@ -43,6 +43,7 @@ namespace CommonFrontEnd.Common
         public static bool SplitAutoRecallDialog;
         public static string SFTPUser = string.Empty;
         public static string SFTPPassword = string.Empty;
+        public static string SFTPPort = "2222";
         /// <summary>Database connection used for the basket and scrip lookups.</summary>
         public static int connectionNumber = 0;
         #endregion

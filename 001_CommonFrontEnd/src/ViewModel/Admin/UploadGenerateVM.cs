@@ -368,8 +368,9 @@ namespace CommonFrontEnd.ViewModel.Admin
                         sfctpclient.sftpHost = host;
                         sfctpclient.sftpPrHost = host;
                         sfctpclient.sftpDrHost = passwd;
-                        // SFTP always uses port 2222. The credentials come from CommonFunctions.
-                        sfctpclient.sftpPort = 2222;
+                        // The port and the credentials come from CommonFunctions (BOLT.ini
+                        // SFTPPORT, 2222 when missing, SFTPUSER, SFTPPASSWORD).
+                        sfctpclient.sftpPort = Convert.ToInt32(CommonFunctions.SFTPPort);
                         sfctpclient.sftpUserId = CommonFunctions.SFTPUser;
                         sfctpclient.sftpUserAuth = CommonFunctions.SFTPPassword;
                         sfctpclient.Connect();

@@ -12,7 +12,7 @@ namespace CommonFrontEnd.ViewModel.Settings
     /// Connection (IP) settings of the trading server (ProfileSettings tab 8). Tws.ini holds the
     /// mode ([SETTINGS-LEASED/INTERNET] CONNECTMODE: Production or Simulation) and the line
     /// ([LAUNCHER-LEASED/INTERNET] MASTER: 0 leased, 1 internet); BOLT.ini holds the hosts, ports,
-    /// extranet addresses and SFTP login (SFTPUSER, SFTPPASSWORD) and broadcast addresses in the
+    /// extranet addresses and SFTP port and login (SFTPPORT, SFTPUSER, SFTPPASSWORD) and broadcast addresses in the
     /// section of the mode and line (RSC, RSC_S, INTERNET, INTERNET_S).
     /// </summary>
     public class BoltSettingsVM : BaseViewModel
@@ -158,7 +158,8 @@ namespace CommonFrontEnd.ViewModel.Settings
             }
             PrimaryExtranet = bolt.GetSetting(section, "PrimaryEXTRANET") ?? string.Empty;
             SecondaryExtranet = bolt.GetSetting(section, "SecondaryEXTRANET") ?? string.Empty;
-            // The extranet's SFTP login, for the entitlement upload over the leased line.
+            // The extranet's SFTP port and login, for the entitlement upload over the leased line.
+            CommonFunctions.SFTPPort = bolt.GetSetting(section, "SFTPPORT") ?? "2222";
             CommonFunctions.SFTPUser = bolt.GetSetting(section, "SFTPUSER") ?? string.Empty;
             CommonFunctions.SFTPPassword = bolt.GetSetting(section, "SFTPPASSWORD") ?? string.Empty;
             BranchOption = bolt.GetSetting(section, "BRANCHOPTION") ?? "1";
