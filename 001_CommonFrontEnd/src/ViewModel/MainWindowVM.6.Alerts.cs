@@ -29,11 +29,15 @@ namespace CommonFrontEnd.ViewModel
             BroadcastProcessor.OnAlert += ShowAlert;
             // The alert settings (Profile/Alerts.ini, DefaultAlerts.CSV) reach the alert memory when
             // the settings window's view model is made, which needs its window: made now, unshown
-            // (closing it only hides it), so the alerts run before the user opens it.
+            // (closing it only hides it), so the alerts run before the user opens it. The alerts are
+            // shown in the catcher, whose view model makes its rows and history: made now as well,
+            // and shown by the first alert.
             UiThread.Run(() =>
             {
                 if (Application.Current?.Windows.OfType<AlertCatcherSetting>().Any() == false)
                     new AlertCatcherSetting();
+                if (Application.Current?.Windows.OfType<AlertCatcher>().Any() == false)
+                    new AlertCatcher { Owner = Application.Current.MainWindow };
             });
         }
 

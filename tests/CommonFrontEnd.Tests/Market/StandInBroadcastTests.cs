@@ -11,7 +11,9 @@ using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Orders;
 using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.UDPCin.Request.Signon;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Alerts;
 using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.OptionChainWindow;
 using CommonFrontEnd.ViewModel.Session;
@@ -190,6 +192,28 @@ namespace CommonFrontEnd.Tests.Market
             chain.DataGridTimer_ElapsedOptionGrid(null, null);
             Assert.Equal(("20", "", ""), (row.CCallOI, row.CORate, row.COQty));
             Assert.Equal("20", chain.TextBlockTotalCallOI);
+        }
+
+        [Fact]
+        public void ATradeOfTheQuantityItsGroupsAlertSetsReachesTheAlertCatcher()
+        {
+            // At logon the settings and the catcher are made through their windows, unshown
+            // (MainWindowVM.RegisterBroadcastWindows), which can't be made here: the test gives
+            // group A's quantity as the settings' SetAlertMemory gives a 1 (100 shares), and the
+            // alert goes as far as the catcher's DisplayAlerts taking it (the rows and history it
+            // goes to are made by the catcher's view model, with its window).
+            SubscribeAlertMemory.objValueQtyGroup["A"] = new ValueQtyDataClass { Quantity = 1 * 100 };
+            AlertCatcherVM.ValidAlertFlag = false;
+            try
+            {
+                Place(532540, "Sell", "100", "3500.00");
+                Place(532540, "Buy", "100", "3500.00");
+                Assert.True(ServerSession.Eventually(() => AlertCatcherVM.ValidAlertFlag));
+            }
+            finally
+            {
+                SubscribeAlertMemory.objValueQtyGroup.Clear();
+            }
         }
 
         [Fact]
