@@ -16,6 +16,7 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.TWSBroadcast;
 using CommonFrontEnd.UDPCin.Request.Signon;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Alerts;
 using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.Session;
 using Xunit;
@@ -166,6 +167,31 @@ namespace CommonFrontEnd.Tests.Market
             {
                 BroadcastProcessor.OnAlert -= listener;
                 SubscribeAlertMemory.objValueQtyGroup.Clear();
+            }
+        }
+
+        [Fact]
+        public void AWatchTheTouchlineSavesIsAWatchListOfTheAlertSettings()
+        {
+            MarketWatchVM.SelectWatch("Alert watch");
+            MarketWatchVM.AddScrip(532540);
+            MarketWatchVM.AddScrip(830002);
+            MarketWatchVM.OnClickOfSaveProfileSelection(null);
+            try
+            {
+                // The settings' view model but its window (its constructor selects in the window's grids).
+                AlertCatcherSettingVM settings = (AlertCatcherSettingVM)RuntimeHelpers.GetUninitializedObject(typeof(AlertCatcherSettingVM));
+                settings.AlertScripProfilingCombo = new ObservableCollection<string>();
+                settings.PopulatingScripProfilingDropDown();
+                Assert.Contains("Alert watch", settings.AlertScripProfilingCombo);
+                Assert.Equal(new long[] { 532540, 830002 }, settings.GetScripIdfromMarketWatch("Alert watch"));
+                MarketWatchVM.ReadWatches();
+                Assert.Equal(new[] { 532540, 830002 }, MarketWatchVM.Watches["Alert watch"]);
+            }
+            finally
+            {
+                System.IO.File.Delete(System.IO.Path.Combine(MarketWatchVM.MarketWatchPath, "Alert watch.csv"));
+                MarketWatchVM.SelectWatch("Default");
             }
         }
 

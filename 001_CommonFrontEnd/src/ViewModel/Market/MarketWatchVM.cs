@@ -23,8 +23,9 @@ namespace CommonFrontEnd.ViewModel
         public static bool isWatchChanged;
 
         /// <summary>
-        /// The user's watches (one a tab), each a list of scrip codes saved as a file of
-        /// Profile/MarketWatch, one code a line.
+        /// The user's watches (one a tab), each a list of scrip codes saved as a CSV file of
+        /// Profile/MarketWatch (one scrip a line: its id and its code), where the alert settings'
+        /// watch-list alerts read them.
         /// </summary>
         public static Dictionary<string, List<int>> Watches = new Dictionary<string, List<int>>();
         public static string SelectedWatch = "Default";
@@ -57,8 +58,8 @@ namespace CommonFrontEnd.ViewModel
         {
             Watches.Clear();
             if (Directory.Exists(MarketWatchPath))
-                foreach (string file in Directory.GetFiles(MarketWatchPath, "*.txt").OrderBy(x => x))
-                    Watches[Path.GetFileNameWithoutExtension(file)] = File.ReadAllLines(file).Where(x => x.Trim().Length > 0).Select(x => Convert.ToInt32(x.Trim())).ToList();
+                foreach (string file in Directory.GetFiles(MarketWatchPath, "*.csv").OrderBy(x => x))
+                    Watches[Path.GetFileNameWithoutExtension(file)] = File.ReadAllLines(file).Where(x => x.Trim().Length > 0).Select(x => Convert.ToInt32(x.Split(',')[1].Trim())).ToList();
             if (Watches.Count == 0)
                 Watches["Default"] = new List<int>();
             SelectWatch(Watches.Keys.First());
@@ -80,7 +81,7 @@ namespace CommonFrontEnd.ViewModel
 
         private static string WatchFile(string name)
         {
-            return Path.Combine(MarketWatchPath, name + ".txt");
+            return Path.Combine(MarketWatchPath, name + ".csv");
         }
 
         /// <summary>
@@ -89,7 +90,7 @@ namespace CommonFrontEnd.ViewModel
         public static void OnClickOfSaveProfileSelection(object obj)
         {
             Directory.CreateDirectory(MarketWatchPath);
-            File.WriteAllLines(WatchFile(SelectedWatch), TouchlineCollection.Select(x => x.Scriptcode1.ToString()));
+            File.WriteAllLines(WatchFile(SelectedWatch), TouchlineCollection.Select(x => x.ScriptId1 + "," + x.Scriptcode1));
             FileType = "UserDefine";
             isWatchChanged = false;
         }
