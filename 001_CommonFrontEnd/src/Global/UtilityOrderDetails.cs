@@ -47,7 +47,7 @@ namespace CommonFrontEnd.Global
             }
         }
 
-        private string _defaultOrderEntry, _currentOrderEntry, _fastCPCode1, _fastZALVITROClientId, _fastNSEClientId, _mktProtection, _defaultQtyNSE;
+        private string _defaultOrderEntry, _currentOrderEntry, _fastCPCode1, _fastZALVITROClientId, _fastNSEClientId, _mktProtection, _defaultQtyNSE, _selectedKeystroketoSubmitOrder;
         private bool? _default5LChecked_FOE, _default5LChecked_PendingWindow;
 
         public string DefaultOrderEntry
@@ -75,7 +75,7 @@ namespace CommonFrontEnd.Global
         public string DefaultQtyCurr { get; set; } = "1";
         public string DefaultQtyComm { get; set; } = "1";
         public string DefaultQtyNSE { get { return _defaultQtyNSE ?? (string.IsNullOrEmpty(Profile?.DefaultQtyNSE) ? "1" : Profile.DefaultQtyNSE); } set { _defaultQtyNSE = value; } }
-        public string SelectedKeystroketoSubmitOrder { get; set; } = string.Empty;
+        public string SelectedKeystroketoSubmitOrder { get { return _selectedKeystroketoSubmitOrder ?? (string.IsNullOrEmpty(Profile?.KeystroketoSubmitOrder) ? "ENTER" : Profile.KeystroketoSubmitOrder); } set { _selectedKeystroketoSubmitOrder = value; } }
         public string SelectedTouchlineData { get; set; } = "B:[BQ@BR]//S:[SQ@SR]";
         /// <summary>Milliseconds after which the typed scrip search text is cleared.</summary>
         public double ScripSearchTimeInterval { get; set; } = 1000;

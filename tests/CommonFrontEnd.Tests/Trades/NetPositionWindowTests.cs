@@ -17,13 +17,14 @@ namespace CommonFrontEnd.Tests.Trades
     {
         /// <summary>
         /// Square-off opens fast order entry first, as the option chain does, then fills it from
-        /// the row: its window can't be made here, so the square-off stops where it is opened.
+        /// the row: its window can't be made here (Application.Current is null), so the square-off
+        /// stops where it looks for it.
         /// </summary>
         private static void SquareOffOpensFastOrderEntry(ViewModel.RelayCommand command)
         {
             Exception stopped = Record.Exception(() => command.Execute(null));
             Assert.NotNull(stopped);
-            Assert.Contains("MainWindowVM.OpenFastOrderEntry", stopped.StackTrace);
+            Assert.StartsWith("at CommonFrontEnd.ViewModel.MainWindowVM.OpenFastOrderEntry()", stopped.StackTrace.Trim());
         }
 
         [Fact]

@@ -29,6 +29,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         {
             OrderEntryTypes = Enum.GetNames(typeof(Enumerations.OrderEntryWindow)).ToList();
             OrderEntryType = Enumerations.OrderEntryWindow.Normal.ToString();
+            KeystroketoSubmitOrder = KeystrokestoSubmitOrder[0];
             AboveLimit = "Warning";
             OrderProfilingLoaded_Load();
         }
@@ -77,6 +78,11 @@ namespace CommonFrontEnd.ViewModel.Profiling
         public string DefaultQtyNSE { get { return Get(); } set { Set(value); } }
         public string OrderEntryType { get { return Get(); } set { Set(value); } }
         public List<string> OrderEntryTypes { get; private set; }
+        /// <summary>
+        /// The keystroke that sends a fast order entry order: ENTER, or ENTER then CTRL.
+        /// </summary>
+        public string KeystroketoSubmitOrder { get { return Get(); } set { Set(value); } }
+        public List<string> KeystrokestoSubmitOrder { get; } = new List<string> { "ENTER", "ENTER+CTRL" };
         #endregion
 
         private string _Message;
