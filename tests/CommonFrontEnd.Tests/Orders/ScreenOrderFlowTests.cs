@@ -73,17 +73,23 @@ namespace CommonFrontEnd.Tests.Orders
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
-                BatchOrderVM batch = BatchOrderVM.GetInstance;
-                batch.BatchOrderCollection.Clear();
+                // The window's view model as its first opening makes it: a row goes in by hand.
+                BatchOrderVM batch = new BatchOrderVM();
+                Assert.True(batch.isFastEntryEnabled);
+                batch.FEScripCode = "500010";
+                batch.FEQty = batch.FERevealQty = "10";
+                batch.FERate = "1500.00";
+                batch.FEClientType = batch.FEClientId = "OWN";
+                batch.AddCommand.Execute(null);
+                Assert.True(batch.BatchOrderCollection.Count == 1, batch.ReplyText);
                 int read = batch.LoadBatchLines(new[]
                 {
-                    "B,500010,10,10,1500.00,,OWN,OWN,,EOD,LIMIT-L",
                     "B,500010,0,0,1500.00,,OWN,OWN,,EOD,LIMIT-L",
                     "S,500112,5,5,620.00,,OWN,OWN,,EOD,LIMIT-L",
                 });
-                Assert.Equal(3, read);
+                Assert.Equal(2, read);
                 Assert.Single(CommonFunctions.ErrorCollection);
-                Assert.StartsWith("2 : ", CommonFunctions.ErrorCollection[0]);
+                Assert.StartsWith("1 : ", CommonFunctions.ErrorCollection[0]);
                 Assert.Equal(2, batch.BatchOrderCollection.Count);
 
                 batch.OnClickOfSubmitButton();

@@ -82,6 +82,10 @@ namespace CommonFrontEnd.ViewModel.Order
             FERetention = Enumerations.Order.RetType.EOD.ToString();
             EnableDisableBatchOrderButtons(true);
             EnableDisableModButtons(true);
+            // Rows are entered by hand and auto-submit is offered from the start, as after a
+            // batch's reply.
+            EnableMainStackButtons(false, true);
+            isBulkPriceCheckEnable = IsAutoSubmitCheckEnable = true;
             IsSetTimeVisible = "Visible";
             IsResetTimeVisible = "Hidden";
         }
