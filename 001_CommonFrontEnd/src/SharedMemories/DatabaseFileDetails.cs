@@ -86,6 +86,8 @@ namespace CommonFrontEnd.SharedMemories
                 new[] { new object[] { "Parent Instructions" }, new object[] { "Split Instructions" } });
             SeedTable(dataAccess, CFEWHOLESALE, "REPORTS_MASTER", "INSERT INTO REPORTS_MASTER (Source,FieldName,ScreenFlag,Binding,Identifier) VALUES (@p0,@p1,@p2,@p3,@p4)",
                 ReadSeedFile("REPORTS_MASTER.csv"));
+            SeedTable(dataAccess, APPDATA, "ZALVITRO_SYSBASMAIN_CFE", "INSERT INTO ZALVITRO_SYSBASMAIN_CFE (IndexID,SecurityCode) VALUES (@p0,@p1)",
+                ReadSeedFile("ZALVITRO_SYSBASMAIN_CFE.csv"));
             foreach (IGrouping<object, object[]> screen in ReadSeedFile("MASTER_COLUMN_LIST.csv").GroupBy(x => x[0]))
                 SeedTable(dataAccess, APPDATA, "MASTER_COLUMN_LIST WHERE ScreenName=@p0", new object[] { screen.Key }, "INSERT INTO MASTER_COLUMN_LIST (ScreenName,FieldName,Width,FEColumns,DefaultColumns) VALUES (@p0,@p1,@p2,@p3,@p4)", screen);
         }

@@ -70,15 +70,16 @@ namespace CommonFrontEnd.SharedMemories
         public static ConcurrentDictionary<string, List<string>> objUserBasketDict = new ConcurrentDictionary<string, List<string>>();
 
         /// <summary>
-        /// Reads the user's saved baskets (UserBasket&lt;member&gt;&lt;trader&gt;.csv in CsvFilesPath, as
-        /// Basket Profile writes it) in place of the last user's: each row's scrip, shares, basket id
-        /// and weight become an entry ScripID_Shares_BasketID_Percent of its basket.
+        /// Reads the standard baskets, then the user's saved baskets (UserBasket&lt;member&gt;&lt;trader&gt;.csv
+        /// in CsvFilesPath, as Basket Profile writes it) in place of the last user's: each row's scrip,
+        /// shares, basket id and weight become an entry ScripID_Shares_BasketID_Percent of its basket.
         /// </summary>
         public static void ReadBaskets()
         {
             foreach (string name in objUserBasketDict.Keys)
                 objBasketDict.TryRemove(name, out _);
             objUserBasketDict.Clear();
+            ReadStandardBaskets();
             string file = CsvFilesPath + "UserBasket" + MemoryManager.MemTrdFileName + ".csv";
             if (!File.Exists(file))
                 return;
@@ -89,6 +90,43 @@ namespace CommonFrontEnd.SharedMemories
                 objUserBasketDict[basket.Key] = entries;
             }
         }
+
+        /// <summary>
+        /// The index baskets of ZALVITRO_SYSBASMAIN_CFE (each index's constituents by scrip code):
+        /// each constituent of the scrip master becomes an entry ScripID_Shares of its index's
+        /// basket, its shares one market lot.
+        /// </summary>
+        private static void ReadStandardBaskets()
+        {
+            DataAccessLayer database = new DataAccessLayer();
+            try
+            {
+                Dictionary<string, List<string>> baskets = new Dictionary<string, List<string>>();
+                using (System.Data.SQLite.SQLiteDataReader reader = database.ExecuteDataReader(DatabaseFileDetails.APPDATA, "SELECT IndexID, SecurityCode FROM ZALVITRO_SYSBASMAIN_CFE", System.Data.CommandType.Text))
+                    while (reader.Read())
+                    {
+                        long scripCode = reader.GetInt64(1);
+                        string scripId = Common.CommonFunctions.GetScripId(scripCode, Common.Enumerations.Exchange.ZALVITRO.ToString());
+                        if (string.IsNullOrEmpty(scripId))
+                            continue;
+                        string indexId = reader.GetString(0).Trim();
+                        if (!baskets.ContainsKey(indexId))
+                            baskets[indexId] = new List<string>();
+                        baskets[indexId].Add(scripId + "_" + Common.CommonFunctions.GetMarketLot(scripCode));
+                    }
+                foreach (KeyValuePair<string, List<string>> basket in baskets)
+                    objBasketDict[basket.Key] = basket.Value;
+            }
+            catch (Exception ex)
+            {
+                Common.ExceptionUtility.LogError(ex);
+            }
+            finally
+            {
+                database.CloseConnection(DatabaseFileDetails.APPDATA);
+            }
+        }
+
         public static List<MemberTraderLoginStatus> MemberTraderListForTradeRequestBackup = new List<MemberTraderLoginStatus>();
         #endregion
 

@@ -149,6 +149,24 @@ namespace CommonFrontEnd.Tests.Orders
             }
         }
 
+        /// <summary>
+        /// O7: Basket Profile picks a new basket's scrips from the standard baskets, the index
+        /// baskets the program ships, read at logon with the user's. Its window can't be made here
+        /// (its view model looks for it), so the test stops at the baskets it reads.
+        /// </summary>
+        [Fact]
+        public void TheIndexBasketsAreReadAtLogonAsTheStandardBaskets()
+        {
+            DatabaseFileDetails.CreateDatabases();
+            MasterSharedMemory.objBasketDict.TryRemove("BANKEX", out _);
+            using (OrderFlowTests.LoggedOn())
+            {
+                Assert.True(ServerSession.Eventually(() => MasterSharedMemory.objBasketDict.ContainsKey("BANKEX")));
+                Assert.Equal(new[] { "HDFC_1", "SBIN_1" }, MasterSharedMemory.objBasketDict["BANKEX"].OrderBy(x => x));
+                Assert.Equal(5, MasterSharedMemory.objBasketDict["SENSEX"].Count);
+            }
+        }
+
         [Fact]
         public void ABulkPriceChangeMovesTheRateOfEachChosenOrder()
         {
