@@ -166,10 +166,16 @@ namespace CommonFrontEnd.ViewModel
 
         /// <summary>
         /// Opens the order entry the order profile names (UtilityOrderDetails.CurrentOrderEntry)
-        /// on the side given.
+        /// on the side given; refused under "Inst Order Entry" (BITS order settings), as order
+        /// slicing and the option chain refuse it.
         /// </summary>
         private static void OpenNormalOrderEntry(string buySell)
         {
+            if (!RetailOrderEntryFlag)
+            {
+                Common.CommonFunctions.InstOrderEntrySettingMessage();
+                return;
+            }
             if (string.Equals(UtilityOrderDetails.GETInstance.CurrentOrderEntry, Common.Enumerations.OrderEntryWindow.Fast.ToString(), StringComparison.OrdinalIgnoreCase))
             {
                 OpenFastOrderEntry().FastBuySellWindow(buySell);

@@ -124,9 +124,9 @@ namespace CommonFrontEnd.ViewModel
         #region Order entry settings
         /// <summary>
         /// Retail (true) or institutional order entry, from Tws.ini [Login Settings]
-        /// RETAILORDERENTRYCHECK.
+        /// RETAILORDERENTRYCHECK at a trader's institution logon; retail until then.
         /// </summary>
-        public static bool RetailOrderEntryFlag;
+        public static bool RetailOrderEntryFlag = true;
         public static bool BlockFloodingKey;
         public static string VisibilityBITSorderentry = ConstantMessages.Collapsed;
         public static bool ScripInfoFlag;

@@ -237,8 +237,14 @@ namespace CommonFrontEnd.Tests.Preferences
                 using (var session = new ServerSession())
                 {
                     LoginScreenTests.LogOnToTheInstitution(session, LoginScreenTests.Screen(session, "1001", "1", BowLoginModel.UserType.ZALVITRO_BOW), "Pass@123");
+                    // Under "Inst Order Entry" (as stored) the order entry of the menu, toolbar and
+                    // function keys is refused with the settings message (a message box, which
+                    // can't be shown here); under "Retail + Inst" it opens (nor can its window).
+                    Assert.False(MainWindowVM.RetailOrderEntryFlag);
+                    Assert.Contains("CommonFunctions.InstOrderEntrySettingMessage", Record.Exception(() => MainWindowVM.GetInstance.OrderEntryBuyCommand.Execute(null)).StackTrace);
                     bits.AllowedZalvitroOrderEntry = true;
                     Assert.True(MainWindowVM.RetailOrderEntryFlag);
+                    Assert.DoesNotContain("InstOrderEntrySettingMessage", Record.Exception(() => MainWindowVM.GetInstance.OrderEntryBuyCommand.Execute(null)).StackTrace);
                     Assert.Equal("1", StoredTwsIni().GetSetting("Login Settings", "RETAILORDERENTRYCHECK"));
 
                     BITSOrderSettingsVM reread = new BITSOrderSettingsVM();

@@ -125,6 +125,7 @@ namespace CommonFrontEnd.Tests.Servers
                 messages.ForEach(CommonMessagingWindowVM.Messages.Add);
             });
             restore.Static(typeof(MainWindowVM), "instsequencenumber");
+            restore.Static(typeof(MainWindowVM), "RetailOrderEntryFlag");
             foreach (string name in new[] { "g_AutoExecStart", "g_IsPartial", "g_AutoTriggerTime", "g_AutoInterval", "g_AutoTriggermin", "g_Endmin", "g_AutoFileLastCreateTime" })
                 restore.Static(typeof(MemoryManager), name);
             restore.Static(typeof(INSTAuthenticationProcessor), "iNSTFilesettingsModel");
