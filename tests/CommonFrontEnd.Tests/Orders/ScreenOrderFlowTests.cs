@@ -73,17 +73,23 @@ namespace CommonFrontEnd.Tests.Orders
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
-                BatchOrderVM batch = BatchOrderVM.GetInstance;
-                batch.BatchOrderCollection.Clear();
+                // The window's view model as its first opening makes it: a row goes in by hand.
+                BatchOrderVM batch = new BatchOrderVM();
+                Assert.True(batch.isFastEntryEnabled);
+                batch.FEScripCode = "500010";
+                batch.FEQty = batch.FERevealQty = "10";
+                batch.FERate = "1500.00";
+                batch.FEClientType = batch.FEClientId = "OWN";
+                batch.AddCommand.Execute(null);
+                Assert.True(batch.BatchOrderCollection.Count == 1, batch.ReplyText);
                 int read = batch.LoadBatchLines(new[]
                 {
-                    "B,500010,10,10,1500.00,,OWN,OWN,,EOD,LIMIT-L",
                     "B,500010,0,0,1500.00,,OWN,OWN,,EOD,LIMIT-L",
                     "S,500112,5,5,620.00,,OWN,OWN,,EOD,LIMIT-L",
                 });
-                Assert.Equal(3, read);
+                Assert.Equal(2, read);
                 Assert.Single(CommonFunctions.ErrorCollection);
-                Assert.StartsWith("2 : ", CommonFunctions.ErrorCollection[0]);
+                Assert.StartsWith("1 : ", CommonFunctions.ErrorCollection[0]);
                 Assert.Equal(2, batch.BatchOrderCollection.Count);
 
                 batch.OnClickOfSubmitButton();
@@ -140,6 +146,24 @@ namespace CommonFrontEnd.Tests.Orders
                 File.Delete(saved);
                 MasterSharedMemory.objBasketDict.TryRemove("NIFTYTWO", out _);
                 MasterSharedMemory.objUserBasketDict.TryRemove("NIFTYTWO", out _);
+            }
+        }
+
+        /// <summary>
+        /// O7: Basket Profile picks a new basket's scrips from the standard baskets, the index
+        /// baskets the program ships, read at logon with the user's. Its window can't be made here
+        /// (its view model looks for it), so the test stops at the baskets it reads.
+        /// </summary>
+        [Fact]
+        public void TheIndexBasketsAreReadAtLogonAsTheStandardBaskets()
+        {
+            DatabaseFileDetails.CreateDatabases();
+            MasterSharedMemory.objBasketDict.TryRemove("BANKEX", out _);
+            using (OrderFlowTests.LoggedOn())
+            {
+                Assert.True(ServerSession.Eventually(() => MasterSharedMemory.objBasketDict.ContainsKey("BANKEX")));
+                Assert.Equal(new[] { "HDFC_1", "SBIN_1" }, MasterSharedMemory.objBasketDict["BANKEX"].OrderBy(x => x));
+                Assert.Equal(5, MasterSharedMemory.objBasketDict["SENSEX"].Count);
             }
         }
 
