@@ -176,10 +176,12 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// Ends the session: the IML process and this program close.
+        /// Ends the session: the alert history still queued is written, the IML process and this
+        /// program close.
         /// </summary>
         public static void OnCloseApplicationActivity()
         {
+            Alerts.AlertCatcherVM.AlertHistorySave_MainwindowClose();
             Process iml = Process.GetProcessesByName(IMLName).FirstOrDefault();
             if (iml != null)
                 iml.Kill();
