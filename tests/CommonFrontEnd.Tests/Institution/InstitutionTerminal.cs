@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using CommonFrontEnd.Model.ETIMessageStructure;
@@ -15,17 +16,19 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Institution
 {
     /// <summary>
-    /// An institution terminal against the stand-in: the institution's admin and dealer in its
-    /// users file (beside ServerSession's broker 1001), a user logged on from the login screen
-    /// (INSTLogonScreenTests.LogOnFromTheScreen) and the logon's personal download landed. Here
-    /// the logon stops at the main window's lookup, before the thread of the download starts,
-    /// so LogOn runs what that thread runs (PersonalDownloadVM.QueryINSTPersonalDownload). The
-    /// institution's memories start empty and everything the logon and its download change is
-    /// put back on Dispose.
+    /// An institution terminal against the stand-in: the institution's admin and dealer of its
+    /// shipped users file (beside ServerSession's broker 1001), the dealer registered, a user
+    /// logged on from the login screen (INSTLogonScreenTests.LogOnFromTheScreen) and the logon's
+    /// personal download landed. Here the logon stops where it makes the download's window
+    /// (INSTAuthenticationProcessor.InstitutionPersonalDownload, a Window needs user32), before
+    /// the thread of the download starts, so LogOn runs what that thread runs
+    /// (PersonalDownloadVM.QueryINSTPersonalDownload). The institution's memories start empty
+    /// and everything the logon and its download change is put back on Dispose.
     /// </summary>
     internal sealed class InstitutionTerminal : IDisposable
     {
-        // Parent Info is for instructions of institutions, whose member ids start at 50000.
+        // Parent Info is for instructions of institutions, whose member ids start at 50000; the
+        // stand-in's users file ships its admin and dealer.
         public const int Institution = 50000, Admin = 0, Dealer = 301, Broker = 1001, BrokerTrader = 1;
         public readonly ServerSession Session;
         public readonly INSTLogonScreenTests.Restore Restore;
@@ -33,8 +36,6 @@ namespace CommonFrontEnd.Tests.Institution
         public InstitutionTerminal(params string[] moreUsers)
         {
             Restore = INSTLogonScreenTests.KeepState();
-            // No logon sets the role: it follows the user's id, unless an earlier test set it.
-            CommonFrontEnd.Global.UtilityLoginDetails.GETInstance.Role = null;
             MainWindowVM main = MainWindowVM.GetInstance;
             Keep(main.DealerMemory);
             Keep(main.TraderMemory);
@@ -70,7 +71,18 @@ namespace CommonFrontEnd.Tests.Institution
             BrokerEmpanelmentVM._getinstance = WithoutWindow<BrokerEmpanelmentVM>();
             ChatWindowVM._getinstance = WithoutWindow<ChatWindowVM>();
             AllocationVM.objAllocationDict = null;
-            Session = new ServerSession(new[] { Institution + ",0,Admin@123,InstAdmin", Institution + "," + Dealer + ",Deal@123,InstDealer" }.Concat(moreUsers).ToArray());
+            Session = new ServerSession(File.ReadLines("users.txt").Where(u => u.StartsWith(Institution + ",")).Concat(moreUsers).ToArray());
+            Registered(Dealer, "Dealer " + Dealer);
+        }
+
+        /// <summary>A user of the institution as its admin registered it (4014) before.</summary>
+        public void Registered(int dealerID, string name)
+        {
+            Session.Server.Registrations[Tuple.Create(Institution, dealerID)] = new EInstDealerRegistrationRequest
+            {
+                MemberID = Institution, DealerID = dealerID, DealerName = name, ShortName = name.Substring(0, 2), InstName = "Institution " + Institution, UserStatus = 1, UserType = 4, Role = 0,
+                Branch = "", EmailID = "", PriMobileNo = "", SecondaryMobNo = "", ConnIP1 = "", ConnIP2 = "", InternalID = "", UserRights = "", SebiRegNo = "",
+            };
         }
 
         /// <summary>A view model as its window makes it: its constructor looks for the window.</summary>
@@ -102,9 +114,7 @@ namespace CommonFrontEnd.Tests.Institution
         {
             EAuthenticationINSTResponse reply = INSTLogonScreenTests.LogOnFromTheScreen(Session, Institution, trader, trader == Admin ? "Admin@123" : "Deal@123");
             Assert.Equal(0, reply.ReplyCode);
-            // The dealer's state, which the logon takes from the reply's Filler2 after the main
-            // window's lookup (active: '\x1E').
-            MainWindowVM.IsActiveDealer = reply.Filler2[1] == '\x1E';
+            Assert.True(INSTAuthenticationProcessor.InstPersonalDLoad);
             AllocationVM.objAllocationDict = null;
             PersonalDownloadVM.QueryINSTPersonalDownload();
             Assert.True(ServerSession.Eventually(() => AllocationVM.objAllocationDict != null));

@@ -34,16 +34,6 @@ namespace CommonFrontEnd.Tests.Institution
             return InstitutionTerminal.WithoutWindow<T>();
         }
 
-        /// <summary>A user of the institution as its admin registered it (4014) before.</summary>
-        private static void Registered(InstitutionTerminal terminal, int dealerID, string name)
-        {
-            terminal.Session.Server.Registrations[Tuple.Create(Institution, dealerID)] = new EInstDealerRegistrationRequest
-            {
-                MemberID = Institution, DealerID = dealerID, DealerName = name, ShortName = name.Substring(0, 2), InstName = "Institution " + Institution, UserStatus = 1, UserType = 4, Role = 0,
-                Branch = "", EmailID = "", PriMobileNo = "", SecondaryMobNo = "", ConnIP1 = "", ConnIP2 = "", InternalID = "", UserRights = "", SebiRegNo = "",
-            };
-        }
-
         /// <summary>The broker the admin empanelled before, with its limit (crore).</summary>
         private static void Empanelled(InstitutionTerminal terminal, long valueLimit)
         {
@@ -326,7 +316,7 @@ namespace CommonFrontEnd.Tests.Institution
             const int Dealer = InstitutionTerminal.Dealer;
             using (var terminal = new InstitutionTerminal())
             {
-                Registered(terminal, Dealer, "Asha Rao");
+                terminal.Registered(Dealer, "Asha Rao");
                 ServerSession session = terminal.Session;
                 terminal.LogOn();
                 var parent = new EInstituteParentInstructionRequest
@@ -386,8 +376,8 @@ namespace CommonFrontEnd.Tests.Institution
             using (var terminal = new InstitutionTerminal())
             {
                 ServerSession session = terminal.Session;
-                Registered(terminal, 5, "Kiran Shah");
-                Registered(terminal, 6, "Ravi Nair");
+                terminal.Registered(5, "Kiran Shah");
+                terminal.Registered(6, "Ravi Nair");
                 terminal.LogOn(InstitutionTerminal.Admin);
                 DealerTraderModel source = MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + 5], target = MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + 6];
                 new INSTAuthenticationProcessor().ProcessInstituteDealerTraderMappingRequest(new EInstituteDealerTraderMappingRequest { MapDealerID = source.Identifier, MapSessionID = Broker, Flag = "A", Filler = "" }, false);
@@ -419,9 +409,8 @@ namespace CommonFrontEnd.Tests.Institution
 
         /// <summary>
         /// P15: a dealer's Do-Not-Show window (the menu item every institution user has) is the T
-        /// group, Z group and surveillance one, an admin's the auto recall one; the menus are set
-        /// by what the logon runs after the main window's lookup (UpdateInstMenuItem), as is the
-        /// reading of the saved settings (Loadwhilelogin), so both are run here as it runs them.
+        /// group, Z group and surveillance one, an admin's the auto recall one, by the menus the
+        /// logon sets; the settings a dealer saved permanently are read back by its next logon.
         /// </summary>
         [Fact]
         public void P15_ADealersDoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
@@ -433,15 +422,15 @@ namespace CommonFrontEnd.Tests.Institution
                 terminal.Restore.Static(typeof(DoNotShowSettingVM), "_getinstance");
                 terminal.Restore.Static(typeof(MainWindowVM), "DoNotShowSettingVisibility");
                 terminal.Restore.Static(typeof(MainWindowVM), "OpenChatWindowvisiblity");
+                // As at the program's start: the window and its view model not made yet.
+                DoNotShowSettingVM._getinstance = null;
                 try
                 {
                     terminal.LogOn(InstitutionTerminal.Admin);
-                    MainWindowVM.GetInstance.UpdateInstMenuItem();
                     Assert.Equal("Visible", new DoNotShowSettingVM().AutoRecallVisiblity);
                     Assert.Equal("Collapsed", MainWindowVM.GetInstance.OpenChatWindowVisibilityBinding);
 
                     terminal.LogOn();
-                    MainWindowVM.GetInstance.UpdateInstMenuItem();
                     Assert.Equal("Visible", MainWindowVM.GetInstance.OpenChatWindowVisibilityBinding);
                     var settings = new DoNotShowSettingVM();
                     Assert.Equal("Visible", settings.MessagePopUpVisiblity);
@@ -451,10 +440,9 @@ namespace CommonFrontEnd.Tests.Institution
                     settings.ChkSurvgroup = true;
                     settings.SaveBtn.Execute(null);
                     Assert.Equal("Permanent Settings Saved Successfully", settings.ReplyMessage);
-                    Assert.Equal("True", new IniParser(file).GetSetting("DoNotShowSetting", "T_Group"));
+                    Assert.False(DoNotShowSettingVM.GetInstance.DNS_TgroupFlag);
 
-                    DoNotShowSettingVM._getinstance = null;
-                    DoNotShowSettingVM.GetInstance.Loadwhilelogin();
+                    terminal.LogOn();
                     Assert.True(DoNotShowSettingVM.GetInstance.DNS_TgroupFlag);
                     Assert.False(DoNotShowSettingVM.GetInstance.DNS_ZgroupFlag);
                     Assert.True(DoNotShowSettingVM.GetInstance.DNS_SurvMsrFlag);

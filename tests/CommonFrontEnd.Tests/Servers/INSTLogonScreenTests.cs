@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
@@ -25,11 +24,12 @@ namespace CommonFrontEnd.Tests.Servers
     /// <summary>
     /// An institution terminal's logon from the login screen (LoginScreenVM ->
     /// INSTAuthenticationProcessor.ProcessLogonRequest -> stand-in -> ProcessResponse). Here
-    /// ProcessResponse stops where it looks up the main window (Application.Current is null), after
-    /// the clock, the rights, the logged-on state and the first INI writes; the personal download
-    /// and the broadcast that follow on Windows are not reached. Each test puts back what the
-    /// logon changes: the login details, the screen, the clock, the rights, the INST timers, the
-    /// message window, the INI files and their parsers.
+    /// ProcessResponse stops where it makes a window (a Window needs user32): the
+    /// self-registration form of a dealer not registered, or else the personal download's, after
+    /// the clock, the rights, the menus, the Do-Not-Show settings, the title, the INST timers and
+    /// the dealer's state; the download's thread and the broadcast that follow on Windows are not
+    /// reached. Each test puts back what the logon changes: the login details, the screen, the
+    /// clock, the rights, the INST timers, the message window, the INI files and their parsers.
     /// </summary>
     [Collection("Servers")]
     public class INSTLogonScreenTests
@@ -128,6 +128,8 @@ namespace CommonFrontEnd.Tests.Servers
             foreach (string name in new[] { "g_AutoExecStart", "g_IsPartial", "g_AutoTriggerTime", "g_AutoInterval", "g_AutoTriggermin", "g_Endmin", "g_AutoFileLastCreateTime" })
                 restore.Static(typeof(MemoryManager), name);
             restore.Static(typeof(INSTAuthenticationProcessor), "iNSTFilesettingsModel");
+            restore.Static(typeof(INSTAuthenticationProcessor), "InstPersonalDLoad");
+            restore.Static(typeof(INSTAuthenticationProcessor), "IsInstAuthResponse");
             restore.File(MainWindowVM.TwsINIPath.ToString());
             restore.File(MainWindowVM.INSTINIPath.ToString());
             restore.Static(typeof(MainWindowVM), "parser");
@@ -148,19 +150,22 @@ namespace CommonFrontEnd.Tests.Servers
             login.IsLoggedIN = false;
             login.IsINSTLoggedIN = false;
             login.IsInstServerConnected = false;
+            // No role: the program takes it from the ids (another test's may be left).
+            login.Role = null;
             LoginScreenVM screen = LoginScreenVM.GETInstanceLogin;
             screen.UserType = (int)BowLoginModel.UserType.INST;
             screen.IsLocked = false;
             screen.MemberID = memberId.ToString();
             screen.TraderID = traderId.ToString();
+            INSTAuthenticationProcessor.InstPersonalDLoad = false;
+            INSTAuthenticationProcessor.IsInstAuthResponse = false;
 
             screen.LogOn(password);
 
             EAuthenticationINSTResponse reply = session.Next<EAuthenticationINSTResponse>(4010);
             Assert.True(ServerSession.Eventually(() => login.IsInstServerConnected));
-            // ProcessResponse has one step left after this flag (a setting kept in memory), then
-            // stops at the main window's lookup.
-            Thread.Sleep(200);
+            // The last steps before its window: the self-registration's or the download's.
+            Assert.True(ServerSession.Eventually(() => INSTAuthenticationProcessor.IsInstAuthResponse || INSTAuthenticationProcessor.InstPersonalDLoad));
             return reply;
         }
 

@@ -215,7 +215,7 @@ namespace CommonFrontEnd.Processor.INST
                     MainWindowVM.parser.AddSetting("Login Settings", "BYPASSLOGIN", "1");
                     // The main window is captured here so later steps that use
                     // MainWindowVM.mwindow find it.
-                    MainWindowVM.mwindow = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
+                    MainWindowVM.mwindow = Application.Current?.Windows.OfType<MainWindow>().FirstOrDefault();
                     MainWindowVM.parser.SaveSettings();
                     if (UtilityLoginDetails.GETInstance.IsInstTerminal)
                     {
@@ -237,7 +237,7 @@ namespace CommonFrontEnd.Processor.INST
                         // The version goes to the file at TwsINIPath, which is named explicitly,
                         // unlike the other saves.
                         MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
-                        LoginScreen LScreen = Application.Current.Windows.OfType<LoginScreen>().SingleOrDefault();
+                        LoginScreen LScreen = Application.Current?.Windows.OfType<LoginScreen>().SingleOrDefault();
                         if (LScreen != null)
                         {
                             LScreen.Close();
