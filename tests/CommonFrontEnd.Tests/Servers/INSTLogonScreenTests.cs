@@ -286,6 +286,10 @@ namespace CommonFrontEnd.Tests.Servers
                 MemoryManager.g_AutoInterval = TimeSpan.FromMinutes(15);
                 MemoryManager.g_Endmin = 24 * 60;
                 UtilityLoginDetails.GETInstance.TodaysDateTime = DateTime.MinValue;
+                // The clock's ticks keep the server's time from the offset it takes from here.
+                DateTime synced = DateTime.MinValue;
+                Action<DateTime> clock = time => synced = time;
+                MemoryManager.UpdateDigitalClock += clock;
                 try
                 {
                     EAuthenticationINSTResponse reply = LogOnFromTheScreen(session);
@@ -293,6 +297,7 @@ namespace CommonFrontEnd.Tests.Servers
                     DateTime serverTime = DateTime.ParseExact(reply.ExchangeTimestamp.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", null);
                     Assert.Equal(serverTime, UtilityLoginDetails.GETInstance.TodaysDateTime);
                     Assert.Equal(serverTime, CustomDigitalWindowVM.GetInstance.CustomTodaysTime);
+                    Assert.Equal(serverTime, synced);
                     Assert.Equal(TimeSpan.FromMinutes(15), MemoryManager.g_AutoTriggerTime);
                     Assert.Equal(15, MemoryManager.g_AutoTriggermin);
                     Assert.Equal(serverTime, MemoryManager.g_AutoFileLastCreateTime);
@@ -301,6 +306,7 @@ namespace CommonFrontEnd.Tests.Servers
                 }
                 finally
                 {
+                    MemoryManager.UpdateDigitalClock -= clock;
                     if (Directory.Exists(reports))
                         Directory.Delete(reports, true);
                 }

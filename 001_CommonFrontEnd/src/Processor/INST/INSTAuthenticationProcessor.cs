@@ -191,6 +191,7 @@ namespace CommonFrontEnd.Processor.INST
                                                                                  Convert.ToInt32(timeSplit[0]),
                                                                                  Convert.ToInt32(timeSplit[1]),
                                                                                  Convert.ToInt32(timeSplit[2]));
+                        MemoryManager.UpdateDigitalClock?.Invoke(UtilityLoginDetails.GETInstance.TodaysDateTime);
                     }
                 }
 
