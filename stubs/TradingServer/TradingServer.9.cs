@@ -202,7 +202,7 @@ namespace TradingServer
             }
             session.Send(reply, tag);
         }
-        /// <summary>The institution's file settings (4017), as last saved, with the session's end time.</summary>
+        /// <summary>The institution's file settings (4017), as last saved, with the session's end time; none saved, none listed.</summary>
         private void SettingsDownload(Session session, uint tag)
         {
             EInstitutionSettingsRequest held;
@@ -219,8 +219,7 @@ namespace TradingServer
                     SFTPOutputFilePath = held.SFTPOutputFilePath, IsSFTPPasswordless = held.IsSFTPPasswordless,
                 });
             reply.NoOfRec = (short)reply.lstEINSTSettingsPersonalDownloadUMS.Count;
-            if (held != null)
-                session.Send(reply, tag);
+            session.Send(reply, tag);
         }
         #endregion
 

@@ -154,16 +154,14 @@ namespace CommonFrontEnd.ViewModel
         }
 
         /// <summary>
-        /// Applies the rights the logon reply gave (MemoryManager.RightsInitializeToscreens):
-        /// dealer management needs DealerAddUpdateRight.
+        /// Applies DealerAddUpdateRight (the file settings' download sets it): dealer management
+        /// goes with the admin's registration item while the right is given.
         /// </summary>
         public void IntializeRightsForInstMenuItem()
         {
-            if (!DealerAddUpdateRight)
-            {
-                MenuItemAddDealerTraderVisibility = "Collapsed";
-                MenuItemDealerTraderVisibility = "Collapsed";
-            }
+            string dealerManagement = DealerAddUpdateRight ? MenuItemAdminRegistrationvisiblity : "Collapsed";
+            MenuItemAddDealerTraderVisibility = dealerManagement;
+            MenuItemDealerTraderVisibility = dealerManagement;
             NotifyPropertyChanged(string.Empty);
         }
         #endregion

@@ -240,14 +240,19 @@ namespace CommonFrontEnd.Tests.Institution
         /// <summary>
         /// The settings the file settings window's Save sends (it reads its window's time boxes,
         /// so they are sent as it sends them) come back with the next logon, and drive what
-        /// reads them (N12's randomisation, N16's output path and SFTP).
+        /// reads them (N12's randomisation, N16's output path and SFTP, U1 and U2's menus).
         /// </summary>
         [Fact]
-        public void P16_InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
+        public void P16_U1_U2_InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             {
+                foreach (string menu in new[] { "MenuItemAdminRegistrationvisiblity", "MenuItemAddDealerTraderVisibility", "MenuItemDealerTraderVisibility" })
+                    terminal.Restore.Static(typeof(MainWindowVM), menu);
+                // None saved yet: the admin may add and map dealers.
                 terminal.LogOn(InstitutionTerminal.Admin);
+                Assert.Equal("Visible", MainWindowVM.GetInstance.MenuItemAddDealerTraderVisibilityBinding);
+                Assert.Equal("Visible", MainWindowVM.GetInstance.MenuItemDealerTraderVisibilityBinding);
                 var settings = new EInstitutionSettingsRequest
                 {
                     InputFilePath = "C:\\In", OutputFilePath = "C:\\Out", AutoRecallTimer = 15, IsRandomization = 1, IsSFTP = 1, SFTPAddress = "127.0.0.1", SFTPPort = "2222",
@@ -260,7 +265,7 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.NotEqual(0, terminal.Session.Next<EInstitutionSettingsResponse>(4029).ReplyCode);
 
                 INSTAuthenticationProcessor.iNSTFilesettingsModel = new INSTFilesettingsModel();
-                terminal.LogOn();
+                terminal.LogOn(InstitutionTerminal.Admin);
                 INSTFilesettingsModel kept = INSTAuthenticationProcessor.iNSTFilesettingsModel;
                 Assert.Equal("C:\\Out", kept.OutputFilePath);
                 Assert.Equal(1, kept.IsRandomization);
@@ -269,6 +274,8 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal(Tuple.Create("127.0.0.1", "2222", "inst", "Sftp@123", "/out"), Tuple.Create(kept.SFTPAddress, kept.SFTPPort, kept.SFTPUserName, kept.SFTPPassword, kept.SFTPOutputFilePath));
                 // Randomization on: dealers may not be added or changed.
                 Assert.False(MainWindowVM.DealerAddUpdateRight);
+                Assert.Equal("Collapsed", MainWindowVM.GetInstance.MenuItemAddDealerTraderVisibilityBinding);
+                Assert.Equal("Collapsed", MainWindowVM.GetInstance.MenuItemDealerTraderVisibilityBinding);
             }
         }
 

@@ -350,17 +350,16 @@ namespace CommonFrontEnd.Processor.INST
         }
         /// <summary>
         /// Reads only the first settings record. The model is kept in the static
-        /// iNSTFilesettingsModel used elsewhere in the class.
+        /// iNSTFilesettingsModel used elsewhere in the class; with no settings stored (an empty
+        /// list) the model is kept as it is.
         /// </summary>
         internal static void ProcessPersonalDownloadInstitutionSettingsUMSResponse(EINSTSettingsPersonalDownloadUMSResponse oEINSTSettingsPersonalDownloadUMSResponse)
         {
             try
             {
-                if (oEINSTSettingsPersonalDownloadUMSResponse != null)
+                if (oEINSTSettingsPersonalDownloadUMSResponse != null && oEINSTSettingsPersonalDownloadUMSResponse.lstEINSTSettingsPersonalDownloadUMS.Count > 0)
                 {
                     EINSTSettingsPersonalDownloadUMS oEINSTSettingsPersonalDownloadUMS = new EINSTSettingsPersonalDownloadUMS();
-                    // An empty list throws here; the exception is logged and the randomization
-                    // right is left unchanged.
                     oEINSTSettingsPersonalDownloadUMS = (EINSTSettingsPersonalDownloadUMS)oEINSTSettingsPersonalDownloadUMSResponse.lstEINSTSettingsPersonalDownloadUMS[0];
                     iNSTFilesettingsModel = new INSTFilesettingsModel();
                     // A null input path keeps the model's default rather than overwriting it with
@@ -392,8 +391,8 @@ namespace CommonFrontEnd.Processor.INST
                         iNSTFilesettingsModel.SessionEndTime = parsedTime;
                     }
                 }
-                // Runs even when the response is null, and then uses whatever model was kept from
-                // earlier.
+                // Runs even when the response is null or empty, and then uses whatever model was
+                // kept from earlier.
                 BrokerEmpanelmentVM.GetInstance.SetLimitsEnableDisable();
                 // When randomization is on, dealers may not be added or updated. A value that is
                 // neither True nor False leaves the current right as it is.
@@ -405,6 +404,8 @@ namespace CommonFrontEnd.Processor.INST
                 {
                     MainWindowVM.DealerAddUpdateRight = true;
                 }
+                // The dealer management menus follow the right (the logon applied it before it came).
+                MainWindowVM.GetInstance.IntializeRightsForInstMenuItem();
             }
             catch (Exception ex)
             {

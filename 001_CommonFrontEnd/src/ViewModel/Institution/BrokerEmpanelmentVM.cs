@@ -2474,7 +2474,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
         public void SetLimitsEnableDisable()
         {
-            LimitManagementView limitManagement = Application.Current.Windows.OfType<LimitManagementView>().FirstOrDefault();
+            LimitManagementView limitManagement = Application.Current?.Windows.OfType<LimitManagementView>().FirstOrDefault();
             if (limitManagement != null)
             {
                 // Limit saving is allowed only when randomization is off.
