@@ -94,7 +94,6 @@ namespace CommonFrontEnd.ViewModel
         #region Institution menu visibility
         private static string _InstructionMenuVisibility = "Collapsed";
         private static string _InstitutionMenuVisibility = "Collapsed";
-        private static string _InstAdminMenuVisibility = "Collapsed";
         public static string MenuItemAdminRegistrationvisiblity = "Collapsed";
         public static string MenuItemAddDealerTraderVisibility = "Collapsed";
         public static string MenuItemDealerTraderVisibility = "Collapsed";
@@ -108,18 +107,11 @@ namespace CommonFrontEnd.ViewModel
             set { _InstructionMenuVisibility = value; NotifyPropertyChanged("InstructionMenuVisibility"); }
         }
 
-        /// <summary>Institution-side items: parent and split instructions, reports.</summary>
+        /// <summary>Institution-side items: parent and split instructions, reports, user management.</summary>
         public string InstitutionMenuVisibility
         {
             get { return _InstitutionMenuVisibility; }
             set { _InstitutionMenuVisibility = value; NotifyPropertyChanged("InstitutionMenuVisibility"); }
-        }
-
-        /// <summary>Institution administrator's items: brokers, limits, rights, file settings.</summary>
-        public string InstAdminMenuVisibility
-        {
-            get { return _InstAdminMenuVisibility; }
-            set { _InstAdminMenuVisibility = value; NotifyPropertyChanged("InstAdminMenuVisibility"); }
         }
 
         public string MenuItemAdminRegistrationVisibilityBinding => MenuItemAdminRegistrationvisiblity;
@@ -130,8 +122,9 @@ namespace CommonFrontEnd.ViewModel
 
         /// <summary>
         /// Shows the institution menus by the kind of terminal logged in: the institution's
-        /// terminal gets the parent/split and report items, its administrator the user management;
-        /// a broker logged in to the trading server gets the instruction list and acknowledge.
+        /// terminal gets the parent/split, report and user management items, its administrator the
+        /// dealer registration and management in them; a broker logged in to the trading server
+        /// gets the instruction list and acknowledge.
         /// </summary>
         public void UpdateInstMenuItem()
         {
@@ -140,7 +133,6 @@ namespace CommonFrontEnd.ViewModel
             bool instAdmin = instTerminal && string.Equals(login.Role, Common.Enumerations.Role.InstAdmin.ToString(), StringComparison.OrdinalIgnoreCase);
 
             InstitutionMenuVisibility = instTerminal ? "Visible" : "Collapsed";
-            InstAdminMenuVisibility = instAdmin ? "Visible" : "Collapsed";
             InstructionMenuVisibility = instTerminal ? "Collapsed" : "Visible";
             OpenChatWindowvisiblity = instAdmin ? "Collapsed" : "Visible";
             DoNotShowSettingVisibility = instAdmin ? "Visible" : "Collapsed";

@@ -222,7 +222,10 @@ namespace CommonFrontEnd.Tests.Servers
                     List<InstitutionAccessRightsModel> shown = list.ToList();
                     restore.Do(() => { list.Clear(); shown.ForEach(list.Add); });
                 }
+                MainWindowVM.GetInstance.InstitutionMenuVisibility = "Collapsed";
                 Assert.Equal(0, LogOnFromTheScreen(session).Rights);
+                // The dealer has User Management, where the rights window is.
+                Assert.Equal("Visible", MainWindowVM.GetInstance.InstitutionMenuVisibility);
                 // The rights window, opened the first time, lists the logon's rights; the user ticks the first.
                 InstitutionAccessRightsViewModel._getinstance = null;
                 InstitutionAccessRightsViewModel rightsScreen = InstitutionAccessRightsViewModel.GetInstance;
