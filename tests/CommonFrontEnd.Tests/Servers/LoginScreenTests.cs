@@ -80,6 +80,7 @@ namespace CommonFrontEnd.Tests.Servers
             using (var session = new ServerSession())
             {
                 LoginScreenVM screen = Screen(session, "1001", "1");
+                MainWindowVM.Title = "CommonFrontEnd";
                 // The download asks for the day's pending, returned, stop-loss and returned stop-loss orders.
                 TradingServer.Session server = LogOn(session, screen);
 
@@ -88,6 +89,7 @@ namespace CommonFrontEnd.Tests.Servers
                 // The workspace is saved under the user's name (WorkspaceVM.SaveWorkspace_Click).
                 Assert.Equal("100100001", UtilityLoginDetails.GETInstance.FileName);
                 Assert.True(screen.LoginEnabilityOpp);
+                Assert.Equal("CommonFrontEnd - Member 1001 Trader 1", MainWindowVM.Title);
                 Assert.Equal("1001", new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("Login Settings", "MEMBERID"));
                 Assert.True(server.LoggedOn);
             }

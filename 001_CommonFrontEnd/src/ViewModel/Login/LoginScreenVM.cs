@@ -364,7 +364,7 @@ namespace CommonFrontEnd.ViewModel
 
         /// <summary>
         /// The exchange's logon reply: on success the session is logged in, the ids saved, the
-        /// clock set and the personal download started; otherwise the reason is shown.
+        /// title and clock set and the personal download started; otherwise the reason is shown.
         /// </summary>
         private void OnLogonReply(LogonReply reply)
         {
@@ -381,6 +381,7 @@ namespace CommonFrontEnd.ViewModel
             MainWindowVM.parser.AddSetting("Login Settings", "BOWUSERID", BOWUserID ?? "");
             MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
             ControleEnability();
+            MainWindowVM.AssignTitle();
             MemoryManager.UpdateDigitalClock?.Invoke(UtilityLoginDetails.GETInstance.TodaysDateTime);
             MainWindowVM.LoadNPProgressBar(true);
             PersonalDownloadVM.StartPersonalDownload();
