@@ -35,23 +35,16 @@ namespace CommonFrontEnd.Tests.Institution
         internal const int Institution = InstitutionTerminal.Institution, Dealer = InstitutionTerminal.Dealer, Broker = InstitutionTerminal.Broker, BrokerTrader = InstitutionTerminal.BrokerTrader;
 
         /// <summary>
-        /// A broker's terminal as the institution server knows it: connected and logged on there
-        /// (the broker's logon from the login screen goes to the exchange first, issue of the
-        /// logons). The institution's split reaches it from then on.
+        /// A broker's exchange terminal logs on from the login screen: once the exchange accepts
+        /// it, it logs on to the institution server too (at the address BOLT.ini names, here the
+        /// stand-in's), which pushes the institution's splits to it from then on.
         /// </summary>
         internal static void BrokerLogOn(ServerSession session)
         {
-            session.Connect(ServerKind.INST, Broker, BrokerTrader);
-            Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == Broker && s.TraderId == BrokerTrader)));
-            UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
-            login.IsInstTerminal = false;
-            login.IsInstServerConnected = true;
-            login.InstId = Institution;
-            login.DealerId = Dealer;
-            login.MemberId = Broker;
-            login.TraderId = BrokerTrader;
-            login.NewRole = string.Empty;
-            login.IsEqConnected = false;
+            Assert.True(BaseController.Connect(ServerKind.INST, "127.0.0.1", session.INSTPort.ToString()));
+            LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, Broker.ToString(), BrokerTrader.ToString()));
+            Assert.True(ServerSession.Eventually(() => session.Server.Sessions(TradingServer.ServerKind.INST).Any(s => s.MemberId == Broker && s.TraderId == BrokerTrader && s.LoggedOn)));
+            Assert.True(ServerSession.Eventually(() => UtilityLoginDetails.GETInstance.IsINSTLoggedIN));
         }
 
         /// <summary>The institution's dealer, with every right its admin can give, logs on from the screen.</summary>
@@ -196,7 +189,8 @@ namespace CommonFrontEnd.Tests.Institution
                     Assert.Equal(249550, session.Server.Positions[splitID + "_1"].AvgRate);
 
                     // The broker's next logon: its download (as the logon's download thread runs
-                    // it) gives back the instruction, its hand-over and the position.
+                    // it, started after a window that can't be made here) gives back the
+                    // instruction, its hand-over and the position.
                     MainWindowVM.GetInstance.InstructionMemory.Clear();
                     MainWindowVM.GetInstance.OtherTerminalInstructionMemory.Clear();
                     MainWindowVM.GetInstance.OtherTerminalPositionDictionary.Clear();

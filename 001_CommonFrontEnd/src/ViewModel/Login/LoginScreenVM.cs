@@ -364,7 +364,8 @@ namespace CommonFrontEnd.ViewModel
 
         /// <summary>
         /// The exchange's logon reply: on success the session is logged in, the ids saved, the
-        /// title and clock set and the personal download started; otherwise the reason is shown.
+        /// title and clock set and the personal download started, and an exchange terminal logs on
+        /// to the institution server for its instructions; otherwise the reason is shown.
         /// </summary>
         private void OnLogonReply(LogonReply reply)
         {
@@ -385,6 +386,9 @@ namespace CommonFrontEnd.ViewModel
             MemoryManager.UpdateDigitalClock?.Invoke(UtilityLoginDetails.GETInstance.TodaysDateTime);
             MainWindowVM.LoadNPProgressBar(true);
             PersonalDownloadVM.StartPersonalDownload();
+            // The first attempt, which the retries of the institution's refusal and logoff repeat.
+            if (UtilityLoginDetails.GETInstance.IsZalvitroTerminal && !UtilityLoginDetails.GETInstance.IsINSTLoggedIN)
+                MainWindowVM.GetInstance.CheckBoltAdminRegistered();
         }
         #endregion
 

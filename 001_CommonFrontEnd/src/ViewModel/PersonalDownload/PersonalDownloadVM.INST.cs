@@ -12,11 +12,11 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
     public partial class PersonalDownloadVM
     {
         /// <summary>
-        /// After the institution's logon: the exchange orders when connected there too, then the
-        /// institution's members; on the institution's terminal its brokers, empanelled brokers,
-        /// file settings, custom reports, parents, splits and allocations, on a broker's its
-        /// splits, hand-overs to other terminals and their positions; then chat and news. A forced
-        /// password change comes first.
+        /// After the institution's logon (an exchange terminal's exchange logon started the
+        /// exchange's own download): the institution's members; on the institution's terminal its
+        /// brokers, empanelled brokers, file settings, custom reports, parents, splits and
+        /// allocations, on a broker's its splits, hand-overs to other terminals and their
+        /// positions; then chat and news. A forced password change comes first.
         /// </summary>
         public static void QueryINSTPersonalDownload()
         {
@@ -25,10 +25,6 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                 UtilityLoginDetails login = UtilityLoginDetails.GETInstance;
                 if (login.IsGraceLoggedIn)
                     autoReset.WaitOne();
-                bool exchange = login.IsEqConnected && login.IsLoggedIN && !login.IsInstTerminal;
-                if (exchange)
-                    QueryPersonalDownload();
-
                 var members = new EINSTPersonalDownloadRequest();
                 members.SourceMember = login.InstId;
                 members.SourceTrader = login.DealerId;
@@ -59,9 +55,7 @@ namespace CommonFrontEnd.ViewModel.PersonalDownload
                 news.SourceMember = login.InstId;
                 news.SourceTrader = login.DealerId;
                 INSTAuthenticationProcessor.BCastInstNewsPDReqSend(news);
-                // Without the exchange's download, no end of its trades hides the progress window.
-                if (!exchange)
-                    MainWindowVM.LoadNPProgressBar(false);
+                MainWindowVM.LoadNPProgressBar(false);
             }
             catch (Exception ex)
             {
