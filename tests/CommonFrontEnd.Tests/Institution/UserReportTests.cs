@@ -34,16 +34,6 @@ namespace CommonFrontEnd.Tests.Institution
             return InstitutionTerminal.WithoutWindow<T>();
         }
 
-        /// <summary>A user of the institution as its admin registered it (4014) before.</summary>
-        private static void Registered(InstitutionTerminal terminal, int dealerID, string name)
-        {
-            terminal.Session.Server.Registrations[Tuple.Create(Institution, dealerID)] = new EInstDealerRegistrationRequest
-            {
-                MemberID = Institution, DealerID = dealerID, DealerName = name, ShortName = name.Substring(0, 2), InstName = "Institution " + Institution, UserStatus = 1, UserType = 4, Role = 0,
-                Branch = "", EmailID = "", PriMobileNo = "", SecondaryMobNo = "", ConnIP1 = "", ConnIP2 = "", InternalID = "", UserRights = "", SebiRegNo = "",
-            };
-        }
-
         /// <summary>The broker the admin empanelled before, with its limit (crore).</summary>
         private static void Empanelled(InstitutionTerminal terminal, long valueLimit)
         {
@@ -250,14 +240,19 @@ namespace CommonFrontEnd.Tests.Institution
         /// <summary>
         /// The settings the file settings window's Save sends (it reads its window's time boxes,
         /// so they are sent as it sends them) come back with the next logon, and drive what
-        /// reads them (N12's randomisation, N16's output path and SFTP).
+        /// reads them (N12's randomisation, N16's output path and SFTP, U1 and U2's menus).
         /// </summary>
         [Fact]
-        public void P16_InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
+        public void P16_U1_U2_InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             {
+                foreach (string menu in new[] { "MenuItemAdminRegistrationvisiblity", "MenuItemAddDealerTraderVisibility", "MenuItemDealerTraderVisibility" })
+                    terminal.Restore.Static(typeof(MainWindowVM), menu);
+                // None saved yet: the admin may add and map dealers.
                 terminal.LogOn(InstitutionTerminal.Admin);
+                Assert.Equal("Visible", MainWindowVM.GetInstance.MenuItemAddDealerTraderVisibilityBinding);
+                Assert.Equal("Visible", MainWindowVM.GetInstance.MenuItemDealerTraderVisibilityBinding);
                 var settings = new EInstitutionSettingsRequest
                 {
                     InputFilePath = "C:\\In", OutputFilePath = "C:\\Out", AutoRecallTimer = 15, IsRandomization = 1, IsSFTP = 1, SFTPAddress = "127.0.0.1", SFTPPort = "2222",
@@ -270,7 +265,7 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.NotEqual(0, terminal.Session.Next<EInstitutionSettingsResponse>(4029).ReplyCode);
 
                 INSTAuthenticationProcessor.iNSTFilesettingsModel = new INSTFilesettingsModel();
-                terminal.LogOn();
+                terminal.LogOn(InstitutionTerminal.Admin);
                 INSTFilesettingsModel kept = INSTAuthenticationProcessor.iNSTFilesettingsModel;
                 Assert.Equal("C:\\Out", kept.OutputFilePath);
                 Assert.Equal(1, kept.IsRandomization);
@@ -279,6 +274,8 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal(Tuple.Create("127.0.0.1", "2222", "inst", "Sftp@123", "/out"), Tuple.Create(kept.SFTPAddress, kept.SFTPPort, kept.SFTPUserName, kept.SFTPPassword, kept.SFTPOutputFilePath));
                 // Randomization on: dealers may not be added or changed.
                 Assert.False(MainWindowVM.DealerAddUpdateRight);
+                Assert.Equal("Collapsed", MainWindowVM.GetInstance.MenuItemAddDealerTraderVisibilityBinding);
+                Assert.Equal("Collapsed", MainWindowVM.GetInstance.MenuItemDealerTraderVisibilityBinding);
             }
         }
 
@@ -326,7 +323,7 @@ namespace CommonFrontEnd.Tests.Institution
             const int Dealer = InstitutionTerminal.Dealer;
             using (var terminal = new InstitutionTerminal())
             {
-                Registered(terminal, Dealer, "Asha Rao");
+                terminal.Registered(Dealer, "Asha Rao");
                 ServerSession session = terminal.Session;
                 terminal.LogOn();
                 var parent = new EInstituteParentInstructionRequest
@@ -386,8 +383,8 @@ namespace CommonFrontEnd.Tests.Institution
             using (var terminal = new InstitutionTerminal())
             {
                 ServerSession session = terminal.Session;
-                Registered(terminal, 5, "Kiran Shah");
-                Registered(terminal, 6, "Ravi Nair");
+                terminal.Registered(5, "Kiran Shah");
+                terminal.Registered(6, "Ravi Nair");
                 terminal.LogOn(InstitutionTerminal.Admin);
                 DealerTraderModel source = MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + 5], target = MainWindowVM.GetInstance.DealerMemory[Institution * 10000 + 6];
                 new INSTAuthenticationProcessor().ProcessInstituteDealerTraderMappingRequest(new EInstituteDealerTraderMappingRequest { MapDealerID = source.Identifier, MapSessionID = Broker, Flag = "A", Filler = "" }, false);
@@ -419,9 +416,8 @@ namespace CommonFrontEnd.Tests.Institution
 
         /// <summary>
         /// P15: a dealer's Do-Not-Show window (the menu item every institution user has) is the T
-        /// group, Z group and surveillance one, an admin's the auto recall one; the menus are set
-        /// by what the logon runs after the main window's lookup (UpdateInstMenuItem), as is the
-        /// reading of the saved settings (Loadwhilelogin), so both are run here as it runs them.
+        /// group, Z group and surveillance one, an admin's the auto recall one, by the menus the
+        /// logon sets; the settings a dealer saved permanently are read back by its next logon.
         /// </summary>
         [Fact]
         public void P15_ADealersDoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
@@ -433,15 +429,15 @@ namespace CommonFrontEnd.Tests.Institution
                 terminal.Restore.Static(typeof(DoNotShowSettingVM), "_getinstance");
                 terminal.Restore.Static(typeof(MainWindowVM), "DoNotShowSettingVisibility");
                 terminal.Restore.Static(typeof(MainWindowVM), "OpenChatWindowvisiblity");
+                // As at the program's start: the window and its view model not made yet.
+                DoNotShowSettingVM._getinstance = null;
                 try
                 {
                     terminal.LogOn(InstitutionTerminal.Admin);
-                    MainWindowVM.GetInstance.UpdateInstMenuItem();
                     Assert.Equal("Visible", new DoNotShowSettingVM().AutoRecallVisiblity);
                     Assert.Equal("Collapsed", MainWindowVM.GetInstance.OpenChatWindowVisibilityBinding);
 
                     terminal.LogOn();
-                    MainWindowVM.GetInstance.UpdateInstMenuItem();
                     Assert.Equal("Visible", MainWindowVM.GetInstance.OpenChatWindowVisibilityBinding);
                     var settings = new DoNotShowSettingVM();
                     Assert.Equal("Visible", settings.MessagePopUpVisiblity);
@@ -451,10 +447,9 @@ namespace CommonFrontEnd.Tests.Institution
                     settings.ChkSurvgroup = true;
                     settings.SaveBtn.Execute(null);
                     Assert.Equal("Permanent Settings Saved Successfully", settings.ReplyMessage);
-                    Assert.Equal("True", new IniParser(file).GetSetting("DoNotShowSetting", "T_Group"));
+                    Assert.False(DoNotShowSettingVM.GetInstance.DNS_TgroupFlag);
 
-                    DoNotShowSettingVM._getinstance = null;
-                    DoNotShowSettingVM.GetInstance.Loadwhilelogin();
+                    terminal.LogOn();
                     Assert.True(DoNotShowSettingVM.GetInstance.DNS_TgroupFlag);
                     Assert.False(DoNotShowSettingVM.GetInstance.DNS_ZgroupFlag);
                     Assert.True(DoNotShowSettingVM.GetInstance.DNS_SurvMsrFlag);

@@ -364,7 +364,8 @@ namespace CommonFrontEnd.ViewModel
 
         /// <summary>
         /// The exchange's logon reply: on success the session is logged in, the ids saved, the
-        /// clock set and the personal download started; otherwise the reason is shown.
+        /// title and clock set and the personal download started, and an exchange terminal logs on
+        /// to the institution server for its instructions; otherwise the reason is shown.
         /// </summary>
         private void OnLogonReply(LogonReply reply)
         {
@@ -381,9 +382,13 @@ namespace CommonFrontEnd.ViewModel
             MainWindowVM.parser.AddSetting("Login Settings", "BOWUSERID", BOWUserID ?? "");
             MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
             ControleEnability();
+            MainWindowVM.AssignTitle();
             MemoryManager.UpdateDigitalClock?.Invoke(UtilityLoginDetails.GETInstance.TodaysDateTime);
             MainWindowVM.LoadNPProgressBar(true);
             PersonalDownloadVM.StartPersonalDownload();
+            // The first attempt, which the retries of the institution's refusal and logoff repeat.
+            if (UtilityLoginDetails.GETInstance.IsZalvitroTerminal && !UtilityLoginDetails.GETInstance.IsINSTLoggedIN)
+                MainWindowVM.GetInstance.CheckBoltAdminRegistered();
         }
         #endregion
 
