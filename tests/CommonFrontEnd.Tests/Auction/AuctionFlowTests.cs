@@ -19,9 +19,9 @@ namespace CommonFrontEnd.Tests.Auction
     /// A1-A6: the auction of the stand-in (stubs/TradingServer/Auction.ini: INFY wants 500 at
     /// 1350.00-1650.00, TCS 200 at 3150.00-3850.00) reached from the auction view models and
     /// processors, and its replies, market info and trades back in the auction memories.
-    /// The pending, batch and trade windows' view models look for their window in their
-    /// constructors (Application.Current, which can't start here): their requests and replies
-    /// are taken here as they send and read them.
+    /// The batch and trade windows' view models look for their window in their constructors
+    /// (Application.Current, which can't start here): their requests and replies are taken here
+    /// as they send and read them.
     /// </summary>
     [Collection("Servers")]
     public class AuctionFlowTests : IDisposable
@@ -178,37 +178,48 @@ namespace CommonFrontEnd.Tests.Auction
             }
         }
 
+        /// <summary>
+        /// Selects the offers' rows as the pending window's grid hands its selection on: the first
+        /// as SelectedItem, all as SelectedItemsList.
+        /// </summary>
+        private static void Select(AuctionPendingVM pending, params string[] keys)
+        {
+            List<Auction_Pending_Model> rows = pending.AuctionPendingCollection.Where(r => keys.Contains(r.OrderKey)).ToList();
+            pending.SelectedRow = rows[0];
+            pending.SelectedValue.Clear();
+            rows.ForEach(pending.SelectedValue.Add);
+        }
+
         [Fact]
-        public void APendingOfferIsModifiedAndDeletedAsThePendingOffersWindowSendsThem()
+        public void PendingOffersSelectedInThePendingOffersWindowAreChangedAndDeletedFromItsButtons()
         {
             using (var session = LoggedOn())
             {
                 AuctionOrderModel offer = Add(Offer(Infy, 100, 150000));
+                AuctionOrderModel other = Add(Offer(Tcs, 20, 350000));
                 string key = offer.OrderKey_l;
+                AuctionPendingVM pending = AuctionPendingVM.GetInstance;
+                pending.SelectedValue.Clear();
+                pending.btnChangeClick.Execute(null);
+                Assert.Equal("No Offer selected.", pending.txtReply);
 
-                // AuctionPendingVM.ModifySelectedOrder: a new model with the key, offer id and new values.
-                var modify = new AuctionOrderModel
-                {
-                    ScripCode_l = Infy, ScripId_ca = "INFY", OrderKey_l = key, ScreenId = (int)Enumerations.ScreenId.AUCTION_PENDING,
-                    MessageTag = offer.MessageTag, OfferQty_l = 150, OfferRate_l = 149000, OfferId_l = offer.OfferId_l, DelvType_ca = offer.DelvType_ca, ClientId_ca = "C2"
-                };
-                new AuctionOrderRequestProcessor(new ModifyAuctionOrder()).ProcessRequest(modify);
-                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].OfferRate_l == 149000), MainWindowVM.AuctionOrderMemory[key].ReplyText_ca);
-                Assert.Equal(150, MainWindowVM.AuctionOrderMemory[key].OfferQty_l);
+                Select(pending, key);
+                Assert.Equal(new[] { "INFY", "100", "1500.00" }, new[] { pending.txtScripId, pending.txtQty, pending.txtRate });
+                pending.txtQty = "150";
+                pending.txtRate = "1490.00";
+                pending.txtShortClientId = "C2";
+                pending.btnChangeClick.Execute(null);
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].OfferRate_l == 149000), pending.txtReply);
                 Assert.Equal(150, session.Server.Offers[int.Parse(offer.OfferId_l)].Qty);
+                Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Any(r => r.OrderKey == key && r.OfferQuantity == 150)));
 
-                // A modify of an offer the exchange does not hold is refused and changes nothing.
-                modify = new AuctionOrderModel { ScripCode_l = Infy, OrderKey_l = key, OfferQty_l = 10, OfferRate_l = 149000, OfferId_l = "99", ClientId_ca = "C2" };
-                new AuctionOrderRequestProcessor(new ModifyAuctionOrder()).ProcessRequest(modify);
-                Assert.Equal("Offer not found", ReplyTo<EUpdateOrderReply>(session, 10002, modify.MessageTag, r => r.MsgTag_l).ReplyText_ca);
-                Assert.Equal(150, MainWindowVM.AuctionOrderMemory[key].OfferQty_l);
-
-                // AuctionPendingVM.RemoveSelectedOrder: the stored offer itself, marked as the pending window's.
-                AuctionOrderModel delete = MainWindowVM.AuctionOrderMemory[key];
-                delete.ScreenId = (int)Enumerations.ScreenId.AUCTION_PENDING;
-                new AuctionOrderRequestProcessor(new DeleteAuctionOrder()).ProcessRequest(delete);
-                Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].InternalOrderStatus == Enumerations.OrderExecutionStatus.AuctionDeleted.ToString()));
+                // Both selected: each delete goes once the one before is answered.
+                Select(pending, key, other.OrderKey_l);
+                pending.btnRemoveClick.Execute(null);
+                Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Count == 0), pending.txtReply);
                 Assert.Empty(session.Server.Offers);
+                Assert.Equal(Enumerations.OrderExecutionStatus.AuctionDeleted.ToString(), MainWindowVM.AuctionOrderMemory[key].InternalOrderStatus);
+                Assert.Equal("Selected: 2  Deleted: 2 //OFFERS HAS CANCELLED.", pending.txtReply);
             }
         }
 

@@ -835,7 +835,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                 }
             }
             LtpCutOofValues = new Dictionary<int, string>();
-            mWindow = Application.Current.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
+            mWindow = Application.Current?.Windows.OfType<View.Auction.AuctionPending>().FirstOrDefault();
             AuctionOrderBaseProcessor.AuctionOrderResponseReceived += UpdatePendingMemory;
             titleAuctionPending = CommonFunctions.Prepare_Auction_Window_Headers("Pending Auction Offers");
             if (mWindow != null)
