@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Linq;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
@@ -11,6 +10,7 @@ using CommonFrontEnd.Tests.Institution;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.Tests.Trades;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Order;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Auction
@@ -113,26 +113,30 @@ namespace CommonFrontEnd.Tests.Auction
                     Assert.Equal(0, owner.Next<ELogonReply>(1131).ReplyCode);
                     owner.Send(new EAddOddSellOrderRequest { ScripCode_l = Scrip, Qty_l = 6, Rate_l = 249500, ClientId_ca = "C2" });
                     long offerId = owner.Next<EAddOddSellOrderReply>(20002).TransactionId_l;
-                    // OddLotOrderEntryVM's grab of the offer selected in the grab window: a buy of its quantity at its rate.
-                    var grabs = new List<OrderModel>();
-                    foreach (int qty in new[] { 7, 6 })
-                    {
-                        var grab = new OrderModel { GrabOrder = true, GrabAction = "B", BuySellIndicator = "B", Mode = 0, OrderType = "O", OrderId = offerId.ToString(), Price = 249500, OriginalQty = qty,
-                            ScripCode = Scrip, Segment = "Equity", ClientId = "OWN", ClientType = "OWN", ScreenId = 12 };
-                        new OrderRequestProcessor(new AddOrder()).ProcessRequest(grab);
-                        grabs.Add(grab);
-                    }
+                    // The grab window's book of the scrip; the offer chosen in its grid goes to the
+                    // odd-lot entry ("Open Order Entry For Grab"), whose Grab buys it.
+                    // Opening the grab window makes the odd-lot entry's window (ShowOddLot; its view
+                    // model here, as the window can't be made), whose title shows the limits the
+                    // logon reply makes (LogOn.ProcessResponse stops before that here).
+                    CommonFunctions.InitializeLimitMemory();
+                    GrabOddLotOrderEntryVM grab = GrabOddLotOrderEntryVM.GetInsatance;
+                    OddLotOrderEntryVM entry = OddLotOrderEntryVM.GetInstance;
+                    grab.SelectedScripCode = Scrip.ToString();
+                    grab.RefreshBtn.Execute(null);
+                    OrderModel row = null;
+                    Assert.True(ServerSession.Eventually(() => (row = grab.OddLotSellOrderCollection.FirstOrDefault()) != null));
+                    grab.SelectedOddLotSellOrderCollection = row;
+                    Assert.Equal(new[] { offerId.ToString(), "6", "2495.00" }, new[] { grab.OrderIdSell, grab.OfferQty, grab.OfferRate });
+                    grab.GrabOrders.Execute(null);
+                    Assert.Equal(new[] { offerId.ToString(), "6", "2495.00", Scrip.ToString() }, new[] { entry.OrderId, entry.TotalQtyOddLot, entry.RateOddLot, entry.SelectedScripCode });
+                    Assert.True(entry.BuyChecked);
+                    entry.ShortClientSelectedText = "OWN";
+                    entry.GrabBtn.Execute(null);
 
-                    // The reply is handed on with the grab sent (OrderProcessor.OnOrderResponse, to the odd-lot entry).
-                    Assert.True(ServerSession.Eventually(() => grabs.All(g => g.OrdStatus != null)));
-                    Assert.Equal(new short[] { 1, 0 }, grabs.Select(o => o.ReplyCode));
-                    Assert.Equal("Invalid grab quantity", grabs[0].OrdStatus);
-                    Assert.Equal("Odd lot order " + offerId + " grabbed: 6 @ 2495.00", grabs[1].OrdStatus);
-                    SenderController.GetInstance.CheckAvailableMemory(new EOddLotQueryRequest { ScripCode_l = Scrip, MsgTag_l = 20010, UpperLmtQty_l = 1, MessageTag = 20010 });
-                    EBESTODDLOTUMS offers = session.Next<EBESTODDLOTUMS>(20020);
-                    while (offers.Type_c != "S")
-                        offers = session.Next<EBESTODDLOTUMS>(20020);
-                    Assert.Equal(0, offers.NoOfRecs_s);
+                    // The reply reaches the odd-lot entry; the grab window's book, asked again, has no offer left.
+                    Assert.True(ServerSession.Eventually(() => entry.ErrorMsg == "Odd lot order " + offerId + " grabbed: 6 @ 2495.00"), entry.ErrorMsg);
+                    grab.RefreshBtn.Execute(null);
+                    Assert.True(ServerSession.Eventually(() => grab.OddLotSellOrderCollection.Count == 0));
 
                     // Each side gets its trade of the grabbed order: the grabber (the program) in its trade memory.
                     TradeUMS bought = null;

@@ -299,7 +299,7 @@ namespace CommonFrontEnd.ViewModel.Order
         /// </summary>
         public GrabOddLotOrderEntryVM()
         {
-            MainWindowVM.OddLotBookReceived += side => Application.Current?.Dispatcher.Invoke(() =>
+            MainWindowVM.OddLotBookReceived += side => UiThread.Run(() =>
             {
                 if (side == "S")
                     FillOddLotSellOrderCollection();
@@ -514,9 +514,11 @@ namespace CommonFrontEnd.ViewModel.Order
                 _SelectedOddLotBuyOrderCollection = value;
                 NotifyPropertyChanged("SelectedOddLotBuyOrderCollection");
                 // Clearing the selection blanks the order id, quantity and rate shown for that
-                // side.
+                // side; a row chosen in the grid fills them.
                 if (_SelectedOddLotBuyOrderCollection == null)
                     ClearBuyFields();
+                else
+                    UpdateBuyDataGrid();
             }
         }
 
@@ -539,9 +541,11 @@ namespace CommonFrontEnd.ViewModel.Order
                 _SelectedOddLotSellOrderCollection = value;
                 NotifyPropertyChanged("SelectedOddLotSellOrderCollection");
                 // Clearing the selection blanks the order id, quantity and rate shown for that
-                // side.
+                // side; a row chosen in the grid fills them.
                 if (_SelectedOddLotSellOrderCollection == null)
                     ClearSellFields();
+                else
+                    UpdateSellDataGrid();
             }
         }
 
@@ -726,6 +730,9 @@ namespace CommonFrontEnd.ViewModel.Order
                 // Only the Trader role can grab an order; any other role does nothing.
                 if (UtilityLoginDetails.GETInstance.Role == Enumerations.Role.Trader.ToString())
                 {
+                    // The entry form takes this window's scrip, the scrip of the order grabbed,
+                    // before the order's fields: its change of scrip clears them.
+                    OddLotOrderEntryVM.GetInstance.SelectedScripCode = SelectedScripCode;
                     if (SelectedOddLotBuyOrderCollection != null && !string.IsNullOrEmpty(SelectedOddLotBuyOrderCollection.ToString()))
                     {
                         OddLotOrderEntryVM.GetInstance.SellChecked = true;
@@ -819,17 +826,18 @@ namespace CommonFrontEnd.ViewModel.Order
         }
         /// <summary>
         /// This ensures one odd-lot entry window exists, hidden and owned by the main window. Later
-        /// Show calls then reuse it instead of creating another.
+        /// Show calls then reuse it instead of creating another. Without an application there is
+        /// no window to make.
         /// </summary>
         private void ShowOddLot()
         {
-            OddLotOrderEntry window = Application.Current.Windows.OfType<OddLotOrderEntry>().FirstOrDefault();
+            OddLotOrderEntry window = Application.Current?.Windows.OfType<OddLotOrderEntry>().FirstOrDefault();
             if (window != null)
             {
                 window.Hide();
                 window.Focus();
             }
-            else
+            else if (Application.Current != null)
             {
                 window = new OddLotOrderEntry();
                 window.Owner = (Application.Current as App).MainWindow;

@@ -434,7 +434,7 @@ namespace CommonFrontEnd.ViewModel.Order
                 HeaderTitle = "Odd Lot Order Entry EQX - Buy Limit: [" + limitBuy + " L], Sell Limit: [" + limitSell + " L]";
                 // May be null if the view is not open yet; later code checks mWindow or looks it
                 // up again before use.
-                mWindow = Application.Current.Windows.OfType<OddLotOrderEntry>().FirstOrDefault();
+                mWindow = Application.Current?.Windows.OfType<OddLotOrderEntry>().FirstOrDefault();
             }
         }
 
