@@ -8,6 +8,7 @@ using System.Runtime.CompilerServices;
 using BroadcastMaster;
 using CommonFrontEnd.Model;
 using CommonFrontEnd.Model.OptionChainWindow;
+using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Orders;
 using CommonFrontEnd.Tests.Servers;
@@ -104,6 +105,21 @@ namespace CommonFrontEnd.Tests.Market
             int expected = (int)Math.Round(8000000 * now / before);
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1) && BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue == expected));
             Assert.StartsWith("SENSEX " + (expected / 100.0).ToString("0.00"), MainWindowVM.GetInstance.IndexTicker);
+        }
+
+        [Fact]
+        public void AScripWhoseBookEmptiesShowsNoBidOrOfferOnTheTouchline()
+        {
+            MarketWatchVM.AddScrip(500112);
+            Place(500112, "Buy", "10", "790.00");
+            MarketWatchModel row = MarketWatchVM.TouchlineCollection.First(x => x.Scriptcode1 == 500112);
+            Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "790.00" && row.BuyQualtity1 == 10), row.BuyRate1);
+            Assert.Equal("", row.SellRate1);
+
+            OrderModel order = OrderFlowTests.InBook(o => o.ScripCode == 500112 && o.InternalOrderStatus == "Exits");
+            PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
+            book.DeleteOrders(new[] { book.PendingOrders.Single(r => r.OrderKey == order.OrderKey) });
+            Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "" && row.BuyQualtity1 == 0), row.BuyRate1);
         }
 
         [Fact]

@@ -156,15 +156,15 @@ namespace CommonFrontEnd.ViewModel
                 return;
             double divisor = s.Segment == "Currency" ? 10000.0 : 100.0;
             string format = s.Segment == "Currency" ? "{0:0.0000}" : "{0:0.00}";
-            if (s.Det.Length > 0)
-            {
-                row.BuyQualtity1 = s.Det[0].BuyQty_l;
-                row.BuyRate1 = string.Format(format, s.Det[0].BuyRate_l / divisor);
-                row.NoofBidBuy1 = s.Det[0].NoOfBidBuy_l;
-                row.SellQuantity1 = s.Det[0].SellQty_l;
-                row.SellRate1 = string.Format(format, s.Det[0].SellRate_l / divisor);
-                row.NoOfBidSell1 = s.Det[0].NoOfBidSell_l;
-            }
+            // A side the book no longer holds (an empty best five, or no rate on that side) shows
+            // empty, as in the best five.
+            BroadcastReceiver.BestFive top = s.Det.Length > 0 ? s.Det[0] : new BroadcastReceiver.BestFive();
+            row.BuyQualtity1 = top.BuyQty_l;
+            row.BuyRate1 = top.BuyRate_l == 0 ? "" : string.Format(format, top.BuyRate_l / divisor);
+            row.NoofBidBuy1 = top.NoOfBidBuy_l;
+            row.SellQuantity1 = top.SellQty_l;
+            row.SellRate1 = top.SellRate_l == 0 ? "" : string.Format(format, top.SellRate_l / divisor);
+            row.NoOfBidSell1 = top.NoOfBidSell_l;
             row.LTP1 = string.Format(format, s.LastTradeRate_l / divisor);
             row.LTQ1 = s.LastTradeQty_l;
             row.LastTradeTime = string.Format("{0:00}:{1:00}:{2:00}", s.LTP_HH_s, s.LTP_MM_s, s.LTP_SS_s);
