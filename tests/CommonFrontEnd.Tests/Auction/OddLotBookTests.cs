@@ -131,6 +131,8 @@ namespace CommonFrontEnd.Tests.Auction
                     Assert.Equal(new[] { offerId.ToString(), "6", "2495.00", Scrip.ToString() }, new[] { entry.OrderId, entry.TotalQtyOddLot, entry.RateOddLot, entry.SelectedScripCode });
                     Assert.True(entry.BuyChecked);
                     entry.ShortClientSelectedText = "OWN";
+                    // The equity order profile this grab assumes has no minimum quantity (another test's profile may be loaded).
+                    ViewModel.Profiling.OrderProfilingVM.GetInstance.EqMinOrderQty = string.Empty;
                     entry.GrabBtn.Execute(null);
 
                     // The reply reaches the odd-lot entry; the grab window's book, asked again, has no offer left.
