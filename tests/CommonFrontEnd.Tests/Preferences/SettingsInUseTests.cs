@@ -34,6 +34,7 @@ namespace CommonFrontEnd.Tests.Preferences
 
         public void Dispose()
         {
+            ServerSession.Drain();
             File.WriteAllBytes(MainWindowVM.TwsINIPath.ToString(), _twsFile);
             File.WriteAllBytes(MainWindowVM.BoltINIPath.ToString(), _boltFile);
             MainWindowVM.parser = _tws;

@@ -134,12 +134,34 @@ namespace CommonFrontEnd.Tests.Servers
             return condition();
         }
 
+        /// <summary>
+        /// Waits until the receive loop has handled the frames it holds (a reply it is still
+        /// handling, such as the broker's institution logon, writes Tws.ini): it takes a frame
+        /// put behind them only once the one before it is handled.
+        /// </summary>
+        internal static void Drain()
+        {
+            byte[] last = new byte[0];
+            lock (TcpSocket.SubscribeClientAppMemory.SocketMsgQueueLock)
+            {
+                if (TcpSocket.SubscribeClientAppMemory.SocketMsgQueue == null)
+                    return;
+                TcpSocket.SubscribeClientAppMemory.SocketMsgQueue.Enqueue(last);
+            }
+            Eventually(() =>
+            {
+                lock (TcpSocket.SubscribeClientAppMemory.SocketMsgQueueLock)
+                    return !TcpSocket.SubscribeClientAppMemory.SocketMsgQueue.Contains(last);
+            });
+        }
+
         public void Dispose()
         {
             ReceiverController.MessageReceived -= OnReceived;
             BaseController.Disconnect(ServerKind.Exchange);
             BaseController.Disconnect(ServerKind.INST);
             Server.Stop();
+            Drain();
             for (int i = _kept.Count - 1; i >= 0; i--)
                 _kept[i].Dispose();
         }
