@@ -88,7 +88,6 @@ namespace CommonFrontEnd.Tests.Servers
 
             public void Dispose()
             {
-                ServerSession.Drain();
                 for (int i = _undo.Count - 1; i >= 0; i--)
                     _undo[i]();
             }
