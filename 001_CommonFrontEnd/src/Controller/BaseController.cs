@@ -139,16 +139,23 @@ namespace CommonFrontEnd.Controller
         public static bool Connect(ServerKind kind)
         {
             string prefix = kind == ServerKind.Exchange ? "EQT" : kind.ToString();
-            string lineKey = kind == ServerKind.INST ? "INSTITUTION" : "MASTER";
-            string section = MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", lineKey) == "1"
-                ? Enumerations.ConnectivityModes.INTERNET.ToString() : Enumerations.ConnectivityModes.RSC.ToString();
-            if (MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", kind == ServerKind.INST ? "INSTMODE" : "CONNECTMODE") == Enumerations.ConnectivityModeList.Simulation.ToString())
-                section += "_S";
+            string section = Section(kind);
             string host = kind == ServerKind.BOW ? ViewModel.Settings.BowSettingsVM.Interactive("IP") : MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "HOST1");
             string port = kind == ServerKind.BOW ? ViewModel.Settings.BowSettingsVM.Interactive("Port") : MainWindowVM.ParserBoltIni.GetSetting(section, prefix + "PORT1");
             if (string.IsNullOrEmpty(host) || string.IsNullOrEmpty(port))
                 return false;
             return Connect(kind, host, port);
+        }
+
+        /// <summary>
+        /// The BOLT.ini section of the server's line and mode (the institution's INSTITUTION and
+        /// INSTMODE, the others' MASTER and CONNECTMODE).
+        /// </summary>
+        public static string Section(ServerKind kind)
+        {
+            return ViewModel.Settings.BoltSettingsVM.FindConnectionModeFlag(
+                MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", kind == ServerKind.INST ? "INSTMODE" : "CONNECTMODE"),
+                MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", kind == ServerKind.INST ? "INSTITUTION" : "MASTER") == "1");
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace CommonFrontEnd.ViewModel
             {
                 if (objBroadcastClient != null && objBroadcastClient.IsConnected)
                     return;
-                string section = Settings.BoltSettingsVM.FindConnectionModeFlag(parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE"), parser.GetSetting("LAUNCHER-LEASED/INTERNET", "MASTER") == "1");
+                string section = Controller.BaseController.Section(Controller.ServerKind.Exchange);
                 bool udp = ParserBoltIni.GetSetting(section, "BRANCHOPTION") == "0";
                 string host = ParserBoltIni.GetSetting(section, udp ? "UDPADDRESS" : "MCASTADDRESS");
                 string port = ParserBoltIni.GetSetting(section, udp ? "UDPPORT" : "MCASTPORT");
