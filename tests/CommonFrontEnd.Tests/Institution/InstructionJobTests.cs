@@ -131,13 +131,19 @@ namespace CommonFrontEnd.Tests.Institution
             return institution.Next<EInstituteSplitInstructionResponse>(4032).SplitInstructionID;
         }
 
-        /// <summary>What the acknowledge window's Accept does with the row chosen (its constructor looks for the window).</summary>
+        /// <summary>
+        /// The acknowledge window's Accept on the row as the processor left it, chosen in its
+        /// grid. Its view model's constructor looks for the window: it is given here what that
+        /// constructor loads (the rows received, the empty send queue of its field).
+        /// </summary>
         internal static void Accept(MainInstructionModel received)
         {
-            received.InstructionStatus = InstructionStatus.Accepted;
             var acknowledge = (InstitutionInstructionListAcknowledgeViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListAcknowledgeViewModel));
-            typeof(InstitutionInstructionListAcknowledgeViewModel).GetMethod("SendSplitInstructionAcceptReject", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(acknowledge, new object[] { received, InstructionStatus.Accepted });
+            typeof(InstitutionInstructionListAcknowledgeViewModel).GetField("dummySelectedAcknowledgeInstructionList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(acknowledge, new List<MainInstructionModel>());
+            acknowledge.AcknowledgeInstructionList = new ObservableCollection<MainInstructionModel>(MainWindowVM.GetInstance.AcknowledgeInstructionMemory.Values);
+            acknowledge.SelectedAcknowledgeInstruction = received;
+            acknowledge.SelectedAcknowledgeInstructionList = new ObservableCollection<MainInstructionModel> { received };
+            ServerSession.OnWindowThread(() => acknowledge.AcceptCommand.Execute(null));
         }
 
         [Fact]
@@ -305,9 +311,10 @@ namespace CommonFrontEnd.Tests.Institution
         [Fact]
         public void N1_N3_ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructionsWithItsHistory()
         {
-            using (var session = new ServerSession())
-            using (var institution = new OtherUser(session.INSTPort, Institution, Dealer))
+            using (var terminal = new InstitutionTerminal())
+            using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
             {
+                ServerSession session = terminal.Session;
                 BrokerLogOn(session);
                 int parentID;
                 int splitID = PushSplitToBroker(institution, out parentID);
@@ -315,6 +322,7 @@ namespace CommonFrontEnd.Tests.Institution
                 MainInstructionModel received = null;
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out received) && received.ParentInstructionID == parentID));
                 Assert.Equal(InstructionStatus.N, received.InstructionStatus);
+                Assert.Equal("Add", received.RequestType);
                 Assert.Equal("400", received.SplitQuantity);
                 Assert.Equal("2500.00", received.ConditionPrice);
 

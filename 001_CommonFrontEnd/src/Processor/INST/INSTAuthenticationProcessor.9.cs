@@ -161,6 +161,7 @@ namespace CommonFrontEnd.Processor.INST
                 else
                 {
                     received.InstructionStatusBeforeAcceptReject = received.InstructionStatus;
+                    received.RequestType = CommonFunctions.GetAUDDetails(received.AUDFlag);
                     received.InstructionStatus = InstructionStatus.N;
                     received.InstructionStatusDescription = InstructionStatus.N.GetEnumDescription();
                     MainWindowVM.GetInstance.AcknowledgeInstructionMemory[received.SplitInstructionID] = received;

@@ -1696,7 +1696,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             }
             else
             {
-                OrderSlicingView orderslicingviewObj = System.Windows.Application.Current.Windows.OfType<OrderSlicingView>().FirstOrDefault<OrderSlicingView>();
+                OrderSlicingView orderslicingviewObj = System.Windows.Application.Current?.Windows.OfType<OrderSlicingView>().FirstOrDefault<OrderSlicingView>();
                 // The instruction currently being worked by order slicing cannot be acknowledged
                 // while slicing is active.
                 if (UtilityLoginDetails.GETInstance.IsOrderSlicingCompleted && SelectedAcknowledgeInstruction != null && SelectedAcknowledgeInstruction.SplitInstructionID == OrderSlicingViewModel.GetInstance.SelectedInstructionIdentifier)

@@ -1210,7 +1210,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
         private void Initialize()
         {
-            mWindow = Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();
+            mWindow = Application.Current?.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault();
             if (ConfigurationMasterMemory.ConfigurationDict.ContainsKey("WindowsPosition"))
             {
                 BoltAppSettingsWindowsPosition sessionWindowSettings = new BoltAppSettingsWindowsPosition();
