@@ -23,7 +23,7 @@ namespace CommonFrontEnd.ViewModel
 
         public void InstructionScreen()
         {
-            ShowWindow<InstitutionInstructionListView>();
+            InstitutionInstructionListViewModel.GetInstance.refresh(ShowWindow<InstitutionInstructionListView>());
         }
 
         public void AcknowledgeScreen()

@@ -326,6 +326,8 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("400", received.SplitQuantity);
                 Assert.Equal("2500.00", received.ConditionPrice);
 
+                // No Instructions window was opened in this session: Accept makes its view model.
+                InstitutionInstructionListViewModel._getinstance = null;
                 Accept(received);
 
                 Assert.Equal(0, session.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
@@ -335,16 +337,18 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("Accepted", answer.InstructionStatus);
                 Assert.Equal(400, answer.AcceptedQuantity);
 
-                // N3: View History on the instruction list (its window and the history window
-                // are made as they make their view models; the command stops at the lookup of the
-                // history window, after its request) is off until the history lands.
+                // N2: that view model holds it in the list which the Instructions window's opener
+                // binds to the window's grid (refresh; the window can't be made here).
+                InstitutionInstructionListViewModel list = InstitutionInstructionListViewModel.GetInstance;
+                Assert.Same(received, list.InstitutionInstructionList.Single());
+
+                // N3: View History on the instruction list (the history window is made as it
+                // makes its view model; the command stops at the lookup of the history window,
+                // after its request) is off until the history lands.
                 var history = (ViewHistoryVM)RuntimeHelpers.GetUninitializedObject(typeof(ViewHistoryVM));
                 history.ViewHistoryList = new ObservableCollection<MainInstructionModel>();
                 ViewHistoryVM._getinstance = history;
-                var list = (InstitutionInstructionListViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListViewModel));
-                list.InstitutionInstructionList = new ObservableCollection<MainInstructionModel> { received };
                 list.SelectedInstitutionInstruction = received;
-                InstitutionInstructionListViewModel._getinstance = list;
                 try
                 {
                     ServerSession.OnWindowThread(() =>
