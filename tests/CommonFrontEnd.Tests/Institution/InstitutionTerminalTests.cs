@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
@@ -184,6 +185,22 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("600", row.AllocationQuantity);
                 Assert.Equal("1000", row.ParentQuantity);
             }
+        }
+
+        /// <summary>
+        /// N17: the chat window's view model takes the users' view source from its window
+        /// (ChatWindowVM.Initialize: FindResource("MyItemsViewSource")), which can't be made here:
+        /// the shipped window holds that resource.
+        /// </summary>
+        [Fact]
+        public void N17_TheChatWindowHoldsTheViewSourceItsViewModelReads()
+        {
+            string repository = AppContext.BaseDirectory;
+            while (!File.Exists(Path.Combine(repository, "CommonFrontEnd.slnx")))
+                repository = Path.GetDirectoryName(repository);
+            XElement chat = XElement.Load(Path.Combine(repository, "001_CommonFrontEnd/src/View/ChatWindow.xaml"));
+            XNamespace x = "http://schemas.microsoft.com/winfx/2006/xaml";
+            Assert.Contains(chat.Elements(chat.Name.Namespace + "Window.Resources").Elements(chat.Name.Namespace + "CollectionViewSource"), r => (string)r.Attribute(x + "Key") == "MyItemsViewSource");
         }
     }
 }
