@@ -6,6 +6,7 @@ using CommonFrontEnd.Model.BOWMessageStructure;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor.BOW;
 using CommonFrontEnd.Processor.INST;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Login;
 using Xunit;
@@ -13,9 +14,9 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Servers
 {
     /// <summary>
-    /// S5, S9: a BOW terminal logs on from the login screen to the institution server, whose first
-    /// reply leads to the BOW logon with the screen's BOW user and password (INSTAuthenticationProcessor,
-    /// BowProcessor); the accepted BOW logon completes the session with the institution's parked
+    /// S5, S9, S13: a BOW terminal logs on from the login screen to the institution server, whose
+    /// first reply sets the clock to the server's time and leads to the BOW logon with the screen's
+    /// BOW user and password (INSTAuthenticationProcessor, BowProcessor); the accepted BOW logon completes the session with the institution's parked
     /// reply, which here stops where it looks up the main window. Then the BOW password changes:
     /// the window's view model can't be made here (its password boxes), so the test sends what
     /// its Change sends.
@@ -49,9 +50,19 @@ namespace CommonFrontEnd.Tests.Servers
                 screen.TraderID = "200";
                 screen.BOWUserID = "202";
 
+                // The clock's ticks keep the server's time from the offset it takes from here.
+                DateTime synced = DateTime.MinValue;
+                Action<DateTime> clock = time => synced = time;
+                MemoryManager.UpdateDigitalClock += clock;
+                restore.Do(() => MemoryManager.UpdateDigitalClock -= clock);
+
                 screen.LoginCommand.Execute(Tuple.Create<object, object, object>("Inst@123", "Bow@1234", null));
 
-                Assert.Equal(0, session.Next<EAuthenticationINSTResponse>(4010).ReplyCode);
+                EAuthenticationINSTResponse first = session.Next<EAuthenticationINSTResponse>(4010);
+                Assert.Equal(0, first.ReplyCode);
+                // The first reply's time, but in the hour after midnight, which leaves the clock as it is.
+                DateTime serverTime = DateTime.ParseExact(first.ExchangeTimestamp.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", null);
+                Assert.True(ServerSession.Eventually(() => synced == (serverTime.Hour != 0 ? serverTime : DateTime.MinValue)));
                 Assert.Equal(0, session.Next<BowLogonReply>(6001).ReplyCode);
                 Assert.True(ServerSession.Eventually(() => login.IsBOWLoggedIN && BowProcessor.BowReqStatus && screen.ReplyMessage == "Logon successful"));
                 Assert.True(ServerSession.Eventually(() => login.IsINSTLoggedIN && login.IsLoggedIN));

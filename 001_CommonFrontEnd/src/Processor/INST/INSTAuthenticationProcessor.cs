@@ -93,6 +93,7 @@ namespace CommonFrontEnd.Processor.INST
                                                           Convert.ToInt32(OnlyBOwTodaysDateTime.Hour),
                                                           Convert.ToInt32(OnlyBOwTodaysDateTime.Minute),
                                                           Convert.ToInt32(OnlyBOwTodaysDateTime.Second));
+                        MemoryManager.UpdateDigitalClock?.Invoke(UtilityLoginDetails.GETInstance.TodaysDateTime);
                     }
                     // Trader ids 0 and 200 go on to a back-office logon. Any other trader is
                     // marked as back-office logged in, and the same response is processed again.
@@ -452,8 +453,8 @@ namespace CommonFrontEnd.Processor.INST
             }
             UtilityLoginDetails.GETInstance.IsINSTLoggedIN = false;
             LoginScreenVM.GETInstanceLogin.LoginEnabilityOpp = false;
-            // An institutional terminal closes the login screen, stops the IML process and then
-            // ends its own process.
+            // An institutional terminal runs the close's steps (the queued alert history, the IML
+            // process, the log's end), closes the login screen and then ends its own process.
             if (UtilityLoginDetails.GETInstance.IsInstTerminal)
             {
                 UtilityLoginDetails.GETInstance.IsLoggedIN = false;
@@ -461,6 +462,7 @@ namespace CommonFrontEnd.Processor.INST
                 LoginScreenVM.GETInstanceLogin.ControleEnability();
                 MainWindowVM.GetInstance.UpdateInstMenuItem();
                 MainWindowVM.AssignTitle();
+                MainWindowVM.OnCloseApplicationActivity();
 
                 LoginScreen LScreen = Application.Current.Windows.OfType<LoginScreen>().SingleOrDefault();
                 if (LScreen != null)
