@@ -12,7 +12,14 @@ using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
+using BroadcastMaster;
+using AlertCatcherData = BroadcastReceiver.AlertCatcherData;
+using BestFive = BroadcastReceiver.BestFive;
+using BroadcastMessage = BroadcastReceiver.BroadcastMessage;
+using ScripDetails = BroadcastReceiver.ScripDetails;
+using CommonFrontEnd.TWSBroadcast;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Alerts;
 using CommonFrontEnd.ViewModel.DigitalClock;
 using CommonFrontEnd.ViewModel.Institution;
 using CommonFrontEnd.ViewModel.PersonalDownload;
@@ -195,19 +202,43 @@ namespace CommonFrontEnd.Tests.Servers
             }
         }
 
+        /// <summary>
+        /// The logoff's reply runs the close's steps, which write the alert history still queued,
+        /// before it ends the process. The alert catcher's history is made as its view model makes
+        /// it (with its window, at the feed's start: here without it), an alert of the feed's trade
+        /// queued; the reply stops where it looks up the login screen (Application.Current is null
+        /// here), before it ends the process.
+        /// </summary>
         [Fact]
-        public void ClosingAnInstitutionTerminalLogsOffTheInstitution()
+        public void ClosingAnInstitutionTerminalLogsOffTheInstitutionAndWritesTheQueuedAlerts()
         {
-            using (KeepState())
+            using (Restore restore = KeepState())
             using (var session = new ServerSession(Dealer))
             {
+                foreach (string name in new[] { "AlertHistoryWriter", "AlertHistoryQueue", "AlertHistoryTimer", "AlertHistoryTimerStart", "ValidAlertFlag" })
+                    restore.Static(typeof(AlertCatcherVM), name);
+                string history = Path.GetFullPath("LogFiles/Tws/ALERTSLOG.CSV");
+                Directory.CreateDirectory(Path.GetDirectoryName(history));
+                restore.File(history);
+                File.Delete(history);
+                ScripDetails kept;
+                BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(500325, out kept);
+                restore.Do(() => { if (kept != null) BroadcastMasterMemory.objScripDetailsConDict[500325] = kept; else BroadcastMasterMemory.objScripDetailsConDict.TryRemove(500325, out _); });
+                // The scrip masters, as the program's start reads them.
+                MasterSharedMemory.ReadMarketMasters();
                 LogOnFromTheScreen(session);
                 TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.INST).Single();
+                ((AlertCatcherVM)RuntimeHelpers.GetUninitializedObject(typeof(AlertCatcherVM))).Check_AlertHistory_Log();
+                BroadcastProcessor.Process(BroadcastMessage.WriteMarketPicture(new ScripDetails { ScripCode_l = 500325, PrevClosePrice_l = 248000, LastTradeRate_l = 251050, LastTradeQty_l = 1000, NoOfTrades_l = 1, Det = new BestFive[0] }).Skip(4).ToArray());
+                // Queued, the alert goes on to show the catcher's window, which fails here.
+                Record.Exception(() => AlertCatcherVM.DisplayAlerts(new AlertCatcherData { AlertType = "Quantity", ScripCode = 500325, Group = "A", Quantity = 1000, LTP = 251050, BuySellInd = "S" }));
 
                 // What the main window's closing runs (MainWindow.OnClosing).
                 MainWindowVM.GenerateCloseRequest();
 
                 Assert.True(ServerSession.Eventually(() => { lock (server.Received) return server.Received.Contains(4013); }));
+                Assert.True(ServerSession.Eventually(() => !AlertCatcherVM.AlertHistoryTimerStart));
+                Assert.Contains(File.ReadAllLines(history), l => l.Contains(",RELIANCE,Quantity,2510.50,"));
             }
         }
 
