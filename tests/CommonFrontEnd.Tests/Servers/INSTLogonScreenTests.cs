@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model;
@@ -12,11 +11,7 @@ using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.Processor.INST;
 using CommonFrontEnd.SharedMemories;
-using BroadcastMaster;
-using AlertCatcherData = BroadcastReceiver.AlertCatcherData;
-using BestFive = BroadcastReceiver.BestFive;
-using BroadcastMessage = BroadcastReceiver.BroadcastMessage;
-using ScripDetails = BroadcastReceiver.ScripDetails;
+using CommonFrontEnd.Tests.Institution;
 using CommonFrontEnd.TWSBroadcast;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Alerts;
@@ -24,7 +19,12 @@ using CommonFrontEnd.ViewModel.DigitalClock;
 using CommonFrontEnd.ViewModel.Institution;
 using CommonFrontEnd.ViewModel.PersonalDownload;
 using CommonFrontEnd.ViewModel.Settings;
+using BroadcastMaster;
 using Xunit;
+using AlertCatcherData = BroadcastReceiver.AlertCatcherData;
+using BestFive = BroadcastReceiver.BestFive;
+using BroadcastMessage = BroadcastReceiver.BroadcastMessage;
+using ScripDetails = BroadcastReceiver.ScripDetails;
 
 namespace CommonFrontEnd.Tests.Servers
 {
@@ -228,7 +228,7 @@ namespace CommonFrontEnd.Tests.Servers
                 MasterSharedMemory.ReadMarketMasters();
                 LogOnFromTheScreen(session);
                 TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.INST).Single();
-                ((AlertCatcherVM)RuntimeHelpers.GetUninitializedObject(typeof(AlertCatcherVM))).Check_AlertHistory_Log();
+                InstitutionTerminal.WithoutWindow<AlertCatcherVM>().Check_AlertHistory_Log();
                 BroadcastProcessor.Process(BroadcastMessage.WriteMarketPicture(new ScripDetails { ScripCode_l = 500325, PrevClosePrice_l = 248000, LastTradeRate_l = 251050, LastTradeQty_l = 1000, NoOfTrades_l = 1, Det = new BestFive[0] }).Skip(4).ToArray());
                 // Queued, the alert goes on to show the catcher's window, which fails here.
                 Record.Exception(() => AlertCatcherVM.DisplayAlerts(new AlertCatcherData { AlertType = "Quantity", ScripCode = 500325, Group = "A", Quantity = 1000, LTP = 251050, BuySellInd = "S" }));
@@ -298,46 +298,54 @@ namespace CommonFrontEnd.Tests.Servers
             }
         }
 
+        /// <summary>
+        /// The execution report's hours, saved in File Settings, start its timer at the logon from
+        /// the server's time, and the clock drives it. Save's reply writes the hours to INST.ini
+        /// [INST File Time] from the window's time pickers, which can't be made here: they are
+        /// written there as it writes them; its output folder comes with the logon's download
+        /// from the server, which keeps what Save sent. The clock's timer (a DispatcherTimer)
+        /// can't run here either: the test sets the time its tick shows in the report's minute.
+        /// </summary>
         [Fact]
         public void TheInstitutionServersTimeSetsTheClockAndDrivesTheAutoExecutionReportTimer()
         {
-            using (Restore restore = KeepState())
-            using (var session = new ServerSession(Dealer))
+            using (var terminal = new InstitutionTerminal())
             {
-                // The auto-execution report is due (its trigger minute is past) every 15 minutes
-                // until midnight, written into a folder of the test's own. The workspace and the
-                // file settings that write it are made bare, as their constructors would set
-                // the instruction windows' state and look up windows.
-                restore.Static(typeof(InstitutionParentSplitInstructionViewModel), "_getinstance");
-                restore.Static(typeof(INSTFileSettingsVM), "_getinstance");
-                InstitutionParentSplitInstructionViewModel._getinstance = (InstitutionParentSplitInstructionViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionParentSplitInstructionViewModel));
-                INSTFileSettingsVM._getinstance = (INSTFileSettingsVM)RuntimeHelpers.GetUninitializedObject(typeof(INSTFileSettingsVM));
+                // The workspace and the file settings that write the report are made bare, as
+                // their constructors would set the instruction windows' state and look up windows.
+                terminal.Restore.Static(typeof(INSTFileSettingsVM), "_getinstance");
+                InstitutionParentSplitInstructionViewModel._getinstance = InstitutionTerminal.WithoutWindow<InstitutionParentSplitInstructionViewModel>();
+                INSTFileSettingsVM._getinstance = InstitutionTerminal.WithoutWindow<INSTFileSettingsVM>();
                 string reports = Path.Combine(Path.GetTempPath(), "ExecReports-" + Guid.NewGuid().ToString("N"));
-                INSTAuthenticationProcessor.iNSTFilesettingsModel = new INSTFilesettingsModel { OutputFilePath = reports };
-                MemoryManager.g_AutoExecStart = true;
-                MemoryManager.g_IsPartial = false;
-                MemoryManager.g_AutoTriggerTime = TimeSpan.Zero;
-                MemoryManager.g_AutoTriggermin = 0;
-                MemoryManager.g_AutoInterval = TimeSpan.FromMinutes(15);
-                MemoryManager.g_Endmin = 24 * 60;
-                UtilityLoginDetails.GETInstance.TodaysDateTime = DateTime.MinValue;
+                terminal.Session.Server.InstitutionFileSettings[InstitutionTerminal.Institution] = new EInstitutionSettingsRequest { InputFilePath = "", OutputFilePath = reports, SFTPAddress = "", SFTPPort = "", SFTPUserName = "", SFTPPassword = "", SFTPInputFilePath = "", SFTPOutputFilePath = "" };
+                MainWindowVM.parserINST.AddSetting("INST File Time", "AutoExecStartTime", "00:00:00");
+                MainWindowVM.parserINST.AddSetting("INST File Time", "AutoExecEndTime", "23:45:00");
+                MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath.ToString());
                 // The clock's ticks keep the server's time from the offset it takes from here.
                 DateTime synced = DateTime.MinValue;
                 Action<DateTime> clock = time => synced = time;
                 MemoryManager.UpdateDigitalClock += clock;
                 try
                 {
-                    EAuthenticationINSTResponse reply = LogOnFromTheScreen(session);
+                    EAuthenticationINSTResponse reply = terminal.LogOn();
 
                     DateTime serverTime = DateTime.ParseExact(reply.ExchangeTimestamp.Substring(0, 19), "yyyy-MM-dd HH:mm:ss", null);
                     Assert.Equal(serverTime, UtilityLoginDetails.GETInstance.TodaysDateTime);
                     Assert.Equal(serverTime, CustomDigitalWindowVM.GetInstance.CustomTodaysTime);
                     Assert.Equal(serverTime, synced);
-                    Assert.Equal(TimeSpan.FromMinutes(15), MemoryManager.g_AutoTriggerTime);
-                    Assert.Equal(15, MemoryManager.g_AutoTriggermin);
-                    Assert.Equal(serverTime, MemoryManager.g_AutoFileLastCreateTime);
-                    Assert.Equal(serverTime.ToString(), new IniParser(MainWindowVM.INSTINIPath.ToString()).GetSetting("INST File Time", "AutoExecRprtLastGenTime"));
-                    Assert.Single(Directory.GetFiles(reports, "30000_301_AutoExecReport_Incr_*.csv", SearchOption.AllDirectories));
+                    // The report is due every quarter of an hour from the next one on (until 23:45,
+                    // past which the day has none left).
+                    TimeSpan due = TimeSpan.FromMinutes((serverTime.Hour * 60 + serverTime.Minute) / 15 * 15 + 15);
+                    Assert.True(MemoryManager.g_AutoExecStart);
+                    Assert.Equal(due, MemoryManager.g_AutoTriggerTime);
+
+                    // The clock's tick in that minute writes the report of the day so far.
+                    DateTime tick = serverTime.Date + due + TimeSpan.FromSeconds(1);
+                    CustomDigitalWindowVM.GetInstance.CustomTodaysTime = tick;
+
+                    Assert.Single(Directory.GetFiles(reports, "50000_301_AutoExecReport_Incr_*.csv", SearchOption.AllDirectories));
+                    Assert.Equal(due + TimeSpan.FromMinutes(15), MemoryManager.g_AutoTriggerTime);
+                    Assert.Equal(tick.ToString(), new IniParser(MainWindowVM.INSTINIPath.ToString()).GetSetting("INST File Time", "AutoExecRprtLastGenTime"));
                 }
                 finally
                 {
