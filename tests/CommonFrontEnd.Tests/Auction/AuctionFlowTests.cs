@@ -191,14 +191,26 @@ namespace CommonFrontEnd.Tests.Auction
         }
 
         [Fact]
-        public void PendingOffersSelectedInThePendingOffersWindowAreChangedAndDeletedFromItsButtons()
+        public void PendingOffersAreFilteredFromTheBoxesAndTheSelectedOnesChangedAndDeletedFromTheButtons()
         {
             using (var session = LoggedOn())
             {
                 AuctionOrderModel offer = Add(Offer(Infy, 100, 150000));
-                AuctionOrderModel other = Add(Offer(Tcs, 20, 350000));
+                AuctionOrderModel other = Add(Offer(Tcs, 20, 350000, "C2"));
                 string key = offer.OrderKey_l;
                 AuctionPendingVM pending = AuctionPendingVM.GetInstance;
+                // The Scrip Code and Client boxes filter the offers when they lose focus (FocusLost).
+                pending.ScripCodeFilterTxt = "inf";
+                pending.FocusLost.Execute(null);
+                Assert.Equal(new[] { key }, pending.AuctionPendingCollection.Select(r => r.OrderKey));
+                pending.ScripCodeFilterTxt = "5325";
+                pending.ClientIDFilterTxt = "c2";
+                pending.FocusLost.Execute(null);
+                Assert.Equal(new[] { other.OrderKey_l }, pending.AuctionPendingCollection.Select(r => r.OrderKey));
+                pending.ScripCodeFilterTxt = pending.ClientIDFilterTxt = string.Empty;
+                pending.FocusLost.Execute(null);
+                Assert.Equal(2, pending.AuctionPendingCollection.Count);
+
                 pending.SelectedValue.Clear();
                 pending.btnChangeClick.Execute(null);
                 Assert.Equal("No Offer selected.", pending.txtReply);

@@ -47,6 +47,13 @@ namespace CommonFrontEnd.View.Auction
             intermediateWindow?.Close();
             MainWindowVM.FocusOnMainWindow.Invoke();
         }
+        /// <summary>
+        /// The Scrip Code and Client boxes apply their filters when they lose focus.
+        /// </summary>
+        private void FilterBox_LostFocus(object sender, RoutedEventArgs e)
+        {
+            (DataContext as AuctionPendingVM).FocusLost.Execute(null);
+        }
         private void AUCTIONPENDING_MouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             CommonFunctions.RemoveFromWindowsDict(this.Name);
