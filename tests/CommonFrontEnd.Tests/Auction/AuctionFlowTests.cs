@@ -191,7 +191,7 @@ namespace CommonFrontEnd.Tests.Auction
         }
 
         [Fact]
-        public void PendingOffersAreFilteredFromTheBoxesAndTheSelectedOnesChangedAndDeletedFromTheButtons()
+        public void PendingOffersAreFilteredFromTheBoxesAndTheSelectedOnesChangedRemovedFromTheBulkChangeAndDeleted()
         {
             using (var session = LoggedOn())
             {
@@ -225,8 +225,17 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(150, session.Server.Offers[int.Parse(offer.OfferId_l)].Qty);
                 Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Any(r => r.OrderKey == key && r.OfferQuantity == 150)));
 
-                // Both selected: each delete goes once the one before is answered.
+                // Both selected: Intermediate fills the bulk change with them (its window can't be
+                // made here), whose Remove takes off the rows its grid hands on as selected.
                 Select(pending, key, other.OrderKey_l);
+                AuctionIntermediateVM bulk = AuctionIntermediateVM.GetInstance;
+                bulk.populateGrid();
+                bulk.SelectedIntermediateList.Clear();
+                bulk.SelectedIntermediateList.Add(bulk.IntermediateCollection.Single(r => r.OrderKey == key));
+                bulk.btnRemove.Execute(null);
+                Assert.Equal(new[] { other.OrderKey_l }, bulk.IntermediateCollection.Select(r => r.OrderKey));
+
+                // Each delete goes once the one before is answered.
                 pending.btnRemoveClick.Execute(null);
                 Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Count == 0), pending.txtReply);
                 Assert.Empty(session.Server.Offers);

@@ -164,7 +164,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         /// </summary>
         public AuctionIntermediateVM()
         {
-            mWindow = Application.Current.Windows.OfType<AuctionIntermediate>().FirstOrDefault(); ;
+            mWindow = Application.Current?.Windows.OfType<AuctionIntermediate>().FirstOrDefault(); ;
             AuctionOrderBaseProcessor.AuctionOrderResponseReceived += UpdatePendingMemory;
             PopulateBulkModificationCombo();
         }
@@ -257,15 +257,10 @@ namespace CommonFrontEnd.ViewModel.Auction
             {
                 if (SelectedIntermediateList != null && SelectedIntermediateList.Count != 0)
                 {
-                    List<AuctionIntermediateModel> tempSelectedModel = new List<AuctionIntermediateModel>();
-                    // Rows are copied from the grid's own SelectedItems first, because removing
-                    // from IntermediateCollection while enumerating the selection would change it
-                    // underneath the loop. SelectedIntermediateList is only used to test whether
-                    // anything is selected.
-                    foreach (AuctionIntermediateModel item in Application.Current.Windows.OfType<AuctionIntermediate>().FirstOrDefault().dgIntermediate.SelectedItems)
-                    {
-                        tempSelectedModel.Add(item);
-                    }
+                    // The grid's selection (SelectedIntermediateList) is copied first, because
+                    // removing from IntermediateCollection changes the selection, which the grid
+                    // copies into the list again, underneath the loop.
+                    List<AuctionIntermediateModel> tempSelectedModel = SelectedIntermediateList.ToList();
 
                     foreach (AuctionIntermediateModel item in tempSelectedModel)
                     {
