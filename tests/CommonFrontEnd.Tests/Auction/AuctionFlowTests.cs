@@ -191,14 +191,26 @@ namespace CommonFrontEnd.Tests.Auction
         }
 
         [Fact]
-        public void PendingOffersSelectedInThePendingOffersWindowAreChangedAndDeletedFromItsButtons()
+        public void PendingOffersAreFilteredFromTheBoxesAndTheSelectedOnesChangedRemovedFromTheBulkChangeAndDeleted()
         {
             using (var session = LoggedOn())
             {
                 AuctionOrderModel offer = Add(Offer(Infy, 100, 150000));
-                AuctionOrderModel other = Add(Offer(Tcs, 20, 350000));
+                AuctionOrderModel other = Add(Offer(Tcs, 20, 350000, "C2"));
                 string key = offer.OrderKey_l;
                 AuctionPendingVM pending = AuctionPendingVM.GetInstance;
+                // The Scrip Code and Client boxes filter the offers when they lose focus (FocusLost).
+                pending.ScripCodeFilterTxt = "inf";
+                pending.FocusLost.Execute(null);
+                Assert.Equal(new[] { key }, pending.AuctionPendingCollection.Select(r => r.OrderKey));
+                pending.ScripCodeFilterTxt = "5325";
+                pending.ClientIDFilterTxt = "c2";
+                pending.FocusLost.Execute(null);
+                Assert.Equal(new[] { other.OrderKey_l }, pending.AuctionPendingCollection.Select(r => r.OrderKey));
+                pending.ScripCodeFilterTxt = pending.ClientIDFilterTxt = string.Empty;
+                pending.FocusLost.Execute(null);
+                Assert.Equal(2, pending.AuctionPendingCollection.Count);
+
                 pending.SelectedValue.Clear();
                 pending.btnChangeClick.Execute(null);
                 Assert.Equal("No Offer selected.", pending.txtReply);
@@ -213,8 +225,17 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(150, session.Server.Offers[int.Parse(offer.OfferId_l)].Qty);
                 Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Any(r => r.OrderKey == key && r.OfferQuantity == 150)));
 
-                // Both selected: each delete goes once the one before is answered.
+                // Both selected: Intermediate fills the bulk change with them (its window can't be
+                // made here), whose Remove takes off the rows its grid hands on as selected.
                 Select(pending, key, other.OrderKey_l);
+                AuctionIntermediateVM bulk = AuctionIntermediateVM.GetInstance;
+                bulk.populateGrid();
+                bulk.SelectedIntermediateList.Clear();
+                bulk.SelectedIntermediateList.Add(bulk.IntermediateCollection.Single(r => r.OrderKey == key));
+                bulk.btnRemove.Execute(null);
+                Assert.Equal(new[] { other.OrderKey_l }, bulk.IntermediateCollection.Select(r => r.OrderKey));
+
+                // Each delete goes once the one before is answered.
                 pending.btnRemoveClick.Execute(null);
                 Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Count == 0), pending.txtReply);
                 Assert.Empty(session.Server.Offers);
