@@ -173,15 +173,18 @@ namespace CommonFrontEnd.Tests.Market
         [Fact]
         public void AWatchTheTouchlineSavesIsAWatchListOfTheAlertSettings()
         {
+            // The settings' view model as the logon makes it, once, through its window: its
+            // constructor fills the watch lists, then stops where it selects in the window's grids.
+            AlertCatcherSettingVM settings = (AlertCatcherSettingVM)RuntimeHelpers.GetUninitializedObject(typeof(AlertCatcherSettingVM));
+            Assert.Throws<TargetInvocationException>(() => typeof(AlertCatcherSettingVM).GetConstructor(Type.EmptyTypes).Invoke(settings, null));
+            Assert.DoesNotContain("Alert watch", settings.AlertScripProfilingCombo);
             MarketWatchVM.SelectWatch("Alert watch");
             MarketWatchVM.AddScrip(532540);
             MarketWatchVM.AddScrip(830002);
             MarketWatchVM.OnClickOfSaveProfileSelection(null);
             try
             {
-                // The settings' view model but its window (its constructor selects in the window's grids).
-                AlertCatcherSettingVM settings = (AlertCatcherSettingVM)RuntimeHelpers.GetUninitializedObject(typeof(AlertCatcherSettingVM));
-                settings.AlertScripProfilingCombo = new ObservableCollection<string>();
+                // What showing the window (AlertCatcherSetting's IsVisibleChanged) runs.
                 settings.PopulatingScripProfilingDropDown();
                 Assert.Contains("Alert watch", settings.AlertScripProfilingCombo);
                 Assert.Equal(new long[] { 532540, 830002 }, settings.GetScripIdfromMarketWatch("Alert watch"));

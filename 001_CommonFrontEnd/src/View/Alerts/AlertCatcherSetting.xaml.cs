@@ -19,6 +19,8 @@ namespace CommonFrontEnd.View.Alerts
             // No singleton here: the settings view model lives only as long as this window
             // instance.
             DataContext = new AlertCatcherSettingVM();
+            // Made once, at logon: the watch lists saved since are listed at each showing.
+            IsVisibleChanged += (x, y) => { if (IsVisible) ((AlertCatcherSettingVM)DataContext).PopulatingScripProfilingDropDown(); };
             Owner = Application.Current.MainWindow;
             this.SourceInitialized += (x, y) => this.HideMinimizeAndMaximizeButtons();
         }
