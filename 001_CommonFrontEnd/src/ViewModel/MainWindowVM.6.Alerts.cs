@@ -27,6 +27,8 @@ namespace CommonFrontEnd.ViewModel
         {
             BroadcastProcessor.OnAlert -= ShowAlert;
             BroadcastProcessor.OnAlert += ShowAlert;
+            // ShowAlert hands each alert to the catcher on the window thread.
+            AlertCatcherVM.WNDMSG_ALERT = true;
             // The alert settings (Profile/Alerts.ini, DefaultAlerts.CSV) reach the alert memory when
             // the settings window's view model is made, which needs its window: made now, unshown
             // (closing it only hides it), so the alerts run before the user opens it. The alerts are

@@ -7,6 +7,7 @@ using System.Reflection;
 using System.Runtime.CompilerServices;
 using BroadcastMaster;
 using CommonFrontEnd.Model;
+using CommonFrontEnd.Model.Alerts;
 using CommonFrontEnd.Model.OptionChainWindow;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
@@ -225,16 +226,29 @@ namespace CommonFrontEnd.Tests.Market
         {
             // At logon the settings and the catcher are made through their windows, unshown
             // (MainWindowVM.RegisterBroadcastWindows), which can't be made here: the test gives
-            // group A's quantity as the settings' SetAlertMemory gives a 1 (100 shares), and the
-            // alert goes as far as the catcher's DisplayAlerts taking it (the rows and history it
-            // goes to are made by the catcher's view model, with its window).
+            // group A's quantity as the settings' SetAlertMemory gives a 1 (100 shares). The
+            // catcher's view model makes its rows and the alert history, then stops where it sets
+            // the fonts of its window's grids.
+            string history = Path.Combine(Environment.CurrentDirectory, "LogFiles", "Tws", "ALERTSLOG.CSV");
+            if (File.Exists(history))
+                File.Delete(history);   // an earlier run's, which the catcher would show again
+            Assert.Throws<NullReferenceException>(() => new AlertCatcherVM());
             SubscribeAlertMemory.objValueQtyGroup["A"] = new ValueQtyDataClass { Quantity = 1 * 100 };
-            AlertCatcherVM.ValidAlertFlag = false;
             try
             {
                 Place(532540, "Sell", "100", "3500.00");
                 Place(532540, "Buy", "100", "3500.00");
-                Assert.True(ServerSession.Eventually(() => AlertCatcherVM.ValidAlertFlag));
+                Assert.True(ServerSession.Eventually(() => AlertCatcherVM.AlertCatcherCollectionValQty.Count > 0));
+                AlertCatcherModel row = Assert.Single(AlertCatcherVM.AlertCatcherCollectionValQty);
+                // The figures the catcher's grid shows: the trade's value over the setting (in
+                // crores), its quantity over the setting, and its quantity.
+                Assert.Equal(("TCS", "Quantity", "A", "3500.00"), (row.ScripId, row.Type, row.Group, row.Ltp));
+                Assert.Equal(("0.04", "0", "100"), (row.DiffValueStr, row.DiffQuantityStr, row.DayVolume));
+                // The row went to the alert history too, which the program's close writes.
+                AlertCatcherVM.AlertHistorySave_MainwindowClose();
+                string[] lines = File.ReadAllLines(history);
+                Assert.Equal(3, lines.Length);
+                Assert.EndsWith(",TCS,Quantity,3500.00,0.04,0,100,0.00,A,S", lines[2]);
             }
             finally
             {

@@ -953,6 +953,8 @@ namespace CommonFrontEnd.ViewModel.Alerts
 
             try
             {
+                // The history's code page 1252 is served on .NET by the code pages provider.
+                System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
                 directoryInfo = new DirectoryInfo(Path.GetFullPath(Path.Combine(Environment.CurrentDirectory, "LogFiles/Tws/")));
                 if (!Directory.Exists(directoryInfo.ToString()))
                     Directory.CreateDirectory(directoryInfo.ToString());
