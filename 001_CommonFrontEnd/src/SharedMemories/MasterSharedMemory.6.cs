@@ -43,7 +43,8 @@ namespace CommonFrontEnd.SharedMemories
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
                 {
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;
-                    objScripMasterDictAll[o.ContractTokenNum] = new ScripMasterAll { ScripCode = o.ContractTokenNum, ScripId = o.ScripId, ScripName = o.InstrumentName, segmentNo = 2, Precision = o.Precision, MarketLot = o.MinimumLotSize, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = o.StrategyID };
+                    objScripMasterDictAll[o.ContractTokenNum] = new ScripMasterAll { ScripCode = o.ContractTokenNum, ScripId = o.ScripId, ScripName = o.InstrumentName, segmentNo = 2, Precision = o.Precision, MarketLot = o.MinimumLotSize, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = o.StrategyID,
+                        ExpiryDate = DateTime.ParseExact(o.ExpiryDate, "dd-MMM-yyyy", CultureInfo.InvariantCulture).ToString("yyyyMMdd") };
                 }
                 foreach (CurrencyMasterBase o in ReadMasterFile<CurrencyMasterBase>("Currency.csv"))
                     objMasterCurrencyDictBaseZALVITRO[o.ContractTokenNum] = o;
