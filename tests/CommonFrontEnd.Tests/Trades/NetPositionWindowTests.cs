@@ -1,8 +1,11 @@
 using System;
 using System.Linq;
+using System.Runtime.CompilerServices;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
+using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.Trade;
 using Xunit;
 
@@ -10,7 +13,7 @@ namespace CommonFrontEnd.Tests.Trades
 {
     /// <summary>
     /// T4, T5: the scrip-wise and client-wise net position windows over the stand-in's trades, and
-    /// their details' square-off, which opens fast order entry.
+    /// their details' square-off, which opens fast order entry and fills it from the row.
     /// </summary>
     [Collection("Servers")]
     public class NetPositionWindowTests
@@ -27,8 +30,20 @@ namespace CommonFrontEnd.Tests.Trades
             Assert.StartsWith("at CommonFrontEnd.ViewModel.MainWindowVM.OpenFastOrderEntry()", stopped.StackTrace.Trim());
         }
 
+        /// <summary>
+        /// Fast order entry's view model as its window makes it: its own constructor, which stops
+        /// where it wires the window's keys (no window here).
+        /// </summary>
+        private static FastOrderEntryVM FastOrderEntry()
+        {
+            var entry = (FastOrderEntryVM)RuntimeHelpers.GetUninitializedObject(typeof(FastOrderEntryVM));
+            Exception stopped = Record.Exception(() => typeof(FastOrderEntryVM).GetConstructor(Type.EmptyTypes).Invoke(entry, null));
+            Assert.Contains("FastOrderEntryVM..ctor", stopped.InnerException.StackTrace.Trim().Split('\n')[0]);
+            return entry;
+        }
+
         [Fact]
-        public void ScripWiseAndClientWiseWindowsShowTheTradesAndSquareOffOpensFastOrderEntry()
+        public void ScripWiseAndClientWiseWindowsShowTheTradesAndSquareOffFillsFastOrderEntry()
         {
             using (var session = TradeBookTests.LoggedOn(1, "Pass@123", "Trader"))
             {
@@ -48,6 +63,17 @@ namespace CommonFrontEnd.Tests.Trades
                 clientDetails.SelectedRow = clientDetails.CWSWDetailsCollection.Single(x => x.ScripCode == 500010);
                 Assert.Equal("1504.00", clientDetails.SelectedRow.AvgBuyRateString);
                 SquareOffOpensFastOrderEntry(clientDetails.SquareOffCommand);
+                // Then, as the square-off goes on once the window is open: fast order entry held a
+                // lot-10 contract (its scrip code box), and takes the 5 of the lot-1 scrip.
+                FastOrderEntryVM entry = FastOrderEntry();
+                entry.FOESelectedScripCode = 830001;
+                entry.FastBuySellWindow("Sell");
+                Assert.Equal("10", entry.TotalQty);
+                entry.PassByNetPositionClientWiseDetails(clientDetails.SelectedRow.ScripCode, clientDetails.SelectedRow);
+                Assert.Equal(500010, entry.FOESelectedScripCode);
+                Assert.Equal("5", entry.TotalQty);
+                Assert.Equal(5, UtilityOrderDetails.GETInstance.SquareOffqty);
+                Assert.Equal("SQ1", entry.ClientName);
 
                 // Scrip-wise: the scrip's row holds this client's trades among others'; its
                 // details list the client, whose square-off is the same 5.
@@ -58,6 +84,10 @@ namespace CommonFrontEnd.Tests.Trades
                 scripDetails.SelectedRow = scripDetails.ScripWiseDetailsCollection.Single(x => x.ClientID == "SQ1");
                 Assert.Equal(5, scripDetails.SelectedRow.NetQty);
                 SquareOffOpensFastOrderEntry(scripDetails.SquareOffCommand);
+                entry.FOESelectedScripCode = 830001;
+                entry.FastBuySellWindow("Sell");
+                entry.PassByNetPositionScripWiseDetails(scripDetails.SelectedRow.ScripCode, scripDetails.SelectedRow);
+                Assert.Equal("5", entry.TotalQty);
             }
         }
     }

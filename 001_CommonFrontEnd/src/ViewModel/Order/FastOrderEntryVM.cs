@@ -2117,11 +2117,6 @@ namespace CommonFrontEnd.ViewModel.Order
         {
             FromRet_SqOff = true;
             int Precision = MasterSharedMemory.objScripMasterDictAll[(long)Convert.ToInt32(scripCode)].Precision;
-            // Square-off quantity is the absolute net quantity, whichever side the position is on.
-            if (selectEntireRow.NetQty < 0)
-                TotalQty = Convert.ToString(selectEntireRow.NetQty * -1);
-            else
-                TotalQty = Convert.ToString(selectEntireRow.NetQty);
             string ShortClientId = string.Empty;
             // FOESelectedSegName still holds the previously selected scrip's segment, because the
             // new code is assigned only near the end of this method.
@@ -2172,10 +2167,13 @@ namespace CommonFrontEnd.ViewModel.Order
             ClientType = selectEntireRow.ClientType;
             // Turns on net position validation for the square-off, with SquareOffqty as the limit.
             UtilityOrderDetails.IsNetPositionValidationApplied = true;
-            Global.UtilityOrderDetails.GETInstance.SquareOffqty = Convert.ToInt32(TotalQty);
             // Assigning the code after the client fields lets the setter's refresh keep them,
             // because FromRet_SqOff is still true.
             FOESelectedScripCode = scripCode;            
+            // Square-off quantity is the absolute net quantity, whichever side the position is on;
+            // it follows the code, as the TotalQty setter aligns it to the selected scrip's lot.
+            TotalQty = Convert.ToString(Math.Abs(selectEntireRow.NetQty));
+            Global.UtilityOrderDetails.GETInstance.SquareOffqty = Convert.ToInt32(TotalQty);
             UpdateFOEScreenData();
             FromRet_SqOff = false;
         }
@@ -2192,10 +2190,6 @@ namespace CommonFrontEnd.ViewModel.Order
         {
             FromRet_SqOff = true;
             int Precision = MasterSharedMemory.objScripMasterDictAll[(long)Convert.ToInt32(scripCode)].Precision;
-            if (selectEntireRow.NetQty < 0)
-                TotalQty = Convert.ToString(selectEntireRow.NetQty * -1);
-            else
-                TotalQty = Convert.ToString(selectEntireRow.NetQty);
             string ShortClientId = string.Empty;
             if (FOESelectedSegName == Enumerations.Order.ScripSegment.NEquity.ToString())
             {
@@ -2239,8 +2233,9 @@ namespace CommonFrontEnd.ViewModel.Order
                 ClientName = ShortClientId;
             ClientType = selectEntireRow.ClientType;
             UtilityOrderDetails.IsNetPositionValidationApplied = true;
-            Global.UtilityOrderDetails.GETInstance.SquareOffqty = Convert.ToInt32(TotalQty);
             FOESelectedScripCode = scripCode;
+            TotalQty = Convert.ToString(Math.Abs(selectEntireRow.NetQty));
+            Global.UtilityOrderDetails.GETInstance.SquareOffqty = Convert.ToInt32(TotalQty);
             UpdateFOEScreenData();
             FromRet_SqOff = false;
         }
