@@ -74,7 +74,10 @@ namespace CommonFrontEnd.Tests.Orders
             using (var session = OrderFlowTests.LoggedOn())
             {
                 // The window's view model as its first opening makes it: a row goes in by hand.
+                // The grid's SelectedItemsList is bound to its SelectedValue then, and the grid
+                // empties and fills that list on each change of its selection.
                 BatchOrderVM batch = new BatchOrderVM();
+                System.Collections.IList grid = batch.SelectedValue;
                 Assert.True(batch.isFastEntryEnabled);
                 batch.FEScripCode = "500010";
                 batch.FEQty = batch.FERevealQty = "10";
@@ -92,13 +95,27 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.StartsWith("1 : ", CommonFunctions.ErrorCollection[0]);
                 Assert.Equal(2, batch.BatchOrderCollection.Count);
 
-                batch.OnClickOfSubmitButton();
+                batch.SubmitCommand.Execute(null);
 
                 Assert.True(ServerSession.Eventually(() => !batch.isbatchInProcess), "the batch did not complete");
                 Assert.Empty(batch.BatchOrderCollection);
                 Assert.Equal(2, session.Server.OrdersOf(1001, 1).Count(o => o.State == TradingServer.TradingServer.Pending));
                 OrderFlowTests.InBook(o => o.ScripCode == Hdfc && o.InternalOrderStatus == "Exits");
                 OrderFlowTests.InBook(o => o.ScripCode == Sbin && o.InternalOrderStatus == "Exits");
+
+                // After that batch the grid's selection still picks the rows: Remove takes the
+                // selected row only, and Submit sends the selected row only.
+                batch.LoadBatchLines(new[] { "B,500010,3,3,1490.00,,OWN,OWN,,EOD,LIMIT-L", "B,500112,4,4,600.00,,OWN,OWN,,EOD,LIMIT-L", "S,500112,6,6,630.00,,OWN,OWN,,EOD,LIMIT-L" });
+                grid.Clear();
+                grid.Add(batch.ViewCollection[0]);
+                batch.RemoveCommand.Execute(null);
+                Assert.Equal(new long[] { 4, 6 }, batch.BatchOrderCollection.Select(o => (long)o.OriginalQty));
+                grid.Clear();
+                grid.Add(batch.ViewCollection[0]);
+                batch.SubmitCommand.Execute(null);
+                Assert.True(ServerSession.Eventually(() => !batch.isbatchInProcess), "the batch did not complete");
+                Assert.Equal(6, batch.BatchOrderCollection.Single().OriginalQty);
+                Assert.Equal(new[] { 10, 5, 4 }, session.Server.OrdersOf(1001, 1).Select(o => o.PendingQty));
             }
         }
 

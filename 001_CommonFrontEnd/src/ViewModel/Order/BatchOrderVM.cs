@@ -71,7 +71,11 @@ namespace CommonFrontEnd.ViewModel.Order
         /// </summary>
         public ObservableCollection<OrderModel> ViewCollection { get { return _viewCollection; } set { _viewCollection = value; NotifyPropertyChanged("ViewCollection"); } }
 
-        public List<OrderModel> SelectedValue { get; set; } = new List<OrderModel>();
+        /// <summary>
+        /// The rows selected in the grid: the one list the grid fills (its SelectedItemsList), so
+        /// it is emptied and filled in place, never replaced.
+        /// </summary>
+        public List<OrderModel> SelectedValue { get; } = new List<OrderModel>();
 
         public BatchOrderVM()
         {
@@ -299,7 +303,7 @@ namespace CommonFrontEnd.ViewModel.Order
         /// </summary>
         public void OnClickOfSubmitButton()
         {
-            List<OrderModel> toSend = (SelectedValue != null && SelectedValue.Count > 0 ? SelectedValue : BatchOrderCollection.ToList())
+            List<OrderModel> toSend = (SelectedValue.Count > 0 ? SelectedValue : BatchOrderCollection.ToList())
                 .Where(x => BatchOrderCollection.Contains(x)).ToList();
             if (toSend.Count == 0)
             {
@@ -433,15 +437,15 @@ namespace CommonFrontEnd.ViewModel.Order
         {
             foreach (OrderModel order in BatchOrderCollection.Where(x => x.BatchDelStatus).ToList())
                 BatchOrderCollection.Remove(order);
-            SelectedValue = new List<OrderModel>();
+            SelectedValue.Clear();
             FilterData();
         }
 
         private void OnClickOfRemoveButton()
         {
-            foreach (OrderModel order in (SelectedValue ?? new List<OrderModel>()).ToList())
+            foreach (OrderModel order in SelectedValue.ToList())
                 BatchOrderCollection.Remove(order);
-            SelectedValue = new List<OrderModel>();
+            SelectedValue.Clear();
             FilterData();
         }
 
@@ -449,7 +453,8 @@ namespace CommonFrontEnd.ViewModel.Order
         {
             if (btnSelectAllContent == "Select All")
             {
-                SelectedValue = ViewCollection.ToList();
+                SelectedValue.Clear();
+                SelectedValue.AddRange(ViewCollection);
                 btnSelectAllContent = "Deselect All";
             }
             else
@@ -458,7 +463,7 @@ namespace CommonFrontEnd.ViewModel.Order
 
         public void SetSelectAllContent()
         {
-            SelectedValue = new List<OrderModel>();
+            SelectedValue.Clear();
             btnSelectAllContent = "Select All";
         }
 
