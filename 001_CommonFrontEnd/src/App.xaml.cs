@@ -19,8 +19,6 @@ namespace CommonFrontEnd
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             LogProcessor.GetInstance.CurrentLogger = TraceLogger.GetInstance;
             LogProcessor.GetInstance.StartLogger();
-            // The alert history (LogFiles/Tws/ALERTSLOG.CSV) is read and written in code page 1252.
-            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             ConfigurationMasterMemory.ReadConfigurations(Path.Combine(Environment.CurrentDirectory, "Profile"));
             DatabaseFileDetails.CreateDatabases();
             MasterSharedMemory.ReadMarketMasters();

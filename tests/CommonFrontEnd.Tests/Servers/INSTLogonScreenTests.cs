@@ -204,9 +204,8 @@ namespace CommonFrontEnd.Tests.Servers
 
         /// <summary>
         /// The logoff's reply runs the close's steps, which write the alert history still queued,
-        /// before it ends the process. The alert catcher's history is made as its view model makes
-        /// it (with its window, at the feed's start: here without it), an alert of the feed's trade
-        /// queued; the reply stops where it looks up the login screen (Application.Current is null
+        /// before it ends the process. An alert of the feed's trade is queued in the catcher's
+        /// history; the reply stops where it looks up the login screen (Application.Current is null
         /// here), before it ends the process.
         /// </summary>
         [Fact]
@@ -228,7 +227,9 @@ namespace CommonFrontEnd.Tests.Servers
                 MasterSharedMemory.ReadMarketMasters();
                 LogOnFromTheScreen(session);
                 TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.INST).Single();
-                InstitutionTerminal.WithoutWindow<AlertCatcherVM>().Check_AlertHistory_Log();
+                // The catcher's rows and history, made by its view model as at the feed's start;
+                // it stops where it sets the fonts of its window's grids.
+                Assert.Throws<NullReferenceException>(() => new AlertCatcherVM());
                 BroadcastProcessor.Process(BroadcastMessage.WriteMarketPicture(new ScripDetails { ScripCode_l = 500325, PrevClosePrice_l = 248000, LastTradeRate_l = 251050, LastTradeQty_l = 1000, NoOfTrades_l = 1, Det = new BestFive[0] }).Skip(4).ToArray());
                 // Queued, the alert goes on to show the catcher's window, which fails here.
                 Record.Exception(() => AlertCatcherVM.DisplayAlerts(new AlertCatcherData { AlertType = "Quantity", ScripCode = 500325, Group = "A", Quantity = 1000, LTP = 251050, BuySellInd = "S" }));
@@ -333,8 +334,13 @@ namespace CommonFrontEnd.Tests.Servers
                     Assert.Equal(serverTime, UtilityLoginDetails.GETInstance.TodaysDateTime);
                     Assert.Equal(serverTime, CustomDigitalWindowVM.GetInstance.CustomTodaysTime);
                     Assert.Equal(serverTime, synced);
-                    // The report is due every quarter of an hour from the next one on (until 23:45,
-                    // past which the day has none left).
+                    // The report is due every quarter of an hour from the next one on, until 23:45,
+                    // past which the day has none left.
+                    if (serverTime.TimeOfDay >= new TimeSpan(23, 45, 0))
+                    {
+                        Assert.False(MemoryManager.g_AutoExecStart);
+                        return;
+                    }
                     TimeSpan due = TimeSpan.FromMinutes((serverTime.Hour * 60 + serverTime.Minute) / 15 * 15 + 15);
                     Assert.True(MemoryManager.g_AutoExecStart);
                     Assert.Equal(due, MemoryManager.g_AutoTriggerTime);

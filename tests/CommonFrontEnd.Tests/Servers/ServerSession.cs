@@ -29,8 +29,6 @@ namespace CommonFrontEnd.Tests.Servers
 
         static ServerSession()
         {
-            // As the program's start does (App.Application_Startup).
-            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             ConfigurationMasterMemory.ReadConfigurations(Profile);
         }
 
