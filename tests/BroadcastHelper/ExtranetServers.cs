@@ -36,33 +36,40 @@ namespace BroadcastHelper.Tests
         }
 
         /// <summary>
-        /// The gateway (GatewayHost/gateway.cs, TcpFtpServerClass) in a process of its own,
-        /// listening on port and keeping its files in dir; ready when this returns.
+        /// The gateway (TcpFtpServerClass) in a process of its own, listening on port and keeping
+        /// its files in dir, passing files to these servers; ready when this returns.
         /// </summary>
         public static Process StartGateway(int port, string dir)
         {
+            return StartHost(dir, "gateway", port.ToString(), SftpPort.ToString(), User, Password);
+        }
+
+        /// <summary>
+        /// 002's relay or gateway as the README starts it (stubs/Extranet/extranet.cs, with its
+        /// arguments), in dir; ready when this returns.
+        /// </summary>
+        public static Process StartHost(string dir, params string[] args)
+        {
             ProcessStartInfo psi = new ProcessStartInfo("dotnet");
             psi.ArgumentList.Add("run");
-            psi.ArgumentList.Add(Path.Combine(Dir(), "GatewayHost", "gateway.cs"));
+            psi.ArgumentList.Add(Path.Combine(Dir(), "..", "..", "stubs", "Extranet", "extranet.cs"));
             psi.ArgumentList.Add("--");
-            psi.ArgumentList.Add(port.ToString());
-            psi.ArgumentList.Add(SftpPort.ToString());
-            psi.ArgumentList.Add(User);
-            psi.ArgumentList.Add(Password);
+            foreach (string arg in args)
+                psi.ArgumentList.Add(arg);
             psi.WorkingDirectory = dir;
             psi.RedirectStandardInput = true;
             psi.RedirectStandardOutput = true;
             foreach (string name in new[] { "MSBuildSDKsPath", "MSBuildExtensionsPath", "MSBUILD_EXE_PATH", "DOTNET_HOST_PATH" })
                 psi.Environment.Remove(name);
-            Process gateway = Process.Start(psi);
+            Process host = Process.Start(psi);
             string line;
-            while ((line = gateway.StandardOutput.ReadLine()) != null && line != "ready") { }
+            while ((line = host.StandardOutput.ReadLine()) != null && line != "ready") { }
             if (line != "ready")
             {
-                gateway.Kill(true);
-                throw new InvalidOperationException("the gateway did not start");
+                host.Kill(true);
+                throw new InvalidOperationException(args[0] + " did not start");
             }
-            return gateway;
+            return host;
         }
 
         public static int FreePort()
