@@ -1,8 +1,12 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
+using BroadcastHelper.Tests;
+using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Admin;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Admin;
 using Xunit;
@@ -10,23 +14,27 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Preferences
 {
     /// <summary>
-    /// The wizard's last step (UploadGenerateVM): the entitlement file generated from the masters
-    /// and the new version kept. The button's handler (FileUploadButton_Click) starts by disabling
-    /// its window's button and checks its window's boxes: none of it runs here (Application.Current
-    /// is null), so its upload is not reached; the test runs the wizard's GenerateBinaryFile and
-    /// MasterSharedMemory.UpdateVersion, which the handler calls. The upload's own path (002's
-    /// TcpClientClass, relay, gateway, SFTP) is tested in tests/BroadcastHelper.
+    /// The wizard's last step (UploadGenerateVM) on the shipped internet line (Tws.ini MASTER=1,
+    /// BOLT.ini [INTERNET]) after a trader's logon: the entitlement file generated from the
+    /// masters, uploaded to the extranet through the relay at EQTHOST1:22333 and the gateway that
+    /// the README starts (stubs/Extranet), and the new version kept. The button's handler
+    /// (FileUploadButton_Click) starts by disabling its window's button and checks its window's
+    /// boxes: none of it runs here (Application.Current is null), so the test runs what it calls
+    /// after its checks: GenerateBinaryFile, UploadFile and MasterSharedMemory.UpdateVersion.
     /// </summary>
     [Collection("Current folder")]
     public class EntitlementUploadTests
     {
         [Fact]
-        public void TheFileGeneratedFromTheMastersHoldsThemAndItsVersionIsKept()
+        public void TheFileGeneratedFromTheMastersReachesTheExtranetOverTheInternetLineAndItsVersionIsKept()
         {
-            string terminal = Directory.CreateTempSubdirectory("terminal").FullName;
-            string oldVersion = MainWindowVM.parser.GetSetting("Client Master", "Version") ?? string.Empty;
+            string remoteDir = ExtranetServers.MemberDir(1001);
+            // GenerateBinaryFile writes its paths with backslashes: here, files beside the
+            // terminal's folder, in root.
+            string root = Directory.CreateTempSubdirectory("upload").FullName;
+            string terminal = Directory.CreateDirectory(Path.Combine(root, "terminal")).FullName;
             string oldDir = Environment.CurrentDirectory;
-            string generated = null;
+            Process gateway = null, relay = null;
 
             MasterSharedMemory.objTraderEntitlementDictBase.Clear();
             MasterSharedMemory.objClientEntitlementDictBase.Clear();
@@ -34,53 +42,73 @@ namespace CommonFrontEnd.Tests.Preferences
             MasterSharedMemory.objTraderEntitlementDictBase[12] = new TraderEntitlementModel { TraderId = "12", TraderIdSort = 12, Branch = "MUMBAI", TraderGroup = "DESK A", ClientView = "Only Trader Profiled", OrderRights = "Not Allowed", ClientViewAT = "All Clients", FourLAllow = true, SixLAllow = false, filler = "True", AuctionAllow = true, BlockDealAllow = true, ODDlotAllow = true, InstTradingAllow = false, NotApplicable = true };
             MasterSharedMemory.objClientEntitlementDictBase["C001"] = new ClientEntitlementModel { ClientID = "C001", FNAme = "RAVI", LName = "RAO", Clienttype = "CLIENT", Status = "Only Sell Allowed", Mobile = "9800000000", Mappedtraders = "12" };
             MasterSharedMemory.objScripEntitlementDictBase[new KeyValuePair<string, int>("TRADER", 12)] = new ScripEntitlementModel { level = "TRADER", name = "12", BlockedScripList = new List<string> { "500112", "500325" }, groupBlock = new List<string> { "Z" }, IRP1Block = true };
-            try
+            using (var session = new ServerSession())
+            using (new KeptSettings())
             {
-                Environment.CurrentDirectory = terminal;
-                MainWindowVM.parser.AddSetting("Client Master", "Version", "1.00");
-                UploadGenerateVM wizard = new UploadGenerateVM();
-                wizard.expiryDays = 10;
-                wizard.gracePeriod = 3;
-                // It ends in a message box, which can't be shown here: the file is written and
-                // closed before it.
-                Assert.Throws<DllNotFoundException>(() => wizard.GenerateBinaryFile());
-                generated = MasterSharedMemory.TraderClientFile;
-                Assert.Equal("1.01", wizard.version);
-                MasterSharedMemory.UpdateVersion(1);
+                try
+                {
+                    // The gateway and the relay at EQTHOST1's port 22333, as the README starts them.
+                    int gatewayPort = ExtranetServers.FreePort();
+                    gateway = ExtranetServers.StartGateway(gatewayPort, Directory.CreateDirectory(Path.Combine(root, "gateway")).FullName);
+                    relay = ExtranetServers.StartHost(Directory.CreateDirectory(Path.Combine(root, "relay")).FullName, "relay", "22333", gatewayPort.ToString(), "127.0.0.1");
+                    // The program's start reads the connection settings of the line in use.
+                    DatabaseFileDetails.CreateDatabases();
+                    MainWindowVM.LoadPreferences();
+                    LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", "1"));
+                    // What LogOn.ProcessResponse takes from the reply's RollSettNo (the stand-in's
+                    // [Site] Primary, 1) past where it stops here (Application.Current).
+                    UtilityLoginDetails.GETInstance.IsPeerConnected = 1;
+                    Environment.CurrentDirectory = terminal;
+                    MainWindowVM.parser.AddSetting("Client Master", "Version", "1.00");
+                    UploadGenerateVM wizard = new UploadGenerateVM();
+                    wizard.expiryDays = 10;
+                    wizard.gracePeriod = 3;
+                    // It ends in a message box, which can't be shown here: the file is written and
+                    // closed before it.
+                    Assert.Throws<DllNotFoundException>(() => wizard.GenerateBinaryFile());
+                    string generated = MasterSharedMemory.TraderClientFile;
+                    Assert.Equal("1.01", wizard.version);
+                    // Where the upload reads it: on Windows the file GenerateBinaryFile wrote.
+                    File.Copy(generated, Path.Combine(Directory.CreateDirectory(Path.Combine(terminal, "Export")).FullName, "TraderClient.zalvitro"));
+                    Assert.True(wizard.UploadFile(1));
+                    MasterSharedMemory.UpdateVersion(1);
 
-                // The file holds the masters it was generated from.
-                MasterSharedMemory.objTraderEntitlementDictBase.Clear();
-                MasterSharedMemory.objClientEntitlementDictBase.Clear();
-                MasterSharedMemory.objScripEntitlementDictBase.Clear();
-                MasterSharedMemory.ReadTraderClientFile(generated);
-                Assert.Equal(3, MasterSharedMemory.GracePeriod);
-                Assert.Equal("1.01", MasterSharedMemory.Version);
-                TraderEntitlementModel trader = MasterSharedMemory.objTraderEntitlementDictBase[12];
-                Assert.Equal(("DESK A", "Only Trader Profiled", "Not Allowed", "All Clients"), (trader.TraderGroup, trader.ClientView, trader.OrderRights, trader.ClientViewAT));
-                Assert.Equal(new[] { true, false, true, false }, new[] { trader.FourLAllow, trader.SixLAllow, trader.AuctionAllow, trader.InstTradingAllow });
-                ClientEntitlementModel client = MasterSharedMemory.objClientEntitlementDictBase["C001"];
-                Assert.Equal(("RAVI", "Only Sell Allowed", "9800000000", "12"), (client.FNAme, client.Status, client.Mobile, client.Mappedtraders));
-                ScripEntitlementModel scrips = MasterSharedMemory.objScripEntitlementDictBase[new KeyValuePair<string, int>("TRADER", 12)];
-                Assert.Equal(new[] { "500112", "500325" }, scrips.BlockedScripList);
-                Assert.Equal(new[] { "Z" }, scrips.groupBlock);
-                Assert.True(scrips.IRP1Block);
-                Assert.False(scrips.IRP0Block);
+                    // The extranet's copy, in the member's folder, holds the masters it was generated from.
+                    string uploaded = Path.Combine(remoteDir, "TraderClient.zalvitro");
+                    Assert.Equal(File.ReadAllBytes(generated), File.ReadAllBytes(uploaded));
+                    Assert.True(File.Exists(Path.Combine(remoteDir, "TraderClient.zip")));
+                    MasterSharedMemory.objTraderEntitlementDictBase.Clear();
+                    MasterSharedMemory.objClientEntitlementDictBase.Clear();
+                    MasterSharedMemory.objScripEntitlementDictBase.Clear();
+                    MasterSharedMemory.ReadTraderClientFile(uploaded);
+                    Assert.Equal(3, MasterSharedMemory.GracePeriod);
+                    Assert.Equal("1.01", MasterSharedMemory.Version);
+                    TraderEntitlementModel trader = MasterSharedMemory.objTraderEntitlementDictBase[12];
+                    Assert.Equal(("DESK A", "Only Trader Profiled", "Not Allowed", "All Clients"), (trader.TraderGroup, trader.ClientView, trader.OrderRights, trader.ClientViewAT));
+                    Assert.Equal(new[] { true, false, true, false }, new[] { trader.FourLAllow, trader.SixLAllow, trader.AuctionAllow, trader.InstTradingAllow });
+                    ClientEntitlementModel client = MasterSharedMemory.objClientEntitlementDictBase["C001"];
+                    Assert.Equal(("RAVI", "Only Sell Allowed", "9800000000", "12"), (client.FNAme, client.Status, client.Mobile, client.Mappedtraders));
+                    ScripEntitlementModel scrips = MasterSharedMemory.objScripEntitlementDictBase[new KeyValuePair<string, int>("TRADER", 12)];
+                    Assert.Equal(new[] { "500112", "500325" }, scrips.BlockedScripList);
+                    Assert.Equal(new[] { "Z" }, scrips.groupBlock);
+                    Assert.True(scrips.IRP1Block);
+                    Assert.False(scrips.IRP0Block);
 
-                // The next generation counts on from the version kept in Tws.ini.
-                Assert.Equal("1.01", new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("Client Master", "Version"));
-                Assert.Equal("1.01", new UploadGenerateVM().version);
-            }
-            finally
-            {
-                Environment.CurrentDirectory = oldDir;
-                MainWindowVM.parser.AddSetting("Client Master", "Version", oldVersion);
-                MainWindowVM.parser.SaveSettings(MainWindowVM.TwsINIPath.ToString());
-                if (generated != null)
-                    File.Delete(generated);
-                Directory.Delete(terminal, true);
-                MasterSharedMemory.objTraderEntitlementDictBase.Clear();
-                MasterSharedMemory.objClientEntitlementDictBase.Clear();
-                MasterSharedMemory.objScripEntitlementDictBase.Clear();
+                    // The next generation counts on from the version kept in Tws.ini.
+                    Assert.Equal("1.01", new IniParser(MainWindowVM.TwsINIPath.ToString()).GetSetting("Client Master", "Version"));
+                    Assert.Equal("1.01", new UploadGenerateVM().version);
+                }
+                finally
+                {
+                    Environment.CurrentDirectory = oldDir;
+                    UtilityLoginDetails.GETInstance.IsPeerConnected = 0;
+                    relay?.Kill(true);
+                    gateway?.Kill(true);
+                    Directory.Delete(root, true);
+                    MasterSharedMemory.objTraderEntitlementDictBase.Clear();
+                    MasterSharedMemory.objClientEntitlementDictBase.Clear();
+                    MasterSharedMemory.objScripEntitlementDictBase.Clear();
+                }
             }
         }
     }
