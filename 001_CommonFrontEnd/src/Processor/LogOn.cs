@@ -68,7 +68,7 @@ namespace CommonFrontEnd.Processor
                 // The exchange's authentication failure text is shown to the user as an incorrect
                 // password, compared without regard to case.
                 oLogOnBase.ReplyMsg = oEBaseCstm.ReplyMsg.ToLower() == "connection authentication failed" ? "Incorrect Password" : oEBaseCstm.ReplyMsg;
-                MainWindow mw = Application.Current.Windows.OfType<MainWindow>().FirstOrDefault();
+                MainWindow mw = Application.Current?.Windows.OfType<MainWindow>().FirstOrDefault();
                 
                 // The logon is refused when the server version differs at all, or when its release
                 // number is lower than the local one. A release that is not numeric throws and

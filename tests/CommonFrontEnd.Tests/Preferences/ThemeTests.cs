@@ -50,6 +50,9 @@ namespace CommonFrontEnd.Tests.Preferences
             }
             finally
             {
+                // A dealer's theme left stored would have the program's start (populateTheme)
+                // apply it, which can't be done here, in the tests after this one.
+                settings.ExecuteNonQuery(Priority.SETTINGS, "DELETE FROM DEALER_STYLE_SETTINGS WHERE DealerMemberId=@m AND DealerTraderId=@t", CommandType.Text, new[] { new SQLiteParameter("@m", "4711"), new SQLiteParameter("@t", "23") });
                 settings.CloseConnection(Priority.SETTINGS);
             }
         }
