@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using BroadcastHelper.Tests;
-using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Admin;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
@@ -15,12 +14,11 @@ namespace CommonFrontEnd.Tests.Preferences
 {
     /// <summary>
     /// The wizard's last step (UploadGenerateVM) on the shipped internet line (Tws.ini MASTER=1,
-    /// BOLT.ini [INTERNET]) after a trader's logon: the entitlement file generated from the
-    /// masters, uploaded to the extranet through the relay at EQTHOST1:22333 and the gateway that
-    /// the README starts (stubs/Extranet), and the new version kept. The button's handler
-    /// (FileUploadButton_Click) starts by disabling its window's button and checks its window's
-    /// boxes: none of it runs here (Application.Current is null), so the test runs what it calls
-    /// after its checks: GenerateBinaryFile, UploadFile and MasterSharedMemory.UpdateVersion.
+    /// BOLT.ini [INTERNET]) after a trader's logon, from its window's two commands: Generate
+    /// (FileUploadButton) writes the entitlement file from the masters and keeps its version;
+    /// Upload (ManualFileUpload) sends the file to the extranet through the relay at EQTHOST1:22333
+    /// and the gateway that the README starts (stubs/Extranet). With no window here the handler's
+    /// window lookups find none and its checks fall to the bound values.
     /// </summary>
     [Collection("Current folder")]
     public class EntitlementUploadTests
@@ -55,23 +53,23 @@ namespace CommonFrontEnd.Tests.Preferences
                     DatabaseFileDetails.CreateDatabases();
                     MainWindowVM.LoadPreferences();
                     LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", "1"));
-                    // What LogOn.ProcessResponse takes from the reply's RollSettNo (the stand-in's
-                    // [Site] Primary, 1) past where it stops here (Application.Current).
-                    UtilityLoginDetails.GETInstance.IsPeerConnected = 1;
                     Environment.CurrentDirectory = terminal;
                     MainWindowVM.parser.AddSetting("Client Master", "Version", "1.00");
                     UploadGenerateVM wizard = new UploadGenerateVM();
                     wizard.expiryDays = 10;
                     wizard.gracePeriod = 3;
-                    // It ends in a message box, which can't be shown here: the file is written and
-                    // closed before it.
-                    Assert.Throws<DllNotFoundException>(() => wizard.GenerateBinaryFile());
+                    // Generation ends in a message box, which can't be shown here: the handler
+                    // logs it, so no upload follows, and keeps the new version.
+                    wizard.FileUploadButton.Execute(null);
                     string generated = MasterSharedMemory.TraderClientFile;
                     Assert.Equal("1.01", wizard.version);
-                    // Where the upload reads it: on Windows the file GenerateBinaryFile wrote.
+                    Assert.Empty(Directory.GetFiles(remoteDir));
+                    // A Linux path-name effect: GenerateBinaryFile writes "terminal\Export\..." (a
+                    // name with backslashes, beside the folder), the upload reads Export/ in it; on
+                    // Windows both are the same file.
                     File.Copy(generated, Path.Combine(Directory.CreateDirectory(Path.Combine(terminal, "Export")).FullName, "TraderClient.zalvitro"));
-                    Assert.True(wizard.UploadFile(1));
-                    MasterSharedMemory.UpdateVersion(1);
+                    wizard.ManualFileUpload.Execute(null);
+                    Assert.Equal("File uploaded successfully on ExtranetDload.", wizard.ReplyTextMsg);
 
                     // The extranet's copy, in the member's folder, holds the masters it was generated from.
                     string uploaded = Path.Combine(remoteDir, "TraderClient.zalvitro");
@@ -101,7 +99,6 @@ namespace CommonFrontEnd.Tests.Preferences
                 finally
                 {
                     Environment.CurrentDirectory = oldDir;
-                    UtilityLoginDetails.GETInstance.IsPeerConnected = 0;
                     relay?.Kill(true);
                     gateway?.Kill(true);
                     Directory.Delete(root, true);

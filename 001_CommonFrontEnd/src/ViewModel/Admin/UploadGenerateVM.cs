@@ -142,9 +142,10 @@ namespace CommonFrontEnd.ViewModel.Admin
         /// </summary>
         private void FileUploadButton_Click(short e)
         {
+            bool uploadSucess = true;
             try
             {
-                ((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).button.IsEnabled = false;
+                ((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.button.IsEnabled = false;
                 #region validation
 
                 // Validation runs before anything is generated, so a rejected request leaves the
@@ -157,13 +158,13 @@ namespace CommonFrontEnd.ViewModel.Admin
 
                 // Checks both the raw text box and the bound value, so an empty box is rejected
                 // even if the property still holds an older value.
-                if (((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).textBox1.Text == "" || expiryDays == 0)
+                if (((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.textBox1.Text == "" || expiryDays == 0)
                 {
                     MessageBox.Show("Please Input Expiry Period", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
 
-                if (((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).textBox1_Copy.Text == "" || gracePeriod == 0)
+                if (((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.textBox1_Copy.Text == "" || gracePeriod == 0)
                 {
                     MessageBox.Show("Please Input Grace Period", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
@@ -182,8 +183,252 @@ namespace CommonFrontEnd.ViewModel.Admin
                 if (e == 1)
                     GenerateBinaryFile();
 
-                if (!UploadFile(e))
-                    return;
+                StreamWriter log = null;
+                DirectoryInfo di = new DirectoryInfo(Path.GetFullPath(Path.Combine(Environment.CurrentDirectory, @"Export/")));
+                string logFile = di?.ToString() + @"ExtranetLog.txt";
+                string timeNow = UtilityLoginDetails.GETInstance.TodaysDateTime.ToString("dd-MM-yyy");
+                string userName = string.Empty;
+                string passwd = string.Empty;
+                string host = string.Empty;
+                int peerConnected = 1;
+                if (UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
+                    peerConnected = 1;
+                else
+                    peerConnected = 0;
+
+                if (peerConnected == 1)
+                {
+                    if (ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP == "0.0.0.0" || ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP == string.Empty)
+                    {
+                        string msg = "Couldn't find the Primary ExtranetDload IP For Uploading File.";
+                        log = new StreamWriter(logFile, true, Encoding.UTF8);
+                        log.WriteLine(timeNow + " " + msg);
+                        log.Close();
+                        return;
+                    }
+                    else
+                    {
+                        userName = "ftp://" + ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP + ":21";
+                        host = ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP;
+                    }
+                }
+                else
+                {
+                    if (ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP == "0.0.0.0" || ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP == string.Empty)
+                    {
+                        string msg = "Couldn't find the Secondary ExtranetDload IP For Uploading File.";
+                        log = new StreamWriter(logFile, true, Encoding.UTF8);
+                        log.WriteLine(timeNow + " " + msg);
+                        log.Close();
+                        return;
+                    }
+                    else
+                    {
+                        userName = "ftp://" + ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP + ":21";
+                        // In the secondary case, host stays "" and the IP is stored in passwd. The
+                        // SFTP client later receives it as sftpDrHost.
+                        passwd = ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP;
+                    }
+                }
+
+                int cons = 0;
+                // LAUNCHER-LEASED/INTERNET = 1 selects the TCP upload. Any other value uses SFTP.
+                // A value that is not numeric throws and is logged.
+                cons = Convert.ToInt16(MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", "MASTER"));
+                if (cons == 1)
+                {
+                    string strMode = "";
+                    string strTCPServerIPAddr = "";
+                    string strTCPServerPort = "22333";
+                    string strFTPServerIPAddr = "";
+                    string strFTPServerPort = "8001";
+                    string strExtranetIPAddr1 = "";
+                    string strExtranetIPAddr2 = "";
+                    string strExtranetPort1 = "21";
+
+                    strMode = MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE");
+
+                    // Any CONNECTMODE other than "Production" reads the INTERNET_S section of the
+                    // Bolt ini.
+                    if (strMode == "Production")
+                    {
+                        if (UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
+                            strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "EQTHOST1");
+                        else
+                            strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "EQTHOST3");
+                        strExtranetIPAddr1 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "PrimaryEXTRANET");
+                        strExtranetIPAddr2 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "SecondaryEXTRANET");
+                    }
+                    else
+                    {
+                        if (UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
+                            strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "EQTHOST1");
+                        else
+                            strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "EQTHOST3");
+                        strExtranetIPAddr1 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "PrimaryEXTRANET");
+                        strExtranetIPAddr2 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "SecondaryEXTRANET");
+                    }
+
+                    string memberID = "";
+                    string traderID = "";
+                    memberID = UtilityLoginDetails.GETInstance.MemberId.ToString();
+                    traderID = UtilityLoginDetails.GETInstance.TraderId.ToString();
+
+                    TcpClientClass cTCPClientClass = new TcpClientClass();
+
+                    byte[] bytes = new byte[15];
+                    int _ntempLength, _ntempResult;
+
+                    TERequestData cObjTCLIENT_STATUS_TYPE = new TERequestData();
+
+                    cObjTCLIENT_STATUS_TYPE.MemberId = Convert.ToInt32(memberID);
+                    cObjTCLIENT_STATUS_TYPE.TraderId = Convert.ToInt32(traderID);
+                    _ntempLength = (strTCPServerIPAddr.Length > 15) ? 15 : strTCPServerIPAddr.Length;
+                    _ntempResult = System.Text.Encoding.ASCII.GetBytes(strTCPServerIPAddr, 0, _ntempLength, bytes, 0);
+                    string data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
+                    cObjTCLIENT_STATUS_TYPE.TcpServerIpAddr = bytes;
+                    cObjTCLIENT_STATUS_TYPE.TcpServerPort = Convert.ToInt32(strTCPServerPort);
+                    bytes = new byte[15];
+                    _ntempLength = (strFTPServerIPAddr.Length > 15) ? 15 : strFTPServerIPAddr.Length;
+                    _ntempResult = System.Text.Encoding.ASCII.GetBytes(strFTPServerIPAddr, 0, _ntempLength, bytes, 0);
+                    data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
+                    cObjTCLIENT_STATUS_TYPE.FtpServerIpAddr = bytes;
+                    cObjTCLIENT_STATUS_TYPE.FtpServerPort = Convert.ToInt32(strFTPServerPort);
+                    bytes = new byte[15];
+                    _ntempLength = (strExtranetIPAddr1.Length > 15) ? 15 : strExtranetIPAddr1.Length;
+                    _ntempResult = System.Text.Encoding.ASCII.GetBytes(strExtranetIPAddr1, 0, _ntempLength, bytes, 0);
+                    data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
+                    cObjTCLIENT_STATUS_TYPE.ExtranetIpAddr1 = bytes;
+                    cObjTCLIENT_STATUS_TYPE.ExtranetPort1 = Convert.ToInt32(strExtranetPort1);
+                    bytes = new byte[15];
+                    _ntempLength = (strExtranetIPAddr2.Length > 15) ? 15 : strExtranetIPAddr2.Length;
+                    _ntempResult = System.Text.Encoding.ASCII.GetBytes(strExtranetIPAddr2, 0, _ntempLength, bytes, 0);
+                    data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
+                    cObjTCLIENT_STATUS_TYPE.ExtranetIpAddr2 = bytes;
+                    cObjTCLIENT_STATUS_TYPE.ExtranetPort2 = Convert.ToInt32(strExtranetPort1);
+                    cObjTCLIENT_STATUS_TYPE.DnldUpldType = 1;
+                    cObjTCLIENT_STATUS_TYPE.FileNameType = 1;
+
+                    FileInfo fi;
+
+                    // FileNameType is set to 1 just above, so the size is always taken from the
+                    // .zalvitro file. A missing file throws here and is logged.
+                    if (cObjTCLIENT_STATUS_TYPE.FileNameType == 1)
+                        fi = new FileInfo(di?.ToString() + "TraderClient.zalvitro");
+                    else
+                        fi = new FileInfo(di?.ToString() + "TraderClient.zip");
+
+
+                    cObjTCLIENT_STATUS_TYPE.FileSize = fi.Length;
+
+                    string outputPathCOmpressed = string.Empty, outputFile = string.Empty;
+
+                    outputPathCOmpressed = di?.ToString();
+                    outputFile = "TraderClient.zalvitro";
+
+                    string retMsg = string.Empty;
+                    int retTcpPort = 0;
+                    bool success = cTCPClientClass.StartUpload(cObjTCLIENT_STATUS_TYPE, ref retMsg, ref retTcpPort);
+
+                    if (success)
+                    {
+                        uploadSucess = true;
+                        if (e == 1)
+                            ReplyTextMsg = ("File Generated at path : " + outputPathCOmpressed + @"\" + outputFile + " and uploaded successfully on ExtranetDload.");
+                        else if (e == 2)
+                            ReplyTextMsg = ("File uploaded successfully on ExtranetDload.");
+                    }
+                    else
+                        ReplyTextMsg = (retMsg);
+
+                    // The zip is rebuilt after the TCP upload and is not sent on this path. Any
+                    // earlier zip is deleted first because ZipArchiveMode.Create fails on an
+                    // existing file.
+                    string outputFile1 = di?.ToString() + "TraderClient.zip";
+                    if (File.Exists(outputFile1))
+                        File.Delete(outputFile1);
+
+                    using (ZipArchive archive = ZipFile.Open(outputFile1, ZipArchiveMode.Create))
+                    {
+                        archive.CreateEntryFromFile(outputPathCOmpressed + outputFile, outputFile);
+                    }
+
+                }
+                else
+                {
+
+                    bool connectCompleted = true;
+
+                    if (connectCompleted)
+                    {
+                        SftpClientClass sfctpclient = new SftpClientClass();
+                        sfctpclient.memberId = UtilityLoginDetails.GETInstance.MemberId;
+                        sfctpclient.traderId = UtilityLoginDetails.GETInstance.TraderId;
+
+                        sfctpclient.sftpHost = host;
+                        sfctpclient.sftpPrHost = host;
+                        sfctpclient.sftpDrHost = passwd;
+                        // The port and the credentials come from CommonFunctions (BOLT.ini
+                        // SFTPPORT, 2222 when missing, SFTPUSER, SFTPPASSWORD).
+                        sfctpclient.sftpPort = Convert.ToInt32(CommonFunctions.SFTPPort);
+                        sfctpclient.sftpUserId = CommonFunctions.SFTPUser;
+                        sfctpclient.sftpUserAuth = CommonFunctions.SFTPPassword;
+                        sfctpclient.Connect();
+                        if (sfctpclient.clientSftpConn.IsConnected)
+                        {
+                            string remoteDir = UtilityLoginDetails.GETInstance.MemberId.ToString() + @"\";
+                            string content = "TraderClient.zalvitro";
+                            string localDir = di?.ToString();
+                            string fileName = "TraderClient.zalvitro";
+                            string fileName1 = "TraderClient.zip";
+                            // The .zalvitro file is sent first. The zip is then rebuilt from it
+                            // and sent second, and the outcome of the zip upload does not change
+                            // the message.
+                            if (sfctpclient.PutFile(remoteDir, content, localDir, fileName))
+                            {
+                                uploadSucess = true;
+                                if (e == 1)
+                                    ReplyTextMsg = ("File Generated at path : " + localDir + fileName + " and uploaded successfully on ExtranetDload.");
+                                else if (e == 2)
+                                    ReplyTextMsg = ("File uploaded successfully on ExtranetDload.");
+                            }
+                            if (File.Exists(localDir + fileName1))
+                                File.Delete(localDir + fileName1);
+
+                            using (ZipArchive archive = ZipFile.Open(localDir + fileName1, ZipArchiveMode.Create))
+                            {
+                                archive.CreateEntryFromFile(localDir + fileName, fileName);
+                            }
+
+                            content = "TraderClient.zip";
+
+                            if (sfctpclient.PutFile(remoteDir, content, localDir, fileName1))
+                            {
+
+                            }
+                            sfctpclient.clientSftpConn.Disconnect();
+                        }
+                        else
+                            connectCompleted = false;
+                    }
+
+                }
+
+                // Keeps a copy under LogFiles\Admin named with date and time, for example
+                // TraderClient_050624_14-30-05.zalvitro. The seconds in the name keep copies on
+                // the same day apart, and a same-second name is overwritten.
+                if (uploadSucess)
+                {
+                    string timestamp = UtilityLoginDetails.GETInstance.TodaysDateTime.ToString("ddMMyy");
+                    string timestamp1 = CustomDigitalWindowVM.GetInstance.CustomTodaysTime.ToString("HH-mm-ss");
+                    string loc = @"\LogFiles\Admin\TraderClient_" + timestamp + "_" + timestamp1 + ".zalvitro";
+                    string strCmdText = System.IO.Directory.GetCurrentDirectory();
+                    if (!System.IO.Directory.Exists(strCmdText + @"\LogFiles\Admin"))
+                    {
+                        Directory.CreateDirectory(strCmdText + @"\LogFiles\Admin");
+                    }
+                    File.Copy(strCmdText + @"\Export\TraderClient.zalvitro", strCmdText + loc, true);
+                }
             }
             catch (Exception ex)
             {
@@ -191,267 +436,11 @@ namespace CommonFrontEnd.ViewModel.Admin
             }
             finally
             {
-                ((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).button.IsEnabled = true;
+                ((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.button.IsEnabled = true;
             }
             // Runs only when the try block finishes or throws. An early return inside the try
             // skips it.
             MasterSharedMemory.UpdateVersion(e);
-        }
-
-        /// <summary>
-        /// The upload of Export\TraderClient.zalvitro to the extranet that the handler makes after
-        /// its checks: false when no extranet IP is set (logged to Export\ExtranetLog.txt).
-        /// </summary>
-        internal bool UploadFile(short e)
-        {
-            bool uploadSucess = true;
-            StreamWriter log = null;
-            DirectoryInfo di = new DirectoryInfo(Path.GetFullPath(Path.Combine(Environment.CurrentDirectory, @"Export/")));
-            string logFile = di?.ToString() + @"ExtranetLog.txt";
-            string timeNow = UtilityLoginDetails.GETInstance.TodaysDateTime.ToString("dd-MM-yyy");
-            string userName = string.Empty;
-            string passwd = string.Empty;
-            string host = string.Empty;
-            int peerConnected = 1;
-            if (UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
-                peerConnected = 1;
-            else
-                peerConnected = 0;
-
-            if (peerConnected == 1)
-            {
-                if (ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP == "0.0.0.0" || ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP == string.Empty)
-                {
-                    string msg = "Couldn't find the Primary ExtranetDload IP For Uploading File.";
-                    log = new StreamWriter(logFile, true, Encoding.UTF8);
-                    log.WriteLine(timeNow + " " + msg);
-                    log.Close();
-                    return false;
-                }
-                else
-                {
-                    userName = "ftp://" + ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP + ":21";
-                    host = ViewModel.Settings.BoltSettingsVM.PrimaryExtranetIP;
-                }
-            }
-            else
-            {
-                if (ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP == "0.0.0.0" || ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP == string.Empty)
-                {
-                    string msg = "Couldn't find the Secondary ExtranetDload IP For Uploading File.";
-                    log = new StreamWriter(logFile, true, Encoding.UTF8);
-                    log.WriteLine(timeNow + " " + msg);
-                    log.Close();
-                    return false;
-                }
-                else
-                {
-                    userName = "ftp://" + ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP + ":21";
-                    // In the secondary case, host stays "" and the IP is stored in passwd. The
-                    // SFTP client later receives it as sftpDrHost.
-                    passwd = ViewModel.Settings.BoltSettingsVM.SecondaryExtranetIP;
-                }
-            }
-
-            int cons = 0;
-            // LAUNCHER-LEASED/INTERNET = 1 selects the TCP upload. Any other value uses SFTP.
-            // A value that is not numeric throws and is logged.
-            cons = Convert.ToInt16(MainWindowVM.parser.GetSetting("LAUNCHER-LEASED/INTERNET", "MASTER"));
-            if (cons == 1)
-            {
-                string strMode = "";
-                string strTCPServerIPAddr = "";
-                string strTCPServerPort = "22333";
-                string strFTPServerIPAddr = "";
-                string strFTPServerPort = "8001";
-                string strExtranetIPAddr1 = "";
-                string strExtranetIPAddr2 = "";
-                string strExtranetPort1 = "21";
-
-                strMode = MainWindowVM.parser.GetSetting("SETTINGS-LEASED/INTERNET", "CONNECTMODE");
-
-                // Any CONNECTMODE other than "Production" reads the INTERNET_S section of the
-                // Bolt ini.
-                if (strMode == "Production")
-                {
-                    if (UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
-                        strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "EQTHOST1");
-                    else
-                        strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "EQTHOST3");
-                    strExtranetIPAddr1 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "PrimaryEXTRANET");
-                    strExtranetIPAddr2 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET", "SecondaryEXTRANET");
-                }
-                else
-                {
-                    if (UtilityLoginDetails.GETInstance.IsPeerConnected == 1)
-                        strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "EQTHOST1");
-                    else
-                        strTCPServerIPAddr = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "EQTHOST3");
-                    strExtranetIPAddr1 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "PrimaryEXTRANET");
-                    strExtranetIPAddr2 = MainWindowVM.ParserBoltIni.GetSetting("INTERNET_S", "SecondaryEXTRANET");
-                }
-
-                string memberID = "";
-                string traderID = "";
-                memberID = UtilityLoginDetails.GETInstance.MemberId.ToString();
-                traderID = UtilityLoginDetails.GETInstance.TraderId.ToString();
-
-                TcpClientClass cTCPClientClass = new TcpClientClass();
-
-                byte[] bytes = new byte[15];
-                int _ntempLength, _ntempResult;
-
-                TERequestData cObjTCLIENT_STATUS_TYPE = new TERequestData();
-
-                cObjTCLIENT_STATUS_TYPE.MemberId = Convert.ToInt32(memberID);
-                cObjTCLIENT_STATUS_TYPE.TraderId = Convert.ToInt32(traderID);
-                _ntempLength = (strTCPServerIPAddr.Length > 15) ? 15 : strTCPServerIPAddr.Length;
-                _ntempResult = System.Text.Encoding.ASCII.GetBytes(strTCPServerIPAddr, 0, _ntempLength, bytes, 0);
-                string data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
-                cObjTCLIENT_STATUS_TYPE.TcpServerIpAddr = bytes;
-                cObjTCLIENT_STATUS_TYPE.TcpServerPort = Convert.ToInt32(strTCPServerPort);
-                bytes = new byte[15];
-                _ntempLength = (strFTPServerIPAddr.Length > 15) ? 15 : strFTPServerIPAddr.Length;
-                _ntempResult = System.Text.Encoding.ASCII.GetBytes(strFTPServerIPAddr, 0, _ntempLength, bytes, 0);
-                data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
-                cObjTCLIENT_STATUS_TYPE.FtpServerIpAddr = bytes;
-                cObjTCLIENT_STATUS_TYPE.FtpServerPort = Convert.ToInt32(strFTPServerPort);
-                bytes = new byte[15];
-                _ntempLength = (strExtranetIPAddr1.Length > 15) ? 15 : strExtranetIPAddr1.Length;
-                _ntempResult = System.Text.Encoding.ASCII.GetBytes(strExtranetIPAddr1, 0, _ntempLength, bytes, 0);
-                data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
-                cObjTCLIENT_STATUS_TYPE.ExtranetIpAddr1 = bytes;
-                cObjTCLIENT_STATUS_TYPE.ExtranetPort1 = Convert.ToInt32(strExtranetPort1);
-                bytes = new byte[15];
-                _ntempLength = (strExtranetIPAddr2.Length > 15) ? 15 : strExtranetIPAddr2.Length;
-                _ntempResult = System.Text.Encoding.ASCII.GetBytes(strExtranetIPAddr2, 0, _ntempLength, bytes, 0);
-                data = System.Text.Encoding.UTF8.GetString(bytes, 0, 15);
-                cObjTCLIENT_STATUS_TYPE.ExtranetIpAddr2 = bytes;
-                cObjTCLIENT_STATUS_TYPE.ExtranetPort2 = Convert.ToInt32(strExtranetPort1);
-                cObjTCLIENT_STATUS_TYPE.DnldUpldType = 1;
-                cObjTCLIENT_STATUS_TYPE.FileNameType = 1;
-
-                FileInfo fi;
-
-                // FileNameType is set to 1 just above, so the size is always taken from the
-                // .zalvitro file. A missing file throws here and is logged.
-                if (cObjTCLIENT_STATUS_TYPE.FileNameType == 1)
-                    fi = new FileInfo(di?.ToString() + "TraderClient.zalvitro");
-                else
-                    fi = new FileInfo(di?.ToString() + "TraderClient.zip");
-
-
-                cObjTCLIENT_STATUS_TYPE.FileSize = fi.Length;
-
-                string outputPathCOmpressed = string.Empty, outputFile = string.Empty;
-
-                outputPathCOmpressed = di?.ToString();
-                outputFile = "TraderClient.zalvitro";
-
-                string retMsg = string.Empty;
-                int retTcpPort = 0;
-                bool success = cTCPClientClass.StartUpload(cObjTCLIENT_STATUS_TYPE, ref retMsg, ref retTcpPort);
-
-                if (success)
-                {
-                    uploadSucess = true;
-                    if (e == 1)
-                        ReplyTextMsg = ("File Generated at path : " + outputPathCOmpressed + @"\" + outputFile + " and uploaded successfully on ExtranetDload.");
-                    else if (e == 2)
-                        ReplyTextMsg = ("File uploaded successfully on ExtranetDload.");
-                }
-                else
-                    ReplyTextMsg = (retMsg);
-
-                // The zip is rebuilt after the TCP upload and is not sent on this path. Any
-                // earlier zip is deleted first because ZipArchiveMode.Create fails on an
-                // existing file.
-                string outputFile1 = di?.ToString() + "TraderClient.zip";
-                if (File.Exists(outputFile1))
-                    File.Delete(outputFile1);
-
-                using (ZipArchive archive = ZipFile.Open(outputFile1, ZipArchiveMode.Create))
-                {
-                    archive.CreateEntryFromFile(outputPathCOmpressed + outputFile, outputFile);
-                }
-
-            }
-            else
-            {
-
-                bool connectCompleted = true;
-
-                if (connectCompleted)
-                {
-                    SftpClientClass sfctpclient = new SftpClientClass();
-                    sfctpclient.memberId = UtilityLoginDetails.GETInstance.MemberId;
-                    sfctpclient.traderId = UtilityLoginDetails.GETInstance.TraderId;
-
-                    sfctpclient.sftpHost = host;
-                    sfctpclient.sftpPrHost = host;
-                    sfctpclient.sftpDrHost = passwd;
-                    // The port and the credentials come from CommonFunctions (BOLT.ini
-                    // SFTPPORT, 2222 when missing, SFTPUSER, SFTPPASSWORD).
-                    sfctpclient.sftpPort = Convert.ToInt32(CommonFunctions.SFTPPort);
-                    sfctpclient.sftpUserId = CommonFunctions.SFTPUser;
-                    sfctpclient.sftpUserAuth = CommonFunctions.SFTPPassword;
-                    sfctpclient.Connect();
-                    if (sfctpclient.clientSftpConn.IsConnected)
-                    {
-                        string remoteDir = UtilityLoginDetails.GETInstance.MemberId.ToString() + @"\";
-                        string content = "TraderClient.zalvitro";
-                        string localDir = di?.ToString();
-                        string fileName = "TraderClient.zalvitro";
-                        string fileName1 = "TraderClient.zip";
-                        // The .zalvitro file is sent first. The zip is then rebuilt from it
-                        // and sent second, and the outcome of the zip upload does not change
-                        // the message.
-                        if (sfctpclient.PutFile(remoteDir, content, localDir, fileName))
-                        {
-                            uploadSucess = true;
-                            if (e == 1)
-                                ReplyTextMsg = ("File Generated at path : " + localDir + fileName + " and uploaded successfully on ExtranetDload.");
-                            else if (e == 2)
-                                ReplyTextMsg = ("File uploaded successfully on ExtranetDload.");
-                        }
-                        if (File.Exists(localDir + fileName1))
-                            File.Delete(localDir + fileName1);
-
-                        using (ZipArchive archive = ZipFile.Open(localDir + fileName1, ZipArchiveMode.Create))
-                        {
-                            archive.CreateEntryFromFile(localDir + fileName, fileName);
-                        }
-
-                        content = "TraderClient.zip";
-
-                        if (sfctpclient.PutFile(remoteDir, content, localDir, fileName1))
-                        {
-
-                        }
-                        sfctpclient.clientSftpConn.Disconnect();
-                    }
-                    else
-                        connectCompleted = false;
-                }
-
-            }
-
-            // Keeps a copy under LogFiles\Admin named with date and time, for example
-            // TraderClient_050624_14-30-05.zalvitro. The seconds in the name keep copies on
-            // the same day apart, and a same-second name is overwritten.
-            if (uploadSucess)
-            {
-                string timestamp = UtilityLoginDetails.GETInstance.TodaysDateTime.ToString("ddMMyy");
-                string timestamp1 = CustomDigitalWindowVM.GetInstance.CustomTodaysTime.ToString("HH-mm-ss");
-                string loc = @"\LogFiles\Admin\TraderClient_" + timestamp + "_" + timestamp1 + ".zalvitro";
-                string strCmdText = System.IO.Directory.GetCurrentDirectory();
-                if (!System.IO.Directory.Exists(strCmdText + @"\LogFiles\Admin"))
-                {
-                    Directory.CreateDirectory(strCmdText + @"\LogFiles\Admin");
-                }
-                File.Copy(strCmdText + @"\Export\TraderClient.zalvitro", strCmdText + loc, true);
-            }
-            return true;
         }
 
         string _version = "00.00";
