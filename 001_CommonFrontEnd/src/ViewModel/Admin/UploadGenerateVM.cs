@@ -145,7 +145,7 @@ namespace CommonFrontEnd.ViewModel.Admin
             bool uploadSucess = true;
             try
             {
-                ((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).button.IsEnabled = false;
+                ((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.button.IsEnabled = false;
                 #region validation
 
                 // Validation runs before anything is generated, so a rejected request leaves the
@@ -158,13 +158,13 @@ namespace CommonFrontEnd.ViewModel.Admin
 
                 // Checks both the raw text box and the bound value, so an empty box is rejected
                 // even if the property still holds an older value.
-                if (((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).textBox1.Text == "" || expiryDays == 0)
+                if (((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.textBox1.Text == "" || expiryDays == 0)
                 {
                     MessageBox.Show("Please Input Expiry Period", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
                 }
 
-                if (((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).textBox1_Copy.Text == "" || gracePeriod == 0)
+                if (((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.textBox1_Copy.Text == "" || gracePeriod == 0)
                 {
                     MessageBox.Show("Please Input Grace Period", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                     return;
@@ -436,7 +436,7 @@ namespace CommonFrontEnd.ViewModel.Admin
             }
             finally
             {
-                ((Upload_Generate)Application.Current.Windows.OfType<Upload_Generate>().FirstOrDefault()).button.IsEnabled = true;
+                ((Upload_Generate)Application.Current?.Windows.OfType<Upload_Generate>().FirstOrDefault())?.button.IsEnabled = true;
             }
             // Runs only when the try block finishes or throws. An early return inside the try
             // skips it.
