@@ -131,6 +131,8 @@ namespace CommonFrontEnd.Tests.Market
 
             OrderModel order = OrderFlowTests.InBook(o => o.ScripCode == 500112 && o.InternalOrderStatus == "Exits");
             PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
+            // The book's row comes with the order's event, after the order memory.
+            Assert.True(ServerSession.Eventually(() => book.PendingOrders.Any(r => r.OrderKey == order.OrderKey)));
             book.DeleteOrders(new[] { book.PendingOrders.Single(r => r.OrderKey == order.OrderKey) });
             Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "" && row.BuyQualtity1 == 0), row.BuyRate1);
         }
