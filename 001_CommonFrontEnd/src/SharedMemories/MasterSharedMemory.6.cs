@@ -30,6 +30,9 @@ namespace CommonFrontEnd.SharedMemories
                 {
                     objMastertxtDictBaseZALVITRO[o.ScripCode] = o;
                     objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, GroupName = o.GroupName, segmentNo = 1, Precision = o.Precision, MarketLot = o.MarketLot, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = -1 };
+                    // Scrip id -> code (fast entry, GetScripCodeFromScripID): an id that the NSE master
+                    // repeats (RELIANCE) stays the exchange's equity scrip, which the windows looking ids up trade.
+                    objScripMasterDictMap[o.ScripId] = o.ScripCode;
                     // The scrip groups (the alert settings' groups); their limits come from the server.
                     if (!string.IsNullOrEmpty(o.GroupName) && !GroupWiseLimitDict.ContainsKey(o.GroupName))
                         GroupWiseLimitDict[o.GroupName] = new CommonFrontEnd.Model.Trade.GroupWiseLimitsModel { Group = o.GroupName };
@@ -39,12 +42,14 @@ namespace CommonFrontEnd.SharedMemories
                 {
                     objNseEquityMasterDictBaseZALVITRO[o.ScripCode] = o;
                     objScripMasterDictAll[o.ScripCode] = new ScripMasterAll { ScripCode = o.ScripCode, ScripId = o.ScripId, ScripName = o.ScripName, segmentNo = 7, Precision = 2, MarketLot = (int)o.NSCBoardLotQuantity, TickSize = o.TickSize, QuantityMultiplier = 1, statergyID = -1 };
+                    objScripMasterDictMap.TryAdd(o.ScripId, o.ScripCode);
                 }
                 foreach (DerivativeMaster o in ReadMasterFile<DerivativeMaster>("Derivative.csv"))
                 {
                     objMasterDerivativeDictBaseZALVITRO[o.ContractTokenNum] = o;
                     objScripMasterDictAll[o.ContractTokenNum] = new ScripMasterAll { ScripCode = o.ContractTokenNum, ScripId = o.ScripId, ScripName = o.InstrumentName, segmentNo = 2, Precision = o.Precision, MarketLot = o.MinimumLotSize, TickSize = o.TickSize, QuantityMultiplier = o.QuantityMultiplier, statergyID = o.StrategyID,
                         ExpiryDate = DateTime.ParseExact(o.ExpiryDate, "dd-MMM-yyyy", CultureInfo.InvariantCulture).ToString("yyyyMMdd") };
+                    objScripMasterDictMap.TryAdd(o.ScripId, o.ContractTokenNum);
                 }
                 foreach (CurrencyMasterBase o in ReadMasterFile<CurrencyMasterBase>("Currency.csv"))
                     objMasterCurrencyDictBaseZALVITRO[o.ContractTokenNum] = o;

@@ -49,7 +49,6 @@ namespace CommonFrontEnd.Tests.Orders
                     NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
                     entry.BuySellWindow("Buy");
                     entry.ScripCode = "2885";
-                    entry.ScripId = null;
                     entry.qty = entry.RevealQty = "15";
                     entry.rate = "2450.05";
                     entry.ClientType = "OWN";

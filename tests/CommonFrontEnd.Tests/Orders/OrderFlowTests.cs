@@ -44,12 +44,15 @@ namespace CommonFrontEnd.Tests.Orders
             return session;
         }
 
-        internal static bool Place(string buySell, string qty, string rate, string orderType = "L")
+        /// <summary>An order typed in the order entry: HDFC's code, or the scrip code or else the scrip id given.</summary>
+        internal static bool Place(string buySell, string qty, string rate, string orderType = "L", string scripCode = null, string scripId = null)
         {
             NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
             entry.BuySellWindow(buySell);
-            entry.ScripCode = Hdfc.ToString();
-            entry.ScripId = "HDFC";
+            if (scripId == null)
+                entry.ScripCode = scripCode ?? Hdfc.ToString();
+            else
+                entry.ScripId = scripId;
             entry.qty = qty;
             entry.RevealQty = qty;
             entry.rate = rate;
@@ -81,6 +84,43 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.Equal(Enumerations.OrderExecutionStatus.Exits.ToString(), buy.InternalOrderStatus);
                 Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == buy.OrderKey && r.TotalQty == 10);
                 Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == sell.OrderKey && r.TotalQty == 7);
+            }
+        }
+
+        /// <summary>
+        /// A scrip typed in the Scrip Code box alone or in the Scrip Id box alone goes out with its code
+        /// and id, in the order entry and in the stop-loss entry, and the next scrip typed in the same
+        /// window does not carry the one before.
+        /// </summary>
+        [Fact]
+        public void AScripTypedByCodeOrByIdAloneGoesOutWithItsCodeAndId()
+        {
+            using (LoggedOn())
+            {
+                NormalOrderEntryVM entry = NormalOrderEntryVM.GetInstance;
+                Assert.True(Place("Buy", "4", "2500.00", scripCode: "500112"), entry.ErrorMsg);
+                Assert.Equal("SBIN", entry.ScripId);
+                Assert.True(Place("Buy", "4", "4500.00", scripCode: "532540"), entry.ErrorMsg);
+                Assert.Equal("TCS", entry.ScripId);
+                Assert.True(Place("Buy", "4", "2500.05", scripId: "SBIN"), entry.ErrorMsg);
+                Assert.Equal("500112", entry.ScripCode);
+
+                StopLossOrderVM stopLoss = new StopLossOrderVM
+                {
+                    ScripId = "TCS", BuySell = "B", Qty = "2", LimitRate = "4600.00", TriggerRate = "4590.00",
+                    ClientType = "OWN", ClientId = "OWN", Retention = "EOD",
+                };
+                Assert.True(stopLoss.SubmitStopLossOrder(), stopLoss.txtReply);
+                stopLoss.ScripCode = "500112";
+                stopLoss.LimitRate = "2600.00";
+                stopLoss.TriggerRate = "2590.00";
+                Assert.True(stopLoss.SubmitStopLossOrder(), stopLoss.txtReply);
+
+                Assert.Equal("SBIN", InBook(o => !o.IsStopLossOrder && o.Price == 250000).Symbol);
+                Assert.Equal("TCS", InBook(o => !o.IsStopLossOrder && o.ScripCode == 532540).Symbol);
+                Assert.Equal("SBIN", InBook(o => !o.IsStopLossOrder && o.Price == 250005 && o.ScripCode == 500112).Symbol);
+                Assert.Equal("TCS", InBook(o => o.IsStopLossOrder && o.ScripCode == 532540).Symbol);
+                Assert.Equal("SBIN", InBook(o => o.IsStopLossOrder && o.ScripCode == 500112).Symbol);
             }
         }
 

@@ -34,7 +34,7 @@ namespace CommonFrontEnd.Tests.Trades
         /// Fast order entry's view model as its window makes it: its own constructor, which stops
         /// where it wires the window's keys (no window here).
         /// </summary>
-        private static FastOrderEntryVM FastOrderEntry()
+        internal static FastOrderEntryVM FastOrderEntry()
         {
             var entry = (FastOrderEntryVM)RuntimeHelpers.GetUninitializedObject(typeof(FastOrderEntryVM));
             Exception stopped = Record.Exception(() => typeof(FastOrderEntryVM).GetConstructor(Type.EmptyTypes).Invoke(entry, null));

@@ -859,7 +859,7 @@ namespace CommonFrontEnd.ViewModel.Order
         {
             // Focus is moved to the submit button before the re-entrancy guard, so even a rejected
             // call moves focus.
-            objFOE.SubmitBtn.Focus();
+            objFOE?.SubmitBtn.Focus();
             IsSubmitBtnFocus = true;
 
             string strCtrlKey = string.Empty;

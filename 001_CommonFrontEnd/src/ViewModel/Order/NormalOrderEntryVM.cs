@@ -62,10 +62,12 @@ namespace CommonFrontEnd.ViewModel.Order
         public List<string> RetentionList { get; } = Enum.GetNames(typeof(Enumerations.Order.RetType)).ToList();
 
         private string _scripCode;
-        public string ScripCode { get { return _scripCode; } set { _scripCode = value; NotifyPropertyChanged("ScripCode"); } }
+        /// <summary>A scrip code typed brings its scrip id and touchline.</summary>
+        public string ScripCode { get { return _scripCode; } set { _scripCode = value; NotifyPropertyChanged("ScripCode"); SetScripCodeandID(); } }
 
         private string _scripId;
-        public string ScripId { get { return _scripId; } set { _scripId = value; NotifyPropertyChanged("ScripId"); } }
+        /// <summary>A scrip id typed brings its scrip code.</summary>
+        public string ScripId { get { return _scripId; } set { _scripId = value; NotifyPropertyChanged("ScripId"); SetScripCodeOfID(); } }
 
         private string _qty;
         public string qty { get { return _qty; } set { _qty = value; NotifyPropertyChanged("qty"); } }
@@ -313,6 +315,18 @@ namespace CommonFrontEnd.ViewModel.Order
                 return;
             ScripId = CommonFunctions.GetScripId(scripCode, Enumerations.Exchange.ZALVITRO.ToString());
             SubscribetoBcastMemory((int)scripCode);
+        }
+
+        /// <summary>
+        /// Fills the scrip code of the scrip id entered, unless the code shown already has that id
+        /// (RELIANCE, whose id gives the exchange's code, is NSE's 2885 too).
+        /// </summary>
+        public void SetScripCodeOfID()
+        {
+            long scripCode, idCode = CommonFunctions.GetScripCodeFromScripID(ScripId);
+            long.TryParse(ScripCode, out scripCode);
+            if (idCode != 0 && CommonFunctions.GetScripId(scripCode, Enumerations.Exchange.ZALVITRO.ToString()) != ScripId)
+                ScripCode = idCode.ToString();
         }
 
         public void SubscribetoBcastMemory(int scripCode)

@@ -51,8 +51,22 @@ namespace CommonFrontEnd.ViewModel.Order
         public List<string> ClientTypeList { get; } = Enum.GetNames(typeof(Enumerations.Order.ClientTypes)).ToList();
         public List<string> RetentionList { get; } = Enum.GetNames(typeof(Enumerations.Order.RetType)).ToList();
 
-        public string ScripCode { get; set; }
-        public string ScripId { get; set; }
+        private string _scripCode, _scripId;
+        /// <summary>A scrip code typed brings its scrip id, and an id typed its code (unless the code shown has that id: RELIANCE of NSE).</summary>
+        public string ScripCode { get { return _scripCode; } set { _scripCode = value; NotifyPropertyChanged("ScripCode"); long code; if (long.TryParse(value, out code)) ScripId = CommonFunctions.GetScripId(code, Enumerations.Exchange.ZALVITRO.ToString()); } }
+        public string ScripId
+        {
+            get { return _scripId; }
+            set
+            {
+                _scripId = value;
+                NotifyPropertyChanged("ScripId");
+                long scripCode, idCode = CommonFunctions.GetScripCodeFromScripID(value);
+                long.TryParse(ScripCode, out scripCode);
+                if (idCode != 0 && CommonFunctions.GetScripId(scripCode, Enumerations.Exchange.ZALVITRO.ToString()) != value)
+                    ScripCode = idCode.ToString();
+            }
+        }
         public string BuySell { get; set; } = Enumerations.Order.BuySellFlag.B.ToString();
         public string Qty { get; set; }
         public string RevealQty { get; set; }
