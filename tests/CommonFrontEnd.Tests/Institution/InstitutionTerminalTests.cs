@@ -7,6 +7,7 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Common;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
@@ -144,6 +145,38 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal(new[] { "Add", "Update" }, ParentInfoDetailsVM.ParentInfoList.Select(p => p.InstructionStatus).ToArray());
                 Assert.Equal(new[] { "1000", "1200" }, ParentInfoDetailsVM.ParentInfoList.Select(p => p.Quantity).ToArray());
                 Assert.Equal("1200", MainWindowVM.GetInstance.ParentInstructionMemory[parentID].Quantity);
+            }
+        }
+
+        /// <summary>
+        /// Split Info, first used in the session: the workspace's command asks for the split's
+        /// versions and stops at the lookup of its window; the window's grid, bound to the null
+        /// list, hears the list its view model's constructor makes (made here as the window
+        /// makes it), and the reply's versions go into that list.
+        /// </summary>
+        [Fact]
+        public void N10_SplitInfosGridHearsTheListItsViewModelMakesWhichTheReplyFills()
+        {
+            using (var terminal = new InstitutionTerminal())
+            using (var grid = new StaticBinding(typeof(SplitInfoDetailsVM)))
+            {
+                terminal.Restore.Static(typeof(SplitInfoDetailsVM), "_SplitInfoList");
+                GrantEveryRight(terminal);
+                terminal.LogOn();
+                int splitID = InstructionJobTests.SendSplit(terminal.Session, InstructionJobTests.NewParent(terminal.Session, "1000"), "400").SplitInstructionID;
+                var workspace = WithoutWindow<InstitutionParentSplitInstructionViewModel>();
+                InstitutionParentSplitInstructionViewModel._getinstance = workspace;
+                workspace.SelectedSplitInstruction = MainWindowVM.GetInstance.SplitInstructionMemory[splitID];
+                ServerSession.OnWindowThread(() =>
+                {
+                    Assert.Throws<NullReferenceException>(() => workspace.SplitInfoCommand.Execute(null));
+                    new SplitInfoDetailsVM();
+                });
+
+                var list = (ObservableCollection<MainInstructionModel>)grid.Last("SplitInfoList");
+                Assert.True(ServerSession.Eventually(() => workspace.IsSplitInfoEnabled));
+                Assert.Equal(new[] { splitID }, list.Select(s => s.SplitInstructionID).ToArray());
+                Assert.Equal("Add", list.Single().RequestType);
             }
         }
 

@@ -5,6 +5,7 @@ using System.Data.SQLite;
 using System.Linq;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Common;
 using CommonFrontEnd.ViewModel.Profiling;
 using Xunit;
 
@@ -12,7 +13,8 @@ namespace CommonFrontEnd.Tests.Preferences
 {
     /// <summary>
     /// A grid's column profile: the master columns read at logon, a profile saved in the column
-    /// profiling tab, and the grid reading its default profile back with its own query.
+    /// profiling tab, and the grid reading its default profile back with its own query. The tab's
+    /// Window and Profile combos bind ColumnProfilingVM's statics: they hear what it makes.
     /// </summary>
     [Collection("Preferences")]
     public class ColumnProfileTests
@@ -38,8 +40,9 @@ namespace CommonFrontEnd.Tests.Preferences
             MemoryManager.ReadColumnHeaders();
             Assert.Equal(4, MasterSharedMemory.objTouchlineCollection.Count(x => x.ScreenName == screen));
 
+            using var combos = new StaticBinding(typeof(ColumnProfilingVM));
             ColumnProfilingVM editor = new ColumnProfilingVM();
-            Assert.Contains(screen, ColumnProfilingVM.WindowNameCollection);
+            Assert.Contains(screen, (IEnumerable<string>)combos.Last("WindowNameCollection"));
             ColumnProfilingVM.SelectedWindow = screen;
             Assert.Equal("DEFAULT", ColumnProfilingVM.SelectedColProfile);
             ColumnProfilingVM.FetchColumnsFromMemory("DEFAULT", screen);
@@ -58,7 +61,7 @@ namespace CommonFrontEnd.Tests.Preferences
             Assert.Equal(2, tab.SaveProfile_Click());
 
             Assert.Equal("Mine", ColumnProfilingVM.CheckUserDefaultProfilePresentOrNNot(screen));
-            Assert.Equal(new[] { "DEFAULT", "Mine" }, ColumnProfilingVM.cmbCreatedProfileNameCollection);
+            Assert.Equal(new[] { "DEFAULT", "Mine" }, (IEnumerable<string>)combos.Last("cmbCreatedProfileNameCollection"));
             ColumnProfilingVM.FetchColumnsFromMemory("Mine", screen);
             Assert.Equal(new[] { "Volume (Vol)", "Scrip Code (ScripCode)" }, ColumnProfilingVM.FetchedColumnsFromMemory.Select(x => x.ColumnName));
             Assert.All(ColumnProfilingVM.FetchedColumnsFromMemory, x => Assert.True(x.DefaultProfile));
@@ -76,10 +79,13 @@ namespace CommonFrontEnd.Tests.Preferences
             tab.NewProfileName = "DEFAULT";
             Assert.Equal(0, tab.SaveProfile_Click());
 
-            ColumnProfilingVM.SelectedColProfile = "Other";
+            // Choosing the window lists its profiles in the Profile combo and picks its default.
+            ColumnProfilingVM.SelectedWindow = screen;
+            Assert.Equal(new[] { "DEFAULT", "Mine", "Other" }, (IEnumerable<string>)combos.Last("cmbCreatedProfileNameCollection"));
+            Assert.Equal("Other", combos.Last("SelectedColProfile"));
             tab.DeleteProfile_Click();
             Assert.Equal(string.Empty, ColumnProfilingVM.CheckUserDefaultProfilePresentOrNNot(screen));
-            Assert.Equal(new[] { "DEFAULT", "Mine" }, ColumnProfilingVM.cmbCreatedProfileNameCollection);
+            Assert.Equal(new[] { "DEFAULT", "Mine" }, (IEnumerable<string>)combos.Last("cmbCreatedProfileNameCollection"));
         }
 
         /// <summary>

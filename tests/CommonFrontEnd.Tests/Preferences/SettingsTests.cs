@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.CompilerServices;
+using CommonFrontEnd.Tests.Common;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Settings;
 using Xunit;
@@ -67,6 +68,35 @@ namespace CommonFrontEnd.Tests.Preferences
             reread.Port2 = "65536";
             Assert.False(reread.SaveChanges());
             Assert.Equal(leasedHost, new IniParser(MainWindowVM.BoltINIPath.ToString()).GetSetting("RSC_S", "EQTHOST1") ?? string.Empty);
+        }
+
+        /// <summary>
+        /// INST Settings, opened from the IP settings tab (its window can't be made here; its view
+        /// model is made as the window's constructor makes it, after InitializeComponent): the
+        /// Connectivity Mode combo, bound to INSTSettingsVM's static list and choice, hears them
+        /// filled, in the mode chosen in the tab.
+        /// </summary>
+        [Fact]
+        public void TheInstSettingsModeComboHearsItsModesAndTheModeOfTheIpSettingsTab()
+        {
+            BoltSettingsVM tab = new BoltSettingsVM();
+            string mode = tab.SelectedMode;
+            try
+            {
+                using (var combo = new StaticBinding(typeof(INSTSettingsVM)))
+                {
+                    tab.SelectedMode = "Simulation";
+                    INSTSettingsVM settings = new INSTSettingsVM();
+                    // It would follow the tab's line for as long as its window is open.
+                    INSTSettingsVM.ChangeLeaslineInternet -= settings.ONChangeLeaslineInternetCHanged;
+                    Assert.Equal(new[] { "Production", "Simulation" }, (IEnumerable<string>)combo.Last("ConnectivityINSTModeList"));
+                    Assert.Equal("Simulation", combo.Last("INSTModeSelection"));
+                }
+            }
+            finally
+            {
+                tab.SelectedMode = mode;
+            }
         }
 
         [Fact]

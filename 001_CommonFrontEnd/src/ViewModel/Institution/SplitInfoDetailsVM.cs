@@ -17,6 +17,12 @@ namespace CommonFrontEnd.ViewModel.Institution
     public class SplitInfoDetailsVM : BaseViewModel
     {
         /// <summary>
+        /// WPF hears a static property's change through this event of the class that declares it.
+        /// </summary>
+        public static event EventHandler<System.ComponentModel.PropertyChangedEventArgs> StaticPropertyChanged = delegate { };
+        public static void NotifyStaticPropertyChanged(string propertyName) => StaticPropertyChanged(null, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
+        /// <summary>
         /// The list is static, so all instances of this view model share it. Changes are raised
         /// through the static notification.
         /// </summary>

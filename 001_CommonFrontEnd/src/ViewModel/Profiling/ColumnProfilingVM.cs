@@ -35,6 +35,12 @@ namespace CommonFrontEnd.ViewModel.Profiling
             }
         }
 
+        /// <summary>
+        /// WPF hears a static property's change through this event of the class that declares it.
+        /// </summary>
+        public static event EventHandler<System.ComponentModel.PropertyChangedEventArgs> StaticPropertyChanged = delegate { };
+        public static void NotifyStaticPropertyChanged(string propertyName) => StaticPropertyChanged(null, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
         private static ObservableCollection<string> _WindowNameCollection = new ObservableCollection<string>();
         public static ObservableCollection<string> WindowNameCollection
         {

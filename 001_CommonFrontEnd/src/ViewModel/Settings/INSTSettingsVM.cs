@@ -53,6 +53,12 @@ namespace CommonFrontEnd.ViewModel.Settings
 
         #region Public members
 
+        /// <summary>
+        /// WPF hears a static property's change through this event of the class that declares it.
+        /// </summary>
+        public static event EventHandler<System.ComponentModel.PropertyChangedEventArgs> StaticPropertyChanged = delegate { };
+        public static void NotifyStaticPropertyChanged(string propertyName) => StaticPropertyChanged(null, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
+
         public static string INSTIP1Prod
         {
             get { return _INSTIP1Prod; }
@@ -274,7 +280,7 @@ namespace CommonFrontEnd.ViewModel.Settings
         /// The field initializer runs before the constructor body. It is null if no INSTSettings
         /// window is open yet, and the null check below depends on that.
         /// </summary>
-        private INSTSettings mWindow = Application.Current.Windows.OfType<INSTSettings>().FirstOrDefault();
+        private INSTSettings mWindow = Application.Current?.Windows.OfType<INSTSettings>().FirstOrDefault();
 
         public INSTSettingsVM()
         {
