@@ -4,6 +4,7 @@ using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Institution;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -204,6 +205,31 @@ namespace CommonFrontEnd.Common
             {
                 if (!MasterSharedMemory.MemberTraderListForTradeRequestBackup.Any(x => x.MemberTrader == key))
                     MasterSharedMemory.MemberTraderListForTradeRequestBackup.Add(new MemberTraderLoginStatus { MemberTrader = key, LogOnStatus = true });
+            }
+        }
+
+        /// <summary>
+        /// On the institution terminal: the logon state of an empanelled broker's traders, as its
+        /// empanelment's LoginStatusCount tells it (above 0: logged on), kept in the logon list,
+        /// and each change told to the split workspace and the chat window.
+        /// </summary>
+        public static void SetBrokerTradersLogOnStatus(int brokerId, bool logOnStatus)
+        {
+            foreach (DealerTraderModel trader in MainWindowVM.GetInstance.TraderMemory.Values.Where(x => x.UserMemberId == brokerId))
+            {
+                string key = trader.UserMemberId + "_" + trader.DealerTraderId;
+                MemberTraderLoginStatus status;
+                lock (MasterSharedMemory.MemberTraderListForTradeRequestBackup)
+                {
+                    status = MasterSharedMemory.MemberTraderListForTradeRequestBackup.FirstOrDefault(x => x.MemberTrader == key);
+                    if ((status != null && status.LogOnStatus) == logOnStatus)
+                        continue;
+                    if (status == null)
+                        MasterSharedMemory.MemberTraderListForTradeRequestBackup.Add(status = new MemberTraderLoginStatus { MemberTrader = key });
+                    status.LogOnStatus = logOnStatus;
+                }
+                InstitutionParentSplitInstructionViewModel.OnMemberTraderLogOnLogOff?.Invoke(status);
+                ChatWindowVM._getinstance?.updateloginstatus(status);
             }
         }
 

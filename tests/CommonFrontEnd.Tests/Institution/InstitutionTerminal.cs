@@ -45,6 +45,9 @@ namespace CommonFrontEnd.Tests.Institution
             Keep(main.ParentIDSplitIDpairMemory);
             Keep(main.ChatDictionary);
             Keep(main.ChatList);
+            Keep(MasterSharedMemory.MemberTraderListForTradeRequestBackup);
+            foreach (IList<UserChatModel> contacts in new IList<UserChatModel>[] { ChatWindowVM.UsersList, ChatWindowVM.UsersTempList, ChatWindowVM.OriginalUsersList, ChatWindowVM.InstrAcceptedUsersList, ChatWindowVM.AcceptedInstrUsers })
+                Keep(contacts);
             Keep(main.InstructionMemory);
             Keep(main.AcknowledgeInstructionMemory);
             Keep(main.OtherTerminalInstructionMemory);

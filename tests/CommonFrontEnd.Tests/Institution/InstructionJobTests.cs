@@ -249,6 +249,47 @@ namespace CommonFrontEnd.Tests.Institution
             }
         }
 
+        /// <summary>
+        /// N17: the dealer chats with the trader of a broker logged on at the institution server.
+        /// The terminal learns the broker's logon from its empanelment's reply (the Broker
+        /// Empanelment window's Submit of the ticked broker), which the chat window's contacts and
+        /// its Send read. The two windows' constructors can't run here: their view models are made
+        /// as the windows make them (GetInstance), and Send finds no conversation pane to scroll.
+        /// </summary>
+        [Fact]
+        public void N17_TheDealersChatReachesABrokerTraderLoggedOnAsTheBrokersEmpanelmentTells()
+        {
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
+            {
+                terminal.Session.Server.Empanelled[Institution] = new Dictionary<int, EInstituteBrokerEmpanelmentRequest> { { Broker, new EInstituteBrokerEmpanelmentRequest { BrokerID = Broker, BrokerEmpanelShortName = "ALPHA", Exchange = "ZALVITRO", ValueLimit = 10, EmpaneledBrokerStatus = 1, EmpaneledBrokerType = 1 } } };
+                broker.Send(new EAuthenticationINSTRequest { SourceMember = Broker, SourceTrader = BrokerTrader, Password = "Pass@123" });
+                Assert.Equal(0, broker.Next<EAuthenticationINSTResponse>(4010).ReplyCode);
+                ServerSession session = LogOn(terminal);
+                SendSplit(session, NewParent(session, "1000"), "400");
+                ChatWindowVM._getinstance = null;
+                ChatWindowVM chat = ChatWindowVM.GetInstance;
+                UserChatModel contact = ChatWindowVM.UsersList.Single(u => u.UserMemberId == Broker + " - " + BrokerTrader);
+                Assert.Equal("1", contact.BrokerLoggedIN);
+
+                BrokerEmpanelmentVM._getinstance = null;
+                BrokerEmpanelmentVM.GetInstance.MappedBrokerList.Single().Isselected = true;
+                ServerSession.OnWindowThread(() => BrokerEmpanelmentVM.GetInstance.SubmitCommand.Execute(null));
+                Assert.Equal(1, session.Next<EInstituteBrokerEmpanelmentResponse>(4025).LoginStatusCount);
+                Assert.True(ServerSession.Eventually(() => contact.BrokerLoggedIN == "0"));
+
+                chat.NormalListChecked = true;
+                chat.SelectedUser = contact;
+                ChatWindowVM.message = "Please work the split by noon";
+                ServerSession.OnWindowThread(() => chat.SendCommand.Execute(null));
+                InstChatRequestUMS received = broker.Next<InstChatRequestUMS>(4075);
+                Assert.Equal("Please work the split by noon", received.ChatMessage);
+                Assert.Equal(Institution, received.SourceMember);
+                Assert.Equal(Dealer, received.SourceTrader);
+                Assert.Equal("1", MainWindowVM.GetInstance.ChatDictionary[Institution.ToString() + Dealer + Broker + BrokerTrader].Single().ChatFlag);
+            }
+        }
+
         [Fact]
         public void N8_AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
         {

@@ -426,6 +426,7 @@ namespace CommonFrontEnd.Processor.INST
                                             brokerEmpanelmentModel.AUDFlag = String.Empty;
                                             brokerEmpanelmentModel.Isselected = false;
                                             brokerEmpanelmentModel.LoginStatusCount = eInstituteBrokerEmpanelmentResponse.LoginStatusCount;
+                                            CommonFunctions.SetBrokerTradersLogOnStatus(brokerEmpanelmentModel.BrokerId, brokerEmpanelmentModel.LoginStatusCount > 0);
 
                                             if (MainWindowVM.GetInstance.BrokerEmpanelmentMemory != null)
                                             {

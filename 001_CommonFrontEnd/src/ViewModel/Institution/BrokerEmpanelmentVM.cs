@@ -124,7 +124,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             ViewSuccessCollection = new List<BrokerEmpanelmentModel>();
             LoadBrokers();
             LoadEmpaneledBrokers();
-            Brokerempanelment = Application.Current.Windows.OfType<BrokerEmpanelmentView>().FirstOrDefault();
+            Brokerempanelment = Application.Current?.Windows.OfType<BrokerEmpanelmentView>().FirstOrDefault();
         }
         #endregion
 
@@ -498,7 +498,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         {
             // An empty prefix makes StartsWith true for every name, so "All" shows the whole list.
             searchText = searchText == "All" ? string.Empty : searchText;
-            Brokerempanelment = Application.Current.Windows.OfType<BrokerEmpanelmentView>().FirstOrDefault();
+            Brokerempanelment = Application.Current?.Windows.OfType<BrokerEmpanelmentView>().FirstOrDefault();
             // The query is lazy. The grid sees the live AvailableBrokerList filtered each time it
             // enumerates.
             var _availableTraders = AvailableBrokerList.Select(AvailableTrader => new { AvailableTrader, memberName = AvailableTrader.InstituteName }).Where(a => a.memberName.StartsWith(searchText)).Select(a => a.AvailableTrader);//Code for Institution Members Search

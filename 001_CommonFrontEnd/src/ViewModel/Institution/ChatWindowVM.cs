@@ -110,7 +110,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
         public void Initialize()
         {
-            mWindow = Application.Current.Windows.OfType<ChatWindow>().FirstOrDefault();
+            mWindow = Application.Current?.Windows.OfType<ChatWindow>().FirstOrDefault();
             #region Set message tag which appears lightly within textbox
             messagetag = "Type here...";
             #endregion
@@ -624,7 +624,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             {
                 ChatWindowModelList.Clear();
             }
-            ChatWindow window = Application.Current.Windows.OfType<ChatWindow>().FirstOrDefault();
+            ChatWindow window = Application.Current?.Windows.OfType<ChatWindow>().FirstOrDefault();
             if (SelectedUser != null)
             {
                 if (MainWindowVM.GetInstance.ChatDictionary.ContainsKey(SelectedUser.ChatSourceTarget))
@@ -860,9 +860,9 @@ namespace CommonFrontEnd.ViewModel.Institution
             // per-contact history before the request goes out. If the send throws, the message has
             // already been recorded locally.
             MainWindowVM.GetInstance.ChatList.Add(chatModel);
-            ChatWindow window = Application.Current.Windows.OfType<ChatWindow>().FirstOrDefault();
+            ChatWindow window = Application.Current?.Windows.OfType<ChatWindow>().FirstOrDefault();
             ChatWindowModelList.Add(chatModel);
-            window.ChatDetails.ScrollIntoView(chatModel);
+            window?.ChatDetails.ScrollIntoView(chatModel);
 
             List<ChatWindowModel> chatList = new List<ChatWindowModel>();
             chatList.Add(chatModel);
