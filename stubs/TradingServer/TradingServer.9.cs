@@ -93,7 +93,7 @@ namespace TradingServer
                         reply.ReplyText = "Unknown flag " + request.AUDFlag + ".";
                         break;
                 }
-                reply.LoginStatusCount = Sessions(ServerKind.INST).Count(s => s.LoggedOn && brokers.ContainsKey(s.MemberId));
+                reply.LoginStatusCount = Sessions(ServerKind.INST).Count(s => s.LoggedOn && s.MemberId == request.BrokerID && brokers.ContainsKey(s.MemberId));
             }
             session.Send(reply, tag);
         }
