@@ -122,25 +122,47 @@ namespace CommonFrontEnd.Tests.Institution
                 ConditionPrice = 250000, PriceCondition = "CAP", Account = "SCHEME1", Remarks = "", InstMember = Institution, InstTrader = Dealer, BoltMember = -1, BoltTrader = -1,
             });
             parentID = institution.Next<EInstituteParentInstructionResponse>(4031).ParentInstructionID;
-            institution.Send(new EInstituteSplitInstructionRequest
-            {
-                AUDFlag = "A", ParentInstructionID = parentID, NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 400, ConditionPrice = 250000,
-                PriceCondition = "CAP", InstructionType = "Limit", IsStartTime = "Y", StartTime = "Now", IsEndTimeEOD = "Y", Account = "SCHEME1",
-                InstMember = Institution, InstTrader = Dealer, BoltMember = Broker, BoltTrader = BrokerTrader, InstructionStatus = "AR",
-            });
+            institution.Send(SplitToBroker("A", parentID, 0, 0));
             return institution.Next<EInstituteSplitInstructionResponse>(4032).SplitInstructionID;
         }
 
         /// <summary>
-        /// The acknowledge window's Accept on the row as the processor left it, chosen in its
-        /// grid. Its view model's constructor looks for the window: it is given here what that
-        /// constructor loads (the rows received, the empty send queue of its field).
+        /// The institution's split of 400 to the broker; a change (U) as its split form sends one:
+        /// the quantity held and the increment.
         /// </summary>
-        internal static void Accept(MainInstructionModel received)
+        private static EInstituteSplitInstructionRequest SplitToBroker(string flag, int parentID, int splitID, long increment)
         {
-            var acknowledge = (InstitutionInstructionListAcknowledgeViewModel)RuntimeHelpers.GetUninitializedObject(typeof(InstitutionInstructionListAcknowledgeViewModel));
+            return new EInstituteSplitInstructionRequest
+            {
+                AUDFlag = flag, ParentInstructionID = parentID, SplitInstructionID = splitID, NoOfRecords = 1, ScripCode = 500325, BuyOrSell = "B", Quantity = 400,
+                SplitIncreamentalQuantity = increment, ConditionPrice = 250000, PriceCondition = "CAP", InstructionType = "Limit", IsStartTime = "Y", StartTime = "Now",
+                IsEndTimeEOD = "Y", Account = "SCHEME1", InstMember = Institution, InstTrader = Dealer, BoltMember = Broker, BoltTrader = BrokerTrader, InstructionStatus = "AR",
+            };
+        }
+
+        /// <summary>
+        /// The Instruction Acknowledgement window's view model as the window makes it when opened
+        /// (GetInstance). Its constructor looks for the window: it is given here what that
+        /// constructor loads (the rows received, the empty send queue of its field) and its
+        /// subscriptions to the splits pushed and to the server's answers, dropped with the session.
+        /// </summary>
+        internal static InstitutionInstructionListAcknowledgeViewModel Acknowledgement(ServerSession session)
+        {
+            var acknowledge = InstitutionTerminal.WithoutWindow<InstitutionInstructionListAcknowledgeViewModel>();
             typeof(InstitutionInstructionListAcknowledgeViewModel).GetField("dummySelectedAcknowledgeInstructionList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(acknowledge, new List<MainInstructionModel>());
             acknowledge.AcknowledgeInstructionList = new ObservableCollection<MainInstructionModel>(MainWindowVM.GetInstance.AcknowledgeInstructionMemory.Values);
+            var answered = (Action<int>)Delegate.CreateDelegate(typeof(Action<int>), acknowledge, "OnReceiveingResponseAcceptOrRejectInstruction");
+            MainWindowVM.OnSplitInstructionModelReceive += acknowledge.OnReceiveingInstruction;
+            MainWindowVM.OnSplitInstructionModelResponse += answered;
+            var subscriptions = new INSTLogonScreenTests.Restore();
+            subscriptions.Do(() => { MainWindowVM.OnSplitInstructionModelReceive -= acknowledge.OnReceiveingInstruction; MainWindowVM.OnSplitInstructionModelResponse -= answered; });
+            session.Keep(subscriptions);
+            return acknowledge;
+        }
+
+        /// <summary>The acknowledge window's Accept on the row, chosen in its grid.</summary>
+        internal static void Accept(InstitutionInstructionListAcknowledgeViewModel acknowledge, MainInstructionModel received)
+        {
             acknowledge.SelectedAcknowledgeInstruction = received;
             acknowledge.SelectedAcknowledgeInstructionList = new ObservableCollection<MainInstructionModel> { received };
             ServerSession.OnWindowThread(() => acknowledge.AcceptCommand.Execute(null));
@@ -158,7 +180,7 @@ namespace CommonFrontEnd.Tests.Institution
                 int splitID = PushSplitToBroker(institution, out parentID);
                 MainInstructionModel received = null;
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out received) && received.ParentInstructionID == parentID));
-                Accept(received);
+                Accept(Acknowledgement(session), received);
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.InstructionMemory.TryGetValue(splitID, out MainInstructionModel kept) && ReferenceEquals(kept, received)));
 
                 // The other terminal and position windows' view models (their constructors look
@@ -316,11 +338,14 @@ namespace CommonFrontEnd.Tests.Institution
             {
                 ServerSession session = terminal.Session;
                 BrokerLogOn(session);
+                // The broker's Instruction Acknowledgement window is open.
+                InstitutionInstructionListAcknowledgeViewModel acknowledge = Acknowledgement(session);
                 int parentID;
                 int splitID = PushSplitToBroker(institution, out parentID);
 
                 MainInstructionModel received = null;
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out received) && received.ParentInstructionID == parentID));
+                Assert.True(ServerSession.Eventually(() => acknowledge.AcknowledgeInstructionList.Contains(received) && acknowledge.AcknowledgeInstructionCount == 1));
                 Assert.Equal(InstructionStatus.N, received.InstructionStatus);
                 Assert.Equal("Add", received.RequestType);
                 Assert.Equal("400", received.SplitQuantity);
@@ -328,7 +353,7 @@ namespace CommonFrontEnd.Tests.Institution
 
                 // No Instructions window was opened in this session: Accept makes its view model.
                 InstitutionInstructionListViewModel._getinstance = null;
-                Accept(received);
+                Accept(acknowledge, received);
 
                 Assert.Equal(0, session.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.InstructionMemory.TryGetValue(splitID, out MainInstructionModel kept) && ReferenceEquals(kept, received)));
@@ -336,6 +361,13 @@ namespace CommonFrontEnd.Tests.Institution
                 var answer = (SplitInstructionDetailsUMSGrp)institution.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
                 Assert.Equal("Accepted", answer.InstructionStatus);
                 Assert.Equal(400, answer.AcceptedQuantity);
+
+                // The answered split leaves the window's list and its count, so Accept again
+                // finds nothing to send.
+                Assert.True(ServerSession.Eventually(() => acknowledge.AcknowledgeInstructionList.Count == 0 && acknowledge.AcknowledgeInstructionCount == 0));
+                Assert.False(MainWindowVM.GetInstance.AcknowledgeInstructionMemory.ContainsKey(splitID));
+                Accept(acknowledge, received);
+                Assert.Equal("No instruction is present to Accept.", acknowledge.ReplyMessage);
 
                 // N2: that view model holds it in the list which the Instructions window's opener
                 // binds to the window's grid (refresh; the window can't be made here).
@@ -359,13 +391,50 @@ namespace CommonFrontEnd.Tests.Institution
                     Assert.True(ServerSession.Eventually(() => history.ViewHistoryList.Count == 2 && list.IsViewHistoryEnabled));
                     Assert.Equal(new[] { InstructionStatus.AR, InstructionStatus.Accepted }, history.ViewHistoryList.Select(v => v.InstructionStatus).ToArray());
                     Assert.All(history.ViewHistoryList, v => Assert.Equal("Add", v.RequestType));
-                    Assert.False(MainWindowVM.GetInstance.AcknowledgeInstructionMemory[splitID].InstructionStatus == InstructionStatus.N);
                 }
                 finally
                 {
                     ViewHistoryVM._getinstance = null;
                     InstitutionInstructionListViewModel._getinstance = null;
                 }
+
+                // The institution then adds 100 to the split: the change is shown to acknowledge.
+                institution.Send(SplitToBroker("U", parentID, splitID, 100));
+                Assert.Equal(0, institution.Next<EInstituteSplitInstructionResponse>(4032).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => acknowledge.AcknowledgeInstructionList.Any(r => r.SplitInstructionID == splitID && r.RequestType == "Update" && r.SplitIncreamentalQuantity == 100)));
+                Assert.Equal(1, acknowledge.AcknowledgeInstructionCount);
+            }
+        }
+
+        /// <summary>
+        /// The menu's Instructions makes the list's view model before its window (the opener takes
+        /// GetInstance, then shows the window); here the opener stops at the window's constructor,
+        /// before refresh keeps the window for the rows that come. A split the broker accepts
+        /// after joins the list that refresh and the rows' rebinding give the window's grid.
+        /// </summary>
+        [Fact]
+        public void N2_TheInstructionsWindowOpenedOnAnEmptyListShowsTheSplitsAcceptedAfterIt()
+        {
+            using (var terminal = new InstitutionTerminal())
+            using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
+            {
+                // No Instructions window was opened in this session.
+                terminal.Restore.Static(typeof(InstitutionInstructionListViewModel), "_getinstance");
+                InstitutionInstructionListViewModel._getinstance = null;
+                ServerSession session = terminal.Session;
+                BrokerLogOn(session);
+                Assert.Throws<TargetInvocationException>(() => MainWindowVM.GetInstance.InstructionCommand.Execute(null));
+                InstitutionInstructionListViewModel list = InstitutionInstructionListViewModel._getinstance;
+                Assert.Empty(list.InstitutionInstructionList);
+
+                int parentID;
+                int splitID = PushSplitToBroker(institution, out parentID);
+                MainInstructionModel received = null;
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out received)));
+                Accept(Acknowledgement(session), received);
+                Assert.Equal(0, session.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => list.InstitutionInstructionList.Contains(received) && list.InstitutionInstructionCount == 1));
+                Assert.Same(list, InstitutionInstructionListViewModel.GetInstance);
             }
         }
 

@@ -32,7 +32,7 @@ namespace CommonFrontEnd.Tests.Orders
                 int splitID = InstructionJobTests.PushSplitToBroker(institution, out parentID);
                 MainInstructionModel split = null;
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.AcknowledgeInstructionMemory.TryGetValue(splitID, out split)));
-                InstructionJobTests.Accept(split);
+                InstructionJobTests.Accept(InstructionJobTests.Acknowledgement(session), split);
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.InstructionMemory.ContainsKey(splitID)));
                 using (TradeBookTests.LoggedOnTo(session, InstructionJobTests.BrokerTrader, "Pass@123", "Trader"))
                 {

@@ -254,8 +254,10 @@ namespace CommonFrontEnd.Processor.INST
         }
 
         /// <summary>
-        /// The server took the broker's accept or reject: the split leaves the acknowledge list
-        /// and, accepted, joins the broker's instructions (InstructionMemory).
+        /// The server took the broker's accept or reject: the acknowledge window hands the split
+        /// on (OnReceivingAcceptedRejectedResponse), so it joins the broker's instructions
+        /// (InstructionMemory) and leaves the acknowledge memory, list and count; then the
+        /// instruction list takes an accepted one.
         /// </summary>
         public void ProcessAcceptRejectInstructionAcknowledementResponse(ETraderSplitInstructionResponse response)
         {
@@ -266,13 +268,9 @@ namespace CommonFrontEnd.Processor.INST
             if (response.ReplyCode == 0 && acknowledged != null)
             {
                 acknowledged.LastUpdated = response.InstructionTimeStamp;
-                if (acknowledged.InstructionStatus == InstructionStatus.Accepted)
-                {
-                    acknowledged.PendingQuantity = Convert.ToInt64(acknowledged.SplitQuantity) - acknowledged.TradedQuantity - acknowledged.DeletedQuantity;
-                    MainWindowVM.GetInstance.InstructionMemory[acknowledged.SplitInstructionID] = acknowledged;
-                    MainWindowVM.RaiseSplitInstructionModelAcceptReceive(acknowledged);
-                }
                 MainWindowVM.RaiseSplitInstructionModelResponse(response.SplitInstructionID);
+                if (acknowledged.InstructionStatus == InstructionStatus.Accepted)
+                    MainWindowVM.RaiseSplitInstructionModelAcceptReceive(acknowledged);
                 if (IsAcknowledgeScreenOpen())
                     InstitutionInstructionListAcknowledgeViewModel.GetInstance.SendNextAcceptOrRejectRequest(acknowledged.InstructionStatus, acknowledged.AUDFlag);
             }

@@ -1301,16 +1301,14 @@ namespace CommonFrontEnd.ViewModel.Institution
 
         private void OnReceiveingResponseAcceptOrRejectInstruction(int InstructionId)
         {
-            // When the server confirms an accept or reject, the entry is dropped from pending
-            // memory. The visible list is handled by OnReceivingAcceptedRejectedResponse.
+            // When the server confirms an accept or reject, the entry is handed on to
+            // OnReceivingAcceptedRejectedResponse, which drops it from pending memory and the
+            // visible list.
             if (MainWindowVM.GetInstance.AcknowledgeInstructionMemory.ContainsKey(InstructionId))
             {
                 if ((MainWindowVM.GetInstance.AcknowledgeInstructionMemory[InstructionId].InstructionStatus == InstructionStatus.Rejected) || (MainWindowVM.GetInstance.AcknowledgeInstructionMemory[InstructionId].InstructionStatus == InstructionStatus.Accepted))
                 {
-                    if (MainWindowVM.GetInstance.AcknowledgeInstructionMemory != null && MainWindowVM.GetInstance.AcknowledgeInstructionMemory.ContainsKey(InstructionId))
-                    {
-                        MainWindowVM.GetInstance.AcknowledgeInstructionMemory.Remove(InstructionId);
-                    }
+                    OnReceivingAcceptedRejectedResponse(MainWindowVM.GetInstance.AcknowledgeInstructionMemory[InstructionId]);
                 }
             }
         }
@@ -2017,7 +2015,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
         public void OnReceivingAcceptedRejectedResponse(MainInstructionModel acknowledgeInstruction)
         {
-            InstitutionInstructionListView institutionInstructionListView = System.Windows.Application.Current.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault<InstitutionInstructionListView>();
+            InstitutionInstructionListView institutionInstructionListView = System.Windows.Application.Current?.Windows.OfType<InstitutionInstructionListView>().FirstOrDefault<InstitutionInstructionListView>();
             int removeCounter = 0;
             // The reply is handled in one of two ways. If the split is new to InstructionMemory,
             // it is added. If it already exists, the stored record is updated. In both cases it

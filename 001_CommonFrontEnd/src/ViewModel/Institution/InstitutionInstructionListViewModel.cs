@@ -1435,6 +1435,9 @@ namespace CommonFrontEnd.ViewModel.Institution
         {
             try
             {
+                // The view model is made before the window (the opener takes GetInstance first), so
+                // the window is kept here for LoadAcceptedInstructions to bind the rows that come.
+                mWindow = institutionInstructionListView;
                 viewSource = (CollectionViewSource)institutionInstructionListView.FindResource("MyItemsViewSource");
                 if (InstitutionInstructionList != null && InstitutionInstructionList.Count > 0)
                 {
