@@ -141,22 +141,22 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// The Instruction Acknowledgement window's view model as the window makes it when opened
-        /// (GetInstance). Its constructor looks for the window: it is given here what that
-        /// constructor loads (the rows received, the empty send queue of its field) and its
-        /// subscriptions to the splits pushed and to the server's answers, dropped with the session.
+        /// The Instruction Acknowledgement window's view model as the window makes it when opened:
+        /// its own constructor, which loads the rows received and subscribes to the splits pushed
+        /// and to the server's answers, then stops where it looks for its window's resources (no
+        /// window here). Its subscriptions are dropped with the terminal.
         /// </summary>
         internal static InstitutionInstructionListAcknowledgeViewModel Acknowledgement(ServerSession session)
         {
-            var acknowledge = InstitutionTerminal.WithoutWindow<InstitutionInstructionListAcknowledgeViewModel>();
-            typeof(InstitutionInstructionListAcknowledgeViewModel).GetField("dummySelectedAcknowledgeInstructionList", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(acknowledge, new List<MainInstructionModel>());
-            acknowledge.AcknowledgeInstructionList = new ObservableCollection<MainInstructionModel>(MainWindowVM.GetInstance.AcknowledgeInstructionMemory.Values);
-            var answered = (Action<int>)Delegate.CreateDelegate(typeof(Action<int>), acknowledge, "OnReceiveingResponseAcceptOrRejectInstruction");
-            MainWindowVM.OnSplitInstructionModelReceive += acknowledge.OnReceiveingInstruction;
-            MainWindowVM.OnSplitInstructionModelResponse += answered;
             var subscriptions = new INSTLogonScreenTests.Restore();
-            subscriptions.Do(() => { MainWindowVM.OnSplitInstructionModelReceive -= acknowledge.OnReceiveingInstruction; MainWindowVM.OnSplitInstructionModelResponse -= answered; });
+            foreach (string subscription in new[] { "OnSplitInstructionModelReceive", "OnSplitInstructionModelResponse" })
+                subscriptions.Static(typeof(MainWindowVM), subscription);
+            subscriptions.Static(typeof(InstitutionInstructionListViewModel), "OnTradeReceive");
+            subscriptions.Static(typeof(InstitutionInstructionListAcknowledgeViewModel), "LoadColumnProfiling");
             session.Keep(subscriptions);
+            var acknowledge = InstitutionTerminal.WithoutWindow<InstitutionInstructionListAcknowledgeViewModel>();
+            Exception stopped = Record.Exception(() => typeof(InstitutionInstructionListAcknowledgeViewModel).GetConstructor(Type.EmptyTypes).Invoke(acknowledge, null));
+            Assert.IsType<NullReferenceException>(stopped.InnerException);
             return acknowledge;
         }
 

@@ -1231,7 +1231,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
         private void Initialize()
         {
-            mWindow = System.Windows.Application.Current.Windows.OfType<InstitutionInstructionListAcknowledgeView>().FirstOrDefault<InstitutionInstructionListAcknowledgeView>();
+            mWindow = System.Windows.Application.Current?.Windows.OfType<InstitutionInstructionListAcknowledgeView>().FirstOrDefault<InstitutionInstructionListAcknowledgeView>();
             if (ConfigurationMasterMemory.ConfigurationDict.ContainsKey("WindowsPosition"))
             {
                 BoltAppSettingsWindowsPosition boltAppSettingsWindowsPosition = new BoltAppSettingsWindowsPosition();
