@@ -7,6 +7,7 @@ using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Model.Institution;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Common;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Institution;
@@ -72,7 +73,8 @@ namespace CommonFrontEnd.Tests.Institution
 
         /// <summary>
         /// The rights the admin stored for the dealer reach the workspace's buttons at its logon:
-        /// none, none shown; each right its own (the allocation right only the allocation button).
+        /// none, none shown; each right its own (the allocation right only the allocation button),
+        /// heard by the buttons' bindings of the workspace's statics.
         /// </summary>
         [Fact]
         public void N10_N11_N13_N14_TheDealersRightsAtLogonShowTheWorkspacesButtons()
@@ -89,8 +91,12 @@ namespace CommonFrontEnd.Tests.Institution
                 Assert.Equal("Add New Parent is not allowed by your Admin.", form.ReplyMessage);
 
                 terminal.Session.Server.Rights[Tuple.Create(Institution, Dealer)] = 1 << (int)Enumerations.AccessRights.Allocation;
-                terminal.LogOn();
-                Assert.True(InstitutionParentSplitInstructionViewModel.ButtonAllocationVisibility);
+                using (var allocation = new StaticBinding(typeof(InstitutionParentSplitInstructionViewModel), nameof(InstitutionParentSplitInstructionViewModel.ButtonAllocationVisibility)))
+                {
+                    terminal.LogOn();
+                    Assert.Equal(true, allocation.Value);
+                    Assert.Contains(nameof(InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility), allocation.Heard);
+                }
                 Assert.False(MemoryManager.ParentInstructionManualAddUpdateDeleteFlag || MemoryManager.SplitInstructionManualAddUpdateDeleteFlag || InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility);
 
                 GrantEveryRight(terminal);
@@ -111,7 +117,9 @@ namespace CommonFrontEnd.Tests.Institution
 
         /// <summary>
         /// Parent Info (its window can't open here: the workspace's command stops at the lookup of
-        /// it, after its request) lists the parent's versions, and the button is on again.
+        /// it, after its request) lists the parent's versions in the list its window binds (the
+        /// window's constructor binds the list, then makes its view model, which makes a new one),
+        /// and the button is on again.
         /// </summary>
         [Fact]
         public void N10_ParentInfoListsTheParentsVersionsAndComesOnAgain()
@@ -131,18 +139,24 @@ namespace CommonFrontEnd.Tests.Institution
 
                 var workspace = WithoutWindow<InstitutionParentSplitInstructionViewModel>();
                 InstitutionParentSplitInstructionViewModel._getinstance = workspace;
-                ParentInfoDetailsVM.ParentInfoList = new ObservableCollection<ParentInstructionModel>();
                 workspace.SelectedParentInstruction = MainWindowVM.GetInstance.ParentInstructionMemory[parentID];
                 workspace.SelectedParentInstructionList = new System.Collections.Generic.List<ParentInstructionModel> { workspace.SelectedParentInstruction };
+                StaticBinding grid = null;
                 ServerSession.OnWindowThread(() =>
                 {
                     Assert.Throws<NullReferenceException>(() => workspace.ParentInfoCommand.Execute(null));
                     Assert.False(workspace.IsParentInfoEnabled);
+                    grid = new StaticBinding(typeof(ParentInfoDetailsVM), nameof(ParentInfoDetailsVM.ParentInfoList));
+                    new ParentInfoDetailsVM();
                 });
 
-                Assert.True(ServerSession.Eventually(() => workspace.IsParentInfoEnabled));
-                Assert.Equal(new[] { "Add", "Update" }, ParentInfoDetailsVM.ParentInfoList.Select(p => p.InstructionStatus).ToArray());
-                Assert.Equal(new[] { "1000", "1200" }, ParentInfoDetailsVM.ParentInfoList.Select(p => p.Quantity).ToArray());
+                using (grid)
+                {
+                    Assert.True(ServerSession.Eventually(() => workspace.IsParentInfoEnabled));
+                    var rows = (ObservableCollection<ParentInstructionModel>)grid.Value;
+                    Assert.Equal(new[] { "Add", "Update" }, rows.Select(p => p.InstructionStatus).ToArray());
+                    Assert.Equal(new[] { "1000", "1200" }, rows.Select(p => p.Quantity).ToArray());
+                }
                 Assert.Equal("1200", MainWindowVM.GetInstance.ParentInstructionMemory[parentID].Quantity);
             }
         }

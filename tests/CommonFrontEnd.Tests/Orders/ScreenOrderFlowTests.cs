@@ -4,10 +4,10 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Common;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Order;
@@ -373,32 +373,30 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         /// <summary>
-        /// The quote screen as its constructor makes it, but for the look-up of its window in
-        /// Application.Current.Windows, which WPF can't give here. Its submit clears the form after
-        /// sending: it runs as on the window thread, so that the reply is handled after it.
+        /// The quote screen as its window's first opening makes it (the window itself can't be
+        /// made here): its view model's constructor, then the form filled. Its submit clears the
+        /// form after sending: it runs as on the window thread, so that the reply is handled after it.
         /// </summary>
         private static QuoteEntryVM QuoteScreen()
         {
-            QuoteEntryVM quote = (QuoteEntryVM)RuntimeHelpers.GetUninitializedObject(typeof(QuoteEntryVM));
-            typeof(QuoteEntryVM).GetField("_getinstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, quote);
-            QuoteEntryVM.QuoteOrderCollection = new ObservableCollection<QuoteEntryModel>();
-            QuoteEntryVM.dummyObservableCollection = new Collection<QuoteEntryModel>();
-            QuoteEntryVM.PendingOrderCollection = new Collection<QuoteEntryModel>();
-            QuoteEntryVM.ReturnOrderCollection = new Collection<QuoteEntryModel>();
+            typeof(QuoteEntryVM).GetField("_getinstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             QuoteEntryVM.FullyExecutedOrderCollection.Clear();
-            quote.RetainTill = "EOSSES";
-            quote.SelectedOrderType = Enumerations.QuoteOrder.ADD.ToString();
+            QuoteEntryVM quote = QuoteEntryVM.GetInstance;
             quote.SelectedClientList = "OWN";
             quote.ClientID = "OWN";
             quote.ScripIDCodeTxt = Hdfc.ToString();
-            quote.IsDataPopulated = true;
             return quote;
         }
 
+        /// <summary>
+        /// The quote grid binds QuoteOrderCollection before the constructor makes it: it holds
+        /// the quote once the exchange accepts it.
+        /// </summary>
         [Fact]
         public void AQuoteIsPendingOnceTheExchangeAcceptsItAndReturnedOnItsMassCancel()
         {
             using (var session = OrderFlowTests.LoggedOn())
+            using (var grid = new StaticBinding(typeof(QuoteEntryVM), nameof(QuoteEntryVM.QuoteOrderCollection)))
             {
                 QuoteEntryVM quote = QuoteScreen();
                 quote.BuyQuantity = "10";
@@ -408,7 +406,7 @@ namespace CommonFrontEnd.Tests.Orders
 
                 ServerSession.OnWindowThread(quote.SubmitButtonClick);
 
-                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.QuoteOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())), quote.Replybox);
+                Assert.True(ServerSession.Eventually(() => ((ObservableCollection<QuoteEntryModel>)grid.Value).Any(q => q.ScripCode == Hdfc.ToString())), quote.Replybox);
                 Assert.Equal("Order Added Successfully", quote.Replybox);
                 TradingServer.TradingServer.Quote held = session.Server.QuotesOf(1001, 1).Single();
                 Assert.Equal(new[] { 150000, 10, 151000, 10 }, new[] { held.BuyRate, held.BuyQty, held.SellRate, held.SellQty });

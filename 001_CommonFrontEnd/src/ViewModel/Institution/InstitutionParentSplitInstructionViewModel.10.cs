@@ -5,6 +5,7 @@ using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Institution;
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 using System.Linq.Expressions;
 using System.Windows;
@@ -24,11 +25,17 @@ namespace CommonFrontEnd.ViewModel.Institution
             NotifyPropertyChanged(member == null ? string.Empty : member.Member.Name);
         }
 
+        /// <summary>
+        /// WPF hears the view's bindings of this class's statics (the buttons' visibilities)
+        /// through the change event of this class itself, not BaseViewModel's.
+        /// </summary>
+        public static new event EventHandler<PropertyChangedEventArgs> StaticPropertyChanged = delegate { };
+
         /// <summary>Raises the static change notice of the static property the expression names.</summary>
         protected static void NotifyStaticPropertyChanged<T>(Expression<Func<T>> property)
         {
             MemberExpression member = property.Body as MemberExpression;
-            NotifyStaticPropertyChanged(member == null ? string.Empty : member.Member.Name);
+            StaticPropertyChanged(null, new PropertyChangedEventArgs(member == null ? string.Empty : member.Member.Name));
         }
 
         #region Selection

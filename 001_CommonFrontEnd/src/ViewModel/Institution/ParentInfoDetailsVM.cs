@@ -29,6 +29,12 @@ namespace CommonFrontEnd.ViewModel.Institution
 
 
         /// <summary>
+        /// WPF hears the grid's binding of ParentInfoList through the change event of this class
+        /// itself, not BaseViewModel's.
+        /// </summary>
+        public static new event EventHandler<System.ComponentModel.PropertyChangedEventArgs> StaticPropertyChanged = delegate { };
+
+        /// <summary>
         /// The list is static and shared, and every constructor call replaces it with an empty
         /// collection. The static change notice lets bindings see the new instance.
         /// </summary>
@@ -38,7 +44,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             set
             {
                 _ParentInfoList = value;
-                NotifyStaticPropertyChanged(nameof(ParentInfoList));
+                StaticPropertyChanged(null, new System.ComponentModel.PropertyChangedEventArgs(nameof(ParentInfoList)));
             }
         }
 

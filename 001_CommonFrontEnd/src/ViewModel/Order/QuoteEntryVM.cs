@@ -58,7 +58,7 @@ namespace CommonFrontEnd.ViewModel.Order
         /// </summary>
         public QuoteEntryVM()
         {
-            mWindow = Application.Current.Windows.OfType<QuoteEntry>().FirstOrDefault();
+            mWindow = Application.Current?.Windows.OfType<QuoteEntry>().FirstOrDefault();
             QuoteOrderCollection = new ObservableCollection<QuoteEntryModel>();
             dummyObservableCollection = new Collection<QuoteEntryModel>();
             PendingOrderCollection = new Collection<QuoteEntryModel>();
@@ -98,6 +98,12 @@ namespace CommonFrontEnd.ViewModel.Order
             }
         }
 
+        /// <summary>
+        /// WPF hears the grid's binding of QuoteOrderCollection through the change event of this
+        /// class itself, not BaseViewModel's.
+        /// </summary>
+        public static new event EventHandler<System.ComponentModel.PropertyChangedEventArgs> StaticPropertyChanged = delegate { };
+
         private static ObservableCollection<QuoteEntryModel> _QuoteOrderCollection;
         public static ObservableCollection<QuoteEntryModel> QuoteOrderCollection
         {
@@ -105,7 +111,7 @@ namespace CommonFrontEnd.ViewModel.Order
             set
             {
                 _QuoteOrderCollection = value;
-                NotifyStaticPropertyChanged("_QuoteOrderCollection");
+                StaticPropertyChanged(null, new System.ComponentModel.PropertyChangedEventArgs("QuoteOrderCollection"));
             }
         }
         /// <summary>
