@@ -69,7 +69,7 @@ namespace CommonFrontEnd.ViewModel
         /// <summary>
         /// The stored preferences applied at start: the grids' columns, the background theme, the
         /// colours, the connection settings of the mode and line in use (the extranet addresses
-        /// the entitlement upload reads) and the function keys.
+        /// the entitlement upload reads), the function keys and the client profile.
         /// </summary>
         public static void LoadPreferences()
         {
@@ -80,6 +80,7 @@ namespace CommonFrontEnd.ViewModel
                 ColourProfilingVM.LoadColourProfile();
                 new Settings.BoltSettingsVM(); // its constructor reads them (BindData)
                 FunctionKeysVM.RegisterFunctionKeys();
+                ClientProfilingVM.GetInstance.FillClientMaster(); // its constructor reads the client profile
             }
             catch (Exception ex)
             {

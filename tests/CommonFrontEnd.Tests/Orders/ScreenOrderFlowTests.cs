@@ -1,16 +1,16 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.CompilerServices;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Order;
+using CommonFrontEnd.ViewModel.Profiling;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Orders
@@ -373,25 +373,59 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         /// <summary>
-        /// The quote screen as its constructor makes it, but for the look-up of its window in
-        /// Application.Current.Windows, which WPF can't give here. Its submit clears the form after
+        /// A client saved in Client Profiling, after the program's start read the client profile
+        /// and the order windows' view models were made, is in the client lists of quote entry,
+        /// odd lot and order slicing, and slicing takes its CP code.
+        /// </summary>
+        [Fact]
+        public void AClientSavedInClientProfilingIsInTheOrderWindowsClientLists()
+        {
+            string clientFile = ClientProfilingVM.ClientFile;
+            ClientProfilingVM.ClientFile = Path.Combine(Path.GetTempPath(), "ClientProfiling" + Guid.NewGuid().ToString("N") + ".csv");
+            // The program's start reads the preferences, the client profile among them.
+            DatabaseFileDetails.CreateDatabases();
+            MainWindowVM.LoadPreferences();
+            ClientProfilingVM profiling = ClientProfilingVM.GetInstance;
+            try
+            {
+                using (OrderFlowTests.LoggedOn())
+                {
+                    QuoteEntryVM quote = new QuoteEntryVM();
+                    OddLotOrderEntryVM oddLot = OddLotOrderEntryVM.GetInstance;
+                    OrderSlicingViewModel slicing = OrderSlicingViewModel.GetInstance;
+
+                    profiling.EditClient = new ClientProfilingModel { ShortClientId = "C32", CompleteClientId = "C32FULL", ClientType = "CLIENT", CPCodeEquity = "CP32" };
+                    profiling.AddClient.Execute(null);
+                    Assert.Equal("Client Added Successfully", profiling.Message);
+
+                    Assert.Contains("C32", quote.ClientIDinputlst);
+                    Assert.Contains("C32", oddLot.ClientIDinputlst);
+                    Assert.Contains("C32", slicing.ClientIDinputlst);
+                    slicing.ClientCodeId = "C32";
+                    Assert.Equal("CP32", slicing.CPCode);
+                }
+            }
+            finally
+            {
+                profiling.SelectedClient = profiling.ObjClientCollection.FirstOrDefault(c => c.ShortClientId == "C32");
+                profiling.DeleteClient.Execute(null);
+                File.Delete(ClientProfilingVM.ClientFile);
+                ClientProfilingVM.ClientFile = clientFile;
+            }
+        }
+
+        /// <summary>
+        /// The quote screen as its constructor makes it. Its submit clears the form after
         /// sending: it runs as on the window thread, so that the reply is handled after it.
         /// </summary>
         private static QuoteEntryVM QuoteScreen()
         {
-            QuoteEntryVM quote = (QuoteEntryVM)RuntimeHelpers.GetUninitializedObject(typeof(QuoteEntryVM));
+            QuoteEntryVM quote = new QuoteEntryVM();
             typeof(QuoteEntryVM).GetField("_getinstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, quote);
-            QuoteEntryVM.QuoteOrderCollection = new ObservableCollection<QuoteEntryModel>();
-            QuoteEntryVM.dummyObservableCollection = new Collection<QuoteEntryModel>();
-            QuoteEntryVM.PendingOrderCollection = new Collection<QuoteEntryModel>();
-            QuoteEntryVM.ReturnOrderCollection = new Collection<QuoteEntryModel>();
             QuoteEntryVM.FullyExecutedOrderCollection.Clear();
-            quote.RetainTill = "EOSSES";
-            quote.SelectedOrderType = Enumerations.QuoteOrder.ADD.ToString();
             quote.SelectedClientList = "OWN";
             quote.ClientID = "OWN";
             quote.ScripIDCodeTxt = Hdfc.ToString();
-            quote.IsDataPopulated = true;
             return quote;
         }
 

@@ -64,6 +64,7 @@ namespace CommonFrontEnd.ViewModel.Order
             IsAuto = true;
             _isInitialLoad = false;
             OrderProcessor.OnOrderResponse += ProcessOrderSliceResponce;
+            ViewModel.Profiling.ClientProfilingVM.OnClientProfilingChange += PopulateClientIdInputInstant;
         }
         #endregion
 

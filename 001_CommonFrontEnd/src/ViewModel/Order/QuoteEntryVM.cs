@@ -58,7 +58,7 @@ namespace CommonFrontEnd.ViewModel.Order
         /// </summary>
         public QuoteEntryVM()
         {
-            mWindow = Application.Current.Windows.OfType<QuoteEntry>().FirstOrDefault();
+            mWindow = Application.Current?.Windows.OfType<QuoteEntry>().FirstOrDefault();
             QuoteOrderCollection = new ObservableCollection<QuoteEntryModel>();
             dummyObservableCollection = new Collection<QuoteEntryModel>();
             PendingOrderCollection = new Collection<QuoteEntryModel>();

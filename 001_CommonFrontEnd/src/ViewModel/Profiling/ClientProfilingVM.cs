@@ -1,5 +1,6 @@
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Profiling;
+using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.View.Profiling;
 using Microsoft.Win32;
 using System;
@@ -13,8 +14,8 @@ namespace CommonFrontEnd.ViewModel.Profiling
 {
     /// <summary>
     /// Client profiling (ProfileSettings tab 0): the trader's own clients offered at order entry,
-    /// kept in Profile/ClientProfiling.csv. Order entry screens read ObjClientCollection and listen
-    /// to OnClientProfilingChange.
+    /// kept in Profile/ClientProfiling.csv. Order entry screens read ObjClientCollection, or the
+    /// client master it fills, and listen to OnClientProfilingChange.
     /// </summary>
     public class ClientProfilingVM : BaseViewModel
     {
@@ -276,8 +277,21 @@ namespace CommonFrontEnd.ViewModel.Profiling
                 return Result(false, "Error While Saving Clients");
             }
             DisplayTotalClients();
+            FillClientMaster();
             OnClientProfilingChange?.Invoke();
             return Result(true, message);
+        }
+
+        /// <summary>
+        /// The client master (MasterSharedMemory.objClientMasterDict, by short client ID) that quote
+        /// entry, odd lot, fast entry and order slicing read: the profiled clients.
+        /// </summary>
+        public void FillClientMaster()
+        {
+            MasterSharedMemory.objClientMasterDict.Clear();
+            foreach (ClientProfilingModel client in ObjClientCollection)
+                MasterSharedMemory.objClientMasterDict[client.ShortClientId] = new MasterSharedMemory.ClientMaster { ShortClientId = client.ShortClientId, CompleteClientId = client.CompleteClientId, ClientType = client.ClientType,
+                    CPCodeEquity = client.CPCodeEquity, FirstName = client.FirstName, LastName = client.LastName, MobileNumber = client.MobileNumber, EmailID = client.EmailID };
         }
 
         /// <summary>
