@@ -1,16 +1,17 @@
 using System;
 using System.Collections.Generic;
-using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Model.Order;
+using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Common;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Order;
+using CommonFrontEnd.ViewModel.Profiling;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Orders
@@ -369,6 +370,48 @@ namespace CommonFrontEnd.Tests.Orders
                     MainWindowVM.parserOS.AddSetting("Order Log", "LoggingOrder", "0");
                     main.LoggingOrder = "0";
                 }
+            }
+        }
+
+        /// <summary>
+        /// A client saved in Client Profiling, after the program's start read the client profile
+        /// and the order windows' view models were made, is in the client lists of quote entry,
+        /// odd lot and order slicing, and slicing takes its CP code.
+        /// </summary>
+        [Fact]
+        public void AClientSavedInClientProfilingIsInTheOrderWindowsClientLists()
+        {
+            string clientFile = ClientProfilingVM.ClientFile;
+            ClientProfilingVM.ClientFile = Path.Combine(Path.GetTempPath(), "ClientProfiling" + Guid.NewGuid().ToString("N") + ".csv");
+            // The program's start reads the preferences, the client profile among them.
+            DatabaseFileDetails.CreateDatabases();
+            MainWindowVM.LoadPreferences();
+            ClientProfilingVM profiling = ClientProfilingVM.GetInstance;
+            try
+            {
+                using (OrderFlowTests.LoggedOn())
+                {
+                    QuoteEntryVM quote = new QuoteEntryVM();
+                    OddLotOrderEntryVM oddLot = OddLotOrderEntryVM.GetInstance;
+                    OrderSlicingViewModel slicing = OrderSlicingViewModel.GetInstance;
+
+                    profiling.EditClient = new ClientProfilingModel { ShortClientId = "C32", CompleteClientId = "C32FULL", ClientType = "CLIENT", CPCodeEquity = "CP32" };
+                    profiling.AddClient.Execute(null);
+                    Assert.Equal("Client Added Successfully", profiling.Message);
+
+                    Assert.Contains("C32", quote.ClientIDinputlst);
+                    Assert.Contains("C32", oddLot.ClientIDinputlst);
+                    Assert.Contains("C32", slicing.ClientIDinputlst);
+                    slicing.ClientCodeId = "C32";
+                    Assert.Equal("CP32", slicing.CPCode);
+                }
+            }
+            finally
+            {
+                profiling.SelectedClient = profiling.ObjClientCollection.FirstOrDefault(c => c.ShortClientId == "C32");
+                profiling.DeleteClient.Execute(null);
+                File.Delete(ClientProfilingVM.ClientFile);
+                ClientProfilingVM.ClientFile = clientFile;
             }
         }
 
