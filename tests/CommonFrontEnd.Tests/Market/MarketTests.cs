@@ -94,12 +94,12 @@ namespace CommonFrontEnd.Tests.Market
             Send(BroadcastMessage.WriteMarketPicture(Picture(500325, 251050, 10, 3, 251000, 251100)));
 
             MarketWatchModel row = MarketWatchVM.TouchlineCollection.First(x => x.Scriptcode1 == 500325);
-            WaitFor(() => row.LTP1 == "2510.50");
+            // The row takes the picture field by field, the change last.
+            WaitFor(() => row.LTP1 == "2510.50" && row.ChangePercentage == "1.23");
             Assert.Equal("RELIANCE", row.ScriptId1);
             Assert.Equal("2510.00", row.BuyRate1);
             Assert.Equal("2511.00", row.SellRate1);
             Assert.Equal(3, row.NoOfTrds);
-            Assert.Equal("1.23", row.ChangePercentage);
             WaitFor(() => bestFive.ScripSummary.LastTradePrice == "2510.50");
             Assert.Equal(new[] { "2510.00", "2509.95", "2509.90", "2509.85", "2509.80" }, bestFive.BestFiveCollection.Select(x => x.BuyRate));
             Assert.Equal(250, bestFive.BestFiveCollection[4].OfferQty);
@@ -111,10 +111,11 @@ namespace CommonFrontEnd.Tests.Market
         {
             List<IdicesDetailsMain> heard = new List<IdicesDetailsMain>();
             Action<IdicesDetailsMain> listener = x => { lock (heard) heard.Add(x); };
-            MainWindowVM.indicesBroadCast += listener;
             BroadcastProcessor.OnIndex -= MainWindowVM.OnIndicesBroadcast;
             BroadcastProcessor.OnIndex += MainWindowVM.OnIndicesBroadcast;
             indexDetailsVM details = new indexDetailsVM();
+            // After the index details: the test hears the index once they have taken it.
+            MainWindowVM.indicesBroadCast += listener;
             try
             {
                 Send(new IndexBroadcast { IndexCode = 1, IndexValue = 8080000, PreviousIndexClose = 8000000, IndexHigh = 8100000, IndexLow = 7990000, IndexOpen = 8000000, Session = 1, Hour = 11 }.Write());
@@ -141,7 +142,10 @@ namespace CommonFrontEnd.Tests.Market
         {
             List<AlertCatcherData> alerts = new List<AlertCatcherData>();
             Action<AlertCatcherData> listener = x => { lock (alerts) alerts.Add(x); };
+            int pictures = 0;
+            Action<ScripDetails> passedOn = x => { if (x.ScripCode_l == 500112) Interlocked.Increment(ref pictures); };
             BroadcastProcessor.OnAlert += listener;
+            BroadcastProcessor.OnMarketPicture += passedOn;
             SubscribeAlertMemory.objAlertCatcherSet["VOL-QTY"] = false;
             // The scrip's trades start here, whatever an earlier test broadcast.
             BroadcastMasterMemory.objScripDetailsConDict.TryRemove(500112, out _);
@@ -153,8 +157,8 @@ namespace CommonFrontEnd.Tests.Market
                 Send(BroadcastMessage.WriteMarketPicture(Picture(500112, 80000, 1000, 2, 79900, 80100)));  // 8 lakh rupees
                 Send(BroadcastMessage.WriteMarketPicture(Picture(500112, 80000, 1000, 2, 79900, 80100)));  // no new trade
 
-                WaitFor(() => BroadcastMasterMemory.objScripDetailsConDict.ContainsKey(500112) && BroadcastMasterMemory.objScripDetailsConDict[500112].NoOfTrades_l == 2);
-                Thread.Sleep(100);
+                // A picture's alerts are raised before the picture is passed on to the windows.
+                WaitFor(() => Volatile.Read(ref pictures) == 3);
                 AlertCatcherData[] raised;
                 lock (alerts) raised = alerts.Where(x => x.ScripCode == 500112).ToArray();
                 Assert.Single(raised);
@@ -166,6 +170,7 @@ namespace CommonFrontEnd.Tests.Market
             finally
             {
                 BroadcastProcessor.OnAlert -= listener;
+                BroadcastProcessor.OnMarketPicture -= passedOn;
                 SubscribeAlertMemory.objValueQtyGroup.Clear();
             }
         }
@@ -273,7 +278,9 @@ namespace CommonFrontEnd.Tests.Market
             Send(new VarPercentageMessage { ScripCode = 500209, VarIMPercentage = 1250, ELMPercentage = 350, Identifier = 'V' }.Write());
             Send(new RBIReferenceRateBroadcast { AssetCode = 1, AssetId = "USDINR", Price = 845123, Date = "13-Dec-2026" }.Write());
 
-            // The broadcast's thread adds to the windows' lists: they are read through copies.
+            // The broadcast's thread handles the frames in turn, each to its end, and adds to the
+            // windows' lists as it goes: once the last frame is in, the lists are read as it left them.
+            WaitFor(() => RBIReferanceRateVM.RBIRateMemory.ContainsKey(1));
             WaitFor(() => NewsVM.NewsCollection.ToArray().Any(x => x.NewsId == 77));
             Assert.Equal("Trading holiday", NewsVM.NewsCollection.ToArray().First(x => x.NewsId == 77).NewsHeadline);
             WaitFor(() => openInterest.OpenInterestCollection.ToArray().Any(x => x.SeriesCode == 830001));
@@ -287,7 +294,6 @@ namespace CommonFrontEnd.Tests.Market
             WaitFor(() => VarPercentageBroadcastVM.VarPercentageCollection.ToArray().Any(x => x.InstrumentCode == 500209));
             Assert.Equal("12.50", VarPercentageBroadcastVM.VarPercentageCollection.ToArray().First(x => x.InstrumentCode == 500209).VARIMPercetage);
             Assert.Equal("INFY", VarPercentageBroadcastVM.VarPercentageCollection.ToArray().First(x => x.InstrumentCode == 500209).ScripID);
-            WaitFor(() => RBIReferanceRateVM.RBIRateMemory.ContainsKey(1));
             RBIReferanceRateVM rbi = new RBIReferanceRateVM();
             RBIReferanceRateVM.RBIRefUpdateTimer.Stop();
             Assert.Equal("84.5123", rbi.RBIReferanceRateCollection.Single(x => x.AssetCode == 1).Price);

@@ -126,8 +126,8 @@ namespace CommonFrontEnd.Tests.Market
             MarketWatchVM.AddScrip(500112);
             Place(500112, "Buy", "10", "790.00");
             MarketWatchModel row = MarketWatchVM.TouchlineCollection.First(x => x.Scriptcode1 == 500112);
-            Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "790.00" && row.BuyQualtity1 == 10), row.BuyRate1);
-            Assert.Equal("", row.SellRate1);
+            // The row takes the picture field by field: the offer follows the bid.
+            Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "790.00" && row.BuyQualtity1 == 10 && row.SellRate1 == ""), row.BuyRate1 + " / " + row.SellRate1);
 
             OrderModel order = OrderFlowTests.InBook(o => o.ScripCode == 500112 && o.InternalOrderStatus == "Exits");
             PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
@@ -217,7 +217,8 @@ namespace CommonFrontEnd.Tests.Market
                 MainWindowVM.indicesBroadCast -= chain.objIndicesBroadCastProcessor_OnBroadCastRecievedNewBow;
             }
             Place(830002, "Buy", "10", "1250.00");
-            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict[830002].OI == 20));
+            // The open interest is broadcast with the trade, the book's picture after it.
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(830002, out var call) && call.OI == 20 && call.Det.Length > 0 && call.Det[0].SellRate_l == 0));
             chain.DataGridTimer_ElapsedOptionGrid(null, null);
             Assert.Equal(("20", "", ""), (row.CCallOI, row.CORate, row.COQty));
             Assert.Equal("20", chain.TextBlockTotalCallOI);
