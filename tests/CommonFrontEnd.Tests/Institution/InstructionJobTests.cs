@@ -212,6 +212,8 @@ namespace CommonFrontEnd.Tests.Institution
                     // The reply's handler drops the selection of the open position window, so it
                     // is not followed here.
                     Assert.Equal(0, session.Next<EOtherTerminalPositionResponse>(4038).ReplyCode);
+                    // The reply is heard before its handler keeps the position: it is done before the next logon.
+                    ServerSession.Drain();
                     Assert.Equal(200, MemoryManager.DummyOtherTerminalPositionDictionary.IncreamentalQuantity);
                     Assert.Equal(200, session.Server.Splits[splitID].TradedQuantity);
                     Assert.Equal(249550, session.Server.Positions[splitID + "_1"].AvgRate);

@@ -52,6 +52,8 @@ namespace CommonFrontEnd.Tests.Orders
 
                         PopUpWindowVM popUp = PopUpWindowVM.GetInstance;
                         Assert.True(ServerSession.Eventually(() => popUp.qty == "150" && popUp.ClientID == "SCHEME1"), popUp.qty + " " + popUp.ClientID);
+                        // The news fills the pop-up field by field, the rate after the quantity.
+                        ServerSession.Drain();
                         Assert.Equal("RELIANCE", popUp.ScripID);
                         Assert.Equal("B", popUp.BuySell);
                         Assert.Equal(order.PriceS, popUp.Rate);

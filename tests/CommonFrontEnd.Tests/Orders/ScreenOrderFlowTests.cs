@@ -100,6 +100,8 @@ namespace CommonFrontEnd.Tests.Orders
                 batch.SubmitCommand.Execute(null);
 
                 Assert.True(ServerSession.Eventually(() => !batch.isbatchInProcess), "the batch did not complete");
+                // The last reply ends the batch, then takes the placed rows out of the grid.
+                ServerSession.Drain();
                 Assert.Empty(batch.BatchOrderCollection);
                 Assert.Equal(2, session.Server.OrdersOf(1001, 1).Count(o => o.State == TradingServer.TradingServer.Pending));
                 OrderFlowTests.InBook(o => o.ScripCode == Hdfc && o.InternalOrderStatus == "Exits");
@@ -116,6 +118,7 @@ namespace CommonFrontEnd.Tests.Orders
                 grid.Add(batch.ViewCollection[0]);
                 batch.SubmitCommand.Execute(null);
                 Assert.True(ServerSession.Eventually(() => !batch.isbatchInProcess), "the batch did not complete");
+                ServerSession.Drain();
                 Assert.Equal(6, batch.BatchOrderCollection.Single().OriginalQty);
                 Assert.Equal(new[] { 10, 5, 4 }, session.Server.OrdersOf(1001, 1).Select(o => o.PendingQty));
             }
@@ -293,6 +296,8 @@ namespace CommonFrontEnd.Tests.Orders
                 slicing.SubmitCommand.Execute(null);
 
                 Assert.True(ServerSession.Eventually(() => slicing.IsSuccessMessage == true), slicing.ErrorMessage);
+                // The last reply shows success, then clears the form and writes the count.
+                ServerSession.Drain();
                 Assert.Equal("3 of 3 orders submitted successfully", slicing.ErrorMessage);
                 Assert.Empty(slicing.OrderSlicedList);
                 Assert.Equal(new[] { 10, 10, 5 }, session.Server.OrdersOf(1001, 1).OrderBy(o => o.OrderId).Select(o => o.PendingQty));
