@@ -56,7 +56,8 @@ namespace CommonFrontEnd.Tests.Servers
         {
             screen.LogOn(password);
             Assert.Equal(0, session.Next<ELogonReply>(1131).ReplyCode);
-            TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single(s => s.TraderId.ToString() == screen.TraderID);
+            // The newest: a connection of the same user that the screen's replaced may not be closed at the stand-in yet.
+            TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Last(s => s.TraderId.ToString() == screen.TraderID);
             Assert.True(ServerSession.Eventually(() => { lock (server.Received) return new long[] { 1092, 1170, 1097, 1173, 1161 }.All(server.Received.Contains); }));
             Assert.True(ServerSession.Eventually(() => !screen.txtLoginEnability));
             return server;

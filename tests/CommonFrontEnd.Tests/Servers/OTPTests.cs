@@ -113,7 +113,8 @@ namespace CommonFrontEnd.Tests.Servers
 
                     session.Next<EOTPgenerationUMS>(1136);
                     Assert.True(ServerSession.Eventually(() => otp.ReplyOTPBox == "You will receive an SMS on 98xxxxx210 with verification code."));
-                    TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                    // The admin's connection, which the trader's replaced, may not be closed at the stand-in yet.
+                    TradingServer.Session server = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single(s => s.TraderId == 1);
                     Assert.True(ServerSession.Eventually(() => { lock (server.Received) return server.Received.Contains(1173L); }));
                     Assert.True(MainWindowVM.OTPRequired);
                     lock (server.Received)
