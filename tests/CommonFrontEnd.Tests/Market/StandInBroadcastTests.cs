@@ -117,7 +117,8 @@ namespace CommonFrontEnd.Tests.Market
             double now = before - 2 * 350000 + 2 * 352000;
             int expected = (int)Math.Round(8000000 * now / before);
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1) && BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue == expected));
-            Assert.StartsWith("SENSEX " + (expected / 100.0).ToString("0.00"), MainWindowVM.GetInstance.IndexTicker);
+            // The ticker takes the index after the memory and the index's listeners.
+            Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.IndexTicker?.StartsWith("SENSEX " + (expected / 100.0).ToString("0.00")) == true), MainWindowVM.GetInstance.IndexTicker);
         }
 
         [Fact]
@@ -269,7 +270,8 @@ namespace CommonFrontEnd.Tests.Market
             _session.Server.PostBulletin("Trading in scrip 500112 is suspended from 14:00");
             _session.Server.PostBulletin("Settlement holiday on 25-12-2026");
 
-            Assert.True(ServerSession.Eventually(() => board.BulletinText.Contains("Settlement holiday on 25-12-2026")));
+            // The board tells of a notice once it holds it.
+            Assert.True(ServerSession.Eventually(() => changes == 2 && board.BulletinText.Contains("Settlement holiday on 25-12-2026")));
             string[] lines = board.BulletinText.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
             Assert.EndsWith("  Trading in scrip 500112 is suspended from 14:00", lines[lines.Length - 2]);
             Assert.Matches(@"^\d\d:\d\d:\d\d  Settlement holiday", lines[lines.Length - 1]);
