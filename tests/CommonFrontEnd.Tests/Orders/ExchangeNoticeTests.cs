@@ -50,12 +50,15 @@ namespace CommonFrontEnd.Tests.Orders
                 // 1300 bought at 1500.00: 19.5 lakh of 20, the top band.
                 session.Server.RecordTrade(1001, 1, TradeBookTests.Trade(7801, "B", 1300, 150000));
                 Assert.True(ServerSession.Eventually(() => pending.InternalOrderStatus == Enumerations.OrderExecutionStatus.Return.ToString()), pending.InternalOrderStatus);
+                // The notice marks the order returned, then gives it its reason.
+                ServerSession.Drain();
                 Assert.Equal("Returned in risk reduction mode RMS", pending.Reason);
                 Assert.Equal("RMS", pending.ActionBy);
 
                 Assert.True(OrderFlowTests.Place("Buy", "5", "1401.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
                 OrderModel purchase = OrderFlowTests.InBook(o => o.Price == 140100);
                 Assert.True(ServerSession.Eventually(() => purchase.InternalOrderStatus == Enumerations.OrderExecutionStatus.Return.ToString()), purchase.InternalOrderStatus);
+                ServerSession.Drain();
                 Assert.StartsWith("YOU ARE IN RRM", purchase.ReplyText);
                 Assert.True(OrderFlowTests.Place("Sell", "5", "1600.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
                 OrderModel sale = OrderFlowTests.InBook(o => o.Price == 160000);

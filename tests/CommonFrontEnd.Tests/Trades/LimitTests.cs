@@ -42,6 +42,8 @@ namespace CommonFrontEnd.Tests.Trades
                     window.RefreshCommand.Execute(null);
 
                     Assert.True(ServerSession.Eventually(() => window.TradeLimit.txtEqGrossBuy == "3000000.00"));
+                    // The reply fills the window's figures one after another.
+                    ServerSession.Drain();
                     Assert.Equal("2000000.00", window.TradeLimit.txtEqGrossSell);
                     Assert.Equal("1500000.00", window.TradeLimit.txtEqTotalNetValue);
                     Assert.Equal("1000000.00", window.TradeLimit.txtEqCurrentNetValue);
