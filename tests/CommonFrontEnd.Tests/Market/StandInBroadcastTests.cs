@@ -131,6 +131,9 @@ namespace CommonFrontEnd.Tests.Market
             Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "790.00" && row.BuyQualtity1 == 10 && row.SellRate1 == ""), row.BuyRate1 + " / " + row.SellRate1);
 
             OrderModel order = OrderFlowTests.InBook(o => o.ScripCode == 500112 && o.InternalOrderStatus == "Exits");
+            // The book (made here on its first use) hears the order's reply, which is still being
+            // handled once the order memory has the order.
+            ServerSession.Drain();
             PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
             // The book's row comes with the order's event, after the order memory.
             Assert.True(ServerSession.Eventually(() => book.PendingOrders.Any(r => r.OrderKey == order.OrderKey)));

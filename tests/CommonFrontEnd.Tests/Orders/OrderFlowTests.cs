@@ -82,6 +82,8 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.NotNull(buy);
                 Assert.NotNull(sell);
                 Assert.Equal(Enumerations.OrderExecutionStatus.Exits.ToString(), buy.InternalOrderStatus);
+                // The book hears the replies, which are still being handled once the order memory has the orders.
+                ServerSession.Drain();
                 Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == buy.OrderKey && r.TotalQty == 10);
                 Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == sell.OrderKey && r.TotalQty == 7);
             }
@@ -145,6 +147,7 @@ namespace CommonFrontEnd.Tests.Orders
             {
                 Assert.True(Place("Buy", "5", "1400.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
                 OrderModel order = InBook(o => o.ScripCode == Hdfc && o.Price == 140000 && o.InternalOrderStatus == "Exits");
+                ServerSession.Drain();
                 PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
 
                 book.SelectedOrder = book.PendingOrders.Single(r => r.OrderKey == order.OrderKey);

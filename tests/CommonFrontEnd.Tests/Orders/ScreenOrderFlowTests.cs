@@ -66,6 +66,7 @@ namespace CommonFrontEnd.Tests.Orders
 
                 Assert.True(ServerSession.Eventually(() => stopLoss.IsStopLossTrigger && stopLoss.InternalOrderStatus == Enumerations.OrderExecutionStatus.Exits.ToString()), stopLoss.InternalOrderStatus);
                 Assert.True(ServerSession.Eventually(() => !entry.StopLossOrders.Any(r => r.OrderKey == stopLoss.OrderKey)));
+                ServerSession.Drain();
                 Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == stopLoss.OrderKey);
             }
         }
@@ -198,6 +199,7 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.True(OrderFlowTests.Place("Buy", "6", "1310.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
                 OrderModel first = OrderFlowTests.InBook(o => o.Price == 130000 && o.InternalOrderStatus == "Exits");
                 OrderModel second = OrderFlowTests.InBook(o => o.Price == 131000 && o.InternalOrderStatus == "Exits");
+                ServerSession.Drain();
                 PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
                 BulkPriceChnageVM bulk = new BulkPriceChnageVM();
                 bulk.SetOrders(book.PendingOrders.Where(r => r.OrderKey == first.OrderKey || r.OrderKey == second.OrderKey).ToList());
