@@ -117,7 +117,8 @@ namespace CommonFrontEnd.Tests.Market
             double now = before - 2 * 350000 + 2 * 352000;
             int expected = (int)Math.Round(8000000 * now / before);
             Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objIndexDetailsConDict.ContainsKey(1) && BroadcastMasterMemory.objIndexDetailsConDict[1].IndexValue == expected));
-            Assert.StartsWith("SENSEX " + (expected / 100.0).ToString("0.00"), MainWindowVM.GetInstance.IndexTicker);
+            // The ticker takes the index after the memory and the index's listeners.
+            Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.IndexTicker?.StartsWith("SENSEX " + (expected / 100.0).ToString("0.00")) == true), MainWindowVM.GetInstance.IndexTicker);
         }
 
         [Fact]
@@ -126,10 +127,13 @@ namespace CommonFrontEnd.Tests.Market
             MarketWatchVM.AddScrip(500112);
             Place(500112, "Buy", "10", "790.00");
             MarketWatchModel row = MarketWatchVM.TouchlineCollection.First(x => x.Scriptcode1 == 500112);
-            Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "790.00" && row.BuyQualtity1 == 10), row.BuyRate1);
-            Assert.Equal("", row.SellRate1);
+            // The row takes the picture field by field: the offer follows the bid.
+            Assert.True(ServerSession.Eventually(() => row.BuyRate1 == "790.00" && row.BuyQualtity1 == 10 && row.SellRate1 == ""), row.BuyRate1 + " / " + row.SellRate1);
 
             OrderModel order = OrderFlowTests.InBook(o => o.ScripCode == 500112 && o.InternalOrderStatus == "Exits");
+            // The book (made here on its first use) hears the order's reply, which is still being
+            // handled once the order memory has the order.
+            ServerSession.Drain();
             PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
             // The book's row comes with the order's event, after the order memory.
             Assert.True(ServerSession.Eventually(() => book.PendingOrders.Any(r => r.OrderKey == order.OrderKey)));
@@ -217,7 +221,8 @@ namespace CommonFrontEnd.Tests.Market
                 MainWindowVM.indicesBroadCast -= chain.objIndicesBroadCastProcessor_OnBroadCastRecievedNewBow;
             }
             Place(830002, "Buy", "10", "1250.00");
-            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict[830002].OI == 20));
+            // The open interest is broadcast with the trade, the book's picture after it.
+            Assert.True(ServerSession.Eventually(() => BroadcastMasterMemory.objScripDetailsConDict.TryGetValue(830002, out var call) && call.OI == 20 && call.Det.Length > 0 && call.Det[0].SellRate_l == 0));
             chain.DataGridTimer_ElapsedOptionGrid(null, null);
             Assert.Equal(("20", "", ""), (row.CCallOI, row.CORate, row.COQty));
             Assert.Equal("20", chain.TextBlockTotalCallOI);
@@ -268,7 +273,8 @@ namespace CommonFrontEnd.Tests.Market
             _session.Server.PostBulletin("Trading in scrip 500112 is suspended from 14:00");
             _session.Server.PostBulletin("Settlement holiday on 25-12-2026");
 
-            Assert.True(ServerSession.Eventually(() => board.BulletinText.Contains("Settlement holiday on 25-12-2026")));
+            // The board tells of a notice once it holds it.
+            Assert.True(ServerSession.Eventually(() => changes == 2 && board.BulletinText.Contains("Settlement holiday on 25-12-2026")));
             string[] lines = board.BulletinText.Split(Environment.NewLine, StringSplitOptions.RemoveEmptyEntries);
             Assert.EndsWith("  Trading in scrip 500112 is suspended from 14:00", lines[lines.Length - 2]);
             Assert.Matches(@"^\d\d:\d\d:\d\d  Settlement holiday", lines[lines.Length - 1]);

@@ -66,6 +66,7 @@ namespace CommonFrontEnd.Tests.Orders
 
                 Assert.True(ServerSession.Eventually(() => stopLoss.IsStopLossTrigger && stopLoss.InternalOrderStatus == Enumerations.OrderExecutionStatus.Exits.ToString()), stopLoss.InternalOrderStatus);
                 Assert.True(ServerSession.Eventually(() => !entry.StopLossOrders.Any(r => r.OrderKey == stopLoss.OrderKey)));
+                ServerSession.Drain();
                 Assert.Contains(PendingOrderClassicVM.GETInstance.PendingOrders, r => r.OrderKey == stopLoss.OrderKey);
             }
         }
@@ -100,6 +101,8 @@ namespace CommonFrontEnd.Tests.Orders
                 batch.SubmitCommand.Execute(null);
 
                 Assert.True(ServerSession.Eventually(() => !batch.isbatchInProcess), "the batch did not complete");
+                // The last reply ends the batch, then takes the placed rows out of the grid.
+                ServerSession.Drain();
                 Assert.Empty(batch.BatchOrderCollection);
                 Assert.Equal(2, session.Server.OrdersOf(1001, 1).Count(o => o.State == TradingServer.TradingServer.Pending));
                 OrderFlowTests.InBook(o => o.ScripCode == Hdfc && o.InternalOrderStatus == "Exits");
@@ -116,6 +119,7 @@ namespace CommonFrontEnd.Tests.Orders
                 grid.Add(batch.ViewCollection[0]);
                 batch.SubmitCommand.Execute(null);
                 Assert.True(ServerSession.Eventually(() => !batch.isbatchInProcess), "the batch did not complete");
+                ServerSession.Drain();
                 Assert.Equal(6, batch.BatchOrderCollection.Single().OriginalQty);
                 Assert.Equal(new[] { 10, 5, 4 }, session.Server.OrdersOf(1001, 1).Select(o => o.PendingQty));
             }
@@ -195,6 +199,7 @@ namespace CommonFrontEnd.Tests.Orders
                 Assert.True(OrderFlowTests.Place("Buy", "6", "1310.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
                 OrderModel first = OrderFlowTests.InBook(o => o.Price == 130000 && o.InternalOrderStatus == "Exits");
                 OrderModel second = OrderFlowTests.InBook(o => o.Price == 131000 && o.InternalOrderStatus == "Exits");
+                ServerSession.Drain();
                 PendingOrderClassicVM book = PendingOrderClassicVM.GETInstance;
                 BulkPriceChnageVM bulk = new BulkPriceChnageVM();
                 bulk.SetOrders(book.PendingOrders.Where(r => r.OrderKey == first.OrderKey || r.OrderKey == second.OrderKey).ToList());
@@ -293,6 +298,8 @@ namespace CommonFrontEnd.Tests.Orders
                 slicing.SubmitCommand.Execute(null);
 
                 Assert.True(ServerSession.Eventually(() => slicing.IsSuccessMessage == true), slicing.ErrorMessage);
+                // The last reply shows success, then clears the form and writes the count.
+                ServerSession.Drain();
                 Assert.Equal("3 of 3 orders submitted successfully", slicing.ErrorMessage);
                 Assert.Empty(slicing.OrderSlicedList);
                 Assert.Equal(new[] { 10, 10, 5 }, session.Server.OrdersOf(1001, 1).OrderBy(o => o.OrderId).Select(o => o.PendingQty));
