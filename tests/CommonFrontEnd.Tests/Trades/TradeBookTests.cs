@@ -56,8 +56,12 @@ namespace CommonFrontEnd.Tests.Trades
             // receive loop's would both add the trades stored so far.
             AdminTradeViewVM book = null;
             ServerSession.OnWindowThread(() => book = AdminTradeViewVM.GetInstance);
-            TradeUMS trade = null;
-            Assert.True(ServerSession.Eventually(() => (trade = book.Trades.ToArray().FirstOrDefault(t => t.UniqueTradeKey == uniqueTradeKey)) != null), "no trade " + uniqueTradeKey);
+            // The receive loop adds to the window's list as it goes: the list is read once the
+            // trade is stored and the loop is done with it.
+            Assert.True(ServerSession.Eventually(() => MemoryManager.TradeMemoryConDict.Values.OfType<TradeUMS>().Any(t => t.UniqueTradeKey == uniqueTradeKey)), "no trade " + uniqueTradeKey);
+            ServerSession.Drain();
+            TradeUMS trade = book.Trades.FirstOrDefault(t => t.UniqueTradeKey == uniqueTradeKey);
+            Assert.NotNull(trade);
             return trade;
         }
 
@@ -125,13 +129,19 @@ namespace CommonFrontEnd.Tests.Trades
                 using (LoggedOnTo(session, 0, "Admin@123", "Admin"))
                 {
                     feed.RequestCommand.Execute(null);
-                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.ToArray().Count(t => t.UniqueTradeKey == Key(7201, "B") || t.UniqueTradeKey == Key(7202, "S")) == 2));
-                    Assert.Contains(feed.TradeFeedCollection.ToArray(), t => t.UniqueTradeKey == Key(7201, "B") && t.TraderId == 1 && t.Client == "C7");
-                    Assert.Contains(feed.TradeFeedCollection.ToArray(), t => t.UniqueTradeKey == Key(7202, "S") && t.TraderId == 2);
+                    // The receive loop adds to the feed as it goes: the feed is read once the trades
+                    // are stored and the loop is done with them.
+                    Assert.True(ServerSession.Eventually(() => MemoryManager.TradeMemoryConDict.Values.OfType<TradeUMS>().Count(t => t.UniqueTradeKey == Key(7201, "B") || t.UniqueTradeKey == Key(7202, "S")) == 2));
+                    ServerSession.Drain();
+                    Assert.Equal(2, feed.TradeFeedCollection.Count(t => t.UniqueTradeKey == Key(7201, "B") || t.UniqueTradeKey == Key(7202, "S")));
+                    Assert.Contains(feed.TradeFeedCollection, t => t.UniqueTradeKey == Key(7201, "B") && t.TraderId == 1 && t.Client == "C7");
+                    Assert.Contains(feed.TradeFeedCollection, t => t.UniqueTradeKey == Key(7202, "S") && t.TraderId == 2);
 
                     // A trade a trader makes now reaches the admin's feed online.
                     session.Server.RecordTrade(1001, 2, Trade(7203, "B", 1, 150100, "C8"));
-                    Assert.True(ServerSession.Eventually(() => feed.TradeFeedCollection.ToArray().Any(t => t.UniqueTradeKey == Key(7203, "B") && t.TraderId == 2)));
+                    Assert.True(ServerSession.Eventually(() => MemoryManager.TradeMemoryConDict.Values.OfType<TradeUMS>().Any(t => t.UniqueTradeKey == Key(7203, "B"))));
+                    ServerSession.Drain();
+                    Assert.Contains(feed.TradeFeedCollection, t => t.UniqueTradeKey == Key(7203, "B") && t.TraderId == 2);
                 }
             }
         }
