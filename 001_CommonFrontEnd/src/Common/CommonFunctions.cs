@@ -266,6 +266,18 @@ namespace CommonFrontEnd.Common
             return 0;
         }
 
+        /// <summary>
+        /// Scrip code that a scrip id typed in an order window brings: 0 when the id is unknown or
+        /// the code shown already has that id (RELIANCE, whose id gives the exchange's code, is
+        /// NSE's 2885 too).
+        /// </summary>
+        public static long GetScripCodeOfTypedScripID(string scripId, string scripCodeShown)
+        {
+            long scripCode, idCode = GetScripCodeFromScripID(scripId);
+            long.TryParse(scripCodeShown, out scripCode);
+            return idCode != 0 && GetScripId(scripCode, Enumerations.Exchange.ZALVITRO.ToString()) != scripId ? idCode : 0;
+        }
+
         /// <summary>Scrip code of a scrip id of any segment (objScripMasterDictMap); 0 when unknown.</summary>
         public static long GetScripCodeFromScripID(string scripId)
         {

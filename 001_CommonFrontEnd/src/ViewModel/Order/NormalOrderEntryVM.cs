@@ -317,15 +317,11 @@ namespace CommonFrontEnd.ViewModel.Order
             SubscribetoBcastMemory((int)scripCode);
         }
 
-        /// <summary>
-        /// Fills the scrip code of the scrip id entered, unless the code shown already has that id
-        /// (RELIANCE, whose id gives the exchange's code, is NSE's 2885 too).
-        /// </summary>
+        /// <summary>Fills the scrip code of the scrip id entered (CommonFunctions.GetScripCodeOfTypedScripID).</summary>
         public void SetScripCodeOfID()
         {
-            long scripCode, idCode = CommonFunctions.GetScripCodeFromScripID(ScripId);
-            long.TryParse(ScripCode, out scripCode);
-            if (idCode != 0 && CommonFunctions.GetScripId(scripCode, Enumerations.Exchange.ZALVITRO.ToString()) != ScripId)
+            long idCode = CommonFunctions.GetScripCodeOfTypedScripID(ScripId, ScripCode);
+            if (idCode != 0)
                 ScripCode = idCode.ToString();
         }
 

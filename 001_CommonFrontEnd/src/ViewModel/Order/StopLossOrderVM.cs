@@ -61,9 +61,8 @@ namespace CommonFrontEnd.ViewModel.Order
             {
                 _scripId = value;
                 NotifyPropertyChanged("ScripId");
-                long scripCode, idCode = CommonFunctions.GetScripCodeFromScripID(value);
-                long.TryParse(ScripCode, out scripCode);
-                if (idCode != 0 && CommonFunctions.GetScripId(scripCode, Enumerations.Exchange.ZALVITRO.ToString()) != value)
+                long idCode = CommonFunctions.GetScripCodeOfTypedScripID(value, ScripCode);
+                if (idCode != 0)
                     ScripCode = idCode.ToString();
             }
         }
