@@ -88,6 +88,7 @@ namespace CommonFrontEnd.Common
                         if (nextCell != null)
                         {
                             SelectRowByIndex(this, nextRowIndex, nextCell);
+                            eventArgs.Handled = true;
                         }
                     }
                     else if (eventArgs.Key == Key.Up)
@@ -97,6 +98,7 @@ namespace CommonFrontEnd.Common
                         if (nextCell != null)
                         {
                             SelectRowByIndex(this, previousRowIndex, nextCell);
+                            eventArgs.Handled = true;
                         }
                     }
                 }
