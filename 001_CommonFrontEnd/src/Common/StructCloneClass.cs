@@ -20,7 +20,7 @@ namespace CommonFrontEnd.Common
             foreach (var property in type1.GetProperties())
             {
                 var dstProperty = type2.GetProperty(property.Name);
-                if (dstProperty == null) continue;
+                if (dstProperty == null || !dstProperty.CanWrite) continue;
                 dstProperty.SetValue(dst, property.GetValue(src, null), null);
             }
         }
