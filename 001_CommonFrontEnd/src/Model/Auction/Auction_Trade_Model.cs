@@ -122,7 +122,7 @@ namespace CommonFrontEnd.Model.Auction
        get { return _OfferId; }
        set {
          _OfferId = value;
-         NotifyPropertyChanged("_OfferId");
+         NotifyPropertyChanged("OfferId");
        }
      }
 
@@ -134,7 +134,7 @@ namespace CommonFrontEnd.Model.Auction
      {
        get { return _AucNo; }
        set { _AucNo = value;
-         NotifyPropertyChanged("_AucNo");
+         NotifyPropertyChanged("AucNo");
        }
      }
 
@@ -146,7 +146,7 @@ namespace CommonFrontEnd.Model.Auction
        set
        {
          _ScripId = value;
-         NotifyPropertyChanged("_ScripId");
+         NotifyPropertyChanged("ScripId");
        }
      }
 
