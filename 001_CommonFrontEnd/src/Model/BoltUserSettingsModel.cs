@@ -422,16 +422,15 @@ namespace CommonFrontEnd.Model
     {
 
         /// <summary>
-        /// Same attribute and element layout as the other IP classes, but Port is declared as a
-        /// byte here.
+        /// Same attribute and element layout and port range as the other IP classes.
         /// </summary>
         private string hostField;
 
         /// <summary>
-        /// Port text must parse as a byte, 0 to 255. A larger number or an empty &lt;Port/&gt;
-        /// makes Deserialize throw.
+        /// Port text must parse as an unsigned 16-bit number, 0 to 65535. A larger number or an
+        /// empty &lt;Port/&gt; makes Deserialize throw.
         /// </summary>
-        private byte portField;
+        private ushort portField;
 
         private string hostNameField;
 
@@ -451,7 +450,7 @@ namespace CommonFrontEnd.Model
         }
 
         /// <remarks/>
-        public byte Port
+        public ushort Port
         {
             get
             {
@@ -579,14 +578,15 @@ namespace CommonFrontEnd.Model
     {
 
         /// <summary>
-        /// Same layout as BoltUserSettingsBoltIP5, with Port declared as a byte.
+        /// Same layout and port range as BoltUserSettingsBoltIP5.
         /// </summary>
         private string hostField;
 
         /// <summary>
-        /// Port text must parse as a byte, 0 to 255. A larger number makes Deserialize throw.
+        /// Port text must parse as an unsigned 16-bit number, 0 to 65535. A larger number makes
+        /// Deserialize throw.
         /// </summary>
-        private byte portField;
+        private ushort portField;
 
         private string hostNameField;
 
@@ -606,7 +606,7 @@ namespace CommonFrontEnd.Model
         }
 
         /// <remarks/>
-        public byte Port
+        public ushort Port
         {
             get
             {
