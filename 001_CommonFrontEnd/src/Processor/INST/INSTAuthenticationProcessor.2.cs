@@ -34,7 +34,9 @@ namespace CommonFrontEnd.Processor.INST
                 uiContext.Send(x => oChangePassword.Focus(), null);
                 uiContext.Send(x => oChangePassword.pwdBoxOldPassword.Focus(), null);
                 uiContext.Send(x => oChangePassword.Owner = Application.Current.MainWindow, null);
-                if (!oChangePassword.IsVisible)
+                bool isVisible = false;
+                uiContext.Send(x => isVisible = oChangePassword.IsVisible, null);
+                if (!isVisible)
                 {
                     // ShowDialog runs modally inside Send, so this call does not return until the
                     // dialog is closed.
