@@ -300,6 +300,10 @@ namespace CommonFrontEnd.Processor.INST
                                         {
                                             BrokerInfo.ValueLimit = 0;
                                         }
+                                        else
+                                        {
+                                            BrokerInfo.ValueLimit = succBroker.ValueLimit;
+                                        }
 
                                         BrokerInfo.AUDFlag = succBroker.AUDFlag;
                                         BrokerInfo.selectedExchange = succBroker.selectedExchange;
