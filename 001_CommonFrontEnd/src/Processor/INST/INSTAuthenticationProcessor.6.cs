@@ -37,14 +37,14 @@ namespace CommonFrontEnd.Processor.INST
                     {
                         if (MemoryManager.DummyOrderOtherTerminalDictionary.ContainsKey(uniqueID))
                         {
-                            // When the ID is not in the dummy dictionary, this object stays as the
-                            // freshly created empty model and not null, so the block below still
-                            // runs against it.
+                            // When the ID is not in the dummy dictionary, this object is set to
+                            // null in the else branch, so the block below is skipped.
                             MemoryManager.DummyOrderOtherTerminalDictionary.TryGetValue(uniqueID, out objOtherTerminalModel);
                         }
                         else
                         {
                             MessageBox.Show("Instruction Id not found in dummy order memory" + uniqueID);
+                            objOtherTerminalModel = null;
                         }
                     }
                     catch (Exception ex)
