@@ -22,9 +22,8 @@ namespace CommonFrontEnd.Processor
                 request2.MemberId = request.MemberID;
                 request2.TraderId = request.TraderID;
                 request2.MobileNo = request.MobileNo;
-                // The alternate mobile field is filled from the primary mobile number, so both
-                // carry the same value.
-                request2.AltMobileNo = request.MobileNo;
+                // The alternate mobile field is filled from the alternate mobile number.
+                request2.AltMobileNo = request.AltMobileNo;
                 request2.EmailId = request.EmailId;
                 request2.BypassFlag = request.BypassFlag;
                 // Fillers are sent with fixed values 0 and "A".
