@@ -227,6 +227,10 @@ namespace CommonFrontEnd.Processor.Order
                     }
                     else
                     {
+                        foreach (OrderModel oPrevNotAffected in MemoryManager.OrderDictionary.Values.Where(x => x.NotAffectedOrder).ToList())
+                        {
+                            oPrevNotAffected.NotAffectedOrder = false;
+                        }
                         for (int oNoOFNotAffectedOrdersUMSGrpIndex = 0; oNoOFNotAffectedOrdersUMSGrpIndex < NoOFNotAffectedOrders; oNoOFNotAffectedOrdersUMSGrpIndex++)
                         {
                             ENoOFNotAffectedOrdersUMSGrp eObj = new ENoOFNotAffectedOrdersUMSGrp();
@@ -247,9 +251,8 @@ namespace CommonFrontEnd.Processor.Order
                                 {
                                     if (oOMdlNoOFNotAffectedOrdersUMSGrp.InternalOrderStatus == OrderExecutionStatus.Exits.ToString() || oOMdlNoOFNotAffectedOrdersUMSGrp.InternalOrderStatus == OrderExecutionStatus.StopExist.ToString())
                                     {
-                                        // The flag is set on the stored order. It stays set after
-                                        // this notice, so a later notice will skip this order in
-                                        // the listed branch as well.
+                                        // The flag is set on the stored order. It stays set until
+                                        // the next notice that lists not-affected orders clears it.
                                         oOMdlNoOFNotAffectedOrdersUMSGrp.NotAffectedOrder = true;
                                     }
                                 }
@@ -263,10 +266,9 @@ namespace CommonFrontEnd.Processor.Order
                         List<OrderModel> pending_oe_exist_order;
                         List<OrderModel> pending_st_exist_order;
 
-                        // Unlike the zero branch, this filter matches SegmentFlag exactly. For
-                        // segment 4, orders flagged 5 are not swept here.
-                        pending_oe_exist_order = MemoryManager.OrderDictionary.Values.Where(x => x.InternalOrderStatus == OrderExecutionStatus.Exits.ToString() && x.SegmentFlag == _segment).ToList();
-                        pending_st_exist_order = MemoryManager.OrderDictionary.Values.Where(x => x.InternalOrderStatus == OrderExecutionStatus.StopExist.ToString() && x.SegmentFlag == _segment).ToList();
+                        // As in the zero branch, for segment 4 orders flagged 5 are also swept.
+                        pending_oe_exist_order = MemoryManager.OrderDictionary.Values.Where(x => x.InternalOrderStatus == OrderExecutionStatus.Exits.ToString() && (x.SegmentFlag == _segment || (_segment == 4 && x.SegmentFlag == 5))).ToList();
+                        pending_st_exist_order = MemoryManager.OrderDictionary.Values.Where(x => x.InternalOrderStatus == OrderExecutionStatus.StopExist.ToString() && (x.SegmentFlag == _segment || (_segment == 4 && x.SegmentFlag == 5))).ToList();
 
                         pending_oe_exist_count = pending_oe_exist_order.Count;
                         pending_stop_exist_count = pending_st_exist_order.Count;
