@@ -607,6 +607,7 @@ namespace CommonFrontEnd.Processor.Order
                             {
                                 OrderProcessor.OnOrderResponseReceived?.Invoke(oOrderModel, Enumerations.OrderExecutionStatus.Exits.ToString());
                                 OrderProcessor.OnOrderResponse?.Invoke(oOrderModel, Enumerations.WindowName.Pending_OE.ToString());
+                                PendingOrderClassicVM.GETInstance.SendNextOrderToDeleteProcess();
                             }
                             if (oOrderModel.IsBatchOrder)
                             {
