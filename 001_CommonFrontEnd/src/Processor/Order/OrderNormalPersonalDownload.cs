@@ -98,10 +98,12 @@ namespace CommonFrontEnd.Processor.Order
                 {
                     var count = objUMSNormalReply.lstEOrderNomralUMSGrp.Count;
 
-                    // A failure on one record reaches the outer catch and drops every record after
-                    // it in the same reply.
+                    // A failure on one record is logged and only that record is skipped; the
+                    // remaining records of the reply are still processed.
                     for (int j = 0; j < count; j++)
                     {
+                        try
+                        {
                         OrderModel oModel = new OrderModel();
                         EOrderNomralUMSGrp oOrder = new EOrderNomralUMSGrp();
 
@@ -246,7 +248,7 @@ namespace CommonFrontEnd.Processor.Order
                             oModel.Group = Common.CommonFunctions.GetGroupName(oModel.ScripCode, oModel.Exchange, oModel.Segment);
                             oModel.OrderAction = Enumerations.Order.Modes.A.ToString();
                             // The indexer throws when the scrip code is missing from the scrip
-                            // master. This ends processing of the rest of the reply.
+                            // master. This skips only the current record.
                             oModel.MarketSegmentID =
                                 MasterSharedMemory.objScripMasterDictAll[oModel.ScripCode].MarketSegmentID;
                             oModel.decimalPoint = MasterSharedMemory.objScripMasterDictAll[oModel.ScripCode].Precision;
@@ -312,6 +314,11 @@ namespace CommonFrontEnd.Processor.Order
                             }
                             else if (MessageType == 1170)
                                 OrderProcessor.OnOrderResponseReceived?.Invoke(oModel, Enumerations.OrderExecutionStatus.Return.ToString());
+                        }
+                        }
+                        catch (Exception ex)
+                        {
+                            Common.ExceptionUtility.LogError(ex);
                         }
                     }
                 }
