@@ -44,8 +44,7 @@ namespace CommonFrontEnd.Processor.Order
                     if (oMemLevelPosUMS != null && oMemLevelPosUMS.lstMemLevelPosDetailUMSGrp != null && oMemLevelPosUMS.lstMemLevelPosDetailUMSGrp.Count > 0)
                     {
                         // These builders are created once per notice and shared by every group in
-                        // the loop. Whatever one group appends is still there when the next group
-                        // runs.
+                        // the loop. They are cleared at the start of each group.
                         StringBuilder sbScripName = new StringBuilder();
                         string sProdType = string.Empty, segmentname = string.Empty;
                         StringBuilder sbPosDetails = new StringBuilder();
@@ -57,6 +56,9 @@ namespace CommonFrontEnd.Processor.Order
                         for (int iIndex = 0; iIndex < oMemLevelPosUMS.lstMemLevelPosDetailUMSGrp.Count; iIndex++)
                         {
                             oPosDetailsUMSGrp = (EMemLevelPosDetailUMSGrp)oMemLevelPosUMS.lstMemLevelPosDetailUMSGrp[iIndex];
+                            sbScripName.Clear();
+                            sbPosDetails.Clear();
+                            sbMessage2.Clear();
                             // Pads the time parts to two digits, for example "9" becomes "09". A
                             // non-numeric Hour or Minute makes Convert.ToInt32 throw, and that
                             // ends processing of the whole notice.
@@ -163,9 +165,9 @@ namespace CommonFrontEnd.Processor.Order
                                 {
                                     // Builds "integer.remainder" from the scaled value. For
                                     // example, 12345 gives "123.45", which is shown as 123.45.
-                                    string sValue2 = string.Format("{0}.{1}", oPosDetailsUMSGrp.Filler7 / 100, oPosDetailsUMSGrp.Filler7 % 100);
+                                    string sValue2 = string.Format("{0}.{1:00}", oPosDetailsUMSGrp.Filler7 / 100, oPosDetailsUMSGrp.Filler7 % 100);
                                     sbPosDetails.Append(String.Format(" Position Limit = {0:0.00}", Convert.ToDecimal(sValue2)));
-                                    sValue2 = string.Format("{0}.{1} ", oPosDetailsUMSGrp.Filler8 / 100, oPosDetailsUMSGrp.Filler8 % 100);
+                                    sValue2 = string.Format("{0}.{1:00} ", oPosDetailsUMSGrp.Filler8 / 100, oPosDetailsUMSGrp.Filler8 % 100);
                                     sbPosDetails.AppendLine(String.Format(" Position Limit Utilised = {0:0.00}", Convert.ToDecimal(sValue2)));
                                 }
                                 else if ((oPosDetailsUMSGrp.ScripCode >= 200 && oPosDetailsUMSGrp.SegType == (int)SegmentBase.SegmentType.ZALVITRO_DERIVATIVE) || oPosDetailsUMSGrp.SegType == (int)SegmentBase.SegmentType.ZALVITRO_CURRENCY_DERIVATIVE)
@@ -377,15 +379,15 @@ namespace CommonFrontEnd.Processor.Order
                                 || oPosDetailsUMSGrp.AlertType == (int)MemberAlertBase.AlertTypes.Position_Limit)
                             {
                                 string sHeader = string.Empty;
-                                // A proprietary alert opens the custom dialog and then returns, so
-                                // later groups in this notice are not processed. iFlag is cleared
+                                // A proprietary alert opens the custom dialog and then moves on to
+                                // the next group in this notice. iFlag is cleared
                                 // so the next non-proprietary alert takes the normal path.
                                 if (iFlag == 1 && ShowFlag == 0)
                                 {
                                     sHeader = "Proprietary Position Limit Alert";
                                     CustomMessageBoxVM.GetInstance.ShowDialog("", sHeader, sbMessage2.ToString(), "iFlag");
                                     iFlag = 0;
-                                    return;
+                                    continue;
                                 }
                                 // The message boxes are modal, so each group waits for the user
                                 // before the next group is handled. A SegType outside these ranges
