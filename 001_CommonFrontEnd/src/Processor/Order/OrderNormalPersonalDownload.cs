@@ -286,6 +286,10 @@ namespace CommonFrontEnd.Processor.Order
                                         CommonMessagingWindowVM.ProcessOnlineOrders(oModel,
                                         "Updated");
                                     }
+                                    // The traded quantity and value come from the trades, which
+                                    // a later trade download does not add again.
+                                    oModel.TradedQty = oNormalModel.TradedQty;
+                                    oModel.NetOrderValue = oNormalModel.NetOrderValue;
                                     // TryUpdate compares against the value read just before. If
                                     // another thread changes the entry in between, the update is
                                     // skipped silently.

@@ -40,6 +40,7 @@ namespace CommonFrontEnd.Processor.Trade
                 CommonFunctions.ValidateLimit("ZALVITRO", 0, SharedMemories.Limit.TRDDNLD, CommonFunctions.GetSegmentID(ums.ScripCode),ums);
             }
 
+            bool isNewTrade = !MemoryManager.OnlineTradesKeySet.ContainsKey(ums.UniqueTradeKey);
             // When odd-lot entries exist, each of them is stored in place of the single parsed
             // trade.
             if (MainWindowVM.AddOddLotUMSInMemory != null && MainWindowVM.AddOddLotUMSInMemory.Count > 0)
@@ -68,15 +69,10 @@ namespace CommonFrontEnd.Processor.Trade
                     //update tradeqty and trade value in memory...
                     if (UtilityLoginDetails.GETInstance.IsBOWLoggedIN && AdminTradeViewVM.BowTradeSyncFlag)
                     {
-                        if (MemoryManager.OrderDictionary[TradeId].InternalOrderStatus == Common.Enumerations.OrderExecutionStatus.Exits.ToString())
-                        {
-                            MemoryManager.OrderDictionary[TradeId].TradedQty += ums.LastQty;
-                            // Trade value is quantity times rate. For example, 100 at a rate of
-                            // 2500 adds 250000, expressed in the same units as Rate.
-                            MemoryManager.OrderDictionary[TradeId].NetOrderValue += ums.LastQty * ums.Rate;
-                        }
+                        // TradeMemoryProcessing has already added a new trade of a pending order,
+                        // and a trade stored before is not added again.
                     }
-                    else
+                    else if (isNewTrade)
                     {
                         MemoryManager.OrderDictionary[TradeId].TradedQty += ums.LastQty;
                         MemoryManager.OrderDictionary[TradeId].NetOrderValue += ums.LastQty * ums.Rate;
