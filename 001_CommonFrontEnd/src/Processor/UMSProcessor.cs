@@ -573,18 +573,23 @@ namespace CommonFrontEnd.Processor
                         oNetPosition.BuyValue = oNetPositionTemp.BuyValue + (oTradeUMS.LastPx * (oTradeUMS.LastQty * oTradeUMS.QuantityMultiplier));
                         oNetPosition.BuyQty = Convert.ToInt32(oNetPositionTemp.BuyQty + oTradeUMS.LastQty);
                         oNetPosition.AvgBuyRate = oNetPosition.BuyValue / (oNetPosition.BuyQty * oTradeUMS.QuantityMultiplier);
+                        oNetPosition.SellValue = oNetPositionTemp.SellValue;
+                        oNetPosition.SellQty = oNetPositionTemp.SellQty;
+                        oNetPosition.AvgSellRate = oNetPositionTemp.AvgSellRate;
                     }
                     if (oTradeUMS.Side == 2)
                     {
                         oNetPosition.SellValue = oNetPositionTemp.SellValue + (oTradeUMS.LastPx * (oTradeUMS.LastQty * oTradeUMS.QuantityMultiplier));
                         oNetPosition.SellQty = Convert.ToInt32(oNetPositionTemp.SellQty + oTradeUMS.LastQty);
                         oNetPosition.AvgSellRate = oNetPosition.SellValue / (oNetPosition.SellQty * oTradeUMS.QuantityMultiplier);
+                        oNetPosition.BuyValue = oNetPositionTemp.BuyValue;
+                        oNetPosition.BuyQty = oNetPositionTemp.BuyQty;
+                        oNetPosition.AvgBuyRate = oNetPositionTemp.AvgBuyRate;
                     }
 
-                    // In this branch, net quantity and net value are taken from the previous
-                    // entry, before this trade is applied.
-                    oNetPosition.NetQty = oNetPositionTemp.BuyQty - oNetPositionTemp.SellQty;
-                    oNetPosition.NetValue = Convert.ToInt64((oNetPositionTemp.AvgBuyRate * oNetPositionTemp.BuyQty) - (oNetPositionTemp.AvgSellRate * oNetPositionTemp.SellQty));
+                    // In this branch, net quantity and net value include this trade.
+                    oNetPosition.NetQty = oNetPosition.BuyQty - oNetPosition.SellQty;
+                    oNetPosition.NetValue = Convert.ToInt64((oNetPosition.AvgBuyRate * oNetPosition.BuyQty) - (oNetPosition.AvgSellRate * oNetPosition.SellQty));
                     if (oNetPosition.NetQty != 0)
                     {
                         oNetPosition.BEP = Convert.ToInt64(oNetPosition.NetValue / oNetPosition.NetQty);
@@ -720,12 +725,18 @@ namespace CommonFrontEnd.Processor
                         oNetPosition.BuyValue = oNetPositionTemp.BuyValue + (oTradeUMS.LastPx * (oTradeUMS.LastQty * oTradeUMS.QuantityMultiplier));
                         oNetPosition.BuyQty = Convert.ToInt32(oNetPositionTemp.BuyQty + oTradeUMS.LastQty);
                         oNetPosition.AvgBuyRate = oNetPosition.BuyValue / (oNetPosition.BuyQty * oTradeUMS.QuantityMultiplier);
+                        oNetPosition.SellValue = oNetPositionTemp.SellValue;
+                        oNetPosition.SellQty = oNetPositionTemp.SellQty;
+                        oNetPosition.AvgSellRate = oNetPositionTemp.AvgSellRate;
                     }
                     if (oTradeUMS.BSFlag == "S")
                     {
                         oNetPosition.SellValue = oNetPositionTemp.SellValue + (oTradeUMS.LastPx * (oTradeUMS.LastQty * oTradeUMS.QuantityMultiplier));
                         oNetPosition.SellQty = Convert.ToInt32(oNetPositionTemp.SellQty + oTradeUMS.LastQty);
                         oNetPosition.AvgSellRate = oNetPosition.SellValue / (oNetPosition.SellQty * oTradeUMS.QuantityMultiplier);
+                        oNetPosition.BuyValue = oNetPositionTemp.BuyValue;
+                        oNetPosition.BuyQty = oNetPositionTemp.BuyQty;
+                        oNetPosition.AvgBuyRate = oNetPositionTemp.AvgBuyRate;
                     }
 
                     oNetPosition.NetQty = oNetPosition.BuyQty - oNetPosition.SellQty;
