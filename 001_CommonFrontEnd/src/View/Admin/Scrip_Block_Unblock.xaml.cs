@@ -29,9 +29,10 @@ namespace CommonFrontEnd.View.Admin
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             base.OnClosing(e);
-            // Cancelled so the window and its view model survive for reuse; unlike ClientMaster,
-            // nothing here calls Hide.
+            // Cancelled so the window and its view model survive for reuse; as in ClientMaster,
+            // the window is hidden instead.
             e.Cancel = true;
+            this.Hide();
             this.SetWindowsLocation();
             if (Owner != null)
             {
