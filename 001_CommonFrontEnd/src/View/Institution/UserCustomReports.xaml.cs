@@ -35,6 +35,7 @@ namespace CommonFrontEnd.View.Institution
         private void ButtonRefresh_Click(object sender, RoutedEventArgs e)
         {
             int a = 0;
+            int m = 0;
             string header = Title;
             // Builds MappedReportsLists from the window title; the checks below read from that
             // list.
@@ -46,7 +47,11 @@ namespace CommonFrontEnd.View.Institution
             {
                 // ScreenFlag "1" fills the grid from the parent instruction list, and the Contains
                 // check skips items already shown.
-                if (UserCustomReportsVM.MappedReportsLists[a].ScreenFlag == "1")
+                if (m >= UserCustomReportsVM.MappedReportsLists.Count)
+                {
+                    break;
+                }
+                if (UserCustomReportsVM.MappedReportsLists[m].ScreenFlag == "1")
                 {
 
                     // ToList iterates a snapshot, so changes to the source list during the loop do
@@ -68,7 +73,7 @@ namespace CommonFrontEnd.View.Institution
                     break;
 
                 }
-                if (UserCustomReportsVM.MappedReportsLists[a].ScreenFlag == "2")
+                if (UserCustomReportsVM.MappedReportsLists[m].ScreenFlag == "2")
                 {
                     foreach (MainInstructionModel item in MainWindowVM.GetInstance.SplitInstructionMemory.Values)
                     {
@@ -86,6 +91,7 @@ namespace CommonFrontEnd.View.Institution
                     }
                     break;
                 }
+                m++;
             }
             // For example, four split items with one deleted show "Total Records : 3".
             UserCustomReportsVM._getinstanceGetInstanceUserReport.TotalRecords = "Total Records : " + (a).ToString();
