@@ -367,14 +367,20 @@ namespace CommonFrontEnd.ViewModel
         /// </summary>
         public void GenerateDefaultPassword(object e)
         {
+            uint parsedTraderId;
+            int parsedRequestId;
             if (string.IsNullOrEmpty(TraderId))
             {
                 txtReply = "User Id should not be blank";
             }
+            else if (!UInt32.TryParse(TraderId, out parsedTraderId) || !Int32.TryParse(TraderId, out parsedRequestId))
+            {
+                txtReply = "Please Enter Numeric Trader Id";
+            }
             else
             {
-                // Precondition: TraderId holds only digits and fits in UInt32, or Convert.ToUInt32
-                // throws FormatException or OverflowException. Entering the logged-in dealer's own
+                // TraderId is known here to parse as both UInt32 and Int32, so the conversions
+                // below do not throw. Entering the logged-in dealer's own
                 // id, say 1001, sets the reply "Cannot change Password for 1001 Dealer Id" and
                 // sends nothing.
                 if (Convert.ToUInt32(TraderId) == UtilityLoginDetails.GETInstance.DealerId)
