@@ -125,7 +125,7 @@ namespace CommonFrontEnd.ViewModel.Admin
                 }
                 // Picking a row while in Add switches the form to Modify, which also disables the
                 // client code box.
-                if (SelectedAddModify == ClientAddModify[0])
+                if (value != null && SelectedAddModify == ClientAddModify[0])
                     SelectedAddModify = ClientAddModify[1];
                 NotifyPropertyChanged("TESelectedItem");
             }
@@ -1965,12 +1965,9 @@ namespace CommonFrontEnd.ViewModel.Admin
                                             // leading zeros.
                                             if (int.TryParse(trader, out traderId))
                                             {
-                                                // A trader is accepted only if it is in
-                                                // cTraderIDList. That list is narrowed by the
-                                                // current branch and group filter, and it also holds
-                                                // the entries "All" and "Unmap", which never parse
-                                                // as numbers.
-                                                if (!cTraderIDList.Contains(traderId.ToString()))
+                                                // A trader is accepted only if it exists in the
+                                                // trader master, whatever filter is selected.
+                                                if (!CommonFrontEnd.SharedMemories.MasterSharedMemory.objTraderEntitlementDictBase.ContainsKey(traderId))
                                                 {
                                                     traderIdCheck = false;
                                                     sb.Append("Invalid Trader Id.");
@@ -2700,10 +2697,10 @@ namespace CommonFrontEnd.ViewModel.Admin
                             break;
                     }
 
-                    CharArray = clientEntitlmentModel.Mobile?.PadRight(15, '\0').ToCharArray();
+                    CharArray = (clientEntitlmentModel.Mobile ?? string.Empty).PadRight(15, '\0').ToCharArray();
                     binWriter.Write(CharArray);
 
-                    CharArray = clientEntitlmentModel.EmailAdress?.PadRight(51, '\0').ToCharArray();
+                    CharArray = (clientEntitlmentModel.EmailAdress ?? string.Empty).PadRight(51, '\0').ToCharArray();
                     binWriter.Write(CharArray);
 
                     CharArray = clientEntitlmentModel.Mappedtraders?.PadRight(500, '\0').ToCharArray();
