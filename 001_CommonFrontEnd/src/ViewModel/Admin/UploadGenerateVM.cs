@@ -137,8 +137,8 @@ namespace CommonFrontEnd.ViewModel.Admin
         /// <summary>
         /// e = 1 generates a new file and then uploads it. e = 2 uploads the existing
         /// Export\TraderClient.zalvitro as it is. A validation failure or a missing extranet IP
-        /// returns early, so UpdateVersion at the end is skipped. An exception is logged and still
-        /// reaches UpdateVersion.
+        /// returns early, so UpdateVersion at the end is skipped. A generation failure also returns
+        /// early. Any other exception is logged and still reaches UpdateVersion.
         /// </summary>
         private void FileUploadButton_Click(short e)
         {
@@ -181,7 +181,13 @@ namespace CommonFrontEnd.ViewModel.Admin
 
                 // generate new version no
                 if (e == 1)
-                    GenerateBinaryFile();
+                {
+                    if (!GenerateBinaryFile())
+                    {
+                        ReplyTextMsg = "File could not be generated.";
+                        return;
+                    }
+                }
 
                 StreamWriter log = null;
                 DirectoryInfo di = new DirectoryInfo(Path.GetFullPath(Path.Combine(Environment.CurrentDirectory, @"Export/")));
@@ -467,8 +473,10 @@ namespace CommonFrontEnd.ViewModel.Admin
         /// header followed by trader, client and scrip records in that order. ConvertToCSV_Click
         /// reads this exact layout back, so any width or order change must be made in both places.
         /// </summary>
-        public void GenerateBinaryFile()
+        public bool GenerateBinaryFile()
         {
+            string previousVersion = version;
+            var previousSharedVersion = MasterSharedMemory.Version;
             // generate new version no
             if (releaseCheck)
             {
@@ -1050,10 +1058,16 @@ namespace CommonFrontEnd.ViewModel.Admin
             catch (IOException ex)
             {
                 ExceptionUtility.LogError(ex);
+                version = previousVersion;
+                MasterSharedMemory.Version = previousSharedVersion;
+                return false;
             }
             catch (Exception ex)
             {
                 ExceptionUtility.LogError(ex);
+                version = previousVersion;
+                MasterSharedMemory.Version = previousSharedVersion;
+                return false;
             }
             finally
             {
@@ -1063,9 +1077,10 @@ namespace CommonFrontEnd.ViewModel.Admin
                     br.Close();
             }
 
-            // Shown whether or not generation succeeded, because errors above are only logged.
+            // Shown only when generation succeeded: after an error above it returns false.
             MessageBox.Show("“TraderClient” file has been generated and being uploaded on “Extranet Dload”. The file will be available for automatic download for your traders. \n" +
                             "Users (who have poor connectivity with extranet dload / VSAT users) may not get automatic download of this file. Please send this file to those users and suggest them to copy in “Master files” folder of “BOLT” folder.", "Info", MessageBoxButton.OK);
+            return true;
         }
 
         /// <summary>
