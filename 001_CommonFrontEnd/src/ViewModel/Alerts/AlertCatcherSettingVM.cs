@@ -1677,7 +1677,7 @@ namespace CommonFrontEnd.ViewModel.Alerts
                 }
                 if (!string.IsNullOrEmpty(Convert.ToString(LowerRangeStr)))
                 {
-                    if (Convert.ToString(LowerRangeStr).Contains("-") && Convert.ToString(LowerRangeStr).StartsWith("-") && Convert.ToString(LowerRangeStr).EndsWith("-"))
+                    if (Convert.ToString(LowerRangeStr).Trim().StartsWith("-"))
                     {
                         MessageBox.Show("Invalid Price - Contains negative number", "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand); return;
                     }
@@ -1743,7 +1743,7 @@ namespace CommonFrontEnd.ViewModel.Alerts
                 }
                 if (!string.IsNullOrEmpty(Convert.ToString(LowerRangeStr)))
                 {
-                    if (Convert.ToString(LowerRangeStr).Contains("-") && Convert.ToString(LowerRangeStr).StartsWith("-") && Convert.ToString(LowerRangeStr).EndsWith("-"))
+                    if (Convert.ToString(LowerRangeStr).Trim().StartsWith("-"))
                     {
                         MessageBox.Show("Invalid percentage - Contains negative number", "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand); return;
                     }
