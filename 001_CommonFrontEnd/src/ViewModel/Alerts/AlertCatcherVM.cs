@@ -53,6 +53,7 @@ namespace CommonFrontEnd.ViewModel.Alerts
         public static bool AlertHistoryTimerStart = true;
         public static System.Timers.Timer AlertHistoryTimer;
         private static Queue<AlertCatcherModel> AlertHistoryQueue;
+        private static readonly object AlertHistoryLock = new object();
         /// <summary>
         /// Captured when the type is first initialised. Send runs the row change on that context's
         /// thread and waits for it.
@@ -717,7 +718,9 @@ namespace CommonFrontEnd.ViewModel.Alerts
                         }
 
                         //Write Alert History in to Queue 
-                        AlertHistoryQueue.Enqueue(objAlertModelValQty);
+                        lock (AlertHistoryLock)
+                            if (AlertHistoryQueue != null)
+                                AlertHistoryQueue.Enqueue(objAlertModelValQty);
                     }
                     break;
                 case "High":
@@ -1026,7 +1029,8 @@ namespace CommonFrontEnd.ViewModel.Alerts
         /// </summary>
         public void AlertHistoryTimer_Elapsed(Object sender, ElapsedEventArgs e)
         {
-            if (AlertHistoryQueue != null && AlertHistoryWriter != null)
+            lock (AlertHistoryLock)
+            if (AlertHistoryQueue != null && AlertHistoryWriter != null && AlertHistoryTimerStart)
             {
                 long length = 0;
                 long lineCount = AlertHistoryQueue.Count();
@@ -1059,6 +1063,8 @@ namespace CommonFrontEnd.ViewModel.Alerts
                     AlertHistoryTimer.Enabled = false;
                     AlertHistoryTimer.Stop();
                 }
+                lock (AlertHistoryLock)
+                {
                 if (AlertHistoryQueue != null && AlertHistoryWriter != null)
                 {
 
@@ -1074,6 +1080,7 @@ namespace CommonFrontEnd.ViewModel.Alerts
                 {
                     AlertHistoryWriter.Flush();
                     AlertHistoryWriter.Close();
+                }
                 }
             }
             catch (Exception ex)
