@@ -774,6 +774,8 @@ namespace CommonFrontEnd.ViewModel.Auction
             // processor event and are ignored here.
             if (status == Enumerations.OrderExecutionStatus.AuctionBatch.ToString())
             {
+                if (BatchCancelFlag)
+                    return;
                 AuctionOrderModel ord = new AuctionOrderModel();
                 ord = (AuctionOrderModel)Order;
                 // BatchDisplayDict maps each BatchKey to its row position in AutionBatchCollection
