@@ -574,9 +574,8 @@ namespace CommonFrontEnd.ViewModel.Auction
                     else
                         objAuctionOrderModel.DelvType_ca = MainWindowVM.AuctionOrderMemory[_selectedOrder].DelvType_ca;
 
-                    // The request carries the row's ClientId as entered, not the ClientID resolved
-                    // above.
-                    objAuctionOrderModel.ClientId_ca = item.ClientId;
+                    // The request carries the ClientID resolved above.
+                    objAuctionOrderModel.ClientId_ca = ClientID;
                     objAuctionOrderModel.ScripName_ca = MainWindowVM.AuctionOrderMemory[_selectedOrder].ScripName_ca;
 
                     strEx = string.Empty;
