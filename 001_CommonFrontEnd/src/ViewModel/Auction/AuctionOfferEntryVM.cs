@@ -683,9 +683,10 @@ namespace CommonFrontEnd.ViewModel.Auction
             }
             catch (Exception ex)
             {
-                // Conversion or lookup failures anywhere in the submit end up here and are only
-                // logged.
+                // Conversion or lookup failures anywhere in the submit end up here. They are
+                // logged and submit is enabled again.
                 ExceptionUtility.LogError(ex);
+                addbuttonenable = true;
             }
         }
         #endregion
@@ -1024,7 +1025,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                         int i = -1;
                         // Only a positive code is looked up. The master indexer throws for a code
                         // that is not a key.
-                        if (objScripDetails.ScriptCode_ZalvitroToken_NseToken > 0)
+                        if (objScripDetails.ScriptCode_ZalvitroToken_NseToken > 0 && MainWindowVM.AuctionMaster.ContainsKey(objScripDetails.ScriptCode_ZalvitroToken_NseToken))
                         {
                             TouchLineScripId = MainWindowVM.AuctionMaster[objScripDetails.ScriptCode_ZalvitroToken_NseToken].ScripId_ca.ToString();
                         }
@@ -1174,7 +1175,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                         SelectedScripCode = UtilityAuctionDetails.AuctionScripCode;
                     if (SelectedScripCode != null)
                     {
-                        if (MainWindowVM.AuctionMaster[Convert.ToInt32(SelectedScripCode)].ScripId_ca == ScripId)
+                        if (MainWindowVM.AuctionMaster.ContainsKey(Convert.ToInt32(SelectedScripCode)) && MainWindowVM.AuctionMaster[Convert.ToInt32(SelectedScripCode)].ScripId_ca == ScripId)
                             SelectedScripName = ScripId;
                         else
                         {
