@@ -292,9 +292,8 @@ namespace CommonFrontEnd.ViewModel.Auction
                         TradeCopy.ExeQtyInInteger = Convert.ToInt64(trade.ExeQty);
                     }
                     // The raw rate is an integer string and is shown with 2 decimals. This call
-                    // converts trade.Rate without the empty check above, so an empty Rate reaches
-                    // Convert.ToInt64 here.
-                    TradeCopy.Rate = CommonFunctions.GetValueInDecimal(Convert.ToInt64(trade.Rate), 2);
+                    // reuses RateInInteger from above, so an empty Rate is shown as 0.
+                    TradeCopy.Rate = CommonFunctions.GetValueInDecimal(TradeCopy.RateInInteger, 2);
                     TradeCopy.Client = trade.Client;
                     TradeCopy.OfferId = trade.OfferId;
                     TradeCopy.AucNo = trade.AuctionNo_s;
@@ -361,7 +360,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                 {
                     TradeCopy.ExeQtyInInteger = Convert.ToInt64(trade.ExeQty);
                 }
-                TradeCopy.Rate = CommonFunctions.GetValueInDecimal(Convert.ToInt64(trade.Rate), 2);
+                TradeCopy.Rate = CommonFunctions.GetValueInDecimal(TradeCopy.RateInInteger, 2);
                 TradeCopy.Client = trade.Client;
                 TradeCopy.OfferId = trade.OfferId;
                 TradeCopy.NoticeNo = trade.NoticeNo;
