@@ -256,7 +256,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                 Dg.SelectedIndex = SelIndex;
 
                 DataGridRow dataGridRow = (DataGridRow)Dg.ItemContainerGenerator.ContainerFromIndex(SelIndex);
-                dataGridRow.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                dataGridRow?.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
         }
         
@@ -335,6 +335,7 @@ namespace CommonFrontEnd.ViewModel.Auction
             }
             else
             {
+                if (AucTouchLineIntermediateData != null)
                 foreach (var item in AucTouchLineIntermediateData)
                 {
                     item.ClientId_s = string.Empty;
@@ -587,16 +588,20 @@ namespace CommonFrontEnd.ViewModel.Auction
                 }
                 // A reply code of 0 counts as accepted. The row is flagged for removal, and the
                 // submitted count goes up.
+                var replyRow = AucTouchLineIntermediateData.FirstOrDefault(x => x.BatchKey == order.BatchKey);
                 if (index != -1 && order.ReplyCode_s == 0 && order.ScreenId == 13)
                 {
-                    AucTouchLineIntermediateData[index].TouchLineBatchDelStatus = true;
-                    AucTouchLineIntermediateData[index].ReplyText_Intermediate = order.ReplyText_ca;
+                    if (replyRow != null)
+                    {
+                        replyRow.TouchLineBatchDelStatus = true;
+                        replyRow.ReplyText_Intermediate = order.ReplyText_ca;
+                    }
                     submitcount++;
                 }
                 else
                 {
-                    if (order.ScreenId == 13)
-                        AucTouchLineIntermediateData[index].ReplyText_Intermediate = order.ReplyText_ca;
+                    if (order.ScreenId == 13 && replyRow != null)
+                        replyRow.ReplyText_Intermediate = order.ReplyText_ca;
                 }
                 order_Id++;
                 if (order_Id < TouchLineBatchQueue.Count)
