@@ -345,7 +345,11 @@ namespace CommonFrontEnd.Tests.Servers
                     Assert.True(MemoryManager.g_AutoExecStart);
                     Assert.Equal(due, MemoryManager.g_AutoTriggerTime);
 
-                    // The clock's tick in that minute writes the report of the day so far.
+                    // The clock's tick in that minute writes the report of the day so far. On the
+                    // hour and the half hour it also writes the allocation report, which reads
+                    // INST.ini through kernel32, not had here: the logon's allocation timer is
+                    // turned off.
+                    UtilityLoginDetails.GETInstance.CustomInstTimer = false;
                     DateTime tick = serverTime.Date + due + TimeSpan.FromSeconds(1);
                     CustomDigitalWindowVM.GetInstance.CustomTodaysTime = tick;
 

@@ -96,7 +96,9 @@ namespace CommonFrontEnd.ViewModel.DigitalClock
             }
             set
             {
+                DateTime previousTime = _CustomTodaysTime;
                 _CustomTodaysTime = value;
+                bool enteredNewMinute = previousTime < _CustomTodaysTime.Date.AddHours(_CustomTodaysTime.Hour).AddMinutes(_CustomTodaysTime.Minute);
                 NotifyPropertyChanged("CustomTodaysTime");
                 if (UtilityLoginDetails.GETInstance.IsInstTerminal && MemoryManager.g_AutoExecStart)
                 {
@@ -136,23 +138,23 @@ namespace CommonFrontEnd.ViewModel.DigitalClock
                         // them on the half hour.
                         if (INSTAuthenticationProcessor.iNSTFilesettingsModel.AutoReportGenIntervalTime == 2)
                         {
-                            // The condition holds only during second 0 of the matching minute.
-                            if (_CustomTodaysTime.Hour != 16 && _CustomTodaysTime.Minute == 0 && _CustomTodaysTime.Second == 0)
+                            // The condition holds only on the first tick within the matching minute.
+                            if (_CustomTodaysTime.Hour != 16 && _CustomTodaysTime.Minute == 0 && enteredNewMinute)
                             {
                                 InstitutionParentSplitInstructionViewModel.GetInstance.FourPMCreateAllocationReportForParentBatch(true);
                             }
-                            else if (_CustomTodaysTime.Hour == 16 && _CustomTodaysTime.Minute == 0 && _CustomTodaysTime.Second == 0)
+                            else if (_CustomTodaysTime.Hour == 16 && _CustomTodaysTime.Minute == 0 && enteredNewMinute)
                             {
                                 InstitutionParentSplitInstructionViewModel.GetInstance.FourPMCreateAllocationReportForParentBatch(true);
                             }
                         }
                         else
                         {
-                            if (_CustomTodaysTime.Hour != 16 && (_CustomTodaysTime.Minute == 0 || _CustomTodaysTime.Minute == 30) && _CustomTodaysTime.Second == 0)
+                            if (_CustomTodaysTime.Hour != 16 && (_CustomTodaysTime.Minute == 0 || _CustomTodaysTime.Minute == 30) && enteredNewMinute)
                             {
                                 InstitutionParentSplitInstructionViewModel.GetInstance.FourPMCreateAllocationReportForParentBatch(true);
                             }
-                            else if (_CustomTodaysTime.Hour == 16 && (_CustomTodaysTime.Minute == 0 || _CustomTodaysTime.Minute == 30) && _CustomTodaysTime.Second == 0)
+                            else if (_CustomTodaysTime.Hour == 16 && (_CustomTodaysTime.Minute == 0 || _CustomTodaysTime.Minute == 30) && enteredNewMinute)
                             {
                                 InstitutionParentSplitInstructionViewModel.GetInstance.FourPMCreateAllocationReportForParentBatch(true);
                             }
