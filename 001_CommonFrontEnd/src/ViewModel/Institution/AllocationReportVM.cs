@@ -946,16 +946,21 @@ namespace CommonFrontEnd.ViewModel.Institution
                     {
                         var tmpextractED = new AllocationReportModel();
                         tmpextractED.ParentInstructionID = item.ParentInstructionID;
-                        // This indexes ParentInstructionMemory without a ContainsKey check. A
-                        // missing parent ID throws, the catch logs it, and the grid keeps its
-                        // previous contents. UpdateDatagrid checks first and would still list such
-                        // a row.
-                        tmpextractED.ParentQuantity = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].Quantity;
-                        tmpextractED.ParentTradedQuantity = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].TradedQuantity;
+                        // Parent fields are filled only when the parent instruction is in memory,
+                        // as in UpdateDatagrid. Otherwise the row still appears with those fields
+                        // at their defaults.
+                        if (MainWindowVM.GetInstance.ParentInstructionMemory.ContainsKey(item.ParentInstructionID))
+                        {
+                            tmpextractED.ParentQuantity = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].Quantity;
+                            tmpextractED.ParentTradedQuantity = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].TradedQuantity;
+                        }
                         tmpextractED.AllocationQuantity = item.AbsoluteQuantity;
                         tmpextractED.SchemeName = item.SchemeName;
-                        tmpextractED.BuySell = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].BuyOrSell;
-                        tmpextractED.ScripId = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].ScripID;
+                        if (MainWindowVM.GetInstance.ParentInstructionMemory.ContainsKey(item.ParentInstructionID))
+                        {
+                            tmpextractED.BuySell = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].BuyOrSell;
+                            tmpextractED.ScripId = MainWindowVM.GetInstance.ParentInstructionMemory[item.ParentInstructionID].ScripID;
+                        }
                         tmpextractED.SplitTotalAssignedQuantity = item.SchemewiseSplitAssignedQuantity.ToString();
                         tmpvarParentFiltering.Add(tmpextractED);
                     }
@@ -964,7 +969,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     // ScripId or SchemeName on a row throws.
                     var filtered_cols = tmpvarParentFiltering.OrderBy(x => x.SchemeName)
                         .Where(x =>
-                            (Scrip != string.Empty ? x.ScripId.Trim().ToUpper() == Scrip : true) &&
+                            (Scrip != string.Empty ? x.ScripId?.Trim().ToUpper() == Scrip : true) &&
                               (ParentID != 0 ? x.ParentInstructionID == ParentID : true) &&
                              (SchemeName != string.Empty ? x.SchemeName.Trim().ToUpper() == SchemeName : true)
                          ).ToList();
@@ -1034,10 +1039,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                             tmpextractED.SplitInstructionID = item.SplitInstructionID;
                             if (item.SplitInstructionID == 0)
                                 tmpextractED.SplitInstructionID = Convert.ToInt32(item.SplitIDcol);
-                            // Rows are kept here only when InstructionMemory has entries. Unlike
-                            // UpdateDatagrid, there is no fallback to
-                            // AcknowledgeInstructionMemory, so filtering can show fewer rows than
-                            // the unfiltered view.
+                            // When InstructionMemory is null or empty, rows fall back to
+                            // AcknowledgeInstructionMemory, as in UpdateDatagrid.
                             if (MainWindowVM.GetInstance.InstructionMemory!=null && MainWindowVM.GetInstance.InstructionMemory.Count>0)
                             {
 
@@ -1051,6 +1054,21 @@ namespace CommonFrontEnd.ViewModel.Institution
                                     tmpextractED.InstUserName = MainWindowVM.GetInstance.InstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].InstShortName.ToString();
                                     tmpextractED.DealerName = MainWindowVM.GetInstance.InstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].MemberName.ToString();
                                 }
+                                tmpextractED.SchemeName = item.SchemeName;
+                                tmpvarSplitFiltering.Add(tmpextractED);
+                            }
+                            else if (MainWindowVM.GetInstance.AcknowledgeInstructionMemory != null)
+                            {
+                                if (MainWindowVM.GetInstance.AcknowledgeInstructionMemory.ContainsKey(Convert.ToInt32(tmpextractED.SplitInstructionID)))
+                                {
+                                    tmpextractED.SplitQuantity = MainWindowVM.GetInstance.AcknowledgeInstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].Quantity.ToString();
+                                    tmpextractED.SplitTradedQuantity = MainWindowVM.GetInstance.AcknowledgeInstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].TradedQuantity.ToString();
+                                    tmpextractED.BuySell = MainWindowVM.GetInstance.AcknowledgeInstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].BuyOrSell;
+                                    tmpextractED.ScripId = MainWindowVM.GetInstance.AcknowledgeInstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].ScripID;
+                                    tmpextractED.InstUserName = MainWindowVM.GetInstance.AcknowledgeInstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].InstShortName.ToString();
+                                    tmpextractED.DealerName = MainWindowVM.GetInstance.AcknowledgeInstructionMemory[Convert.ToInt32(tmpextractED.SplitInstructionID)].MemberName.ToString();
+                                }
+                                tmpextractED.AssignedQuantity = item.Assignedqty;
                                 tmpextractED.SchemeName = item.SchemeName;
                                 tmpvarSplitFiltering.Add(tmpextractED);
                             }
