@@ -1774,7 +1774,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 else
                 {
                     // From here on, replies belong to delete requests. Note that deleteorderId is
-                    // not reset in this method. Saveclick resets only orderId.
+                    // not reset in this method. Saveclick resets it together with orderId.
                     if (objDeleteDict.Count > deleteorderId)
                     {
                         int parentid = Convert.ToInt32(DeleteList[deleteorderId].ParentInstructionID);
@@ -2172,7 +2172,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// <summary>
         /// Starts a submission. If live schemes exist and the balance is not negative, only the
         /// first item is sent here, and TakeActionOnResponse chains the rest. If only deletions are
-        /// pending, all of them are sent in one loop, without waiting for replies.
+        /// pending, the first one is sent here, and TakeActionOnResponse chains the rest.
         /// </summary>
         public void Saveclick()
         {
@@ -2229,6 +2229,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     // SplitInstructionList[0].
                     submitcount = 0;
                     orderId = 0;
+                    deleteorderId = 0;
                     INSTAuthenticationProcessor.ProcessInstitueParentAllocationRequest(SplitInstructionList[0], SelectedSplitInstruction, null, "P");
                 }
                 catch (Exception ex)
@@ -2259,7 +2260,10 @@ namespace CommonFrontEnd.ViewModel.Institution
                     allocationObj.AbsoluteQuantity = DeleteList[0].AbsoluteQuantity;
 
                     submitcount = 0;
-                    orderId = 0;
+                    // orderId starts at the end of the live list, so every reply is handled as a
+                    // delete reply.
+                    orderId = SplitInstructionList.Count;
+                    deleteorderId = 0;
                     MemoryManager.DummyParentAllocationDictionary = new ParentInstructionModel();
                     for (int i = 0; i < DeleteList.Count; i++)
                     {
@@ -2273,25 +2277,18 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                     if (MemoryManager.DummyParentAllocationDictionary.AUDFlag == "D")
                     {
-                        // Each pass overwrites ParentTotalSchemeQuantity, so after the loop it
-                        // holds only the last non-empty quantity in DeleteList.
-                        for (int i = 0; i < DeleteList.Count; i++)
+                        // ParentTotalSchemeQuantity holds the quantity of the first request,
+                        // DeleteList[0].
+                        if (!string.IsNullOrEmpty(DeleteList[0].AbsoluteQuantity))
                         {
-                            if (!string.IsNullOrEmpty(DeleteList[i].AbsoluteQuantity))
-                            {
-                                MemoryManager.DummyParentAllocationDictionary.ParentTotalSchemeQuantity = Convert.ToInt64(DeleteList[i].AbsoluteQuantity);
+                            MemoryManager.DummyParentAllocationDictionary.ParentTotalSchemeQuantity = Convert.ToInt64(DeleteList[0].AbsoluteQuantity);
 
-                            }
                         }
                     }
-                    // Every delete request is sent back to back. The replies then go through the
-                    // delete branch of TakeActionOnResponse, using whatever deleteorderId holds at
-                    // that moment.
-                    for (int i = 0; i < DeleteList.Count; i++)
-                    {
-                        DeleteFromSplitMemory(DeleteList[i]);
-                        INSTAuthenticationProcessor.ProcessInstitueParentAllocationRequest(DeleteList[i], SelectedSplitInstruction, null, "P");
-                    }
+                    // Only the first delete request is sent here. Its reply goes through the
+                    // delete branch of TakeActionOnResponse, which sends the rest one at a time.
+                    DeleteFromSplitMemory(DeleteList[0]);
+                    INSTAuthenticationProcessor.ProcessInstitueParentAllocationRequest(DeleteList[0], SelectedSplitInstruction, null, "P");
                 }
                 catch (Exception ex)
                 {
