@@ -2083,7 +2083,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                                             }
                                             else if (INSTFileSettingsVM.GetInstance.DealerIdSelection == "2")//DEALER ID=2
                                             {
-                                                if (MainWindowVM.GetInstance.DealerMemory.Any(x => x.Value.DealerTraderId == Convert.ToInt32(strScrip[5].Trim())))
+                                                if (int.TryParse(strScrip[5].Trim(), out int parsedDealerId) && MainWindowVM.GetInstance.DealerMemory.Any(x => x.Value.DealerTraderId == parsedDealerId))
                                                 {
                                                     itemValue.DealerID = Convert.ToInt32(strScrip[5].Trim());
                                                 }
@@ -2184,6 +2184,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (ex is IOException || ex is FileLoadException)
                     MessageBox.Show("File already in use / Invalid File format \nClose and Reload the File", "Invalid File", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                 ExceptionUtility.LogError(ex, -1);
+                SuccessCollection.Clear();
             }
             return SuccessCollection;
         }
