@@ -672,11 +672,14 @@ namespace CommonFrontEnd.ViewModel.Institution
         #endregion
         #region Event
         /// <summary>
-        /// This reloads the contact list for the current terminal type. The lists are appended to,
-        /// not cleared first.
+        /// This reloads the contact list for the current terminal type. The lists are cleared
+        /// first, then loaded again.
         /// </summary>
         private void OnChangeOfIndiviualMessageCommand()
         {
+            UsersList.Clear();
+            UsersTempList.Clear();
+            OriginalUsersList.Clear();
             if (UtilityLoginDetails.GETInstance.IsInstTerminal == false)
             {
                 BroadcastMessageEnabled = false;
