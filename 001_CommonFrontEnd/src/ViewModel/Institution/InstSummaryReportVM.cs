@@ -504,10 +504,9 @@ namespace CommonFrontEnd.ViewModel.Institution
         private string GetSummaryReportKey(MainInstructionModel SplitMemory)
         {
             string Key = string.Empty;
-            // The key is the plain concatenation of dealer id, member id, scrip and scheme, with
-            // no separator. For example, dealer 1 with member 23 and dealer 12 with member 3 both
-            // start with "123", so their rows can share one key and be merged.
-            Key = SplitMemory.DealerId.ToString() + SplitMemory.MemberID.ToString() + SplitMemory.ScripID + SplitMemory.Scheme;
+            // The key joins dealer id, member id, scrip and scheme with a "|" separator, so
+            // dealer 1 with member 23 and dealer 12 with member 3 get different keys.
+            Key = SplitMemory.DealerId.ToString() + "|" + SplitMemory.MemberID.ToString() + "|" + SplitMemory.ScripID + "|" + SplitMemory.Scheme;
             return Key;
         }
         #endregion
