@@ -1722,9 +1722,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                     dummySelectedAcknowledgeInstructionList.Clear();
                     foreach (var dr in SelectedAcknowledgeInstructionList)
                     {
-                        // Fully executed (FE) items stop the whole loop at the first one found.
-                        // Items already queued before it are left in the queue and nothing is
-                        // sent.
+                        // Fully executed (FE) items are skipped. The other items are still
+                        // queued and sent.
                         if (dr.InstructionStatus != InstructionStatus.FE)
                         {
                             switch (dr.InstructionStatus)
@@ -1764,7 +1763,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                                             {
                                                 ReplyMessage = "Cannot reduce more quantity";
                                                 CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", Title, propertyNameAndValueText1, propertyNameAndValueText2, propertyNameAndValueText3, propertyNameAndValueText4, ReplyMessage, _parentInstructionIDSubmit, _splitInstructionIDSubmit);
-                                                return;
+                                                continue;
                                             }
                                         }
                                         if (MainWindowVM.GetInstance.InstructionMemory.ContainsKey(dr.SplitInstructionID))
@@ -1898,7 +1897,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             ReplyMessage = "Selected instruction is fully executed.";
                             propertyNameAndValueText1 = "Instruction id : " + dr.SplitInstructionID.ToString();
                             CommonFunctions.WriteIntoInstitueErrorLogFile("Validation Error", Title, propertyNameAndValueText1, propertyNameAndValueText2, propertyNameAndValueText3, propertyNameAndValueText4, ReplyMessage, dr.ParentInstructionID, dr.SplitInstructionID);
-                            return;
+                            continue;
 
                         }
                     }
@@ -1977,7 +1976,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     // item, and each server reply is expected to call back here to send the next
                     // one. The counter is the index of the next item to send and also the running
                     // total shown to the dealer.
-                    while (dummySelectedAcknowledgeInstructionList?.Count > 0)
+                    if (dummySelectedAcknowledgeInstructionList?.Count > 0)
                     {
                         RemoveAcceptRejectInstructionIndexNo = RemoveAcceptRejectInstructionIndexNo + 1;
 
@@ -1992,7 +1991,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                         // While items remain, the next one is sent and its reply drives the
                         // following call. After the last item, the queue and counter are reset and
-                        // the screen is re-enabled, which ends the loop.
+                        // the screen is re-enabled.
                         if (RemoveAcceptRejectInstructionIndexNo < dummySelectedAcknowledgeInstructionList?.Count)
                         {
                             SendSplitInstructionAcceptReject(dummySelectedAcknowledgeInstructionList[RemoveAcceptRejectInstructionIndexNo], dummySelectedAcknowledgeInstructionList[RemoveAcceptRejectInstructionIndexNo].InstructionStatus);
