@@ -2864,10 +2864,24 @@ namespace CommonFrontEnd.ViewModel.Institution
                             }
                             CommonFunctions.RemoveFromWindowsDict(windowOrderEntry?.Name);
                             CommonFunctions.AddInWindowsDict(windowOrderEntry);
-                            // A newly opened window uses NSEScripCode without recomputing it, so
-                            // it relies on a value set by an earlier mapping.
+                            // A newly opened window maps NSEScripCode the same way as an
+                            // already open window before passing it on.
                             if (e.ToString() == Enumerations.Exchange.NSE.ToString())
                             {
+                                if (!UtilityLoginDetails.GETInstance.IsBOWLoggedIN)
+                                {
+                                    MessageBox.Show("You are not logged into BOW.", "Information", MessageBoxButton.OK, MessageBoxImage.Asterisk);
+                                    return;
+                                }
+                                string exchangeSymbol = CommonFunctions.GetExchangeFromScripcode(Convert.ToInt64(SelectedInstitutionInstruction.ScripCode));
+                                if (exchangeSymbol == Enumerations.Exchange.NSE.ToString().ToUpper())
+                                {
+                                    SelectedInstitutionInstruction.NSEScripCode = SelectedInstitutionInstruction.ScripCode;
+                                }
+                                else
+                                {
+                                    SelectedInstitutionInstruction.NSEScripCode = CommonFunctions.GetNSEScripCodeForZALVITROScripCode(Convert.ToInt64(SelectedInstitutionInstruction.ScripCode)).Item1.ToString();
+                                }
                                 if (SelectedInstitutionInstruction.NSEScripCode == "-1")
                                 {
                                     MessageBox.Show("Scrip is not available in NSE.");
