@@ -239,6 +239,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 SplitInstThread = new Thread(this.SplitInstRecallThreadMethod);
                 SplitInstThread.Priority = ThreadPriority.Normal;
                 SplitInstThread.Name = "SplitInstRecallThread";
+                SplitInstThread.IsBackground = true;
                 SplitInstThread.Start();
             }
         }
@@ -266,7 +267,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                             lock (MainWindowVM.RecallMemoryQueueLock)
                             {
                                 // The head of the queue is only read here, not removed. It is
-                                // dequeued further down once its timeout has passed, so entries
+                                // dequeued further down once its timeout has passed, or at once
+                                // if another dealer created it, so entries
                                 // are handled strictly in queue order.
                                 le = MainWindowVM.GetInstance.TempSplitInstructionMemory.ElementAt(0);
                             }
@@ -347,6 +349,13 @@ namespace CommonFrontEnd.ViewModel.Institution
                                         // recall cannot start before then.
                                         MainWindowVM.AutoRecallThread.WaitOne();
                                     }
+                                }
+                            }
+                            else
+                            {
+                                lock (MainWindowVM.RecallMemoryQueueLock)
+                                {
+                                    MainWindowVM.GetInstance.TempSplitInstructionMemory.Dequeue();
                                 }
                             }
 
