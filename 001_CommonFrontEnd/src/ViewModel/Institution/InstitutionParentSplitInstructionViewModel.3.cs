@@ -433,6 +433,14 @@ namespace CommonFrontEnd.ViewModel.Institution
             }
         }
 
+        private static string CsvField(object value)
+        {
+            string text = value == null ? string.Empty : value.ToString();
+            if (text.Contains(",") || text.Contains("\"") || text.Contains("\r") || text.Contains("\n"))
+                return "\"" + text.Replace("\"", "\"\"") + "\"";
+            return text;
+        }
+
         private void SaveParentInstruction(string FileName, bool Log)
         {
             StreamWriter s = null;
@@ -449,14 +457,13 @@ namespace CommonFrontEnd.ViewModel.Institution
                 foreach (ParentInstructionModel item in _parentInstructionList)
                 {
                     // Line breaks inside remarks would split one record across two CSV lines, so
-                    // they are replaced with spaces. Note that this changes the remarks on the
-                    // model objects themselves, not only in the file. Commas in values are not
-                    // quoted and will shift the columns that follow.
-                    item.Remarks = item.Remarks.Contains("\r\n") ? item.Remarks.Replace("\r\n", " ") : item.Remarks;
+                    // they are replaced with spaces in local copies; the model objects keep their
+                    // remarks. Values with commas or quotes are quoted by CsvField.
+                    string remarks = item.Remarks.Contains("\r\n") ? item.Remarks.Replace("\r\n", " ") : item.Remarks;
 
-                    item.InternalRemarks = item.InternalRemarks.Contains("\r\n") ? item.InternalRemarks.Replace("\r\n", " ") : item.InternalRemarks;
+                    string internalRemarks = item.InternalRemarks.Contains("\r\n") ? item.InternalRemarks.Replace("\r\n", " ") : item.InternalRemarks;
 
-                    s.Write(item.InstructionStatus + "," + item.ParentInstructionID.ToString() + "," + item.BuyOrSell + "," + item.ScripID + "," + item.Quantity + "," + item.Price + "," + item.PendingQuantity + "," + item.TradedQuantity.ToString() + "," + item.DeletedQuantity.ToString() + "," + item.Account + "," + item.LastUpdated + "," + item.Remarks + "," + item.InternalRemarks + "," + item.ScripCode + "," + item.PriceCondition.ToString() + "," + item.ConditionPrice + "," + item.DisplayCreatedMemberBy + "," + item.TradeAvgPrice + "," + item.OnBehalfDealer + "," + item.DisplayCreatedTraderBy + "," + item.DisplayUpdatedMemberBy + "," + item.DisplayUpdatedTraderBy +"," + item.FundManagerName + "," + item.ISIN + "," + item.Value);
+                    s.Write(CsvField(item.InstructionStatus) + "," + CsvField(item.ParentInstructionID.ToString()) + "," + CsvField(item.BuyOrSell) + "," + CsvField(item.ScripID) + "," + CsvField(item.Quantity) + "," + CsvField(item.Price) + "," + CsvField(item.PendingQuantity) + "," + CsvField(item.TradedQuantity.ToString()) + "," + CsvField(item.DeletedQuantity.ToString()) + "," + CsvField(item.Account) + "," + CsvField(item.LastUpdated) + "," + CsvField(remarks) + "," + CsvField(internalRemarks) + "," + CsvField(item.ScripCode) + "," + CsvField(item.PriceCondition.ToString()) + "," + CsvField(item.ConditionPrice) + "," + CsvField(item.DisplayCreatedMemberBy) + "," + CsvField(item.TradeAvgPrice) + "," + CsvField(item.OnBehalfDealer) + "," + CsvField(item.DisplayCreatedTraderBy) + "," + CsvField(item.DisplayUpdatedMemberBy) + "," + CsvField(item.DisplayUpdatedTraderBy) + "," + CsvField(item.FundManagerName) + "," + CsvField(item.ISIN) + "," + CsvField(item.Value));
                     s.Write(s.NewLine);
                 }
                 // When Log is true the export runs silently; the only caller shown passes false.
