@@ -374,7 +374,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             localDummyParentInstructionModel.AUDFlag = localDummyParentInstructionModel.ParentInstructionID == 0 ? "A" : "U";
             if (localDummyParentInstructionModel.AUDFlag == "A") localDummyParentInstructionModel.LastUpdated = string.Empty;
             else localDummyParentInstructionModel.LastUpdated = MainWindowVM.GetInstance.ParentInstructionMemory[localDummyParentInstructionModel.ParentInstructionID].LastUpdated;
-            if (UtilityLoginDetails.GETInstance.NewRole == "Fund Manager")
+            if (UtilityLoginDetails.GETInstance.NewRole == "Fund Manager" && localDummyParentInstructionModel.AUDFlag == "U")
             {
                 ParentInstructionModel parentInstruction = MainWindowVM.GetInstance.ParentInstructionMemory[localDummyParentInstructionModel.ParentInstructionID];
                 int localdummyKeyValue = UtilityLoginDetails.GETInstance.InstId * 10000 + UtilityLoginDetails.GETInstance.DealerId;
