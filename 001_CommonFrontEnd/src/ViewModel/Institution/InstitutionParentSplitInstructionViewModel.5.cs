@@ -188,6 +188,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             string fullPath = string.Empty;
             string FileName = string.Empty;
             string DealerId = UtilityLoginDetails.GETInstance.DealerId.ToString();
+            bool isReportWriteFailed = false;
             DateTime dtToday = DateTime.Now;
             // Only the time of day is kept, so it can be compared with the configured session end
             // time.
@@ -255,7 +256,9 @@ namespace CommonFrontEnd.ViewModel.Institution
                             {
                                 // Parents already intimated for execution are left out of the full
                                 // report. Their split lists stay empty because they are cleared
-                                // only inside this branch.
+                                // before this check.
+                                SplitListForFileWriteSFTP.Clear();
+                                MemberListForFileWriteSFTP.Clear();
                                 if (item.Value.ExecutionIntimation == false)
                                 {
                                     SplitListForFileWriteSFTP.Clear();
@@ -353,6 +356,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 }
                 catch (Exception ex)
                 {
+                    isReportWriteFailed = true;
                     ExceptionUtility.LogError(ex, -1);
                 }
                 finally
@@ -373,7 +377,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                     if (Flag == 2)
                     {
-                        if (IsParentBatchHeaderWritten)
+                        if (IsParentBatchHeaderWritten && !isReportWriteFailed)
                         {
                             MessageBox.Show("Execution report saved at " + dir.ToString() + "\\" + FileName, "", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                             //Save File Gen Time in Key
@@ -407,6 +411,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             try
             {
                 bool IsParentBatchHeaderWritten = false;
+                bool isAutoReportFailed = false;
                 StreamWriter writer = null;
                 FileStream fs1 = null;
                 string fullPath = string.Empty;
@@ -538,11 +543,16 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                     catch (Exception ex)
                     {
+                        isAutoReportFailed = true;
                         ExceptionUtility.LogError(ex, -1);
                     }
                     finally
                     {
-                        if (IsParentBatchHeaderWritten)
+                        if (isAutoReportFailed)
+                        {
+                            CommonMessagingWindowVM.ProcessMiscellaneousMessages("Auto Execution report failure", "AUTO", "Black");
+                        }
+                        else if (IsParentBatchHeaderWritten)
                         {
                             string paths = "Auto Execution report saved at " + dir.ToString() + "\\" + FileName;
                             CommonMessagingWindowVM.ProcessMiscellaneousMessages(paths, "AUTO", "Black");
@@ -571,7 +581,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                         }
                         // The upload happens only after the file has been flushed and closed, so
                         // the complete file is sent.
-                        if (ViewModel.Settings.INSTFileSettingsVM.GetInstance.IncrementalSftp)
+                        if (ViewModel.Settings.INSTFileSettingsVM.GetInstance.IncrementalSftp && !isAutoReportFailed)
                         {
                             string path = "Fetching AutoExecutionReport - " + FileName;
                             CommonMessagingWindowVM.ProcessMiscellaneousMessages(path, "AUTO", "Blue");
