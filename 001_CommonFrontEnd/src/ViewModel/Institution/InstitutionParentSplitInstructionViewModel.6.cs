@@ -274,6 +274,14 @@ namespace CommonFrontEnd.ViewModel.Institution
             {
                 MainWindowVM.AllocationReportEnabled = true;
                 ExceptionUtility.LogError(ex);
+                if (AllocationReportWriter != null)
+                {
+                    AllocationReportWriter.Close();
+                }
+                if (AllocationReportFS != null)
+                {
+                    AllocationReportFS.Close();
+                }
                 IsSplitInfoEnabled = true;
                 MainWindowVM.IsCallFromAllocationReport = false;
                 SplitInfoDetailsVM.SplitInfoList.Clear();
