@@ -418,9 +418,9 @@ namespace CommonFrontEnd.ViewModel.Institution
                 if (model.AUDFlag == "A")
                 {
                     model.FundManagerId = UtilityLoginDetails.GETInstance.DealerId;
-                    // On a new split by a Fund Manager, SelectedFundManager must not be null,
-                    // because it is cast before use. The value read here is not used afterward.
-                    int selectedDealerId = (int)SelectedFundManager.DealerIdentifier;
+                    // On a new split by a Fund Manager, SelectedFundManager may be null, and the
+                    // value is then -1. The value read here is not used afterward.
+                    int selectedDealerId = SelectedFundManager != null ? (int)SelectedFundManager.DealerIdentifier : -1;
                     int mixedKey = UtilityLoginDetails.GETInstance.InstId * 10000 +
                                    UtilityLoginDetails.GETInstance.DealerId;
                     model.CreatedMemberBy = UtilityLoginDetails.GETInstance.InstId;
