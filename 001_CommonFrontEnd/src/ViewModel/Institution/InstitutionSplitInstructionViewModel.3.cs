@@ -45,13 +45,13 @@ namespace CommonFrontEnd.ViewModel.Institution
             model.IsEndTimeEOD = MainWindowVM.GetInstance.SplitInstructionMemory[model.SplitInstructionID].IsEndTimeEOD;
             model.IsEndTimeCustom = MainWindowVM.GetInstance.SplitInstructionMemory[model.SplitInstructionID].IsEndTimeCustom;
             
-			if (MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(Convert.ToInt32(_scripCode)))
+			if (MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(Convert.ToInt32(model.ScripCode)))
             {
-                model.ISIN = CommonFunctions.GetISIN(Convert.ToInt64(_scripCode), Enumerations.Exchange.ZALVITRO.ToString(), Enumerations.Segment.Equity.ToString());
+                model.ISIN = CommonFunctions.GetISIN(Convert.ToInt64(model.ScripCode), Enumerations.Exchange.ZALVITRO.ToString(), Enumerations.Segment.Equity.ToString());
             }
             else
             {
-                model.ISIN = CommonFunctions.GetISIN(Convert.ToInt64(_scripCode), Enumerations.Exchange.NSE.ToString(), Enumerations.Segment.NEquity.ToString());
+                model.ISIN = CommonFunctions.GetISIN(Convert.ToInt64(model.ScripCode), Enumerations.Exchange.NSE.ToString(), Enumerations.Segment.NEquity.ToString());
             }
 
             // EOD is checked before custom, so when both flags are set the end time is "EOS". With
@@ -207,8 +207,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                 else
                 {
                     // For a fund manager, the original creator and fund manager are read from the
-                    // currently selected split, not from the id on the bulk row.
-                    MainInstructionModel obj = MainWindowVM.GetInstance.SplitInstructionMemory[SelectedSplitInstructionId];
+                    // stored split matching the id on the bulk row.
+                    MainInstructionModel obj = MainWindowVM.GetInstance.SplitInstructionMemory[Split.SplitInstructionId];
                     int updatedTraderid = UtilityLoginDetails.GETInstance.InstId * 10000 + UtilityLoginDetails.GETInstance.DealerId;
                     model.FundManagerId = obj.FundManagerId;
                     model.CreatedMemberBy = obj.CreatedMemberBy;
@@ -347,8 +347,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
 
                     // On the broker side the stored record is read from InstructionMemory using
-                    // the selected split id.
-                    MainInstructionModel obj = MainWindowVM.GetInstance.InstructionMemory[SelectedSplitInstructionId];
+                    // the bulk row's split id.
+                    MainInstructionModel obj = MainWindowVM.GetInstance.InstructionMemory[Split.SplitInstructionId];
                     int updatedTraderid = Convert.ToInt32(UtilityLoginDetails.GETInstance.MemberId) * 100000 + Convert.ToInt32(UtilityLoginDetails.GETInstance.TraderId);
                     model.FundManagerId = obj.FundManagerId;
                     model.CreatedMemberBy = obj.CreatedMemberBy;
