@@ -61,14 +61,15 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                     // This release is only for an update that is not a recall. Codes 99 and 999
                     // are left out because they release only after the user turns down the resend
-                    // prompt. On a failed update, only the incremental quantity was reserved, so
+                    // prompt. Code 404 is left out because it releases the full split quantity
+                    // below. On a failed update, only the incremental quantity was reserved, so
                     // only that is returned. For example, raising a split from 100 to 150 releases
                     // 50.
                     if (UtilityINST.SplitAUD != "R")
                     {
                         if (MemoryManager.DummySplitInstructionModel.AUDFlag == "U")
                         {
-                            if (eInstituteSplitInstructionResponse.ReplyCode != 99 && eInstituteSplitInstructionResponse.ReplyCode != 999)//Update
+                            if (eInstituteSplitInstructionResponse.ReplyCode != 99 && eInstituteSplitInstructionResponse.ReplyCode != 999 && eInstituteSplitInstructionResponse.ReplyCode != 404)//Update
                             {
                                 if (MemoryManager.DummySplitInstructionModel.SplitIncreamentalQuantity > 0)
                                 {
@@ -186,11 +187,11 @@ namespace CommonFrontEnd.ViewModel.Institution
                             CommonFunctions.UpdateParentStatusNew(MemoryManager.DummySplitInstructionModel.ParentInstructionID);
                         }
                     }
-                    // This logs the reply against the stored split in SplitInstructionMemory. The
-                    // indexer throws if the reply's split ID is not in that memory. Codes 999, 99
+                    // This logs the reply against the stored split in SplitInstructionMemory. If
+                    // the reply's split ID is not in that memory, the dummy model is logged. Codes 999, 99
                     // and 404 were already logged above or are not logged here.
                     if (eInstituteSplitInstructionResponse.ReplyCode != 999 && eInstituteSplitInstructionResponse.ReplyCode != 99 && eInstituteSplitInstructionResponse.ReplyCode != 404)
-                        CommonMessagingWindowVM.CMWSplitINST(MainWindowVM.GetInstance.SplitInstructionMemory[eInstituteSplitInstructionResponse.SplitInstructionID], eInstituteSplitInstructionResponse.ReplyText, "Res", "4032");
+                        CommonMessagingWindowVM.CMWSplitINST(MainWindowVM.GetInstance.SplitInstructionMemory != null && MainWindowVM.GetInstance.SplitInstructionMemory.ContainsKey(eInstituteSplitInstructionResponse.SplitInstructionID) ? MainWindowVM.GetInstance.SplitInstructionMemory[eInstituteSplitInstructionResponse.SplitInstructionID] : MemoryManager.DummySplitInstructionModel, eInstituteSplitInstructionResponse.ReplyText, "Res", "4032");
                     if (MemoryManager.DummySplitInstructionModel.IsParentQuickSplit)
                     {
                         // A quick-split or bulk screen is marked done unless the user chose to
