@@ -554,9 +554,9 @@ namespace CommonFrontEnd.ViewModel.Institution
                 {
                     // The three branches differ only in the Broker-Trader ID and Fund manager ID
                     // cells. With a fund manager, the row gets "member-trader" plus the fund
-                    // manager id. With a trader but no fund manager, it gets only the member id.
-                    // When both are -1, it gets "member--1" and a blank fund manager cell. Each
-                    // branch must keep the same column count as the header line above.
+                    // manager id. With trader -1 and no fund manager, it gets only the member id.
+                    // With a trader but no fund manager, it gets "member-trader" and a blank fund
+                    // manager cell. Each branch must keep the same column count as the header line above.
                     if (mainInstruction.FundManagerId != -1)
                     {
                         oExcel.Write(mainInstruction.MemberName + "," + mainInstruction.BuyOrSell + "," + mainInstruction.Scheme + "," + mainInstruction.ScripID
@@ -569,7 +569,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                        + "-" + mainInstruction.TraderID.ToString() + "," + mainInstruction.ScripCode + "," + mainInstruction.OnBehalfDealer + "," + mainInstruction.ISIN
                        + "," + mainInstruction.DealerId.ToString() + "," + mainInstruction.FundManagerId.ToString() + "," + mainInstruction.UserInstId + "," + mainInstruction.Value);
                     }
-                    else if (mainInstruction.TraderID != -1)
+                    else if (mainInstruction.TraderID == -1)
                     {
                         oExcel.Write(mainInstruction.MemberName + "," + mainInstruction.BuyOrSell + "," + mainInstruction.Scheme + "," + mainInstruction.ScripID
                        + "," + mainInstruction.ParentInstructionID.ToString() + "," + mainInstruction.SplitInstructionID.ToString() + "," + mainInstruction.SplitQuantity
@@ -653,7 +653,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                     if (ColumnProfilingVM.GetInstance.DuplicateCheckMemory.Count > 0)
                     {
-                        if (ColumnProfilingVM.GetInstance.DuplicateCheckMemory.Any(x => x.FieldName.ToUpper() == FileNameVM.GetInstance.txtProfileName.ToUpper() && x.ScreenName == "Fully Executed Order"))
+                        if (ColumnProfilingVM.GetInstance.DuplicateCheckMemory.Any(x => x.FieldName.ToUpper() == FileNameVM.GetInstance.txtProfileName.ToUpper() && x.ScreenName == _columnProfiling))
                         {
                             MessageBox.Show("Duplicate Profile Name", "Change File Name", MessageBoxButton.OK, System.Windows.MessageBoxImage.Error);
                             return;
@@ -1062,8 +1062,8 @@ namespace CommonFrontEnd.ViewModel.Institution
             }
             finally
             {
-                oDataAccessLayer.CloseConnection(0);
-                oDataAccessLayer1.CloseConnection(1);
+                oDataAccessLayer?.CloseConnection(0);
+                oDataAccessLayer1?.CloseConnection(1);
                 MasterSharedMemory.oDataAccessLayer.CloseConnection(0);
                 MasterSharedMemory.oDataAccessLayer1.CloseConnection(1);
                 SQLiteConnection.ClearAllPools();
@@ -1203,6 +1203,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                 {
                     string CellData = "";
                     ColCount = 0;
+                    DataGridDetailExecutedOrder.ScrollIntoView(DataGridDetailExecutedOrder.Items[r]);
+                    DataGridDetailExecutedOrder.UpdateLayout();
                     for (int c = 0; c < t; c++)
                     {
                         if (DataGridDetailExecutedOrder.Columns[c].Visibility == Visibility.Visible)
