@@ -79,26 +79,27 @@ namespace CommonFrontEnd.ViewModel.Institution
             // 1000 (crore), e.g. 1000 passes and 1001 is rejected.
             var MinRange = 1000;      //max limit
 
-            // All four fields must be non-empty before any is converted; whitespace-only text
-            // passes this check and then fails in Convert.
+            // All four fields must be non-empty and parse as whole numbers within the Int32
+            // range; otherwise the message below is shown.
+            int defInst, dailyNonInst, defNonInst, dailyInst;
             if (!string.IsNullOrEmpty(DefaultInstBroker) && !string.IsNullOrEmpty(DailyNonInstBroker) && !string.IsNullOrEmpty(DefaultNonInstBroker)
-            && !string.IsNullOrEmpty(DailyInstBroker))
+            && !string.IsNullOrEmpty(DailyInstBroker)
+            && int.TryParse(DefaultInstBroker, out defInst) && int.TryParse(DailyNonInstBroker, out dailyNonInst)
+            && int.TryParse(DefaultNonInstBroker, out defNonInst) && int.TryParse(DailyInstBroker, out dailyInst))
             {
-                // Convert.ToInt32 throws FormatException for non-numeric text and
-                // OverflowException beyond the Int32 range, so such input is not caught by the
-                // message below. Negative numbers pass this check.
-                if (Convert.ToInt32(DefaultInstBroker) <= MinRange && Convert.ToInt32(DailyNonInstBroker) <= MinRange &&
-                Convert.ToInt32(DefaultNonInstBroker) <= MinRange && Convert.ToInt32(DailyInstBroker) <= MinRange)
+                // Negative numbers pass this check.
+                if (defInst <= MinRange && dailyNonInst <= MinRange &&
+                defNonInst <= MinRange && dailyInst <= MinRange)
                 {
                     // On a terminal that is not institutional, valid input sends nothing and
                     // leaves ReplyBox unchanged.
                     if (UtilityLoginDetails.GETInstance.IsInstTerminal)
                     {
                         LimitManagementModel _client = new LimitManagementModel();
-                        _client.DailyInstBroker = Convert.ToInt32(DailyInstBroker);
-                        _client.DailyNonInstBroker = Convert.ToInt32(DailyNonInstBroker);
-                        _client.DefaultInstBroker = Convert.ToInt32(DefaultInstBroker);
-                        _client.DefaultNonInstBroker = Convert.ToInt32(DefaultNonInstBroker);
+                        _client.DailyInstBroker = dailyInst;
+                        _client.DailyNonInstBroker = dailyNonInst;
+                        _client.DefaultInstBroker = defInst;
+                        _client.DefaultNonInstBroker = defNonInst;
 
                         // Tag 0 marks a save request; the reply handler for tag 0 only shows the
                         // exchange's reply text and does not reload the fields.
