@@ -380,6 +380,10 @@ namespace CommonFrontEnd.ViewModel.Institution
                 }
                 catch (Exception ex)
                 {
+                    if (Data != null)
+                    {
+                        trdCount++;
+                    }
                     ExceptionUtility.LogError(ex);
                 }
                 if (trdCount > 0)
