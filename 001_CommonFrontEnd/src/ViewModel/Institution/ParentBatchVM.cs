@@ -224,14 +224,15 @@ namespace CommonFrontEnd.ViewModel.Institution
                         if (!File.Exists(Path2))
                         {
                             File.Move(folderpath2, Path2);
-                            // In incremental SFTP upload mode, the moved local copy is deleted
-                            // straight away.
+                            // In incremental SFTP upload mode, the moved local copy is uploaded
+                            // and then deleted.
                             if (INSTFileSettingsVM.GetInstance.UploadFromPath && INSTFileSettingsVM.GetInstance.IncrementalSftp)
                             {
                                 string FileNamePrefix = "Mandates_" + date1.Date.ToString("yyyy") + date1.Date.ToString("MM") + date1.Date.ToString("dd");
                                 fileName = Path.GetFileName(Path2);
                                 string incFolderPath = Path.GetDirectoryName(Path2);
                                 System.IO.DirectoryInfo PathForcheckDir = new System.IO.DirectoryInfo(incFolderPath);
+                                Move_Files(PathForcheckDir, fileName);
                                 File.Delete(Path2);
                             }
                         }
@@ -1373,7 +1374,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 long check1 = 1;
                 localDummyParentInstructionModel.ScripCode = CommonFunctions.GetNSEScripCodeFromISIN(ParentBatchCollection[0].INSINCode, Enumerations.Exchange.NSE.ToString(), check1).ToString();
             }
-            localDummyParentInstructionModel.ScripID = CommonFunctions.GetScripId(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.ZALVITRO, Enumerations.Segment.Equity);
+            localDummyParentInstructionModel.ScripID = SharedMemories.MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(Convert.ToInt32(localDummyParentInstructionModel.ScripCode)) ? CommonFunctions.GetScripId(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.ZALVITRO, Enumerations.Segment.Equity) : CommonFunctions.GetScripId(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.NSE, Enumerations.Segment.NEquity);
             if (SharedMemories.MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(Convert.ToInt32(localDummyParentInstructionModel.ScripCode)))
             {
                 localDummyParentInstructionModel.ISIN = CommonFunctions.GetISIN(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.ZALVITRO.ToString(), Enumerations.Segment.Equity.ToString());
@@ -1543,7 +1544,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 long check1 = 1;
                 localDummyParentInstructionModel.ScripCode = CommonFunctions.GetNSEScripCodeFromISIN(ParentBatchCollection[0].INSINCode, Enumerations.Exchange.NSE.ToString(), check1).ToString();
             }
-            localDummyParentInstructionModel.ScripID = CommonFunctions.GetScripId(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.ZALVITRO, Enumerations.Segment.Equity);
+            localDummyParentInstructionModel.ScripID = SharedMemories.MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(Convert.ToInt32(localDummyParentInstructionModel.ScripCode)) ? CommonFunctions.GetScripId(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.ZALVITRO, Enumerations.Segment.Equity) : CommonFunctions.GetScripId(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.NSE, Enumerations.Segment.NEquity);
             if (SharedMemories.MasterSharedMemory.objMastertxtDictBaseZALVITRO.ContainsKey(Convert.ToInt32(localDummyParentInstructionModel.ScripCode)))
             {
                 localDummyParentInstructionModel.ISIN = CommonFunctions.GetISIN(Convert.ToInt64(localDummyParentInstructionModel.ScripCode), Enumerations.Exchange.ZALVITRO.ToString(), Enumerations.Segment.Equity.ToString());
