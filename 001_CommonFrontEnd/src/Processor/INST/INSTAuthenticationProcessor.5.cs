@@ -430,6 +430,8 @@ namespace CommonFrontEnd.Processor.INST
             else
             {
                 ReportColumnEditorVM.ReplyMessageReport = eInstitutionCustomReportResponse.ReplyText;
+                if (eInstitutionCustomReportResponse.AUDFlag == "D")
+                    ReportColumnEditorVM.GetInstance.DeleteAfterResponse(false);
             }
         }
 

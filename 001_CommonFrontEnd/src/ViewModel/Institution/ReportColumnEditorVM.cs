@@ -67,6 +67,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         private string _SelectedAvailableColumn;
         private string _SelectedMappedColumn;
         private ReportList _SelectedDeleteColumn;
+        private Queue<string> _PendingDeleteNames = new Queue<string>();
         private BindingList<string> _WindowNameISource;
         private BindingList<string> _ReportNameISource;
         private static string _SelectedReport;
@@ -1516,6 +1517,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 foreach (ReportList item in SelectedDeleteColumnList)
                 {
                     model.ReportName = item.DeleteColumn;
+                    _PendingDeleteNames.Enqueue(item.DeleteColumn);
 
                     InstitutionCustomReportRequest = new INSTAuthenticationProcessor();
                     InstitutionCustomReportRequest.ProcessCustomReportRequest(model);
@@ -1530,6 +1532,8 @@ namespace CommonFrontEnd.ViewModel.Institution
 
         public void DeleteAfterResponse(bool EditFlag)
         {
+            // Each reply answers the oldest delete request still pending.
+            string deletedName = _PendingDeleteNames.Count > 0 ? _PendingDeleteNames.Dequeue() : SelectedDeleteColumn?.DeleteColumn;
 
             if (EditFlag)
             {
@@ -1538,7 +1542,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 {
                     // Open report windows are matched by title and closed before the report
                     // disappears from the lists.
-                    if (item.Title == SelectedDeleteColumn.DeleteColumn)
+                    if (item.Title == deletedName)
                     {
                         item.Close();
                     }
@@ -1546,11 +1550,11 @@ namespace CommonFrontEnd.ViewModel.Institution
                 int i = 0;
                 foreach (ReportList item in DeleteColumnList.ToList())
                 {
-                    if (item.DeleteColumn == SelectedDeleteColumn.DeleteColumn)
+                    if (item.DeleteColumn == deletedName)
                     {
                         // Only the first shared entry with this name is removed. The name shown in
                         // the delete list is the only link back to the shared entry.
-                        List<ReportList> t = MasterSharedMemory.CustomReportList.Where(x => x.ReportName == SelectedDeleteColumn.DeleteColumn).ToList();
+                        List<ReportList> t = MasterSharedMemory.CustomReportList.Where(x => x.ReportName == deletedName).ToList();
                         int Index = MasterSharedMemory.CustomReportList.IndexOf(t[0]);
                         DeleteColumnList.RemoveAt(i);
                         MasterSharedMemory.CustomReportList.RemoveAt(Index);
