@@ -105,14 +105,14 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                     }
                     // Because of the negation, an instruction is queued only when its status is
-                    // outside the listed set, or when it is inactive. Any instruction in the
-                    // listed set hides the dialog and aborts the whole batch, including ones
-                    // already queued.
+                    // outside the listed set and it is active. Any instruction in the listed set,
+                    // or an inactive one, hides the dialog and aborts the whole batch, including
+                    // ones already queued.
                     if (!(mainInstructions.InstructionStatus == InstructionStatus.New ||
                         (mainInstructions.InstructionStatus == InstructionStatus.Rejected && mainInstructions.AUDFlag == "A") ||
                         mainInstructions.InstructionStatus == InstructionStatus.FE ||
                         mainInstructions.InstructionStatus == InstructionStatus.Accepted && mainInstructions.AUDFlag == "D" ||
-                        mainInstructions.InstructionStatus == InstructionStatus.R || mainInstructions.InstructionStatus == InstructionStatus.ARS) || mainInstructions.IsInstructionActive == false)
+                        mainInstructions.InstructionStatus == InstructionStatus.R || mainInstructions.InstructionStatus == InstructionStatus.ARS) && mainInstructions.IsInstructionActive)
                     {
                         // The exchange name is mapped to a one-letter code before the delete
                         // request is built. Anything other than ZALVITRO or NSE becomes "A".
