@@ -126,8 +126,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                         int memId = item.MemberID;
                         int trdId = item.TraderID;
                         string memTrdId = item.DisplayMemTrdId;
-                        // Values are joined with raw commas and no quoting. A field containing a
-                        // comma shifts every later column in that row.
+                        // Values are joined with raw commas. Remarks and rejection reason are quoted
+                        // when needed; other fields are written without quoting.
                         outputFile.Write(
                                         item.MemberName + ","
                                             + item.TraderName + ","
@@ -150,8 +150,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                                             + item.Duration + ","
                                             + item.Interval + ","
                                             + item.MaxVolume + ","
-                                            + item.Instruction + ","
-                                            + item.InternalRemarksForSplit + ","
+                                            + CsvQuote(item.Instruction) + ","
+                                            + CsvQuote(item.InternalRemarksForSplit) + ","
                                             + item.InstructionType.ToString() + ","
                                             + item.Retention.ToString() + ","
                                             + item.DisclosedQuantity + ","
@@ -161,7 +161,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                                              + item.DisplayUpdatedMemberBy + ","
                                              + item.DisplayUpdatedTraderBy + ","
                                              + item.OnBehalfDealer + ","
-                                             + item.RejectionReason
+                                             + CsvQuote(item.RejectionReason)
                                             );
                         outputFile.Write(outputFile.NewLine);
                     }
@@ -184,6 +184,13 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                 }
             }
+        }
+
+        private static string CsvQuote(object value)
+        {
+            string s = value?.ToString() ?? string.Empty;
+            if (s.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return s;
+            return "\"" + s.Replace("\"", "\"\"") + "\"";
         }
 
         public SplitInfoDetailsVM()
