@@ -160,11 +160,13 @@ namespace CommonFrontEnd.ViewModel.Institution
                 {
                     string stringLine2 = "";
                     j = 0;
+                    mWindow.UserCustomGrid.ScrollIntoView(mWindow.UserCustomGrid.Items[k]);
+                    mWindow.UserCustomGrid.UpdateLayout();
 
                     for (int i = 0; i < ColumnCount; i++)
                     {
                         // The cast assumes every column renders a TextBlock; a cell of another
-                        // kind, or not rendered, fails the export.
+                        // kind fails the export.
                         stringLine2 += ((TextBlock)mWindow.UserCustomGrid.Columns[i].GetCellContent(mWindow.UserCustomGrid.Items[k])).Text;
                         j++;
                         // The line is written on the last column, so a grid with zero columns
