@@ -172,9 +172,8 @@ namespace CommonFrontEnd.ViewModel.Institution
             // The start folder is resolved against the current working directory, not the
             // executable folder.
             DirectoryInfo path = new DirectoryInfo(System.IO.Path.GetFullPath(System.IO.Path.Combine(Environment.CurrentDirectory, @"LogFiles/BoltProLogging/")));
-            // No filter and no extension check here, so any file can be picked. This method does
-            // not reset InstBtnFlag; a flag left true by an INST load still sends Convert through
-            // the ownership check.
+            // No filter and no extension check here, so any file can be picked. Picking a file
+            // resets InstBtnFlag, so Convert treats it as a BoltPro file.
             OpenFileDialog openFileDialog3 = new OpenFileDialog();
             openFileDialog3.InitialDirectory = path.ToString();
             openFileDialog3.Title = "Browse BoltPro log Files";
@@ -184,6 +183,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             {
                 previousPath = Path.GetDirectoryName(openFileDialog3.FileName);
                 fileName = openFileDialog3.FileName;
+                InstBtnFlag = false;
                 string filenameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
                 BrowseTextbox = filenameWithoutExtension.ToLower();
             }
@@ -206,16 +206,16 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (openFileDialog3.ShowDialog() == DialogResult.OK)
             {
                 previousPath = Path.GetDirectoryName(openFileDialog3.FileName);
-                fileName = openFileDialog3.FileName;
                 string extension = System.IO.Path.GetExtension(openFileDialog3.FileName);
                 // The filter also offers "All files", so the extension is checked again here,
-                // without regard to case. When this rejects the file, fileName and previousPath
-                // already hold the new file while BrowseTextbox keeps its earlier value.
+                // without regard to case. When this rejects the file, previousPath already holds
+                // the new folder while fileName and BrowseTextbox keep their earlier values.
                 if (!extension.ToUpper().Equals(".LOG"))
                 {
                     MessageBox.Show("Upload log File format", "Invalid File", MessageBoxButton.OK, MessageBoxImage.Asterisk);
                     return;
                 }
+                fileName = openFileDialog3.FileName;
                 //Get file name without extention
                 string filenameWithoutExtension = Path.GetFileNameWithoutExtension(fileName);
                 BrowseTextbox = filenameWithoutExtension.ToLower();
@@ -238,9 +238,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                     {
                         // The name is split on '_'. Part 1 must equal the institution or member id
                         // padded to five digits, and part 2 the dealer or trader id padded to
-                        // three. Example: ids 42 and 7 match a name like "x_00042_007". Split
-                        // never returns null or an empty array, so Any() is always true. A name
-                        // with fewer parts than the ones indexed throws IndexOutOfRangeException.
+                        // three. Example: ids 42 and 7 match a name like "x_00042_007". A name
+                        // with fewer parts than the ones compared is not converted.
                         string[] substrings = BrowseTextbox.Split('_');
                         // Institution terminals compare InstId and DealerId. Other terminals
                         // compare MemberId and TraderId.
@@ -250,7 +249,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             // any dealer or trader under their institution or member.
                             if(UtilityLoginDetails.GETInstance.Role == Enumerations.Role.InstAdmin.ToString())
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 1)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.InstId.ToString("D5"));
                                     if ( INSTIDMatch)
@@ -267,7 +266,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             }
                             else
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 2)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.InstId.ToString("D5"));
                                     bool DealerIDMatch = substrings[2] == (UtilityLoginDetails.GETInstance.DealerId.ToString("D3"));
@@ -292,7 +291,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                         {
                             if (UtilityLoginDetails.GETInstance.Role == Enumerations.Role.Admin.ToString())
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 1)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.MemberId.ToString("D5"));
                                     if ( INSTIDMatch)
@@ -309,7 +308,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             }
                             else
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 2)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.MemberId.ToString("D5"));
                                     bool DealerIDMatch = substrings[2] == (UtilityLoginDetails.GETInstance.TraderId.ToString("D3"));
@@ -340,7 +339,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                         {
                             if (UtilityLoginDetails.GETInstance.Role == Enumerations.Role.InstAdmin.ToString())
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 1)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.InstId.ToString("D5"));
                                     if (INSTIDMatch)
@@ -357,7 +356,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             }
                             else
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 2)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.InstId.ToString("D5"));
                                     bool DealerIDMatch = substrings[2] == (UtilityLoginDetails.GETInstance.DealerId.ToString("D3"));
@@ -382,7 +381,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                         {
                             if (UtilityLoginDetails.GETInstance.Role == Enumerations.Role.Admin.ToString())
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 1)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.MemberId.ToString("D5"));
                                     if (INSTIDMatch)
@@ -398,7 +397,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                             }
                             else
                             {
-                                if (substrings != null && substrings.Any())
+                                if (substrings != null && substrings.Length > 2)
                                 {
                                     bool INSTIDMatch = substrings[1] == (UtilityLoginDetails.GETInstance.MemberId.ToString("D5"));
                                     bool DealerIDMatch = substrings[2] == (UtilityLoginDetails.GETInstance.TraderId.ToString("D3"));
