@@ -217,14 +217,20 @@ namespace CommonFrontEnd.ViewModel.OTP
         /// </summary>
         private void OnClickOfGetButton_Method()
         {
+            ushort traderId;
+            if (!UInt16.TryParse(TraderIdSearch, out traderId))
+            {
+                ReplyTextBox = "Trader Id is not valid.";
+                return;
+            }
             // Get is disabled before sending so a second click cannot send a duplicate lookup.
             isGetEnable = false;
             ReplyTextBox = string.Empty;
             AdminOTPModel oAdminOTPModel = new AdminOTPModel();
             oAdminOTPModel.MemberID = (uint)UtilityLoginDetails.GETInstance.MemberId;
-            // Convert.ToUInt16 throws FormatException for non-digits and OverflowException above
-            // 65535; an empty or null field gives no lookup error message here.
-            oAdminOTPModel.TraderID = Convert.ToUInt16(TraderIdSearch);
+            // The id was parsed above; a blank, non-numeric or out-of-range value is reported
+            // instead of being sent.
+            oAdminOTPModel.TraderID = traderId;
             // 4325 marks this message as the trader lookup; Submit uses 4326.
             oAdminOTPModel.MessageTag = 4325;
             LoginRequestProcessor oGetButtonLoginRequestProcessor;
@@ -253,9 +259,15 @@ namespace CommonFrontEnd.ViewModel.OTP
             }
             else
             {
-                // Parsed before any blank-field check, so a non-numeric or too-large id throws
-                // here before a validation message can appear.
-                oAdminOTPSubmitRequestModel.TraderID = Convert.ToUInt16(TraderIdSearch);
+                // Parsed before any blank-field check, so a non-numeric or too-large id is
+                // reported here before the other checks run.
+                ushort traderId;
+                if (!UInt16.TryParse(TraderIdSearch, out traderId))
+                {
+                    ReplyTextBox = "Trader Id is not valid.";
+                    return;
+                }
+                oAdminOTPSubmitRequestModel.TraderID = traderId;
             }
             // Checks run from the most fields blank to the fewest so that a single message names
             // every blank field; only the first matching branch sets ReplyTextBox.
