@@ -137,21 +137,30 @@ namespace CommonFrontEnd.ViewModel.OTP
         }
         private void OnClickOfVerifyButton_Method()
         {
-            // Verify is disabled before validation, so it also stays disabled when an error box is
+            // Verify is disabled before validation and enabled again when an error box is
             // shown.
             isVerifyEnable = false;
             if (string.IsNullOrEmpty(EnterOTP))
             {
                 MessageBox.Show("OTP should not be empty.","Error",MessageBoxButton.OK,MessageBoxImage.Error);
+                isVerifyEnable = true;
             }
             else if (EnterOTP.Length < 6)
             {
                 MessageBox.Show("OTP must be 6 digit.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                isVerifyEnable = true;
             }
             else
             {
+                int otp;
+                if (!int.TryParse(EnterOTP, out otp))
+                {
+                    MessageBox.Show("OTP must be 6 digit.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
+                    isVerifyEnable = true;
+                    return;
+                }
                 OTPVerificationModel oOTPVerificationModel = new OTPVerificationModel();
-                oOTPVerificationModel.OTP = Convert.ToInt32(EnterOTP);
+                oOTPVerificationModel.OTP = otp;
                 // 1139 marks this message as passcode verification.
                 oOTPVerificationModel.MessageTag = 1139;
                 LoginRequestProcessor oOTPRequestProcessor;
