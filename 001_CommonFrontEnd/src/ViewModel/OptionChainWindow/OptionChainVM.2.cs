@@ -156,7 +156,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                     StkPrcLst.Add("ALL");
                     var NSEDerList =
                     (from DerivativeMasterBase DerDetails
-                     in MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.Values.Cast<DerivativeMasterBase>().OrderBy(y => y.StrikePrice).Where(x => x.UnderlyingAsset == AssetId && x.ExpiryDate == DateTime.ParseExact(ExpiryDt, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy").ToUpper())
+                     in MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.Values.Cast<DerivativeMasterBase>().OrderBy(y => y.StrikePrice).Where(x => x.UnderlyingAsset == AssetId && (ExpiryDt == "ALL" || ExpiryDt == string.Empty || x.ExpiryDate == DateTime.ParseExact(ExpiryDt, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture).ToUpper()))
                      select DerDetails).ToList();
                     foreach (var Det in NSEDerList)
                     {
@@ -186,7 +186,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                     StkPrcLst.Add("ALL");
                     var NSEDerList =
                     (from CurrencyMasterBase DerDetails
-                     in MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.Values.Cast<CurrencyMasterBase>().OrderBy(y => y.StrikePrice).Where(x => x.UnderlyingAsset == AssetId && x.ExpiryDate == DateTime.ParseExact(ExpiryDt, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy").ToUpper())
+                     in MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.Values.Cast<CurrencyMasterBase>().OrderBy(y => y.StrikePrice).Where(x => x.UnderlyingAsset == AssetId && (ExpiryDt == "ALL" || ExpiryDt == string.Empty || x.ExpiryDate == DateTime.ParseExact(ExpiryDt, "dd-MM-yyyy", System.Globalization.CultureInfo.InvariantCulture).ToString("dd-MMM-yyyy", System.Globalization.CultureInfo.InvariantCulture).ToUpper()))
                      select DerDetails).ToList();
                     foreach (var Det in NSEDerList)
                     {
