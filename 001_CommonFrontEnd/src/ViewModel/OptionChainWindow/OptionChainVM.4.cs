@@ -173,16 +173,31 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                             // the formatted text is one-to-one here, because distinct integer
                             // strikes divided by 100 keep distinct two-decimal strings.
                             int Indx = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.OcStrkPrc == OptionChainData.OcStrkPrc));
-                            // Only the put columns are copied into the existing row.
-                            OptionChainItemSource[Indx].PBQty = OptionChainData.PBQty;
-                            OptionChainItemSource[Indx].PBRate = OptionChainData.PBRate;
-                            OptionChainItemSource[Indx].PChg = OptionChainData.PChg;
-                            OptionChainItemSource[Indx].PLTP = OptionChainData.PLTP;
-                            OptionChainItemSource[Indx].POIChg = OptionChainData.POIChg;
-                            OptionChainItemSource[Indx].POQty = OptionChainData.POQty;
-                            OptionChainItemSource[Indx].PORate = OptionChainData.PORate;
-                            OptionChainItemSource[Indx].PPutOI = OptionChainData.PPutOI;
-                            OptionChainItemSource[Indx].PutScripCode = OptionChainData.PutScripCode;
+                            // The columns of this contract's side are copied into the existing row.
+                            if (objDerMaster.OptionType == "PE")
+                            {
+                                OptionChainItemSource[Indx].PBQty = OptionChainData.PBQty;
+                                OptionChainItemSource[Indx].PBRate = OptionChainData.PBRate;
+                                OptionChainItemSource[Indx].PChg = OptionChainData.PChg;
+                                OptionChainItemSource[Indx].PLTP = OptionChainData.PLTP;
+                                OptionChainItemSource[Indx].POIChg = OptionChainData.POIChg;
+                                OptionChainItemSource[Indx].POQty = OptionChainData.POQty;
+                                OptionChainItemSource[Indx].PORate = OptionChainData.PORate;
+                                OptionChainItemSource[Indx].PPutOI = OptionChainData.PPutOI;
+                                OptionChainItemSource[Indx].PutScripCode = OptionChainData.PutScripCode;
+                            }
+                            else if (objDerMaster.OptionType == "CE")
+                            {
+                                OptionChainItemSource[Indx].CBQty = OptionChainData.CBQty;
+                                OptionChainItemSource[Indx].CBRate = OptionChainData.CBRate;
+                                OptionChainItemSource[Indx].CChg = OptionChainData.CChg;
+                                OptionChainItemSource[Indx].CLTP = OptionChainData.CLTP;
+                                OptionChainItemSource[Indx].COIChg = OptionChainData.COIChg;
+                                OptionChainItemSource[Indx].COQty = OptionChainData.COQty;
+                                OptionChainItemSource[Indx].CORate = OptionChainData.CORate;
+                                OptionChainItemSource[Indx].CCallOI = OptionChainData.CCallOI;
+                                OptionChainItemSource[Indx].CallScripCode = OptionChainData.CallScripCode;
+                            }
                         }
                     }
                     // ObservableCollection has no in-place sort, so both lists are rebuilt in
@@ -606,18 +621,33 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                         }
                         else
                         {
-                            // As in the derivative block, only the put columns are copied into a
-                            // row that already exists for this strike.
+                            // As in the derivative block, the columns of this contract's side are
+                            // copied into a row that already exists for this strike.
                             int Indx = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.OcStrkPrc == OptionChainData.OcStrkPrc));
-                            OptionChainItemSource[Indx].PBQty = OptionChainData.PBQty;
-                            OptionChainItemSource[Indx].PBRate = OptionChainData.PBRate;
-                            OptionChainItemSource[Indx].PChg = OptionChainData.PChg;
-                            OptionChainItemSource[Indx].PLTP = OptionChainData.PLTP;
-                            OptionChainItemSource[Indx].POIChg = OptionChainData.POIChg;
-                            OptionChainItemSource[Indx].POQty = OptionChainData.POQty;
-                            OptionChainItemSource[Indx].PORate = OptionChainData.PORate;
-                            OptionChainItemSource[Indx].PPutOI = OptionChainData.PPutOI;
-                            OptionChainItemSource[Indx].PutScripCode = OptionChainData.PutScripCode;
+                            if (objCurrMaster.OptionType == "PE")
+                            {
+                                OptionChainItemSource[Indx].PBQty = OptionChainData.PBQty;
+                                OptionChainItemSource[Indx].PBRate = OptionChainData.PBRate;
+                                OptionChainItemSource[Indx].PChg = OptionChainData.PChg;
+                                OptionChainItemSource[Indx].PLTP = OptionChainData.PLTP;
+                                OptionChainItemSource[Indx].POIChg = OptionChainData.POIChg;
+                                OptionChainItemSource[Indx].POQty = OptionChainData.POQty;
+                                OptionChainItemSource[Indx].PORate = OptionChainData.PORate;
+                                OptionChainItemSource[Indx].PPutOI = OptionChainData.PPutOI;
+                                OptionChainItemSource[Indx].PutScripCode = OptionChainData.PutScripCode;
+                            }
+                            else if (objCurrMaster.OptionType == "CE")
+                            {
+                                OptionChainItemSource[Indx].CBQty = OptionChainData.CBQty;
+                                OptionChainItemSource[Indx].CBRate = OptionChainData.CBRate;
+                                OptionChainItemSource[Indx].CChg = OptionChainData.CChg;
+                                OptionChainItemSource[Indx].CLTP = OptionChainData.CLTP;
+                                OptionChainItemSource[Indx].COIChg = OptionChainData.COIChg;
+                                OptionChainItemSource[Indx].COQty = OptionChainData.COQty;
+                                OptionChainItemSource[Indx].CORate = OptionChainData.CORate;
+                                OptionChainItemSource[Indx].CCallOI = OptionChainData.CCallOI;
+                                OptionChainItemSource[Indx].CallScripCode = OptionChainData.CallScripCode;
+                            }
                         }
                     }
                     OptionChainItemSource = new ObservableCollection<OptionChainModel>(OptionChainItemSource.OrderBy(x => x.OcStrkPrcLong));
