@@ -259,7 +259,17 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             // only one block runs.
             if (isCallChecked)
             {
-
+                if (SelectedItemOptionChain != null)
+                {
+                    if (StkPriceSelected == "ALL")
+                    {
+                         FindScripcodeForCall();
+                    }
+                    else
+                    {
+                        FindScripcodeForCall_OnStrikePriceSelect();
+                    }
+                }
 
                 if (SelectedItemOptionChain != null && Convert.ToInt32(PutScripCodeForNOE) > 0)
                 {
@@ -291,6 +301,17 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             }
             if (isPutChecked)
             {
+                if (SelectedItemOptionChain != null)
+                {
+                    if (StkPriceSelected == "ALL")
+                    {
+                         FindScripcodeForPut();
+                    }
+                    else
+                    {
+                        FindScripcodeForPut_OnStrikePriceSelect();
+                    }
+                }
                 if (SelectedItemOptionChain != null && Convert.ToInt32(PutScripCodeForNOE) > 0)
                 {
                     long scripCode = Convert.ToInt32(PutScripCodeForNOE);
@@ -347,6 +368,17 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             // The lookup runs before market depth opens, so the token matches the selected row.
             if (isCallChecked)
             {
+                if (SelectedItemOptionChain != null)
+                {
+                    if (StkPriceSelected == "ALL")
+                    {
+                         FindScripcodeForCall();
+                    }
+                    else
+                    {
+                        FindScripcodeForCall_OnStrikePriceSelect();
+                    }
+                }
                 if (SelectedItemOptionChain != null && Convert.ToInt32(PutScripCodeForNOE) > 0)
                 {
                     long scripCode = Convert.ToInt32(PutScripCodeForNOE);
@@ -380,6 +412,17 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             }
             if (isPutChecked)
             {
+                if (SelectedItemOptionChain != null)
+                {
+                    if (StkPriceSelected == "ALL")
+                    {
+                         FindScripcodeForPut();
+                    }
+                    else
+                    {
+                        FindScripcodeForPut_OnStrikePriceSelect();
+                    }
+                }
                 if (SelectedItemOptionChain != null && Convert.ToInt32(PutScripCodeForNOE) > 0)
                 {
                     long scripCode = Convert.ToInt32(PutScripCodeForNOE);
