@@ -30,7 +30,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                 // multiplied to match them. For example, 250.50 becomes 25050. The match uses
                 // exact double equality, so the scaled value must land on the stored number
                 // exactly.
-                double TempStrickPrice = Convert.ToDouble(StkPriceSelected) * 100; string EXPDate = SelectedItemOptionChain.ExpiryDate;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(StkPriceSelected) * 100); string EXPDate = SelectedItemOptionChain.ExpiryDate;
                 foreach (DerivativeMasterBase master in MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.Values.Cast<DerivativeMasterBase>().Where(x => x.UnderlyingAsset == UnderAssetSelected && x.DisplayExpiryDate == EXPDate && x.StrikePrice == TempStrickPrice && x.OptionType == "CE"))
                     PutScripCodeForNOE = master.ContractTokenNum;
             }
