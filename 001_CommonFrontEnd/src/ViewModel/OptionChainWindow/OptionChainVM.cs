@@ -759,9 +759,9 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                 CommonFunctions.SubscribeDatagridKeyEvents(mWindow.FutureChainDatagrid, mWindow.LabelControlStrikePrice, mWindow.OptionChainDatagrid, null, null, null);
                 CommonFunctions.SubscribeDatagridKeyEvents(mWindow.OptionChainDatagrid, mWindow.FutureChainDatagrid, mWindow.RadioButtonFuture, null, null, null);
             }
-            else
+            else if (mWindow != null)
             {
-                // This branch runs only when mWindow is null, so each dereference here throws.
+                // This branch is skipped when mWindow is null, so no dereference here throws.
                 CommonFunctions.SubscribeDatagridKeyEvents(mWindow.FutureChainDatagrid, mWindow.LabelControlStrikePrice, mWindow.OptionChainDatagrid, null, null, null);
                 CommonFunctions.SubscribeDatagridKeyEvents(mWindow.OptionChainDatagrid, mWindow.FutureChainDatagrid, mWindow.RadioButtonFuture, null, null, null);
             }
@@ -774,7 +774,9 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             // The window is looked up on every call instead of using mWindow. Columns are matched
             // by header text, so renaming "Expiry Date" or "Strk Prc" in the view silently stops
             // the toggle.
-            var DG = ((OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault()).OptionChainDatagrid;
+            var chainWindow = (OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault();
+            if (chainWindow == null) return;
+            var DG = chainWindow.OptionChainDatagrid;
             var columns = DG.Columns;
             foreach (var column in columns)
             {
@@ -827,10 +829,10 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
 
 
             // An out-of-range index is ignored, not clamped. A negative SelIndex, such as -1 from
-            // an empty selection, passes both checks.
+            // an empty selection, is ignored as well.
             if (Dg.Items.Count >= 1)
             {
-                if (SelIndex < Dg.Items.Count)
+                if (SelIndex >= 0 && SelIndex < Dg.Items.Count)
                 {
                     Dg.ScrollIntoView(Dg.Items.GetItemAt(SelIndex));
                     // Selection is forced to a single full row so that the index selects exactly
@@ -842,7 +844,8 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                     // meant to realize it, but with virtualization this can still return null
                     // before layout runs.
                     DataGridRow row1 = (DataGridRow)Dg.ItemContainerGenerator.ContainerFromIndex(SelIndex);
-                    row1.MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.Next));
+                    if (row1 != null)
+                        row1.MoveFocus(new System.Windows.Input.TraversalRequest(System.Windows.Input.FocusNavigationDirection.Next));
                 }
             }
         }
