@@ -987,6 +987,7 @@ namespace CommonFrontEnd.ViewModel.Order
                                     {
                                         using (StreamWriter sw1 = File.CreateText(folderPath))
                                         {
+                                            sw1.WriteLine("Basket Name,Scrip ID,Approx Qty,Percent Weightage,LTP,Shares,Basket ID");
                                             if (!MasterSharedMemory.objBasketDict.ContainsKey(BasketNameTxt))
                                             {
                                                 List<string> trade = new List<string>();
@@ -996,7 +997,6 @@ namespace CommonFrontEnd.ViewModel.Order
                                                 }
                                                 MasterSharedMemory.objBasketDict.TryAdd(BasketNameTxt, trade);
                                                 MasterSharedMemory.objUserBasketDict.TryAdd(BasketNameTxt, trade);
-                                                sw1.WriteLine("Basket Name,Scrip ID,Approx Qty,Percent Weightage,LTP,Shares,Basket ID");
                                                 foreach (BasketProfilingModel model in selectedList)
                                                 {
                                                     sw1.WriteLine(string.Format("{0},{1}, {2}, {3}, {4},{5},{6}", BasketNameTxt, model.ScripCodeID, model.ApproxQty, model.percents, model.LTP, model.Shares, BasketIdSelectedItem));
@@ -1016,6 +1016,7 @@ namespace CommonFrontEnd.ViewModel.Order
                                     catch (Exception ex)
                                     {
                                         ExceptionUtility.LogError(ex);
+                                        return;
                                     }
                                 }
                                 else
@@ -1101,6 +1102,10 @@ namespace CommonFrontEnd.ViewModel.Order
                                                         }
                                                     }
                                                 }
+                                                else
+                                                {
+                                                    return;
+                                                }
                                             }
                                             else
                                             {
@@ -1111,6 +1116,7 @@ namespace CommonFrontEnd.ViewModel.Order
                                         catch (Exception ex)
                                         {
                                             ExceptionUtility.LogError(ex);
+                                            return;
                                         }
                                     }
                                     else
@@ -1169,6 +1175,7 @@ namespace CommonFrontEnd.ViewModel.Order
                                         catch (Exception ex)
                                         {
                                             ExceptionUtility.LogError(ex);
+                                            return;
                                         }
                                     }
                                 }
@@ -1324,7 +1331,8 @@ namespace CommonFrontEnd.ViewModel.Order
                     string value = String.Format("{0}_{1}", BasketIdSelectedItem, model.ScripCodeID);
                     omodel.UniqueKey = value;
                     scripCodes.Add(Convert.ToInt32(omodel.ScripCode));
-                    selectedListTemp.Add(omodel);
+                    if (Convert.ToDecimal(omodel.LTP) > 0)
+                        selectedListTemp.Add(omodel);
                 }
                 MainWindowVM.isRequestFromBasket = false;
                 MainWindowVM.isRequestFromBatch = false;
