@@ -29,8 +29,9 @@ namespace CommonFrontEnd.ViewModel.Order
                 {
                     if (string.IsNullOrEmpty(obj.prevQty)) obj.prevQty = "0"; // value has null
                     // pRate holds the value of the earlier holding, rate times quantity. An empty
-                    // rate leaves the field's previous value in place, which is zero only on a
-                    // fresh instance.
+                    // rate gives zero.
+                    pRate = 0.00M;
+                    nRate = 0.00M;
                     if (!string.IsNullOrEmpty(obj.prevRate)) pRate = Convert.ToDecimal(obj.prevRate) * Convert.ToInt32(obj.prevQty);
                     if (string.IsNullOrEmpty(obj.newQty)) obj.newQty = "0"; // value has null
                     if (!string.IsNullOrEmpty(obj.newRate)) nRate = Convert.ToDecimal(obj.newRate) * Convert.ToInt32(obj.newQty);
