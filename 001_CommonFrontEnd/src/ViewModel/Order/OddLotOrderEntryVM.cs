@@ -908,9 +908,8 @@ namespace CommonFrontEnd.ViewModel.Order
                                 if (count > 0)
                                 {
                                     CpCodeText = ClientProfilingVM.GetInstance.ObjClientCollection.Where(x => x.ShortClientId == ShortClientSelectedText || x.CompleteClientId == ShortClientSelectedText).FirstOrDefault().CPCodeEquity;
-                                    // Matches by short id only, unlike the count above, which also
-                                    // accepts the complete id.
-                                    var type = (ClientProfilingVM.GetInstance.ObjClientCollection.Where(x => x.ShortClientId == ShortClientSelectedText)).FirstOrDefault().ClientType;
+                                    // Matches by short or complete id, like the count above.
+                                    var type = (ClientProfilingVM.GetInstance.ObjClientCollection.Where(x => x.ShortClientId == ShortClientSelectedText || x.CompleteClientId == ShortClientSelectedText)).FirstOrDefault().ClientType;
                                     // INST and SPLCLI clients with no CP code on record get "INST"
                                     // as the participant code.
                                     if ((CpCodeText == null || CpCodeText == string.Empty) && (type == "INST" || type == "SPLCLI"))
@@ -1418,6 +1417,7 @@ namespace CommonFrontEnd.ViewModel.Order
                     else
                     {
                         ErrorMsg = Validate_Message;
+                        OddLotbtnEnable = true;
                         return;
                     }
                 }
@@ -1682,6 +1682,7 @@ namespace CommonFrontEnd.ViewModel.Order
                         else
                         {
                             ErrorMsg = Validate_Message;
+                            GrabbtnEnable = true;
                             return;
                         }
                     }
