@@ -392,18 +392,18 @@ namespace CommonFrontEnd.ViewModel.Order
 
         /// <summary>
         /// Handles a change of SelectedScripCode. The exclusive flag is set first, so the id and
-        /// name are only filled in after it. SelectedScripCode.Value is read before the HasValue
-        /// check, so a null code throws here.
+        /// name are only filled in after it. A null code gives an empty flag and is sent as an
+        /// empty string.
         /// </summary>
         private static void OnChange_ScripCode()
         {
 
-            if (SharedMemories.MasterSharedMemory.objExclusiveScripDataCollection != null && SharedMemories.MasterSharedMemory.objExclusiveScripDataCollection.ContainsKey(SelectedScripCode.Value))
+            if (SelectedScripCode.HasValue && SharedMemories.MasterSharedMemory.objExclusiveScripDataCollection != null && SharedMemories.MasterSharedMemory.objExclusiveScripDataCollection.ContainsKey(SelectedScripCode.Value))
                 ExclusiveFlag = SharedMemories.MasterSharedMemory.objExclusiveScripDataCollection[SelectedScripCode.Value];
             else
                 ExclusiveFlag = string.Empty;
 
-            if (MainWindowVM.BlockDealScrip != null && MainWindowVM.BlockDealScrip.ContainsKey((int)SelectedScripCode.Value))
+            if (SelectedScripCode.HasValue && MainWindowVM.BlockDealScrip != null && MainWindowVM.BlockDealScrip.ContainsKey((int)SelectedScripCode.Value))
                 if (String.IsNullOrEmpty(ExclusiveFlag))
                     ExclusiveFlag = "Block Deal";
                 else
