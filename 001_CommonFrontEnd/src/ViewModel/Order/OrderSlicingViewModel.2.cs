@@ -104,15 +104,18 @@ namespace CommonFrontEnd.ViewModel.Order
 
         private bool CheckMaxMinQuantityAndValue(OrderModel orderModel)
         {
-            // These dialogs only inform the user. Their Yes/No result is not read, and the method
-            // always returns true, so the max/min quantity and value warnings never stop the
-            // submit.
+            // Answering No to either max/min quantity or value warning stops the submit.
             if (!validateTempFullySliceListOrderSetting)
             {
                 if (tempFullySliceList_Message_Category == "ORDER WARNING")
                 {
                     tempFullySliceList_Validate_Message += "\nDo you wish to continue?";
-                    MessageBox.Show(tempFullySliceList_Validate_Message, "WARNING", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                    MessageBoxResult result = MessageBox.Show(tempFullySliceList_Validate_Message, "WARNING", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                    if (MessageBoxResult.No == result)
+                    {
+                        IsBusyLoading = true;
+                        return false;
+                    }
                 }
             }
             if (!validateTempPartialSliceListOrderSetting)
@@ -120,7 +123,12 @@ namespace CommonFrontEnd.ViewModel.Order
                 if (tempPartialSliceList_Message_Category == "ORDER WARNING")
                 {
                     tempPartialSliceList_Validate_Message += "\nDo you wish to continue?";
-                    MessageBox.Show(tempPartialSliceList_Validate_Message, "WARNING", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                    MessageBoxResult result = MessageBox.Show(tempPartialSliceList_Validate_Message, "WARNING", MessageBoxButton.YesNo, MessageBoxImage.Question);
+                    if (MessageBoxResult.No == result)
+                    {
+                        IsBusyLoading = true;
+                        return false;
+                    }
                 }
             }
 
