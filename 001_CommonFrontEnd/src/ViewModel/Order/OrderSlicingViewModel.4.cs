@@ -718,13 +718,13 @@ namespace CommonFrontEnd.ViewModel.Order
                         // positive.
                         if ((_lastTradedPriceConverted != null && _lastTradedPriceConverted > 0) &&
                             ((!string.IsNullOrWhiteSpace(Quantity) && Convert.ToInt32(Quantity) > 0) ||
-                             (Value != null && Convert.ToDecimal(Value) > 0)))
+                             (!string.IsNullOrWhiteSpace(Value) && Convert.ToDecimal(Value) > 0)))
                         {
                             if (IsQuantity && !string.IsNullOrWhiteSpace(Quantity) && Convert.ToInt32(Quantity) > 0)
                             {
                                 OnQuantityChanged();
                             }
-                            else if (!IsQuantity && Value != null && Convert.ToDecimal(Value) > 0)
+                            else if (!IsQuantity && !string.IsNullOrWhiteSpace(Value) && Convert.ToDecimal(Value) > 0)
                             {
                                 OnValueChanged();
                             }
