@@ -635,6 +635,10 @@ namespace CommonFrontEnd.ViewModel.Order
                     if (CheckMaxOrderError)
                     {
                         IsBusyLoading = true;
+                        if (MainWindowVM.timeBasedSliceTimer != null)
+                        {
+                            MainWindowVM.timeBasedSliceTimer.Enabled = true;
+                        }
                         return;
                     }
 
