@@ -351,7 +351,7 @@ namespace CommonFrontEnd.ViewModel.Order
                 }
                 else if (value != null && QuoteButtonClick == 2)
                 {
-                    SelectedQuoteEntry = value;
+                    _SelectedQuoteEntry = value;
                     NotifyPropertyChanged("SelectedQuoteEntry");
                     SelectedOrderType = Enumerations.QuoteOrder.DELETE.ToString();
                 }
@@ -1164,7 +1164,7 @@ namespace CommonFrontEnd.ViewModel.Order
                         else if (item.SellQty_l > 0 && item.SellPrice_l > 0 && item.BuyQty_l <= 0 && item.BuyPrice_l <= 0)
                         { item.QuoteType = "S"; }
                         else
-                        { Replybox = "Invalid Quantity or Price"; }
+                        { Replybox = "Invalid Quantity or Price"; return; }
                         dummyObservableCollection.Add(item);
                         SendQuoteOrderRequest(item);
                     }
@@ -1250,7 +1250,7 @@ namespace CommonFrontEnd.ViewModel.Order
                                 else if (item.SellQty_l > 0 && item.SellPrice_l > 0 && item.BuyQty_l <= 0 && item.BuyPrice_l <= 0)
                                 { item.QuoteType = "S"; }
                                 else
-                                { Replybox = "Invalid Quantity or Price"; }
+                                { Replybox = "Invalid Quantity or Price"; return; }
                                 dummyObservableCollection.Add(item);
                                 SendQuoteOrderRequest(item);
                             }
