@@ -226,6 +226,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
                 {
                     SelectedStyle = item.ThemeName;
                 }
+                if (!string.IsNullOrEmpty(SelectedStyle))
                     SaveThemeGlobally(SelectedStyle); 
             }
 
