@@ -1030,9 +1030,9 @@ namespace CommonFrontEnd.ViewModel
             QuoteQtyLabel = "Call Auction Indicator";
             QuoteUnitLabel = "Product Symbol";
             DeliveryWeightLable = "Tradable Lot";
-            // A non-empty dictionary does not mean this code is in it. The code must be a key,
-            // because it is read by indexer below, with the int widened to the long key.
-            if (objEGRDataBaseZALVITRO.Count > 0)
+            // The code must be a key, because it is read by indexer below, with the int widened
+            // to the long key.
+            if (objEGRDataBaseZALVITRO.ContainsKey(scripcode))
             {
                 // Only codes with more than five characters are filled. 100000 passes and 99999
                 // does not.
@@ -1051,9 +1051,9 @@ namespace CommonFrontEnd.ViewModel
                     ProductType = objEGRDataBaseZALVITRO[scripcode].GroupName;
                     OptionType = objEGRDataBaseZALVITRO[scripcode].IsinCode;
                     StrikePrice = objEGRDataBaseZALVITRO[scripcode].TradingUnit;
-                    // Convert.ToInt32 on these strings gives 0 for null but throws for an empty or
-                    // non-numeric value, and nothing in this method catches that exception.
-                    Quoteqty = Convert.ToInt32(objEGRDataBaseZALVITRO[scripcode].CallAuctionIndicator);
+                    // These strings are parsed to int, and a null, empty or non-numeric value
+                    // gives 0.
+                    Quoteqty = ParseIntOrZero(objEGRDataBaseZALVITRO[scripcode].CallAuctionIndicator);
                     QuoteUnit = objEGRDataBaseZALVITRO[scripcode].ProductSymbol;
                     AssetGroup = objEGRDataBaseZALVITRO[scripcode].CapacityGroupID;
                     Scripcode = objEGRDataBaseZALVITRO[scripcode].ScripCode.ToString();
@@ -1063,10 +1063,17 @@ namespace CommonFrontEnd.ViewModel
                     TenderStartDate = objEGRDataBaseZALVITRO[scripcode].PartitionId;
                     TenderEndDate = objEGRDataBaseZALVITRO[scripcode].ProductId;
                     ScripDescription = objEGRDataBaseZALVITRO[scripcode].FillerSecurityTypeFlag.ToString();
-                    DeliveryMechanism = Convert.ToInt32(objEGRDataBaseZALVITRO[scripcode].SettlementCycle);
-                    DeliveryWeight = Convert.ToInt32(objEGRDataBaseZALVITRO[scripcode].TradableLotSize);
+                    DeliveryMechanism = ParseIntOrZero(objEGRDataBaseZALVITRO[scripcode].SettlementCycle);
+                    DeliveryWeight = ParseIntOrZero(objEGRDataBaseZALVITRO[scripcode].TradableLotSize);
                 }
             }
+        }
+
+        private static int ParseIntOrZero(string value)
+        {
+            int result;
+            int.TryParse(value, out result);
+            return result;
         }
 
         /// <summary>
