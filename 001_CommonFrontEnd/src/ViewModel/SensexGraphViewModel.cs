@@ -446,6 +446,7 @@ namespace CommonFrontEnd.ViewModel
                     if (sensexGraphView != null && sensexGraphView.SensexGraphDrawLines != null && _broadcastList.Any())
                     {
                         bool _first = true;
+                        _FirstTickCont = true;
                         sensexGraphView.SensexGraphDrawLines.Children.Clear();
                         GenerateGraph(Convert.ToInt32(_fixedSensex));
                         // Every stored tick is redrawn at the new scale. A tick that reaches the
