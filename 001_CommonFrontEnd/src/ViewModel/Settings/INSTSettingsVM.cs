@@ -220,7 +220,7 @@ namespace CommonFrontEnd.ViewModel.Settings
             }
             else
             {
-                if (!(Convert.ToInt32(INSTPort1Prod) > 0))
+                if (INSTPort1Prod.TrimStart('0').Length == 0)
                 {
                     INSTPort1Prod = "";
                 }
@@ -235,7 +235,7 @@ namespace CommonFrontEnd.ViewModel.Settings
             }
             else
             {
-                if (!(Convert.ToInt32(INSTPort2Prod) > 0))
+                if (INSTPort2Prod.TrimStart('0').Length == 0)
                 {
                     INSTPort2Prod = "";
                 }
@@ -250,7 +250,7 @@ namespace CommonFrontEnd.ViewModel.Settings
             }
             else
             {
-                if (!(Convert.ToInt32(INSTPort3Prod) > 0))
+                if (INSTPort3Prod.TrimStart('0').Length == 0)
                 {
                     INSTPort3Prod = "";
                 }
@@ -265,7 +265,7 @@ namespace CommonFrontEnd.ViewModel.Settings
             }
             else
             {
-                if (!(Convert.ToInt32(INSTPort4Prod) > 0))
+                if (INSTPort4Prod.TrimStart('0').Length == 0)
                 {
                     INSTPort4Prod = "";
                 }
