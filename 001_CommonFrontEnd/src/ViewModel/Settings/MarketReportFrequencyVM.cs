@@ -211,7 +211,8 @@ namespace CommonFrontEnd.ViewModel.Settings
             }
             else
             {
-                Value = Convert.ToInt16(txtMarketReportFreqency);
+                short parsedValue;
+                Value = short.TryParse(txtMarketReportFreqency, out parsedValue) ? parsedValue : 0;
                 if (Value <= 0 || Value > 99)
                 {
                     System.Windows.Forms.MessageBox.Show("Please enter valid Market Report Frequency", "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
