@@ -620,14 +620,14 @@ namespace CommonFrontEnd.ViewModel.Touchline
         #endregion
 
         /// <summary>
-        /// Entry point for the sort. A _SortMode of 0 always returns -1, whatever the rows, so no
+        /// Entry point for the sort. A _SortMode of 0 always returns 0, whatever the rows, so no
         /// column order is applied. A mode of 1 keeps the result of Data_Sorting (ascending). Any
         /// other non-zero mode negates it (descending).
         /// </summary>
         public int Compare(object x, object y)
         {
             if (_SortMode == 0)
-                return -1;
+                return 0;
             
             string s = _Column;
             switch (s)
