@@ -187,12 +187,12 @@ namespace BroadcastHelper
                     protocolLen = 0;
 
                     buffer = new byte[4];
-                    tcpClient.Client.Receive(buffer); // first 4 character indicates ProtocolLen
+                    ReceiveAll(tcpClient.Client, buffer); // first 4 character indicates ProtocolLen
                     protocolLen = BitConverter.ToInt32(buffer, offset);
 
 
                     buffer = new byte[Math.Min(protocolLen, RequestHeaderLength)];
-                    tcpClient.Client.Receive(buffer);
+                    ReceiveAll(tcpClient.Client, buffer);
                     DiscardReceived(tcpClient.Client, protocolLen - buffer.Length);
 
 
@@ -450,7 +450,7 @@ namespace BroadcastHelper
             }
             catch (Exception Ex)
             {
-                FileStream fs = new FileStream("ServerError.Txt", FileMode.Append, FileAccess.Write);
+                FileStream fs = new FileStream("ServerError.Txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                 StreamWriter sw = new StreamWriter(fs);
 
                 sw.WriteLine("Message : " + Ex.Message);
@@ -825,6 +825,7 @@ namespace BroadcastHelper
 
                 byte[] wbuff = System.Linq.Enumerable.ToArray(StandartDataStream);
 
+                ClientStream.Write(BitConverter.GetBytes(wbuff.Length), 0, 4);
                 ClientStream.Write(wbuff, 0, wbuff.Length);
 
 
@@ -878,6 +879,18 @@ namespace BroadcastHelper
 
 
 
+        private static void ReceiveAll(Socket socket, byte[] buffer)
+        {
+            int total = 0;
+            while (total < buffer.Length)
+            {
+                int read = socket.Receive(buffer, total, buffer.Length - total, SocketFlags.None);
+                if (read <= 0)
+                    break;
+                total += read;
+            }
+        }
+
         private static void DiscardReceived(Socket socket, int count)
         {
             byte[] scratch = new byte[1024];
@@ -892,7 +905,8 @@ namespace BroadcastHelper
 
         ~TcpClientServerClass()
         {
-            StopConnection();
+            if (Listener != null)
+                StopConnection();
         }
         public void StopConnection()
         {
