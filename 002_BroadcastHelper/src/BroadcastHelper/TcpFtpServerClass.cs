@@ -74,7 +74,7 @@ namespace BroadcastHelper
 
         ~TcpFtpServerClass()
         {
-            StopConnection();
+            if (Listener != null) StopConnection();
         }
 
         public void StopConnection()
@@ -201,13 +201,13 @@ namespace BroadcastHelper
                 ip = Encoding.ASCII.GetString(buffer, length, 15);
                 length += 15;
                 ip = ip.Replace("\0", string.Empty);
-                if (ip != string.Empty) ExNetNwIp1 = IPAddress.Parse(ip); else ExNetNwIp1 = IPAddress.Parse("0.0.0.0");
+                if (ip == string.Empty || !IPAddress.TryParse(ip, out ExNetNwIp1)) ExNetNwIp1 = IPAddress.Parse("0.0.0.0");
                 FtpPort = BitConverter.ToInt32(buffer, length);
                 length += 4;
                 ip = Encoding.ASCII.GetString(buffer, length, 15);
                 length += 15;
                 ip = ip.Replace("\0", string.Empty);
-                if (ip != string.Empty) ExNetNwIp2 = IPAddress.Parse(ip); else ExNetNwIp2 = IPAddress.Parse("0.0.0.0");
+                if (ip == string.Empty || !IPAddress.TryParse(ip, out ExNetNwIp2)) ExNetNwIp2 = IPAddress.Parse("0.0.0.0");
                 tokenType = BitConverter.ToInt32(buffer, length);
                 length += 4;
                 nwType = BitConverter.ToInt32(buffer, length);
@@ -223,6 +223,12 @@ namespace BroadcastHelper
                     string exename = string.Empty;
                     if (nwType == 1) exename = memberid.ToString() + "_" + traderid.ToString() + "_TraderClient.zalvitro";
                     else if (nwType == 2) exename = memberid.ToString() + "_" + traderid.ToString() + "_TraderClient.zip";
+                    if (exename == string.Empty)
+                    {
+                        serveObj.Client.Shutdown(SocketShutdown.Both);
+                        serveObj.Client.Close();
+                        return;
+                    }
                     int readlen = 0;
                     long totread = 0;
                     using (FileStream fileStream = File.Create(exename))
