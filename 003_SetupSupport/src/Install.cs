@@ -117,7 +117,7 @@ namespace SetupSupport
                         ShowNewFolderButton = false,
                     };
                     
-                    _folderPath.RootFolder = Environment.SpecialFolder.DesktopDirectory;
+                    _folderPath.RootFolder = Environment.SpecialFolder.Desktop;
                     
                     do 
                     {
@@ -216,7 +216,7 @@ namespace SetupSupport
                 #region Copy static configuration from earlier installed Bolt or BoltPro into Tws.ini
 
                 //Get 'TermId' value and copy in Tws.ini
-                StringBuilder _terminalId = new StringBuilder();
+                StringBuilder _terminalId = new StringBuilder(20);
                 // TermId is read only when a folder was imported. After a cancel or a "No",
                 // _boltIniSource stays null and this step is skipped.
                 if (!string.IsNullOrEmpty(_boltIniSource))

@@ -58,7 +58,7 @@ run_installer() {
             if d=$(wait_for "^Browse For Folder$"); then
                 eval $(xdotool getwindowgeometry --shell $d)
                 sleep 1
-                xdotool mousemove $((X + 97)) $((Y + 87)) click 1; sleep 1       # OldBolt
+                xdotool mousemove $((X + 97)) $((Y + 135)) click 1; sleep 1      # OldBolt, below Personal, My Computer, My Network
                 xdotool mousemove $((X + 175)) $((Y + 296)) click 1; sleep 1     # OK
             fi
             for i in $(seq 20); do
