@@ -12,7 +12,7 @@ namespace TcpSocket
 
         public static int LoginMsgType = 4010;
 
-        public static int LoginRequestSize = 72;
+        public static int LoginRequestSize = 128;
 
         public static int LoginReplySize = 226;
 
