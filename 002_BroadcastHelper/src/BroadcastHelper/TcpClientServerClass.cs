@@ -620,7 +620,7 @@ namespace BroadcastHelper
             {
                 result = false;
                 Message = SEx.Message;
-                FileStream fs = new FileStream("ServerError.Txt", FileMode.Append, FileAccess.Write);
+                FileStream fs = new FileStream("ServerError.Txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                 StreamWriter sw = new StreamWriter(fs);
 
                 sw.WriteLine("Message : " + SEx.Message);
@@ -674,7 +674,7 @@ namespace BroadcastHelper
                 {
                     result = false;
                     Message = Ex.Message;
-                    FileStream fs = new FileStream("ServerError.Txt", FileMode.Append, FileAccess.Write);
+                    FileStream fs = new FileStream("ServerError.Txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                     StreamWriter sw = new StreamWriter(fs);
 
                     sw.WriteLine("Message : " + Ex.Message);

@@ -712,7 +712,7 @@ namespace BroadcastHelper
                         {
                             ret = false;
                             Message = ex.Message;
-                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write);
+                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                             StreamWriter m_streamWriter = new StreamWriter(fs);
                             m_streamWriter.WriteLine("Message : " + ex.Message);
                             m_streamWriter.WriteLine("Source : " + ex.Source);
@@ -781,7 +781,7 @@ namespace BroadcastHelper
                         {
                             ret = false;
                             Message = ex.Message;
-                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write);
+                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                             StreamWriter m_streamWriter = new StreamWriter(fs);
                             m_streamWriter.WriteLine("Message : " + ex.Message);
                             m_streamWriter.WriteLine("Source : " + ex.Source);
