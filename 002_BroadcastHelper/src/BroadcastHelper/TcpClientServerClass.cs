@@ -879,7 +879,7 @@ namespace BroadcastHelper
 
 
 
-        private static void ReceiveAll(Socket socket, byte[] buffer)
+        internal static void ReceiveAll(Socket socket, byte[] buffer)
         {
             int total = 0;
             while (total < buffer.Length)

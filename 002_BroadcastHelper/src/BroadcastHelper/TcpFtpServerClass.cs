@@ -172,7 +172,7 @@ namespace BroadcastHelper
                 var SendLenVal = 4;
                 buffer = new byte[SendLenVal];
 
-                serveObj.Client.Receive(buffer);
+                TcpClientServerClass.ReceiveAll(serveObj.Client, buffer);
                 totalLen = BitConverter.ToInt32(buffer, pos);
 
                 int headerLen = 4 + 4 + 4 + 15 + 4 + 15 + 4 + 4 + 8;
@@ -184,7 +184,8 @@ namespace BroadcastHelper
                 }
 
                 buffer = new byte[headerLen];
-                long remaining = totalLen - serveObj.Client.Receive(buffer);
+                TcpClientServerClass.ReceiveAll(serveObj.Client, buffer);
+                long remaining = totalLen - headerLen;
                 byte[] extra = new byte[1024];
                 while (remaining > 0)
                 {
