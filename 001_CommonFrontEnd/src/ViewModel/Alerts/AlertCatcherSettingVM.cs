@@ -1688,7 +1688,7 @@ namespace CommonFrontEnd.ViewModel.Alerts
                 }
                 if (!string.IsNullOrEmpty(Convert.ToString(HigherRangeStr)))
                 {
-                    if (Convert.ToString(HigherRangeStr).Contains("-") && Convert.ToString(HigherRangeStr).StartsWith("-") && Convert.ToString(HigherRangeStr).EndsWith("-"))
+                    if (Convert.ToString(HigherRangeStr).Trim().StartsWith("-"))
                     {
                         MessageBox.Show("Invalid Price - Contains negative number", "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand); return;
                     }
@@ -1758,7 +1758,7 @@ namespace CommonFrontEnd.ViewModel.Alerts
                 }
                 if (!string.IsNullOrEmpty(Convert.ToString(HigherRangeStr)))
                 {
-                    if (Convert.ToString(HigherRangeStr).Contains("-") && Convert.ToString(HigherRangeStr).StartsWith("-") && Convert.ToString(HigherRangeStr).EndsWith("-"))
+                    if (Convert.ToString(HigherRangeStr).Trim().StartsWith("-"))
                     {
                         MessageBox.Show("Invalid percentage - Contains negative number", "ERROR", MessageBoxButton.OK, MessageBoxImage.Hand); return;
                     }
