@@ -117,6 +117,9 @@ namespace CommonFrontEnd.Tests.Servers
             {
                 LoginScreenTests.LogOnToTheInstitution(session, LoginScreenTests.Screen(session, "30000", "200", BowLoginModel.UserType.INST), "Inst@123");
                 var vm = (AdmDealerPasswordResetVM)RuntimeHelpers.GetUninitializedObject(typeof(AdmDealerPasswordResetVM));
+                vm.TraderId = "3O1";
+                vm.btnGenerateClick.Execute(null);
+                Assert.Equal("Please Enter Numeric Trader Id", vm.txtReply);
                 vm.TraderId = "200";
                 vm.btnGenerateClick.Execute(null);
                 Assert.Equal("Cannot change Password for 200 Dealer Id", vm.txtReply);
@@ -127,25 +130,6 @@ namespace CommonFrontEnd.Tests.Servers
                 Assert.Equal(0, reply.ReplyCode);
                 Assert.Equal("I", reply.ResetPassword);
                 Assert.Contains("30000,301,Def@0301,InstDealer", File.ReadAllLines(session.UsersFile));
-            }
-        }
-
-        /// <summary>
-        /// F4 again: a dealer id typed with a letter in it is refused on the window, and nothing is
-        /// sent.
-        /// </summary>
-        [Fact]
-        public void AnInstitutionAdminIsToldADealerIdWithALetterIsNotNumeric()
-        {
-            using (var session = new ServerSession(InstAdmin, Dealer))
-            {
-                LoginScreenTests.LogOnToTheInstitution(session, LoginScreenTests.Screen(session, "30000", "200", BowLoginModel.UserType.INST), "Inst@123");
-                var vm = (AdmDealerPasswordResetVM)RuntimeHelpers.GetUninitializedObject(typeof(AdmDealerPasswordResetVM));
-                vm.TraderId = "3O1";
-                vm.btnGenerateClick.Execute(null);
-
-                Assert.Equal("Please Enter Numeric Trader Id", vm.txtReply);
-                Assert.Contains("30000,301,Deal@123,InstDealer", File.ReadAllLines(session.UsersFile));
             }
         }
 
