@@ -359,11 +359,11 @@ namespace CommonFrontEnd.ViewModel.Institution
                     SplitMemory.DealerName = MainWindowVM.GetInstance.DealerMemory[DealerHashKey].DealerName;
 
 
-                    // The scrip-wise grouping key is dealer, member and scrip, with no separator.
-                    // It is stored on the row so the scrip view can group by it.
+                    // The scrip-wise grouping key is dealer, member and scrip, joined with "|" as
+                    // the summary key is. It is stored on the row so the scrip view can group by it.
                     if (ScripWiseKeyList != null)
                     {
-                        string Key = SplitMemory.DealerId.ToString() + SplitMemory.MemberID.ToString() + SplitMemory.ScripID;
+                        string Key = SplitMemory.DealerId.ToString() + "|" + SplitMemory.MemberID.ToString() + "|" + SplitMemory.ScripID;
                         SplitMemory.FilterScripWiseKey = Key;
                         if (!ScripWiseKeyList.Contains(Key))
                         {
@@ -376,7 +376,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     // same way as the scrip-wise key.
                     if (SchemeWiseKeyList != null)
                     {
-                        string Key = SplitMemory.DealerId.ToString() + SplitMemory.MemberID.ToString() + SplitMemory.Scheme;
+                        string Key = SplitMemory.DealerId.ToString() + "|" + SplitMemory.MemberID.ToString() + "|" + SplitMemory.Scheme;
                         SplitMemory.FilterSchemeWiseKey = Key;
                         if (!SchemeWiseKeyList.Contains(Key))
                         {
