@@ -2147,7 +2147,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                         // result = false so no window pops up during the automatic pickup.
                         if (ErrorCollection.Count > 0 && result == true)
                         {
-                            BrokerEmpanelmentView brokerEmpanelment = Application.Current.Windows.OfType<CommonFrontEnd.View.Institution.BrokerEmpanelmentView>().FirstOrDefault();
+                            BrokerEmpanelmentView brokerEmpanelment = Application.Current?.Windows.OfType<CommonFrontEnd.View.Institution.BrokerEmpanelmentView>().FirstOrDefault();
                             if (brokerEmpanelment != null)
                             {
                                 CommonFrontEnd.View.Institution.BrokerEmpanelmentErrors empanelment1 = Application.Current.Windows.OfType<CommonFrontEnd.View.Institution.BrokerEmpanelmentErrors>().FirstOrDefault();
