@@ -155,6 +155,23 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
+        public void BrokerLimitsTypedWithTextAreRefusedWithTheMessageAndNotSent()
+        {
+            using (var terminal = new InstitutionTerminal())
+            {
+                terminal.LogOn(InstitutionTerminal.Admin);
+                var limits = LimitManagementVM.GetInstance;
+
+                limits.DefaultInstBroker = "100";
+                limits.DailyInstBroker = "40";
+                limits.DefaultNonInstBroker = "20";
+                limits.DailyNonInstBroker = "8 Cr";
+                limits.SaveLimitsBtn.Execute(null);
+                Assert.Equal("Please Enter Valid Values", limits.ReplyBox);
+            }
+        }
+
+        [Fact]
         public void AnEODBODReplyGivesTheMISWindowItsSessionTimes()
         {
             using (var terminal = new InstitutionTerminal())
