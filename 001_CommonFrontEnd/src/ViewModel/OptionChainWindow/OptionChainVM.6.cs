@@ -740,7 +740,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                 // The grid shows strikes in rupee units while the derivative master stores them
                 // scaled by 100, so 23.5 becomes 2350 before matching. The comparison is exact
                 // double equality, so the scale must match the master exactly or nothing is found.
-                double TempStrickPrice = Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100);
                 // If several contracts match, the loop keeps the last one. If none match,
                 // PutScripCodeForNOE keeps whatever token it held before, and later lookups and
                 // windows use that older contract.
@@ -753,7 +753,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             {
                 // Currency strikes are scaled by 10000 rather than 100, so 74.25 becomes 742500.
                 // Using the derivative factor here would match no currency contract.
-                double TempStrickPrice = Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 10000;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 10000);
 
                 foreach (CurrencyMasterBase item in MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.Values.Cast<CurrencyMasterBase>().Where(x => x.UnderlyingAsset == UnderAssetSelected && x.DisplayExpiryDate == ExpDateSelected && x.StrikePrice == TempStrickPrice && x.OptionType == "PE"))
                 {
@@ -765,7 +765,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             {
                 // Commodity strikes use the same factor of 100 as derivatives, so 5200.5 becomes
                 // 520050.
-                double TempStrickPrice = Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100);
 
                 // Commodity contracts are matched on Asset and DisplayExpiry, which are different
                 // field names from the other masters. There is no StrategyID filter here.
@@ -792,7 +792,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             {
                 // Same factor of 100 as the put lookup, so 23.5 becomes 2350 to match the master's
                 // StrikePrice.
-                double TempStrickPrice = Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100);
 
                 // StrategyID of -1 limits the match to single-leg contracts. The call token is
                 // stored in PutScripCodeForNOE too, because every caller reads that one field
@@ -806,7 +806,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             {
                 // The currency factor of 10000 must stay in step with the put lookup, so 74.25
                 // becomes 742500.
-                double TempStrickPrice = Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 10000;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 10000);
                 foreach (CurrencyMasterBase item in MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.Values.Cast<CurrencyMasterBase>().Where(x => x.UnderlyingAsset == UnderAssetSelected && x.DisplayExpiryDate == ExpDateSelected && x.StrikePrice == TempStrickPrice && x.OptionType == "CE"))
                 {
                     PutScripCodeForNOE = item.ContractTokenNum;
@@ -815,7 +815,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
 
             if (ScripSelectedSegment == Enumerations.Order.ScripSegment.Commodity.ToString())
             {
-                double TempStrickPrice = Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(SelectedItemOptionChain.OcStrkPrc) * 100);
 
                 foreach (ZALVITROCommodityMasterBaseCO item in MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.Values.Cast<ZALVITROCommodityMasterBaseCO>().Where(x => x.Asset == UnderAssetSelected && x.DisplayExpiry == ExpDateSelected && x.StrikePrice == TempStrickPrice && x.OptionType == "CE"))
                 {

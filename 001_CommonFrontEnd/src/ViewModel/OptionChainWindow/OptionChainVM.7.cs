@@ -38,7 +38,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             {
                 // Currency strikes use four implied decimals, not two. For example, 82.2500
                 // becomes 822500.
-                double TempStrickPrice = Convert.ToDouble(StkPriceSelected) * 10000; string EXPDate = SelectedItemOptionChain.ExpiryDate;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(StkPriceSelected) * 10000); string EXPDate = SelectedItemOptionChain.ExpiryDate;
                 foreach (CurrencyMasterBase master in MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.Values.Cast<CurrencyMasterBase>().Where(x => x.UnderlyingAsset == UnderAssetSelected && x.DisplayExpiryDate == EXPDate && x.StrikePrice == TempStrickPrice && x.OptionType == "CE"))
                     PutScripCodeForNOE = master.ContractTokenNum;
             }
@@ -47,7 +47,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
 
                 // Commodity uses the same two-decimal scaling as derivatives, but its master type
                 // exposes Asset, DisplayExpiry and ContractTokenNumber instead.
-                double TempStrickPrice = Convert.ToDouble(StkPriceSelected) * 100; string EXPDate = SelectedItemOptionChain.ExpiryDate;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(StkPriceSelected) * 100); string EXPDate = SelectedItemOptionChain.ExpiryDate;
                 foreach (ZALVITROCommodityMasterBaseCO master in MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.Values.Cast<ZALVITROCommodityMasterBaseCO>().Where(x => x.Asset == UnderAssetSelected && x.DisplayExpiry == EXPDate && x.StrikePrice == TempStrickPrice && x.OptionType == "CE"))
                     PutScripCodeForNOE = master.ContractTokenNumber;
             }
@@ -61,20 +61,20 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
         {
             if (this.ScripSelectedSegment == Order.ScripSegment.Derivative.ToString())
             {
-                double TempStrickPrice = Convert.ToDouble(StkPriceSelected) * 100; string EXPDate = SelectedItemOptionChain.ExpiryDate;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(StkPriceSelected) * 100); string EXPDate = SelectedItemOptionChain.ExpiryDate;
                 foreach (DerivativeMasterBase master in MasterSharedMemory.objMasterDerivativeDictBaseZALVITRO.Values.Cast<DerivativeMasterBase>().Where(x => x.UnderlyingAsset == UnderAssetSelected && x.DisplayExpiryDate == EXPDate && x.StrikePrice == TempStrickPrice && x.OptionType == "PE"))
                     PutScripCodeForNOE = master.ContractTokenNum;
             }
             if (this.ScripSelectedSegment == Order.ScripSegment.Currency.ToString())
             {
-                double TempStrickPrice = Convert.ToDouble(StkPriceSelected) * 10000; string EXPDate = SelectedItemOptionChain.ExpiryDate;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(StkPriceSelected) * 10000); string EXPDate = SelectedItemOptionChain.ExpiryDate;
                 foreach (CurrencyMasterBase master in MasterSharedMemory.objMasterCurrencyDictBaseZALVITRO.Values.Cast<CurrencyMasterBase>().Where(x => x.UnderlyingAsset == UnderAssetSelected && x.DisplayExpiryDate == EXPDate && x.StrikePrice == TempStrickPrice && x.OptionType == "PE"))
                     PutScripCodeForNOE = master.ContractTokenNum;
             }
             if (this.ScripSelectedSegment == Order.ScripSegment.Commodity.ToString())
             {
 
-                double TempStrickPrice = Convert.ToDouble(StkPriceSelected) * 100; string EXPDate = SelectedItemOptionChain.ExpiryDate;
+                double TempStrickPrice = Math.Round(Convert.ToDouble(StkPriceSelected) * 100); string EXPDate = SelectedItemOptionChain.ExpiryDate;
                 foreach (ZALVITROCommodityMasterBaseCO master in MasterSharedMemory.objMasterCommodityDictBaseZALVITRO.Values.Cast<ZALVITROCommodityMasterBaseCO>().Where(x => x.Asset == UnderAssetSelected && x.DisplayExpiry == EXPDate && x.StrikePrice == TempStrickPrice && x.OptionType == "PE"))
                     PutScripCodeForNOE = master.ContractTokenNumber;
             }
