@@ -796,7 +796,9 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
 
         public void HideStrikePrice()
         {
-            var DG = ((OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault()).OptionChainDatagrid;
+            var chainWindow = (OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault();
+            if (chainWindow == null) return;
+            var DG = chainWindow.OptionChainDatagrid;
             var columns = DG.Columns;
             foreach (var column in columns)
             {
