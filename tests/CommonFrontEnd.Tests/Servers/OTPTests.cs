@@ -62,6 +62,29 @@ namespace CommonFrontEnd.Tests.Servers
             }
         }
 
+        [Fact]
+        public void AMistypedTraderIdIsReportedAndTheAdminGetsTheTraderOnceItIsCorrected()
+        {
+            using (var session = new ServerSession())
+            {
+                LogOnAsAdmin(session);
+                AdminOTPVM admin = AdminOTPVM.GETInstance;
+                Register(admin, "1a");
+                Assert.Equal("Trader Id is not valid.", admin.ReplyTextBox);
+                Register(admin, "1");
+                Assert.True(ServerSession.Eventually(() => admin.ReplyTextBox == "Details submitted successfully."));
+
+                admin.MobileNumber = admin.ConfirmMobileNumber = admin.EmailID = "";
+                admin.TraderIdSearch = "1a";
+                admin.OnClickOfGetButton.Execute(null);
+                Assert.Equal("Trader Id is not valid.", admin.ReplyTextBox);
+                Assert.True(AdminOTPVM.isGetEnable);
+                admin.TraderIdSearch = "1";
+                admin.OnClickOfGetButton.Execute(null);
+                Assert.True(ServerSession.Eventually(() => admin.MobileNumber == "9876543210" && AdminOTPVM.isGetEnable));
+            }
+        }
+
         /// <summary>
         /// A trader the exchange asks for an OTP without a number registers its own in the mobile
         /// registration (MobileRegistrationVM, opened by MainWindowVM.ShowOTPVerification on Windows),
