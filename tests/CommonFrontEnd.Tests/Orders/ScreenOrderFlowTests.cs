@@ -539,7 +539,7 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
-        public void AQuoteSideWithAQuantityAndNoRateIsRefusedByTheExchangeAndComesBackToTheForm()
+        public void AQuoteSideWithAQuantityAndNoRateIsRefusedBeforeItIsSentAndStaysInTheForm()
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
@@ -548,8 +548,11 @@ namespace CommonFrontEnd.Tests.Orders
 
                 ServerSession.OnWindowThread(quote.SubmitButtonClick);
 
-                Assert.True(ServerSession.Eventually(() => quote.Replybox == "Invalid Price"), quote.Replybox);
+                Assert.Equal("Invalid Quantity or Price", quote.Replybox);
                 Assert.Equal("10", quote.BuyQuantity);
+                TradingServer.Session exchange = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                lock (exchange.Received)
+                    Assert.DoesNotContain(1040L, exchange.Received);
                 Assert.Empty(QuoteEntryVM.PendingOrderCollection);
                 Assert.Empty(session.Server.QuotesOf(1001, 1));
             }
