@@ -580,6 +580,54 @@ namespace CommonFrontEnd.Tests.Institution
             }
         }
 
+        /// <summary>
+        /// The workspace's bulk price change of the splits selected there (its window can't open
+        /// here: the grid is filled before the lookup of it) sends each change with the ISIN of the
+        /// split's own scrip, not of the scrip the split form last showed (none yet here).
+        /// </summary>
+        [Fact]
+        public void N10_N13_ABulkPriceChangeFromTheWorkspaceSendsTheSplitsOwnISIN()
+        {
+            // The scrip masters, read at start.
+            MasterSharedMemory.ReadMarketMasters();
+            using (var terminal = new InstitutionTerminal())
+            using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
+            {
+                ServerSession session = LogOn(terminal);
+                int parentID = NewParent(session, "1000");
+                int splitID = SendSplit(session, parentID, "300").SplitInstructionID;
+                broker.Next<SplitInstructionDetailsUMS>(4033);
+                // The broker accepts it; the answer reaches the workspace's memory.
+                var accept = new ETraderSplitInstructionRequest { ParentInstructionID = parentID, SplitInstructionID = splitID, InstructionStatus = "Accepted" };
+                foreach (PropertyInfo p in accept.GetType().GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanWrite && p.GetValue(accept) == null))
+                    p.SetValue(accept, string.Empty);
+                broker.Send(accept);
+                Assert.Equal(0, broker.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
+                MainInstructionModel split = null;
+                Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.SplitInstructionMemory.TryGetValue(splitID, out split) && split.InstructionStatus == InstructionStatus.Accepted));
+
+                // The open workspace, the split selected in its grid, and the bulk change's view
+                // model as its window would hold it.
+                var workspace = InstitutionTerminal.WithoutWindow<InstitutionParentSplitInstructionViewModel>();
+                InstitutionParentSplitInstructionViewModel._getinstance = workspace;
+                terminal.Restore.Static(typeof(SplitPriceBulkChangeVM), "_getInstance");
+                SplitPriceBulkChangeVM._getInstance = InstitutionTerminal.WithoutWindow<SplitPriceBulkChangeVM>();
+                workspace.SelectedSplitInstruction = split;
+                workspace.ButtonSplitBulk.Execute(null);
+                Assert.Single(SplitPriceBulkChangeVM.SplitBulkChangeCollection);
+                SplitPriceBulkChangeVM bulk = SplitPriceBulkChangeVM.GetInstance;
+                bulk.NewPrice = "2450.50";
+                bulk.BulkSplitChangeSubmit.Execute(null);
+                Assert.Equal(0, session.Next<EInstituteSplitInstructionResponse>(4032).ReplyCode);
+
+                var changed = (SplitInstructionDetailsUMSGrp)broker.Next<SplitInstructionDetailsUMS>(4033).lstSplitInstructionDetailsUMSGrp.Single();
+                Assert.Equal(splitID, changed.SplitInstructionID);
+                Assert.Equal("U", changed.AUDFlag);
+                Assert.Equal(245050, changed.ConditionPrice);
+                Assert.Equal("INE002A01018", changed.ISIN);
+            }
+        }
+
         [Fact]
         public void N14_N15_AParentAndASplitAreAllocatedToSchemesWithinTheirQuantities()
         {
