@@ -598,10 +598,7 @@ namespace CommonFrontEnd.Tests.Institution
                 int splitID = SendSplit(session, parentID, "300").SplitInstructionID;
                 broker.Next<SplitInstructionDetailsUMS>(4033);
                 // The broker accepts it; the answer reaches the workspace's memory.
-                var accept = new ETraderSplitInstructionRequest { ParentInstructionID = parentID, SplitInstructionID = splitID, InstructionStatus = "Accepted" };
-                foreach (PropertyInfo p in accept.GetType().GetProperties().Where(p => p.PropertyType == typeof(string) && p.CanWrite && p.GetValue(accept) == null))
-                    p.SetValue(accept, string.Empty);
-                broker.Send(accept);
+                broker.Send(new ETraderSplitInstructionRequest { NoOfRecords = 1, SplitInstructionID = splitID, ParentInstructionID = parentID, InstructionStatus = "Accepted", AUDFlag = "A" });
                 Assert.Equal(0, broker.Next<ETraderSplitInstructionResponse>(4034).ReplyCode);
                 MainInstructionModel split = null;
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.GetInstance.SplitInstructionMemory.TryGetValue(splitID, out split) && split.InstructionStatus == InstructionStatus.Accepted));
