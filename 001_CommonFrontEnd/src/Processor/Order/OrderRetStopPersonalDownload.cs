@@ -98,6 +98,8 @@ namespace CommonFrontEnd.Processor.Order
                             // record takes the reply-level message tag.
                             for (int i = 0; i < length; i++)
                             {
+                                try
+                                {
                                 oOrderModel = new OrderModel();
                                 oOrderModel.MessageTag = oEOrderRetUMS.MessageTag;
                             CommonFrontEnd.Model.ETIMessageStructure.EOrderStopLossUMSGrp eorderNormalUMSGrp = new EOrderStopLossUMSGrp();
@@ -157,8 +159,7 @@ namespace CommonFrontEnd.Processor.Order
                                 oOrderModel.PendingQuantity = oOrderModel.OriginalQty = eorderNormalUMSGrp.Qty;
                                 oOrderModel.RevealQty = eorderNormalUMSGrp.RevealQty;
                                 // Enum.Parse throws on a retention or client-class value not in
-                                // the enum; the catch then ends the whole reply, dropping every
-                                // remaining record.
+                                // the enum; the catch then skips only this record.
                                 oOrderModel.OrderRetentionStatus = Enum.Parse(typeof(CommonFrontEnd.Common.Enumerations.Order.RetType), eorderNormalUMSGrp.Retention.ToString()).ToString();
                                 oOrderModel.ClientType = Enum.Parse(typeof(CommonFrontEnd.Common.Enumerations.Order.ClientTypes), eorderNormalUMSGrp.CAClass.ToString()).ToString();
                                 oOrderModel.BuySellIndicator = eorderNormalUMSGrp.BuyOrSell;
@@ -268,6 +269,11 @@ namespace CommonFrontEnd.Processor.Order
                             }
 
 
+                                }
+                                catch (Exception e)
+                                {
+                                    CommonFrontEnd.Common.ExceptionUtility.LogError(e, -1);
+                                }
                         }
                     }
                     }
