@@ -41,6 +41,7 @@ namespace CommonFrontEnd.Processor.Trade
             }
 
             bool isNewTrade = !MemoryManager.OnlineTradesKeySet.ContainsKey(ums.UniqueTradeKey);
+            List<TradeUMS> newOddLotTrades = MainWindowVM.AddOddLotUMSInMemory?.Where(x => !MemoryManager.OnlineTradesKeySet.ContainsKey(x.UniqueTradeKey)).ToList();
             // When odd-lot entries exist, each of them is stored in place of the single parsed
             // trade.
             if (MainWindowVM.AddOddLotUMSInMemory != null && MainWindowVM.AddOddLotUMSInMemory.Count > 0)
@@ -58,7 +59,7 @@ namespace CommonFrontEnd.Processor.Trade
             // The quantity update must use the same source that was just stored: the odd-lot list
             // or the single trade.
             if (MainWindowVM.AddOddLotUMSInMemory != null && MainWindowVM.AddOddLotUMSInMemory.Count > 0)
-                UpdateTradeQtyandValue();
+                UpdateTradeQtyandValue(newOddLotTrades);
             else
             {
                 // Orders are keyed as "ScripCode_TransactionId". For example, scrip 500325 with
@@ -98,12 +99,12 @@ namespace CommonFrontEnd.Processor.Trade
         }
 
         /// <summary>
-        /// Applies each odd-lot entry's quantity and value to its own order, and shows a message
-        /// box for any entry whose order is missing.
+        /// Applies each new odd-lot entry's quantity and value to its own order, and shows a
+        /// message box for any entry whose order is missing.
         /// </summary>
-        private void UpdateTradeQtyandValue()
+        private void UpdateTradeQtyandValue(List<TradeUMS> newOddLotTrades)
         {
-            foreach (var item in MainWindowVM.AddOddLotUMSInMemory)
+            foreach (var item in newOddLotTrades)
             {
                 TradeUMS tradeUMS = new TradeUMS();
                 tradeUMS = item;
