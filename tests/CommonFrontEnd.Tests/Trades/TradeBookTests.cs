@@ -3,10 +3,13 @@ using System.Linq;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.ETIMessageStructure;
+using CommonFrontEnd.Model.Order;
 using CommonFrontEnd.Model.Trade;
 using CommonFrontEnd.SharedMemories;
+using CommonFrontEnd.Tests.Orders;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
+using CommonFrontEnd.ViewModel.Order;
 using CommonFrontEnd.ViewModel.Trade;
 using CommonFrontEnd.ViewModel.TradeTicker;
 using Xunit;
@@ -95,6 +98,33 @@ namespace CommonFrontEnd.Tests.Trades
                     Assert.True(ServerSession.Eventually(() => MemoryManager.EndOfDownloadCount == 2));
                     Assert.Equal(held, MemoryManager.TradeMemoryConDict.Count);
                 }
+            }
+        }
+
+        [Fact]
+        public void AnOrdersTradesDownloadedAgainAtTheNextLogonCountOnceInItsTradedQuantity()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                Assert.True(ServerSession.Eventually(() => MemoryManager.EndOfDownloadCount == 0));
+                Assert.True(OrderFlowTests.Place("Sell", "3", "1400.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel sell = OrderFlowTests.InBook(o => o.BuySellIndicator == "S" && o.Price == 140000);
+                Assert.True(OrderFlowTests.Place("Buy", "5", "1401.00"), NormalOrderEntryVM.GetInstance.ErrorMsg);
+                OrderModel buy = OrderFlowTests.InBook(o => o.BuySellIndicator == "B" && o.Price == 140100);
+                Assert.True(ServerSession.Eventually(() => sell.TradedQty == 3 && buy.TradedQty == 3), sell.TradedQty + " " + buy.TradedQty);
+                ServerSession.Drain();
+
+                LoginScreenVM screen = ServerSession.LoginScreen();
+                screen.LogOff();
+                Assert.Equal(0, session.Next<ELogOffReply>(1133).ReplyCode);
+                Assert.True(ServerSession.Eventually(() => !session.Server.Sessions(TradingServer.ServerKind.Exchange).Any()));
+                // The next logon downloads the pending buy order and both trades again.
+                LoginScreenTests.LogOn(session, LoginScreenTests.Screen(session, "1001", "1"));
+                Assert.True(ServerSession.Eventually(() => MemoryManager.EndOfDownloadCount == 2));
+                ServerSession.Drain();
+
+                Assert.Equal(3, MemoryManager.OrderDictionary[sell.OrderKey].TradedQty);
+                Assert.Equal(3, MemoryManager.OrderDictionary[buy.OrderKey].TradedQty);
             }
         }
 
