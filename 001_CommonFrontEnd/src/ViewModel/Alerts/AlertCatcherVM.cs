@@ -177,7 +177,7 @@ namespace CommonFrontEnd.ViewModel.Alerts
                 Dg.SelectionUnit = DataGridSelectionUnit.FullRow;
                 Dg.SelectedIndex = SelIndex;
                 DataGridRow itemRow = (DataGridRow)Dg.ItemContainerGenerator.ContainerFromIndex(SelIndex);
-                itemRow.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                itemRow?.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
         }
 

@@ -793,10 +793,10 @@ namespace CommonFrontEnd.ViewModel.Institution
                 Dg.SelectionMode = DataGridSelectionMode.Extended;
                 Dg.SelectionUnit = DataGridSelectionUnit.FullRow;
                 Dg.SelectedIndex = SelIndex;
-                // ContainerFromIndex returns null when the row is not realized yet, so the next
-                // call relies on the ScrollIntoView above having created the row.
+                // ContainerFromIndex returns null when the row is not realized yet; focus then
+                // stays where it is.
                 DataGridRow dataGridRow = (DataGridRow)Dg.ItemContainerGenerator.ContainerFromIndex(SelIndex);
-                dataGridRow.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
+                dataGridRow?.MoveFocus(new TraversalRequest(FocusNavigationDirection.Next));
             }
         }
         /// <summary>
