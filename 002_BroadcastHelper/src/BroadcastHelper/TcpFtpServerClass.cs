@@ -74,7 +74,7 @@ namespace BroadcastHelper
 
         ~TcpFtpServerClass()
         {
-            StopConnection();
+            if (Listener != null) StopConnection();
         }
 
         public void StopConnection()
@@ -172,7 +172,7 @@ namespace BroadcastHelper
                 var SendLenVal = 4;
                 buffer = new byte[SendLenVal];
 
-                serveObj.Client.Receive(buffer);
+                TcpClientServerClass.ReceiveAll(serveObj.Client, buffer);
                 totalLen = BitConverter.ToInt32(buffer, pos);
 
                 int headerLen = 4 + 4 + 4 + 15 + 4 + 15 + 4 + 4 + 8;
@@ -184,7 +184,8 @@ namespace BroadcastHelper
                 }
 
                 buffer = new byte[headerLen];
-                long remaining = totalLen - serveObj.Client.Receive(buffer);
+                TcpClientServerClass.ReceiveAll(serveObj.Client, buffer);
+                long remaining = totalLen - headerLen;
                 byte[] extra = new byte[1024];
                 while (remaining > 0)
                 {
@@ -201,13 +202,13 @@ namespace BroadcastHelper
                 ip = Encoding.ASCII.GetString(buffer, length, 15);
                 length += 15;
                 ip = ip.Replace("\0", string.Empty);
-                if (ip != string.Empty) ExNetNwIp1 = IPAddress.Parse(ip); else ExNetNwIp1 = IPAddress.Parse("0.0.0.0");
+                if (ip == string.Empty || !IPAddress.TryParse(ip, out ExNetNwIp1)) ExNetNwIp1 = IPAddress.Parse("0.0.0.0");
                 FtpPort = BitConverter.ToInt32(buffer, length);
                 length += 4;
                 ip = Encoding.ASCII.GetString(buffer, length, 15);
                 length += 15;
                 ip = ip.Replace("\0", string.Empty);
-                if (ip != string.Empty) ExNetNwIp2 = IPAddress.Parse(ip); else ExNetNwIp2 = IPAddress.Parse("0.0.0.0");
+                if (ip == string.Empty || !IPAddress.TryParse(ip, out ExNetNwIp2)) ExNetNwIp2 = IPAddress.Parse("0.0.0.0");
                 tokenType = BitConverter.ToInt32(buffer, length);
                 length += 4;
                 nwType = BitConverter.ToInt32(buffer, length);
@@ -223,6 +224,12 @@ namespace BroadcastHelper
                     string exename = string.Empty;
                     if (nwType == 1) exename = memberid.ToString() + "_" + traderid.ToString() + "_TraderClient.zalvitro";
                     else if (nwType == 2) exename = memberid.ToString() + "_" + traderid.ToString() + "_TraderClient.zip";
+                    if (exename == string.Empty)
+                    {
+                        serveObj.Client.Shutdown(SocketShutdown.Both);
+                        serveObj.Client.Close();
+                        return;
+                    }
                     int readlen = 0;
                     long totread = 0;
                     using (FileStream fileStream = File.Create(exename))
@@ -706,7 +713,7 @@ namespace BroadcastHelper
                         {
                             ret = false;
                             Message = ex.Message;
-                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write);
+                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                             StreamWriter m_streamWriter = new StreamWriter(fs);
                             m_streamWriter.WriteLine("Message : " + ex.Message);
                             m_streamWriter.WriteLine("Source : " + ex.Source);
@@ -775,7 +782,7 @@ namespace BroadcastHelper
                         {
                             ret = false;
                             Message = ex.Message;
-                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write);
+                            FileStream fs = new FileStream("FtpError.Txt", FileMode.Append, FileAccess.Write, FileShare.ReadWrite);
                             StreamWriter m_streamWriter = new StreamWriter(fs);
                             m_streamWriter.WriteLine("Message : " + ex.Message);
                             m_streamWriter.WriteLine("Source : " + ex.Source);

@@ -470,6 +470,28 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
+        public void AQuoteReturnedOnItsMassCancelCanBePickedInTheReturnedList()
+        {
+            using (var session = OrderFlowTests.LoggedOn())
+            {
+                QuoteEntryVM quote = QuoteScreen();
+                quote.SellQuantity = "6";
+                quote.SellRate = "1520.00";
+                ServerSession.OnWindowThread(quote.SubmitButtonClick);
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
+                Assert.Equal(1, session.Server.QuoteMassCancel(session.Server.QuotesOf(1001, 1).Single().ProductId, 0));
+                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Count == 1));
+
+                quote.ReturnCommand.Execute(null);
+                QuoteEntryModel returned = QuoteEntryVM.QuoteOrderCollection.Single();
+                quote.SelectedQuoteEntry = returned;
+
+                Assert.Same(returned, quote.SelectedQuoteEntry);
+                Assert.Equal(Enumerations.QuoteOrder.DELETE.ToString(), quote.SelectedOrderType);
+            }
+        }
+
+        [Fact]
         public void AnOrderThatCrossesAQuoteSideTradesItAndTheQuoteIsExecuted()
         {
             using (var session = OrderFlowTests.LoggedOn())
@@ -539,7 +561,7 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         [Fact]
-        public void AQuoteSideWithAQuantityAndNoRateIsRefusedByTheExchangeAndComesBackToTheForm()
+        public void AQuoteSideWithAQuantityAndNoRateIsRefusedBeforeItIsSentAndStaysInTheForm()
         {
             using (var session = OrderFlowTests.LoggedOn())
             {
@@ -548,8 +570,11 @@ namespace CommonFrontEnd.Tests.Orders
 
                 ServerSession.OnWindowThread(quote.SubmitButtonClick);
 
-                Assert.True(ServerSession.Eventually(() => quote.Replybox == "Invalid Price"), quote.Replybox);
+                Assert.Equal("Invalid Quantity or Price", quote.Replybox);
                 Assert.Equal("10", quote.BuyQuantity);
+                TradingServer.Session exchange = session.Server.Sessions(TradingServer.ServerKind.Exchange).Single();
+                lock (exchange.Received)
+                    Assert.DoesNotContain(1040L, exchange.Received);
                 Assert.Empty(QuoteEntryVM.PendingOrderCollection);
                 Assert.Empty(session.Server.QuotesOf(1001, 1));
             }

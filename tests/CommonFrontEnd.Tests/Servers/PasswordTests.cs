@@ -117,6 +117,9 @@ namespace CommonFrontEnd.Tests.Servers
             {
                 LoginScreenTests.LogOnToTheInstitution(session, LoginScreenTests.Screen(session, "30000", "200", BowLoginModel.UserType.INST), "Inst@123");
                 var vm = (AdmDealerPasswordResetVM)RuntimeHelpers.GetUninitializedObject(typeof(AdmDealerPasswordResetVM));
+                vm.TraderId = "3O1";
+                vm.btnGenerateClick.Execute(null);
+                Assert.Equal("Please Enter Numeric Trader Id", vm.txtReply);
                 vm.TraderId = "200";
                 vm.btnGenerateClick.Execute(null);
                 Assert.Equal("Cannot change Password for 200 Dealer Id", vm.txtReply);

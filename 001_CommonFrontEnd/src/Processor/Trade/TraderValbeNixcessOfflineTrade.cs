@@ -40,6 +40,8 @@ namespace CommonFrontEnd.Processor.Trade
                 CommonFunctions.ValidateLimit("ZALVITRO", 0, SharedMemories.Limit.TRDDNLD, CommonFunctions.GetSegmentID(ums.ScripCode),ums);
             }
 
+            bool isNewTrade = !MemoryManager.OnlineTradesKeySet.ContainsKey(ums.UniqueTradeKey);
+            List<TradeUMS> newOddLotTrades = MainWindowVM.AddOddLotUMSInMemory?.Where(x => !MemoryManager.OnlineTradesKeySet.ContainsKey(x.UniqueTradeKey)).ToList();
             // When odd-lot entries exist, each of them is stored in place of the single parsed
             // trade.
             if (MainWindowVM.AddOddLotUMSInMemory != null && MainWindowVM.AddOddLotUMSInMemory.Count > 0)
@@ -57,7 +59,7 @@ namespace CommonFrontEnd.Processor.Trade
             // The quantity update must use the same source that was just stored: the odd-lot list
             // or the single trade.
             if (MainWindowVM.AddOddLotUMSInMemory != null && MainWindowVM.AddOddLotUMSInMemory.Count > 0)
-                UpdateTradeQtyandValue();
+                UpdateTradeQtyandValue(newOddLotTrades);
             else
             {
                 // Orders are keyed as "ScripCode_TransactionId". For example, scrip 500325 with
@@ -68,15 +70,10 @@ namespace CommonFrontEnd.Processor.Trade
                     //update tradeqty and trade value in memory...
                     if (UtilityLoginDetails.GETInstance.IsBOWLoggedIN && AdminTradeViewVM.BowTradeSyncFlag)
                     {
-                        if (MemoryManager.OrderDictionary[TradeId].InternalOrderStatus == Common.Enumerations.OrderExecutionStatus.Exits.ToString())
-                        {
-                            MemoryManager.OrderDictionary[TradeId].TradedQty += ums.LastQty;
-                            // Trade value is quantity times rate. For example, 100 at a rate of
-                            // 2500 adds 250000, expressed in the same units as Rate.
-                            MemoryManager.OrderDictionary[TradeId].NetOrderValue += ums.LastQty * ums.Rate;
-                        }
+                        // TradeMemoryProcessing has already added a new trade of a pending order,
+                        // and a trade stored before is not added again.
                     }
-                    else
+                    else if (isNewTrade)
                     {
                         MemoryManager.OrderDictionary[TradeId].TradedQty += ums.LastQty;
                         MemoryManager.OrderDictionary[TradeId].NetOrderValue += ums.LastQty * ums.Rate;
@@ -102,12 +99,12 @@ namespace CommonFrontEnd.Processor.Trade
         }
 
         /// <summary>
-        /// Applies each odd-lot entry's quantity and value to its own order, and shows a message
-        /// box for any entry whose order is missing.
+        /// Applies each new odd-lot entry's quantity and value to its own order, and shows a
+        /// message box for any entry whose order is missing.
         /// </summary>
-        private void UpdateTradeQtyandValue()
+        private void UpdateTradeQtyandValue(List<TradeUMS> newOddLotTrades)
         {
-            foreach (var item in MainWindowVM.AddOddLotUMSInMemory)
+            foreach (var item in newOddLotTrades)
             {
                 TradeUMS tradeUMS = new TradeUMS();
                 tradeUMS = item;

@@ -359,11 +359,11 @@ namespace CommonFrontEnd.ViewModel.Institution
                     SplitMemory.DealerName = MainWindowVM.GetInstance.DealerMemory[DealerHashKey].DealerName;
 
 
-                    // The scrip-wise grouping key is dealer, member and scrip, with no separator.
-                    // It is stored on the row so the scrip view can group by it.
+                    // The scrip-wise grouping key is dealer, member and scrip, joined with "|" as
+                    // the summary key is. It is stored on the row so the scrip view can group by it.
                     if (ScripWiseKeyList != null)
                     {
-                        string Key = SplitMemory.DealerId.ToString() + SplitMemory.MemberID.ToString() + SplitMemory.ScripID;
+                        string Key = SplitMemory.DealerId.ToString() + "|" + SplitMemory.MemberID.ToString() + "|" + SplitMemory.ScripID;
                         SplitMemory.FilterScripWiseKey = Key;
                         if (!ScripWiseKeyList.Contains(Key))
                         {
@@ -376,7 +376,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     // same way as the scrip-wise key.
                     if (SchemeWiseKeyList != null)
                     {
-                        string Key = SplitMemory.DealerId.ToString() + SplitMemory.MemberID.ToString() + SplitMemory.Scheme;
+                        string Key = SplitMemory.DealerId.ToString() + "|" + SplitMemory.MemberID.ToString() + "|" + SplitMemory.Scheme;
                         SplitMemory.FilterSchemeWiseKey = Key;
                         if (!SchemeWiseKeyList.Contains(Key))
                         {
@@ -504,10 +504,9 @@ namespace CommonFrontEnd.ViewModel.Institution
         private string GetSummaryReportKey(MainInstructionModel SplitMemory)
         {
             string Key = string.Empty;
-            // The key is the plain concatenation of dealer id, member id, scrip and scheme, with
-            // no separator. For example, dealer 1 with member 23 and dealer 12 with member 3 both
-            // start with "123", so their rows can share one key and be merged.
-            Key = SplitMemory.DealerId.ToString() + SplitMemory.MemberID.ToString() + SplitMemory.ScripID + SplitMemory.Scheme;
+            // The key joins dealer id, member id, scrip and scheme with a "|" separator, so
+            // dealer 1 with member 23 and dealer 12 with member 3 get different keys.
+            Key = SplitMemory.DealerId.ToString() + "|" + SplitMemory.MemberID.ToString() + "|" + SplitMemory.ScripID + "|" + SplitMemory.Scheme;
             return Key;
         }
         #endregion
