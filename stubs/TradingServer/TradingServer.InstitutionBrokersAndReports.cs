@@ -1,7 +1,7 @@
 // Stand-in server (TradingServer.cs) as the institution server for its users and reports: the
 // brokers each institution empanels, its broker limits, its dealers' rights, its file settings
 // and custom reports are kept and downloaded (4016-4018); MIS reports are computed from the
-// parents and splits it holds (TradingServer.8.cs); the EOD/BOD reply gives the session's times
+// parents and splits it holds (TradingServer.InstitutionInstructions.cs); the EOD/BOD reply gives the session's times
 // from TradingServer.ini.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,5 @@
 // Stand-in server (TradingServer.cs): the exchange's broadcast feed, which can't be had here. It
-// keeps the book of each scrip as the order handlers (TradingServer.4.cs) put it there (the orders
+// keeps the book of each scrip as the order handlers (TradingServer.Orders.cs) put it there (the orders
 // resting on it, the trades they matched) and sends on
 // its own loopback port (Market.ini [Ports] Broadcast) the frames the program's broadcast receiver
 // reads (002 BroadcastReceiver.BroadcastMessage): the market picture with the best five after
@@ -271,7 +271,7 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// The orders resting on a scrip's book as the order handlers (TradingServer.4.cs) hold
+        /// The orders resting on a scrip's book as the order handlers (TradingServer.Orders.cs) hold
         /// them, best rate first, then the oldest; broadcasts the scrip's new picture.
         /// </summary>
         public void SetOrders(int scripCode, IEnumerable<BookOrder> buys, IEnumerable<BookOrder> sells)

@@ -359,7 +359,7 @@ namespace TradingServer
         }
 
         /// <summary>
-        /// Puts the scrip's pending orders on the market's book (TradingServer.6.cs), which the
+        /// Puts the scrip's pending orders on the market's book (TradingServer.Market.cs), which the
         /// broadcast feed and the market-picture query show.
         /// </summary>
         private void ShowBook(int scripCode)

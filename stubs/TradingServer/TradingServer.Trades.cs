@@ -16,7 +16,7 @@ namespace TradingServer
 
         /// <summary>
         /// The trader's trades of the day as download rows: those recorded here and those the
-        /// order book made (kept as online rows, TradingServer.4.cs).
+        /// order book made (kept as online rows, TradingServer.Orders.cs).
         /// </summary>
         private List<ETraderTradeUMSGrp> TradesOf(int memberId, int traderId)
         {

@@ -38,7 +38,7 @@ namespace CommonFrontEnd.Controller
         }
 
         /// <summary>
-        /// The order processors read a reply as the odd-lot order awaited (MemoryManager.4's
+        /// The order processors read a reply as the odd-lot order awaited (MemoryManager.Orders.cs:
         /// isOddLotOrder, OddLotBuySell, OddLotAUDCode): the one this reply's type answers.
         /// </summary>
         private static void OnOddLotOrderReply(EorderBaseReply reply, string buySell)
