@@ -11,12 +11,12 @@ namespace CommonFrontEnd.Controller
     public static partial class ReceiverController
     {
         private static readonly bool TradeRoutes =
-            Route(1095, (reply, requestType) => new TradeResponseProcessor(new TraderValbeNixcessOfflineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
-            Route(1192, (reply, requestType) => new TradeResponseProcessor(new TraderValbeNixcessOnlineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
-            Route(50004, (reply, requestType) => new TradeResponseProcessor(new AdminValbeNixcessOfflineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
+            Route(1095, (reply, requestType) => new TradeResponseProcessor(new TraderProcessOfflineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
+            Route(1192, (reply, requestType) => new TradeResponseProcessor(new TraderProcessOnlineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
+            Route(50004, (reply, requestType) => new TradeResponseProcessor(new AdminProcessOfflineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
             Route(50005, (reply, requestType) => new TradeResponseProcessor(new AdminTradePersonalDownload()).ProcessResponse((EBaseTradeReply)reply)) &&
             Route(50006, (reply, requestType) => new TradeResponseProcessor(new AdminTradeEndOfDownload()).ProcessResponse((EBaseTradeReply)reply)) &&
-            Route(50007, (reply, requestType) => new TradeResponseProcessor(new AdminValbeNixcessOnlineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
+            Route(50007, (reply, requestType) => new TradeResponseProcessor(new AdminProcessOnlineTrade()).ProcessResponse((EBaseTradeReply)reply)) &&
             Route(1160, (reply, requestType) => TradeLimitProcessor.ProcessTradeLimitReply((ETradeLimitReply)reply)) &&
             Route(1161, (reply, requestType) => TradeLimitProcessor.ProcessGroupWiseLimitReply((ETradeGWLimitReply)reply));
     }

@@ -17,8 +17,8 @@ namespace CommonFrontEnd.Controller
             Route(10001, (reply, requestType) => new AuctionOrderResponseProcessor(new AddAuctionOrder()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
             Route(10002, (reply, requestType) => new AuctionOrderResponseProcessor(new ModifyAuctionOrder()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
             Route(10003, (reply, requestType) => new AuctionOrderResponseProcessor(new DeleteAuctionOrder()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
-            Route(10004, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
-            Route(10005, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
+            Route(10004, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionTradeProcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
+            Route(10005, (reply, requestType) => new AuctionOrderResponseProcessor(new AuctionTradeProcessor()).ProcessResponse((EAuctionOrderBaseReply)reply)) &&
             Route(10008, (reply, requestType) => new AuctionPersonalDownload().ProcessResponse((EPendingOrderUMS)reply)) &&
             Route(10011, (reply, requestType) => new AuctionOrderPerResponseProcessor(new AuctionPersonalDownload()).ProcessAuctionResponse((EScripDetailUMS)reply)) &&
             Route(2222, (reply, requestType) => OnAuctionMarketInfo((EAuctionMarketInfoReply)reply)) &&

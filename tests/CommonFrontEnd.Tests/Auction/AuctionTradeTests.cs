@@ -34,7 +34,7 @@ namespace CommonFrontEnd.Tests.Auction
                             Hour_c = "11", Minute_c = "05", Second_c = "09", ClientId_ca = "C1", NoticeNo = "N1", AuctionNo_s = 12 }
                     }
                 };
-                new AuctionOrderResponseProcessor(new AuctionValbeNixcessor()).ProcessResponse(trade);
+                new AuctionOrderResponseProcessor(new AuctionTradeProcessor()).ProcessResponse(trade);
 
                 Auction_Trade_Model listed = Assert.Single(MainWindowVM.AuctionTradeMemory.Values, x => x.Key == "500111_41");
                 Assert.Equal("AUCSCRIP", listed.ScripId);

@@ -17,7 +17,7 @@ namespace CommonFrontEnd.Tests.Trades
 
         private static TradeUMS Trade(string side, string client, int qty, long price, uint tradeId)
         {
-            // As BaseValbeNixcessor.ProcessRawResponse fills a trade: price in paise, two decimals.
+            // As BaseProcessor.ProcessRawResponse fills a trade: price in paise, two decimals.
             return new TradeUMS
             {
                 ScripCode = Scrip, ScripID = "RELIANCE", ScripName = "RELIANCE INDUSTRIES", BSFlag = side,

@@ -10,9 +10,9 @@ namespace CommonFrontEnd.Processor.Auction
     /// Auction trades, online (EOnlineTradeUMS) and downloaded (ETradeQueryUMS): each is kept in
     /// MainWindowVM.AuctionTradeMemory and handed to the auction trade and pending windows.
     /// </summary>
-    public class AuctionValbeNixcessor : IOrderRsProcessor
+    public class AuctionTradeProcessor : IOrderRsProcessor
     {
-        public AuctionValbeNixcessor() { }
+        public AuctionTradeProcessor() { }
 
         public void ProcessOrderResponse(EAuctionOrderBaseReply oOrderReply)
         {

@@ -18,7 +18,7 @@ namespace CommonFrontEnd.Processor.Trade
     /// updates the downloaded-trade counters, the odd-lot memory and the per-order memories,
     /// depending on the user's role and on whether the reply is a download or a live trade.
     /// </summary>
-    public abstract class BaseValbeNixcessor
+    public abstract class BaseProcessor
     {
         /// <summary>
         /// Adds the reply's NoOfRecords to both the log-on status counter of the current segment

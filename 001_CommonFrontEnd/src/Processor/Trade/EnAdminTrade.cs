@@ -94,7 +94,7 @@ namespace CommonFrontEnd.Processor.Trade
     /// Stores offline trades from the admin download. It adds them to the shared trade memory only
     /// and does not change order quantities.
     /// </summary>
-    public class AdminValbeNixcessOfflineTrade : BaseValbeNixcessor, IResponseProcessor
+    public class AdminProcessOfflineTrade : BaseProcessor, IResponseProcessor
     {
         public void ProcessResponse(EBaseTradeReply oEBaseAdminTradeReply)
         {
@@ -148,7 +148,7 @@ namespace CommonFrontEnd.Processor.Trade
     /// Stores live admin trades using the same dedup-and-append rule as the offline path. This path
     /// has no odd-lot fan-out.
     /// </summary>
-    public class AdminValbeNixcessOnlineTrade : BaseValbeNixcessor, IResponseProcessor
+    public class AdminProcessOnlineTrade : BaseProcessor, IResponseProcessor
     {
         public void ProcessResponse(EBaseTradeReply oEBaseAdminTradeReply)
         {

@@ -6,16 +6,16 @@ namespace CommonFrontEnd.Processor.Trade
     internal enum TradeType
     {
         AdminTradePersonalDownload,
-        AdminValbeNixcessOfflineTrade,
-        AdminValbeNixcessOnlineTrade,
+        AdminProcessOfflineTrade,
+        AdminProcessOnlineTrade,
         /// <summary>
         /// Marks the end of the download, after the offline trades have been processed.
         /// </summary>
         AdminTradeEndOfDownload,
 
         TraderTradePersonalDownload,
-        TraderValbeNixcessOfflineTrade,
-        TraderValbeNixcessOnlineTrade,
+        TraderProcessOfflineTrade,
+        TraderProcessOnlineTrade,
         TraderTradeEndOfDownload,
 
         /// <summary>

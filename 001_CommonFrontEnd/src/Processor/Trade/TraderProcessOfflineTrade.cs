@@ -20,7 +20,7 @@ namespace CommonFrontEnd.Processor.Trade
     /// Processes trades downloaded offline for a trader. It stores each trade, makes sure a
     /// matching order exists, and applies the traded quantity and value to that order.
     /// </summary>
-    public class TraderValbeNixcessOfflineTrade : BaseValbeNixcessor, IResponseProcessor
+    public class TraderProcessOfflineTrade : BaseProcessor, IResponseProcessor
     {
         /// <summary>
         /// Processing the offline Trades
@@ -90,7 +90,7 @@ namespace CommonFrontEnd.Processor.Trade
             // Quote trades are passed on to the quote entry view model as well.
             if (ums.OrderType == "Q")
             {
-                QuoteEntryVM.QuoteOfflineValbeNixcessing(ums);
+                QuoteEntryVM.QuoteOfflineProcessing(ums);
             }
             // Every order type except "O" clears the online-trade flag, and when not on a BOW
             // login the trade is also written to the log.

@@ -20,7 +20,7 @@ namespace CommonFrontEnd.Processor.Trade
     /// Handles one online trade confirmation. Updates the trade count, trade memory, stored order,
     /// instruction progress and ticker, then passes the trade to the quote and messaging views.
     /// </summary>
-    public class TraderValbeNixcessOnlineTrade : BaseValbeNixcessor, IResponseProcessor
+    public class TraderProcessOnlineTrade : BaseProcessor, IResponseProcessor
     {
         public void ProcessResponse(EBaseTradeReply oEBaseTraderTradeReply)
         {
@@ -110,7 +110,7 @@ namespace CommonFrontEnd.Processor.Trade
             // Quote-type trades also go to the quote entry view. This happens even for duplicates,
             // because it sits outside the new-trade check.
             if (oTradeUMS.OrderType == "Q")
-                ViewModel.Order.QuoteEntryVM.QuoteOnlineValbeNixcessing(oTradeUMS);
+                ViewModel.Order.QuoteEntryVM.QuoteOnlineProcessing(oTradeUMS);
 
             CommonMessagingWindowVM.ProcessOnlineTrades(oTradeUMS);
         }

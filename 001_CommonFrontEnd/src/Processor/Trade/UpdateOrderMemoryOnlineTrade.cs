@@ -14,9 +14,9 @@ namespace CommonFrontEnd.Processor.Trade
 {
     /// <summary>
     /// Declares the processor contracts with no members of its own, so everything comes from
-    /// BaseValbeNixcessor.
+    /// BaseProcessor.
     /// </summary>
-    public class UpdateOrderMemoryOnlineTrade : BaseValbeNixcessor, IResponseProcessor
+    public class UpdateOrderMemoryOnlineTrade : BaseProcessor, IResponseProcessor
     {
     }
 }

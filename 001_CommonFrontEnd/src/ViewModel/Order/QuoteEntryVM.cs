@@ -1804,7 +1804,7 @@ namespace CommonFrontEnd.ViewModel.Order
         /// TransactionTag are merged into one entry whose quantity and average rate come from
         /// CalculateAverage. Any other trade adds a new entry.
         /// </summary>
-        public static void QuoteOfflineValbeNixcessing(Model.Trade.TradeUMS oTradeUMS)
+        public static void QuoteOfflineProcessing(Model.Trade.TradeUMS oTradeUMS)
         {
             try
             {
@@ -1887,7 +1887,7 @@ namespace CommonFrontEnd.ViewModel.Order
         /// trade of 100 leaves 0 and 100, so it stays pending. A sell trade of 100 leaves 0 and 0,
         /// so it moves to executed.
         /// </summary>
-        public static void QuoteOnlineValbeNixcessing(Model.Trade.TradeUMS oTradeUMS)
+        public static void QuoteOnlineProcessing(Model.Trade.TradeUMS oTradeUMS)
         {
             try
             {
