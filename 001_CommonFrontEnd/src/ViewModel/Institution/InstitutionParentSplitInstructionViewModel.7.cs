@@ -458,10 +458,10 @@ namespace CommonFrontEnd.ViewModel.Institution
             // A missing value or "false" means no header has been written yet, so the next batch
             // writes one. Any other non-empty value counts as written.
             TitleBarHelperClass.GetPrivateProfileString("Parent Batch Header", "IsParentBatchHeaderWritten", "", lpReturnedString1, 255, MainWindowVM.INSTINIPath.ToString());
-            string v_frontsnap = lpReturnedString1.ToString();
-            if (!string.IsNullOrEmpty(v_frontsnap))
+            string headerWrittenValue = lpReturnedString1.ToString();
+            if (!string.IsNullOrEmpty(headerWrittenValue))
             {
-                if (v_frontsnap == "false")
+                if (headerWrittenValue == "false")
                 {
                     IsParentBatchHeaderWritten = false;
 
