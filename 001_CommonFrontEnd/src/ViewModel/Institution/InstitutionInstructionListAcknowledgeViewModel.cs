@@ -2206,11 +2206,11 @@ namespace CommonFrontEnd.ViewModel.Institution
                     if (acknowledgeInstruction.SplitIncreamentalQuantity < 0)
                     {
                         long requestedQty = acknowledgeInstruction.SplitIncreamentalQuantity * -1;
-                        long upanQty = MainWindowVM.GetInstance.InstructionMemory[acknowledgeInstruction.SplitInstructionID].PendingQuantity;
-                        if (upanQty < requestedQty)
+                        long pendingQty = MainWindowVM.GetInstance.InstructionMemory[acknowledgeInstruction.SplitInstructionID].PendingQuantity;
+                        if (pendingQty < requestedQty)
                         {
-                            upanQty *= -1;
-                            totalRequestedQty += upanQty;
+                            pendingQty *= -1;
+                            totalRequestedQty += pendingQty;
                         }
                         else
                         {
