@@ -78,7 +78,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// uploaded to the SFTP server's output folder.
         /// </summary>
         [Fact]
-        public void N16_TheAutoExecutionReportOfTheWindowIsWrittenAndUploadedOverSftp()
+        public void TheAutoExecutionReportOfTheWindowIsWrittenAndUploadedOverSftp()
         {
             string remote = BroadcastHelper.Tests.ExtranetServers.MemberDir(8161);
             string output = Directory.CreateTempSubdirectory("InstOutput").FullName;
@@ -122,7 +122,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// (Application.Current), which fails here after the request has gone.
         /// </summary>
         [Fact]
-        public void N16_TheAllocationReportWritesEachSplitFromItsDownloadedVersions()
+        public void TheAllocationReportWritesEachSplitFromItsDownloadedVersions()
         {
             string output = Directory.CreateTempSubdirectory("InstAllocation").FullName;
             string file = Path.Combine(output, Institution + "_AllocationReport_test.csv");
@@ -197,7 +197,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// longer accept it.
         /// </summary>
         [Fact]
-        public void N16_ASplitTheBrokerHasNotAnsweredIsAutoRecalled()
+        public void ASplitTheBrokerHasNotAnsweredIsAutoRecalled()
         {
             InstitutionParentSplitInstructionViewModel workspace = Workspace();
             using (var terminal = new InstitutionTerminal())
@@ -261,7 +261,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// grouped view: the list and the export run here as the constructor and Export run them).
         /// </summary>
         [Fact]
-        public void U11_TheInstructionReportListsTheLiveSplitsAndExportsThem()
+        public void TheInstructionReportListsTheLiveSplitsAndExportsThem()
         {
             var splits = MainWindowVM.GetInstance.SplitInstructionMemory.ToList();
             string file = Path.Combine(Directory.CreateTempSubdirectory("InstReport").FullName, "InstructionReport.csv");

@@ -37,7 +37,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N9_U5_U6_TheBrokersComeWithTheLogonToTheSplitFormTheBrokersListAndTheBrokerFile()
+        public void TheBrokersComeWithTheLogonToTheSplitFormTheBrokersListAndTheBrokerFile()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -77,7 +77,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// heard by the buttons' bindings of the workspace's statics.
         /// </summary>
         [Fact]
-        public void N10_N11_N13_N14_TheDealersRightsAtLogonShowTheWorkspacesButtons()
+        public void TheDealersRightsAtLogonShowTheWorkspacesButtons()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -122,7 +122,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// and the button is on again.
         /// </summary>
         [Fact]
-        public void N10_ParentInfoListsTheParentsVersionsAndComesOnAgain()
+        public void ParentInfoListsTheParentsVersionsAndComesOnAgain()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -168,7 +168,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// makes it), and the reply's versions go into that list.
         /// </summary>
         [Fact]
-        public void N10_SplitInfosGridHearsTheListItsViewModelMakesWhichTheReplyFills()
+        public void SplitInfosGridHearsTheListItsViewModelMakesWhichTheReplyFills()
         {
             using (var terminal = new InstitutionTerminal())
             using (var grid = new StaticBinding(typeof(SplitInfoDetailsVM)))
@@ -198,7 +198,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// the next logon's download, and the allocation report lists the parent's.
         /// </summary>
         [Fact]
-        public void N10_U13_TheInstructionsAndTheirAllocationsComeBackWithTheNextLogon()
+        public void TheInstructionsAndTheirAllocationsComeBackWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -239,7 +239,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// the shipped window holds that resource.
         /// </summary>
         [Fact]
-        public void N17_TheChatWindowHoldsTheViewSourceItsViewModelReads()
+        public void TheChatWindowHoldsTheViewSourceItsViewModelReads()
         {
             string repository = AppContext.BaseDirectory;
             while (!File.Exists(Path.Combine(repository, "CommonFrontEnd.slnx")))

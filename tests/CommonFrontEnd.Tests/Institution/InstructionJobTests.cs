@@ -169,7 +169,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N6_N7_AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKeptAndBothComeWithTheNextLogon()
+        public void AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKeptAndBothComeWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
@@ -243,7 +243,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N17_AChatMessageFromTheBrokerIsDeliveredToTheDealersConversationAndComesWithTheNextLogon()
+        public void AChatMessageFromTheBrokerIsDeliveredToTheDealersConversationAndComesWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -281,7 +281,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// as the windows make them (GetInstance), and Send finds no conversation pane to scroll.
         /// </summary>
         [Fact]
-        public void N17_TheDealersChatReachesABrokerTraderLoggedOnAsTheBrokersEmpanelmentTells()
+        public void TheDealersChatReachesABrokerTraderLoggedOnAsTheBrokersEmpanelmentTells()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -315,7 +315,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N8_AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
+        public void AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -349,7 +349,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N9_ASplitReachesTheBrokerItNamesWithinTheParentsQuantity()
+        public void ASplitReachesTheBrokerItNamesWithinTheParentsQuantity()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -374,7 +374,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N1_N3_ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructionsWithItsHistory()
+        public void ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructionsWithItsHistory()
         {
             using (var terminal = new InstitutionTerminal())
             using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
@@ -456,7 +456,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// after joins the list that refresh and the rows' rebinding give the window's grid.
         /// </summary>
         [Fact]
-        public void N2_TheInstructionsWindowOpenedOnAnEmptyListShowsTheSplitsAcceptedAfterIt()
+        public void TheInstructionsWindowOpenedOnAnEmptyListShowsTheSplitsAcceptedAfterIt()
         {
             using (var terminal = new InstitutionTerminal())
             using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
@@ -482,7 +482,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N10_ASplitDeletedWithAReasonReachesTheBrokerWithIt()
+        public void ASplitDeletedWithAReasonReachesTheBrokerWithIt()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -508,7 +508,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N12_AQuickSplitUnderRandomizationGoesToABrokerMappedToTheDealer()
+        public void AQuickSplitUnderRandomizationGoesToABrokerMappedToTheDealer()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -541,7 +541,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N13_ABulkPriceChangeSendsEachSplitWithItsNewPrice()
+        public void ABulkPriceChangeSendsEachSplitWithItsNewPrice()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -581,7 +581,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N14_N15_AParentAndASplitAreAllocatedToSchemesWithinTheirQuantities()
+        public void AParentAndASplitAreAllocatedToSchemesWithinTheirQuantities()
         {
             var replies = new List<EOTParentAllocationResponse>();
             Action<object, string> parentReply = (reply, kind) => { lock (replies) replies.Add((EOTParentAllocationResponse)reply); };
@@ -631,7 +631,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N18_DummyOrdersAndTradesWorkAnInstructionUntilItIsFullyExecuted()
+        public void DummyOrdersAndTradesWorkAnInstructionUntilItIsFullyExecuted()
         {
             int splitID = 8800 + new Random().Next(100);
             var instruction = new MainInstructionModel
@@ -677,7 +677,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N5_TransmittedQuantityIsReleasedOnlyWithinWhatIsTransmittedAndNotTraded()
+        public void TransmittedQuantityIsReleasedOnlyWithinWhatIsTransmittedAndNotTraded()
         {
             int splitID = 8900 + new Random().Next(100);
             var instruction = new MainInstructionModel { SplitInstructionID = splitID, ScripID = "RELIANCE", Quantity = "1000", TransmittedQty = 500, TradedQuantity = 200 };
@@ -706,7 +706,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N4_TheTradesOfASplitAreFoundWhereTheTradeMemoryKeepsThem()
+        public void TheTradesOfASplitAreFoundWhereTheTradeMemoryKeepsThem()
         {
             int splitID = 7400 + new Random().Next(500);
             int tag = CommonFunctions.CreateSplitOrderMessageTagMemory(splitID);
@@ -742,7 +742,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// [IP], which no window of the program writes (the installation's).
         /// </summary>
         [Fact]
-        public void N11_ABatchFileTakenIsMovedFromTheIncomingToTheOutgoingFolderOverSftp()
+        public void ABatchFileTakenIsMovedFromTheIncomingToTheOutgoingFolderOverSftp()
         {
             string incoming = BroadcastHelper.Tests.ExtranetServers.MemberDir(8101);
             string outgoing = BroadcastHelper.Tests.ExtranetServers.MemberDir(8102);

@@ -83,7 +83,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// broker limits report with what the institution's splits to the broker use.
         /// </summary>
         [Fact]
-        public void U6_U9_BrokersOfAFileAreEmpanelledAndTheirLimitsReportedAfterTheNextLogon()
+        public void BrokersOfAFileAreEmpanelledAndTheirLimitsReportedAfterTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -199,7 +199,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void U15_ACustomReportIsSavedOnceFromTheReportsMasterAndComesWithTheNextLogon()
+        public void ACustomReportIsSavedOnceFromTheReportsMasterAndComesWithTheNextLogon()
         {
             DatabaseFileDetails.CreateDatabases();
             using (var terminal = new InstitutionTerminal())
@@ -243,7 +243,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// reads them (N12's randomisation, N16's output path and SFTP, U1 and U2's menus).
         /// </summary>
         [Fact]
-        public void P16_U1_U2_InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
+        public void InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -285,7 +285,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// list shows the sender's ids; the day's news comes with the next logon.
         /// </summary>
         [Fact]
-        public void M10_NewsSentByOneUserReachesTheOthersAndComesWithTheNextLogon()
+        public void NewsSentByOneUserReachesTheOthersAndComesWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -420,7 +420,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// logon sets; the settings a dealer saved permanently are read back by its next logon.
         /// </summary>
         [Fact]
-        public void P15_ADealersDoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
+        public void ADealersDoNotShowSettingsSavedPermanentlyAreReadBackAtLogon()
         {
             string file = MainWindowVM.OrderSettingsINIPath.ToString();
             string before = File.ReadAllText(file);
