@@ -16,7 +16,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Auction
 {
     /// <summary>
-    /// A1-A6: the auction of the stand-in (stubs/TradingServer/Auction.ini: INFY wants 500 at
+    /// The auction of the stand-in (stubs/TradingServer/Auction.ini: INFY wants 500 at
     /// 1350.00-1650.00, TCS 200 at 3150.00-3850.00) reached from the auction view models and
     /// processors, and its replies, market info and trades back in the auction memories.
     /// The batch and trade windows' view models look for their window in their constructors

@@ -20,7 +20,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Institution
 {
     /// <summary>
-    /// The parent batch's output files (N16) and the instruction report (U11), beneath the
+    /// The parent batch's output files and the instruction report, beneath the
     /// windows and message boxes that end them. The parent/split workspace's, the file settings'
     /// and the instruction report's view models look their windows up in Application.Current
     /// (null here), so each is made as its window makes it, with the members its constructor sets.
@@ -256,7 +256,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// U11: the instruction report lists the splits but the rejected, recalled and deleted ones
+        /// The instruction report lists the splits but the rejected, recalled and deleted ones
         /// and exports them as CSV (its constructor still needs the window and a Dispatcher for its
         /// grouped view: the list and the export run here as the constructor and Export run them).
         /// </summary>

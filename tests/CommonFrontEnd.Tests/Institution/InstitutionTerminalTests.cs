@@ -84,7 +84,7 @@ namespace CommonFrontEnd.Tests.Institution
                 terminal.LogOn();
                 Assert.False(MemoryManager.ParentInstructionManualAddUpdateDeleteFlag || MemoryManager.SplitInstructionManualAddUpdateDeleteFlag || MemoryManager.ParentInstructionFileUploadFlag
                     || MemoryManager.InstructionRecallFlag || InstitutionParentSplitInstructionViewModel.ButtonDeleteVisibility || InstitutionParentSplitInstructionViewModel.ButtonAllocationVisibility);
-                // N9: the split form's New Parent is refused.
+                // The split form's New Parent is refused.
                 InstitutionSplitInstructionViewModel form = InstitutionSplitInstructionViewModel.GetInstance;
                 form.SelectedParentInstructionId = form.newParentInstructionConstant;
                 form.SubmitCommand.Execute(null);
@@ -234,7 +234,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// N17: the chat window's view model takes the users' view source from its window
+        /// The chat window's view model takes the users' view source from its window
         /// (ChatWindowVM.Initialize: FindResource("MyItemsViewSource")), which can't be made here:
         /// the shipped window holds that resource.
         /// </summary>

@@ -274,7 +274,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// N17: the dealer chats with the trader of a broker logged on at the institution server.
+        /// The dealer chats with the trader of a broker logged on at the institution server.
         /// The terminal learns the broker's logon from its empanelment's reply (the Broker
         /// Empanelment window's Submit of the ticked broker), which the chat window's contacts and
         /// its Send read. The two windows' constructors can't run here: their view models are made
@@ -412,12 +412,12 @@ namespace CommonFrontEnd.Tests.Institution
                 Accept(acknowledge, received);
                 Assert.Equal("No instruction is present to Accept.", acknowledge.ReplyMessage);
 
-                // N2: that view model holds it in the list which the Instructions window's opener
+                // That view model holds it in the list which the Instructions window's opener
                 // binds to the window's grid (refresh; the window can't be made here).
                 InstitutionInstructionListViewModel list = InstitutionInstructionListViewModel.GetInstance;
                 Assert.Same(received, list.InstitutionInstructionList.Single());
 
-                // N3: View History on the instruction list (the history window is made as it
+                // View History on the instruction list (the history window is made as it
                 // makes its view model; the command stops at the lookup of the history window,
                 // after its request) is off until the history lands.
                 var history = (ViewHistoryVM)RuntimeHelpers.GetUninitializedObject(typeof(ViewHistoryVM));

@@ -78,7 +78,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// U6 and U9: the rows of a broker file (ReadCSVFile: the upload's confirmation and its
+        /// The rows of a broker file (ReadCSVFile: the upload's confirmation and its
         /// window follow) are empanelled one by one; the next logon's download gives them to the
         /// broker limits report with what the institution's splits to the broker use.
         /// </summary>
@@ -240,7 +240,8 @@ namespace CommonFrontEnd.Tests.Institution
         /// <summary>
         /// The settings the file settings window's Save sends (it reads its window's time boxes,
         /// so they are sent as it sends them) come back with the next logon, and drive what
-        /// reads them (N12's randomisation, N16's output path and SFTP, U1 and U2's menus).
+        /// reads them (the quick split's randomisation, the batch output's path and SFTP, the menus to
+        /// add and manage dealers).
         /// </summary>
         [Fact]
         public void InstitutionFileSettingsAreKeptByTheServerAndComeWithTheNextLogon()
@@ -280,7 +281,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// M10: news sent from the news window names its sender as the user download lists it
+        /// News sent from the news window names its sender as the user download lists it
         /// (its admin, a user of the stand-in's users file); news from a user the download did not
         /// list shows the sender's ids; the day's news comes with the next logon.
         /// </summary>
@@ -415,7 +416,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// P15: a dealer's Do-Not-Show window (the menu item every institution user has) is the T
+        /// A dealer's Do-Not-Show window (the menu item every institution user has) is the T
         /// group, Z group and surveillance one, an admin's the auto recall one, by the menus the
         /// logon sets; the settings a dealer saved permanently are read back by its next logon.
         /// </summary>

@@ -283,7 +283,7 @@ namespace CommonFrontEnd.Tests.Market
     }
 
     /// <summary>
-    /// M19: the session window follows the stand-in's trading hours (its Market.ini [Session]).
+    /// The session window follows the stand-in's trading hours (its Market.ini [Session]).
     /// </summary>
     [Collection("Market")]
     public class StandInSessionTests

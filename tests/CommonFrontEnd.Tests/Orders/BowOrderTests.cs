@@ -15,7 +15,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O1 through BOW: an NSE scrip's order from the normal order entry goes to the stand-in's BOW
+    /// Orders through BOW: an NSE scrip's order from the normal order entry goes to the stand-in's BOW
     /// server (6010) and its reply comes back through the order processors into the order memory.
     /// </summary>
     [Collection("Servers")]

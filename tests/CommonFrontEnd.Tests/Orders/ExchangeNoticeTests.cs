@@ -12,7 +12,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// B1: the exchange's notices on orders as the stand-in's state calls for them, through their
+    /// The exchange's notices on orders as the stand-in's state calls for them, through their
     /// routes into the order processors: a market order turned limit (MarketOrderUMS), and
     /// risk-reduction mode: its pending orders returned (CancelledOrder), new orders checked
     /// (RRMOrder), its end (the reactivation), and the proprietary position notice

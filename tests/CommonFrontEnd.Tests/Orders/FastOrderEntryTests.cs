@@ -9,7 +9,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O2: the order profile's order entry (Preferences, Order Profiling) names the entry the buy
+    /// The order profile's order entry (Preferences, Order Profiling) names the entry the buy
     /// and sell commands open, and its keystroke the one that sends a fast order entry order.
     /// Fast order entry's window can't be made here (its view model wires the window's keys and
     /// submit button, Application.Current is null), so the command stops where it looks for it.

@@ -12,7 +12,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O17: news of an institution order from the exchange fills the institution order pop-up
+    /// News of an institution order from the exchange fills the institution order pop-up
     /// (its window can't be made here). The broker places an order on a split the institution
     /// sent it, from normal order entry as the instruction list fills it, and the exchange returns
     /// the order. (The reply to the order itself reaches the pop-up only after refilling the open

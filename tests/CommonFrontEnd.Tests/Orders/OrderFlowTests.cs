@@ -14,7 +14,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O1, O10-O13: orders placed from the order entry view model, through the program's send path
+    /// Orders placed from the order entry view model, through the program's send path
     /// to the stand-in and back through the receive routes into the order memory and the books.
     /// </summary>
     [Collection("Servers")]

@@ -5,7 +5,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O18: the exchange's answer to an order shows in the entry window it came from; a rejection
+    /// The exchange's answer to an order shows in the entry window it came from; a rejection
     /// also goes to the order error pop-up (its window can't be made here, its text can be read).
     /// </summary>
     [Collection("Servers")]

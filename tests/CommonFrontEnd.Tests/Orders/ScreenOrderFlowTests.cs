@@ -18,8 +18,8 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O3-O6, O9, O11, O13, O16 and the exchange's mass cancel: orders from the other order
-    /// screens through the program's send path to the stand-in and back into their books.
+    /// Orders from the other order screens, and the exchange's mass cancel,
+    /// through the program's send path to the stand-in and back into their books.
     /// </summary>
     [Collection("Servers")]
     public class ScreenOrderFlowTests
@@ -173,7 +173,7 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         /// <summary>
-        /// O7: Basket Profile picks a new basket's scrips from the standard baskets, the index
+        /// Basket Profile picks a new basket's scrips from the standard baskets, the index
         /// baskets the program ships, read at logon with the user's. Its window can't be made here
         /// (its view model looks for it), so the test stops at the baskets it reads.
         /// </summary>

@@ -10,7 +10,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O4/O10/O14: a stop-loss order waits in the book until the exchange's trigger notice makes it
+    /// A stop-loss order waits in the book until the exchange's trigger notice makes it
     /// an active limit order; the books show it where its state puts it.
     /// </summary>
     [Collection("Orders")]

@@ -14,7 +14,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Servers
 {
     /// <summary>
-    /// S5, S9, S13: a BOW terminal logs on from the login screen to the institution server, whose
+    /// A BOW terminal logs on from the login screen to the institution server, whose
     /// first reply sets the clock to the server's time and leads to the BOW logon with the screen's
     /// BOW user and password (INSTAuthenticationProcessor, BowProcessor); the accepted BOW logon completes the session with the institution's parked
     /// reply, which here stops where it looks up the main window. Then the BOW password changes:

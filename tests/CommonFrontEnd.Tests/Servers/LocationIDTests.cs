@@ -8,7 +8,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Servers
 {
     /// <summary>
-    /// S2: the location id the prompt keeps goes on the orders the program builds.
+    /// The location id the prompt keeps goes on the orders the program builds.
     /// </summary>
     [Collection("Servers")]
     public class LocationIDTests

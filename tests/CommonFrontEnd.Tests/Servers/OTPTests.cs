@@ -9,7 +9,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Servers
 {
     /// <summary>
-    /// D9, S10: an admin registers a trader's mobile number and e-mail for the logon OTP
+    /// An admin registers a trader's mobile number and e-mail for the logon OTP
     /// (AdminOTPVM), and the registered trader's logon asks for the OTP (OTPVerificationVM), whose
     /// verification goes to the stand-in. OTPSend.ProcessResponse names Windows Forms, which isn't
     /// here, so the verified state is checked on the stand-in's reply.

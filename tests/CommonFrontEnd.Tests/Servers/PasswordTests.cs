@@ -88,7 +88,7 @@ namespace CommonFrontEnd.Tests.Servers
         }
 
         /// <summary>
-        /// D6: the window the menu's PasswordResetCommand opens on an institution terminal.
+        /// The window the menu's PasswordResetCommand opens on an institution terminal.
         /// </summary>
         [Fact]
         public void AnInstitutionAdminSetsADealersNewPassword()
@@ -106,7 +106,7 @@ namespace CommonFrontEnd.Tests.Servers
         }
 
         /// <summary>
-        /// F4: the window opened by the menu's AdminDealerPasswordResetCommand sets a dealer's
+        /// The window opened by the menu's AdminDealerPasswordResetCommand sets a dealer's
         /// password to the default. Its view model looks its window up when made (here it is made
         /// without one), and so does the reply's handler: the test stops at the reply received.
         /// </summary>

@@ -16,7 +16,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Trades
 {
     /// <summary>
-    /// T7, T8, T9: the trader's limits, group-wise limits and BOW margin position asked of the
+    /// The trader's limits, group-wise limits and BOW margin position asked of the
     /// stand-in from their windows' view models and shown from its replies.
     /// </summary>
     [Collection("Servers")]

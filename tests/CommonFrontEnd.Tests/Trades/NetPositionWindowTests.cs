@@ -12,7 +12,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Trades
 {
     /// <summary>
-    /// T4, T5: the scrip-wise and client-wise net position windows over the stand-in's trades, and
+    /// The scrip-wise and client-wise net position windows over the stand-in's trades, and
     /// their details' square-off, which opens fast order entry and fills it from the row.
     /// </summary>
     [Collection("Servers")]

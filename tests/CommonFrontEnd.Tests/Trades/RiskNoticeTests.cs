@@ -5,7 +5,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Trades
 {
     /// <summary>
-    /// B3: the capital adequacy notices the stand-in sends as the member's trades use its
+    /// The capital adequacy notices the stand-in sends as the member's trades use its
     /// collateral, through UMSProcessor.ProcessCapInfoUMS; each band's notice is shown once.
     /// (The broker suspension and reactivation notices are message boxes only, which can't be made
     /// here.)

@@ -14,7 +14,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Trades
 {
     /// <summary>
-    /// T1, T3, D8: the day's trades downloaded from the stand-in after logon and its online trades,
+    /// The day's trades downloaded from the stand-in after logon and its online trades,
     /// through the receive routes and the trade processors into the trade memory, the trades
     /// window, the trade ticker and the admin's trade feed.
     /// </summary>

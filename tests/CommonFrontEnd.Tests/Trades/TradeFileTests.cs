@@ -12,7 +12,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Trades
 {
     /// <summary>
-    /// T2, T6: rows of the trade file and of the net position file as the save windows write them
+    /// Rows of the trade file and of the net position file as the save windows write them
     /// (their ColumnsWriting, column by column). The windows' own save methods read the trades
     /// window's filter boxes and a save dialog, which can't be made here.
     /// </summary>
