@@ -3,7 +3,7 @@
 // frames 004_TcpSocket and the program's ETILib write (the connect frame, plain and encrypted E*
 // frames) and answers each request with the reply the program's processors handle, computed from
 // the request and what it holds: the users file (member, trader, password, role) and what each
-// trader did during the day. Other areas add their handlers in pieces TradingServer.<issue>.cs,
+// trader did during the day. Other areas add their handlers in pieces TradingServer.<area>.cs,
 // by a static field initialised with Handle(...).
 using System;
 using System.Collections.Concurrent;

@@ -13,7 +13,7 @@ namespace CommonFrontEnd.Controller
     /// decodes each into the model Profile/MessageTypes.ini [UMS] gives its message type and hands
     /// it to the processor routed for that type, together with the request type its message tag was
     /// sent with (MemoryManager.MessageTagResponseMappingDict; 0 for unsolicited messages).
-    /// Each area routes its own message types in a piece ReceiverController.&lt;issue&gt;.cs, by a
+    /// Each area routes its own message types in a piece ReceiverController.&lt;area&gt;.cs, by a
     /// static field initialised with Route(...).
     /// </summary>
     public static partial class ReceiverController
