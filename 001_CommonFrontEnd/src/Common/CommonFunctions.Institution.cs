@@ -66,7 +66,7 @@ namespace CommonFrontEnd.Common
             int splitId = GetSplitID(messageTag);
             if (splitId == 0)
                 return;
-            int sequence = (int)((messageTag - InstitutionTagBase) % InstitutionTagsPerSplit);
+            int sequence = (messageTag - InstitutionTagBase) % InstitutionTagsPerSplit;
             InstitutionMessageTagMemory.AddOrUpdate(splitId, sequence, (key, last) => Math.Max(last, sequence));
         }
 

@@ -84,7 +84,7 @@ namespace CommonFrontEnd.Common
                 return;
             int sliceId = run / SliceRunsPerId;
             int runNumber = run % SliceRunsPerId;
-            int orderNumber = (int)((messageTag - SliceTagBase) % SliceOrdersPerRun);
+            int orderNumber = (messageTag - SliceTagBase) % SliceOrdersPerRun;
             SliceSequenceMemory.AddOrUpdate(sliceId, runNumber, (key, last) => Math.Max(last, runNumber));
             SliceOrderMemory.AddOrUpdate(run, orderNumber, (key, last) => Math.Max(last, orderNumber));
             if (messageType == 1092 && !string.IsNullOrEmpty(orderId))

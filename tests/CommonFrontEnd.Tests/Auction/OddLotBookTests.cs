@@ -143,9 +143,9 @@ namespace CommonFrontEnd.Tests.Auction
                     // Each side gets its trade of the grabbed order: the grabber (the program) in its trade memory.
                     TradeUMS bought = null;
                     Assert.True(ServerSession.Eventually(() => (bought = MemoryManager.TradeMemoryConDict.Values.OfType<TradeUMS>().FirstOrDefault(t => t.UniqueTradeKey == Scrip + "_5001_B")) != null));
-                    Assert.Equal(("O", 6L, 249500L, (long)offerId, 2L), (bought.OrderType, (long)bought.LastQty, (long)bought.Rate, (long)bought.TransactionId, (long)bought.OppTraderId));
+                    Assert.Equal(("O", 6L, 249500L, offerId, 2L), (bought.OrderType, (long)bought.LastQty, bought.Rate, (long)bought.TransactionId, (long)bought.OppTraderId));
                     var sold = (ETraderTradeOnlineUMSGrp)owner.Next<ETraderTradeOnlineUMS>(1192).lstETraderTradeOnlineUMSGrp.Single();
-                    Assert.Equal(("O", "S", 6L, (long)offerId, 1L), (sold.TransactionType, sold.BuyOrSell, (long)sold.Qty, (long)sold.TransactionId, (long)sold.OppTraderId));
+                    Assert.Equal(("O", "S", 6L, offerId, 1L), (sold.TransactionType, sold.BuyOrSell, (long)sold.Qty, (long)sold.TransactionId, (long)sold.OppTraderId));
                 }
             }
         }
