@@ -355,12 +355,12 @@ namespace TcpSocket
                 TraderMode = mode;
                 Int32 test = 1001;
                 //Not encrypt any as it is a connect message
-                tBuff.AddRange(BitConverter.GetBytes(connectRequest.MessageLen = (Int32)16));             
+                tBuff.AddRange(BitConverter.GetBytes(connectRequest.MessageLen = 16));             
                 tBuff.AddRange(BitConverter.GetBytes(connectRequest.MessageType = test));
                 tBuff.AddRange(BitConverter.GetBytes(connectRequest.MemberId = MemberId));
                 tBuff.AddRange(BitConverter.GetBytes(connectRequest.TraderId = TraderId));
                 // Mode is sent one higher, so mode 0 goes out as 1.
-                tBuff.AddRange(BitConverter.GetBytes(connectRequest.UserType = (Int32)mode + 1));
+                tBuff.AddRange(BitConverter.GetBytes(connectRequest.UserType = mode + 1));
 
                 Byte[] tPackage = tBuff.ToArray();
                 tcpStream.Write(tPackage, 0, tPackage.Length);
@@ -397,16 +397,16 @@ namespace TcpSocket
                 // ASCII encoding turns any non-ASCII character into '?'.
                 int len1 = System.Text.Encoding.ASCII.GetBytes(message, 0, lengthMessage, tBytes, 0);
 
-                tBuff.AddRange(BitConverter.GetBytes((Int32)128));
-                tBuff.AddRange(BitConverter.GetBytes((Int32)2001)); //Header Message type
+                tBuff.AddRange(BitConverter.GetBytes(128));
+                tBuff.AddRange(BitConverter.GetBytes(2001)); //Header Message type
 
                 tBuff.AddRange(BitConverter.GetBytes(memberId));
                 tBuff.AddRange(BitConverter.GetBytes(traderId));
-                tBuff.AddRange(BitConverter.GetBytes((Int32)mode + 1));
+                tBuff.AddRange(BitConverter.GetBytes(mode + 1));
 
                 tBuff.AddRange(BitConverter.GetBytes(DestmemberId));
                 tBuff.AddRange(BitConverter.GetBytes(DesttraderId));
-                tBuff.AddRange(BitConverter.GetBytes((Int32)Destmode + 1));
+                tBuff.AddRange(BitConverter.GetBytes(Destmode + 1));
                 tBuff.AddRange(tBytes);
 
                 Byte[] tPackage = tBuff.ToArray();
