@@ -19,7 +19,7 @@ namespace CommonFrontEnd.Common
 
         public object Data
         {
-            get { return (object)GetValue(DataProperty); }
+            get { return GetValue(DataProperty); }
             set { SetValue(DataProperty, value); }
         }
 

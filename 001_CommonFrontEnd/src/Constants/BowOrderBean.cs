@@ -249,19 +249,19 @@ namespace CommonFrontEnd.Constants
 
 			// Text fields take the part as it is, which is an empty string when two '|' are
 			// adjacent.
-			this.isIn = (string)a.GetValue(7).ToString();
+			this.isIn = a.GetValue(7).ToString();
 
-			this.instrumentType = (string)a.GetValue(8).ToString();
+			this.instrumentType = a.GetValue(8).ToString();
 
-			this.symbol = (string)a.GetValue(9).ToString();
+			this.symbol = a.GetValue(9).ToString();
 
-			this.series = (string)a.GetValue(10).ToString();
+			this.series = a.GetValue(10).ToString();
 
 			this.expiryDate = (int)a.GetValue(11);
 
 			this.strikePrice = (int)a.GetValue(12);
 
-			this.optionType = (string)a.GetValue(13).ToString();
+			this.optionType = a.GetValue(13).ToString();
 
 			this.logTime = (int)a.GetValue(14);
 
@@ -271,7 +271,7 @@ namespace CommonFrontEnd.Constants
 
 			this.usId = (int)a.GetValue(17);
 
-			this.usLoginId = (string)a.GetValue(18).ToString();
+			this.usLoginId = a.GetValue(18).ToString();
 
 			this.submitStatus = (int)a.GetValue(19);
 
@@ -299,37 +299,37 @@ namespace CommonFrontEnd.Constants
 
 			this.flags = (int)a.GetValue(31);
 
-			this.broker = (string)a.GetValue(32).ToString();
+			this.broker = a.GetValue(32).ToString();
 
 			this.traderId = (int)a.GetValue(33);
 
 			this.branchId = (int)a.GetValue(34);
 
-			this.remarks = (string)a.GetValue(35).ToString();
+			this.remarks = a.GetValue(35).ToString();
 
 			this.entryDateTime = (int)a.GetValue(36);
 
 			this.lastModifiedDateTime = (int)a.GetValue(37);
 
-			this.participantType = (string)a.GetValue(38).ToString();
+			this.participantType = a.GetValue(38).ToString();
 
 			this.competitorPeriod = (int)a.GetValue(39);
 
 			this.solicitorPeriod = (int)a.GetValue(40);
 
-			this.modifiedCancelledBy = (string)a.GetValue(41).ToString();
+			this.modifiedCancelledBy = a.GetValue(41).ToString();
 
 			this.reasonCode = (int)a.GetValue(42);
 
 			this.auctionNumber = (int)a.GetValue(43);
 
-			this.counterPartyBroker = (string)a.GetValue(44).ToString();
+			this.counterPartyBroker = a.GetValue(44).ToString();
 
-			this.suspendedSecurity = (string)a.GetValue(45).ToString();
+			this.suspendedSecurity = a.GetValue(45).ToString();
 
 			this.goodTillDate = (int)a.GetValue(46);
 
-			this.settlor = (string)a.GetValue(47).ToString();
+			this.settlor = a.GetValue(47).ToString();
 
 			this.proClientIndicator = (int)a.GetValue(48);
 
@@ -337,17 +337,17 @@ namespace CommonFrontEnd.Constants
 
 			this.caLevel = (int)a.GetValue(50);
 
-			this.openClose = (string)a.GetValue(51).ToString();
+			this.openClose = a.GetValue(51).ToString();
 
-			this.coverUnCover = (string)a.GetValue(52).ToString();
+			this.coverUnCover = a.GetValue(52).ToString();
 
-			this.giveUpFlag = (string)a.GetValue(53).ToString();
+			this.giveUpFlag = a.GetValue(53).ToString();
 
 			this.purpose = (int)a.GetValue(54);
 
 			this.adminUsId = (int)a.GetValue(55);
 
-			this.reason = (string)a.GetValue(56).ToString();
+			this.reason = a.GetValue(56).ToString();
 
 			this.status = (int)a.GetValue(57);
 
@@ -355,7 +355,7 @@ namespace CommonFrontEnd.Constants
 
 			this.actualApproverId = (int)a.GetValue(59);
 
-			this.approverRemarks = (string)a.GetValue(60).ToString();
+			this.approverRemarks = a.GetValue(60).ToString();
 
 			this.createdBy = (int)a.GetValue(61);
 
@@ -369,9 +369,9 @@ namespace CommonFrontEnd.Constants
 
 			this.field2 = (System.DateTime)a.GetValue(66);
 
-			this.field3 = (string)a.GetValue(67).ToString();
+			this.field3 = a.GetValue(67).ToString();
 
-			this.field4 = (string)a.GetValue(68).ToString();
+			this.field4 = a.GetValue(68).ToString();
 
 			this.rowState = (int)a.GetValue(69);
 		}

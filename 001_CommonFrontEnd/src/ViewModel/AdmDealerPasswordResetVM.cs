@@ -272,7 +272,7 @@ namespace CommonFrontEnd.ViewModel
                 if (_getInstance == null)
                     _getInstance = new AdmDealerPasswordResetVM();
 
-                return (AdmDealerPasswordResetVM)_getInstance;
+                return _getInstance;
             }
         }
 

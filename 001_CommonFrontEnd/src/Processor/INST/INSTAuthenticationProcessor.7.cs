@@ -146,7 +146,7 @@ namespace CommonFrontEnd.Processor.INST
                                                 // GetValueInDecimal with two places turns it back
                                                 // into the same amount. The balance is computed as
                                                 // that scaled limit minus the scaled utilized value.
-                                                Int64 ValueLimitDcl = (Int64)oEINSTBrokerEmpanelmentPersonalDownloadUMS.ValueLimit * 100;
+                                                Int64 ValueLimitDcl = oEINSTBrokerEmpanelmentPersonalDownloadUMS.ValueLimit * 100;
                                                 string ExcessVlaue = CommonFunctions.GetValueInDecimal(ValueLimitDcl - UtilizedValue, 2);
                                                 DealerTraderViewModel.GetInstance.MappedTraderList[l].BalancedLimit = !string.IsNullOrEmpty(ExcessVlaue) ?
                                                                                                                                 Convert.ToDouble(ExcessVlaue) : 0;

@@ -63,7 +63,7 @@ namespace CommonFrontEnd.Processor.Order
                 // is told and null is returned, so the caller sends nothing.
                 if (AddInDummyOrderMemory(oOrderModel.MessageTag, oOrderModel))
                 {
-                    oUORequest = (EorderBaseRequest)Convert(oOrderModel);
+                    oUORequest = Convert(oOrderModel);
                 }
                 else
                 {

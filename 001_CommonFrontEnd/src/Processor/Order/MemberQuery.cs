@@ -56,7 +56,7 @@ namespace CommonFrontEnd.Processor.Order
                 long MaxValue = -2147483648;
                 ScripDetails objScripDetails = new ScripDetails();
                 EODDLOTDETBCAST oModelMemberQuery = oBaseMemberQuery as EODDLOTDETBCAST;
-                EODDLOTDETBCASTST oModel = (EODDLOTDETBCASTST)oModelMemberQuery.lstEODDLOTDETBCASTST[0];
+                EODDLOTDETBCASTST oModel = oModelMemberQuery.lstEODDLOTDETBCASTST[0];
 
                 objScripDetails.ScriptCode_ZalvitroToken_NseToken = oModel.ScripCode_l;
                 if (oModel.OpenRate_l != MaxValue) { objScripDetails.openRateL = oModel.OpenRate_l; }

@@ -18,7 +18,7 @@ namespace CommonFrontEnd.Processor.Order
         /// </summary>
         public EorderBaseRequest Convert(OrderNomralRequest oOrderRequest)
         {
-            OrderNomralRequest oData = (OrderNomralRequest)oOrderRequest;
+            OrderNomralRequest oData = oOrderRequest;
             EOrderRetRequest oBufModel = new EOrderRetRequest();
             try
             {

@@ -28,7 +28,7 @@ namespace CommonFrontEnd.Processor.Order
         /// </summary>
         public EorderBaseRequest Convert(OrderNomralRequest oOrderRequest)
         {
-            OrderNomralRequest oData = (OrderNomralRequest)oOrderRequest;
+            OrderNomralRequest oData = oOrderRequest;
             EOrderRetStopLossRequest oBufModel = new EOrderRetStopLossRequest();
 
             try

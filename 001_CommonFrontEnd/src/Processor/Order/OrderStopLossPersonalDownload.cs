@@ -19,7 +19,7 @@ namespace CommonFrontEnd.Processor.Order
         /// </summary>
         public EorderBaseRequest Convert(OrderNomralRequest oOrderRequest)
         {
-            OrderNomralRequest oData = (OrderNomralRequest)oOrderRequest;
+            OrderNomralRequest oData = oOrderRequest;
             EOrderStopLossRequest oBufModel = new EOrderStopLossRequest();
 
             try

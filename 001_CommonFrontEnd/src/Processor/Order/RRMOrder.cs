@@ -33,7 +33,7 @@ namespace CommonFrontEnd.Processor.Order
                             ERRMDetailUMSGrp eRRMDetailUMSGrp = new ERRMDetailUMSGrp();
                             eRRMDetailUMSGrp = (ERRMDetailUMSGrp)rRMOrderUMS.lstRRMDetailUMSGrp[i];
                             String Key = string.Format("{0}_{1}", eRRMDetailUMSGrp.ScripCode, eRRMDetailUMSGrp.OrderId);
-                            string scripId = CommonFunctions.GetScripId(eRRMDetailUMSGrp.ScripCode, Exchange.ZALVITRO.ToString(), CommonFunctions.GetSegmentID((int)eRRMDetailUMSGrp.ScripCode));
+                            string scripId = CommonFunctions.GetScripId(eRRMDetailUMSGrp.ScripCode, Exchange.ZALVITRO.ToString(), CommonFunctions.GetSegmentID(eRRMDetailUMSGrp.ScripCode));
                             if (MemoryManager.OrderDictionary.ContainsKey(Key))
                             {
                                 OrderModel order = MemoryManager.OrderDictionary[Key];

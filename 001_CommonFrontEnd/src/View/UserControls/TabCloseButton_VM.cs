@@ -56,7 +56,7 @@ namespace CommonFrontEnd.View.UserControls
 
                     }
 
-                    MarketWatchVM.DeleteTabItems_Click((((TabItem)(list[i]))), i);
+                    MarketWatchVM.DeleteTabItems_Click(list[i], i);
                     // Only the first matching tab is removed.
                     break;
                 }

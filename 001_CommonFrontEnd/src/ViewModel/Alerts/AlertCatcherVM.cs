@@ -762,9 +762,9 @@ namespace CommonFrontEnd.ViewModel.Alerts
                         // A 52-week alert also passes the new extreme to BestFiveVM: High for
                         // "High52Week", Low for "Low52Week".
                         if (objAlertHighLowModel.Type == "High52Week")
-                            BestFiveVM.FiftyTwoHighLowInfo((long)objAlertHighLowModel.SCode, AlertCatcherData.High, "H");
+                            BestFiveVM.FiftyTwoHighLowInfo(objAlertHighLowModel.SCode, AlertCatcherData.High, "H");
                         else
-                            BestFiveVM.FiftyTwoHighLowInfo((long)objAlertHighLowModel.SCode, AlertCatcherData.Low, "L");
+                            BestFiveVM.FiftyTwoHighLowInfo(objAlertHighLowModel.SCode, AlertCatcherData.Low, "L");
                     }
 
                     // Same scaling as the value/quantity grid: LTP 12345 at precision 2 becomes

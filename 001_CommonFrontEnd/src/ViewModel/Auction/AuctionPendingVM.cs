@@ -1644,7 +1644,7 @@ namespace CommonFrontEnd.ViewModel.Auction
             if (AddSubMenuProfile == null) AddSubMenuProfile = new ObservableCollection<string>();
             AddSubMenuProfile.Clear();
 
-            ObservableCollection<string> addSubProfile = (ObservableCollection<string>)CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
+            ObservableCollection<string> addSubProfile = CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
             foreach (string profileName in addSubProfile)
             {
                 AddSubMenuProfile.Add(profileName);

@@ -94,7 +94,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if(AddSubMenuProfile == null)
                 AddSubMenuProfile = new ObservableCollection<string>();
             AddSubMenuProfile.Clear();
-            ObservableCollection<string> oProfile = (ObservableCollection<string>)CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
+            ObservableCollection<string> oProfile = CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
             foreach (var Profit in oProfile)
             {
                 AddSubMenuProfile.Add(Profit);

@@ -489,7 +489,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                         if (SplitData.InstructionStatus == InstructionStatus.AR)
                             SelectedValue = SplitData.SplitQuantitySort;
                         else
-                            SelectedValue = (long)SplitData.SplitTradedQuantity;
+                            SelectedValue = SplitData.SplitTradedQuantity;
                         break;
                     }
                 default:

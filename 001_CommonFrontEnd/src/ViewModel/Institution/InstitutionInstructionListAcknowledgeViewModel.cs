@@ -463,7 +463,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (AddSubMenuProfile == null)
                 AddSubMenuProfile = new ObservableCollection<string>();
             AddSubMenuProfile.Clear();
-            ObservableCollection<String> ColProfileForThisWindow = (ObservableCollection<String>)CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
+            ObservableCollection<String> ColProfileForThisWindow = CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
             foreach (string value in ColProfileForThisWindow)
             {
                 AddSubMenuProfile.Add(value);
@@ -2023,8 +2023,8 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (MainWindowVM.GetInstance.InstructionMemory != null && !MainWindowVM.GetInstance.InstructionMemory.ContainsKey(acknowledgeInstruction.SplitInstructionID))
             {
                 SplitInstructionDetailsUMS obj1 = new SplitInstructionDetailsUMS();
-                obj1.SourceMember = (int)UtilityLoginDetails.GETInstance.MemberId;
-                obj1.SourceTrader = (int)UtilityLoginDetails.GETInstance.TraderId;
+                obj1.SourceMember = UtilityLoginDetails.GETInstance.MemberId;
+                obj1.SourceTrader = UtilityLoginDetails.GETInstance.TraderId;
                 obj1.TargetMember = acknowledgeInstruction.InstMember;
                 obj1.TargetTrader = acknowledgeInstruction.InstDealer;
                 if (acknowledgeInstruction.InstructionStatus == InstructionStatus.Accepted && acknowledgeInstruction.AUDFlag == "A")

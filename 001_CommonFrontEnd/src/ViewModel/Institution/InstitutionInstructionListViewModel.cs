@@ -671,7 +671,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             if (AddSubMenuProfile == null)
                 AddSubMenuProfile = new ObservableCollection<string>();
             AddSubMenuProfile.Clear();
-            ObservableCollection<string> obsLoadedValues = (ObservableCollection<string>)CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
+            ObservableCollection<string> obsLoadedValues = CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
             foreach (string AddSubMenuItem in obsLoadedValues)
             {
                 AddSubMenuProfile.Add(AddSubMenuItem);

@@ -644,7 +644,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             AddSubMenuProfile.Clear();
             // The cast assumes LoadColumnProfileForWindows returns an ObservableCollection of
             // strings. Any other type throws.
-            ObservableCollection<string> lst = (ObservableCollection<string>)CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
+            ObservableCollection<string> lst = CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
             foreach (var item in lst)
             {
                 AddSubMenuProfile.Add(item);

@@ -115,7 +115,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 }
                 else
                 {
-                    int tempDealerId = (int)SelectedFundManager.DealerIdentifier;
+                    int tempDealerId = SelectedFundManager.DealerIdentifier;
                     // On the Dealer and Chief Dealer path, the fund manager lookup is not guarded
                     // by ContainsKey. The other-role branch below is guarded and leaves
                     // FundManagerId unset when the key is missing.
@@ -128,7 +128,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             {
                 if (SelectedFundManager != null)
                 {
-                    int tempDealerId = (int)SelectedFundManager.DealerIdentifier;
+                    int tempDealerId = SelectedFundManager.DealerIdentifier;
                     if (MainWindowVM.GetInstance.DealerMemory.ContainsKey(tempDealerId))
                     {
 
@@ -420,7 +420,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     model.FundManagerId = UtilityLoginDetails.GETInstance.DealerId;
                     // On a new split by a Fund Manager, SelectedFundManager must not be null,
                     // because it is cast before use. The value read here is not used afterward.
-                    int selectedDealerId = (int)SelectedFundManager.DealerIdentifier;
+                    int selectedDealerId = SelectedFundManager.DealerIdentifier;
                     int mixedKey = UtilityLoginDetails.GETInstance.InstId * 10000 +
                                    UtilityLoginDetails.GETInstance.DealerId;
                     model.CreatedMemberBy = UtilityLoginDetails.GETInstance.InstId;
@@ -480,7 +480,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                     else
                     {
-                        int tempDealerId = (int)SelectedFundManager.DealerIdentifier;
+                        int tempDealerId = SelectedFundManager.DealerIdentifier;
                         if (MainWindowVM.GetInstance.DealerMemory.ContainsKey(tempDealerId))
                         {
                             model.FundManagerId = MainWindowVM.GetInstance.DealerMemory[tempDealerId].DealerTraderId;
@@ -534,7 +534,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                     else
                     {
-                        int tempDealerId = (int)SelectedFundManager.DealerIdentifier;
+                        int tempDealerId = SelectedFundManager.DealerIdentifier;
                         if (MainWindowVM.GetInstance.DealerMemory.ContainsKey(tempDealerId))
                         {
                             model.FundManagerId = MainWindowVM.GetInstance.DealerMemory[tempDealerId].DealerTraderId;

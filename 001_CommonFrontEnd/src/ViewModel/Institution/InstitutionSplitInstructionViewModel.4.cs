@@ -220,7 +220,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             }
             // The description is derived from the status chosen above, so it must run after both
             // terminal branches.
-            objSplitModel.InstructionStatusDescription = ((InstructionStatus)objSplitModel.InstructionStatus).GetEnumDescription();
+            objSplitModel.InstructionStatusDescription = objSplitModel.InstructionStatus.GetEnumDescription();
             // The parent-copy flag is sent as "Y" or "N".
             objSplitModel.CopyParentInst = objSplitModel.IsGetParentInstruction ? "Y" : "N";
             objSplitModel.RequestType = CommonFunctions.GetAUDDetails(objSplitModel.AUDFlag);

@@ -475,7 +475,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                                 MainWindowVM.GetInstance.InstructionMemory[traderSplitID].FundManagerName = MemoryManager.DummySplitInstructionModel.FundManagerName;
                                 MainWindowVM.GetInstance.InstructionMemory[traderSplitID].Price = string.Format("{0:0.00}", Convert.ToDecimal(MemoryManager.DummySplitInstructionModel.ConditionPrice));
                                 // Sort price is scaled by 100, for example 12.34 becomes 1234.
-                                MainWindowVM.GetInstance.InstructionMemory[traderSplitID].ConditionPriceSort = ((decimal)MemoryManager.DummySplitInstructionModel.ConditionPriceSort * 100);
+                                MainWindowVM.GetInstance.InstructionMemory[traderSplitID].ConditionPriceSort = (MemoryManager.DummySplitInstructionModel.ConditionPriceSort * 100);
                                 MainWindowVM.GetInstance.InstructionMemory[traderSplitID].Duration = (MemoryManager.DummySplitInstructionModel.Duration == string.Empty) ? "0" : MemoryManager.DummySplitInstructionModel.Duration.ToString();
                                 MainWindowVM.GetInstance.InstructionMemory[traderSplitID].Interval = (MemoryManager.DummySplitInstructionModel.Interval == string.Empty) ? "0" : MemoryManager.DummySplitInstructionModel.Interval.ToString();
                                 MainWindowVM.GetInstance.InstructionMemory[traderSplitID].MaxVolume = (MemoryManager.DummySplitInstructionModel.MaxVolume == "None") ? "0" : MemoryManager.DummySplitInstructionModel.MaxVolume.ToString();

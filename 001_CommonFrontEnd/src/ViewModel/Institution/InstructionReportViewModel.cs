@@ -1102,7 +1102,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             // do not remain.
             AddSubMenuProfile.Clear();
 
-            ObservableCollection<string> dataList = (ObservableCollection<string>)CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
+            ObservableCollection<string> dataList = CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
 
             foreach (string collectionText in dataList)
             {

@@ -544,7 +544,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     EApplicationEODBODRequest stEApplicationEODBODRequest = new EApplicationEODBODRequest();
 
                     stEApplicationEODBODRequest.MessageTag = (uint)EInstituteMessageTag.EAPPLICATION_EODBOD_REQUEST;
-                    stEApplicationEODBODRequest.RandomKey = (int)0;
+                    stEApplicationEODBODRequest.RandomKey = 0;
                     stEApplicationEODBODRequest.SourceMember = UtilityLoginDetails.GETInstance.InstId;
                     stEApplicationEODBODRequest.SourceTrader = Convert.ToInt32(UtilityLoginDetails.GETInstance.DealerId);
                     stEApplicationEODBODRequest.TargetMember = UtilityLoginDetails.GETInstance.InstId;

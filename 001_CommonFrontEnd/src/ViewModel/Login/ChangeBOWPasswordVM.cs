@@ -834,8 +834,8 @@ namespace CommonFrontEnd.ViewModel.Login
         /// </summary>
         public void CreateEQXChangePwdRequest(ref ChangePasswordRequest oChangePasswordRequest, string OldPassword, string NewPassword)
         {
-            oChangePasswordRequest.MemberID = (ushort)Convert.ToUInt16(UtilityLoginDetails.GETInstance.MemberId);
-            oChangePasswordRequest.TraderID = (ushort)Convert.ToUInt16(UtilityLoginDetails.GETInstance.TraderId);
+            oChangePasswordRequest.MemberID = Convert.ToUInt16(UtilityLoginDetails.GETInstance.MemberId);
+            oChangePasswordRequest.TraderID = Convert.ToUInt16(UtilityLoginDetails.GETInstance.TraderId);
             oChangePasswordRequest.Password = OldPassword;
             oChangePasswordRequest.Market = 1;
             oChangePasswordRequest.Exchange = 1;

@@ -774,7 +774,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             // The window is looked up on every call instead of using mWindow. Columns are matched
             // by header text, so renaming "Expiry Date" or "Strk Prc" in the view silently stops
             // the toggle.
-            var DG = ((OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault()).OptionChainDatagrid;
+            var DG = Application.Current.Windows.OfType<OptionChain>().FirstOrDefault().OptionChainDatagrid;
             var columns = DG.Columns;
             foreach (var column in columns)
             {
@@ -794,7 +794,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
 
         public void HideStrikePrice()
         {
-            var DG = ((OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault()).OptionChainDatagrid;
+            var DG = Application.Current.Windows.OfType<OptionChain>().FirstOrDefault().OptionChainDatagrid;
             var columns = DG.Columns;
             foreach (var column in columns)
             {

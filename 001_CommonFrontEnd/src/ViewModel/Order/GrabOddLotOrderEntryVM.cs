@@ -649,7 +649,7 @@ namespace CommonFrontEnd.ViewModel.Order
                             CommonFunctions.GetWindowsLocation(window);
 
                             window.Show();
-                            ((OddLotOrderEntryVM)window.DataContext).BuySellWindow((object)e);
+                            ((OddLotOrderEntryVM)window.DataContext).BuySellWindow(e);
                             window.Focus();
                             // Leftover quantity, rate and trigger values from an earlier use are
                             // cleared so a new order does not carry them.
@@ -667,7 +667,7 @@ namespace CommonFrontEnd.ViewModel.Order
                             CommonFunctions.GetWindowsLocation(window);
                             window.Activate();
                             window.Show();
-                            ((OddLotOrderEntryVM)window.DataContext).BuySellWindow((object)e);
+                            ((OddLotOrderEntryVM)window.DataContext).BuySellWindow(e);
 
                             if (!string.IsNullOrEmpty(window.txtOCOTriggerRate.Text))
                             {
@@ -774,7 +774,7 @@ namespace CommonFrontEnd.ViewModel.Order
                         {
                             oGrab.Owner = (Application.Current as App).MainWindow;
                             oGrab.Show();
-                            ((OddLotOrderEntryVM)oGrab.DataContext).BuySellWindow((object)e);
+                            ((OddLotOrderEntryVM)oGrab.DataContext).BuySellWindow(e);
                             oGrab.Focus();
                             // SetFocus runs after BuySellWindow, so it sets the side again and
                             // puts focus on the quantity box.
@@ -786,7 +786,7 @@ namespace CommonFrontEnd.ViewModel.Order
                             oGrab.Owner = (Application.Current as App).MainWindow;
                             oGrab.Activate();
                             oGrab.Show();
-                            ((OddLotOrderEntryVM)oGrab.DataContext).BuySellWindow((object)e);
+                            ((OddLotOrderEntryVM)oGrab.DataContext).BuySellWindow(e);
                             SetFocus(oGrab);
                         }
                         if (oGrab != null)

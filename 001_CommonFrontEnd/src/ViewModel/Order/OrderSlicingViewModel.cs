@@ -47,7 +47,7 @@ namespace CommonFrontEnd.ViewModel.Order
                 MaximumQuantityPerSlice = Math.Floor(getMaxValue / _lastTradedPriceConverted.Value).ToString();
                 var maxQuantityLongValue = Convert.ToInt64(MaximumQuantityPerSlice);
                 long quantityDivBySlice = maxQuantityLongValue / MarketLot.Value;
-                long maxMultiplyMLQty = (long)(MarketLot.GetValueOrDefault() * quantityDivBySlice);
+                long maxMultiplyMLQty = MarketLot.GetValueOrDefault() * quantityDivBySlice;
                 MaximumQuantityPerSlice = maxMultiplyMLQty.ToString();
             }
 

@@ -1368,7 +1368,7 @@ namespace CommonFrontEnd.ViewModel.Order
                         if (circuit_limit > 0)
                         {
                             if (SellRate_d1 * 100 > circuit_limit)
-                                SellRate_d1 = (double)circuit_limit / 100;
+                                SellRate_d1 = circuit_limit / 100;
                         }
                         // When rounding or capping brings the sell rate down to the buy rate, one
                         // tick is added so the two sides do not sit at the same price. Example:

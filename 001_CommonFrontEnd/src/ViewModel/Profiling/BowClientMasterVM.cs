@@ -76,7 +76,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
 
             }
 
-            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowClientMaster>().FirstOrDefault() as CommonFrontEnd.View.Profiling.BowClientMaster;
+            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowClientMaster>().FirstOrDefault();
 
             funcBowClientMasterOrderCollection();
 
@@ -89,7 +89,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         {
             // Looked up again because the static mWindow may refer to a window other than the one
             // now open.
-            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowClientMaster>().FirstOrDefault() as CommonFrontEnd.View.Profiling.BowClientMaster;
+            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowClientMaster>().FirstOrDefault();
             CommonFunctions.SetWindowsLocation(mWindow);
 
             // The owner is re-enabled before Focus and Activate, since a disabled window cannot

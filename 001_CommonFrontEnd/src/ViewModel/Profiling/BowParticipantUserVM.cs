@@ -78,7 +78,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         /// </summary>
         public BowParticipantUserVM()
         {
-            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowParticipantUser>().FirstOrDefault() as CommonFrontEnd.View.Profiling.BowParticipantUser;
+            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowParticipantUser>().FirstOrDefault();
 
             funcDisplayParticipantUser();
         }
@@ -89,7 +89,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         {
             // Looked up again at close time because the static mWindow is shared by every
             // instance.
-            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowParticipantUser>().FirstOrDefault() as CommonFrontEnd.View.Profiling.BowParticipantUser;
+            mWindow = Application.Current.Windows.OfType<CommonFrontEnd.View.Profiling.BowParticipantUser>().FirstOrDefault();
             CommonFunctions.SetWindowsLocation(mWindow);
 
             // The owner is re-enabled first, since a disabled window cannot take focus or be

@@ -105,7 +105,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         {
             // This does nothing if no ClientErrorWindow is open, apart from focusing the main
             // window.
-            Window clientErrorWindow = Application.Current.Windows.OfType<ClientErrorWindow>().FirstOrDefault() as ClientErrorWindow;
+            Window clientErrorWindow = Application.Current.Windows.OfType<ClientErrorWindow>().FirstOrDefault();
 
             CommonFunctions.RemoveFromWindowsDict(clientErrorWindow?.Name);
             clientErrorWindow?.Hide();
@@ -116,7 +116,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         {
 
             // Registration is skipped when no ClientErrorWindow exists yet.
-            Window clientErrorWindow = Application.Current.Windows.OfType<ClientErrorWindow>().FirstOrDefault() as ClientErrorWindow;
+            Window clientErrorWindow = Application.Current.Windows.OfType<ClientErrorWindow>().FirstOrDefault();
 
             if (clientErrorWindow != null)
             {

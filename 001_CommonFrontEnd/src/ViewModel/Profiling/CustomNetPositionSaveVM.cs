@@ -287,7 +287,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         private void Initialize()
         {
             // This takes the first open CustomFileSaveSetting window. It is null if none is open.
-            mWindow = (CommonFrontEnd.View.Profiling.CustomFileSaveSetting)Application.Current.Windows.OfType<CustomFileSaveSetting>().FirstOrDefault();
+            mWindow = Application.Current.Windows.OfType<CustomFileSaveSetting>().FirstOrDefault();
             SelectedColumnsList = new List<string>();
             SelectedColumnList = new List<string>();
             AllSelectedColumnsList = new ObservableCollection<string>();
@@ -516,7 +516,7 @@ namespace CommonFrontEnd.ViewModel.Profiling
         {
             try
             {
-                CustomNetPositionSave CurrentWindow = (CommonFrontEnd.View.Profiling.CustomNetPositionSave)Application.Current.Windows.OfType<CustomNetPositionSave>().FirstOrDefault();
+                CustomNetPositionSave CurrentWindow = Application.Current.Windows.OfType<CustomNetPositionSave>().FirstOrDefault();
                 // The placement is recorded before the window is hidden.
                 CommonFunctions.SetWindowsLocation(CurrentWindow);
                 if (CurrentWindow != null)

@@ -1056,7 +1056,7 @@ namespace CommonFrontEnd.ViewModel.Settings
                         {
 
                             TimeSpan ts = datetime1 - datetime;
-                            int minuteCount = (int)ts.Hours * 60 + (int)ts.Minutes;
+                            int minuteCount = ts.Hours * 60 + ts.Minutes;
 
                             if (minuteCount < 60)
                             {
