@@ -736,8 +736,7 @@ namespace CommonFrontEnd.Common
         /// <summary>The current time of the trading day (server clock when known).</summary>
         public static DateTime GetCurrentTime()
         {
-            DateTime today = UtilityLoginDetails.GETInstance.TodaysDateTime;
-            return today.Date + DateTime.Now.TimeOfDay;
+            return UtilityLoginDetails.GETInstance.TodaysDateTime.Date + DateTime.Now.TimeOfDay;
         }
 
         /// <summary>Whether the text is a usable folder path (no invalid characters, rooted).</summary>
