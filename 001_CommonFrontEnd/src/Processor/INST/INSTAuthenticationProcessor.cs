@@ -62,8 +62,7 @@ namespace CommonFrontEnd.Processor.INST
             {
                 localIP = hostVal.ToString();
             }
-            var ipaddress = localIP;
-            return ipaddress;
+            return localIP;
         }
         public void ProcessResponse(EAuthenticationINSTResponse eAuthenticationINSTResponse)
         {

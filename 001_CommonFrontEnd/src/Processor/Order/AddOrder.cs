@@ -612,8 +612,7 @@ namespace CommonFrontEnd.Processor.Order
         /// </summary>
         public EQuoteOrderRequest ConvertRequest(QuoteEntryModel objmodel)
         {
-            EQuoteOrderRequest oUORequest = null;
-            return oUORequest;
+            return null;
             
         }
     }

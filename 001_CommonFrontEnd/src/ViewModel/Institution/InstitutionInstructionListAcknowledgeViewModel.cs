@@ -1651,8 +1651,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// </summary>
         private long GetTotalPendingQuantity(int splitInstructionID)
         {
-            int totalPendingQuantity = 0;       
-            return totalPendingQuantity;
+            return 0;
         }
 
         private long GetTotalTradedQuantity(int splitInstructionID)

@@ -650,8 +650,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 }
             }
 
-            int returnValue = count;
-            return returnValue;
+            return count;
         }
 
         //function to validate after Rejection of split id
