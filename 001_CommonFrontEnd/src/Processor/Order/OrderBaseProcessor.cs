@@ -1411,8 +1411,7 @@ namespace CommonFrontEnd.Processor.Order
         public uint GetOrderMessageTag()
         {
             Global.UtilityLoginDetails.GETInstance.MaxMessageTag = Global.UtilityLoginDetails.GETInstance.MaxMessageTag + 1;
-            uint Msgtag = System.Convert.ToUInt32(Global.UtilityLoginDetails.GETInstance.MaxMessageTag);
-            return Msgtag;
+            return System.Convert.ToUInt32(Global.UtilityLoginDetails.GETInstance.MaxMessageTag);
         }
     }
 }

@@ -1600,8 +1600,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         public uint GetOrderMessageTag()
         {
             UtilityLoginDetails.GETInstance.MaxMessageTag = UtilityLoginDetails.GETInstance.MaxMessageTag + 1;
-            uint MTag = Convert.ToUInt32(UtilityLoginDetails.GETInstance.MaxMessageTag);
-            return MTag;
+            return Convert.ToUInt32(UtilityLoginDetails.GETInstance.MaxMessageTag);
         }
         public void ClearData()
         {

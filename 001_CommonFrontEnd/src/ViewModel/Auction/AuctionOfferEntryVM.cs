@@ -807,8 +807,7 @@ namespace CommonFrontEnd.ViewModel.Auction
             int number = 0;
             // A single character parses only if it is a digit. Signs and spaces on their own do
             // not count.
-            bool isNumber = Int32.TryParse(text, out number);
-            return isNumber;
+            return Int32.TryParse(text, out number);
         }
 
         private void TimerCombo_Elapsed(object sender, System.Timers.ElapsedEventArgs e)

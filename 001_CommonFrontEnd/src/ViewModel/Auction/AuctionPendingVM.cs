@@ -1166,8 +1166,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         private bool CheckIfNumber(string strtoCheck)
         {
             int i = 0;
-            bool isNum = int.TryParse(strtoCheck, out i);
-            return isNum;
+            return int.TryParse(strtoCheck, out i);
         }
 
         /// <summary>

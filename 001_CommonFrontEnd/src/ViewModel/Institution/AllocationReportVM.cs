@@ -751,8 +751,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         private bool CheckIfNumber(string strtoCheck)
         {
             int dummyInt = 0;
-            bool isNumber = Int32.TryParse(strtoCheck, out dummyInt);
-            return isNumber;
+            return Int32.TryParse(strtoCheck, out dummyInt);
         }
 
         //Filter data Initializing

@@ -773,13 +773,11 @@ namespace CommonFrontEnd.ViewModel.Order
                 string[] splitValue = Value.Split(new char[] { '.' });
                 if (Convert.ToInt32(splitValue[1]) >= 50)
                 {
-                    double val = Math.Floor(Convert.ToDouble(Value));
-                    return val;
+                    return Math.Floor(Convert.ToDouble(Value));
                 }
                 else if (Convert.ToInt32(splitValue[1]) < 50)
                 {
-                    double val = Math.Floor(Convert.ToDouble(Value));
-                    return val;
+                    return Math.Floor(Convert.ToDouble(Value));
                 }
             }
             return Convert.ToDouble(Value);

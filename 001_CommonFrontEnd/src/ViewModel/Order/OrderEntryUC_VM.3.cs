@@ -57,8 +57,7 @@ namespace CommonFrontEnd.ViewModel.Order
         {
             // The parsed value is discarded. Only the success of the parse is used.
             int i = 0;
-            bool temp = Int32.TryParse(text, out i);
-            return temp;
+            return Int32.TryParse(text, out i);
         }
 
 

@@ -768,8 +768,7 @@ namespace CommonFrontEnd.ViewModel.Order
             // MessageTag that its reply can be matched on. Convert.ToUInt32 throws if the stored
             // value goes outside the uint range.
             UtilityLoginDetails.GETInstance.MaxMessageTag = UtilityLoginDetails.GETInstance.MaxMessageTag + 1;
-            uint messageTag = Convert.ToUInt32(UtilityLoginDetails.GETInstance.MaxMessageTag);
-            return messageTag;
+            return Convert.ToUInt32(UtilityLoginDetails.GETInstance.MaxMessageTag);
         }
         #endregion Public Methods
     }
