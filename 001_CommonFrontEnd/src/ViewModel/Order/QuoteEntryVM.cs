@@ -1478,11 +1478,11 @@ namespace CommonFrontEnd.ViewModel.Order
                 // out, using the same mode (A, U or D) as the request. A rejection reverses them
                 // with Limit.REJECTED.
                 CommonFunctions.ModelCreation(item.ScripCode, item.ScripID, item.Segment, Enumerations.Order.BuySellFlag.B.ToString(), item.BuyQty_l.ToString(), item.BuyQty_l.ToString(), item.BuyRate, "", item.ClientType, item.ClientID, QuoteOrderType, Enumerations.Order.RetType.EOS.ToString(), item.CPcodeTxt, false, false, "", AUDFlag, ref _QuoteOrderModel);
-                CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, 1, _QuoteOrderModel.Segment, _QuoteOrderModel);
+                CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, Limit.ORDAUD, _QuoteOrderModel.Segment, _QuoteOrderModel);
 
                 _QuoteOrderModel = new OrderModel();
                 CommonFunctions.ModelCreation(item.ScripCode, item.ScripID, item.Segment, Enumerations.Order.BuySellFlag.S.ToString(), item.SellQty_l.ToString(), item.SellQty_l.ToString(), item.SellRate, "", item.ClientType, item.ClientID, QuoteOrderType, Enumerations.Order.RetType.EOS.ToString(), item.CPcodeTxt, false, false, "", AUDFlag, ref _QuoteOrderModel);
-                CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, 1, _QuoteOrderModel.Segment, _QuoteOrderModel);
+                CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, Limit.ORDAUD, _QuoteOrderModel.Segment, _QuoteOrderModel);
                 OrderRequestProcessor processRequest = new OrderRequestProcessor(new AddOrder());
                 processRequest.ProcessRequest(QuoteOrderReq);
                 // The form is cleared as soon as the request is handed over. On rejection, the
@@ -2023,9 +2023,9 @@ namespace CommonFrontEnd.ViewModel.Order
                     {
                         // Model creation to remove the pending entry of quote.
                         CommonFunctions.ModelCreation(item.ScripCode, item.ScripID, item.Segment, Enumerations.Order.BuySellFlag.B.ToString(), item.BuyQty_l.ToString(), item.BuyQty_l.ToString(), item.BuyRate, "", item.ClientType, item.ClientID, QuoteOrderType, Enumerations.Order.RetType.EOS.ToString(), item.CPcodeTxt, false, false, "", Enumerations.Order.Modes.D.ToString(), ref _OrderModel);
-                        CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, 1, _OrderModel.Segment, _OrderModel);
+                        CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, Limit.ORDAUD, _OrderModel.Segment, _OrderModel);
                         CommonFunctions.ModelCreation(item.ScripCode, item.ScripID, item.Segment, Enumerations.Order.BuySellFlag.S.ToString(), item.SellQty_l.ToString(), item.SellQty_l.ToString(), item.SellRate, "", item.ClientType, item.ClientID, QuoteOrderType, Enumerations.Order.RetType.EOS.ToString(), item.CPcodeTxt, false, false, "", Enumerations.Order.Modes.D.ToString(), ref _OrderModel);
-                        CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, 1, _OrderModel.Segment, _OrderModel);
+                        CommonFunctions.ValidateLimit(Enumerations.Order.Exchanges.ZALVITRO.ToString(), 0, Limit.ORDAUD, _OrderModel.Segment, _OrderModel);
                         PendingOrderCollection.Remove(item);
                         // The returned entry is a copy, so setting RejectedReason does not change
                         // the object just removed from the pending list.
