@@ -457,7 +457,7 @@ namespace TradingServer
             BroadcastReceiver.ScripDetails picture = Market.Picture(request.ScripCodes_la);
             var reply = new EPCASQUERYMKTINFOREPLY
             {
-                ReplyCode_s = 0, NoOfRecs_s = 1, ScripCode_l = picture.ScripCode_l, OpenRate_l = picture.OpenRate_l,
+                ReplyCode_s = Accepted, NoOfRecs_s = 1, ScripCode_l = picture.ScripCode_l, OpenRate_l = picture.OpenRate_l,
                 CloseRate_l = picture.PrevClosePrice_l, HighRate_l = picture.HighRate_l, LowRate_l = picture.LowRate_l,
                 NoOfTrades_l = (int)picture.NoOfTrades_l, TradedVolume_l = picture.TradedVolume_l, TradedValue_l = picture.TradedValue_l,
                 LtradeQty_l = picture.LastTradeQty_l, LtradeRate_l = picture.LastTradeRate_l, TotBuyQty_l = picture.TotBuyQty_l,

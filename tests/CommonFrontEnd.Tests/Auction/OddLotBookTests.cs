@@ -78,7 +78,7 @@ namespace CommonFrontEnd.Tests.Auction
                 // OddLotOrderEntryVM's submit: the order of the window's fields, odd-lot type and add.
                 OrderModel order = new OrderModel();
                 CommonFunctions.ModelCreation(Scrip.ToString(), "RELIANCE", "Equity", "S", "4", "4", "2510.00", "", "OWN", "OWN", "O", "EOD", "", false, false, "1", "A", ref order);
-                order.ScreenId = 12;
+                order.ScreenId = (int)Enumerations.InteractiveScreens.OddLotEntry;
                 order.OrderType = "O";
                 order.OddLotAUDCode = "A";
                 new OrderRequestProcessor(new AddOrder()).ProcessRequest(order);

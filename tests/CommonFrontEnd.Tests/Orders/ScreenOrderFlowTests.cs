@@ -288,7 +288,7 @@ namespace CommonFrontEnd.Tests.Orders
                 // can't be had here): two full slices of 10 and a partial one of 5.
                 foreach (string qty in new[] { "10", "10", "5" })
                 {
-                    OrderModel slice = new OrderModel { ScreenId = 17, MessageTag = slicing.GetOrderMessageTag(), Status = Enumerations.OrderExecutionStatus.ReadySlice.ToString() };
+                    OrderModel slice = new OrderModel { ScreenId = (int)Enumerations.InteractiveScreens.OrderSlicingEntry, MessageTag = slicing.GetOrderMessageTag(), Status = Enumerations.OrderExecutionStatus.ReadySlice.ToString() };
                     CommonFunctions.ModelCreation(Sbin.ToString(), "SBIN", "Equity", "B", qty, qty, "600.00", string.Empty, "OWN", "OWN", "L", "EOD", string.Empty,
                         false, false, string.Empty, "A", ref slice);
                     slice.SliceID = 10;
