@@ -20,7 +20,7 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Institution
 {
     /// <summary>
-    /// The parent batch's output files (N16) and the instruction report (U11), beneath the
+    /// The parent batch's output files and the instruction report, beneath the
     /// windows and message boxes that end them. The parent/split workspace's, the file settings'
     /// and the instruction report's view models look their windows up in Application.Current
     /// (null here), so each is made as its window makes it, with the members its constructor sets.
@@ -78,7 +78,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// uploaded to the SFTP server's output folder.
         /// </summary>
         [Fact]
-        public void N16_TheAutoExecutionReportOfTheWindowIsWrittenAndUploadedOverSftp()
+        public void TheAutoExecutionReportOfTheWindowIsWrittenAndUploadedOverSftp()
         {
             string remote = BroadcastHelper.Tests.ExtranetServers.MemberDir(8161);
             string output = Directory.CreateTempSubdirectory("InstOutput").FullName;
@@ -122,7 +122,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// (Application.Current), which fails here after the request has gone.
         /// </summary>
         [Fact]
-        public void N16_TheAllocationReportWritesEachSplitFromItsDownloadedVersions()
+        public void TheAllocationReportWritesEachSplitFromItsDownloadedVersions()
         {
             string output = Directory.CreateTempSubdirectory("InstAllocation").FullName;
             string file = Path.Combine(output, Institution + "_AllocationReport_test.csv");
@@ -197,7 +197,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// longer accept it.
         /// </summary>
         [Fact]
-        public void N16_ASplitTheBrokerHasNotAnsweredIsAutoRecalled()
+        public void ASplitTheBrokerHasNotAnsweredIsAutoRecalled()
         {
             InstitutionParentSplitInstructionViewModel workspace = Workspace();
             using (var terminal = new InstitutionTerminal())
@@ -256,12 +256,12 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// U11: the instruction report lists the splits but the rejected, recalled and deleted ones
+        /// The instruction report lists the splits but the rejected, recalled and deleted ones
         /// and exports them as CSV (its constructor still needs the window and a Dispatcher for its
         /// grouped view: the list and the export run here as the constructor and Export run them).
         /// </summary>
         [Fact]
-        public void U11_TheInstructionReportListsTheLiveSplitsAndExportsThem()
+        public void TheInstructionReportListsTheLiveSplitsAndExportsThem()
         {
             var splits = MainWindowVM.GetInstance.SplitInstructionMemory.ToList();
             string file = Path.Combine(Directory.CreateTempSubdirectory("InstReport").FullName, "InstructionReport.csv");

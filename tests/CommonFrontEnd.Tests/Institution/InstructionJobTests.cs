@@ -169,7 +169,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N6_N7_AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKeptAndBothComeWithTheNextLogon()
+        public void AnAcceptedSplitIsHandedToAnotherTerminalWhosePositionIsKeptAndBothComeWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
@@ -243,7 +243,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N17_AChatMessageFromTheBrokerIsDeliveredToTheDealersConversationAndComesWithTheNextLogon()
+        public void AChatMessageFromTheBrokerIsDeliveredToTheDealersConversationAndComesWithTheNextLogon()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -274,14 +274,14 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         /// <summary>
-        /// N17: the dealer chats with the trader of a broker logged on at the institution server.
+        /// The dealer chats with the trader of a broker logged on at the institution server.
         /// The terminal learns the broker's logon from its empanelment's reply (the Broker
         /// Empanelment window's Submit of the ticked broker), which the chat window's contacts and
         /// its Send read. The two windows' constructors can't run here: their view models are made
         /// as the windows make them (GetInstance), and Send finds no conversation pane to scroll.
         /// </summary>
         [Fact]
-        public void N17_TheDealersChatReachesABrokerTraderLoggedOnAsTheBrokersEmpanelmentTells()
+        public void TheDealersChatReachesABrokerTraderLoggedOnAsTheBrokersEmpanelmentTells()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -315,7 +315,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N8_AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
+        public void AParentFromTheFormIsKeptUnderTheServersIDAndChangedWithinWhatIsSplit()
         {
             using (var terminal = new InstitutionTerminal())
             {
@@ -349,7 +349,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N9_ASplitReachesTheBrokerItNamesWithinTheParentsQuantity()
+        public void ASplitReachesTheBrokerItNamesWithinTheParentsQuantity()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -374,7 +374,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N1_N3_ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructionsWithItsHistory()
+        public void ABrokerAcceptsASplitPushedToItWhichJoinsItsInstructionsWithItsHistory()
         {
             using (var terminal = new InstitutionTerminal())
             using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
@@ -412,12 +412,12 @@ namespace CommonFrontEnd.Tests.Institution
                 Accept(acknowledge, received);
                 Assert.Equal("No instruction is present to Accept.", acknowledge.ReplyMessage);
 
-                // N2: that view model holds it in the list which the Instructions window's opener
+                // That view model holds it in the list which the Instructions window's opener
                 // binds to the window's grid (refresh; the window can't be made here).
                 InstitutionInstructionListViewModel list = InstitutionInstructionListViewModel.GetInstance;
                 Assert.Same(received, list.InstitutionInstructionList.Single());
 
-                // N3: View History on the instruction list (the history window is made as it
+                // View History on the instruction list (the history window is made as it
                 // makes its view model; the command stops at the lookup of the history window,
                 // after its request) is off until the history lands.
                 var history = (ViewHistoryVM)RuntimeHelpers.GetUninitializedObject(typeof(ViewHistoryVM));
@@ -456,7 +456,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// after joins the list that refresh and the rows' rebinding give the window's grid.
         /// </summary>
         [Fact]
-        public void N2_TheInstructionsWindowOpenedOnAnEmptyListShowsTheSplitsAcceptedAfterIt()
+        public void TheInstructionsWindowOpenedOnAnEmptyListShowsTheSplitsAcceptedAfterIt()
         {
             using (var terminal = new InstitutionTerminal())
             using (var institution = new OtherUser(terminal.Session.INSTPort, Institution, Dealer))
@@ -482,7 +482,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N10_ASplitDeletedWithAReasonReachesTheBrokerWithIt()
+        public void ASplitDeletedWithAReasonReachesTheBrokerWithIt()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -508,7 +508,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N12_AQuickSplitUnderRandomizationGoesToABrokerMappedToTheDealer()
+        public void AQuickSplitUnderRandomizationGoesToABrokerMappedToTheDealer()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -541,7 +541,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N13_ABulkPriceChangeSendsEachSplitWithItsNewPrice()
+        public void ABulkPriceChangeSendsEachSplitWithItsNewPrice()
         {
             using (var terminal = new InstitutionTerminal())
             using (var broker = new OtherUser(terminal.Session.INSTPort, Broker, BrokerTrader))
@@ -626,7 +626,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N14_N15_AParentAndASplitAreAllocatedToSchemesWithinTheirQuantities()
+        public void AParentAndASplitAreAllocatedToSchemesWithinTheirQuantities()
         {
             var replies = new List<EOTParentAllocationResponse>();
             Action<object, string> parentReply = (reply, kind) => { lock (replies) replies.Add((EOTParentAllocationResponse)reply); };
@@ -676,7 +676,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N18_DummyOrdersAndTradesWorkAnInstructionUntilItIsFullyExecuted()
+        public void DummyOrdersAndTradesWorkAnInstructionUntilItIsFullyExecuted()
         {
             int splitID = 8800 + new Random().Next(100);
             var instruction = new MainInstructionModel
@@ -722,7 +722,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N5_TransmittedQuantityIsReleasedOnlyWithinWhatIsTransmittedAndNotTraded()
+        public void TransmittedQuantityIsReleasedOnlyWithinWhatIsTransmittedAndNotTraded()
         {
             int splitID = 8900 + new Random().Next(100);
             var instruction = new MainInstructionModel { SplitInstructionID = splitID, ScripID = "RELIANCE", Quantity = "1000", TransmittedQty = 500, TradedQuantity = 200 };
@@ -751,7 +751,7 @@ namespace CommonFrontEnd.Tests.Institution
         }
 
         [Fact]
-        public void N4_TheTradesOfASplitAreFoundWhereTheTradeMemoryKeepsThem()
+        public void TheTradesOfASplitAreFoundWhereTheTradeMemoryKeepsThem()
         {
             int splitID = 7400 + new Random().Next(500);
             int tag = CommonFunctions.CreateSplitOrderMessageTagMemory(splitID);
@@ -787,7 +787,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// [IP], which no window of the program writes (the installation's).
         /// </summary>
         [Fact]
-        public void N11_ABatchFileTakenIsMovedFromTheIncomingToTheOutgoingFolderOverSftp()
+        public void ABatchFileTakenIsMovedFromTheIncomingToTheOutgoingFolderOverSftp()
         {
             string incoming = BroadcastHelper.Tests.ExtranetServers.MemberDir(8101);
             string outgoing = BroadcastHelper.Tests.ExtranetServers.MemberDir(8102);

@@ -18,8 +18,8 @@ using Xunit;
 namespace CommonFrontEnd.Tests.Orders
 {
     /// <summary>
-    /// O3-O6, O9, O11, O13, O16 and the exchange's mass cancel: orders from the other order
-    /// screens through the program's send path to the stand-in and back into their books.
+    /// Orders from the other order screens, and the exchange's mass cancel,
+    /// through the program's send path to the stand-in and back into their books.
     /// </summary>
     [Collection("Servers")]
     public class ScreenOrderFlowTests
@@ -173,7 +173,7 @@ namespace CommonFrontEnd.Tests.Orders
         }
 
         /// <summary>
-        /// O7: Basket Profile picks a new basket's scrips from the standard baskets, the index
+        /// Basket Profile picks a new basket's scrips from the standard baskets, the index
         /// baskets the program ships, read at logon with the user's. Its window can't be made here
         /// (its view model looks for it), so the test stops at the baskets it reads.
         /// </summary>
@@ -288,7 +288,7 @@ namespace CommonFrontEnd.Tests.Orders
                 // can't be had here): two full slices of 10 and a partial one of 5.
                 foreach (string qty in new[] { "10", "10", "5" })
                 {
-                    OrderModel slice = new OrderModel { ScreenId = 17, MessageTag = slicing.GetOrderMessageTag(), Status = Enumerations.OrderExecutionStatus.ReadySlice.ToString() };
+                    OrderModel slice = new OrderModel { ScreenId = (int)Enumerations.InteractiveScreens.OrderSlicingEntry, MessageTag = slicing.GetOrderMessageTag(), Status = Enumerations.OrderExecutionStatus.ReadySlice.ToString() };
                     CommonFunctions.ModelCreation(Sbin.ToString(), "SBIN", "Equity", "B", qty, qty, "600.00", string.Empty, "OWN", "OWN", "L", "EOD", string.Empty,
                         false, false, string.Empty, "A", ref slice);
                     slice.SliceID = 10;

@@ -63,7 +63,7 @@ namespace CommonFrontEnd.Processor.Order
                 // is told and null is returned, so the caller sends nothing.
                 if (AddInDummyOrderMemory(oOrderModel.MessageTag, oOrderModel))
                 {
-                    oUORequest = (EorderBaseRequest)Convert(oOrderModel);
+                    oUORequest = Convert(oOrderModel);
                 }
                 else
                 {
@@ -612,8 +612,7 @@ namespace CommonFrontEnd.Processor.Order
         /// </summary>
         public EQuoteOrderRequest ConvertRequest(QuoteEntryModel objmodel)
         {
-            EQuoteOrderRequest oUORequest = null;
-            return oUORequest;
+            return null;
             
         }
     }

@@ -1166,8 +1166,7 @@ namespace CommonFrontEnd.ViewModel.Auction
         private bool CheckIfNumber(string strtoCheck)
         {
             int i = 0;
-            bool isNum = int.TryParse(strtoCheck, out i);
-            return isNum;
+            return int.TryParse(strtoCheck, out i);
         }
 
         /// <summary>
@@ -1644,7 +1643,7 @@ namespace CommonFrontEnd.ViewModel.Auction
             if (AddSubMenuProfile == null) AddSubMenuProfile = new ObservableCollection<string>();
             AddSubMenuProfile.Clear();
 
-            ObservableCollection<string> addSubProfile = (ObservableCollection<string>)CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
+            ObservableCollection<string> addSubProfile = CommonFunctions.LoadColumnProfileForWindows(_columnProfiling);
             foreach (string profileName in addSubProfile)
             {
                 AddSubMenuProfile.Add(profileName);

@@ -774,7 +774,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             // The window is looked up on every call instead of using mWindow. Columns are matched
             // by header text, so renaming "Expiry Date" or "Strk Prc" in the view silently stops
             // the toggle.
-            var chainWindow = (OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault();
+            var chainWindow = Application.Current.Windows.OfType<OptionChain>().FirstOrDefault();
             if (chainWindow == null) return;
             var DG = chainWindow.OptionChainDatagrid;
             var columns = DG.Columns;
@@ -796,7 +796,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
 
         public void HideStrikePrice()
         {
-            var chainWindow = (OptionChain)Application.Current.Windows.OfType<OptionChain>().FirstOrDefault();
+            var chainWindow = Application.Current.Windows.OfType<OptionChain>().FirstOrDefault();
             if (chainWindow == null) return;
             var DG = chainWindow.OptionChainDatagrid;
             var columns = DG.Columns;
