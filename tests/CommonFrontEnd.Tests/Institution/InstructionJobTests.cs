@@ -586,7 +586,7 @@ namespace CommonFrontEnd.Tests.Institution
         /// split's own scrip, not of the scrip the split form last showed (none yet here).
         /// </summary>
         [Fact]
-        public void N10_N13_ABulkPriceChangeFromTheWorkspaceSendsTheSplitsOwnISIN()
+        public void ABulkPriceChangeFromTheWorkspaceSendsTheSplitsOwnISIN()
         {
             // The scrip masters, read at start.
             MasterSharedMemory.ReadMarketMasters();
