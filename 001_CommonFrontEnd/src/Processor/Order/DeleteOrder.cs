@@ -188,7 +188,7 @@ namespace CommonFrontEnd.Processor.Order
             oMsgwin.CollatedCat = "Request";
             oMsgwin.Category = "Ord";
             string ReqScripName = CommonFunctions.GetScripId(objBowOrderRequest.ScripCode,
-            "ZALVITRO");//bug id 32499
+            "ZALVITRO");
             string strPrice = string.Empty;
             string strOrderState = string.Empty;
             // The message window is told "Request Sent" only when BowReqStatus is false.
@@ -345,7 +345,7 @@ namespace CommonFrontEnd.Processor.Order
                                         PopulateBatchOrderOnResponse(oOrderModel);
                                     // A rejected order is never written into the order book. Only
                                     // its pending slot is released and the reply text is shown.
-                                    RemoveFromDummyOrderMemory(oOrderModel.MessageTag);//Bug 8228: after message received removing order from dummy memory
+                                    RemoveFromDummyOrderMemory(oOrderModel.MessageTag);//after message received removing order from dummy memory
 
                                     ViewModel.CommonMessagingWindowVM.ProcessOnlineOrders(oOrderModel, oOrderModel.ReplyText);
                                 }
@@ -388,7 +388,7 @@ namespace CommonFrontEnd.Processor.Order
                                     oOrderModel = CreateOrderObjectOnSuccess(oOrderReply);
                                     if (oOrderModel.IsBatchOrder)
                                         PopulateBatchOrderOnResponse(oOrderModel);
-                                    RemoveFromDummyOrderMemory(oOrderModel.MessageTag);//Bug 8228: after message received removing order from dummy memory
+                                    RemoveFromDummyOrderMemory(oOrderModel.MessageTag);//after message received removing order from dummy memory
 
                                     ViewModel.CommonMessagingWindowVM.ProcessOnlineOrders(oOrderModel, oOrderModel.ReplyText);
 
@@ -460,12 +460,12 @@ namespace CommonFrontEnd.Processor.Order
                             oOrderModel = CreateOrderObjectOnSuccess(oOrderReply);
                             if (oOrderModel.IsBatchOrder)
                                 PopulateBatchOrderOnResponse(oOrderModel);
-                            RemoveFromDummyOrderMemory(oOrderModel.MessageTag);//Bug 8228: after message received removing order from dummy memory
+                            RemoveFromDummyOrderMemory(oOrderModel.MessageTag);//after message received removing order from dummy memory
 
                             ViewModel.CommonMessagingWindowVM.ProcessOnlineOrders(oOrderModel, oOrderModel.ReplyText);
                         }
                         TakeActionOnReplyCode(oOrderModel);
-                        //Bug id 30450 - To reset event after status get changes after time frame.
+                        //To reset event after status get changes after time frame.
                         if (oOrderModel.OrderType == "P" || oOrderModel.ScreenId == (int)ViewModel.Order.OrderEntryVM.ScreenTypes.StopLoss)
                         {
                             // Wakes anyone waiting on the stop-loss event once the status has

@@ -32,7 +32,7 @@ namespace CommonFrontEnd.ViewModel.Institution
     {
         #region Pulbic Members
 
-        #region INC0020276_0020292
+        #region Error log fields
 
         private string propertyNameAndValueText1 = string.Empty;
         private string propertyNameAndValueText2 = string.Empty;
@@ -217,7 +217,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// <summary>
         /// Setting up columns from profile
         /// </summary>
-        private void SetColumnProfiling()// SOP(TAG)-96
+        private void SetColumnProfiling()
         {
             // An empty result from the user default lookup falls back to the DEFAULT profile.
             string Default = ColumnProfilingVM.CheckUserDefaultProfilePresentOrNNot(_columnProfiling);
@@ -556,7 +556,7 @@ namespace CommonFrontEnd.ViewModel.Institution
             this.ReplyMessage = string.Empty;
             if (CommonFunctions.IsDealerActiveOrSuspend(this.Title))
             {
-                #region INC0020276_0020292
+                #region Error log fields
                 // The log fields are cleared on every call so values from an earlier attempt are
                 // not written to the error log.
                 propertyNameAndValueText1 = string.Empty;
@@ -568,7 +568,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                 // show the error below.
                 if (SelectedParentInstruction != null && SelectedParentInstructionList.Count == 1)
                 {
-                    //Bug 24470: trader was able to change a Parent Instruction updated by admin
+                    //a trader cannot change a Parent Instruction updated by admin
                     if (CommonFunctions.CheckInstructionFromTraderside(SelectedParentInstruction.CreatedMemberBy))
                     {
                         return;
@@ -646,7 +646,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// <summary>
         /// To load the added profile on menu
         /// </summary>
-        private void Load_Column_Profile()// SOP(TAG)-96-3
+        private void Load_Column_Profile()
         {
             if (AddSubMenuProfile == null)
                 AddSubMenuProfile = new ObservableCollection<string>();
@@ -664,7 +664,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// To do some opertion on submenu selection
         /// </summary>
         /// <param name="sender">Object sending by submenus</param>
-        public void OnSubmenuSelection(object sender)// SOP(TAG)-96-3
+        public void OnSubmenuSelection(object sender)
         {
             RoutedEventArgs se = sender as RoutedEventArgs;
             string profileName = ((HeaderedItemsControl)se.OriginalSource).Header.ToString();
@@ -688,7 +688,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// Getting profile to manipulate columns
         /// </summary>
         /// <param name="DefProfileName">Default Profile Name</param>        
-        private void GetProfileForWindow(string DefProfileName)// SOP(TAG)-96-2
+        private void GetProfileForWindow(string DefProfileName)
         {
             try
             {
@@ -822,7 +822,7 @@ namespace CommonFrontEnd.ViewModel.Institution
         /// </summary>
         /// <param name="ProfileNm">Profile Name</param> 
         /// <returns>returns the sql data resder</returns>
-        private SQLiteDataReader ExecuteUserDefaultProfile(string ProfileNm)//SOP(TAG)-96
+        private SQLiteDataReader ExecuteUserDefaultProfile(string ProfileNm)
         {
             try
             {

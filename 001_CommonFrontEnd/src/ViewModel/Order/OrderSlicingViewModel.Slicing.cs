@@ -34,7 +34,7 @@ namespace CommonFrontEnd.ViewModel.Order
             validateTempFullySliceListOrderSetting = true;
             validateTempPartialSliceListOrderSetting = true;
             orderSlicingView?.ButtonSlice.Focus();
-            //Bug-22302-no message displayed while clicking on SLICE again, message must be blank
+            //no message displayed while clicking on SLICE again, message must be blank
             ErrorMessage = string.Empty;
             IsSuccessMessage = false;
             // Old slices are cleared before any check runs, so a rejected click leaves the grid
