@@ -165,5 +165,16 @@ namespace CommonFrontEnd.Common
             InstLogintimer.Start();
         }
         #endregion
+
+        #region Exports
+        /// <summary>A value for the instruction exports' CSV: quoted, with its quotes doubled, where it holds a comma, quote or line break.</summary>
+        public static string CsvField(object value)
+        {
+            string text = value == null ? string.Empty : value.ToString();
+            if (text.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return text;
+            return "\"" + text.Replace("\"", "\"\"") + "\"";
+        }
+        #endregion
     }
 }

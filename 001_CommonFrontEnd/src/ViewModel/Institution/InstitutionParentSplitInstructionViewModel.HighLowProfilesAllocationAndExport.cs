@@ -433,14 +433,6 @@ namespace CommonFrontEnd.ViewModel.Institution
             }
         }
 
-        private static string CsvField(object value)
-        {
-            string text = value == null ? string.Empty : value.ToString();
-            if (text.Contains(",") || text.Contains("\"") || text.Contains("\r") || text.Contains("\n"))
-                return "\"" + text.Replace("\"", "\"\"") + "\"";
-            return text;
-        }
-
         private void SaveParentInstruction(string FileName, bool Log)
         {
             StreamWriter s = null;
@@ -463,7 +455,7 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                     string internalRemarks = item.InternalRemarks.Contains("\r\n") ? item.InternalRemarks.Replace("\r\n", " ") : item.InternalRemarks;
 
-                    s.Write(CsvField(item.InstructionStatus) + "," + CsvField(item.ParentInstructionID.ToString()) + "," + CsvField(item.BuyOrSell) + "," + CsvField(item.ScripID) + "," + CsvField(item.Quantity) + "," + CsvField(item.Price) + "," + CsvField(item.PendingQuantity) + "," + CsvField(item.TradedQuantity.ToString()) + "," + CsvField(item.DeletedQuantity.ToString()) + "," + CsvField(item.Account) + "," + CsvField(item.LastUpdated) + "," + CsvField(remarks) + "," + CsvField(internalRemarks) + "," + CsvField(item.ScripCode) + "," + CsvField(item.PriceCondition.ToString()) + "," + CsvField(item.ConditionPrice) + "," + CsvField(item.DisplayCreatedMemberBy) + "," + CsvField(item.TradeAvgPrice) + "," + CsvField(item.OnBehalfDealer) + "," + CsvField(item.DisplayCreatedTraderBy) + "," + CsvField(item.DisplayUpdatedMemberBy) + "," + CsvField(item.DisplayUpdatedTraderBy) + "," + CsvField(item.FundManagerName) + "," + CsvField(item.ISIN) + "," + CsvField(item.Value));
+                    s.Write(CommonFunctions.CsvField(item.InstructionStatus) + "," + CommonFunctions.CsvField(item.ParentInstructionID.ToString()) + "," + CommonFunctions.CsvField(item.BuyOrSell) + "," + CommonFunctions.CsvField(item.ScripID) + "," + CommonFunctions.CsvField(item.Quantity) + "," + CommonFunctions.CsvField(item.Price) + "," + CommonFunctions.CsvField(item.PendingQuantity) + "," + CommonFunctions.CsvField(item.TradedQuantity.ToString()) + "," + CommonFunctions.CsvField(item.DeletedQuantity.ToString()) + "," + CommonFunctions.CsvField(item.Account) + "," + CommonFunctions.CsvField(item.LastUpdated) + "," + CommonFunctions.CsvField(remarks) + "," + CommonFunctions.CsvField(internalRemarks) + "," + CommonFunctions.CsvField(item.ScripCode) + "," + CommonFunctions.CsvField(item.PriceCondition.ToString()) + "," + CommonFunctions.CsvField(item.ConditionPrice) + "," + CommonFunctions.CsvField(item.DisplayCreatedMemberBy) + "," + CommonFunctions.CsvField(item.TradeAvgPrice) + "," + CommonFunctions.CsvField(item.OnBehalfDealer) + "," + CommonFunctions.CsvField(item.DisplayCreatedTraderBy) + "," + CommonFunctions.CsvField(item.DisplayUpdatedMemberBy) + "," + CommonFunctions.CsvField(item.DisplayUpdatedTraderBy) + "," + CommonFunctions.CsvField(item.FundManagerName) + "," + CommonFunctions.CsvField(item.ISIN) + "," + CommonFunctions.CsvField(item.Value));
                     s.Write(s.NewLine);
                 }
                 // When Log is true the export runs silently; the only caller shown passes false.

@@ -124,7 +124,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                     foreach (var x in _ParentInfoList)
                     {
                         WriteFile.Write(x.InstructionStatus + "," + x.ParentSplitStatus + "," + x.ParentInstructionID.ToString() + "," + x.BuyOrSell + "," + x.ScripID + "," + x.Quantity + "," + x.SplitIncrementalQty.ToString() + "," + x.Price + "," + x.PriceCondition.ToString() + "," + Convert.ToDouble(x.ConditionPrice).ToString() + "," +
-                            x.PendingQuantity + "," + x.DeletedQuantity.ToString() + "," + CsvField(x.Account) + "," + x.LastUpdated + "," + CsvField(x.Remarks) + "," + CsvField(x.InternalRemarks) + "," + x.ScripCode + "," + CsvField(x.DisplayCreatedMemberBy) + "," + CsvField(x.DisplayCreatedTraderBy) + "," + CsvField(x.DisplayUpdatedMemberBy) + "," + CsvField(x.DisplayUpdatedTraderBy) + "," + CsvField(x.FundManagerName) + "," + CsvField(x.OnBehalfDealer) + "," + x.SplitID+ "," + CsvField(x.MemberName) + "," + CsvField(x.Tradername));
+                            x.PendingQuantity + "," + x.DeletedQuantity.ToString() + "," + CommonFunctions.CsvField(x.Account) + "," + x.LastUpdated + "," + CommonFunctions.CsvField(x.Remarks) + "," + CommonFunctions.CsvField(x.InternalRemarks) + "," + x.ScripCode + "," + CommonFunctions.CsvField(x.DisplayCreatedMemberBy) + "," + CommonFunctions.CsvField(x.DisplayCreatedTraderBy) + "," + CommonFunctions.CsvField(x.DisplayUpdatedMemberBy) + "," + CommonFunctions.CsvField(x.DisplayUpdatedTraderBy) + "," + CommonFunctions.CsvField(x.FundManagerName) + "," + CommonFunctions.CsvField(x.OnBehalfDealer) + "," + x.SplitID+ "," + CommonFunctions.CsvField(x.MemberName) + "," + CommonFunctions.CsvField(x.Tradername));
                         WriteFile.Write(WriteFile.NewLine);
                     }
                     MessageBox.Show("Parent Info Details Saved in file :" + dlg.FileName.ToString(), "Information", MessageBoxButton.OK, MessageBoxImage.Information);
@@ -146,14 +146,6 @@ namespace CommonFrontEnd.ViewModel.Institution
 
                 }
             }
-        }
-
-        private static string CsvField(object value)
-        {
-            string s = Convert.ToString(value);
-            if (s != null && s.IndexOfAny(new[] { ',', '"', '\r', '\n' }) >= 0)
-                return "\"" + s.Replace("\"", "\"\"") + "\"";
-            return s;
         }
 
         public ParentInfoDetailsVM()

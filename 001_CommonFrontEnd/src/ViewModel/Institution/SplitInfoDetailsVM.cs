@@ -150,8 +150,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                                             + item.Duration + ","
                                             + item.Interval + ","
                                             + item.MaxVolume + ","
-                                            + CsvQuote(item.Instruction) + ","
-                                            + CsvQuote(item.InternalRemarksForSplit) + ","
+                                            + CommonFunctions.CsvField(item.Instruction) + ","
+                                            + CommonFunctions.CsvField(item.InternalRemarksForSplit) + ","
                                             + item.InstructionType.ToString() + ","
                                             + item.Retention.ToString() + ","
                                             + item.DisclosedQuantity + ","
@@ -161,7 +161,7 @@ namespace CommonFrontEnd.ViewModel.Institution
                                              + item.DisplayUpdatedMemberBy + ","
                                              + item.DisplayUpdatedTraderBy + ","
                                              + item.OnBehalfDealer + ","
-                                             + CsvQuote(item.RejectionReason)
+                                             + CommonFunctions.CsvField(item.RejectionReason)
                                             );
                         outputFile.Write(outputFile.NewLine);
                     }
@@ -184,13 +184,6 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                 }
             }
-        }
-
-        private static string CsvQuote(object value)
-        {
-            string s = value?.ToString() ?? string.Empty;
-            if (s.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0) return s;
-            return "\"" + s.Replace("\"", "\"\"") + "\"";
         }
 
         public SplitInfoDetailsVM()
