@@ -19,6 +19,8 @@ namespace CommonFrontEnd.Common
     {
         public const string ORDER_ERROR = "ORDER ERROR";
         public const string ORDER_WARNING = "ORDER WARNING";
+        /// <summary>The e-mail form that the OTP registrations (the user's and the admin's) accept.</summary>
+        public const string RegistrationEmailPattern = @"^([a-zA-Z0-9.!#$%&'*+/=?^_`{|}~-])+@([A-Za-z0-9-])+(\.[A-Za-z0-9-]+)*\.([A-Za-z]{2,})$";
 
         /// <summary>Quantities from this value up are too large (a quantity has at most 9 digits).</summary>
         public static long MAXQTYLIMIT = 999999999;

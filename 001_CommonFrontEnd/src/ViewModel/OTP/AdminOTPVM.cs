@@ -348,7 +348,7 @@ namespace CommonFrontEnd.ViewModel.OTP
             {
                 ReplyTextBox =  "Mobile number does not match, please Re-enter.";
             }
-            else if (!Regex.IsMatch(EmailID, @"^([a-zA-Z0-9.!#$%&'*+/=?^_`{|}~-])+@([A-Za-z0-9-])+(\.[A-Za-z0-9-]+)*\.([A-Za-z]{2,})$"))
+            else if (!Regex.IsMatch(EmailID, Validations.RegistrationEmailPattern))
             {
                 ReplyTextBox = "Email Id is not valid.";
             }

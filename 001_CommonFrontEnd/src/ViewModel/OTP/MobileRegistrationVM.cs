@@ -153,7 +153,7 @@ namespace CommonFrontEnd.ViewModel.OTP
             {
                 MessageBox.Show("Mobile number does not match, please Re-enter.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            else if (!Regex.IsMatch(EmailId, @"^([a-zA-Z0-9.!#$%&'*+/=?^_`{|}~-])+@([A-Za-z0-9-])+(\.[A-Za-z0-9-]+)*\.([A-Za-z]{2,})$"))
+            else if (!Regex.IsMatch(EmailId, Validations.RegistrationEmailPattern))
             {
                 MessageBox.Show("Email Id is not valid.", "Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
