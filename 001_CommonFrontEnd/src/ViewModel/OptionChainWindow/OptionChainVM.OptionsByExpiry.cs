@@ -174,30 +174,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                             // strikes divided by 100 keep distinct two-decimal strings.
                             int Indx = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.OcStrkPrc == OptionChainData.OcStrkPrc));
                             // The columns of this contract's side are copied into the existing row.
-                            if (objDerMaster.OptionType == "PE")
-                            {
-                                OptionChainItemSource[Indx].PBQty = OptionChainData.PBQty;
-                                OptionChainItemSource[Indx].PBRate = OptionChainData.PBRate;
-                                OptionChainItemSource[Indx].PChg = OptionChainData.PChg;
-                                OptionChainItemSource[Indx].PLTP = OptionChainData.PLTP;
-                                OptionChainItemSource[Indx].POIChg = OptionChainData.POIChg;
-                                OptionChainItemSource[Indx].POQty = OptionChainData.POQty;
-                                OptionChainItemSource[Indx].PORate = OptionChainData.PORate;
-                                OptionChainItemSource[Indx].PPutOI = OptionChainData.PPutOI;
-                                OptionChainItemSource[Indx].PutScripCode = OptionChainData.PutScripCode;
-                            }
-                            else if (objDerMaster.OptionType == "CE")
-                            {
-                                OptionChainItemSource[Indx].CBQty = OptionChainData.CBQty;
-                                OptionChainItemSource[Indx].CBRate = OptionChainData.CBRate;
-                                OptionChainItemSource[Indx].CChg = OptionChainData.CChg;
-                                OptionChainItemSource[Indx].CLTP = OptionChainData.CLTP;
-                                OptionChainItemSource[Indx].COIChg = OptionChainData.COIChg;
-                                OptionChainItemSource[Indx].COQty = OptionChainData.COQty;
-                                OptionChainItemSource[Indx].CORate = OptionChainData.CORate;
-                                OptionChainItemSource[Indx].CCallOI = OptionChainData.CCallOI;
-                                OptionChainItemSource[Indx].CallScripCode = OptionChainData.CallScripCode;
-                            }
+                            CopyOptionSide(OptionChainItemSource[Indx], OptionChainData, objDerMaster.OptionType);
                         }
                     }
                     // ObservableCollection has no in-place sort, so both lists are rebuilt in
@@ -412,30 +389,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                             // depending on which side this contract is. The call and put can
                             // therefore arrive in either order.
                             int Indx = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.OcStrkPrc == OptionChainData.OcStrkPrc));
-                            if (objCurrMaster.OptionType == "PE")
-                            {
-                                OptionChainItemSource[Indx].PBQty = OptionChainData.PBQty;
-                                OptionChainItemSource[Indx].PBRate = OptionChainData.PBRate;
-                                OptionChainItemSource[Indx].PChg = OptionChainData.PChg;
-                                OptionChainItemSource[Indx].PLTP = OptionChainData.PLTP;
-                                OptionChainItemSource[Indx].POIChg = OptionChainData.POIChg;
-                                OptionChainItemSource[Indx].POQty = OptionChainData.POQty;
-                                OptionChainItemSource[Indx].PORate = OptionChainData.PORate;
-                                OptionChainItemSource[Indx].PPutOI = OptionChainData.PPutOI;
-                                OptionChainItemSource[Indx].PutScripCode = OptionChainData.PutScripCode;
-                            }
-                            else if (objCurrMaster.OptionType == "CE")
-                            {
-                                OptionChainItemSource[Indx].CBQty = OptionChainData.CBQty;
-                                OptionChainItemSource[Indx].CBRate = OptionChainData.CBRate;
-                                OptionChainItemSource[Indx].CChg = OptionChainData.CChg;
-                                OptionChainItemSource[Indx].CLTP = OptionChainData.CLTP;
-                                OptionChainItemSource[Indx].COIChg = OptionChainData.COIChg;
-                                OptionChainItemSource[Indx].COQty = OptionChainData.COQty;
-                                OptionChainItemSource[Indx].CORate = OptionChainData.CORate;
-                                OptionChainItemSource[Indx].CCallOI = OptionChainData.CCallOI;
-                                OptionChainItemSource[Indx].CallScripCode = OptionChainData.CallScripCode;
-                            }
+                            CopyOptionSide(OptionChainItemSource[Indx], OptionChainData, objCurrMaster.OptionType);
                         }
                     }
                     OptionChainItemSource = new ObservableCollection<OptionChainModel>(OptionChainItemSource.OrderBy(x => x.OcStrkPrcLong));
@@ -624,30 +578,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                             // As in the derivative block, the columns of this contract's side are
                             // copied into a row that already exists for this strike.
                             int Indx = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.OcStrkPrc == OptionChainData.OcStrkPrc));
-                            if (objCurrMaster.OptionType == "PE")
-                            {
-                                OptionChainItemSource[Indx].PBQty = OptionChainData.PBQty;
-                                OptionChainItemSource[Indx].PBRate = OptionChainData.PBRate;
-                                OptionChainItemSource[Indx].PChg = OptionChainData.PChg;
-                                OptionChainItemSource[Indx].PLTP = OptionChainData.PLTP;
-                                OptionChainItemSource[Indx].POIChg = OptionChainData.POIChg;
-                                OptionChainItemSource[Indx].POQty = OptionChainData.POQty;
-                                OptionChainItemSource[Indx].PORate = OptionChainData.PORate;
-                                OptionChainItemSource[Indx].PPutOI = OptionChainData.PPutOI;
-                                OptionChainItemSource[Indx].PutScripCode = OptionChainData.PutScripCode;
-                            }
-                            else if (objCurrMaster.OptionType == "CE")
-                            {
-                                OptionChainItemSource[Indx].CBQty = OptionChainData.CBQty;
-                                OptionChainItemSource[Indx].CBRate = OptionChainData.CBRate;
-                                OptionChainItemSource[Indx].CChg = OptionChainData.CChg;
-                                OptionChainItemSource[Indx].CLTP = OptionChainData.CLTP;
-                                OptionChainItemSource[Indx].COIChg = OptionChainData.COIChg;
-                                OptionChainItemSource[Indx].COQty = OptionChainData.COQty;
-                                OptionChainItemSource[Indx].CORate = OptionChainData.CORate;
-                                OptionChainItemSource[Indx].CCallOI = OptionChainData.CCallOI;
-                                OptionChainItemSource[Indx].CallScripCode = OptionChainData.CallScripCode;
-                            }
+                            CopyOptionSide(OptionChainItemSource[Indx], OptionChainData, objCurrMaster.OptionType);
                         }
                     }
                     OptionChainItemSource = new ObservableCollection<OptionChainModel>(OptionChainItemSource.OrderBy(x => x.OcStrkPrcLong));
@@ -734,6 +665,39 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
             catch (Exception ex)
             {
                 ExceptionUtility.LogError(ex);
+            }
+        }
+
+        /// <summary>
+        /// Copies the columns of one contract's side into the row that already holds its strike or
+        /// expiry: the put columns for PE, the call columns for CE. The other side on the row is kept,
+        /// so a call and a put can arrive in either order.
+        /// </summary>
+        private static void CopyOptionSide(OptionChainModel row, OptionChainModel data, string optionType)
+        {
+            if (optionType == "PE")
+            {
+                row.PBQty = data.PBQty;
+                row.PBRate = data.PBRate;
+                row.PChg = data.PChg;
+                row.PLTP = data.PLTP;
+                row.POIChg = data.POIChg;
+                row.POQty = data.POQty;
+                row.PORate = data.PORate;
+                row.PPutOI = data.PPutOI;
+                row.PutScripCode = data.PutScripCode;
+            }
+            else if (optionType == "CE")
+            {
+                row.CBQty = data.CBQty;
+                row.CBRate = data.CBRate;
+                row.CChg = data.CChg;
+                row.CLTP = data.CLTP;
+                row.COIChg = data.COIChg;
+                row.COQty = data.COQty;
+                row.CORate = data.CORate;
+                row.CCallOI = data.CCallOI;
+                row.CallScripCode = data.CallScripCode;
             }
         }
 

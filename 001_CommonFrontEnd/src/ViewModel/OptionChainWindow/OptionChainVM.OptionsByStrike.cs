@@ -212,30 +212,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                             int index = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.ExpiryDate == oOptionChainModel.ExpiryDate));
                             // Only the incoming side's columns are copied, so the opposite side
                             // already on the row is kept.
-                            if (item.OptionType == "PE")
-                            {
-                                OptionChainItemSource[index].PBQty = oOptionChainModel.PBQty;
-                                OptionChainItemSource[index].PBRate = oOptionChainModel.PBRate;
-                                OptionChainItemSource[index].PChg = oOptionChainModel.PChg;
-                                OptionChainItemSource[index].PLTP = oOptionChainModel.PLTP;
-                                OptionChainItemSource[index].POIChg = oOptionChainModel.POIChg;
-                                OptionChainItemSource[index].POQty = oOptionChainModel.POQty;
-                                OptionChainItemSource[index].PORate = oOptionChainModel.PORate;
-                                OptionChainItemSource[index].PPutOI = oOptionChainModel.PPutOI;
-                                OptionChainItemSource[index].PutScripCode = oOptionChainModel.PutScripCode;
-                            }
-                            else if (item.OptionType == "CE")
-                            {
-                                OptionChainItemSource[index].CBQty = oOptionChainModel.CBQty;
-                                OptionChainItemSource[index].CBRate = oOptionChainModel.CBRate;
-                                OptionChainItemSource[index].CChg = oOptionChainModel.CChg;
-                                OptionChainItemSource[index].CLTP = oOptionChainModel.CLTP;
-                                OptionChainItemSource[index].COIChg = oOptionChainModel.COIChg;
-                                OptionChainItemSource[index].COQty = oOptionChainModel.COQty;
-                                OptionChainItemSource[index].CORate = oOptionChainModel.CORate;
-                                OptionChainItemSource[index].CCallOI = oOptionChainModel.CCallOI;
-                                OptionChainItemSource[index].CallScripCode = oOptionChainModel.CallScripCode;
-                            }
+                            CopyOptionSide(OptionChainItemSource[index], oOptionChainModel, item.OptionType);
                         }
                     }
 
@@ -452,31 +429,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                             // row, or Single throws and the rest of the build is abandoned.
                             int index = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.ExpiryDate == oOptionChainModel.ExpiryDate));
 
-                            if (item.OptionType == "PE")
-                            {
-                                OptionChainItemSource[index].PBQty = oOptionChainModel.PBQty;
-                                OptionChainItemSource[index].PBRate = oOptionChainModel.PBRate;
-                                OptionChainItemSource[index].PChg = oOptionChainModel.PChg;
-                                OptionChainItemSource[index].PLTP = oOptionChainModel.PLTP;
-                                OptionChainItemSource[index].POIChg = oOptionChainModel.POIChg;
-                                OptionChainItemSource[index].POQty = oOptionChainModel.POQty;
-                                OptionChainItemSource[index].PORate = oOptionChainModel.PORate;
-                                OptionChainItemSource[index].PPutOI = oOptionChainModel.PPutOI;
-                                OptionChainItemSource[index].PutScripCode = oOptionChainModel.PutScripCode;
-                            }
-                            else if (item.OptionType == "CE")
-                            {
-                                OptionChainItemSource[index].CBQty = oOptionChainModel.CBQty;
-                                OptionChainItemSource[index].CBRate = oOptionChainModel.CBRate;
-                                OptionChainItemSource[index].CChg = oOptionChainModel.CChg;
-                                OptionChainItemSource[index].CLTP = oOptionChainModel.CLTP;
-                                OptionChainItemSource[index].COIChg = oOptionChainModel.COIChg;
-                                OptionChainItemSource[index].COQty = oOptionChainModel.COQty;
-                                OptionChainItemSource[index].CORate = oOptionChainModel.CORate;
-                                OptionChainItemSource[index].CCallOI = oOptionChainModel.CCallOI;
-                                OptionChainItemSource[index].CallScripCode = oOptionChainModel.CallScripCode;
-
-                            }
+                            CopyOptionSide(OptionChainItemSource[index], oOptionChainModel, item.OptionType);
 
                         }
                     }
@@ -678,30 +631,7 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                             // Single requires exactly one row with this expiry, or the build stops
                             // in the catch.
                             int index = OptionChainItemSource.IndexOf(OptionChainItemSource.Single(x => x.ExpiryDate == oOptionChainModel.ExpiryDate));
-                            if (item.OptionType == "PE")
-                            {
-                                OptionChainItemSource[index].PBQty = oOptionChainModel.PBQty;
-                                OptionChainItemSource[index].PBRate = oOptionChainModel.PBRate;
-                                OptionChainItemSource[index].PChg = oOptionChainModel.PChg;
-                                OptionChainItemSource[index].PLTP = oOptionChainModel.PLTP;
-                                OptionChainItemSource[index].POIChg = oOptionChainModel.POIChg;
-                                OptionChainItemSource[index].POQty = oOptionChainModel.POQty;
-                                OptionChainItemSource[index].PORate = oOptionChainModel.PORate;
-                                OptionChainItemSource[index].PPutOI = oOptionChainModel.PPutOI;
-                                OptionChainItemSource[index].PutScripCode = oOptionChainModel.PutScripCode;
-                            }
-                            else if (item.OptionType == "CE")
-                            {
-                                OptionChainItemSource[index].CBQty = oOptionChainModel.CBQty;
-                                OptionChainItemSource[index].CBRate = oOptionChainModel.CBRate;
-                                OptionChainItemSource[index].CChg = oOptionChainModel.CChg;
-                                OptionChainItemSource[index].CLTP = oOptionChainModel.CLTP;
-                                OptionChainItemSource[index].COIChg = oOptionChainModel.COIChg;
-                                OptionChainItemSource[index].COQty = oOptionChainModel.COQty;
-                                OptionChainItemSource[index].CORate = oOptionChainModel.CORate;
-                                OptionChainItemSource[index].CCallOI = oOptionChainModel.CCallOI;
-                                OptionChainItemSource[index].CallScripCode = oOptionChainModel.CallScripCode;
-                            }
+                            CopyOptionSide(OptionChainItemSource[index], oOptionChainModel, item.OptionType);
                         }
                     }
 
