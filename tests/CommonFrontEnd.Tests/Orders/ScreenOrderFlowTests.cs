@@ -466,26 +466,11 @@ namespace CommonFrontEnd.Tests.Orders
 
                 Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Any(q => q.ScripCode == Hdfc.ToString())));
                 Assert.Empty(QuoteEntryVM.PendingOrderCollection);
-            }
-        }
 
-        [Fact]
-        public void AQuoteReturnedOnItsMassCancelCanBePickedInTheReturnedList()
-        {
-            using (var session = OrderFlowTests.LoggedOn())
-            {
-                QuoteEntryVM quote = QuoteScreen();
-                quote.SellQuantity = "6";
-                quote.SellRate = "1520.00";
-                ServerSession.OnWindowThread(quote.SubmitButtonClick);
-                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.PendingOrderCollection.Count == 1), quote.Replybox);
-                Assert.Equal(1, session.Server.QuoteMassCancel(session.Server.QuotesOf(1001, 1).Single().ProductId, 0));
-                Assert.True(ServerSession.Eventually(() => QuoteEntryVM.ReturnOrderCollection.Count == 1));
-
+                // Picked in the Return list, the returned quote is offered for deletion.
                 quote.ReturnCommand.Execute(null);
                 QuoteEntryModel returned = QuoteEntryVM.QuoteOrderCollection.Single();
                 quote.SelectedQuoteEntry = returned;
-
                 Assert.Same(returned, quote.SelectedQuoteEntry);
                 Assert.Equal(Enumerations.QuoteOrder.DELETE.ToString(), quote.SelectedOrderType);
             }
