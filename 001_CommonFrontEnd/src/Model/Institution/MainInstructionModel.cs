@@ -713,7 +713,7 @@ namespace CommonFrontEnd.Model.Institution
         public string IsChangeDisclosedQuantity
         {
             get { return _IsChangeDisclosedQuantity; }
-            set { _IsChangeDisclosedQuantity = value; NotifyPropertyChanged("IsChangeInstructionType"); }
+            set { _IsChangeDisclosedQuantity = value; NotifyPropertyChanged("IsChangeDisclosedQuantity"); }
         }
 
         private string _IsChangeInstructionType;
@@ -1589,7 +1589,7 @@ namespace CommonFrontEnd.Model.Institution
             set
             {
                 _fundManagerName = value;
-                NotifyPropertyChanged("FundManagerName");
+                NotifyPropertyChanged("FundManagerId");
             }
         }
 
@@ -1600,7 +1600,7 @@ namespace CommonFrontEnd.Model.Institution
             set
             {
                 _fundManagerId = value;
-                NotifyPropertyChanged("FundManagerId");
+                NotifyPropertyChanged("FundManagerName");
             }
         }
 
@@ -1960,7 +1960,7 @@ namespace CommonFrontEnd.Model.Institution
             get
             { return _ModifiedScheme; }
             set
-            { _ModifiedScheme = value; NotifyPropertyChanged("_ModifiedScheme"); }
+            { _ModifiedScheme = value; NotifyPropertyChanged("ModifiedScheme"); }
         }
     }
 }
