@@ -14,13 +14,6 @@ namespace CommonFrontEnd.View.Institution
     /// </summary>
     public partial class ViewTransaction : Window
     {
-        /// <summary>
-        /// Window for converting a user's own transaction log. ViewTransactionVM holds its state.
-        /// </summary>
-        public ViewTransaction()
-        {
-            InitializeComponent();
-        }
         private void viewTransactionWindow_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
             // If an earlier handler cancelled the close, the owner stays disabled and the window
