@@ -166,6 +166,13 @@ namespace CommonFrontEnd.Tests.Preferences
                 Assert.Equal("Client details deleted successfully.", master.Replytxt);
                 Assert.Empty(MasterSharedMemory.objClientEntitlementDictBase);
                 Assert.Empty(master.NewClientMastertCollection);
+
+                // A branch change refills the group list that the group combo was given when the
+                // filters were populated, so the combo shows the branch's groups.
+                BindingList<string> groups = master.cGroupList;
+                master.cBranchFilter = "B";
+                master.BranchSelectionChanged.Execute(null);
+                Assert.Equal(new[] { "All", "Not Assigned", "G" }, groups);
             }
             finally
             {

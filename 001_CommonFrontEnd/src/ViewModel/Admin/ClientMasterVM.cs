@@ -2860,10 +2860,11 @@ namespace CommonFrontEnd.ViewModel.Admin
                                 cTraderIDList.Add(trdBrn.TraderIdSort.ToString());
                         }
                     }
-                    // Groups are sorted before the fixed entries go back in front. The assignment
-                    // replaces the list object, so the group combo only shows it if bound through
-                    // cGroupList.
-                    cGroupList = new BindingList<string>(cGroupList.OrderBy(x => x).ToList());
+                    // Groups are sorted in place before the fixed entries go back in front: the
+                    // group combo was given this list object when the filters were populated.
+                    List<string> sortedGroups = cGroupList.OrderBy(x => x).ToList();
+                    cGroupList.Clear();
+                    sortedGroups.ForEach(cGroupList.Add);
                     cGroupList.Insert(0, "All");
                     cGroupList.Insert(1, "Not Assigned");
 
