@@ -303,9 +303,8 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                                 if (StkPriceSelected != "ALL")
                                 {
                                     // Switching to a concrete expiry forces the strike picker onto
-                                    // its first entry unless the strike is already "ALL". That
-                                    // setter re-enters this one through ExpDateLst[0], so the list
-                                    // order decides which expiry the grid ends up showing.
+                                    // its first entry, "ALL", unless the strike is already "ALL".
+                                    // That setter then leaves the concrete expiry as it is.
                                     StkPriceSelected = StkPrcLst[0];
                                 }
                             }
@@ -363,10 +362,9 @@ namespace CommonFrontEnd.ViewModel.OptionChainWindow
                     {
                         if (ExpDateSelected != "ALL")
                         {
-                            // This assignment re-enters the ExpDateSelected setter, which can
-                            // write StkPriceSelected again. The recursion stops only because
-                            // ExpDateLst[0] and StkPrcLst[0] are not "ALL" and the guards above
-                            // then skip further writes. An empty ExpDateLst throws here.
+                            // This assignment re-enters the ExpDateSelected setter with
+                            // ExpDateLst[0], which is "ALL", so that setter writes no strike back
+                            // (this strike is not "ALL"). An empty ExpDateLst throws here.
                             ExpDateSelected = ExpDateLst[0];
                         }
                         HideStrikePrice();
