@@ -112,10 +112,10 @@ namespace CommonFrontEnd.ViewModel.Institution
                         {
                             File.Move(todayFilePath, fileToLocalPath);
 
-                            // The stored counter becomes stored + 1, which is the number in
-                            // fileName when a counter was stored. For example, stored "3" gives
+                            // The counter saved is the number in fileName, which is stored + 1,
+                            // or 1 when none or "0" was stored. For example, stored "3" gives
                             // _4.csv here and saves 4, so the next call looks for _5.
-                            batchCountForFile = (Convert.ToInt64(lpReturnedString18.ToString()) + 1).ToString();
+                            batchCountForFile = batchCount;
                             MainWindowVM.parserINST.AddSetting("SFTP Batch Count", "SFTPCount", batchCountForFile);
                             MainWindowVM.parserINST.SaveSettings(MainWindowVM.INSTINIPath.ToString());
                             // The header flag is reset in memory and in the INI, so the next
