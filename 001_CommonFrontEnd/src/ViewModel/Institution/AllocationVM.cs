@@ -1011,9 +1011,8 @@ namespace CommonFrontEnd.ViewModel.Institution
             }
 
            
-            // Deletions queued under a previously loaded parent are discarded here and never sent.
-            objDeleteDict.Clear();
-            DeleteList.Clear();
+            // Deletions queued under a previously loaded parent stay queued, since their schemes
+            // are already gone from objAllocationDict, and the next Save sends them.
             SchemeName = string.Empty;
             QuantityinPercentage = string.Empty;
             AbsoluteQuantity = string.Empty;
@@ -1958,8 +1957,8 @@ namespace CommonFrontEnd.ViewModel.Institution
         }
         /// <summary>
         /// Removes the selected scheme and returns its quantity to the balance. A scheme the server
-        /// already holds is queued in objDeleteDict under its scheme name alone. Queueing the same
-        /// scheme name twice before submitting throws at Add.
+        /// already holds is queued in objDeleteDict under "&lt;ParentInstructionID&gt;_&lt;SchemeName&gt;",
+        /// so the same scheme name can be queued under several parents, and once under each.
         /// </summary>
         public void Remove()
         {
@@ -1988,8 +1987,8 @@ namespace CommonFrontEnd.ViewModel.Institution
                     {
                         if (objAllocationDict[SelectedSplitInstruction.ParentInstructionID.ToString() + "_" + SelectedSplitInstruction.SchemeName].Submitted == "Y")
                         {
-                            objDeleteDict.Add(SelectedSplitInstruction.SchemeName, SelectedSplitInstruction);
-                            objDeleteDict[SelectedSplitInstruction.SchemeName].AUDFlag = "D";
+                            objDeleteDict[SelectedSplitInstruction.ParentInstructionID.ToString() + "_" + SelectedSplitInstruction.SchemeName] = SelectedSplitInstruction;
+                            objDeleteDict[SelectedSplitInstruction.ParentInstructionID.ToString() + "_" + SelectedSplitInstruction.SchemeName].AUDFlag = "D";
                             AddinDeleteDataGrid();
                         }
                         // The entry is removed from the dictionary whether or not it was ever
