@@ -230,22 +230,22 @@ namespace CommonFrontEnd.Constants
 		{
 			// Split does no quoting or escaping. A '|' inside remarks (position 35) yields an
 			// extra part, so entryDateTime at 36 reads the tail of remarks and every later field
-			// shifts by one. An empty string still splits into one part, so it fails at position
-			// 1.
+			// shifts by one. An empty string still splits into one part, whose empty id fails to
+			// convert at position 0.
 			var a = pMessage.Split('|');
-			this.id = (int)a.GetValue(0);
+			this.id = System.Convert.ToInt64(a.GetValue(0));
 
-			this.exchange = (int)a.GetValue(1);
+			this.exchange = System.Convert.ToInt64(a.GetValue(1));
 
-			this.market = (int)a.GetValue(2);
+			this.market = System.Convert.ToInt64(a.GetValue(2));
 
-			this.segment = (int)a.GetValue(3);
+			this.segment = System.Convert.ToInt64(a.GetValue(3));
 
-			this.nseToken = (int)a.GetValue(4);
+			this.nseToken = System.Convert.ToInt64(a.GetValue(4));
 
-			this.zalvitroToken = (int)a.GetValue(5);
+			this.zalvitroToken = System.Convert.ToInt64(a.GetValue(5));
 
-			this.token = (int)a.GetValue(6);
+			this.token = System.Convert.ToInt64(a.GetValue(6));
 
 			// Text fields take the part as it is, which is an empty string when two '|' are
 			// adjacent.
@@ -257,85 +257,85 @@ namespace CommonFrontEnd.Constants
 
 			this.series = a.GetValue(10).ToString();
 
-			this.expiryDate = (int)a.GetValue(11);
+			this.expiryDate = System.Convert.ToInt64(a.GetValue(11));
 
-			this.strikePrice = (int)a.GetValue(12);
+			this.strikePrice = System.Convert.ToInt64(a.GetValue(12));
 
 			this.optionType = a.GetValue(13).ToString();
 
-			this.logTime = (int)a.GetValue(14);
+			this.logTime = System.Convert.ToInt64(a.GetValue(14));
 
-			this.transactionCode = (int)a.GetValue(15);
+			this.transactionCode = System.Convert.ToInt64(a.GetValue(15));
 
-			this.errorCode = (int)a.GetValue(16);
+			this.errorCode = System.Convert.ToInt64(a.GetValue(16));
 
-			this.usId = (int)a.GetValue(17);
+			this.usId = System.Convert.ToInt64(a.GetValue(17));
 
 			this.usLoginId = a.GetValue(18).ToString();
 
-			this.submitStatus = (int)a.GetValue(19);
+			this.submitStatus = System.Convert.ToInt64(a.GetValue(19));
 
-			this.orderNumber = (int)a.GetValue(20);
+			this.orderNumber = System.Convert.ToInt64(a.GetValue(20));
 
-			this.bookType = (int)a.GetValue(21);
+			this.bookType = System.Convert.ToInt64(a.GetValue(21));
 
-			this.buySellIndicator = (int)a.GetValue(22);
+			this.buySellIndicator = System.Convert.ToInt64(a.GetValue(22));
 
-			this.volume = (int)a.GetValue(23);
+			this.volume = System.Convert.ToInt64(a.GetValue(23));
 
-			this.volumeRemaining = (int)a.GetValue(24);
+			this.volumeRemaining = System.Convert.ToInt64(a.GetValue(24));
 
-			this.disclosedVolume = (int)a.GetValue(25);
+			this.disclosedVolume = System.Convert.ToInt64(a.GetValue(25));
 
-			this.disclosedVolumeRemaining = (int)a.GetValue(26);
+			this.disclosedVolumeRemaining = System.Convert.ToInt64(a.GetValue(26));
 
-			this.minimumVolume = (int)a.GetValue(27);
+			this.minimumVolume = System.Convert.ToInt64(a.GetValue(27));
 
-			this.volumeFilledToday = (int)a.GetValue(28);
+			this.volumeFilledToday = System.Convert.ToInt64(a.GetValue(28));
 
-			this.price = (int)a.GetValue(29);
+			this.price = System.Convert.ToInt64(a.GetValue(29));
 
-			this.triggerPrice = (int)a.GetValue(30);
+			this.triggerPrice = System.Convert.ToInt64(a.GetValue(30));
 
-			this.flags = (int)a.GetValue(31);
+			this.flags = System.Convert.ToInt64(a.GetValue(31));
 
 			this.broker = a.GetValue(32).ToString();
 
-			this.traderId = (int)a.GetValue(33);
+			this.traderId = System.Convert.ToInt64(a.GetValue(33));
 
-			this.branchId = (int)a.GetValue(34);
+			this.branchId = System.Convert.ToInt64(a.GetValue(34));
 
 			this.remarks = a.GetValue(35).ToString();
 
-			this.entryDateTime = (int)a.GetValue(36);
+			this.entryDateTime = System.Convert.ToInt64(a.GetValue(36));
 
-			this.lastModifiedDateTime = (int)a.GetValue(37);
+			this.lastModifiedDateTime = System.Convert.ToInt64(a.GetValue(37));
 
 			this.participantType = a.GetValue(38).ToString();
 
-			this.competitorPeriod = (int)a.GetValue(39);
+			this.competitorPeriod = System.Convert.ToInt64(a.GetValue(39));
 
-			this.solicitorPeriod = (int)a.GetValue(40);
+			this.solicitorPeriod = System.Convert.ToInt64(a.GetValue(40));
 
 			this.modifiedCancelledBy = a.GetValue(41).ToString();
 
-			this.reasonCode = (int)a.GetValue(42);
+			this.reasonCode = System.Convert.ToInt64(a.GetValue(42));
 
-			this.auctionNumber = (int)a.GetValue(43);
+			this.auctionNumber = System.Convert.ToInt64(a.GetValue(43));
 
 			this.counterPartyBroker = a.GetValue(44).ToString();
 
 			this.suspendedSecurity = a.GetValue(45).ToString();
 
-			this.goodTillDate = (int)a.GetValue(46);
+			this.goodTillDate = System.Convert.ToInt64(a.GetValue(46));
 
 			this.settlor = a.GetValue(47).ToString();
 
-			this.proClientIndicator = (int)a.GetValue(48);
+			this.proClientIndicator = System.Convert.ToInt64(a.GetValue(48));
 
-			this.settlementPeriod = (int)a.GetValue(49);
+			this.settlementPeriod = System.Convert.ToInt64(a.GetValue(49));
 
-			this.caLevel = (int)a.GetValue(50);
+			this.caLevel = System.Convert.ToInt64(a.GetValue(50));
 
 			this.openClose = a.GetValue(51).ToString();
 
@@ -343,37 +343,37 @@ namespace CommonFrontEnd.Constants
 
 			this.giveUpFlag = a.GetValue(53).ToString();
 
-			this.purpose = (int)a.GetValue(54);
+			this.purpose = System.Convert.ToInt64(a.GetValue(54));
 
-			this.adminUsId = (int)a.GetValue(55);
+			this.adminUsId = System.Convert.ToInt64(a.GetValue(55));
 
 			this.reason = a.GetValue(56).ToString();
 
-			this.status = (int)a.GetValue(57);
+			this.status = System.Convert.ToInt64(a.GetValue(57));
 
-			this.expectedApproverId = (int)a.GetValue(58);
+			this.expectedApproverId = System.Convert.ToInt64(a.GetValue(58));
 
-			this.actualApproverId = (int)a.GetValue(59);
+			this.actualApproverId = System.Convert.ToInt64(a.GetValue(59));
 
 			this.approverRemarks = a.GetValue(60).ToString();
 
-			this.createdBy = (int)a.GetValue(61);
+			this.createdBy = System.Convert.ToInt64(a.GetValue(61));
 
-			this.createdAt = (System.DateTime)a.GetValue(62);
+			this.createdAt = System.Convert.ToDateTime(a.GetValue(62));
 
-			this.lastUpdatedBy = (int)a.GetValue(63);
+			this.lastUpdatedBy = System.Convert.ToInt64(a.GetValue(63));
 
-			this.lastUpdatedAt = (System.DateTime)a.GetValue(64);
+			this.lastUpdatedAt = System.Convert.ToDateTime(a.GetValue(64));
 
-			this.field1 = (long)a.GetValue(65);
+			this.field1 = System.Convert.ToInt64(a.GetValue(65));
 
-			this.field2 = (System.DateTime)a.GetValue(66);
+			this.field2 = System.Convert.ToDateTime(a.GetValue(66));
 
 			this.field3 = a.GetValue(67).ToString();
 
 			this.field4 = a.GetValue(68).ToString();
 
-			this.rowState = (int)a.GetValue(69);
+			this.rowState = System.Convert.ToInt64(a.GetValue(69));
 		}
 	}
 }

@@ -1,4 +1,6 @@
+using System.Linq;
 using CommonFrontEnd.Common;
+using CommonFrontEnd.Constants;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.BOWMessageStructure;
@@ -78,6 +80,21 @@ namespace CommonFrontEnd.Tests.Orders
                     BaseController.Disconnect(ServerKind.BOW);
                 }
             }
+        }
+
+        [Fact]
+        public void ABowOrderRecordIsReadFromItsPipeSeparatedMessage()
+        {
+            // 70 parts in BowOrderBean's order: numbers, text (ISIN, symbol, series at 7, 9, 10) and dates at 62, 64, 66.
+            string[] parts = Enumerable.Repeat("0", 70).ToArray();
+            parts[7] = "INE002A01018";
+            parts[9] = "RELIANCE";
+            parts[10] = "EQ";
+            parts[20] = "1000000000012345";
+            parts[23] = "15";
+            parts[29] = "245005";
+            parts[62] = parts[64] = parts[66] = "2024-05-02 10:15:00";
+            Assert.Null(Record.Exception(() => new BowOrderBean().setMessageForClient(string.Join("|", parts))));
         }
     }
 }
