@@ -93,5 +93,32 @@ namespace BroadcastHelper.Tests
                 }
             }
         }
+
+        [Fact]
+        public async Task AnUploadOnItsOwnThreadToARelayThatIsDownFails()
+        {
+            string terminal = Directory.CreateTempSubdirectory("terminal").FullName;
+            string oldDir = Environment.CurrentDirectory;
+            try
+            {
+                Environment.CurrentDirectory = terminal;
+                TERequestData request = new TERequestData();
+                request.MemberId = 503;
+                request.TraderId = 9;
+                request.TcpServerIpAddr = Ip("127.0.0.1");
+                request.TcpServerPort = ExtranetServers.FreePort();
+                request.DnldUpldType = 1;
+                request.FileNameType = 1;
+
+                string msg = string.Empty;
+                int fileType = 0;
+                Assert.False(await Task.Run(() => new TcpClientClass().StartUploadThread(request, ref msg, ref fileType)).WaitAsync(TimeSpan.FromSeconds(60)));
+                Assert.NotEqual("Tcp Client Started", msg);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = oldDir;
+            }
+        }
     }
 }

@@ -27,6 +27,10 @@ namespace BroadcastHelper
 
         private NetworkStream tcpStream;
 
+        private bool uploaded;
+
+        private string uploadMessage;
+
         /// <summary>
         /// This is a synchronous upload on the calling thread. The request variable is unused.
         /// </summary>
@@ -85,12 +89,18 @@ namespace BroadcastHelper
 
             this.m_ListeningThread.Join();
 
+            if (retval && !this.uploaded)
+            {
+                retval = false;
+                Message = this.uploadMessage;
+            }
+
             return retval;
         }
 
         /// <summary>
-        /// This is the thread entry point. The result and message are discarded, so failures appear
-        /// only in ClientError.Txt.
+        /// This is the thread entry point. It keeps the result and message for StartUploadThread,
+        /// which reads them once the thread ends.
         /// </summary>
         public void TcpClientDataUploadMethod(object obj)
         {
@@ -103,7 +113,8 @@ namespace BroadcastHelper
                     string msg = string.Empty;
                     int tEFileType = 0;
 
-                    bool retval = this.TcpClientUploadMethod(obj, ref msg, ref tEFileType);
+                    this.uploaded = this.TcpClientUploadMethod(obj, ref msg, ref tEFileType);
+                    this.uploadMessage = msg;
 
                 }
                 catch(Exception e)
