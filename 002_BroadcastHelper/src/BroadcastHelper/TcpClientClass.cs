@@ -521,10 +521,11 @@ namespace BroadcastHelper
                 finally
                 {
 
-                    // This runs even after an exception. If the peer has already reset the
-                    // connection, Shutdown can throw out of finally, and that exception reaches
-                    // the caller.
-                    this.tcpClient.Client.Shutdown(System.Net.Sockets.SocketShutdown.Both);
+                    // This runs even after an exception. Shutdown is called only while the socket
+                    // is still connected, because a connection the peer has reset makes it throw
+                    // out of finally.
+                    if (this.tcpClient.Client.Connected)
+                        this.tcpClient.Client.Shutdown(System.Net.Sockets.SocketShutdown.Both);
                     this.tcpClient.Client.Close();
                 }
             }
