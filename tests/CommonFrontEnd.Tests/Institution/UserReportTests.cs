@@ -212,6 +212,13 @@ namespace CommonFrontEnd.Tests.Institution
                 string[] lines = File.ReadAllLines(file);
                 Assert.StartsWith("SplitInstructionID,ParentInstructionID,ScripCode", lines[0]);
                 Assert.StartsWith("0," + parentID + ",500325,0,1000,2500.00", lines[1]);
+
+                // No split is held: the report announces none, and is written with its header only.
+                string empty = Path.Combine(Path.GetTempPath(), "MIS-" + Guid.NewGuid().ToString("N") + ".csv");
+                mis.SplitChecked = true;
+                mis.SaveDownloadedReport(empty, false);
+                Assert.True(ServerSession.Eventually(() => (mis.ReplyTextMsg ?? "").Contains("Records written : 0") && mis.IsEnabledSubmit));
+                Assert.StartsWith("SplitInstructionID,ParentInstructionID,ScripCode", File.ReadAllLines(empty).Single());
             }
         }
 

@@ -386,12 +386,13 @@ namespace CommonFrontEnd.ViewModel.Institution
                     }
                     ExceptionUtility.LogError(ex);
                 }
-                if (trdCount > 0)
+                if (MemoryManager.TotaltrdCount >= 0)
                 {                  
-                    // The file is closed only when the number of rows written equals
-                    // MemoryManager.TotaltrdCount. If that total stays zero, or fewer records
-                    // arrive than it announces, this loop keeps polling and the file stays open.
-                    if (MemoryManager.TotaltrdCount > 0 && trdCount > 0 && MemoryManager.TotaltrdCount == trdCount)
+                    // The file is closed only when the number of rows written equals the
+                    // MemoryManager.TotaltrdCount the end of the download announced (zero for an
+                    // empty report). Until it is announced, or while fewer records have arrived
+                    // than it announces, this loop keeps polling and the file stays open.
+                    if (MemoryManager.TotaltrdCount == trdCount)
                     {                       
                         if (file != null)
                         {
@@ -473,12 +474,12 @@ namespace CommonFrontEnd.ViewModel.Institution
                     IsEnabledSubmit = true;
                     ExceptionUtility.LogError(ex);
                 }
-                if (trdCount > 0)
+                if (MemoryManager.TotaltrdCount >= 0)
                 {
                     // Completion uses the same rule as the detailed-trade writer: the rows written
-                    // must equal a non-zero MemoryManager.TotaltrdCount, otherwise the loop keeps
+                    // must equal the announced MemoryManager.TotaltrdCount, otherwise the loop keeps
                     // polling with the file open.
-                    if (MemoryManager.TotaltrdCount > 0 && trdCount > 0 && MemoryManager.TotaltrdCount == trdCount)
+                    if (MemoryManager.TotaltrdCount == trdCount)
                     {                      
                         if (file != null)
                         {
@@ -657,9 +658,11 @@ namespace CommonFrontEnd.ViewModel.Institution
             try
             {
                 // Both counters are reset before the writer thread starts and the request goes
-                // out, because the writers compare them to decide when the file is complete.
+                // out, because the writers compare them to decide when the file is complete. The
+                // total is -1 until the end of the download announces it, as an empty report
+                // announces 0.
                 trdCount = 0;
-                MemoryManager.TotaltrdCount = 0;
+                MemoryManager.TotaltrdCount = -1;
                 ReplyTextMsg = "";
                 EINSTMISRequest stIdxMISRequest = new EINSTMISRequest();
                 // Flags 1 to 3 share the writer for EINSTMISUMS records; flag 4 uses the separate
