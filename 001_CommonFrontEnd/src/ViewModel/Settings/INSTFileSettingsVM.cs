@@ -1077,6 +1077,9 @@ namespace CommonFrontEnd.ViewModel.Settings
 
                     INSTAuthenticationProcessor.dummyiNSTFilesettingsModel.DealerReferenceID = DealerIDRadioBtn == true ? (short)2 : (short)1;
                     
+                    int recallTimer;
+                    if (!string.IsNullOrEmpty(AutoRecallTimer) && !int.TryParse(AutoRecallTimer, out recallTimer))
+                    { MessageBox.Show("AutoRecallTimer must be a whole number", "ERROR", MessageBoxButton.OK); return; }
                     if (!string.IsNullOrEmpty(AutoRecallTimer))
                         INSTAuthenticationProcessor.dummyiNSTFilesettingsModel.AutoRecallTimer = Convert.ToInt32(AutoRecallTimer);
                     else { MessageBox.Show("AutoRecallTimer cannot be empty", "ERROR", MessageBoxButton.OK); return; }
