@@ -657,7 +657,7 @@ namespace CommonFrontEnd.ViewModel.Settings
             try
             {
                 Password = INSTAuthenticationProcessor.iNSTFilesettingsModel.SFTPPassword;
-                PassWordless = false;
+                PassWordless = INSTAuthenticationProcessor.iNSTFilesettingsModel.IsSFTPPasswordless == 1 ? true : false;
                 if (PassWordless)
                 {
                     txtpassword = false;
