@@ -1,16 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Auction;
+using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor.Auction;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Auction;
+using CommonFrontEnd.ViewModel.Profiling;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Auction
@@ -224,6 +227,28 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].OfferRate_l == 149000), pending.txtReply);
                 Assert.Equal(150, session.Server.Offers[int.Parse(offer.OfferId_l)].Qty);
                 Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Any(r => r.OrderKey == key && r.OfferQuantity == 150)));
+
+                // A client typed in lower case with spaces is sent as the client profile's complete id.
+                string clientFile = ClientProfilingVM.ClientFile;
+                ClientProfilingVM.ClientFile = Path.Combine(Path.GetTempPath(), "ClientProfiling" + Guid.NewGuid().ToString("N") + ".csv");
+                ClientProfilingVM profiling = ClientProfilingVM.GetInstance;
+                try
+                {
+                    profiling.EditClient = new ClientProfilingModel { ShortClientId = "C7", CompleteClientId = "C7FULL", ClientType = "CLIENT" };
+                    profiling.AddClient.Execute(null);
+                    Select(pending, key);
+                    pending.txtShortClientId = " c7 ";
+                    pending.btnChangeClick.Execute(null);
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].ClientId_ca == "C7FULL"), pending.txtReply);
+                    Assert.Equal("C7FULL", session.Server.Offers[int.Parse(offer.OfferId_l)].ClientId);
+                }
+                finally
+                {
+                    profiling.SelectedClient = profiling.ObjClientCollection.FirstOrDefault(c => c.ShortClientId == "C7");
+                    profiling.DeleteClient.Execute(null);
+                    File.Delete(ClientProfilingVM.ClientFile);
+                    ClientProfilingVM.ClientFile = clientFile;
+                }
 
                 // Both selected: Intermediate fills the bulk change with them (its window can't be
                 // made here), whose Remove takes off the rows its grid hands on as selected.

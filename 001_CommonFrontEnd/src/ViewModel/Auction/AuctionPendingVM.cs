@@ -1188,7 +1188,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                     string qty = txtQty?.TrimStart().TrimEnd();
                     // A client id that matches a known short or complete id is replaced by the
                     // complete id. An unknown id is sent trimmed and upper-cased.
-                    string ClientID = string.IsNullOrEmpty(txtShortClientId) ? txtShortClientId?.TrimStart().TrimEnd().ToUpper() : txtShortClientId;
+                    string ClientID = !string.IsNullOrEmpty(txtShortClientId) ? txtShortClientId?.TrimStart().TrimEnd().ToUpper() : txtShortClientId;
                     if (!string.IsNullOrEmpty(ClientID))
                     {
                         if (ClientProfilingVM.GetInstance.ObjClientCollection.Any(y => y.ShortClientId == ClientID) || ClientProfilingVM.GetInstance.ObjClientCollection.Any(y => y.CompleteClientId == ClientID))
