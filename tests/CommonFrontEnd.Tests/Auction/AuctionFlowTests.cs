@@ -266,6 +266,13 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Empty(session.Server.Offers);
                 Assert.Equal(Enumerations.OrderExecutionStatus.AuctionDeleted.ToString(), MainWindowVM.AuctionOrderMemory[key].InternalOrderStatus);
                 Assert.Equal("Selected: 2  Deleted: 2 //OFFERS HAS CANCELLED.", pending.txtReply);
+
+                // An offer cancelled from another screen leaves the list too.
+                AuctionOrderModel third = Add(Offer(Infy, 40, 145000));
+                Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Any(r => r.OrderKey == third.OrderKey_l)));
+                new AuctionOrderRequestProcessor(new DeleteAuctionOrder()).ProcessRequest(third);
+                Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Count == 0));
+                Assert.Equal(Enumerations.OrderExecutionStatus.AuctionDeleted.ToString(), MainWindowVM.AuctionOrderMemory[third.OrderKey_l].InternalOrderStatus);
             }
         }
 

@@ -993,6 +993,11 @@ namespace CommonFrontEnd.ViewModel.Auction
                                 if (AuctionPendingOfferQueue.Contains(oAuctionOrderModel) && ++indexNo < AuctionPendingOfferQueue.Count)
                                     new AuctionOrderRequestProcessor(new DeleteAuctionOrder()).ProcessRequest((AuctionOrderModel)AuctionPendingOfferQueue[indexNo]);
                             }
+                            // An offer cancelled from another screen leaves the list as well.
+                            else if (oAuctionOrderModel.ReplyCode_s == 0)
+                            {
+                                RemoveData(oAuctionOrderModel);
+                            }
                         }
                     }
                 }
