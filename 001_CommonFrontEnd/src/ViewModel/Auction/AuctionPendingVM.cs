@@ -597,7 +597,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                     sw = File.CreateText(saveFileDialog.FileName);
                     sw.WriteLine("ScripId,Rate,Off.Qty,Exe.Qty,% Deviation,Client,Time,Id,Filler");
                     foreach (Auction_Pending_Model oAuctionOrderModel in AuctionPendingCollection)
-                        sw.WriteLine(oAuctionOrderModel.ScripId + "," + oAuctionOrderModel.Rate_l + "," + oAuctionOrderModel.OfferQuantity + "," + oAuctionOrderModel.ExecQty_l + "," + oAuctionOrderModel.Deviation + "," + oAuctionOrderModel.Client + "," + oAuctionOrderModel.Time.ToString("HH:mm:ss") + "," + oAuctionOrderModel.Id + "," + oAuctionOrderModel.Filler_s?.ToUpper());
+                        sw.WriteLine(oAuctionOrderModel.ScripId + "," + oAuctionOrderModel.Rate + "," + oAuctionOrderModel.OfferQuantity + "," + oAuctionOrderModel.ExecQty_l + "," + oAuctionOrderModel.Deviation + "," + oAuctionOrderModel.Client + "," + oAuctionOrderModel.Time.ToString("HH:mm:ss") + "," + oAuctionOrderModel.Id + "," + oAuctionOrderModel.Filler_s?.ToUpper());
                     MessageBox.Show("Auction Offers saved in file :" + saveFileDialog.FileName.ToString(), "Message", MessageBoxButton.OK);
                 }
                 catch (IOException ex)
