@@ -334,6 +334,13 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(new long[] { 50, 50 }, details.AucDetdetails.Take(2).Select(r => r.OfferQty));
                 Assert.Equal("50 @ 3550.00", AuctionOfferEntryVM.GetInstance.AuctionTouchLine);
                 Assert.Equal("100", AuctionOfferEntryVM.GetInstance.TotalOfferQty);
+
+                // The next market info refills the same five rows.
+                Add(Offer(Tcs, 10, 350000));
+                AuctionDetVM.AuctionMemberQueryBF(Tcs);
+                Assert.True(ServerSession.Eventually(() => details.CumulativeQty == "110"), details.CumulativeQty);
+                Assert.Equal(5, details.AucDetdetails.Count);
+                Assert.Equal("3500.00", details.AucDetdetails[0].OfferRate);
             }
         }
 
