@@ -1,16 +1,19 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using CommonFrontEnd.Common;
 using CommonFrontEnd.Controller;
 using CommonFrontEnd.Global;
 using CommonFrontEnd.Model.Auction;
+using CommonFrontEnd.Model.Profiling;
 using CommonFrontEnd.Model.ETIMessageStructure;
 using CommonFrontEnd.Processor.Auction;
 using CommonFrontEnd.SharedMemories;
 using CommonFrontEnd.Tests.Servers;
 using CommonFrontEnd.ViewModel;
 using CommonFrontEnd.ViewModel.Auction;
+using CommonFrontEnd.ViewModel.Profiling;
 using Xunit;
 
 namespace CommonFrontEnd.Tests.Auction
@@ -225,6 +228,28 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(150, session.Server.Offers[int.Parse(offer.OfferId_l)].Qty);
                 Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Any(r => r.OrderKey == key && r.OfferQuantity == 150)));
 
+                // A client typed in lower case with spaces is sent as the client profile's complete id.
+                string clientFile = ClientProfilingVM.ClientFile;
+                ClientProfilingVM.ClientFile = Path.Combine(Path.GetTempPath(), "ClientProfiling" + Guid.NewGuid().ToString("N") + ".csv");
+                ClientProfilingVM profiling = ClientProfilingVM.GetInstance;
+                try
+                {
+                    profiling.EditClient = new ClientProfilingModel { ShortClientId = "C7", CompleteClientId = "C7FULL", ClientType = "CLIENT" };
+                    profiling.AddClient.Execute(null);
+                    Select(pending, key);
+                    pending.txtShortClientId = " c7 ";
+                    pending.btnChangeClick.Execute(null);
+                    Assert.True(ServerSession.Eventually(() => MainWindowVM.AuctionOrderMemory[key].ClientId_ca == "C7FULL"), pending.txtReply);
+                    Assert.Equal("C7FULL", session.Server.Offers[int.Parse(offer.OfferId_l)].ClientId);
+                }
+                finally
+                {
+                    profiling.SelectedClient = profiling.ObjClientCollection.FirstOrDefault(c => c.ShortClientId == "C7");
+                    profiling.DeleteClient.Execute(null);
+                    File.Delete(ClientProfilingVM.ClientFile);
+                    ClientProfilingVM.ClientFile = clientFile;
+                }
+
                 // Both selected: Intermediate fills the bulk change with them (its window can't be
                 // made here), whose Remove takes off the rows its grid hands on as selected.
                 Select(pending, key, other.OrderKey_l);
@@ -241,6 +266,13 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Empty(session.Server.Offers);
                 Assert.Equal(Enumerations.OrderExecutionStatus.AuctionDeleted.ToString(), MainWindowVM.AuctionOrderMemory[key].InternalOrderStatus);
                 Assert.Equal("Selected: 2  Deleted: 2 //OFFERS HAS CANCELLED.", pending.txtReply);
+
+                // An offer cancelled from another screen leaves the list too.
+                AuctionOrderModel third = Add(Offer(Infy, 40, 145000));
+                Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Any(r => r.OrderKey == third.OrderKey_l)));
+                new AuctionOrderRequestProcessor(new DeleteAuctionOrder()).ProcessRequest(third);
+                Assert.True(ServerSession.Eventually(() => pending.AuctionPendingCollection.Count == 0));
+                Assert.Equal(Enumerations.OrderExecutionStatus.AuctionDeleted.ToString(), MainWindowVM.AuctionOrderMemory[third.OrderKey_l].InternalOrderStatus);
             }
         }
 
@@ -302,6 +334,13 @@ namespace CommonFrontEnd.Tests.Auction
                 Assert.Equal(new long[] { 50, 50 }, details.AucDetdetails.Take(2).Select(r => r.OfferQty));
                 Assert.Equal("50 @ 3550.00", AuctionOfferEntryVM.GetInstance.AuctionTouchLine);
                 Assert.Equal("100", AuctionOfferEntryVM.GetInstance.TotalOfferQty);
+
+                // The next market info refills the same five rows.
+                Add(Offer(Tcs, 10, 350000));
+                AuctionDetVM.AuctionMemberQueryBF(Tcs);
+                Assert.True(ServerSession.Eventually(() => details.CumulativeQty == "110"), details.CumulativeQty);
+                Assert.Equal(5, details.AucDetdetails.Count);
+                Assert.Equal("3500.00", details.AucDetdetails[0].OfferRate);
             }
         }
 

@@ -597,7 +597,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                     sw = File.CreateText(saveFileDialog.FileName);
                     sw.WriteLine("ScripId,Rate,Off.Qty,Exe.Qty,% Deviation,Client,Time,Id,Filler");
                     foreach (Auction_Pending_Model oAuctionOrderModel in AuctionPendingCollection)
-                        sw.WriteLine(oAuctionOrderModel.ScripId + "," + oAuctionOrderModel.Rate_l + "," + oAuctionOrderModel.OfferQuantity + "," + oAuctionOrderModel.ExecQty_l + "," + oAuctionOrderModel.Deviation + "," + oAuctionOrderModel.Client + "," + oAuctionOrderModel.Time.ToString("HH:mm:ss") + "," + oAuctionOrderModel.Id + "," + oAuctionOrderModel.Filler_s?.ToUpper());
+                        sw.WriteLine(oAuctionOrderModel.ScripId + "," + oAuctionOrderModel.Rate + "," + oAuctionOrderModel.OfferQuantity + "," + oAuctionOrderModel.ExecQty_l + "," + oAuctionOrderModel.Deviation + "," + oAuctionOrderModel.Client + "," + oAuctionOrderModel.Time.ToString("HH:mm:ss") + "," + oAuctionOrderModel.Id + "," + oAuctionOrderModel.Filler_s?.ToUpper());
                     MessageBox.Show("Auction Offers saved in file :" + saveFileDialog.FileName.ToString(), "Message", MessageBoxButton.OK);
                 }
                 catch (IOException ex)
@@ -993,6 +993,11 @@ namespace CommonFrontEnd.ViewModel.Auction
                                 if (AuctionPendingOfferQueue.Contains(oAuctionOrderModel) && ++indexNo < AuctionPendingOfferQueue.Count)
                                     new AuctionOrderRequestProcessor(new DeleteAuctionOrder()).ProcessRequest((AuctionOrderModel)AuctionPendingOfferQueue[indexNo]);
                             }
+                            // An offer cancelled from another screen leaves the list as well.
+                            else if (oAuctionOrderModel.ReplyCode_s == 0)
+                            {
+                                RemoveData(oAuctionOrderModel);
+                            }
                         }
                     }
                 }
@@ -1188,7 +1193,7 @@ namespace CommonFrontEnd.ViewModel.Auction
                     string qty = txtQty?.TrimStart().TrimEnd();
                     // A client id that matches a known short or complete id is replaced by the
                     // complete id. An unknown id is sent trimmed and upper-cased.
-                    string ClientID = string.IsNullOrEmpty(txtShortClientId) ? txtShortClientId?.TrimStart().TrimEnd().ToUpper() : txtShortClientId;
+                    string ClientID = !string.IsNullOrEmpty(txtShortClientId) ? txtShortClientId?.TrimStart().TrimEnd().ToUpper() : txtShortClientId;
                     if (!string.IsNullOrEmpty(ClientID))
                     {
                         if (ClientProfilingVM.GetInstance.ObjClientCollection.Any(y => y.ShortClientId == ClientID) || ClientProfilingVM.GetInstance.ObjClientCollection.Any(y => y.CompleteClientId == ClientID))
